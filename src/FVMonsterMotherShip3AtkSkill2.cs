@@ -1,0 +1,189 @@
+using UnityEngine;
+using Pool;
+
+/// <summary>
+/// The same burst pattern as FVMonsterMotherShip3AtkSkill1, started through that class's cast 1,
+/// which copies its targets, troop, damage and group in first.
+/// </summary>
+public class FVMonsterMotherShip3AtkSkill2 : FVMotherShipSkillBase
+{
+    // 时间
+    public float[] m_sonIntervals;
+    // 间隔计数器
+    public int m_sonIntIndex;
+    // 计时器
+    public float m_sonT;
+
+    // 导弹类型
+    public MissileType m_missileType;
+
+    public override MissileType missileType
+    {
+        get { return m_missileType; }
+    }
+
+    // Use this for initialization
+    void Awake()
+    {
+        InitAllShootParticle();
+        m_atkNum = 0;
+        InitShootObjBuffSize(6);
+
+        // -1 means no sub-sequence is running.
+        m_sonT = -1;
+    }
+
+    public void UpdateAttack()
+    {
+        if (m_atkNum <= 0)
+        {
+            return;
+        }
+
+        m_t += Time.deltaTime;
+        if (m_t > m_interval)
+        {
+            m_t = 0;
+            m_atkNum --;
+
+            // 二级间隔开始
+            m_sonT = 0;
+            m_sonIntIndex = 0;
+        }
+    }
+
+    /// <summary>
+    /// m_sonIntervals must be ascending seconds since the burst began. Several entries can fire in
+    /// one frame. Reaching the end returns the timer to -1.
+    /// </summary>
+    public void UpdateSonInterval()
+    {
+        if (m_sonT < 0)
+        { 
+            return;
+        }
+
+        m_sonT += Time.deltaTime;
+        for (int i = m_sonIntIndex; i < m_sonIntervals.Length; i++)
+        {
+            if (m_sonT > m_sonIntervals[i])
+            {
+                PlayAttack();
+                m_sonIntIndex++;
+            }
+            else
+            { 
+                break;
+            }
+        }
+
+        if (m_sonIntIndex >= m_sonIntervals.Length)
+        { 
+            m_sonT = -1;
+        }
+    }
+
+    public override void PlayAttack()
+    {
+        if (m_targets.Count <= 0)
+        {
+            return;
+        }
+
+        int index = 0;
+
+        // Shoot point for this shot. For example, m_atkNum 2 and sub index 1 give point 5.
+        // m_shootPoint must be large enough for every pair.
+        index = m_atkNum * 2 + m_sonIntIndex;
+
+        // 发射声效
+        SoundManager.PlayRandom2DSound(m_shootSoundName, false, 3, cacheTrans.position);
+
+        PlayShootParticle(index); // 播放炮口特效
+
+        GameObject t_g = PoolManager.Spawn(m_shootObjName, false);
+
+        t_g.transform.parent = FVMotherShipShootObj;
+        t_g.transform.localScale = FVBattleConfig.GetShootObjScale(cacheTrans.localScale.x);
+
+        FVMotherShipShootObjBase t_sbase = t_g.GetComponent<FVMotherShipShootObjBase>();
+        t_sbase.m_mother = this;
+        // The track name follows the sub index: 0 gives "monster_jj_03_01". Only one digit is
+        // appended.
+        t_sbase.m_track = TrackMgr.GetTrack("monster_jj_03_0" + (m_sonIntIndex + 1));
+
+        Vector3 t_p = m_targets[0];
+        bool t_i = false;
+        if (m_tTroop[0] != null)
+        {
+            t_i = m_tTroop[0].GetPoint(m_shootPoint[index].position, m_targets[0], out t_p, missileType);
+
+            if (!t_i)
+            {
+                t_p = m_targets[0];
+            }
+        }
+
+        t_sbase.m_beIntercepted = t_i;
+        t_sbase.SetTargetPos(m_shootPoint[index].position, GetPosRandomBias(t_p, 0.1f), 1);
+        AddToShootObjBuff(t_sbase); // 加入到保存列表
+    }
+
+    void Update()
+    {
+        // 被动状态不执行处理
+        if (isPassiveUpdate)
+        { 
+            return;
+        }
+
+        UpdateAttack();
+        UpdateSonInterval();
+    }
+
+    // 被动升级
+    public override void SelfUpdate()
+    {
+        // Called by the parent skill's SelfUpdate when this object runs passively.
+        UpdateShootObjBuff();
+        UpdateAttack();
+        UpdateSonInterval();
+    }
+
+    // 创建的时候调用
+    public override void OnSpawn(object sender, System.EventArgs e)
+    {
+        base.OnSpawn(sender, e);
+        m_atkNum = 0;
+        m_sonT = -1;
+    }
+
+    // 回收的时候调用
+    public override void OnDespawn(object sender, System.EventArgs e)
+    {
+        StopAllShootParticle();
+    }
+
+    public override void ClearTargets()
+    {
+        base.ClearTargets();
+    }
+
+    /// <summary>
+    /// skillNum is ignored. Any cast starts the bursts, provided targets were copied in beforehand.
+    /// </summary>
+    public override void CastSkill(int skillNum)
+    {
+        if (m_targets.Count <= 0)
+        { 
+            return;
+        }
+
+        transform.LookAt(new Vector3(m_targets[0].x, transform.position.y, m_targets[0].z));
+
+        // 攻击参数保存
+        m_atkNum = m_attackTimes;
+        m_t = 0f;
+        m_showTimes = m_targets.Count;
+    }
+}

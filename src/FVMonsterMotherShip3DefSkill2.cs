@@ -1,0 +1,9 @@
+using UnityEngine;
+using Pool;
+
+/// <summary>
+/// Receives the targets, troop, damage and group from FVMonsterMotherShip3DefSkill1 cast 1.
+/// </summary>
+public class FVMonsterMotherShip3DefSkill2 : FVMotherShipSkillBase
+{
+}

@@ -1,0 +1,179 @@
+using UnityEngine;
+public class FVMotherShip1Skill : FVMotherShipSkillBase
+{
+	public FVMotherShip1Skill_2 m_skill2;
+	public float[] m_sonIntervals;
+	public int m_sonIntIndex;
+	public float m_sonT;
+	public MissileType m_missileType;
+	
+	public override MissileType missileType 
+	{
+		get
+		{
+			return m_missileType;
+		}
+	}
+	
+	void Awake()
+	{
+		m_atkNum = 0;
+		InitAllShootParticle();
+		InitShootObjBuffSize(6);
+		m_sonT = -1;
+	}
+
+	
+	public void UpdateAttack()
+	{
+		if(m_atkNum <= 0)
+		{
+			return;
+		}
+		m_t += Time.deltaTime;
+		if(m_t > m_interval)
+		{
+			m_t = 0;
+			m_atkNum--;
+			m_sonT = 0;
+			m_sonIntIndex = 0;
+		}
+		
+	}
+	
+	public void UpdateSonInterval()
+	{
+		if(m_sonT < 0)
+		{
+			return;
+		}
+		m_sonT += Time.deltaTime;
+		for (int i = m_sonIntIndex; i < m_sonIntervals.Length; i++)
+		{
+			if(m_sonT > m_sonIntervals[i])
+			{
+				PlayAttack();
+				m_sonIntIndex++;
+			}
+			else
+			{
+				break;	
+			}
+		}
+		if(m_sonIntIndex >= m_sonIntervals.Length)
+		{
+			m_sonT = -1;
+		}
+		
+	}
+	
+	
+	/// <summary>
+	/// Plaies the attack.
+	/// </summary>
+	public override void PlayAttack()
+	{
+		if(m_targets.Count<= 0)
+		{
+			return;
+		}
+		SoundManager.PlayBattle2DSound(m_shootSoundName, false, cacheTrans.position);
+		int targetIndex = 0;
+		// Only the first shell of a burst goes at target 0; every later shell goes at target 1
+		// when there are two or more targets.
+		if(m_sonIntIndex > 0 && m_targets.Count > 1)
+		{
+			targetIndex = 1;
+		}
+		GameObject go = PoolManager.Spawn(m_shootObjName,false);
+		go.transform.parent = FVMotherShipShootObj;
+		go.transform.localScale = FVBattleConfig.GetShootObjScale(cacheTrans.localScale.x);
+		FVMotherShipShootObjBase handle = go.GetComponent<FVMotherShipShootObjBase>();
+		handle.m_mother = this;
+		handle.m_track = TrackMgr.GetTrack("FVMotherShip1_C_Skill");
+		Vector3 targetPos = m_targets[targetIndex];
+		bool die =false;
+		if((UnityEngine.Object)m_tTroop[targetIndex] != null)
+		{
+			// m_shootPoint is indexed by shell number, so it needs one entry per sub-interval.
+			die = m_tTroop[targetIndex].GetPoint(m_shootPoint[m_sonIntIndex].position, m_targets[targetIndex], out targetPos, this.missileType);	
+			if(!die)
+			{
+				targetPos = m_targets[targetIndex];
+			}
+		}
+		handle.m_beIntercepted = die;
+		handle.SetTargetPos(m_shootPoint[m_sonIntIndex].position, GetPosRandomBias(targetPos), 1f);	
+		handle.m_delHp = m_delHp[targetIndex];
+		handle.m_groupIndex = m_groupIndex[targetIndex];
+		handle.m_tTroop = m_tTroop[targetIndex];
+		handle.m_showNum = 1;
+		this.AddToShootObjBuff(handle);
+	}
+	
+	
+	void Update()
+	{
+		if(isPassiveUpdate)
+		{
+			return;
+		}
+		UpdateAttack();
+		UpdateSonInterval();
+	}
+	
+	public override void SelfUpdate()
+	{
+		UpdateShootObjBuff();
+		UpdateAttack();
+		UpdateSonInterval();
+		// m_skill2 does not receive the Update call from this object here, so SelfUpdate has to
+		// forward to it. Spawn, despawn and ClearTargets are forwarded the same way.
+		m_skill2.SelfUpdate();
+	}
+	
+	public override void OnSpawn(object sender, System.EventArgs e) 
+	{
+		base.OnSpawn(sender,e);
+		m_skill2.OnSpawn(sender, e);
+		m_atkNum = 0;
+		m_sonT = -1;
+	}
+	
+	public override void OnDespawn(object sender, System.EventArgs e) 
+	{
+		m_skill2.OnDespawn(sender, e);
+		StopAllShootParticle();
+	}
+	
+	public override void CastSkill(int skillNum)
+	{
+		if(skillNum == 1)
+		{
+			// The lists are shared by reference, not copied, so later changes to them are seen by
+			// m_skill2 as well.
+			m_skill2.m_targets = m_targets;
+			m_skill2.m_tTroop = m_tTroop;
+			m_skill2.m_delHp = m_delHp;
+			m_skill2.m_groupIndex = m_groupIndex; 
+			m_skill2.CastSkill();
+		}
+		else
+		{
+			if(m_targets.Count <= 0) 
+			{
+				return;	
+			}
+			transform.LookAt(new Vector3(m_targets[0].x, transform.position.y, m_targets[0].z));
+			m_atkNum = m_attackTimes;
+			m_t = 0;
+		}
+		
+	}
+	
+	public override void ClearTargets()
+	{
+		base.ClearTargets();
+		m_skill2.ClearTargets();
+	}
+}

@@ -1,0 +1,206 @@
+using UnityEngine;
+
+
+// 联盟旗帜lod
+public class LodAllianceFlagPoint : LodControlBase
+{
+    /// <summary>
+    /// LodUpdate hides the flag point while newLod.flod is below 176.
+    /// </summary>
+    public const float k_HideLod = 176;
+    public const float k_ScaleOneHeight = 47f;  // 缩放比例为1时高度
+    public const float k_CityBuildingOneHeight = 24f;   // 城建缩放比例为1时高度
+    public const float k_HQfactor_NPC = 5f; // 怪物缩放系数
+
+    GameObject m_flagRoot;
+    ForDemoFakeBase m_point;
+    GameObject m_pointMesh;
+    GameObject m_unionIcon;
+    GameObject m_flagPoint;
+    UnionIcon m_icon;
+
+    /// <summary>
+    /// This local position is applied to the flag point on every ScaleUpdate.
+    /// </summary>
+    Vector3 flagPos = new Vector3(0, 1.05f, 0);
+    Vector3 flagScale = new Vector3(1f, 1f, 1f);
+
+    /// <summary>
+    /// Pool events are subscribed once, and spawn and despawn then toggle the lod callback on each
+    /// reuse.
+    /// </summary>
+    void Awake()
+    {
+        init();
+
+        PoolObject pool = GetComponent<PoolObject>();
+        pool.Spawned += OnSpawn;
+        pool.Despawned += OnDespawn;
+
+        CameraUtils.Instance.AddDisToScaleDic(k_ScaleOneHeight);
+    }
+
+    public void OnSpawn(object sender, System.EventArgs e)
+    {
+        AddLodUpdateCallback();
+        // Forces every threshold branch in the next LodUpdate to run, whatever the lod change.
+        isNeedUpdateOnce = true;
+        this.enabled = true;
+    }
+
+    public void OnDespawn(object sender, System.EventArgs e)
+    {
+        RemoveLodUpdateCallback();
+        this.enabled = false;
+        m_pointMesh = null;
+        m_unionIcon = null;
+        // The flag point belongs to the mesh, so it is dropped together with the mesh reference.
+        m_flagPoint = null;
+    }
+
+    public GameObject FlagRoot
+    {
+        get
+        {
+            if (m_flagRoot == null)
+            {
+                m_flagRoot = transform.FindChild("MapFlagRoot").gameObject;
+            }
+            return m_flagRoot;
+        }
+    }
+
+    public GameObject FlagPoint
+    {
+        get
+        {
+            if (m_flagPoint == null)
+            {
+                // This needs pointMesh to be non-null and to carry AllianceFlagPos, otherwise it
+                // throws.
+                m_flagPoint = pointMesh.GetComponent<AllianceFlagPos>().flagPoint;
+            }
+
+            return m_flagPoint;
+        }        
+    }
+
+    public UnionIcon FlagIcon
+    {
+        get
+        {
+            if (m_icon == null)
+            {
+                m_icon = pointMesh.GetComponent<AllianceFlagPos>().icon;
+            }
+            return m_icon;
+        }
+    }
+
+    public ForDemoFakeBase point
+    {
+        get
+        {
+            if (m_point == null)
+            {
+                m_point = gameObject.GetComponent<ForDemoFakeBase>();
+            }
+            return m_point;
+        }
+    }
+
+    GameObject pointMesh
+    {
+        get
+        {
+            if (m_pointMesh == null 
+                && point != null 
+                && point.mesh != null)
+            {
+                m_pointMesh = point.mesh;
+            }
+            return m_pointMesh;
+        }
+    }
+
+    GameObject unionIcon
+    {
+        get
+        {
+            if (m_unionIcon == null
+                && point != null
+                && point.mesh != null)
+            {
+            }
+            return m_unionIcon;
+        }
+    }
+
+    // 根据lod调整比例
+    void ScaleUpdate(LodInfo newLod)
+    {
+        float scale = CameraUtils.Instance.GetScaleFromDic(k_CityBuildingOneHeight);
+        scale = Mathf.Clamp(scale, 1f, 8f);
+        scale /= k_HQfactor_NPC;
+        // The mesh gets flagScale, which is (1,1,1), on every update, whatever the camera height.
+        pointMesh.transform.localScale = flagScale;
+        FlagPoint.transform.localPosition = flagPos;
+        return;
+    }
+
+    public override void LodUpdate(LodInfo oldLod, LodInfo newLod)
+    {
+		if (!enabled) {
+			return;
+		}
+        bool lodChanged = CameraUtils.Instance.IsLodChanged(oldLod, newLod, k_HideLod) || isNeedUpdateOnce;
+        if (lodChanged)
+        {
+            if (newLod.flod < k_HideLod)
+            {                
+                SetInLodView(false);
+            }
+            else
+            {
+                SetInLodView(true);
+            }
+        }
+
+		if (isNeedUpdateOnce) {
+			// On the first update after a spawn, the mesh scale is reset to one before ScaleUpdate
+			// runs.
+			NPCPoint point = base.gameObject.GetComponent<NPCPoint>();
+			if (point && point.mesh) {
+				point.mesh.transform.localScale = Vector3.one;
+			}
+		}		
+
+        lodChanged = CameraUtils.Instance.IsLodChanged(oldLod, newLod, 220f) || isNeedUpdateOnce;
+        // At 220 and above, the normal icon and player info show. Below 220, the far icon replaces
+        // them.
+        if (lodChanged && point)
+        {
+            if (newLod.flod >= 220f)
+            {
+                point.TryToSetFarIcon(false, isNeedUpdateOnce);
+                point.SetPlayerInfoVisible(true);
+            }
+            else
+            {
+                point.TryToSetFarIcon(true, isNeedUpdateOnce);
+                point.SetPlayerInfoVisible(false);                
+            }
+        }
+
+        lodChanged = CameraUtils.Instance.IsLodChanged(oldLod, newLod, k_Inbattle) || isNeedUpdateOnce;
+        if (lodChanged && point)
+        {
+        }
+
+		// 调整缩放
+		ScaleUpdate(newLod);
+		
+        // This is cleared last so that every branch above sees the forced update.
+        isNeedUpdateOnce = false;
+    }
+}

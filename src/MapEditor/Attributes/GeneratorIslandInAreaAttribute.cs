@@ -1,0 +1,11 @@
+namespace MapEditor.Attributes
+{
+    using UnityEngine;
+
+    public class GeneratorIslandInAreaAttribute
+    {
+        public GeneratorIslandInAreaAttribute()
+        {
+        }
+    }
+}

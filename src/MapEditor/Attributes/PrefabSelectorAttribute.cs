@@ -1,0 +1,9 @@
+namespace MapEditor.Attributes
+{
+    public class PrefabSelectorAttribute
+    {
+        public PrefabSelectorAttribute()
+        {
+        }
+    }
+}

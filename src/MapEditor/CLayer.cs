@@ -1,0 +1,159 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
+
+namespace MapEditor
+{
+    [XmlRootAttribute("layer")]
+    public class CLayer : CSerialize, IBinSerial
+    {
+        [XmlIgnoreAttribute]
+        private Dictionary<int, int[]> m_shapes = new Dictionary<int, int[]>();
+
+        [XmlIgnoreAttribute]
+        public CShapeManager ShapeManager = new CShapeManager();
+
+        #region XmlElement
+        [XmlElementAttribute("name")]
+        public string name
+        {
+            get;
+            set;
+        }
+
+        [XmlElementAttribute("mapType")]
+        public EMapType mapType
+        {
+            get;
+            set;
+        }
+
+        [XmlElementAttribute("nRows")]
+        public int nRows
+        {
+            get;
+            set;
+        }
+
+        [XmlElementAttribute("nCols")]
+        public int nCols
+        {
+            get;
+            set;
+        }
+
+        [XmlElementAttribute("tw")]
+        public float tw
+        {
+            get;
+            set;
+        }
+
+        [XmlElementAttribute("th")]
+        public float th
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// This jagged grid must be allocated before CreateTile is called. Rows are indexed by y
+        /// and columns by x.
+        /// </summary>
+        [XmlElementAttribute("tiles")]
+        public int[][] tiles;
+
+        #endregion
+
+        #region Xml ingnoreAttribute
+        [XmlIgnoreAttribute]
+        public Vector3[] lines;
+
+        [XmlIgnoreAttribute]
+        public Vector3 off;
+
+        [XmlIgnoreAttribute]
+        private Dictionary<int, Vector3> m_pointDict;
+
+        [XmlIgnoreAttribute]
+        public bool isCreateFence;
+        #endregion
+
+
+        public CLayer()
+        {
+
+        }
+
+        public override void CollectSerializeInfoStart()
+        {
+        }
+
+        public override void CollectSerializeInfoEnd()
+        {
+        }
+
+        public override void OnInitCoroutineEnd(GameObject coroutineObject)
+        {
+        }
+
+        public override void OnInitEnd()
+        {
+        }
+
+        private void DrawRect()
+        {
+            MapUtils.GizmosDrawLines(lines);
+        }
+
+        public void CreateFence()
+        {
+
+        }
+
+        public List<STilePos> GetFencePoints()
+        {
+            List<STilePos> fence = new List<STilePos>();
+
+            return fence;
+        }
+
+        public void InitTiles()
+        {
+
+        }
+
+        public void CreateTile(int tx, int ty, int type)
+        {
+            // Tile coordinates are 1-based, so tx = 1, ty = 1 writes tiles[0][0].
+            tiles[ty - 1][tx - 1] = type;
+        }
+
+        public void CreateTiles(int tx, int ty, int w, int h, int type)
+        {
+
+            var poses = TilePostion.GetTilePos(tx, ty, w, h);
+
+            foreach (var pos in poses)
+            {
+                // Positions at 0 or below are skipped. x must be below nRows and y below nCols.
+                // For example, with nRows = 10 only x from 1 to 9 is written.
+                if (0 < pos.x && 0 < pos.y && pos.x < nRows && pos.y < nCols)
+                {
+                    CreateTile(pos.x, pos.y, type);
+                }
+            }
+        }
+
+        public void WriteBin(BinaryWriter writer)
+        {
+
+        }
+
+        public void ReadBin(BinaryReader reader)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,203 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+using System.Reflection;
+using System;
+
+
+namespace MapEditor
+{
+    public abstract class CSerialize
+    {
+        [XmlIgnoreAttribute]
+        public GameObject gameObject;
+
+        /// <summary>
+        /// Assigning this field directly skips the UdidManager registration that the id setter
+        /// performs.
+        /// </summary>
+        [XmlIgnoreAttribute]
+        public string m_id;
+
+
+        public abstract void OnInitEnd();
+
+
+        public abstract void OnInitCoroutineEnd(GameObject coroutineObject);
+
+
+        public abstract void CollectSerializeInfoStart();
+
+        public abstract void CollectSerializeInfoEnd();
+
+        [XmlIgnoreAttribute]
+        private bool m_isPosyFixed = true;
+
+        [XmlIgnoreAttribute]
+        public bool IsPosYFixed
+        {
+            get
+            {
+                return m_isPosyFixed;
+            }
+            set
+            {
+                m_isPosyFixed = value;
+            }
+        }
+
+        [XmlElementAttribute("parentId")]
+        public string parentId
+        {
+            get;
+            set;
+        }
+
+        [XmlElementAttribute("id")]
+        public string id
+        {
+            get
+            {
+                return m_id;
+            }
+            set
+            {
+                m_id = value;
+                // Every assignment registers the value, including assignments made while XML is
+                // being loaded. Setting the same id twice pushes it twice.
+                UdidManager.pushUdid(value);
+            }
+        }
+
+        [XmlElementAttribute("TEMPLATE")]
+        public string objTemplate;
+
+        [XmlIgnoreAttribute]
+        public int m_templateIndex = 0;
+
+        [XmlIgnoreAttribute]
+        //标记所有的textfield 是否发生改变
+        private bool isSomeChanged = false;
+
+        [XmlIgnoreAttribute]
+        private SerializableDictionary<string, bool> isNumberfieldsChangedEvent;
+
+        [XmlIgnoreAttribute]
+        private SerializableDictionary<string, bool> isNumberfieldsChangedValue;
+
+        [XmlElementAttribute("TEXTFIELD")]
+        public SerializableDictionary<string, TemplateData> allNumberfields;
+
+        public System.Collections.Generic.IEnumerable<NodeData> GetXmlNodeEnumerator()
+        {
+            Type type = this.GetType();
+
+            // Only public members are listed, ignored ones included. Fields come first, then
+            // properties. NodeData carries the attributes so that consumers can filter on them.
+            MemberInfo[] _members = type.GetFields();
+            MemberInfo[] _membersProperty = type.GetProperties();
+
+            for (int i = 0; i < _members.Length; i++)
+            {
+                MemberInfo _member = _members[i];
+                var xmlName = _member.Name;
+                var attrs = _member.GetCustomAttributes(true);
+                object obj = null;
+                var field = _member as FieldInfo;
+                if (null != field)
+                {
+                    // Entries from GetFields are always FieldInfo, so obj is filled for every
+                    // field.
+                    obj = field.GetValue(this);
+                }
+                NodeData node = new NodeData(xmlName, attrs, obj);
+                yield return node;
+            }
+
+            for (int i = 0; i < _membersProperty.Length; i++)
+            {
+                MemberInfo _member = _membersProperty[i];
+                var xmlName = _member.Name;
+                var attrs = _member.GetCustomAttributes(true);
+                object obj = null;
+                var property = _member as PropertyInfo;
+                if (null != property)
+                {
+                    obj = property.GetValue(this, null);
+                }
+                NodeData node = new NodeData(xmlName, attrs, obj);
+                yield return node;
+            }
+        }
+
+        public IEnumerable GetVariableEnumerator()
+        {
+            Type type = this.GetType();
+
+            var variableArray = type.GetFields();
+            foreach (var i in variableArray)
+            {
+                // Null members are skipped, so positions in the sequence do not match member
+                // positions.
+                if (i.GetValue(this) != null)
+                {
+                    yield return i.GetValue(this);
+                }
+            }
+
+            var Propertys = type.GetProperties();
+            foreach (var i in Propertys)
+            {
+                if (i.GetValue(this, null) != null)
+                {
+                    yield return i.GetValue(this, null);
+                }
+            }
+        }
+
+
+        public object OnInitEnd(object obj)
+        {
+            return null;
+        }
+
+        public object OnInitEndAll()
+        {
+            return null;
+        }
+
+        public void CollectSerializeInfoAll()
+        {
+        }
+
+        public TemplateData GetAttributeByType(string typeName)
+        {
+            // The first matching entry in dictionary enumeration order wins. The default
+            // TemplateData is returned when nothing matches. allNumberfields must be non-null.
+            foreach (var pair in allNumberfields)
+            {
+                if (typeName == pair.Value.typeName)
+                {
+                    return pair.Value;
+                }
+            }
+            return default(TemplateData);
+        }
+
+        public TemplateData GetAttributeByName(string name)
+        {
+            // An unknown name gives the default value instead of throwing.
+            if (allNumberfields.ContainsKey(name))
+            {
+                return allNumberfields[name];
+            }
+            return default(TemplateData);
+        }
+
+
+    }
+
+
+
+}

@@ -1,0 +1,12 @@
+namespace MapEditor
+{
+	using System.Xml.Serialization;
+	using UnityEngine;
+	
+	public class DictionarySerial
+	{
+		public DictionarySerial()
+		{
+		}
+	}
+}

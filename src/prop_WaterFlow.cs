@@ -1,0 +1,12 @@
+using System.Timers;
+using Behaviac.Design;
+using Behaviac.Design.Attributes;
+using UnityEngine;
+using Dbg = FastDebug.FastDebug;
+
+/// <summary>
+/// Untyped callback: arguments and result are boxed objects, so callers must cast.
+/// </summary>
+public delegate object MyDelegate(params object[] args);
+
+public delegate void MyVoidDelegate(params object[] args);
