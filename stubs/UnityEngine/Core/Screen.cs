@@ -1,0 +1,9 @@
+// Stand-in for Unity's Screen: the window size, settable by the host and tests (default 1280x720).
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width { get; set; } = 1280;
+        public static int height { get; set; } = 720;
+    }
+}
