@@ -122,11 +122,12 @@ namespace UnityEngine
         {
             if (componentType == typeof(Transform))
                 return null;
-            if (componentType == typeof(RectTransform) || componentType.IsSubclassOf(typeof(RectTransform)))
+            if (componentType.IsSubclassOf(typeof(Transform)))
             {
-                if (m_Transform is RectTransform)
+                // A RectTransform takes the place of the plain Transform, as in Unity.
+                if (componentType.IsInstanceOfType(m_Transform))
                     return m_Transform;
-                return ReplaceTransform((RectTransform)Activator.CreateInstance(componentType, true));
+                return ReplaceTransform((Transform)Activator.CreateInstance(componentType, true));
             }
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
@@ -142,7 +143,7 @@ namespace UnityEngine
             return c;
         }
 
-        private Transform ReplaceTransform(RectTransform rt)
+        private Transform ReplaceTransform(Transform rt)
         {
             Transform old = m_Transform;
             rt.m_GameObject = this;

@@ -65,7 +65,7 @@ namespace UnityEngine
             dst.m_ActiveSelf = src.m_ActiveSelf;
             dst.layer = src.layer;
             dst.tag = src.tag;
-            if (src.transform is RectTransform)
+            if (src.transform.GetType() != typeof(Transform))
                 dst.AddComponent(src.transform.GetType());
             map[src.transform] = dst.transform;
             foreach (Component c in src.m_Components)
