@@ -74,3 +74,18 @@ namespace UnityEngine
         }
     }
 }
+
+namespace UnityEngine.Serialization
+{
+    // Stand-in for Unity's FormerlySerializedAs: names a field's former name for old serialized data.
+    [System.AttributeUsage(System.AttributeTargets.Field, AllowMultiple = true)]
+    public sealed class FormerlySerializedAsAttribute : System.Attribute
+    {
+        public FormerlySerializedAsAttribute(string oldName)
+        {
+            this.oldName = oldName;
+        }
+
+        public string oldName { get; private set; }
+    }
+}

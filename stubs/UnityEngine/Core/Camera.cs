@@ -172,3 +172,23 @@ namespace UnityEngine
         }
     }
 }
+
+namespace UnityEngine
+{
+    // Unity 4's .camera shortcut: the first Camera on the object.
+    public partial class Component
+    {
+        public Camera camera
+        {
+            get { return GetComponent<Camera>(); }
+        }
+    }
+
+    public sealed partial class GameObject
+    {
+        public Camera camera
+        {
+            get { return GetComponent<Camera>(); }
+        }
+    }
+}
