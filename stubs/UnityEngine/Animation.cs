@@ -1,0 +1,416 @@
+// Stand-in for Unity's legacy Animation: its clips as named states, what plays and queues, and their advancing times (no pose evaluation).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum PlayMode
+    {
+        StopSameLayer = 0,
+        StopAll = 4
+    }
+
+    public enum QueueMode
+    {
+        CompleteOthers = 0,
+        PlayNow = 2
+    }
+
+    public enum AnimationBlendMode
+    {
+        Blend = 0,
+        Additive = 1
+    }
+
+    public enum AnimationCullingType
+    {
+        AlwaysAnimate = 0,
+        BasedOnRenderers = 1
+    }
+
+    /// <summary>Stand-in for Unity's AnimationClip: a named clip with its length and wrap mode.</summary>
+    public sealed class AnimationClip : Object
+    {
+        public AnimationClip()
+        {
+            name = "";
+        }
+
+        public float length { get; set; }
+
+        public float frameRate { get; set; } = 30f;
+
+        public WrapMode wrapMode { get; set; }
+
+        public bool legacy { get; set; } = true;
+    }
+
+    /// <summary>Stand-in for Unity's AnimationState: one clip's playback inside an Animation.</summary>
+    public sealed class AnimationState
+    {
+        internal Animation m_owner;
+        internal bool m_enabled;
+
+        public string name { get; set; }
+
+        public AnimationClip clip { get; internal set; }
+
+        public float time { get; set; }
+
+        public float speed { get; set; } = 1f;
+
+        public float weight { get; set; }
+
+        public int layer { get; set; }
+
+        public AnimationBlendMode blendMode { get; set; }
+
+        public WrapMode wrapMode { get; set; }
+
+        public float length
+        {
+            get { return clip != null ? clip.length : 0f; }
+        }
+
+        public float normalizedTime
+        {
+            get { return length > 0f ? time / length : 0f; }
+            set { time = value * length; }
+        }
+
+        public bool enabled
+        {
+            get { return m_enabled; }
+            set { m_enabled = value; }
+        }
+
+        /// <summary>The wrap mode in force: the state's own, else the Animation's, else the clip's.</summary>
+        internal WrapMode EffectiveWrap()
+        {
+            if (wrapMode != WrapMode.Default)
+            {
+                return wrapMode;
+            }
+            if (m_owner != null && m_owner.wrapMode != WrapMode.Default)
+            {
+                return m_owner.wrapMode;
+            }
+            return clip != null ? clip.wrapMode : WrapMode.Default;
+        }
+    }
+
+    public sealed class Animation : Behaviour, IEnumerable
+    {
+        readonly List<AnimationState> m_states = new List<AnimationState>();
+        readonly List<string> m_queue = new List<string>();
+        AnimationClip m_clip;
+
+        public AnimationClip clip
+        {
+            get { return m_clip; }
+            set
+            {
+                m_clip = value;
+                if (value != null && this[value.name] == null)
+                {
+                    AddClip(value, value.name);
+                }
+            }
+        }
+
+        public WrapMode wrapMode { get; set; }
+
+        public bool playAutomatically { get; set; } = true;
+
+        public bool animatePhysics { get; set; }
+
+        public AnimationCullingType cullingType { get; set; }
+
+        public AnimationState this[string name]
+        {
+            get
+            {
+                foreach (AnimationState state in m_states)
+                {
+                    if (state.name == name)
+                    {
+                        return state;
+                    }
+                }
+                return null;
+            }
+        }
+
+        /// <summary>True while any state plays.</summary>
+        public bool isPlaying
+        {
+            get
+            {
+                foreach (AnimationState state in m_states)
+                {
+                    if (state.m_enabled)
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return new List<AnimationState>(m_states).GetEnumerator();
+        }
+
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            AnimationState state = this[newName];
+            if (state == null)
+            {
+                state = new AnimationState { name = newName, m_owner = this };
+                m_states.Add(state);
+            }
+            state.clip = clip;
+            if (m_clip == null)
+            {
+                m_clip = clip;
+            }
+        }
+
+        public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame)
+        {
+            AddClip(clip, newName);
+        }
+
+        public void RemoveClip(string clipName)
+        {
+            m_states.RemoveAll(s => s.name == clipName);
+        }
+
+        public void RemoveClip(AnimationClip clip)
+        {
+            m_states.RemoveAll(s => s.clip == clip);
+        }
+
+        public AnimationClip GetClip(string name)
+        {
+            AnimationState state = this[name];
+            return state != null ? state.clip : null;
+        }
+
+        public int GetClipCount()
+        {
+            return m_states.Count;
+        }
+
+        public bool IsPlaying(string name)
+        {
+            AnimationState state = this[name];
+            return state != null && state.m_enabled;
+        }
+
+        public bool Play()
+        {
+            return m_clip != null && Play(m_clip.name, PlayMode.StopSameLayer);
+        }
+
+        public bool Play(PlayMode mode)
+        {
+            return m_clip != null && Play(m_clip.name, mode);
+        }
+
+        public bool Play(string animation)
+        {
+            return Play(animation, PlayMode.StopSameLayer);
+        }
+
+        /// <summary>Starts the named state at full weight and stops the others (of its layer, or all); a state already playing goes on.</summary>
+        public bool Play(string animation, PlayMode mode)
+        {
+            AnimationState target = this[animation];
+            if (target == null)
+            {
+                return false;
+            }
+            foreach (AnimationState state in m_states)
+            {
+                if (state != target && (mode == PlayMode.StopAll || state.layer == target.layer))
+                {
+                    StopState(state);
+                }
+            }
+            target.m_enabled = true;
+            target.weight = 1f;
+            return true;
+        }
+
+        public void CrossFade(string animation)
+        {
+            Play(animation, PlayMode.StopSameLayer);
+        }
+
+        public void CrossFade(string animation, float fadeLength)
+        {
+            Play(animation, PlayMode.StopSameLayer);
+        }
+
+        public void CrossFade(string animation, float fadeLength, PlayMode mode)
+        {
+            Play(animation, mode);
+        }
+
+        public void Blend(string animation)
+        {
+            Blend(animation, 1f);
+        }
+
+        public void Blend(string animation, float targetWeight)
+        {
+            AnimationState state = this[animation];
+            if (state != null)
+            {
+                state.m_enabled = true;
+                state.weight = targetWeight;
+            }
+        }
+
+        public AnimationState PlayQueued(string animation)
+        {
+            return PlayQueued(animation, QueueMode.CompleteOthers);
+        }
+
+        public AnimationState PlayQueued(string animation, QueueMode queue)
+        {
+            return PlayQueued(animation, queue, PlayMode.StopSameLayer);
+        }
+
+        /// <summary>PlayNow starts the state at once from its beginning; CompleteOthers starts it when nothing else plays.</summary>
+        public AnimationState PlayQueued(string animation, QueueMode queue, PlayMode mode)
+        {
+            AnimationState state = this[animation];
+            if (state == null)
+            {
+                return null;
+            }
+            if (queue == QueueMode.PlayNow || !isPlaying)
+            {
+                state.time = 0f;
+                Play(animation, mode);
+            }
+            else
+            {
+                m_queue.Add(animation);
+            }
+            return state;
+        }
+
+        public AnimationState CrossFadeQueued(string animation)
+        {
+            return PlayQueued(animation, QueueMode.CompleteOthers);
+        }
+
+        public AnimationState CrossFadeQueued(string animation, float fadeLength)
+        {
+            return PlayQueued(animation, QueueMode.CompleteOthers);
+        }
+
+        public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue)
+        {
+            return PlayQueued(animation, queue);
+        }
+
+        public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue, PlayMode mode)
+        {
+            return PlayQueued(animation, queue, mode);
+        }
+
+        static void StopState(AnimationState state)
+        {
+            state.m_enabled = false;
+            state.time = 0f;
+            state.weight = 0f;
+        }
+
+        /// <summary>Stops every state, rewinds them and drops the queue.</summary>
+        public void Stop()
+        {
+            foreach (AnimationState state in m_states)
+            {
+                StopState(state);
+            }
+            m_queue.Clear();
+        }
+
+        public void Stop(string name)
+        {
+            AnimationState state = this[name];
+            if (state != null)
+            {
+                StopState(state);
+            }
+        }
+
+        public void Rewind()
+        {
+            foreach (AnimationState state in m_states)
+            {
+                state.time = 0f;
+            }
+        }
+
+        public void Rewind(string name)
+        {
+            AnimationState state = this[name];
+            if (state != null)
+            {
+                state.time = 0f;
+            }
+        }
+
+        /// <summary>Poses are not evaluated without drawing; the states' times are what a sample would use.</summary>
+        public void Sample()
+        {
+        }
+
+        /// <summary>
+        /// Moves the playing states on by deltaTime times their speed; a state that wraps Once ends (rewound) at its
+        /// end, ClampForever holds there, and when nothing plays any more the next queued state starts.
+        /// </summary>
+        internal void Advance(float deltaTime)
+        {
+            foreach (AnimationState state in m_states)
+            {
+                if (!state.m_enabled)
+                {
+                    continue;
+                }
+                state.time += deltaTime * state.speed;
+                WrapMode wrap = state.EffectiveWrap();
+                bool ended = state.speed >= 0f ? state.time >= state.length : state.time <= 0f;
+                if (!ended)
+                {
+                    continue;
+                }
+                if (wrap == WrapMode.ClampForever)
+                {
+                    state.time = Mathf.Clamp(state.time, 0f, state.length);
+                }
+                else if (wrap != WrapMode.Loop && wrap != WrapMode.PingPong)
+                {
+                    StopState(state);
+                }
+            }
+            while (m_queue.Count > 0 && !isPlaying)
+            {
+                string next = m_queue[0];
+                m_queue.RemoveAt(0);
+                AnimationState state = this[next];
+                if (state != null)
+                {
+                    state.time = 0f;
+                    Play(next);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,37 @@
+// Stand-in for Unity's scene render settings (fog, ambient light, skybox) and quality settings: values kept as set.
+namespace UnityEngine
+{
+    public enum FogMode
+    {
+        Linear = 1,
+        Exponential = 2,
+        ExponentialSquared = 3
+    }
+
+    public sealed class RenderSettings : Object
+    {
+        public static bool fog { get; set; }
+        public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
+        public static Color fogColor { get; set; } = new Color(0.5f, 0.5f, 0.5f, 1f);
+        public static float fogDensity { get; set; } = 0.01f;
+        public static float fogStartDistance { get; set; }
+        public static float fogEndDistance { get; set; } = 300f;
+        public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1f);
+        public static float ambientIntensity { get; set; } = 1f;
+        public static Material skybox { get; set; }
+        public static float haloStrength { get; set; } = 0.5f;
+        public static float flareStrength { get; set; } = 1f;
+    }
+
+    public sealed class QualitySettings : Object
+    {
+        public static float shadowDistance { get; set; } = 150f;
+        public static int shadowCascades { get; set; } = 4;
+        public static int pixelLightCount { get; set; } = 4;
+        public static int antiAliasing { get; set; }
+        public static int vSyncCount { get; set; } = 1;
+        public static float lodBias { get; set; } = 1f;
+        public static int maximumLODLevel { get; set; }
+        public static int masterTextureLimit { get; set; }
+    }
+}
