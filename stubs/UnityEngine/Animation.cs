@@ -99,11 +99,31 @@ namespace UnityEngine
         }
     }
 
-    public sealed class Animation : Behaviour, IEnumerable
+    public sealed class Animation : Behaviour, IEnumerable, IFrameAdvanced
     {
         readonly List<AnimationState> m_states = new List<AnimationState>();
         readonly List<string> m_queue = new List<string>();
         AnimationClip m_clip;
+        [System.NonSerialized] bool m_wasActive;
+
+        public Animation()
+        {
+            FrameComponents.Register(this);
+        }
+
+        /// <summary>Entering the scene (or being activated) plays the default clip when playAutomatically.</summary>
+        void IFrameAdvanced.AdvanceFrame(float deltaTime, bool activeAndEnabled)
+        {
+            if (activeAndEnabled && !m_wasActive && playAutomatically && m_clip != null)
+            {
+                Play();
+            }
+            m_wasActive = activeAndEnabled;
+            if (activeAndEnabled)
+            {
+                Advance(deltaTime);
+            }
+        }
 
         public AnimationClip clip
         {

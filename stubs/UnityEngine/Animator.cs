@@ -93,7 +93,7 @@ namespace UnityEngine
         CullCompletely = 2
     }
 
-    public class Animator : Behaviour
+    public class Animator : Behaviour, IFrameAdvanced
     {
         class LayerState
         {
@@ -111,6 +111,19 @@ namespace UnityEngine
         readonly Dictionary<string, AnimationClip> m_stateClips = new Dictionary<string, AnimationClip>();
 
         public float speed { get; set; } = 1f;
+
+        public Animator()
+        {
+            FrameComponents.Register(this);
+        }
+
+        void IFrameAdvanced.AdvanceFrame(float deltaTime, bool activeAndEnabled)
+        {
+            if (activeAndEnabled)
+            {
+                Update(deltaTime);
+            }
+        }
         public bool applyRootMotion { get; set; }
         public AnimatorCullingMode cullingMode { get; set; }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }

@@ -46,12 +46,18 @@ namespace UnityEngine
         }
     }
 
-    public sealed class AudioSource : Behaviour
+    public sealed class AudioSource : Behaviour, IFrameAdvanced
     {
         bool m_playing;
         bool m_paused;
         float m_delay;
         float m_oneShotLeft;
+        [System.NonSerialized] bool m_wasActive;
+
+        public AudioSource()
+        {
+            FrameComponents.Register(this);
+        }
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
@@ -129,6 +135,24 @@ namespace UnityEngine
         public void UnPause()
         {
             m_paused = false;
+        }
+
+        /// <summary>Entering the scene (or being activated) plays the clip when playOnAwake; deactivation stops it.</summary>
+        void IFrameAdvanced.AdvanceFrame(float deltaTime, bool activeAndEnabled)
+        {
+            if (activeAndEnabled && !m_wasActive && playOnAwake && clip != null)
+            {
+                Play();
+            }
+            else if (!activeAndEnabled && m_wasActive)
+            {
+                Stop();
+            }
+            m_wasActive = activeAndEnabled;
+            if (activeAndEnabled)
+            {
+                Advance(deltaTime);
+            }
         }
 
         /// <summary>Moves playback on by deltaTime (scaled by pitch); a clip that does not loop stops at its end.</summary>

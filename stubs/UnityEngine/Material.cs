@@ -8,9 +8,15 @@ namespace UnityEngine
         Dictionary<string, object> m_props = new Dictionary<string, object>();
         Dictionary<string, Vector2> m_offsets = new Dictionary<string, Vector2>();
         Dictionary<string, Vector2> m_scales = new Dictionary<string, Vector2>();
-        HashSet<string> m_keywords = new HashSet<string>();
+        List<string> m_keywords = new List<string>();
         Shader m_shader;
         int m_renderQueue = -1;
+
+        // A blank material as a placeholder asset is made: no shader, no properties.
+        Material()
+        {
+            name = "";
+        }
 
         public Material(Shader shader)
         {
@@ -71,8 +77,8 @@ namespace UnityEngine
 
         public string[] shaderKeywords
         {
-            get { return new List<string>(m_keywords).ToArray(); }
-            set { m_keywords = new HashSet<string>(value ?? new string[0]); }
+            get { return m_keywords.ToArray(); }
+            set { m_keywords = new List<string>(value ?? new string[0]); }
         }
 
         public int passCount
@@ -194,7 +200,15 @@ namespace UnityEngine
             return m_scales.TryGetValue(propertyName, out v) ? v : new Vector2(1f, 1f);
         }
 
-        public void EnableKeyword(string keyword) { m_keywords.Add(keyword); }
+        public void EnableKeyword(string keyword)
+        {
+            if (!m_keywords.Contains(keyword))
+            {
+                m_keywords.Add(keyword);
+            }
+        }
+
+
         public void DisableKeyword(string keyword) { m_keywords.Remove(keyword); }
         public bool IsKeywordEnabled(string keyword) { return m_keywords.Contains(keyword); }
 
@@ -208,7 +222,7 @@ namespace UnityEngine
             m_props = new Dictionary<string, object>(mat.m_props);
             m_offsets = new Dictionary<string, Vector2>(mat.m_offsets);
             m_scales = new Dictionary<string, Vector2>(mat.m_scales);
-            m_keywords = new HashSet<string>(mat.m_keywords);
+            m_keywords = new List<string>(mat.m_keywords);
         }
 
         /// <summary>Nothing is drawn, so a pass is always ready.</summary>

@@ -330,7 +330,8 @@ namespace UnityEngine
     public sealed class MeshFilter : Component
     {
         Mesh m_mesh;
-        bool m_ownsInstance;
+        // A copied filter shares the original's mesh until it makes its own.
+        [System.NonSerialized] bool m_ownsInstance;
 
         public Mesh sharedMesh
         {

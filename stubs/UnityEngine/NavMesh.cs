@@ -58,11 +58,24 @@ namespace UnityEngine
         }
     }
 
-    public sealed class NavMeshAgent : Behaviour
+    public sealed class NavMeshAgent : Behaviour, IFrameAdvanced
     {
         Vector3 m_destination;
         bool m_hasPath;
         bool m_stopped;
+
+        public NavMeshAgent()
+        {
+            FrameComponents.Register(this);
+        }
+
+        void IFrameAdvanced.AdvanceFrame(float deltaTime, bool activeAndEnabled)
+        {
+            if (activeAndEnabled)
+            {
+                Advance(deltaTime);
+            }
+        }
 
         public float speed { get; set; } = 3.5f;
         public float angularSpeed { get; set; } = 120f;

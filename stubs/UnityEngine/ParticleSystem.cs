@@ -9,7 +9,7 @@ namespace UnityEngine
         World = 1
     }
 
-    public sealed class ParticleSystem : Component
+    public sealed class ParticleSystem : Component, IFrameAdvanced
     {
         public struct Particle
         {
@@ -31,6 +31,12 @@ namespace UnityEngine
         float m_time;
         float m_elapsed;
         float m_emitDebt;
+        [System.NonSerialized] bool m_wasActive;
+
+        public ParticleSystem()
+        {
+            FrameComponents.Register(this);
+        }
 
         public float duration { get; set; } = 5f;
         public bool loop { get; set; } = true;
@@ -51,7 +57,11 @@ namespace UnityEngine
 
         public bool isPlaying
         {
-            get { return m_playing && !m_paused; }
+            get
+            {
+                CheckActivation();
+                return m_playing && !m_paused;
+            }
         }
 
         public bool isPaused
@@ -85,8 +95,43 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// On entering the scene active (or being activated) a system that plays on awake starts; on being deactivated
+        /// it stops and drops its particles.
+        /// </summary>
+        void CheckActivation()
+        {
+            GameObject go = m_GameObject;
+            bool active = go != null && !m_Destroyed && go.activeInHierarchy;
+            if (active && !m_wasActive && playOnAwake)
+            {
+                m_wasActive = true;
+                PlaySelf();
+            }
+            else if (!active && m_wasActive)
+            {
+                m_playing = false;
+                m_paused = false;
+                m_emitting = false;
+                m_time = 0f;
+                m_elapsed = 0f;
+                m_particles.Clear();
+            }
+            m_wasActive = active;
+        }
+
+        void IFrameAdvanced.AdvanceFrame(float deltaTime, bool activeAndEnabled)
+        {
+            CheckActivation();
+            if (activeAndEnabled)
+            {
+                Advance(deltaTime);
+            }
+        }
+
         List<ParticleSystem> WithChildren(bool withChildren)
         {
+            CheckActivation();
             List<ParticleSystem> all = new List<ParticleSystem> { this };
             if (withChildren)
             {
@@ -94,6 +139,7 @@ namespace UnityEngine
                 {
                     if (ps != this)
                     {
+                        ps.CheckActivation();
                         all.Add(ps);
                     }
                 }

@@ -7,7 +7,8 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material[] m_materials = new Material[0];
-        readonly HashSet<Material> m_instances = new HashSet<Material>();
+        // The materials this renderer made or was given as its own; a copy of the renderer owns none of them yet.
+        [System.NonSerialized] HashSet<Material> m_instances;
         bool m_enabled = true;
 
         public bool enabled
@@ -85,7 +86,7 @@ namespace UnityEngine
                 sharedMaterial = value;
                 if (value != null)
                 {
-                    m_instances.Add(value);
+                    Instances().Add(value);
                 }
             }
         }
@@ -108,21 +109,30 @@ namespace UnityEngine
                 {
                     if (mat != null)
                     {
-                        m_instances.Add(mat);
+                        Instances().Add(mat);
                     }
                 }
             }
         }
 
+        HashSet<Material> Instances()
+        {
+            if (m_instances == null)
+            {
+                m_instances = new HashSet<Material>();
+            }
+            return m_instances;
+        }
+
         Material OwnInstance(Material mat)
         {
-            if (mat == null || m_instances.Contains(mat))
+            if (mat == null || Instances().Contains(mat))
             {
                 return mat;
             }
             Material copy = new Material(mat);
             copy.name = mat.name + " (Instance)";
-            m_instances.Add(copy);
+            Instances().Add(copy);
             return copy;
         }
 

@@ -11,7 +11,11 @@ namespace UnityEngine
         static readonly Dictionary<string, object> s_globals = new Dictionary<string, object>();
         static readonly HashSet<string> s_globalKeywords = new HashSet<string>();
 
-        public Shader(string shaderName)
+        Shader()
+        {
+        }
+
+        Shader(string shaderName)
         {
             name = shaderName;
         }
