@@ -1,4 +1,4 @@
-// Stand-in for Unity's scene render settings (fog, ambient light, skybox) and quality settings: values kept as set.
+// Stand-in for Unity's RenderSettings: the scene's fog, ambient light and skybox, kept as set.
 namespace UnityEngine
 {
     public enum FogMode
@@ -21,17 +21,5 @@ namespace UnityEngine
         public static Material skybox { get; set; }
         public static float haloStrength { get; set; } = 0.5f;
         public static float flareStrength { get; set; } = 1f;
-    }
-
-    public sealed class QualitySettings : Object
-    {
-        public static float shadowDistance { get; set; } = 150f;
-        public static int shadowCascades { get; set; } = 4;
-        public static int pixelLightCount { get; set; } = 4;
-        public static int antiAliasing { get; set; }
-        public static int vSyncCount { get; set; } = 1;
-        public static float lodBias { get; set; } = 1f;
-        public static int maximumLODLevel { get; set; }
-        public static int masterTextureLimit { get; set; }
     }
 }
