@@ -135,36 +135,38 @@ namespace UnityEngine
             {
                 angle -= 360f;
             }
-            return angle;
+            return angle + 0f;
         }
 
         static Vector3 ToEuler(Quaternion q)
         {
-            float xx = q.x * q.x, yy = q.y * q.y, zz = q.z * q.z;
-            float xy = q.x * q.y, xz = q.x * q.z, yz = q.y * q.z;
-            float wx = q.w * q.x, wy = q.w * q.y, wz = q.w * q.z;
-            float m00 = 1f - 2f * (yy + zz);
-            float m02 = 2f * (xz + wy);
-            float m10 = 2f * (xy + wz);
-            float m11 = 1f - 2f * (xx + zz);
-            float m12 = 2f * (yz - wx);
-            float m20 = 2f * (xz - wy);
-            float m22 = 1f - 2f * (xx + yy);
-            float sx = Mathf.Clamp(-m12, -1f, 1f);
-            float ex = (float)Math.Asin(sx);
-            float ey;
-            float ez;
-            if (Math.Abs(sx) < 0.99999f)
+            // the rotation matrix of q (in double, so angles near the poles stay exact), then Z, X, Y angles from it
+            double x = q.x, y = q.y, z = q.z, w = q.w;
+            double norm = x * x + y * y + z * z + w * w;
+            double s = norm > 0.0 ? 2.0 / norm : 0.0;
+            double m00 = 1.0 - s * (y * y + z * z);
+            double m02 = s * (x * z + w * y);
+            double m10 = s * (x * y + w * z);
+            double m11 = 1.0 - s * (x * x + z * z);
+            double m12 = s * (y * z - w * x);
+            double m20 = s * (x * z - w * y);
+            double m22 = 1.0 - s * (x * x + y * y);
+            double sx = Math.Max(-1.0, Math.Min(1.0, -m12));
+            double ex = Math.Asin(sx);
+            double ey;
+            double ez;
+            if (Math.Abs(sx) < 0.9999999)
             {
-                ey = (float)Math.Atan2(m02, m22);
-                ez = (float)Math.Atan2(m10, m11);
+                ey = Math.Atan2(m02, m22);
+                ez = Math.Atan2(m10, m11);
             }
             else
             {
-                ey = (float)Math.Atan2(-m20, m00);
-                ez = 0f;
+                ey = Math.Atan2(-m20, m00);
+                ez = 0.0;
             }
-            return new Vector3(NormalizeAngle(ex * Mathf.Rad2Deg), NormalizeAngle(ey * Mathf.Rad2Deg), NormalizeAngle(ez * Mathf.Rad2Deg));
+            const double toDeg = 180.0 / Math.PI;
+            return new Vector3(NormalizeAngle((float)(ex * toDeg)), NormalizeAngle((float)(ey * toDeg)), NormalizeAngle((float)(ez * toDeg)));
         }
 
         public static Quaternion LookRotation(Vector3 forward)
