@@ -55,6 +55,12 @@ namespace UnityEngine
         public float width { get { return m_Width; } set { m_Width = value; } }
         public float height { get { return m_Height; } set { m_Height = value; } }
 
+        // Unity 4's older names for the edges
+        public float left { get { return m_XMin; } }
+        public float right { get { return m_XMin + m_Width; } }
+        public float top { get { return m_YMin; } }
+        public float bottom { get { return m_YMin + m_Height; } }
+
         public Vector2 position
         {
             get { return new Vector2(m_XMin, m_YMin); }

@@ -3,5 +3,6 @@ namespace UnityEngine
 {
     public class Joint : Component
     {
+        public Vector3 connectedAnchor { get; set; }
     }
 }
