@@ -73,6 +73,7 @@ namespace UnityEngine
             }
             RunInvokes();
             ResumeCoroutines(Coroutine.Wait.Frame);
+            FrameComponents.Advance(Time.deltaTime);
             foreach (MonoBehaviour b in s_Behaviours.ToArray())
             {
                 if (b.m_Messages.LateUpdate != null && Runs(b))
@@ -96,6 +97,7 @@ namespace UnityEngine
             s_Coroutines.Clear();
             s_Invokes.Clear();
             s_PendingDestroys.Clear();
+            FrameComponents.Reset();
             InFixedUpdate = false;
             Time.Reset();
             Input.Reset();
