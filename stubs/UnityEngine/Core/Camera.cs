@@ -57,12 +57,17 @@ namespace UnityEngine
             }
         }
 
+        // Rendering into a texture makes the texture the camera's "screen".
+        public RenderTexture targetTexture { get; set; }
+
         public Rect pixelRect
         {
             get
             {
                 Rect r = rect;
-                return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height);
+                float w = targetTexture != null ? targetTexture.width : Screen.width;
+                float h = targetTexture != null ? targetTexture.height : Screen.height;
+                return new Rect(r.x * w, r.y * h, r.width * w, r.height * h);
             }
         }
 
@@ -101,15 +106,17 @@ namespace UnityEngine
             backgroundColor = other.backgroundColor;
             rect = other.rect;
             m_Aspect = other.m_Aspect;
-            CopyTargetFrom(other);
+            targetTexture = other.targetTexture;
             transform.position = other.transform.position;
             transform.rotation = other.transform.rotation;
             gameObject.layer = other.gameObject.layer;
         }
 
-        partial void CopyTargetFrom(Camera other);
-
         public void Render()
+        {
+        }
+
+        public void RenderWithShader(Shader shader, string replacementTag)
         {
         }
 
