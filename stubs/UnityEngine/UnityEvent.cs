@@ -14,21 +14,31 @@ namespace UnityEngine.Events
 
     public class UnityEvent : UnityEventBase
     {
-        readonly List<UnityAction> m_listeners = new List<UnityAction>();
+        // Listeners added at run time; a copy of the object (Instantiate) starts without them, as in the engine.
+        [System.NonSerialized] List<UnityAction> m_listeners;
+
+        List<UnityAction> Listeners()
+        {
+            if (m_listeners == null)
+            {
+                m_listeners = new List<UnityAction>();
+            }
+            return m_listeners;
+        }
 
         public void AddListener(UnityAction call)
         {
-            m_listeners.Add(call);
+            Listeners().Add(call);
         }
 
         public void RemoveListener(UnityAction call)
         {
-            m_listeners.Remove(call);
+            Listeners().Remove(call);
         }
 
         public void RemoveAllListeners()
         {
-            m_listeners.Clear();
+            Listeners().Clear();
         }
 
         public override int GetPersistentEventCount()
@@ -39,7 +49,7 @@ namespace UnityEngine.Events
         /// <summary>Calls the listeners as they were at the call, in the order added.</summary>
         public void Invoke()
         {
-            foreach (UnityAction call in m_listeners.ToArray())
+            foreach (UnityAction call in Listeners().ToArray())
             {
                 call();
             }
@@ -48,21 +58,31 @@ namespace UnityEngine.Events
 
     public abstract class UnityEvent<T0> : UnityEventBase
     {
-        readonly List<UnityAction<T0>> m_listeners = new List<UnityAction<T0>>();
+        // Listeners added at run time; a copy of the object (Instantiate) starts without them, as in the engine.
+        [System.NonSerialized] List<UnityAction<T0>> m_listeners;
+
+        List<UnityAction<T0>> Listeners()
+        {
+            if (m_listeners == null)
+            {
+                m_listeners = new List<UnityAction<T0>>();
+            }
+            return m_listeners;
+        }
 
         public void AddListener(UnityAction<T0> call)
         {
-            m_listeners.Add(call);
+            Listeners().Add(call);
         }
 
         public void RemoveListener(UnityAction<T0> call)
         {
-            m_listeners.Remove(call);
+            Listeners().Remove(call);
         }
 
         public void RemoveAllListeners()
         {
-            m_listeners.Clear();
+            Listeners().Clear();
         }
 
         public override int GetPersistentEventCount()
@@ -72,7 +92,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
-            foreach (UnityAction<T0> call in m_listeners.ToArray())
+            foreach (UnityAction<T0> call in Listeners().ToArray())
             {
                 call(arg0);
             }
@@ -81,21 +101,31 @@ namespace UnityEngine.Events
 
     public abstract class UnityEvent<T0, T1> : UnityEventBase
     {
-        readonly List<UnityAction<T0, T1>> m_listeners = new List<UnityAction<T0, T1>>();
+        // Listeners added at run time; a copy of the object (Instantiate) starts without them, as in the engine.
+        [System.NonSerialized] List<UnityAction<T0, T1>> m_listeners;
+
+        List<UnityAction<T0, T1>> Listeners()
+        {
+            if (m_listeners == null)
+            {
+                m_listeners = new List<UnityAction<T0, T1>>();
+            }
+            return m_listeners;
+        }
 
         public void AddListener(UnityAction<T0, T1> call)
         {
-            m_listeners.Add(call);
+            Listeners().Add(call);
         }
 
         public void RemoveListener(UnityAction<T0, T1> call)
         {
-            m_listeners.Remove(call);
+            Listeners().Remove(call);
         }
 
         public void RemoveAllListeners()
         {
-            m_listeners.Clear();
+            Listeners().Clear();
         }
 
         public override int GetPersistentEventCount()
@@ -105,7 +135,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0, T1 arg1)
         {
-            foreach (UnityAction<T0, T1> call in m_listeners.ToArray())
+            foreach (UnityAction<T0, T1> call in Listeners().ToArray())
             {
                 call(arg0, arg1);
             }
