@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using XLua;
+using LuaDLL = XLua.LuaDLL;
 using LuaAPI = XLua.LuaDLL.Lua;
 using RealStatePtr = System.IntPtr;
 using LuaCSFunction = XLua.LuaDLL.lua_CSFunction;

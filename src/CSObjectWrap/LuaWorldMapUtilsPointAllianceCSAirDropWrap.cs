@@ -2,6 +2,7 @@ namespace CSObjectWrap
 {
     using System;
     using XLua;
+    using LuaDLL = XLua.LuaDLL;
 
     public class LuaWorldMapUtilsPointAllianceCSAirDropWrap
     {

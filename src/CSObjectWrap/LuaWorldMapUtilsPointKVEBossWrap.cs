@@ -1,5 +1,6 @@
 using System;
 using XLua;
+using LuaDLL = XLua.LuaDLL;
 using LuaAPI = XLua.LuaDLL.Lua;
 using RealStatePtr = System.IntPtr;
 using LuaCSFunction = XLua.LuaDLL.lua_CSFunction;

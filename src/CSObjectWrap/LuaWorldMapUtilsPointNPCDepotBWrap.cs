@@ -1,5 +1,6 @@
 using System;
 using XLua;
+using LuaDLL = XLua.LuaDLL;
 using LuaAPI = XLua.LuaDLL.Lua;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -2,6 +2,7 @@ namespace CSObjectWrap
 {
     using System;
     using XLua;
+    using LuaDLL = XLua.LuaDLL;
 
     /// <summary>
     /// Binds LuaWorldMapUtils.PointUnknow to Lua so scripts can construct it and read or write its

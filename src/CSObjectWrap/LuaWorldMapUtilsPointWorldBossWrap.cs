@@ -2,6 +2,7 @@ namespace CSObjectWrap
 {
     using System;
     using XLua;
+    using LuaDLL = XLua.LuaDLL;
 
     /// <summary>
     /// Binds LuaWorldMapUtils.PointWorldBoss to Lua with eight readable and writable fields and a

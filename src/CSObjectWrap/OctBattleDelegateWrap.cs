@@ -3,6 +3,7 @@ using RealStatePtr = System.IntPtr;
 using LuaCSFunction = XLua.LuaDLL.lua_CSFunction;
 using System;
 using XLua;
+using LuaDLL = XLua.LuaDLL;
 namespace CSObjectWrap
 {
     public class OctBattleDelegateWrap

@@ -3,6 +3,7 @@ using LuaAPI = XLua.LuaDLL.Lua;
 
 using System;
 using XLua;
+using LuaDLL = XLua.LuaDLL;
 
 namespace CSObjectWrap
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using XLua;
+using LuaDLL = XLua.LuaDLL;
 using RealStatePtr = System.IntPtr;
 namespace CSObjectWrap
 {

@@ -2,6 +2,7 @@ namespace CSObjectWrap
 {
     using System;
     using XLua;
+    using LuaDLL = XLua.LuaDLL;
 
     /// <summary>
     /// Binds the MiniMapIconData record to Lua. For each of its 18 fields there is one getter and

@@ -2,6 +2,7 @@ namespace CSObjectWrap
 {
     using System;
     using XLua;
+    using LuaDLL = XLua.LuaDLL;
     using LuaAPI = XLua.LuaDLL.Lua;
     using RealStatePtr = System.IntPtr;
 

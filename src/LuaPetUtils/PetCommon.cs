@@ -1,5 +1,3 @@
-using LuaFramework;
-using LuaInterface;
 using UnityEngine;
 
 namespace LuaPetUtils

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using XLuaStruct;
 using Random = UnityEngine.Random;
 
+// Repeats the record structs of namespace LuaBattleDispatcherUtils (BattleDispatcher.cs, the fuller copy
+// the wraps build on) and clashes with that namespace: not built.
+#if REPEATED_TYPES
 public class LuaBattleDispatcherUtils
 {
     #region 战场玩家船数据
@@ -114,6 +117,7 @@ public class LuaBattleDispatcherUtils
     }
     #endregion
 }
+#endif
 
 #region 任务玩家地图数据
 namespace XLuaStruct
@@ -261,6 +265,9 @@ namespace XLuaStruct
 #endregion
 
 #region 地图城域数据
+// Repeats MapTerritoryEgde/Data/PointData of XLuaStruct/MapStructs.cs (the fuller copy, structs with
+// their GCOptimize attributes): not built.
+#if REPEATED_TYPES
 namespace XLuaStruct
 {
     /// <summary>
@@ -316,6 +323,7 @@ namespace XLuaStruct
         public List<int> pointList_noAccess;//无权限的海域的位置集合
     }
 }
+#endif
 #endregion
 
 #region XLua.ObjectTranslator的方法

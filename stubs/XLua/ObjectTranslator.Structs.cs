@@ -1,0 +1,130 @@
+// The push/update pairs that XLua generates for value types and that src's ObjectTranslator pieces
+// register but do not hold: Unity's vectors, colour and quaternion go by value as packed struct
+// userdata (like Ray, Bounds and Ray2D in src); the game's records go as boxed copies.
+using System;
+using LuaAPI = XLua.LuaDLL.Lua;
+
+namespace XLua
+{
+    public partial class ObjectTranslator
+    {
+        IntPtr PushStruct(IntPtr L, ref int typeIdField, Type type, uint size)
+        {
+            if (typeIdField == -1)
+            {
+                typeIdField = GetTypeId(L, type);
+            }
+            return LuaAPI.xlua_pushstruct(L, size, typeIdField);
+        }
+
+        IntPtr StructBuffer(IntPtr L, int index, int typeId, Type type)
+        {
+            if (LuaAPI.lua_type(L, index) != LuaTypes.LUA_TUSERDATA)
+            {
+                throw new Exception("try to update a data with lua type:" + LuaAPI.lua_type(L, index));
+            }
+            if (LuaAPI.xlua_gettypeid(L, index) != typeId)
+            {
+                throw new Exception("invalid userdata for " + type);
+            }
+            return LuaAPI.lua_touserdata(L, index);
+        }
+
+        public void PushUnityEngineVector2(IntPtr L, UnityEngine.Vector2 val)
+        {
+            CopyByValue.Pack(PushStruct(L, ref UnityEngineVector2_TypeID, typeof(UnityEngine.Vector2), 8), 0, val);
+        }
+
+        public void UpdateUnityEngineVector2(IntPtr L, int index, UnityEngine.Vector2 val)
+        {
+            CopyByValue.Pack(StructBuffer(L, index, UnityEngineVector2_TypeID, typeof(UnityEngine.Vector2)), 0, val);
+        }
+
+        public void PushUnityEngineVector3(IntPtr L, UnityEngine.Vector3 val)
+        {
+            CopyByValue.Pack(PushStruct(L, ref UnityEngineVector3_TypeID, typeof(UnityEngine.Vector3), 12), 0, val);
+        }
+
+        public void UpdateUnityEngineVector3(IntPtr L, int index, UnityEngine.Vector3 val)
+        {
+            CopyByValue.Pack(StructBuffer(L, index, UnityEngineVector3_TypeID, typeof(UnityEngine.Vector3)), 0, val);
+        }
+
+        public void PushUnityEngineVector4(IntPtr L, UnityEngine.Vector4 val)
+        {
+            CopyByValue.Pack(PushStruct(L, ref UnityEngineVector4_TypeID, typeof(UnityEngine.Vector4), 16), 0, val);
+        }
+
+        public void UpdateUnityEngineVector4(IntPtr L, int index, UnityEngine.Vector4 val)
+        {
+            CopyByValue.Pack(StructBuffer(L, index, UnityEngineVector4_TypeID, typeof(UnityEngine.Vector4)), 0, val);
+        }
+
+        public void PushUnityEngineColor(IntPtr L, UnityEngine.Color val)
+        {
+            CopyByValue.Pack(PushStruct(L, ref UnityEngineColor_TypeID, typeof(UnityEngine.Color), 16), 0, val);
+        }
+
+        public void UpdateUnityEngineColor(IntPtr L, int index, UnityEngine.Color val)
+        {
+            CopyByValue.Pack(StructBuffer(L, index, UnityEngineColor_TypeID, typeof(UnityEngine.Color)), 0, val);
+        }
+
+        public void PushUnityEngineQuaternion(IntPtr L, UnityEngine.Quaternion val)
+        {
+            CopyByValue.Pack(PushStruct(L, ref UnityEngineQuaternion_TypeID, typeof(UnityEngine.Quaternion), 16), 0, val);
+        }
+
+        // The game's records registered with RegisterPushAndGetAndUpdate: a boxed copy per push, so
+        // Lua holds a value, and Update replaces that copy.
+        public void PushLuaBattleDispatcherUtilsLuaTroopRemoveData(IntPtr L, LuaBattleDispatcherUtils.LuaTroopRemoveData val)
+        {
+            PushObject(L, val, typeof(LuaBattleDispatcherUtils.LuaTroopRemoveData));
+        }
+
+        public void UpdateLuaBattleDispatcherUtilsLuaTroopRemoveData(IntPtr L, int index, LuaBattleDispatcherUtils.LuaTroopRemoveData val)
+        {
+            UpdateBoxed(L, index, val);
+        }
+
+        public void PushXLuaStructCoverData(IntPtr L, XLuaStruct.CoverData val)
+        {
+            PushObject(L, val, typeof(XLuaStruct.CoverData));
+        }
+
+        public void UpdateXLuaStructCoverData(IntPtr L, int index, XLuaStruct.CoverData val)
+        {
+            UpdateBoxed(L, index, val);
+        }
+
+        public void PushXLuaStructMapCloudGrid(IntPtr L, XLuaStruct.MapCloudGrid val)
+        {
+            PushObject(L, val, typeof(XLuaStruct.MapCloudGrid));
+        }
+
+        public void UpdateXLuaStructMapCloudGrid(IntPtr L, int index, XLuaStruct.MapCloudGrid val)
+        {
+            UpdateBoxed(L, index, val);
+        }
+
+        public void PushLuaBattleChapterSceneUtilsChapterSceneData(IntPtr L, LuaBattleChapterSceneUtils.ChapterSceneData val)
+        {
+            PushObject(L, val, typeof(LuaBattleChapterSceneUtils.ChapterSceneData));
+        }
+
+        public void UpdateLuaBattleChapterSceneUtilsChapterSceneData(IntPtr L, int index, LuaBattleChapterSceneUtils.ChapterSceneData val)
+        {
+            UpdateBoxed(L, index, val);
+        }
+
+        public void PushXLuaStructMiniMapIcon(IntPtr L, XLuaStruct.MiniMapIcon val)
+        {
+            PushObject(L, val, typeof(XLuaStruct.MiniMapIcon));
+        }
+
+        public void UpdateXLuaStructMiniMapIcon(IntPtr L, int index, XLuaStruct.MiniMapIcon val)
+        {
+            UpdateBoxed(L, index, val);
+        }
+    }
+}
