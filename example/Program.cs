@@ -7,6 +7,13 @@ namespace Example
     {
         public static int Main(string[] args)
         {
+            if (args.Length > 0)
+            {
+                using (XLua.LuaEnv env = new XLua.LuaEnv())
+                {
+                    return LuaRunner.RunLua(env, args[0]);
+                }
+            }
             Console.WriteLine("example: no scene yet");
             return 0;
         }

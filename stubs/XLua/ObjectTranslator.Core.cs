@@ -784,7 +784,7 @@ namespace XLua
             {
                 LuaAPI.lua_pushvalue(L, index);
                 int reference = LuaAPI.luaL_ref(L);
-                bridge = new DelegateBridge(reference, luaEnv);
+                bridge = NewBridge(reference);
                 bridges[key] = bridge;
             }
             try
@@ -794,6 +794,41 @@ namespace XLua
             catch (InvalidCastException)
             {
                 return bridge.BuildReflectionDelegate(type);
+            }
+        }
+
+        static ConstructorInfo generatedBridge;
+        static bool generatedBridgeLooked;
+
+        // The generated XLua.DelegateBridge of src when it is in the build, else a bridge that only
+        // builds delegates by reflection.
+        DelegateBridgeBase NewBridge(int reference)
+        {
+            if (!generatedBridgeLooked)
+            {
+                Type t = typeof(ObjectTranslator).Assembly.GetType("XLua.DelegateBridge");
+                if (t != null)
+                {
+                    generatedBridge = t.GetConstructor(new Type[] { typeof(int), typeof(LuaEnv) });
+                }
+                generatedBridgeLooked = true;
+            }
+            if (generatedBridge != null)
+            {
+                return (DelegateBridgeBase)generatedBridge.Invoke(new object[] { reference, luaEnv });
+            }
+            return new ReflectionBridge(reference, luaEnv);
+        }
+
+        class ReflectionBridge : DelegateBridgeBase
+        {
+            public ReflectionBridge(int reference, LuaEnv luaenv) : base(reference, luaenv)
+            {
+            }
+
+            public override Delegate GetDelegateByType(Type type)
+            {
+                return BuildReflectionDelegate(type);
             }
         }
 

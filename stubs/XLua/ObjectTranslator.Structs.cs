@@ -1,6 +1,6 @@
 // The push/update pairs that XLua generates for value types and that src's ObjectTranslator pieces
-// register but do not hold: Unity's vectors, colour and quaternion go by value as packed struct
-// userdata (like Ray, Bounds and Ray2D in src); the game's records go as boxed copies.
+// register but do not hold for Unity's types: the vectors, colour and quaternion go by value as packed struct
+// userdata (like Ray, Bounds and Ray2D in src).
 using System;
 using LuaAPI = XLua.LuaDLL.Lua;
 
@@ -73,58 +73,6 @@ namespace XLua
         public void PushUnityEngineQuaternion(IntPtr L, UnityEngine.Quaternion val)
         {
             CopyByValue.Pack(PushStruct(L, ref UnityEngineQuaternion_TypeID, typeof(UnityEngine.Quaternion), 16), 0, val);
-        }
-
-        // The game's records registered with RegisterPushAndGetAndUpdate: a boxed copy per push, so
-        // Lua holds a value, and Update replaces that copy.
-        public void PushLuaBattleDispatcherUtilsLuaTroopRemoveData(IntPtr L, LuaBattleDispatcherUtils.LuaTroopRemoveData val)
-        {
-            PushObject(L, val, typeof(LuaBattleDispatcherUtils.LuaTroopRemoveData));
-        }
-
-        public void UpdateLuaBattleDispatcherUtilsLuaTroopRemoveData(IntPtr L, int index, LuaBattleDispatcherUtils.LuaTroopRemoveData val)
-        {
-            UpdateBoxed(L, index, val);
-        }
-
-        public void PushXLuaStructCoverData(IntPtr L, XLuaStruct.CoverData val)
-        {
-            PushObject(L, val, typeof(XLuaStruct.CoverData));
-        }
-
-        public void UpdateXLuaStructCoverData(IntPtr L, int index, XLuaStruct.CoverData val)
-        {
-            UpdateBoxed(L, index, val);
-        }
-
-        public void PushXLuaStructMapCloudGrid(IntPtr L, XLuaStruct.MapCloudGrid val)
-        {
-            PushObject(L, val, typeof(XLuaStruct.MapCloudGrid));
-        }
-
-        public void UpdateXLuaStructMapCloudGrid(IntPtr L, int index, XLuaStruct.MapCloudGrid val)
-        {
-            UpdateBoxed(L, index, val);
-        }
-
-        public void PushLuaBattleChapterSceneUtilsChapterSceneData(IntPtr L, LuaBattleChapterSceneUtils.ChapterSceneData val)
-        {
-            PushObject(L, val, typeof(LuaBattleChapterSceneUtils.ChapterSceneData));
-        }
-
-        public void UpdateLuaBattleChapterSceneUtilsChapterSceneData(IntPtr L, int index, LuaBattleChapterSceneUtils.ChapterSceneData val)
-        {
-            UpdateBoxed(L, index, val);
-        }
-
-        public void PushXLuaStructMiniMapIcon(IntPtr L, XLuaStruct.MiniMapIcon val)
-        {
-            PushObject(L, val, typeof(XLuaStruct.MiniMapIcon));
-        }
-
-        public void UpdateXLuaStructMiniMapIcon(IntPtr L, int index, XLuaStruct.MiniMapIcon val)
-        {
-            UpdateBoxed(L, index, val);
         }
     }
 }
