@@ -3,11 +3,33 @@ using System;
 namespace XLua
 {
     /// <summary>
-    /// The push/update pairs ObjectTranslator.4.cs registers for the game's records: a boxed copy
-    /// per push, so Lua holds a value, and Update replaces that copy.
+    /// What ObjectTranslator.4.cs's initer calls: the register methods, and the push/update pairs
+    /// of the game's records (a boxed copy per push, so Lua holds a value; Update replaces it).
     /// </summary>
     public partial class ObjectTranslator
     {
+        // A typed Get of src becomes the reader GetObject uses for T; the generic Get<T> of the
+        // stand-in is the general conversion already, so it is not registered.
+        public void RegisterCaster<T>(GetFunc<T> caster)
+        {
+            if (caster.Method.IsGenericMethod)
+            {
+                return;
+            }
+            AddCustomCaster(typeof(T), (L, idx, target) =>
+            {
+                T val;
+                caster(L, idx, out val);
+                return val;
+            });
+        }
+
+        public void RegisterPushAndGetAndUpdate<T>(Action<IntPtr, T> push, GetFunc<T> get, Action<IntPtr, int, T> update)
+        {
+            AddCustomPushAndUpdate(typeof(T), (L, o) => push(L, (T)o), (L, idx, o) => update(L, idx, (T)o));
+            RegisterCaster(get);
+        }
+
         public void PushLuaBattleDispatcherUtilsLuaTroopRemoveData(IntPtr L, LuaBattleDispatcherUtils.LuaTroopRemoveData val)
         {
             PushObject(L, val, typeof(LuaBattleDispatcherUtils.LuaTroopRemoveData));

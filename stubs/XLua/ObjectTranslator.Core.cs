@@ -126,25 +126,17 @@ namespace XLua
             delayWrap[type] = loader;
         }
 
-        public void RegisterCaster<T>(GetFunc<T> caster)
+        // RegisterCaster and RegisterPushAndGetAndUpdate are in src/XLua/ObjectTranslator.5.cs, beside
+        // the GetFunc delegate they take (ObjectTranslator.4.cs).
+        internal void AddCustomCaster(Type type, ObjectCast caster)
         {
-            if (caster.Method.IsGenericMethod)
-            {
-                return;
-            }
-            customCasters[typeof(T)] = (L, idx, target) =>
-            {
-                T val;
-                caster(L, idx, out val);
-                return val;
-            };
+            customCasters[type] = caster;
         }
 
-        public void RegisterPushAndGetAndUpdate<T>(Action<IntPtr, T> push, GetFunc<T> get, Action<IntPtr, int, T> update)
+        internal void AddCustomPushAndUpdate(Type type, Action<IntPtr, object> push, Action<IntPtr, int, object> update)
         {
-            customPush[typeof(T)] = (L, o) => push(L, (T)o);
-            customUpdate[typeof(T)] = (L, idx, o) => update(L, idx, (T)o);
-            RegisterCaster(get);
+            customPush[type] = push;
+            customUpdate[type] = update;
         }
 
         // Pushes a C# function as a Lua function. It is wrapped in a Lua function that turns the
