@@ -90,6 +90,7 @@ namespace XLua
             luaEnv = luaenv;
             mainL = L;
             objectCasters = new ObjectCasters(this);
+            RegisterUnityStructs();
             foreach (Type nested in typeof(ObjectTranslator).GetNestedTypes(BindingFlags.NonPublic | BindingFlags.Public))
             {
                 if (nested.Name.StartsWith("IniterAdder", StringComparison.Ordinal))
@@ -177,7 +178,7 @@ namespace XLua
             typeMap[id] = type;
 
             Action<IntPtr> loader;
-            if (delayWrap.TryGetValue(type, out loader))
+            if (delayWrap.TryGetValue(type, out loader) || (loader = FindWrap(type)) != null)
             {
                 delayWrap.Remove(type);
                 int top = LuaAPI.lua_gettop(L);
@@ -185,6 +186,19 @@ namespace XLua
                 LuaAPI.lua_settop(L, top);
             }
             return id;
+        }
+
+        // A generated wrap that XLua_Gen_Initer_Register__ did not hand over (while that file is
+        // not in the build): CSObjectWrap.<full name without dots>Wrap.__Register.
+        static Action<IntPtr> FindWrap(Type type)
+        {
+            if (type.FullName == null)
+            {
+                return null;
+            }
+            Type wrap = typeof(ObjectTranslator).Assembly.GetType("CSObjectWrap." + type.FullName.Replace(".", "").Replace("+", "") + "Wrap");
+            MethodInfo register = wrap == null ? null : wrap.GetMethod("__Register", BindingFlags.Public | BindingFlags.Static, null, new Type[] { typeof(IntPtr) }, null);
+            return register == null ? null : (Action<IntPtr>)Delegate.CreateDelegate(typeof(Action<IntPtr>), register);
         }
 
         public int GetTypeId(IntPtr L, Type type)

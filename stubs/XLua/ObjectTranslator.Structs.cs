@@ -8,6 +8,23 @@ namespace XLua
 {
     public partial class ObjectTranslator
     {
+        // Also registered by ObjectTranslator.4.cs's initer; done here too so the vectors go by value
+        // whether or not that generated file is in the build.
+        void RegisterUnityStructs()
+        {
+            AddCustomPushAndUpdate(typeof(UnityEngine.Vector2), (L, o) => PushUnityEngineVector2(L, (UnityEngine.Vector2)o), (L, i, o) => UpdateUnityEngineVector2(L, i, (UnityEngine.Vector2)o));
+            AddCustomPushAndUpdate(typeof(UnityEngine.Vector3), (L, o) => PushUnityEngineVector3(L, (UnityEngine.Vector3)o), (L, i, o) => UpdateUnityEngineVector3(L, i, (UnityEngine.Vector3)o));
+            AddCustomPushAndUpdate(typeof(UnityEngine.Vector4), (L, o) => PushUnityEngineVector4(L, (UnityEngine.Vector4)o), (L, i, o) => UpdateUnityEngineVector4(L, i, (UnityEngine.Vector4)o));
+            AddCustomPushAndUpdate(typeof(UnityEngine.Color), (L, o) => PushUnityEngineColor(L, (UnityEngine.Color)o), (L, i, o) => UpdateUnityEngineColor(L, i, (UnityEngine.Color)o));
+            AddCustomPushAndUpdate(typeof(UnityEngine.Quaternion), (L, o) => PushUnityEngineQuaternion(L, (UnityEngine.Quaternion)o), (L, i, o) => UpdateQuaternion(L, i, (UnityEngine.Quaternion)o));
+        }
+
+        // UpdateUnityEngineQuaternion is in src's ObjectTranslator.cs; the same, for when it is not built.
+        void UpdateQuaternion(IntPtr L, int index, UnityEngine.Quaternion val)
+        {
+            CopyByValue.Pack(StructBuffer(L, index, UnityEngineQuaternion_TypeID, typeof(UnityEngine.Quaternion)), 0, val);
+        }
+
         IntPtr PushStruct(IntPtr L, ref int typeIdField, Type type, uint size)
         {
             if (typeIdField == -1)

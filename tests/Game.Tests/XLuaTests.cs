@@ -18,15 +18,17 @@ namespace Game.Tests
                     local icon = CS.XLuaStruct.MiniMapIcon()
                     icon.pos = 1230045
                     icon.type = icon.type + 3
-                    -- Vector3 by reflection, packed by value
-                    local a = CS.UnityEngine.Vector3(3, 4, 0)
-                    local d = CS.UnityEngine.Vector3.Distance(a, CS.UnityEngine.Vector3.zero)
-                    local b = a
-                    b.x = 30
-                    -- a C# object by reflection: constructor, field set/get, method
+                    -- a record with arrays through its wrap's constructor (LuaRelicsBuffsWrap)
+                    local relics = CS.LuaBattleDispatcherUtils.LuaRelicsBuffs({ 7, 8, 9 }, { 1230045 })
+                    -- Vector3 by reflection, by value: the position read is a copy
                     local go = CS.UnityEngine.GameObject('ship')
+                    go.transform.position = CS.UnityEngine.Vector3(3, 4, 0)
+                    local p = go.transform.position
+                    p.x = 30
+                    local d = CS.UnityEngine.Vector3.Distance(go.transform.position, CS.UnityEngine.Vector3.zero)
+                    -- a C# object by reflection: constructor, property set/get, static method
                     go.name = go.name .. '_1'
-                    return icon, d, a.x, b.x, go, go.name, CS.System.String.Concat('ab', 'cd')
+                    return icon, d, go.transform.position.x, p.x, go, go.name, CS.System.String.Concat('ab', 'cd'), relics, relics.buffs[2]
                 ");
                 XLuaStruct.MiniMapIcon icon = (XLuaStruct.MiniMapIcon)r[0];
                 Assert.Equal(1230045, icon.pos);
@@ -37,6 +39,8 @@ namespace Game.Tests
                 Assert.Equal("ship_1", ((GameObject)r[4]).name);
                 Assert.Equal("ship_1", r[5]);
                 Assert.Equal("abcd", r[6]);
+                Assert.Equal(new[] { 7, 8, 9 }, ((LuaBattleDispatcherUtils.LuaRelicsBuffs)r[7]).buffs);
+                Assert.Equal(9L, r[8]);
             }
         }
 
@@ -70,8 +74,8 @@ namespace Game.Tests
         {
             using (LuaEnv env = new LuaEnv())
             {
-                LuaException e = Assert.Throws<LuaException>(() => env.DoString("CS.XLuaStruct.MiniMapIcon('x')"));
-                Assert.Contains("invalid arguments to XLuaStruct.MiniMapIcon constructor", e.Message);
+                LuaException e = Assert.Throws<LuaException>(() => env.DoString("CS.LuaBattleDispatcherUtils.LuaRelicsBuffs('x')"));
+                Assert.Contains("invalid arguments to LuaBattleDispatcherUtils.LuaRelicsBuffs constructor", e.Message);
                 // the state is usable after the error
                 Assert.Equal(2L, env.DoString("return 1 + 1")[0]);
             }
