@@ -17,10 +17,51 @@ namespace UnityEngine
             set { m_enabled = value; }
         }
 
-        /// <summary>Shown when enabled on an object active in the hierarchy (no camera culling without drawing).</summary>
+        /// <summary>
+        /// Seen by some camera: enabled, on an active object, on a layer the camera draws, and with its bounds not wholly
+        /// outside the camera's view (left, right, below, above, nearer than the near plane or beyond the far one).
+        /// </summary>
         public bool isVisible
         {
-            get { return m_enabled && gameObject != null && gameObject.activeInHierarchy; }
+            get
+            {
+                if (!m_enabled || gameObject == null || !gameObject.activeInHierarchy)
+                {
+                    return false;
+                }
+                Bounds b = bounds;
+                foreach (Camera cam in Camera.allCameras)
+                {
+                    if ((cam.cullingMask & (1 << gameObject.layer)) != 0 && InView(cam, b))
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
+        }
+
+        static bool InView(Camera cam, Bounds b)
+        {
+            Vector3 min = b.min;
+            Vector3 max = b.max;
+            int left = 0, right = 0, below = 0, above = 0, near = 0, far = 0;
+            for (int i = 0; i < 8; i++)
+            {
+                Vector3 corner = new Vector3((i & 1) != 0 ? max.x : min.x, (i & 2) != 0 ? max.y : min.y, (i & 4) != 0 ? max.z : min.z);
+                Vector3 v = cam.WorldToViewportPoint(corner);
+                if (v.z < cam.nearClipPlane)
+                {
+                    near++;
+                    continue;
+                }
+                if (v.z > cam.farClipPlane) far++;
+                if (v.x < 0f) left++;
+                if (v.x > 1f) right++;
+                if (v.y < 0f) below++;
+                if (v.y > 1f) above++;
+            }
+            return near < 8 && far < 8 && left + near < 8 && right + near < 8 && below + near < 8 && above + near < 8;
         }
 
         public int sortingOrder { get; set; }
