@@ -17,7 +17,7 @@ namespace UnityEngine
         {
         }
 
-        public bool hasChanged { get; set; }
+        public bool hasChanged { get; set; } = true;
 
         private void Changed()
         {
