@@ -1,4 +1,4 @@
-// Part of the engine stand-in's frame: moves on the built-in components that play over time (animators, animations, particle systems, audio sources, navigation agents).
+// Part of the engine stand-in's frame: moves on the built-in components that play over time (animators, animations, particle systems, audio sources, navigation agents) and tells renderers when the cameras start or stop seeing them.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,14 +10,42 @@ namespace UnityEngine
         void AdvanceFrame(float deltaTime, bool activeAndEnabled);
     }
 
+    /// <summary>A built-in component that learns, once a frame after LateUpdate, whether the cameras see it.</summary>
+    internal interface IFrameRendered
+    {
+        void RenderFrame();
+    }
+
     internal static class FrameComponents
     {
         static readonly List<Component> s_components = new List<Component>();
+        static readonly List<Component> s_rendered = new List<Component>();
 
         /// <summary>Called from the constructors of the components that play over time.</summary>
         internal static void Register(Component component)
         {
             s_components.Add(component);
+        }
+
+        /// <summary>Called from the constructors of the renderers.</summary>
+        internal static void RegisterRendered(Component component)
+        {
+            s_rendered.Add(component);
+        }
+
+        /// <summary>The frame's "drawing": every live scene renderer checks whether it came into or left the cameras' view.</summary>
+        internal static void Render()
+        {
+            s_rendered.RemoveAll(c => c.m_Destroyed);
+            foreach (Component c in s_rendered.ToArray())
+            {
+                GameObject go = c.m_GameObject;
+                if (c.m_Destroyed || go == null || go.m_IsAsset || go.m_Destroyed)
+                {
+                    continue;
+                }
+                ((IFrameRendered)c).RenderFrame();
+            }
         }
 
         /// <summary>One frame of deltaTime for every live scene component; destroyed ones are dropped, prefab assets skipped.</summary>
@@ -40,6 +68,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_components.Clear();
+            s_rendered.Clear();
         }
     }
 }

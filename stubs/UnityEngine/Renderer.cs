@@ -4,12 +4,29 @@ using UnityEngine.Rendering;
 
 namespace UnityEngine
 {
-    public class Renderer : Component
+    public class Renderer : Component, IFrameRendered
     {
         Material[] m_materials = new Material[0];
         // The materials this renderer made or was given as its own; a copy of the renderer owns none of them yet.
         [System.NonSerialized] HashSet<Material> m_instances;
         bool m_enabled = true;
+        [System.NonSerialized] bool m_wasVisible;
+
+        public Renderer()
+        {
+            FrameComponents.RegisterRendered(this);
+        }
+
+        /// <summary>Sends OnBecameVisible / OnBecameInvisible to the object's scripts when the cameras' view of it changes.</summary>
+        void IFrameRendered.RenderFrame()
+        {
+            bool visible = isVisible;
+            if (visible != m_wasVisible)
+            {
+                m_wasVisible = visible;
+                gameObject.SendMessage(visible ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
+            }
+        }
 
         public bool enabled
         {

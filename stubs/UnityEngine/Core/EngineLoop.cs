@@ -79,6 +79,7 @@ namespace UnityEngine
                 if (b.m_Messages.LateUpdate != null && Runs(b))
                     Call(b, b.m_Messages.LateUpdate);
             }
+            FrameComponents.Render();
             ResumeCoroutines(Coroutine.Wait.EndOfFrame);
             RunDestroys();
             Input.EndFrame();
