@@ -106,9 +106,10 @@ namespace UnityEngine
         static readonly Dictionary<int, string> s_names = new Dictionary<int, string>();
         static readonly uint[] s_crcTable = BuildCrcTable();
 
-        readonly Dictionary<int, object> m_params = new Dictionary<int, object>();
-        readonly Dictionary<int, LayerState> m_layers = new Dictionary<int, LayerState>();
-        readonly Dictionary<string, AnimationClip> m_stateClips = new Dictionary<string, AnimationClip>();
+        // Parameters and states played: a copy made by Instantiate starts afresh.
+        [System.NonSerialized] readonly Dictionary<int, object> m_params = new Dictionary<int, object>();
+        [System.NonSerialized] readonly Dictionary<int, LayerState> m_layers = new Dictionary<int, LayerState>();
+        [System.NonSerialized] readonly Dictionary<string, AnimationClip> m_stateClips = new Dictionary<string, AnimationClip>();
 
         public float speed { get; set; } = 1f;
 

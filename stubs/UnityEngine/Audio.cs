@@ -48,10 +48,11 @@ namespace UnityEngine
 
     public sealed class AudioSource : Behaviour, IFrameAdvanced
     {
-        bool m_playing;
-        bool m_paused;
-        float m_delay;
-        float m_oneShotLeft;
+        // Play state: a copy made by Instantiate starts silent (and plays on awake).
+        [System.NonSerialized] bool m_playing;
+        [System.NonSerialized] bool m_paused;
+        [System.NonSerialized] float m_delay;
+        [System.NonSerialized] float m_oneShotLeft;
         [System.NonSerialized] bool m_wasActive;
 
         public AudioSource()

@@ -24,13 +24,14 @@ namespace UnityEngine
             public uint randomSeed { get; set; }
         }
 
-        readonly List<Particle> m_particles = new List<Particle>();
-        bool m_playing;
-        bool m_paused;
-        bool m_emitting;
-        float m_time;
-        float m_elapsed;
-        float m_emitDebt;
+        // Play state and live particles: a copy made by Instantiate starts without them (and plays on awake).
+        [System.NonSerialized] readonly List<Particle> m_particles = new List<Particle>();
+        [System.NonSerialized] bool m_playing;
+        [System.NonSerialized] bool m_paused;
+        [System.NonSerialized] bool m_emitting;
+        [System.NonSerialized] float m_time;
+        [System.NonSerialized] float m_elapsed;
+        [System.NonSerialized] float m_emitDebt;
         [System.NonSerialized] bool m_wasActive;
 
         public ParticleSystem()
