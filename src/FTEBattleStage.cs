@@ -1,6 +1,9 @@
 using UnityEngine;
 
+// Declared again in XLuaDelegate.cs (with [CSharpCallLua], the copy DelegateBridge builds): not built.
+#if REPEATED_TYPES
 public delegate string LuaGetTroopMainShipIcon(int mainShipID);
+#endif
 
 public class FTEBattleStage : MonoBehaviour {
 
