@@ -16,18 +16,6 @@ namespace UnityEngine
         PlayNow = 2
     }
 
-    public enum AnimationBlendMode
-    {
-        Blend = 0,
-        Additive = 1
-    }
-
-    public enum AnimationCullingType
-    {
-        AlwaysAnimate = 0,
-        BasedOnRenderers = 1
-    }
-
     /// <summary>Stand-in for Unity's AnimationClip: a named clip with its length and wrap mode.</summary>
     public sealed class AnimationClip : Object
     {
@@ -37,8 +25,6 @@ namespace UnityEngine
         }
 
         public float length { get; set; }
-
-        public float frameRate { get; set; } = 30f;
 
         public WrapMode wrapMode { get; set; }
 
@@ -62,8 +48,6 @@ namespace UnityEngine
         public float weight { get; set; }
 
         public int layer { get; set; }
-
-        public AnimationBlendMode blendMode { get; set; }
 
         public WrapMode wrapMode { get; set; }
 
@@ -142,10 +126,6 @@ namespace UnityEngine
 
         public bool playAutomatically { get; set; } = true;
 
-        public bool animatePhysics { get; set; }
-
-        public AnimationCullingType cullingType { get; set; }
-
         public AnimationState this[string name]
         {
             get
@@ -197,30 +177,15 @@ namespace UnityEngine
             }
         }
 
-        public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame)
-        {
-            AddClip(clip, newName);
-        }
-
         public void RemoveClip(string clipName)
         {
             m_states.RemoveAll(s => s.name == clipName);
-        }
-
-        public void RemoveClip(AnimationClip clip)
-        {
-            m_states.RemoveAll(s => s.clip == clip);
         }
 
         public AnimationClip GetClip(string name)
         {
             AnimationState state = this[name];
             return state != null ? state.clip : null;
-        }
-
-        public int GetClipCount()
-        {
-            return m_states.Count;
         }
 
         public bool IsPlaying(string name)
@@ -232,11 +197,6 @@ namespace UnityEngine
         public bool Play()
         {
             return m_clip != null && Play(m_clip.name, PlayMode.StopSameLayer);
-        }
-
-        public bool Play(PlayMode mode)
-        {
-            return m_clip != null && Play(m_clip.name, mode);
         }
 
         public bool Play(string animation)
@@ -272,26 +232,6 @@ namespace UnityEngine
         public void CrossFade(string animation, float fadeLength)
         {
             Play(animation, PlayMode.StopSameLayer);
-        }
-
-        public void CrossFade(string animation, float fadeLength, PlayMode mode)
-        {
-            Play(animation, mode);
-        }
-
-        public void Blend(string animation)
-        {
-            Blend(animation, 1f);
-        }
-
-        public void Blend(string animation, float targetWeight)
-        {
-            AnimationState state = this[animation];
-            if (state != null)
-            {
-                state.m_enabled = true;
-                state.weight = targetWeight;
-            }
         }
 
         public AnimationState PlayQueued(string animation)
@@ -339,11 +279,6 @@ namespace UnityEngine
             return PlayQueued(animation, queue);
         }
 
-        public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue, PlayMode mode)
-        {
-            return PlayQueued(animation, queue, mode);
-        }
-
         static void StopState(AnimationState state)
         {
             state.m_enabled = false;
@@ -367,23 +302,6 @@ namespace UnityEngine
             if (state != null)
             {
                 StopState(state);
-            }
-        }
-
-        public void Rewind()
-        {
-            foreach (AnimationState state in m_states)
-            {
-                state.time = 0f;
-            }
-        }
-
-        public void Rewind(string name)
-        {
-            AnimationState state = this[name];
-            if (state != null)
-            {
-                state.time = 0f;
             }
         }
 

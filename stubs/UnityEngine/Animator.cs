@@ -11,19 +11,12 @@ namespace UnityEngine
         internal int m_shortNameHash;
         internal float m_normalizedTime;
         internal float m_length;
-        internal bool m_loop;
-        internal int m_tagHash;
 
         /// <summary>True for the state's short name or its "Layer.State" path.</summary>
         public bool IsName(string name)
         {
             int hash = Animator.StringToHash(name);
             return hash == m_fullPathHash || hash == m_shortNameHash;
-        }
-
-        public bool IsTag(string tag)
-        {
-            return Animator.StringToHash(tag) == m_tagHash;
         }
 
         /// <summary>Unity 4's name for the full path hash.</summary>
@@ -42,11 +35,6 @@ namespace UnityEngine
             get { return m_shortNameHash; }
         }
 
-        public int tagHash
-        {
-            get { return m_tagHash; }
-        }
-
         public float normalizedTime
         {
             get { return m_normalizedTime; }
@@ -55,11 +43,6 @@ namespace UnityEngine
         public float length
         {
             get { return m_length; }
-        }
-
-        public bool loop
-        {
-            get { return m_loop; }
         }
     }
 
@@ -84,13 +67,6 @@ namespace UnityEngine
     public class RuntimeAnimatorController : Object
     {
         public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
-    }
-
-    public enum AnimatorCullingMode
-    {
-        AlwaysAnimate = 0,
-        CullUpdateTransforms = 1,
-        CullCompletely = 2
     }
 
     public class Animator : Behaviour, IFrameAdvanced
@@ -125,14 +101,7 @@ namespace UnityEngine
                 Update(deltaTime);
             }
         }
-        public bool applyRootMotion { get; set; }
-        public AnimatorCullingMode cullingMode { get; set; }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-
-        public int layerCount
-        {
-            get { return 1; }
-        }
 
         static uint[] BuildCrcTable()
         {
@@ -170,7 +139,6 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) { m_params[StringToHash(name)] = value; }
         public void SetFloat(int id, float value) { m_params[id] = value; }
-        public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
         public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
         public float GetFloat(int id) { object v; return m_params.TryGetValue(id, out v) && v is float ? (float)v : 0f; }
 
@@ -302,7 +270,6 @@ namespace UnityEngine
                 info.m_fullPathHash = StringToHash("Base Layer." + state.stateName);
                 info.m_length = length;
                 info.m_normalizedTime = state.time / length;
-                info.m_loop = state.clip != null && (state.clip.wrapMode == WrapMode.Loop || state.clip.wrapMode == WrapMode.PingPong);
             }
             return info;
         }
@@ -315,11 +282,6 @@ namespace UnityEngine
                 return new AnimationInfo[0];
             }
             return new AnimationInfo[] { new AnimationInfo { m_clip = state.clip, m_weight = 1f } };
-        }
-
-        public bool IsInTransition(int layerIndex)
-        {
-            return false;
         }
 
         /// <summary>Forgets the states played; the parameters set stay.</summary>

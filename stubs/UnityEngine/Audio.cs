@@ -1,13 +1,6 @@
 // Stand-in for Unity's AudioSource, AudioClip and AudioListener: what is playing, how loud and for how long (no sound output).
 namespace UnityEngine
 {
-    public enum AudioRolloffMode
-    {
-        Logarithmic = 0,
-        Linear = 1,
-        Custom = 2
-    }
-
     public sealed class AudioClip : Object
     {
         int m_samples;
@@ -52,7 +45,6 @@ namespace UnityEngine
         [System.NonSerialized] bool m_playing;
         [System.NonSerialized] bool m_paused;
         [System.NonSerialized] float m_delay;
-        [System.NonSerialized] float m_oneShotLeft;
         [System.NonSerialized] bool m_wasActive;
 
         public AudioSource()
@@ -65,33 +57,20 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
-        public int priority { get; set; } = 128;
-        public float spatialBlend { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public float minDistance { get; set; } = 1f;
-        public float maxDistance { get; set; } = 500f;
-        public AudioRolloffMode rolloffMode { get; set; }
-        public float panStereo { get; set; }
-        public bool ignoreListenerPause { get; set; }
-        public bool ignoreListenerVolume { get; set; }
 
         /// <summary>Position in the clip in seconds.</summary>
         public float time { get; set; }
 
-        /// <summary>Playing the clip (also while waiting out a delay) or a one-shot, and not paused.</summary>
+        /// <summary>Playing the clip (also while waiting out a delay) and not paused.</summary>
         public bool isPlaying
         {
-            get { return !m_paused && (m_playing || m_oneShotLeft > 0f); }
+            get { return !m_paused && m_playing; }
         }
 
         public void Play()
         {
             PlayDelayed(0f);
-        }
-
-        public void Play(ulong delay)
-        {
-            PlayDelayed(delay / 44100f);
         }
 
         /// <summary>Starts the clip from its beginning after delay seconds.</summary>
@@ -103,39 +82,19 @@ namespace UnityEngine
             time = 0f;
         }
 
-        public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
-        }
-
-        /// <summary>Plays the clip once over whatever this source plays; Stop ends it too.</summary>
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            if (clip != null)
-            {
-                m_oneShotLeft = Mathf.Max(m_oneShotLeft, clip.length / Mathf.Max(0.01f, Mathf.Abs(pitch)));
-            }
-        }
-
         public void Stop()
         {
             m_playing = false;
             m_paused = false;
-            m_oneShotLeft = 0f;
             time = 0f;
         }
 
         public void Pause()
         {
-            if (m_playing || m_oneShotLeft > 0f)
+            if (m_playing)
             {
                 m_paused = true;
             }
-        }
-
-        public void UnPause()
-        {
-            m_paused = false;
         }
 
         /// <summary>Entering the scene (or being activated) plays the clip when playOnAwake; deactivation stops it.</summary>
@@ -159,11 +118,10 @@ namespace UnityEngine
         /// <summary>Moves playback on by deltaTime (scaled by pitch); a clip that does not loop stops at its end.</summary>
         internal void Advance(float deltaTime)
         {
-            if (m_paused || (AudioListener.pause && !ignoreListenerPause))
+            if (m_paused)
             {
                 return;
             }
-            m_oneShotLeft = Mathf.Max(0f, m_oneShotLeft - deltaTime);
             if (!m_playing)
             {
                 return;
@@ -193,8 +151,5 @@ namespace UnityEngine
 
     public sealed class AudioListener : Behaviour
     {
-        public static float volume { get; set; } = 1f;
-
-        public static bool pause { get; set; }
     }
 }

@@ -3,17 +3,6 @@ namespace UnityEngine.EventSystems
 {
     public class BaseEventData
     {
-        bool m_used;
-
-        public bool used
-        {
-            get { return m_used; }
-        }
-
-        public void Use()
-        {
-            m_used = true;
-        }
     }
 
     public class PointerEventData : BaseEventData
@@ -25,10 +14,7 @@ namespace UnityEngine.EventSystems
             Middle = 2
         }
 
-        public Vector2 position { get; set; }
         public InputButton button { get; set; }
-        public int clickCount { get; set; } = 1;
-        public GameObject pointerPress { get; set; }
     }
 
     public interface IEventSystemHandler

@@ -69,12 +69,4 @@ namespace UnityEngine.Rendering
         Front = 1,
         Back = 2
     }
-
-    public enum ShadowCastingMode
-    {
-        Off = 0,
-        On = 1,
-        TwoSided = 2,
-        ShadowsOnly = 3
-    }
 }

@@ -75,17 +75,6 @@ namespace UnityEngine
             set { SetTextureScale("_MainTex", value); }
         }
 
-        public string[] shaderKeywords
-        {
-            get { return m_keywords.ToArray(); }
-            set { m_keywords = new List<string>(value ?? new string[0]); }
-        }
-
-        public int passCount
-        {
-            get { return 1; }
-        }
-
         static string N(int nameID)
         {
             return Shader.IDToProperty(nameID);
@@ -207,7 +196,6 @@ namespace UnityEngine
                 m_keywords.Add(keyword);
             }
         }
-
 
         public void DisableKeyword(string keyword) { m_keywords.Remove(keyword); }
         public bool IsKeywordEnabled(string keyword) { return m_keywords.Contains(keyword); }

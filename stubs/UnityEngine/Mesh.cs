@@ -88,28 +88,6 @@ namespace UnityEngine
             set { m_colors = Copy(value); }
         }
 
-        public Color32[] colors32
-        {
-            get
-            {
-                Color32[] result = new Color32[m_colors.Length];
-                for (int i = 0; i < m_colors.Length; i++)
-                {
-                    result[i] = m_colors[i];
-                }
-                return result;
-            }
-            set
-            {
-                Color[] result = new Color[value == null ? 0 : value.Length];
-                for (int i = 0; i < result.Length; i++)
-                {
-                    result[i] = value[i];
-                }
-                m_colors = result;
-            }
-        }
-
         /// <summary>All sub-meshes' triangle indices in one array.</summary>
         public int[] triangles
         {
@@ -157,11 +135,6 @@ namespace UnityEngine
             set { m_bounds = value; }
         }
 
-        public bool isReadable
-        {
-            get { return true; }
-        }
-
         internal bool isDynamic
         {
             get { return m_dynamic; }
@@ -170,16 +143,6 @@ namespace UnityEngine
         public void SetTriangles(int[] triangles, int submesh)
         {
             SetIndices(triangles, MeshTopology.Triangles, submesh);
-        }
-
-        public void SetTriangles(List<int> triangles, int submesh)
-        {
-            SetIndices(triangles.ToArray(), MeshTopology.Triangles, submesh);
-        }
-
-        public int[] GetTriangles(int submesh)
-        {
-            return m_topologies[submesh] == MeshTopology.Triangles ? Copy(m_indices[submesh]) : new int[0];
         }
 
         public void SetIndices(int[] indices, MeshTopology topology, int submesh)
@@ -193,36 +156,9 @@ namespace UnityEngine
             RecalculateBounds();
         }
 
-        public int[] GetIndices(int submesh)
-        {
-            return Copy(m_indices[submesh]);
-        }
-
-        public MeshTopology GetTopology(int submesh)
-        {
-            return m_topologies[submesh];
-        }
-
         public void SetVertices(List<Vector3> inVertices)
         {
             vertices = inVertices.ToArray();
-        }
-
-        public void SetColors(List<Color> inColors)
-        {
-            colors = inColors.ToArray();
-        }
-
-        public void SetUVs(int channel, List<Vector2> uvs)
-        {
-            if (channel == 0)
-            {
-                uv = uvs.ToArray();
-            }
-            else if (channel == 1)
-            {
-                uv2 = uvs.ToArray();
-            }
         }
 
         public void Clear()
@@ -315,14 +251,6 @@ namespace UnityEngine
         public void MarkDynamic()
         {
             m_dynamic = true;
-        }
-
-        public void Optimize()
-        {
-        }
-
-        public void UploadMeshData(bool markNoLongerReadable)
-        {
         }
     }
 

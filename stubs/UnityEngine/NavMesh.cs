@@ -31,17 +31,10 @@ namespace UnityEngine
         /// <summary>The built-in navigation layers in their order.</summary>
         static readonly string[] s_layers = { "Default", "Not Walkable", "Jump" };
 
-        public const int AllAreas = -1;
-
         /// <summary>The layer's index, or -1 (every layer) for a name that is not one.</summary>
         public static int GetNavMeshLayerFromName(string layerName)
         {
             return System.Array.IndexOf(s_layers, layerName);
-        }
-
-        public static int GetAreaFromName(string areaName)
-        {
-            return GetNavMeshLayerFromName(areaName);
         }
 
         /// <summary>The straight path from source to target; false (and no corners) when the mask rules out walkable ground.</summary>
@@ -79,10 +72,7 @@ namespace UnityEngine
 
         public float speed { get; set; } = 3.5f;
         public float angularSpeed { get; set; } = 120f;
-        public float acceleration { get; set; } = 8f;
         public float stoppingDistance { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
         public bool updatePosition { get; set; } = true;
         public bool updateRotation { get; set; } = true;
 
@@ -97,12 +87,6 @@ namespace UnityEngine
             get { return m_hasPath; }
         }
 
-        public bool isStopped
-        {
-            get { return m_stopped; }
-            set { m_stopped = value; }
-        }
-
         public float remainingDistance
         {
             get { return m_hasPath ? Vector3.Distance(transform.position, m_destination) : 0f; }
@@ -113,21 +97,6 @@ namespace UnityEngine
             m_destination = target;
             m_hasPath = true;
             return true;
-        }
-
-        public void Stop()
-        {
-            m_stopped = true;
-        }
-
-        public void Resume()
-        {
-            m_stopped = false;
-        }
-
-        public void ResetPath()
-        {
-            m_hasPath = false;
         }
 
         /// <summary>Moves toward the destination at speed, turning to face the way it goes, until within stoppingDistance.</summary>

@@ -3,12 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ParticleSystemSimulationSpace
-    {
-        Local = 0,
-        World = 1
-    }
-
     public sealed class ParticleSystem : Component, IFrameAdvanced
     {
         public struct Particle
@@ -17,11 +11,8 @@ namespace UnityEngine
             public Vector3 velocity { get; set; }
             public Color color { get; set; }
             public float size { get; set; }
-            public float rotation { get; set; }
-            public float angularVelocity { get; set; }
             public float lifetime { get; set; }
             public float startLifetime { get; set; }
-            public uint randomSeed { get; set; }
         }
 
         // Play state and live particles: a copy made by Instantiate starts without them (and plays on awake).
@@ -46,15 +37,11 @@ namespace UnityEngine
         public float startLifetime { get; set; } = 5f;
         public float startSpeed { get; set; } = 5f;
         public float startSize { get; set; } = 1f;
-        public float startRotation { get; set; }
         public Color startColor { get; set; } = new Color(1f, 1f, 1f, 1f);
-        public float gravityModifier { get; set; }
         public float playbackSpeed { get; set; } = 1f;
         public float emissionRate { get; set; } = 10f;
         public bool enableEmission { get; set; } = true;
         public int maxParticles { get; set; } = 1000;
-        public ParticleSystemSimulationSpace simulationSpace { get; set; }
-        public uint randomSeed { get; set; }
 
         public bool isPlaying
         {
@@ -73,11 +60,6 @@ namespace UnityEngine
         public bool isStopped
         {
             get { return !m_playing && !m_paused && m_particles.Count == 0; }
-        }
-
-        public bool isEmitting
-        {
-            get { return m_emitting && isPlaying; }
         }
 
         public int particleCount
@@ -222,23 +204,6 @@ namespace UnityEngine
             }
         }
 
-        public bool IsAlive()
-        {
-            return IsAlive(true);
-        }
-
-        public bool IsAlive(bool withChildren)
-        {
-            foreach (ParticleSystem ps in WithChildren(withChildren))
-            {
-                if (ps.m_playing || ps.m_particles.Count > 0)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         public void Simulate(float t)
         {
             Simulate(t, true, true);
@@ -269,14 +234,6 @@ namespace UnityEngine
             }
         }
 
-        public void Emit(int count)
-        {
-            for (int i = 0; i < count; i++)
-            {
-                EmitOne();
-            }
-        }
-
         void EmitOne()
         {
             if (m_particles.Count >= maxParticles)
@@ -285,14 +242,12 @@ namespace UnityEngine
             }
             Particle p = new Particle();
             Transform t = transform;
-            p.position = simulationSpace == ParticleSystemSimulationSpace.World ? t.position : Vector3.zero;
-            p.velocity = (simulationSpace == ParticleSystemSimulationSpace.World ? t.forward : Vector3.forward) * startSpeed;
+            p.position = t.position;
+            p.velocity = t.forward * startSpeed;
             p.color = startColor;
             p.size = startSize;
-            p.rotation = startRotation;
             p.startLifetime = startLifetime;
             p.lifetime = startLifetime;
-            p.randomSeed = randomSeed++;
             m_particles.Add(p);
         }
 
@@ -351,7 +306,6 @@ namespace UnityEngine
             {
                 return;
             }
-            Vector3 gravity = new Vector3(0f, -9.81f * gravityModifier, 0f);
             for (int i = m_particles.Count - 1; i >= 0; i--)
             {
                 Particle p = m_particles[i];
@@ -361,9 +315,7 @@ namespace UnityEngine
                     m_particles.RemoveAt(i);
                     continue;
                 }
-                p.velocity += gravity * dt;
                 p.position += p.velocity * dt;
-                p.rotation += p.angularVelocity * dt;
                 m_particles[i] = p;
             }
         }

@@ -1,6 +1,5 @@
-// Stand-in for Unity's Renderer and its kinds: which materials an object is drawn with, its sorting and its world bounds (no drawing).
+// Stand-in for Unity's Renderer and its kinds: which materials an object is drawn with, its shadows, its world bounds and whether a camera sees it (no drawing).
 using System.Collections.Generic;
-using UnityEngine.Rendering;
 
 namespace UnityEngine
 {
@@ -81,30 +80,8 @@ namespace UnityEngine
             return near < 8 && far < 8 && left + near < 8 && right + near < 8 && below + near < 8 && above + near < 8;
         }
 
-        public int sortingOrder { get; set; }
-
-        public int sortingLayerID { get; set; }
-
-        public string sortingLayerName
-        {
-            get { return SortingLayer.IDToName(sortingLayerID); }
-            set { sortingLayerID = SortingLayer.NameToID(value); }
-        }
-
-        public int lightmapIndex { get; set; } = -1;
-
-        public Vector4 lightmapScaleOffset { get; set; } = new Vector4(1f, 1f, 0f, 0f);
-
-        public bool useLightProbes { get; set; }
-
-        public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
-
-        /// <summary>Unity 4's switch for casting shadows; the same state as shadowCastingMode.</summary>
-        public bool castShadows
-        {
-            get { return shadowCastingMode != ShadowCastingMode.Off; }
-            set { shadowCastingMode = value ? ShadowCastingMode.On : ShadowCastingMode.Off; }
-        }
+        /// <summary>Unity 4's switch for casting shadows.</summary>
+        public bool castShadows { get; set; } = true;
 
         public bool receiveShadows { get; set; } = true;
 
@@ -245,12 +222,6 @@ namespace UnityEngine
     {
         public Mesh sharedMesh { get; set; }
 
-        public Transform rootBone { get; set; }
-
-        public Transform[] bones { get; set; } = new Transform[0];
-
-        public bool updateWhenOffscreen { get; set; }
-
         internal override bool TryGetLocalBounds(out Bounds local)
         {
             if (sharedMesh != null)
@@ -264,60 +235,11 @@ namespace UnityEngine
 
     public class TrailRenderer : Renderer
     {
-        public float time { get; set; } = 5f;
-
-        public float startWidth { get; set; } = 1f;
-
-        public float endWidth { get; set; } = 1f;
-
-        public bool autodestruct { get; set; }
-
-        public void Clear()
-        {
-        }
-    }
-
-    public enum ParticleSystemRenderMode
-    {
-        Billboard = 0,
-        Stretch = 1,
-        HorizontalBillboard = 2,
-        VerticalBillboard = 3,
-        Mesh = 4
     }
 
     public class ParticleSystemRenderer : Renderer
     {
-        public ParticleSystemRenderMode renderMode { get; set; }
-
-        public Mesh mesh { get; set; }
-
+        /// <summary>How far stretched particles are drawn along their velocity.</summary>
         public float lengthScale { get; set; } = 2f;
-
-        public float velocityScale { get; set; }
-
-        public float maxParticleSize { get; set; } = 0.5f;
-    }
-
-    /// <summary>Stand-in for Unity's SortingLayer: the project's sorting layers by name and id.</summary>
-    public struct SortingLayer
-    {
-        static readonly List<string> s_names = new List<string> { "Default" };
-
-        internal static string IDToName(int id)
-        {
-            return id >= 0 && id < s_names.Count ? s_names[id] : "";
-        }
-
-        public static int NameToID(string layerName)
-        {
-            int id = s_names.IndexOf(layerName ?? "");
-            if (id < 0)
-            {
-                s_names.Add(layerName);
-                id = s_names.Count - 1;
-            }
-            return id;
-        }
     }
 }

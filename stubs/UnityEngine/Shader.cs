@@ -25,10 +25,6 @@ namespace UnityEngine
             get { return true; }
         }
 
-        public int maximumLOD { get; set; } = -1;
-
-        public static int globalMaximumLOD { get; set; } = -1;
-
         /// <summary>The shader of that name; the first call for a name makes it and later calls return the same one.</summary>
         public static Shader Find(string shaderName)
         {
@@ -91,32 +87,6 @@ namespace UnityEngine
         {
             object value;
             return s_globals.TryGetValue(propertyName, out value) ? value as Texture : null;
-        }
-
-        public static void SetGlobalFloat(string propertyName, float value)
-        {
-            s_globals[propertyName] = value;
-        }
-
-        public static void SetGlobalFloat(int nameID, float value)
-        {
-            SetGlobalFloat(IDToProperty(nameID), value);
-        }
-
-        public static float GetGlobalFloat(string propertyName)
-        {
-            object value;
-            return s_globals.TryGetValue(propertyName, out value) && value is float ? (float)value : 0f;
-        }
-
-        public static void SetGlobalColor(string propertyName, Color value)
-        {
-            s_globals[propertyName] = value;
-        }
-
-        public static void SetGlobalVector(string propertyName, Vector4 value)
-        {
-            s_globals[propertyName] = value;
         }
 
         public static void WarmupAllShaders()

@@ -35,11 +35,6 @@ namespace UnityEngine
             get { return m_rect; }
         }
 
-        public Rect textureRect
-        {
-            get { return m_rect; }
-        }
-
         public Vector2 pivot
         {
             get { return m_pivot; }

@@ -14,21 +14,6 @@ namespace UnityEngine
         LowerRight = 8
     }
 
-    public enum TextAlignment
-    {
-        Left = 0,
-        Center = 1,
-        Right = 2
-    }
-
-    public enum FontStyle
-    {
-        Normal = 0,
-        Bold = 1,
-        Italic = 2,
-        BoldAndItalic = 3
-    }
-
     public sealed class Font : Object
     {
         public Font()
@@ -43,8 +28,6 @@ namespace UnityEngine
 
         public Material material { get; set; }
 
-        public string[] fontNames { get; set; } = new string[0];
-
         /// <summary>The size a text takes when it asks for size 0.</summary>
         public int fontSize { get; set; } = 16;
     }
@@ -55,14 +38,10 @@ namespace UnityEngine
         public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
         public Font font { get; set; }
         public int fontSize { get; set; }
-        public FontStyle fontStyle { get; set; }
         public float characterSize { get; set; } = 1f;
         public float lineSpacing { get; set; } = 1f;
         public float tabSize { get; set; } = 4f;
-        public float offsetZ { get; set; }
         public TextAnchor anchor { get; set; }
-        public TextAlignment alignment { get; set; }
-        public bool richText { get; set; } = true;
 
         /// <summary>
         /// The local box the text takes: each line as high as the font size times characterSize / 10, each character

@@ -70,10 +70,6 @@ namespace UnityEngine
 
         public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
 
-        public int anisoLevel { get; set; } = 1;
-
-        public float mipMapBias { get; set; }
-
         /// <summary>A blank pixel grid of the texture's size (cleared to transparent black).</summary>
         internal Color[] m_pixels = new Color[0];
 
@@ -122,28 +118,9 @@ namespace UnityEngine
             get { return m_format; }
         }
 
-        public int mipmapCount
-        {
-            get { return m_mipmap ? 1 + (int)Math.Floor(Math.Log(Math.Max(1, Math.Max(m_width, m_height)), 2)) : 1; }
-        }
-
         public Color GetPixel(int x, int y)
         {
             return PixelAt(x, y);
-        }
-
-        /// <summary>Bilinear sample at uv in [0,1].</summary>
-        public Color GetPixelBilinear(float u, float v)
-        {
-            float fx = u * m_width - 0.5f;
-            float fy = v * m_height - 0.5f;
-            int x0 = Mathf.FloorToInt(fx);
-            int y0 = Mathf.FloorToInt(fy);
-            float tx = fx - x0;
-            float ty = fy - y0;
-            Color bottom = Color.Lerp(PixelAt(x0, y0), PixelAt(x0 + 1, y0), tx);
-            Color top = Color.Lerp(PixelAt(x0, y0 + 1), PixelAt(x0 + 1, y0 + 1), tx);
-            return Color.Lerp(bottom, top, ty);
         }
 
         public void SetPixel(int x, int y, Color color)
@@ -191,26 +168,6 @@ namespace UnityEngine
                     SetPixel(x + i, y + j, colors[j * blockWidth + i]);
                 }
             }
-        }
-
-        public Color32[] GetPixels32()
-        {
-            Color32[] result = new Color32[m_pixels.Length];
-            for (int i = 0; i < result.Length; i++)
-            {
-                result[i] = m_pixels[i];
-            }
-            return result;
-        }
-
-        public void SetPixels32(Color32[] colors)
-        {
-            Color[] converted = new Color[colors.Length];
-            for (int i = 0; i < colors.Length; i++)
-            {
-                converted[i] = colors[i];
-            }
-            SetPixels(converted);
         }
 
         /// <summary>Uploading is a no-op: the stored pixels are already what is read back.</summary>
@@ -292,10 +249,6 @@ namespace UnityEngine
 
         public RenderTextureFormat format { get; set; }
 
-        public bool useMipMap { get; set; }
-
-        public int antiAliasing { get; set; } = 1;
-
         public static RenderTexture active
         {
             get { return s_active; }
@@ -306,21 +259,6 @@ namespace UnityEngine
         {
             m_created = true;
             return true;
-        }
-
-        public bool IsCreated()
-        {
-            return m_created;
-        }
-
-        public void Release()
-        {
-            m_created = false;
-        }
-
-        public void DiscardContents()
-        {
-            Allocate(m_width, m_height);
         }
 
         /// <summary>A texture of that size and format from the free pool, else a new one.</summary>

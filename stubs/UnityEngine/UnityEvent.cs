@@ -9,7 +9,6 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
-        public abstract int GetPersistentEventCount();
     }
 
     public class UnityEvent : UnityEventBase
@@ -39,11 +38,6 @@ namespace UnityEngine.Events
         public void RemoveAllListeners()
         {
             Listeners().Clear();
-        }
-
-        public override int GetPersistentEventCount()
-        {
-            return 0;
         }
 
         /// <summary>Calls the listeners as they were at the call, in the order added.</summary>
@@ -85,11 +79,6 @@ namespace UnityEngine.Events
             Listeners().Clear();
         }
 
-        public override int GetPersistentEventCount()
-        {
-            return 0;
-        }
-
         public void Invoke(T0 arg0)
         {
             foreach (UnityAction<T0> call in Listeners().ToArray())
@@ -126,11 +115,6 @@ namespace UnityEngine.Events
         public void RemoveAllListeners()
         {
             Listeners().Clear();
-        }
-
-        public override int GetPersistentEventCount()
-        {
-            return 0;
         }
 
         public void Invoke(T0 arg0, T1 arg1)

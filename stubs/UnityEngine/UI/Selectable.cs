@@ -8,8 +8,6 @@ namespace UnityEngine.UI
     {
         public bool interactable { get; set; } = true;
 
-        public Graphic targetGraphic { get; set; }
-
         public virtual bool IsInteractable()
         {
             return interactable;
@@ -35,11 +33,6 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ToggleGroup : UIBehaviour
-    {
-        public bool allowSwitchOff { get; set; }
-    }
-
     public class Toggle : Selectable, IPointerClickHandler
     {
         public class ToggleEvent : UnityEvent<bool>
@@ -49,8 +42,6 @@ namespace UnityEngine.UI
         bool m_isOn;
 
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-
-        public ToggleGroup group { get; set; }
 
         /// <summary>Setting a different value calls the onValueChanged listeners with it.</summary>
         public bool isOn
@@ -129,12 +120,6 @@ namespace UnityEngine.UI
                 m_value = v;
                 onValueChanged.Invoke(v);
             }
-        }
-
-        public float normalizedValue
-        {
-            get { return Mathf.Approximately(m_minValue, m_maxValue) ? 0f : Mathf.InverseLerp(m_minValue, m_maxValue, m_value); }
-            set { this.value = Mathf.Lerp(m_minValue, m_maxValue, value); }
         }
     }
 }
