@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Parabox.Border;
 
 public class Border : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SelneRo.Client.Packets.Globals;
  
 
 /// <summary>

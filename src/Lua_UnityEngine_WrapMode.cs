@@ -1,6 +1,4 @@
 using System;
-using LuaInterface;
-using SLua;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

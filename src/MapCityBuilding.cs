@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Thinksquirrel;
 
 public class MapCityBuilding : MonoBehaviour {	
     /// <summary>

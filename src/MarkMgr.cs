@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Maths;
 
 public struct Line{
 	public Vector3 p1;

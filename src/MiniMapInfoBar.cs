@@ -1,5 +1,4 @@
 using System.Security.AccessControl;
-using Plugin3;
 using UnityEngine;
 
 public class MiniMapInfoBar : MonoBehaviour

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Runtime.InteropServices;
-using Boomlagoon.JSON;
 using System.Security.Cryptography;
 using Object = UnityEngine.Object;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using DB;
 using UnityEngine;
 
 /// <summary>

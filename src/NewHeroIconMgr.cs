@@ -1,6 +1,4 @@
 using UnityEngine;
-using SLua;
-using LuaInterface;
 
 public class NewHeroIconMgr : CSharpClass
 {

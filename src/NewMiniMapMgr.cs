@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using XLua;
-using IL;
 using System;
 using XLuaStruct;
 using MapEditor;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SA.Common.Pattern;
 
 /// <summary>
 /// Moves a map object between two tiles on server time, then removes itself once the end time is

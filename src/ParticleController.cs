@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using SLua;
 
 //粒子特效控制器，现在用在界面中
 //所有的粒子特效都用这个脚本控制

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UniLua;
 
 /// <summary>
 /// Builds a flat mesh on the XZ plane: an inner region with UV one and a border band out to

@@ -1,6 +1,4 @@
 using UnityEngine;
-using GEvent;
-using GCmd;
 
 public class SendMainShip:MonoBehaviour
 {

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using GEvent;
-using GCmd;
 
 public class SendTroopAnimation : MonoBehaviour 
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using UI;
 
 /// <summary>
 /// Ship group that appears at a shipyard, plays show and fall animations, then sails through

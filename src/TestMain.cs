@@ -1,5 +1,4 @@
 using UnityEngine;
-using LuaInterface;
 using System.Diagnostics;
 /// <summary>
 /// Times 10000 calls through the first LuaMono, then the second, then a direct C# call, and stores

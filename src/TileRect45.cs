@@ -1,4 +1,3 @@
-using Proj303Utils;
 using UnityEngine;
 using MapEditor;
 

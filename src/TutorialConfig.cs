@@ -1,7 +1,4 @@
 using UnityEngine;
-using Scm.Common.Packet;
-using Scm.Common.GameData;
-using GameCmd;
 
 public class TutorialConfig {
 

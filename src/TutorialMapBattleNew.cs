@@ -1,6 +1,4 @@
 using System;
-using FormulaBase;
-using LuaInterface;
 using UnityEngine;
 
 public class TutorialMapBattleNew : MonoBehaviour {

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Text;
-using Cross;
-using ConfigPackage;
 
 /// <summary>
 /// Overlay for one world-map point: a pop bubble (mission, emoji, avatar, mark), a countdown

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ConfigPackage;
-using Cross;
 
 public class UIMapAllyMinePop : MonoBehaviour 
 {

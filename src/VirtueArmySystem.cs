@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using JALVEDOR;
 using UnityEngine;
-using GCmd;
-using GEvent;
 
 /// <summary>
 /// Local position and Euler angles captured from, and restored to, a Transform.

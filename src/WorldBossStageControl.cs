@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using EventLib;
 using MapEditor;
-using SA;
 using UnityEngine;
 
 /// <summary>

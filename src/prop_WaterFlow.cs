@@ -1,6 +1,4 @@
 using System.Timers;
-using Behaviac.Design;
-using Behaviac.Design.Attributes;
 using UnityEngine;
 using Dbg = FastDebug.FastDebug;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using FastDebug;
 
 public enum tCameraType
 {
