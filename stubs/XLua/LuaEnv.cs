@@ -107,6 +107,12 @@ function typeof(cls)
     return cls.UnderlyingSystemType
 end
 
+-- Members are looked up on an object's own run-time type (and its interfaces), so a cast has
+-- nothing to change.
+function cast(obj, t)
+    return obj
+end
+
 local function pget(t, k) return t[k] end
 local function pset(t, k, v) t[k] = v end
 
