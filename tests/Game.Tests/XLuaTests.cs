@@ -131,5 +131,21 @@ namespace Game.Tests
                 Assert.Equal(true, env.DoString("return rawequal(g1, g2)")[0]);
             }
         }
+
+        [Fact]
+        public void ExampleRunsALuaFileWithItsSiblingModulesAndFailsOnALuaError()
+        {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "xlua_run_" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(dir);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "fleet.lua"), "return { size = 3 }");
+            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "ok.lua"), "assert(require('fleet').size == 3)");
+            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "bad.lua"), "local f = require('fleet')\nerror('sunk ' .. f.size)");
+            using (LuaEnv env = new LuaEnv())
+            {
+                Assert.Equal(0, Example.LuaRunner.RunLua(env, System.IO.Path.Combine(dir, "ok.lua")));
+                Assert.Equal(1, Example.LuaRunner.RunLua(env, System.IO.Path.Combine(dir, "bad.lua")));
+            }
+            System.IO.Directory.Delete(dir, true);
+        }
     }
 }
