@@ -181,3 +181,13 @@ public class CPolygon {
     }
   }
 };
+
+/// <summary>
+/// Small conversions. It derives from XLua.Utils so that the generated wraps, which name
+/// XLua's Utils without its namespace, still reach XLua's register helpers through this class.
+/// </summary>
+public class Utils : XLua.Utils {
+  public static float toFloat(int value) {
+    return value;
+  }
+}
