@@ -183,6 +183,7 @@ public enum EPetAnim
 	Move = 2,
 	Rotate = 3,
 	RotateLarge = 4,
+	RotateF = RotateLarge,
 	Hungry = 5,
 	MoveOut = 6,
 	MoveIn = 7,
