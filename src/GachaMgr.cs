@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UniLua;
 
 public class GachaMgr : Singleton<GachaMgr>
 {
@@ -17,7 +16,7 @@ public class GachaMgr : Singleton<GachaMgr>
         {
             return;
         }
-        var gachaShow = Instantiate(BundleManager.Instance.GetObject("WorldMapUI", "GachaShowStage", true)) as GameObject;
+        var gachaShow = UnityEngine.Object.Instantiate(BundleManager.Instance.GetObject("WorldMapUI", "GachaShowStage", true)) as GameObject;
         m_gachaStage = gachaShow.GetComponent<GachaStage>();
         // Turns off other cameras while the stage is shown.
         LuaMessageMgr.EnableCamera(false, true, false);
@@ -30,7 +29,7 @@ public class GachaMgr : Singleton<GachaMgr>
             // OnExit runs before Destroy, and the reference is cleared so LoadStage can create a
             // new stage.
             m_gachaStage.OnExit();
-            Destroy(m_gachaStage.gameObject);
+            UnityEngine.Object.Destroy(m_gachaStage.gameObject);
             m_gachaStage = null;
         }
     }
@@ -181,7 +180,7 @@ public class GachaMgr : Singleton<GachaMgr>
                 Debug.LogError("OnSingleCloneOfficerLoadEnd error " + model);
                 return;
             }
-            cloneObj = Instantiate(objMesh) as GameObject;
+            cloneObj = UnityEngine.Object.Instantiate(objMesh) as GameObject;
             if(null == cloneObj)
             {
                 return;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LuaInterface;
 
 /// <summary>
 /// Drives the draw stage: a floating placeholder, a dissolve-in of the awarded figure, per-type

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using LuaInterface;
-using Message = LuaInterface.LuaTable;
 
 /// <summary>
 /// Showcase stage for the hero models. m_selectHeroIndex of -1 means no hero is selected, and every

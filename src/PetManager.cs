@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using Object = UnityEngine.Object;
-using GameDefine;
 
 public class PetManager :   Singleton<PetManager>
 {

@@ -1,16 +1,6 @@
 using UnityEngine;
 using System.Xml.Serialization;
-using UFrame;
 using UnityEngine.UI;
-using UNGUIABC;
-using SwordPet;
-using SwordPet.MessageSystem;
-using SwordPet.Sociaty;
-using UFrame.Update;
-using SwordPet.Event;
-using SwordPet.CMD;
-using UFrame.UIMultiLanguage;
-using OnePieceSDK;
 using UnityEngine.Events;
 
 /// <summary>
