@@ -6,6 +6,11 @@ public class CityTileConfig : MonoBehaviour {
 	public const int CityPetWidthCount = 12;
 	public const int CityPetHeightCount = 12;
 	public const int PhyTileMutiple = 10;
+	public const int BUILDING_ID_RADIX = 1000;
+	public const int CityTileAmountPerRow = AllCityTileWidthCount;
+	public const int CityTileAmountPerLine = AllCityTileHeightCount;
+	public const int phyX_NumPerLine = AllCityTileWidthCount * PhyTileMutiple;
+	public const int phyY_NumPerLine = AllCityTileHeightCount * PhyTileMutiple;
 	public const int roadTop = 1;
 	public const int roadRight = 2;
 	public const int roadLeft = 4;

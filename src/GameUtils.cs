@@ -1553,6 +1553,25 @@ public partial class GameUtils : MonoBehaviour
         Parallel = -1,
         Intersect = 1
     }
+
+    /// <summary>
+    /// Where the line through a0 and a1 meets the line through b0 and b1, on the XZ plane (the
+    /// point takes a0's height). Parallel lines give Parallel and point a0.
+    /// </summary>
+    public static LineIntersectType JudgeLineIntersect(Vector3 a0, Vector3 a1, Vector3 b0, Vector3 b1, out Vector3 point)
+    {
+        float dax = a1.x - a0.x, daz = a1.z - a0.z;
+        float dbx = b1.x - b0.x, dbz = b1.z - b0.z;
+        float cross = dax * dbz - daz * dbx;
+        if (Mathf.Abs(cross) < 1e-6f)
+        {
+            point = a0;
+            return LineIntersectType.Parallel;
+        }
+        float t = ((b0.x - a0.x) * dbz - (b0.z - a0.z) * dbx) / cross;
+        point = new Vector3(a0.x + dax * t, a0.y, a0.z + daz * t);
+        return LineIntersectType.Intersect;
+    }
     #endregion
 
     #region string

@@ -79,12 +79,18 @@ public class PetAnimComponent : MonoBehaviour
         return clip;
     }
 
+    private string m_waitEndAnim;
+    private System.Action m_onAnimEnd;
+
     /// <summary>
     /// Plays the state's clip from its start; a state the pet lacks leaves the current one playing.
+    /// onAnimEnd, if given, runs once the clip has stopped playing.
     /// </summary>
-    public void PlayAnim(EPetAnim anim)
+    public void PlayAnim(EPetAnim anim, System.Action onAnimEnd = null)
     {
         string animName = GetAnimName(anim);
+        m_waitEndAnim = null;
+        m_onAnimEnd = null;
         if (animName == null)
         {
             return;
@@ -92,6 +98,22 @@ public class PetAnimComponent : MonoBehaviour
         if (GetClip(animName) != null)
         {
             TogglePlayOrCrossFade(animName);
+            if (onAnimEnd != null)
+            {
+                m_waitEndAnim = animName;
+                m_onAnimEnd = onAnimEnd;
+            }
+        }
+    }
+
+    void Update()
+    {
+        if (m_onAnimEnd != null && !self_animation.IsPlaying(m_waitEndAnim))
+        {
+            System.Action onAnimEnd = m_onAnimEnd;
+            m_onAnimEnd = null;
+            m_waitEndAnim = null;
+            onAnimEnd();
         }
     }
 
