@@ -40,6 +40,7 @@ namespace CSObjectWrap
             translator.DelayWrapLoader(typeof(LuaNetUtils.NetUtils), LuaNetUtilsNetUtilsWrap.__Register);
             translator.DelayWrapLoader(typeof(LuaPetUtils.PetCommon), LuaPetUtilsPetCommonWrap.__Register);
             translator.DelayWrapLoader(typeof(ServerMapBridge), ServerMapBridgeWrap.__Register);
+            translator.DelayWrapLoader(typeof(XLuaSoundManager), XLuaSoundManagerWrap.__Register);
             translator.DelayWrapLoader(typeof(XLuaStruct.MapTerritoryPointData), XLuaStructMapTerritoryPointDataWrap.__Register);
             translator.DelayWrapLoader(typeof(XLuaStruct.MiniMapIconData), XLuaStructMiniMapIconDataWrap.__Register);
             translator.DelayWrapLoader(typeof(XLuaStruct.MiniMapLuaData), XLuaStructMiniMapLuaDataWrap.__Register);

@@ -6,7 +6,7 @@ using LuaCSFunction = XLua.LuaDLL.lua_CSFunction;
 
 namespace XLua
 {
-    public static class Utils
+    public class Utils
     {
         public const int OBJ_META_IDX = -4;
         public const int METHOD_IDX = -3;
