@@ -24,6 +24,14 @@ namespace UnityEngine
         }
 
         public float fieldOfView { get; set; } = 60f;
+
+        // Unity 4's old name for fieldOfView.
+        public float fov
+        {
+            get { return fieldOfView; }
+            set { fieldOfView = value; }
+        }
+
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
