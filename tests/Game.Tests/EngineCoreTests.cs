@@ -1,0 +1,61 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Timed effects of the game's own components, run through the engine stand-in's frame loop.
+    public class EngineCoreTests
+    {
+        [Fact]
+        public void CityTransDownRemovesCityAndEffectAfterParticleDurationPlusOneSecond()
+        {
+            EngineLoop.Reset();
+            GameObject prefab = new GameObject("CityDownParticle");
+            prefab.AddComponent<ParticleSystem>().duration = 2f;
+            prefab.SetActive(false);
+            GameObject city = new GameObject("city");
+            city.transform.position = new Vector3(5f, 0f, 7f);
+            city.AddComponent<CityTransDown>().cityDownParticle = prefab;
+
+            EngineLoop.Step();
+            GameObject effect = GameObject.Find("CityDownParticle(Clone)");
+            Assert.True(effect != null);
+            Assert.Equal(new Vector3(5f, 0f, 7f), effect.transform.position);
+
+            EngineLoop.Run(80);
+            Assert.True(city != null && effect != null);
+            EngineLoop.Run(15);
+            Assert.True(city == null && effect == null);
+            Assert.True(prefab != null);
+        }
+
+        [Fact]
+        public void AllianceTurretFlashSitsOnItsMuzzleAndGoesAfterHalfASecond()
+        {
+            EngineLoop.Reset();
+            GameObject turret = new GameObject("turret");
+            turret.transform.position = new Vector3(10f, 0f, 0f);
+            turret.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+            AllianceTurret control = turret.AddComponent<AllianceTurret>();
+            for (int i = 0; i < 4; i++)
+            {
+                control.fire[i] = new GameObject("muzzle" + i);
+                control.fire[i].transform.SetParent(turret.transform, false);
+                control.fire[i].transform.localPosition = new Vector3(0f, 1f, i);
+            }
+            control.fireObj = new GameObject("fire");
+
+            control.SetPlayOpenFire(2);
+            Transform flash = control.fire[2].transform.GetChild(0);
+            Assert.Equal("fire(Clone)", flash.name);
+            Assert.True((flash.position - new Vector3(12f, 1f, 0f)).magnitude < 1e-4f);
+            Assert.True(Quaternion.Angle(turret.transform.rotation, flash.rotation) < 0.01f);
+
+            EngineLoop.Run(14);
+            Assert.Equal(1, control.fire[2].transform.childCount);
+            EngineLoop.Run(2);
+            Assert.Equal(0, control.fire[2].transform.childCount);
+            Assert.True(flash == null);
+        }
+    }
+}
