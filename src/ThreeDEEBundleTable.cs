@@ -1,0 +1,7 @@
+/// <summary>
+/// The bundle loaders of the 3D map by what they load, as BundleManager numbers them.
+/// </summary>
+public enum ThreeDEEBundleTable
+{
+    TerrainMesh = BundleManager.k_MapData,
+}
