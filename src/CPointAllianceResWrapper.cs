@@ -1,5 +1,4 @@
 using UnityEngine;
-using HelperLib;
 
 public static class CPointAllianceResWrapper
 {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using LuaInterface;
 
 public static class CPointCityWrapper
 {

@@ -1,4 +1,3 @@
-using DataVO;
 using UnityEngine;
 
 /// <summary>

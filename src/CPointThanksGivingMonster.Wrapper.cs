@@ -1,5 +1,4 @@
 using System;
-using com.game.utils;
 
 using UnityEngine;
 

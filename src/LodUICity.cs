@@ -76,7 +76,7 @@ public class LodUICity : LodControlBase {
             }
 
             // Pet pop-ups are hidden in every camera state other than normal.
-            if (!target.gameObject.activeSelf || MainCameraController.Instance.curLodInfo.lodState != StateLodInfo.State_NORMAL)
+            if (!target.gameObject.activeSelf || MainCameraController.Instance.curLodInfo.lodState != ELodState.City)
             {
                 m_isInLodView = false;
             }

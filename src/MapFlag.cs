@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Security.Cryptography;
 using System.IO;
-using LuaInterface;
 
 public class MapFlag : MonoBehaviour {
     private const int customPlayerIcomIndex = 9;

@@ -712,9 +712,9 @@ public partial class WorldMapMgr {
 	{
 		// In city view the menu opens at once. From the map or the mini map it opens as the
 		// callback once the camera reaches the city.
-		if (MainCameraController.Instance.menuState == EMenuState.City) {
+		if (MainCameraController.Instance.curMenuState == EMenuState.City) {
 			OpenBuildingMenu();
-		} else if (MainCameraController.Instance.menuState == EMenuState.Map) {
+		} else if (MainCameraController.Instance.curMenuState == EMenuState.Map) {
             CameraUtils.Instance.MapMoveAndZoomToMyCity(OpenBuildingMenu);
         }else{
 			CameraUtils.Instance.MiniMapMoveAndZoomToMyCity( OpenBuildingMenu );	
