@@ -280,12 +280,12 @@ public partial class WorldMapMgr
     // marchid -> troop on the map.
     public Dictionary<long, WorldMapTroopInfo> allTroops2 = new Dictionary<long, WorldMapTroopInfo>();
     private List<long> m_troopKeys = new List<long>();
-    private Vector3 m_lastCameraPos = new Vector3(float.MaxValue, 0, 0);
     #endregion
 
     /// <summary>
-    /// Per frame, from the ocean tile component: when the camera has moved over the map, the
-    /// ocean buffer follows it, which asks Lua for a new view once a new tile is reached.
+    /// Per frame, from the ocean tile component: when the camera has moved, or a point has just
+    /// raised its map flag (which zeroes updateFlagPointCamPos), the map flags take the height
+    /// that goes with the camera's.
     /// </summary>
     public void Update()
     {
@@ -293,22 +293,26 @@ public partial class WorldMapMgr
         {
             return;
         }
-        CameraUtils cu = CameraUtils.Instance;
-        if (cu == null || cu.CameraCtr == null || cu.mainCameraTrans == null)
+        if (CameraUtils.Instance.CameraCtr == null)
         {
             return;
         }
-        Vector3 camPos = cu.mainCameraTrans.position;
-        if (camPos != m_lastCameraPos)
+        Vector3 camPos = CameraUtils.Instance.CameraCtr.transform.localPosition;
+        if (camPos == updateFlagPointCamPos)
         {
-            m_lastCameraPos = camPos;
-            if (cu.CameraCtr.curMenuState == EMenuState.MiniMap)
+            return;
+        }
+        updateFlagPointCamPos = camPos;
+        for (int i = m_allFlagPoint.Count - 1; i >= 0; i--)
+        {
+            ForDemoFakeBase point = m_allFlagPoint[i];
+            if (point == null)
             {
-                cu.UpdateMiniMapBuffer(cu.CameraCtr);
+                m_allFlagPoint.RemoveAt(i);
             }
-            else
+            else if (point.mapFlagPoint != null)
             {
-                cu.UpdateOceanBuffer(cu.CameraCtr);
+                point.UpdateMapFlagPos();
             }
         }
     }
