@@ -1,4 +1,3 @@
-using Proj303Utils;
 using MapEditor;
 using UnityEngine;
 

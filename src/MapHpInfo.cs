@@ -1,5 +1,4 @@
 using UnityEngine;
-using WeldaNix;
 
 public class MapHpInfo : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WeldaNix;
 using System.IO;
 using System;
 

@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.Common.Managers;
 using UnityEngine;
 
 public class ResourceMonsterPoint : ForDemoFakeBase {

@@ -1,6 +1,4 @@
-using ProtoBuf;
 using UnityEngine;
-using Data;
 
 /// <summary>
 /// World boss point. It handles the energy-charge effect tiers, the HP bar, a countdown UI and
