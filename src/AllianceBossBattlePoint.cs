@@ -21,7 +21,7 @@ public class AllianceBossBattlePoint : ForDemoFakeBase
     {
         init();
         
-        m_type = (int)MapObjType.MOT_ALLIANCE_BOSS_BATTLE_POINT;
+        m_type = WorldMapConfig.MapPointTypeAllianceBossBattle;
     }
 
     public override void OnSpawn()

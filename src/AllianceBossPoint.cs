@@ -20,7 +20,7 @@ public class AllianceBossPoint : ForDemoFakeBase
     {
         init();
         curState = EOctopusState.Null;
-        m_type = (int)MapObjType.MOT_ALLIANCE_BOSS_POINT;
+        m_type = WorldMapConfig.MapPointTypeAllianceBoss;
     }
 
     void OnEnable()

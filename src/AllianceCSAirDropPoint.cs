@@ -36,7 +36,7 @@ public class AllianceCSAirDropPoint : ForDemoFakeBase
     void Awake()
     {
         init();
-        m_type = (int)MapObjType.MOT_ALLIANCE_CS_AIRDROP_POINT;
+        m_type = WorldMapConfig.MapPointTypeAllianceCSAirDrop;
     }
 
     void Update()
@@ -189,7 +189,7 @@ public class AllianceCSAirDropPoint : ForDemoFakeBase
             bool isMeAlliance = m_data.playerID == RoleMgr.CurrentRole.playerID;
             CreateMapFlag();
             Texture2D flag = GetMapFlagTextureBySide(owner, isMeAlliance);//owner 跟From 对应
-            ShowMapFlag(flag);
+            ShowMapFlag(flag, null);
             SetOwnerHeadIcon(HeadStr);
 
         }

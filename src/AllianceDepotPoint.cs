@@ -36,7 +36,7 @@ public class AllianceDepotPoint : ForDemoFakeBase
     {
         init();
 
-        m_type = (int)TYPE_POINT.DEPOT;
+        m_type = WorldMapConfig.MapPointTypeAllianceDepot;
     }
 
     // Update is called once per frame

@@ -56,7 +56,7 @@ public class AllianceDockPoint : ForDemoFakeBase
     {
         init();
 
-        m_type = (int)TYPE_POINT.DEPOT;
+        m_type = WorldMapConfig.MapPointTypeAllianceDepot;
     }
 
     // Update is called once per frame

@@ -18,7 +18,7 @@ public class AllianceEliteBossPoint : ForDemoFakeBase
     {
         init();
 
-        m_type = (int)TYPE_POINT.UNION_ELITEBOSS;
+        m_type = WorldMapConfig.MapPointTypeAllianceEliteBoss;
     }
 
     // Update is called once per frame

@@ -54,7 +54,7 @@ public class AllianceFlagPoint : ForDemoFakeBase
     {
         init();
 
-        m_type = (int)TYPE_POINT.UNION_FLAG;
+        m_type = WorldMapConfig.MapPointTypeAllianceFlag;
     }
 
     // Update is called once per frame

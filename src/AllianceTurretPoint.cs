@@ -76,7 +76,7 @@ public class AllianceTurretPoint : ForDemoFakeBase
         atkInfo.Clear();
         tileSelectComponent = tileSelect.GetComponent<AllianceTurretTileSelected>();
         tileSelectComponent.Init();
-        m_type = (int)PointType.ALLIANCE_TURRET;
+        m_type = WorldMapConfig.MapPointTypeAllianceTurret;
         CloseTileShow();
     }
 

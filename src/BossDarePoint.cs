@@ -57,7 +57,7 @@ public class BossDarePoint : ForDemoFakeBase
     void Awake()
     {
         init();
-        m_type = (int)PointType.BOSS_DARE;
+        m_type = WorldMapConfig.MapPointTypeBossDare;
         m_lodControl = GetComponent<LodControlBase>();
     }
 

@@ -49,6 +49,14 @@ public class BundleManager
     public const int k_StateBegin = 1;
     public const int k_StateEnd = 2;
     public const int k_StateDoEnd = 3;
+
+    /// <summary>
+    /// A loader's state by name: BundleDone once its end has run (k_StateDoEnd).
+    /// </summary>
+    public enum BuildState
+    {
+        BundleDone = k_StateDoEnd,
+    }
     #endregion
 
     #region const define

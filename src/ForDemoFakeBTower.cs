@@ -19,7 +19,7 @@ public class ForDemoFakeBTower : ForDemoFakeBase
     void Awake()
     {
         init();
-        m_type = (int)PointType.BTOWER;
+        m_type = WorldMapConfig.MapPointTypeBTower;
     }
     
 	// Update is called once per frame

@@ -168,7 +168,7 @@ public class LodAllianceBossPoint : LodControlBase
          {
             // The wave effect is hidden only when the flod is at or above k_Inbattle and the
             // camera menu is not idle.
-            if (newLod.flod >= k_Inbattle && MainCameraController.Instance.menuState != CameraMoveState.idle)
+            if (newLod.flod >= k_Inbattle && MainCameraController.Instance.m_isMoving)
             {
                octopus.waveEffect.transform.parent.gameObject.SetActive(false);
             }

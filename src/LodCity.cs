@@ -239,7 +239,7 @@ public class LodCity: LodControlBase
         {
             switch ((MapEditor.IslandSlotDir)m_headQuater.Dir)
             {
-                case MapEditor.IslandSlotDir.D0:
+                default:
                     //不旋转
                     break;
                 case MapEditor.IslandSlotDir.D90:

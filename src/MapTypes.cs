@@ -29,6 +29,7 @@ public struct SymbleInfo
 
 public enum UIType
 {
+    none = -1,
     tipPos = 0,
     superMine = 1,
     bTower = 2,

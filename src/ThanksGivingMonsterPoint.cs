@@ -79,7 +79,7 @@ public class ThanksGivingMonsterPoint : ForDemoFakeBase
         if (m_mapFlag != null)
         {
             Texture2D icon = GetMapFlagTextureBySide(owner, true);
-            ShowMapFlagResource(icon);
+            ShowMapFlagResource(icon, null);
             SetResourceIcon(HeadIndex);
             // These position and scale values are fixed offsets for this point's flag. They apply
             // only when CreateMapFlag produced a flag.

@@ -734,7 +734,7 @@ public partial class WorldMapMgr
                         else
                         {
                             comp4.SetShowIcon(false);
-                            this.SetUnionIcon(comp4, unionIcon);
+                            WorldMapMgr.SetUnionIcon(comp4, unionIcon);
 
                             forDemoFakeHeadQuaters.unionIconBase.SetActive(false);
                         }

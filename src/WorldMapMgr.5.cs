@@ -86,7 +86,7 @@ public partial class WorldMapMgr
           alliance.transform.position = new Vector3(centerPoint.x, 0, centerPoint.y);
           territoryScript.SetTerritoryData(info);
           territoryScript.SetMesh(territorySType, pointList, pointIndex, pointList_noAccess, pointIndex_noAccess, true);
-          territoryScript.SetOriginColorAndHi(GameUtils.HexToColor(info.color), 1);
+          territoryScript.SetOriginColorAndHi(GameUtils.HexToColor(info.color, 1f), 1);
           territoryScript.SetPlayAnim(info.isSelect);
           territoryScript.SetMaterial();
           alliance.SetActive(true);

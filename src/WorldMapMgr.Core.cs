@@ -172,7 +172,7 @@ public partial class WorldMapMgr
     public UtilsMyCity utilsMyCity;
     public MapCityBuilding myMapCity;
     public PlayerInfo myPlayerIconInfo;
-    public MapCityZoom headquater;
+    public BattleObjCreator headquater;
     public bool clickCityBigObject = false;
     public float myCityFireTime = 0;
     public float MapPopPressTimeStamp = 0;
@@ -360,14 +360,19 @@ public partial class WorldMapMgr
     }
 
     /// <summary>
-    /// Spawns the point's prefab from the pool, names it and hangs it under the point root.
+    /// Spawns a point's prefab from its pool (pooled by the prefab's name), names the object and
+    /// hangs it under the point root.
     /// </summary>
-    public GameObject InstantiatePoint(string pointType, string objName, string prefab)
+    public GameObject InstantiatePoint(string pointType, string objName, GameObject prefab)
     {
-        GameObject obj = PoolManager.Spawn(prefab, false);
+        if (prefab == null)
+        {
+            Debug.LogError("InstantiatePoint: no prefab for " + pointType + " " + objName);
+            return null;
+        }
+        GameObject obj = PoolManager.Spawn(prefab.name, false);
         if (obj == null)
         {
-            Debug.LogError("InstantiatePoint prefab " + prefab + " of " + pointType + " is null");
             return null;
         }
         obj.SetActive(true);
@@ -401,7 +406,7 @@ public partial class WorldMapMgr
         string prefab = GetPrefByPointInfo(info);
         string objName = string.Format("{0}_{1}_{2}", info.pointType, info.pos, m_pointObjectNextIndex);
         m_pointObjectNextIndex++;
-        obj = InstantiatePoint(info.pointType, objName, prefab);
+        obj = InstantiatePoint(info.pointType, objName, TerrainManager.getInstance().GetMapPoolPrefabByName(prefab));
         if (obj == null)
         {
             return null;

@@ -357,7 +357,7 @@ public partial class WorldMapMgr {
 					}
 					if(cutScene){
 						GameObject particle = RunParticle(obj.transform.position, "CityTransUp", Vector3.zero);
-						AudioSource sfx_Audio = SoundManager.getInstance().MPlay2DSound("sfx_map_teleport");
+						AudioSource sfx_Audio = SoundManager.getInstance().MPlay2DSound("sfx_map_teleport", false);
 						SoundManager.getInstance().Play3DFakeSound("sfx_map_teleport_up", particle, false);
 					}
                 }
