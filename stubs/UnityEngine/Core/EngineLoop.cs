@@ -73,11 +73,13 @@ namespace UnityEngine
             }
             RunInvokes();
             ResumeCoroutines(Coroutine.Wait.Frame);
+            FrameComponents.Advance(Time.deltaTime);
             foreach (MonoBehaviour b in s_Behaviours.ToArray())
             {
                 if (b.m_Messages.LateUpdate != null && Runs(b))
                     Call(b, b.m_Messages.LateUpdate);
             }
+            FrameComponents.Render();
             ResumeCoroutines(Coroutine.Wait.EndOfFrame);
             RunDestroys();
             Input.EndFrame();
@@ -96,6 +98,7 @@ namespace UnityEngine
             s_Coroutines.Clear();
             s_Invokes.Clear();
             s_PendingDestroys.Clear();
+            FrameComponents.Reset();
             InFixedUpdate = false;
             Time.Reset();
             Input.Reset();
