@@ -283,7 +283,7 @@ public partial class WorldMapMgr
     #endregion
 
     /// <summary>
-    /// Per frame, from the ocean tile component: when the camera has moved, or a point has just
+    /// Per frame, from the ocean tile component. When the camera has moved, or a point has just
     /// raised its map flag (which zeroes updateFlagPointCamPos), the map flags take the height
     /// that goes with the camera's.
     /// </summary>
@@ -292,6 +292,12 @@ public partial class WorldMapMgr
         if (!hasEnterGame || !Loading.IsMap || Loading.IsLoading)
         {
             return;
+        }
+        // The first view is the one around the player's city; once its points are in, later views
+        // follow the camera.
+        if (isFirstInMap && m_viewTileKey != 0 && isLoadOceanTile <= 0)
+        {
+            isFirstInMap = false;
         }
         if (CameraUtils.Instance.CameraCtr == null)
         {
