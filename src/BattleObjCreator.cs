@@ -3,19 +3,6 @@ using System;
 using System.Collections.Generic;
 
 
-public enum zoomdir
-{
-    zoom_in,    //小变大
-    zoom_out    //大变小
-}
-
-public enum zoomstate
-{
-    start,
-    goon,
-    end
-}
-
 public class BattleObjCreator : MonoBehaviour
 {
 	public bool haszoomSon;

@@ -1,4 +1,3 @@
-using XUtliPoolLib;
 using System.Collections.Generic;
 using UnityEngine;
 

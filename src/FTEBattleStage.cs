@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public delegate string LuaGetTroopMainShipIcon(int mainShipID);
-
 public class FTEBattleStage : MonoBehaviour {
 
 	#region data

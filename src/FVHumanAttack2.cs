@@ -1,5 +1,4 @@
 using System;
-using HotFix_Project.Projects.Sanguozhi;
 using UnityEngine;
 
 /// <summary>

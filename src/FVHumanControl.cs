@@ -1,4 +1,3 @@
-using HotFix_Project.Projects.Sanguozhi;
 using UnityEngine;
 
 /// <summary>

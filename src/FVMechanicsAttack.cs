@@ -1,5 +1,4 @@
 using UnityEngine;
-using UProtogenesis.ObjectPool;
 
 /// <summary>
 /// Mothership weapon that flies to a random point on a circle around the first target, explodes

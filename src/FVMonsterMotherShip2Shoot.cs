@@ -1,5 +1,4 @@
 using UnityEngine;
-using Pool;
 
 [AddComponentMenu("MyScript/Boss-息壤之母/FVMonsterMotherShip2Shoot")]
 public class FVMonsterMotherShip2Shoot : FVMotherShipShootBase

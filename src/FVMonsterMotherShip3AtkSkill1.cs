@@ -1,5 +1,4 @@
 using UnityEngine;
-using Pool;
 
 /// <summary>
 /// Runs bursts of shots. Each main interval starts a sub-sequence that fires at the times listed in

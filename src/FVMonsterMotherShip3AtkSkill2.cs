@@ -1,5 +1,4 @@
 using UnityEngine;
-using Pool;
 
 /// <summary>
 /// The same burst pattern as FVMonsterMotherShip3AtkSkill1, started through that class's cast 1,

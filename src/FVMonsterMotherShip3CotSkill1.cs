@@ -1,5 +1,4 @@
 using UnityEngine;
-using Pool;
 
 /// <summary>
 /// Burst skill like the attack variant. Cast 1 also triggers m_skill2, then continues and starts

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Pool;
 
 /// <summary>
 /// Burst skill started through FVMonsterMotherShip3CotSkill1 cast 1, which fills its targets,

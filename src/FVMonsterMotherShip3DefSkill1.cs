@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Pool;
 
 /// <summary>
 /// Defensive glow. It swaps the boss meshes to a copied material and fades the add and rim colours

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Pool;
 
 /// <summary>
 /// Receives the targets, troop, damage and group from FVMonsterMotherShip3DefSkill1 cast 1.

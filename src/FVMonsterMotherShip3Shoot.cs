@@ -1,5 +1,4 @@
 using UnityEngine;
-using Pool;
 
 // 地刺
 [AddComponentMenu("MyScript/Boss-息壤之母/FVMonsterMotherShip3Shoot")]

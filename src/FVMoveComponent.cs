@@ -1,5 +1,4 @@
 using UnityEngine;
-using XUtliPoolLib;
 
 /// <summary>
 /// Drives one ship on the battle map. m_state is 0 idle, 1 stopped and attacking, 2 turning, 3

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using XUtliPoolLib;
 
 /// <summary>
 /// Per-ship handle. When the mother group or this handle is in passive-update mode, all per-frame

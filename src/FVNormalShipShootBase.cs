@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using XUtliPoolLib;
 
 /// <summary>
 /// Base class for a ship's shooting. Live shots are kept in a fixed array of 15 slots, and an empty

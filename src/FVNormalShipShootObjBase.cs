@@ -1,5 +1,4 @@
 using System;
-using XUtliPoolLib;
 using UnityEngine;
 /// <summary>
 /// A pooled shot. m_deadDelay below 0 means no removal is scheduled.

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using XUtliPoolLib;
 /// <summary>
 /// Relic defence. It applies relic buffs: healing in four ticks, a delayed shield, faster attacks
 /// and more attack.

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ShipSystem;
 
 /// <summary>
 /// Fires one pooled shell from every shoot point per attack animation event, then plays a single

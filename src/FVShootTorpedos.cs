@@ -1,5 +1,4 @@
 using UnityEngine;
-using ShipSystem;
 
 /// <summary>
 /// Launches one pooled torpedo per attack event from the ship's own position. The muzzle effect

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ShipSystem;
 
 /// <summary>
 /// A torpedo that travels in a straight line toward its target, then plays a hit or miss effect and

@@ -1,8 +1,5 @@
-using ShipSystem;
 using System;
 using UnityEngine;
-using Hotfire;
-using Hotfire.Shape;
 
 /// <summary>
 /// Manages the troop group's skill shield visuals: a spawn burst, then an idle cover, and a break

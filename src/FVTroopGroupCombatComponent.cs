@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using ShipSystem;
-using Hotfire;
-using Hotfire.Shape;
 
 /// <summary>
 /// Animates the displayed HP toward the latest server value over 2.8 s, reporting losses to the

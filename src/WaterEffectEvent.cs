@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
-using Dbg = FastDebug.FastDebug;
 
 public class WaterEffectEvent
 {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using GEvent;
 
 /// <summary>
 /// A* search over a grid. The open list is a doubly linked list sorted by f = g + h, stored in
