@@ -80,9 +80,9 @@ public class FVShipGroupHandle : FVHandleBase
 		m_showHpTimeInterval = 0f;
 		m_showAddHpTimeInterval = 0f;
 		PoolObject pool = m_pool;
-		pool.Spawned = (EventHandler)Delegate.Combine(pool.Spawned, new EventHandler(OnSpawn));
+		pool.Spawned += new EventHandler(OnSpawn);
 		PoolObject pool2 = m_pool;
-		pool2.Despawned = (EventHandler)Delegate.Combine(pool2.Despawned, new EventHandler(OnDespawn));
+		pool2.Despawned += new EventHandler(OnDespawn);
 		m_isNeedHide = false;
 		ResetIsBeLock();
 	}

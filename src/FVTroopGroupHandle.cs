@@ -428,9 +428,9 @@ public class FVTroopGroupHandle : FVHandleBase
 		this.isNeedShowMiss = false;
 		this.m_missShowTime = this.MISSTIME;
 		PoolObject pool = this.m_pool;
-		pool.Spawned = (EventHandler)Delegate.Combine(pool.Spawned, new EventHandler(this.OnSpawn));
+		pool.Spawned += new EventHandler(this.OnSpawn);
 		PoolObject pool2 = this.m_pool;
-		pool2.Despawned = (EventHandler)Delegate.Combine(pool2.Despawned, new EventHandler(this.OnDespawn));
+		pool2.Despawned += new EventHandler(this.OnDespawn);
 		this.isInitTroopInfo = false;
 		this.m_isNeedHide = false;
 		this.m_towerType = 0;
