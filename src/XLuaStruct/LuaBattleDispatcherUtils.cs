@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using XLuaStruct;
 using Random = UnityEngine.Random;
 
-namespace LuaBattleDispatcherUtils
+public class LuaBattleDispatcherUtils
 {
     #region 战场玩家船数据
     /// <summary>
