@@ -581,7 +581,7 @@ public class FVMapBattleField : MonoBehaviour
     /// Works like MapBattleCreateBoat, but for main ships, which are keyed by msID instead of by
     /// slot.
     /// </summary>
-    public void MapBattleCreateMainShip(long troopID,int msID, bool isMaxStar,int pos, long hp,long maxhp, bool isattacker, bool ismonster, bool isStart, int[] groupBuffs, long [] buffsValues, int troopBuff,string pName, int icon, int srcPos,int owner = 0,MainShipEquData equData = null,int srcPosType = 0,int dstPosType = 0,bool isShowInBattleAnim = false,bool isMiss = false,long atkHp = 0)
+    public void MapBattleCreateMainShip(long troopID,int msID, bool isMaxStar,int pos, long hp,long maxhp, bool isattacker, bool ismonster, bool isStart, int[] groupBuffs, long [] buffsValues, int troopBuff,string pName, int icon, int srcPos,int owner = 0,MainShipEquData equData = default(MainShipEquData),int srcPosType = 0,int dstPosType = 0,bool isShowInBattleAnim = false,bool isMiss = false,long atkHp = 0)
     {
         if(BattlePostion == null)
         {
