@@ -145,8 +145,8 @@ public class BattleObjCreatorMap : MonoBehaviour
         {
             if (m_myBase.mesh != null && m_myBase.mesh.activeSelf)
             {
-                if (m_myBase.GetType() == ForDemoFakeBase.ForDemoPointType.FDBT_City ||
-                    (m_myBase.GetType() == ForDemoFakeBase.ForDemoPointType.FDBT_Monster))
+                if (m_myBase.GetType() == WorldMapConfig.MapPointTypeCity ||
+                    (m_myBase.GetType() == WorldMapConfig.MapPointTypeMonster))
                 {
                     m_myBase.mesh.SetActive(false);
                 }
@@ -156,8 +156,8 @@ public class BattleObjCreatorMap : MonoBehaviour
         {
             if (m_myBase.mesh != null && !m_myBase.mesh.activeSelf)
             {
-                if (m_myBase.GetType() == ForDemoFakeBase.ForDemoPointType.FDBT_City ||
-                    (m_myBase.GetType() == ForDemoFakeBase.ForDemoPointType.FDBT_Monster))
+                if (m_myBase.GetType() == WorldMapConfig.MapPointTypeCity ||
+                    (m_myBase.GetType() == WorldMapConfig.MapPointTypeMonster))
                 {
                     m_myBase.mesh.SetActive(true);
                 }

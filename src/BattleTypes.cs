@@ -22,6 +22,7 @@ public enum MissileType
     Bullet = 1,
     Laser = 2,
     None = 3,
+    SmallMissile = 4,
 }
 
 /// <summary>

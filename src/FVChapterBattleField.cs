@@ -174,13 +174,13 @@ public class FVChapterBattleField : MonoBehaviour
 				boatGroup.m_display.StartAttack();
 				return;
 			}
-			WorldMapConfig.DecMapKey(inBattlePos, out var posx, out var posz);
+			WorldMapConfig.DecMapKey(inBattlePos, out float posx, out float posz);
 			Vector3[] array = new Vector3[posOff.Length];
 			Vector3 centerPos = new Vector3(posx, 0f, posz);
 			SetPosByCenterPos(array, centerPos, curRotate[posIndex]);
 			boatGroup.transform.position = array[soldierIndex];
 			boatGroup.m_display.SetMoveToTarget(targetTrans);
-			boatGroup.m_display.SetMoveAttackPauseState(state: false);
+			boatGroup.m_display.SetMoveAttackPauseState(false);
 			boatGroup.m_display.ForceUpdate();
 		}
 	}
@@ -189,7 +189,7 @@ public class FVChapterBattleField : MonoBehaviour
 	{
 		if (isNewTroop && isattacker && !TutorialMgr.getInstance().GetInTutorialMapBattleNew())
 		{
-			WorldMapConfig.DecMapKey(inBattlePos, out var posx, out var posz);
+			WorldMapConfig.DecMapKey(inBattlePos, out float posx, out float posz);
 			Vector3[] array = new Vector3[posOff.Length];
 			Vector3 centerPos = new Vector3(posx, 0f, posz);
 			SetPosByCenterPos(array, centerPos, curRotate[posIndex]);
@@ -206,7 +206,7 @@ public class FVChapterBattleField : MonoBehaviour
 		}
 		foreach (KeyValuePair<long, int> item in TroopIDToIndex)
 		{
-			battlePoint.SetPosHasTroop(item.Value, state: false);
+			battlePoint.SetPosHasTroop(item.Value, false);
 		}
 		TroopIDToAtkTrans.Clear();
 		PoolManager.Despawn(BattlePostion);
@@ -232,7 +232,7 @@ public class FVChapterBattleField : MonoBehaviour
 		m_tempIndex = 0;
 		if (m_mesh != null)
 		{
-			Common.SetObjectVisible(m_mesh.transform, visible: true);
+			Common.SetObjectVisible(m_mesh.transform, true);
 		}
 	}
 
@@ -452,7 +452,7 @@ public class FVChapterBattleField : MonoBehaviour
 				{
 					return;
 				}
-				fVMotherShipHandle = FVBattleConfig.getBattleMainShip(msID, ismonster, isAlwayRandom: false, isMaxStar).GetComponent<FVMotherShipHandle>();
+				fVMotherShipHandle = FVBattleConfig.getBattleMainShip(msID, ismonster, false, isMaxStar).GetComponent<FVMotherShipHandle>();
 				fVMotherShipHandle.m_troopHandle = fVTroopGroupHandle;
 				fVMotherShipHandle.m_msID = msID;
 				if (fVTroopGroupHandle.GetMSByMSID(msID) != null)
@@ -482,7 +482,7 @@ public class FVChapterBattleField : MonoBehaviour
 				CameraUtils.Instance.ForceUpdateLod(fVMotherShipHandle.m_lod);
 				if (fVMotherShipHandle.m_combat != null)
 				{
-					fVMotherShipHandle.m_combat.setHPAndCnt(hp, maxhp);
+					fVMotherShipHandle.m_combat.setHPAndCnt(hp, maxhp, 0);
 				}
 				fVTroopGroupHandle.SetTroopBuffsShow(troopBuff);
 				// Index 4 of the formation is used as the flagship centre. posOff must therefore
@@ -498,7 +498,7 @@ public class FVChapterBattleField : MonoBehaviour
 			else
 			{
 				fVTroopGroupHandle.SetDefendHpInfo(hp, atkHp, maxhp);
-				fVMotherShipHandle = FVBattleConfig.getBattleMainShip(msID, ismonster, isAlwayRandom: false, isMaxStar).GetComponent<FVMotherShipHandle>();
+				fVMotherShipHandle = FVBattleConfig.getBattleMainShip(msID, ismonster, false, isMaxStar).GetComponent<FVMotherShipHandle>();
 				fVMotherShipHandle.m_troopHandle = fVTroopGroupHandle;
 				fVMotherShipHandle.m_msID = msID;
 				if (fVTroopGroupHandle.GetMSByMSID(msID) != null)
@@ -517,7 +517,7 @@ public class FVChapterBattleField : MonoBehaviour
 				fVMotherShipHandle.transform.parent = fVTroopGroupHandle.transform;
 				if (fVMotherShipHandle.m_combat != null)
 				{
-					fVMotherShipHandle.m_combat.setHPAndCnt(hp, maxhp);
+					fVMotherShipHandle.m_combat.setHPAndCnt(hp, maxhp, 0);
 				}
 				fVTroopGroupHandle.SetTroopBuffsShow(troopBuff);
 				fVTroopGroupHandle.SetMainShipCenterPos(curDenfendPos[4]);
@@ -542,7 +542,7 @@ public class FVChapterBattleField : MonoBehaviour
 			fVMotherShipHandle.SetMissShow(isMiss);
 			if (fVMotherShipHandle.m_combat != null)
 			{
-				fVMotherShipHandle.m_combat.setHPAndCnt(hp, maxhp);
+				fVMotherShipHandle.m_combat.setHPAndCnt(hp, maxhp, 0);
 			}
 			if (!isattacker)
 			{
@@ -561,7 +561,7 @@ public class FVChapterBattleField : MonoBehaviour
 	{
 		if (m_mesh != null)
 		{
-			Common.SetObjectVisible(m_mesh.transform, visible: false);
+			Common.SetObjectVisible(m_mesh.transform, false);
 		}
 		m_prefabName = "BattlePoint_Chapter";
 		BattlePostion = PoolManager.Spawn("Base_FVPosition_Chapter");
@@ -581,7 +581,7 @@ public class FVChapterBattleField : MonoBehaviour
 			CreatDefendTroop();
 		}
 		SetDefendPos();
-		Singleton<BattleChapterSceneMgr>.Instance.SetMainShipVisable(visible: false);
+		Singleton<BattleChapterSceneMgr>.Instance.SetMainShipVisable(false);
 	}
 
 	/// <summary>
@@ -1024,7 +1024,7 @@ public class FVChapterBattleField : MonoBehaviour
 		Vector2 vector = WorldMapConfig.CoordinateToPos(srcPos);
 		battlePoint.SelectBattlePos(new Vector3(vector.x, 0f, vector.y));
 		value = battlePoint.m_selectPosIndex;
-		battlePoint.SetPosHasTroop(value, state: true);
+		battlePoint.SetPosHasTroop(value, true);
 		TroopIDToIndex.Add(troopID, value);
 		return value;
 	}
@@ -1185,7 +1185,7 @@ public class FVChapterBattleField : MonoBehaviour
 		if (TroopIDToIndex.TryGetValue(troopID, out value))
 		{
 			TroopIDToIndex.Remove(troopID);
-			battlePoint.SetPosHasTroop(value, state: false);
+			battlePoint.SetPosHasTroop(value, false);
 		}
 	}
 

@@ -79,7 +79,7 @@ public class FVCityTowerDefendHandle : FVHandleBase
 	{
 		// Pooled objects are reused, so visibility hidden during a battle must be restored before
 		// the next spawn.
-		Common.SetObjectVisible(base.transform, visible: true);
+		Common.SetObjectVisible(base.transform, true);
 		DestroyBuffs();
 		m_showHpTimeInterval = 0f;
 		m_addHpTime = 0;

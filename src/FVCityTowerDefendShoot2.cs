@@ -87,7 +87,7 @@ public class FVCityTowerDefendShoot2 : FVMotherShipShootBase
 		}
 		SoundManager.PlayBattle2DSound(m_shootSoundName, loop: false, cacheTrans.position);
 		PlayAllShootParticle();
-		GameObject gameObject = PoolManager.Spawn(m_shootObjName, isPassiveUpdate: false);
+		GameObject gameObject = PoolManager.Spawn(m_shootObjName, false);
 		gameObject.transform.parent = FVMotherShipShootObj;
 		gameObject.transform.localScale = FVBattleConfig.GetShootObjScale(cacheTrans.localScale.x);
 		FVMotherShipShootObjBase component = gameObject.GetComponent<FVMotherShipShootObjBase>();

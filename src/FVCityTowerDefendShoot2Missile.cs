@@ -59,8 +59,8 @@ public class FVCityTowerDefendShoot2Missile : FVMotherShipShootObjBase
 				{
 					return;
 				}
-				Common.SetObjectVisible(cacheTrans, visible: false);
-				Common.SetObjectVisible(m_explodeObj.transform, visible: true);
+				Common.SetObjectVisible(cacheTrans, false);
+				Common.SetObjectVisible(m_explodeObj.transform, true);
 				cacheTrans.eulerAngles = Vector3.zero;
 				m_explodeObj.SetActive(value: true);
 				if (m_needRandomSound)

@@ -60,7 +60,7 @@ public class FVDefendShootMissiles : FVNormalShipShootBase
 			{
 				missileObject.GetComponent<FVDestroyerMissile>().Init(base.transform.position + new Vector3(0f, m_targetHeight, 0f), m_target, m_targetPosition + new Vector3(0f, m_targetHeight, 0f), 0.4f);
 			}
-			GameUtils.TrySetAcitve(shootparticles.gameObject, normalActive: true);
+			GameUtils.TrySetAcitve(shootparticles.gameObject, true);
 			shootparticles.Play();
 			SoundManager.PlayRandom2DSound("sfx_bat_destroyer_fire", loop: false, 4, base.transform.position);
 		}
@@ -100,7 +100,7 @@ public class FVDefendShootMissiles : FVNormalShipShootBase
 			shootparticles.transform.position = base.transform.position;
 		}
 		shootparticles.Stop();
-		GameUtils.TrySetAcitve(shootparticles.gameObject, normalActive: false);
+		GameUtils.TrySetAcitve(shootparticles.gameObject, false);
 	}
 
 	private void Update()

@@ -98,7 +98,7 @@ public class FVMotherShip17Shoot : FVMotherShipShootBase
         }
         shootObj.m_beIntercepted = beIntercepted;
         
-        shootObj.SetTargetPos(m_shootPoint[m_sonIntIndex].position, GetPosRandomBias(targetPos, 0.1f), actionScale:0.9f);
+        shootObj.SetTargetPos(m_shootPoint[m_sonIntIndex].position, GetPosRandomBias(targetPos, 0.1f), 0.9f);
         shootObj.m_delHp = m_delHp[index];
         shootObj.m_groupIndex = m_groupIndex[index];
         shootObj.m_tTroop = m_tTroop[index];

@@ -169,7 +169,7 @@ public class FVMotherShip19Shoot : FVMotherShipShootBase
 
         shootObj.m_beIntercepted = beIntercepted;
         
-        shootObj.SetTargetPos(m_shootPoint[index].position, GetPosRandomBias(targetPos, 0.1f), actionScale:0.9f);
+        shootObj.SetTargetPos(m_shootPoint[index].position, GetPosRandomBias(targetPos, 0.1f), 0.9f);
 
         // Only the first m_showTimes shots carry damage; later ones are visual only.
         if(m_showTimes > 0) {

@@ -94,7 +94,7 @@ public class FVMotherShip19Skill : FVMotherShipSkillBase
         }
         shootObj.m_beIntercepted = beIntercepted;
 
-        shootObj.SetTargetPos(m_shootPoint[m_sonIntIndex].position, GetPosRandomBias (targetPos, 0.1f), actionScale:1);
+        shootObj.SetTargetPos(m_shootPoint[m_sonIntIndex].position, GetPosRandomBias (targetPos, 0.1f), 1);
         shootObj.m_delHp = m_delHp[index];
         shootObj.m_groupIndex = m_groupIndex[index];
         shootObj.m_tTroop = m_tTroop[index];

@@ -110,7 +110,7 @@ public class FVMotherShip19Skill_2 : FVMotherShipSkillBase
 			}
 		}
 		handle.m_beIntercepted = die;
-		handle.SetTargetPos(m_shootPoint[m_sonIntIndex].position, GetPosRandomBias(targetPos), 1f);
+		handle.SetTargetPos(m_shootPoint[m_sonIntIndex].position, GetPosRandomBias(targetPos, 0.1f), 1f);
 		handle.m_delHp = m_delHp[targetIndex];
 		handle.m_groupIndex = m_groupIndex[targetIndex];
 		handle.m_tTroop = m_tTroop[targetIndex];

@@ -106,7 +106,7 @@ public class FVMotherShip2Shoot : FVMotherShipShootBase
 			}
 		}
 		handle.m_beIntercepted = die;
-		handle.SetTargetPos(m_shootPoint[m_sonIntIndex].position, GetPosRandomBias(targetPos), 1.5f);	
+		handle.SetTargetPos(m_shootPoint[m_sonIntIndex].position, GetPosRandomBias(targetPos, 0.1f), 1.5f);	
 		handle.m_delHp = m_delHp[targetIndex];
 		handle.m_groupIndex = m_groupIndex[targetIndex];
 		handle.m_tTroop = m_tTroop[targetIndex];

@@ -581,7 +581,7 @@ public class FVMotherShipHandle : FVHandleBase {
 			{
 				hp = -hp;
 			}
-			hpAnim.SetHpInfo(hp);
+			hpAnim.SetHpInfo(hp, true);
 		}
 		else{
 			if(isShowMiss || !CheckIsMiss())
@@ -594,7 +594,7 @@ public class FVMotherShipHandle : FVHandleBase {
 			MapBattleMeastureSkill hpAnim = hpAnimObj.GetComponent<MapBattleMeastureSkill>();
 			hpAnim.transform.SetParent(FVHandleBase.GetCanvasRoot().transform);
 			hpAnim.transform.position = pos;
-            hpAnim.SetHpInfo(0);
+            hpAnim.SetHpInfo(0, true);
 		}
 	}
 	
@@ -637,7 +637,7 @@ public class FVMotherShipHandle : FVHandleBase {
         MapBattleMeastureSkill hpAnim = hpAnimObj.GetComponent<MapBattleMeastureSkill>();
         hpAnim.transform.SetParent(FVHandleBase.GetCanvasRoot().transform);
         hpAnim.transform.position = pos;
-        hpAnim.SetHpInfo(hp);
+        hpAnim.SetHpInfo(hp, true);
 	}
 
     public void CreatShipWeapon(MainShipEquData equData)

@@ -6,6 +6,7 @@ using UnityEngine;
 /// </summary>
 public class FVMotherShipScylla5Skill : FVMotherShipSkillBase
 {
+    public MissileType m_missileType;
     public override MissileType missileType {
         get {
             return m_missileType;

@@ -598,7 +598,7 @@ public class FVShipGroupDisplay : MonoBehaviour {
     //获取某个船队的移动状态
     public int GetShipMoveState() {
 		// Types without movement report state 1 here; a movable group with no ships reports 3.
-		if(m_boatType != UVAnimBoatType.battle   
+		if(m_boatType != UVAnimBoatType.destroyer   
 			&& m_boatType != UVAnimBoatType.submarine 
 			&& m_boatType != UVAnimBoatType.gunboat   
 			&& m_boatType != UVAnimBoatType.aircraft

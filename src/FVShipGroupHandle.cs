@@ -406,11 +406,11 @@ public class FVShipGroupHandle : FVHandleBase
 
 	public void CreatAddHpAnim(long hp, Vector3 pos)
 	{
-		GameObject obj = UnityEngine.Object.Instantiate(BundleManager.Instance.GetObject("WorldMapUI", "MapBattleRepairing", isCache: true)) as GameObject;
+		GameObject obj = UnityEngine.Object.Instantiate(BundleManager.Instance.GetObject("WorldMapUI", "MapBattleRepairing", true)) as GameObject;
 		MapBattleMeastureSkill component = obj.GetComponent<MapBattleMeastureSkill>();
 		component.transform.SetParent(FVHandleBase.GetCanvasRoot().transform);
 		component.transform.position = pos;
-		component.SetHpInfo(hp);
+		component.SetHpInfo(hp, true);
 	}
 
 	public void CreatSkillHpAnim(long hp, Vector3 pos)
@@ -423,21 +423,21 @@ public class FVShipGroupHandle : FVHandleBase
 		// while an evasion effect is active.
 		if (hp != 0L)
 		{
-			GameObject obj = UnityEngine.Object.Instantiate(BundleManager.Instance.GetObject("WorldMapUI", "MapBattleMeastureSkill", isCache: true)) as GameObject;
+			GameObject obj = UnityEngine.Object.Instantiate(BundleManager.Instance.GetObject("WorldMapUI", "MapBattleMeastureSkill", true)) as GameObject;
 			MapBattleMeastureSkill component = obj.GetComponent<MapBattleMeastureSkill>();
 			component.transform.SetParent(FVHandleBase.GetCanvasRoot().transform);
 			component.transform.position = pos;
-			component.SetHpInfo(hp);
+			component.SetHpInfo(hp, true);
 			return;
 		}
 		if (!isShowMiss && CheckIsMiss())
 		{
 			isShowMiss = true;
-			GameObject obj2 = UnityEngine.Object.Instantiate(BundleManager.Instance.GetObject("WorldMapUI", "MapBattleMiss", isCache: true)) as GameObject;
+			GameObject obj2 = UnityEngine.Object.Instantiate(BundleManager.Instance.GetObject("WorldMapUI", "MapBattleMiss", true)) as GameObject;
 			MapBattleMeastureSkill component2 = obj2.GetComponent<MapBattleMeastureSkill>();
 			component2.transform.SetParent(FVHandleBase.GetCanvasRoot().transform);
 			component2.transform.position = pos;
-			component2.SetHpInfo(0L);
+			component2.SetHpInfo(0L, true);
 		}
 	}
 

@@ -93,9 +93,9 @@ public class FVShootMissiles : FVNormalShipShootBase
 			{
 				missileObject.GetComponent<FVDestroyerMissile>().Init(base.transform.position + new Vector3(0f, m_targetHeight, 0f), m_target, vector + new Vector3(0f, m_targetHeight, 0f), 0.4f * num2);
 			}
-			GameUtils.TrySetAcitve(shootparticles.gameObject, state: true);
+			GameUtils.TrySetAcitve(shootparticles.gameObject, true);
 			shootparticles.Play();
-			SoundManager.PlayRandom2DSound("sfx_bat_destroyer_fire", is3DSound: false, 4, base.transform.position);
+			SoundManager.PlayRandom2DSound("sfx_bat_destroyer_fire", false, 4, base.transform.position);
 		}
 	}
 
@@ -143,7 +143,7 @@ public class FVShootMissiles : FVNormalShipShootBase
 			shootparticles.transform.position = base.transform.position;
 		}
 		shootparticles.Stop();
-		GameUtils.TrySetAcitve(shootparticles.gameObject, state: false);
+		GameUtils.TrySetAcitve(shootparticles.gameObject, false);
 	}
 
 	private void Update()
@@ -152,7 +152,7 @@ public class FVShootMissiles : FVNormalShipShootBase
 		{
 			if (m_anim.isPlayAttack && m_anim.m_isPlayEnd)
 			{
-				m_anim.PlayStop(destroy: false);
+				m_anim.PlayStop(false);
 				// Waits 1 to 1.5 s after each attack animation ends before retargeting and
 				// attacking again.
 				m_idleWaitTime = Random.Range(1f, 1.5f);
@@ -165,7 +165,7 @@ public class FVShootMissiles : FVNormalShipShootBase
 	{
 		if (m_anim.isPlayAttack && m_anim.m_isPlayEnd)
 		{
-			m_anim.PlayStop(destroy: true);
+			m_anim.PlayStop(true);
 			m_idleWaitTime = Random.Range(1f, 1.5f);
 		}
 		UpdateWaitIdle();

@@ -92,7 +92,7 @@ public class FVShootPlane : FVNormalShipShootBase
 		{
 			if (m_anim.isPlayAttack && m_anim.m_isPlayEnd)
 			{
-				m_anim.PlayStop(destroy: false);
+				m_anim.PlayStop(false);
 				m_idleWaitTime = Random.Range(2.5f, 5f);
 			}
 			UpdateWaitIdle();
@@ -126,7 +126,7 @@ public class FVShootPlane : FVNormalShipShootBase
 	{
 		if (m_anim.isPlayAttack && m_anim.m_isPlayEnd)
 		{
-			m_anim.PlayStop(destroy: false);
+			m_anim.PlayStop(false);
 			m_idleWaitTime = Random.Range(2.5f, 5f);
 		}
 		UpdateWaitIdle();
@@ -151,7 +151,7 @@ public class FVShootPlane : FVNormalShipShootBase
 		}
 		// Picks one of three take-off sounds; the upper bound 4 is exclusive for integers.
 		int num = Random.Range(1, 4);
-		SoundManager.getInstance().MPlay2DSound("sfx_bat_carrier_plane_takeoff_" + num, is3DSound: false);
+		SoundManager.getInstance().MPlay2DSound("sfx_bat_carrier_plane_takeoff_" + num, false);
 		return PoolManager.Spawn(m_shootObjName);
 	}
 

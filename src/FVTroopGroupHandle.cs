@@ -959,7 +959,7 @@ public class FVTroopGroupHandle : FVHandleBase
 		}
 		if (this.combat != null)
 		{
-			this.combat.setHP(this.curHp, this.maxHp, 0L, atkHp);
+			this.combat.setHP(this.curHp, this.maxHp, 0, atkHp);
 		}
 	}
 

@@ -16,7 +16,7 @@ public class FVWeaponMechanicsMoreTargets : FVMotherShipShootBase
 
     public bool beIntercepted = false;
 
-    public MissileType m_missileType = MissileType.MissileType_Normal;  //导弹类型
+    public MissileType m_missileType = MissileType.Normal;  //导弹类型
     public override MissileType missileType { get { return m_missileType; } }
 
     void Awake()

@@ -16,7 +16,7 @@ public class FVWeaponTempControl : FVMotherShipShootBase
     public float m_showInterval = 0.0f;
 
     public GameObject fakeTarget;
-    public MissileType m_missileType = MissileType.MissileType_Normal;  //导弹类型
+    public MissileType m_missileType = MissileType.Normal;  //导弹类型
     public override MissileType missileType { get { return m_missileType; } }
 
     void Awake()

@@ -30,7 +30,7 @@ public class FVWorldBossBig2DefendShoot : FVMotherShipShootBase
 
     public bool m_beIntercepted = false; // 拦截
 
-    public MissileType m_missileType = MissileType.MissileType_Normal;  //导弹类型
+    public MissileType m_missileType = MissileType.Normal;  //导弹类型
     public override MissileType missileType { get { return m_missileType; } }
 
     void Awake()

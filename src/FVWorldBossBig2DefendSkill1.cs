@@ -18,7 +18,7 @@ public class FVWorldBossBig2DefendSkill1 : FVMotherShipSkillBase
     public float m_sonT;
     #endregion
 
-    public MissileType m_missileType = MissileType.MissileType_Normal;  //导弹类型
+    public MissileType m_missileType = MissileType.Normal;  //导弹类型
     public override MissileType missileType { get { return m_missileType; } }
 
     public int m_castSkillDebugNum;

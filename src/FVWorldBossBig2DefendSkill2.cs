@@ -91,7 +91,7 @@ public class FVWorldBossBig2DefendSkill2 : FVMotherShipSkillBase
 
     public void ShowBoom()
     {
-        GameObject targetGroupGO = GetSkillPointParent(1);
+        GameObject targetGroupGO = GetSkillPointParent(1, 0);
         Vector3 rp = targetGroupGO.transform.position;
         InitBoom(rp);
     }

@@ -38,6 +38,15 @@ public class MainShipWeaponBase : MonoBehaviour
     }
 
     /// <summary>
+    /// Where weapon number id of the part stands; an id past the last position wraps round.
+    /// </summary>
+    public Vector3 GetWeaponPos(MSEquipPart equipPart, int id)
+    {
+        Vector3[] pos = GetWeaponPos(equipPart);
+        return pos[Mathf.Abs(id) % pos.Length];
+    }
+
+    /// <summary>
     /// Makes the weapons for the equipment: each mount kind places them its own way.
     /// </summary>
     public virtual void creatWeaponByType(MainShipEquData equData)

@@ -214,7 +214,7 @@ public class MapBattleBoatUVAnim : MonoBehaviour
 
 		if (m_spineEffect)
 		{
-			m_spineEffect.gameObject.TrySetAcitve(false);
+			GameUtils.TrySetAcitve(m_spineEffect.gameObject, false);
 		}
 	}
 		
@@ -733,7 +733,7 @@ public class MapBattleBoatUVAnim : MonoBehaviour
 					m_spineAnimControl.SetPlayAnim("Attack", true);
 					if (m_spineEffect)
 					{
-						m_spineEffect.gameObject.TrySetAcitve(true);
+						GameUtils.TrySetAcitve(m_spineEffect.gameObject, true);
 						m_spineEffect.Reset();
 						m_spineEffect.state.TimeScale = 1;
 						m_spineEffect.state.SetAnimation(0, "atkeffect", false);

@@ -101,7 +101,7 @@ public class SkillMissilePre : MonoBehaviour {
     // attacker aims at DefendPos... as read here, isattacker true selects DefendPos below.
     m_isAttacker = !isattacker;
 
-    SoundManager.Play2DSound("sfx_hero_skill_1_sergeant_palis_attack");
+    SoundManager.Play2DSound("sfx_hero_skill_1_sergeant_palis_attack", false);
   }
   public void DespawnByAnim() {
     InitTrailAcc();

@@ -136,7 +136,7 @@ public class SkillShells : MonoBehaviour {
         miss_particle.transform.position = GameUtils.GetVector3AssinHeight(m_impactPoint, 0.1f);
         if (m_needExplode) {
           ProcessDamage();
-          SoundManager.Play2DSound("sfx_hero_skill_1_colonel_andrew_impact");
+          SoundManager.Play2DSound("sfx_hero_skill_1_colonel_andrew_impact", false);
           miss_particle.particleSystem.Play();
         }
       }
@@ -146,7 +146,7 @@ public class SkillShells : MonoBehaviour {
         hit_particle.transform.position = enemyCombat.m_hurtPoint.transform.position;
         if (m_needExplode) {
           ProcessDamage();
-          SoundManager.Play2DSound("sfx_hero_skill_1_colonel_andrew_impact");
+          SoundManager.Play2DSound("sfx_hero_skill_1_colonel_andrew_impact", false);
           hit_particle.particleSystem.Play();
         }
       }
@@ -226,6 +226,6 @@ public class SkillShells : MonoBehaviour {
       m_scaleMin = 2f;
     }
 
-    SoundManager.Play2DSound("sfx_hero_skill_1_colonel_andrew_attack");
+    SoundManager.Play2DSound("sfx_hero_skill_1_colonel_andrew_attack", false);
   }
 }

@@ -56,7 +56,7 @@ public class UVPlaneShootTorpedos : UVShootBase
 
         if (m_isPlaneShell)
         {
-            new_fire.GetComponent<Shell>().Init(transform.position, m_target, 0.2f, 0);
+            new_fire.GetComponent<Shell>().Init(transform.position, m_target, 0.2f, 0, 0);
             SoundManager.PlayRandom2DSound("sfx_bat_destroyer_fire", false, 4, transform.position);
         }
 	}

@@ -15,7 +15,7 @@ public class WorldBossBase : MonoBehaviour
 
     public GameObject[] shootPoints;
     /// <summary>
-    /// Skill numbers start at 1: skill n uses skillPoints[n - 1].
+    /// One entry per skill, by skill number (from 0).
     /// </summary>
     public SkillPoints[] skillPoints;
     public Transform rotateRoot;
@@ -41,11 +41,11 @@ public class WorldBossBase : MonoBehaviour
 
     public GameObject GetWorldBossBaseSkillPoint(int skillNum, int index, bool needRandom)
     {
-        if (skillPoints == null || skillNum < 1 || skillNum > skillPoints.Length || skillPoints[skillNum - 1] == null)
+        if (skillPoints == null || skillNum < 0 || skillNum >= skillPoints.Length || skillPoints[skillNum] == null)
         {
             return null;
         }
-        return PickPoint(skillPoints[skillNum - 1].points, index, needRandom);
+        return PickPoint(skillPoints[skillNum].points, index, needRandom);
     }
 
     /// <summary>
