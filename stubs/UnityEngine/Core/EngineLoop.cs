@@ -331,6 +331,9 @@ namespace UnityEngine
                 if (!p.Key.m_Destroyed)
                     DestroyNow(p.Key);
             }
+            // Destroyed objects leave the lists here, once a frame, rather than one by one.
+            s_Objects.RemoveAll(go => go.m_Destroyed);
+            s_Behaviours.RemoveAll(b => b.m_Destroyed);
         }
 
         internal static void DestroyNow(Object obj)
@@ -377,14 +380,12 @@ namespace UnityEngine
             CancelInvokes(b, null);
             if (b.m_Awoken && b.m_Messages != null && b.m_Messages.OnDestroy != null && !b.m_Destroyed)
                 Call(b, b.m_Messages.OnDestroy);
-            s_Behaviours.Remove(b);
             b.m_Destroyed = true;
         }
 
         private static void MarkDestroyed(GameObject go)
         {
             go.m_Destroyed = true;
-            s_Objects.Remove(go);
             foreach (Component c in go.m_Components)
                 c.m_Destroyed = true;
             foreach (Transform child in go.transform.m_Children)
@@ -419,10 +420,10 @@ namespace UnityEngine
 
         internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
         {
-            foreach (Coroutine c in s_Coroutines.ToArray())
+            for (int i = s_Coroutines.Count - 1; i >= 0; i--)
             {
-                if (c.m_Owner == owner && match(c))
-                    Finish(c);
+                if (i < s_Coroutines.Count && (object)s_Coroutines[i].m_Owner == owner && match(s_Coroutines[i]))
+                    Finish(s_Coroutines[i]);
             }
         }
 
