@@ -8,7 +8,12 @@ namespace LuaMainShipUtils
     [XLua.LuaCallCSharp(XLua.GenFlag.No)]
     public static class MainShipUtils
     {
-        public static void StartLoadStage(int navigationChapter, int navigationArea, bool showDetail = false)
+        public static void StartLoadStage(int navigationChapter, int navigationArea)
+        {
+            MainShipMgr.StartLoadStage(navigationChapter, navigationArea);
+        }
+
+        public static void StartLoadStage(int navigationChapter, int navigationArea, bool showDetail)
         {
             MainShipMgr.StartLoadStage(navigationChapter, navigationArea, showDetail);
         }
