@@ -410,6 +410,11 @@ public class ForDemoFakeBase : MonoBehaviour
             m_mapCityBuild.OnSpawn();
         }
 
+        if (m_BattleField != null)
+        {
+            m_BattleField.OnSpawn();
+        }
+
         transform.rotation = Quaternion.Euler(Vector3.zero);
         // -1 can never equal a clamped scale, so the next ZoomPointByCameraTrans call writes mesh
         // scale even if it matches the pooled object's last value.
@@ -450,6 +455,11 @@ public class ForDemoFakeBase : MonoBehaviour
         HideIconWar();
 
 		WorldMapMgr.getInstance().fordemo.Remove(this);
+
+        if (m_BattleField != null)
+        {
+            m_BattleField.OnDespawn();
+        }
 
         if (m_mapCityBuild != null)
         {

@@ -186,6 +186,31 @@ public class PoolManager
         pool.inactive.Push(obj);
     }
 
+    /// <summary>
+    /// Returns the object to its pool after delay seconds (at once for no delay), as long as it is
+    /// still out then.
+    /// </summary>
+    public static void Despawn(GameObject obj, float delay)
+    {
+        if (obj == null)
+        {
+            return;
+        }
+        PoolObject po = obj.GetComponent<PoolObject>();
+        if (delay <= 0 || po == null || !obj.activeInHierarchy)
+        {
+            Despawn(obj);
+            return;
+        }
+        po.StartCoroutine(DespawnAfter(obj, delay));
+    }
+
+    static System.Collections.IEnumerator DespawnAfter(GameObject obj, float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        Despawn(obj);
+    }
+
     public static bool PoolExists(string name)
     {
         return Instance.m_pools.ContainsKey(name);
