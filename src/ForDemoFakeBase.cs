@@ -415,6 +415,11 @@ public class ForDemoFakeBase : MonoBehaviour
             m_BattleField.OnSpawn();
         }
 
+        if (m_BattleCreator != null)
+        {
+            m_BattleCreator.OnSpawn();
+        }
+
         transform.rotation = Quaternion.Euler(Vector3.zero);
         // -1 can never equal a clamped scale, so the next ZoomPointByCameraTrans call writes mesh
         // scale even if it matches the pooled object's last value.
@@ -459,6 +464,11 @@ public class ForDemoFakeBase : MonoBehaviour
         if (m_BattleField != null)
         {
             m_BattleField.OnDespawn();
+        }
+
+        if (m_BattleCreator != null)
+        {
+            m_BattleCreator.OnDespawn();
         }
 
         if (m_mapCityBuild != null)
