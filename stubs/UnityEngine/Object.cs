@@ -136,6 +136,12 @@ namespace UnityEngine
             EngineLoop.ScheduleDestroy(obj, t);
         }
 
+        // Unity 4's old name for Destroy.
+        public static void DestroyObject(Object obj, float t = 0f)
+        {
+            Destroy(obj, t);
+        }
+
         public static void DestroyImmediate(Object obj)
         {
             DestroyImmediate(obj, false);
