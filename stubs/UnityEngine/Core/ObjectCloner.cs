@@ -111,7 +111,7 @@ namespace UnityEngine
                 bool engine = t.Assembly == s_Engine;
                 foreach (FieldInfo f in t.GetFields(kFields))
                 {
-                    if (f.IsNotSerialized || f.IsLiteral)
+                    if (f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false))
                         continue;
                     if (!engine && (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || !IsSerializable(f.FieldType)))
                         continue;
