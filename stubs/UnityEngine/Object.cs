@@ -48,12 +48,13 @@ namespace UnityEngine
             return ReferenceEquals(o, null) || o.m_Destroyed;
         }
 
+        // As Unity: a destroyed object equals null, but two live references compare by identity.
         private static bool CompareBaseObjects(Object a, Object b)
         {
-            bool aNull = IsNull(a);
-            bool bNull = IsNull(b);
+            bool aNull = ReferenceEquals(a, null);
+            bool bNull = ReferenceEquals(b, null);
             if (aNull || bNull)
-                return aNull && bNull;
+                return aNull ? (bNull || b.m_Destroyed) : a.m_Destroyed;
             return ReferenceEquals(a, b);
         }
 
