@@ -177,9 +177,12 @@ namespace UnityEngine
             return result;
         }
 
+        // Messages reach every MonoBehaviour (enabled or not) of an object active in the hierarchy.
         internal static bool SendMessageTo(GameObject go, string methodName, object value)
         {
             bool received = false;
+            if (!go.activeInHierarchy)
+                return false;
             foreach (Component c in go.m_Components.ToArray())
             {
                 MonoBehaviour b = c as MonoBehaviour;
