@@ -149,4 +149,102 @@ public static class MainShipMgr
         }
         s_usedWeapons.Clear();
     }
+    /// <summary>
+    /// Lua opens the main-ship screen at its navigation chapter and area: the stage bundle is
+    /// loaded and shown (OnStageLoadEnd), with the ship of that chapter on it.
+    /// </summary>
+    public static void StartLoadStage(int navigationChapter, int navigationArea, bool showDetail = false)
+    {
+        s_showStage = true;
+        BundleManager.Instance.LoadMainShipStage();
+        LoadSingleMainShip(navigationChapter, navigationArea);
+    }
+
+    public static void DestroyStage()
+    {
+        RemoveOutMainShip();
+        if (s_stage != null)
+        {
+            Object.Destroy(s_stage);
+            s_stage = null;
+        }
+        s_showStage = false;
+    }
+
+    /// <summary>
+    /// The ship model of a chapter (model = chapter); it replaces the one on the stage once loaded.
+    /// </summary>
+    public static void LoadSingleMainShip(int chapter)
+    {
+        BundleManager.Instance.LoadSingleMainShip(chapter);
+    }
+
+    public static void LoadSingleMainShip(int chapter, int area)
+    {
+        LoadSingleMainShip(chapter);
+    }
+
+    public static void LoadSingleMainShip(int chapter, int area, int position)
+    {
+        LoadSingleMainShip(chapter);
+    }
+
+    /// <summary>
+    /// Shows the ship on the stage only while it is the model of that chapter.
+    /// </summary>
+    public static void SetShowSingeShip(int chapter)
+    {
+        if (s_ship != null)
+        {
+            s_ship.SetActive(s_shipModel == chapter);
+        }
+    }
+
+    /// <summary>
+    /// First-time tutorial: the stage's shipyard moves the stage to its target.
+    /// </summary>
+    public static void StartFTEMove()
+    {
+        if (s_stage == null)
+        {
+            return;
+        }
+        FTEShipyard shipyard = s_stage.GetComponentInChildren<FTEShipyard>();
+        if (shipyard != null)
+        {
+            shipyard.StageMove();
+        }
+    }
+
+    public static void RemoveOutMainShip()
+    {
+        ClearWeaponToPool();
+        if (s_ship != null)
+        {
+            Object.Destroy(s_ship);
+            s_ship = null;
+            s_shipModel = -1;
+        }
+    }
+
+    public static void StartLoadWeapon()
+    {
+        BundleManager.Instance.LoadMainShipWeapon();
+    }
+
+    /// <summary>
+    /// Puts the equipment pieces on the ship's sockets (the weapon bundle must be in).
+    /// </summary>
+    public static void CreateWeaponNew(MainShipEquData weaponData)
+    {
+        if (s_ship == null || !s_weaponLoaded)
+        {
+            return;
+        }
+        MainShipEquipSocket socket = s_ship.GetComponentInChildren<MainShipEquipSocket>();
+        if (socket != null)
+        {
+            socket.CreateWeapons(weaponData);
+        }
+    }
 }

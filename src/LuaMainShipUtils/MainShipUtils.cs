@@ -8,12 +8,7 @@ namespace LuaMainShipUtils
     [XLua.LuaCallCSharp(XLua.GenFlag.No)]
     public static class MainShipUtils
     {
-        public static void StartLoadStage(int navigationChapter, int navigationArea)
-        {
-            MainShipMgr.StartLoadStage(navigationChapter, navigationArea);
-        }
-
-        public static void StartLoadStage(int navigationChapter, int navigationArea, bool showDetail)
+        public static void StartLoadStage(int navigationChapter, int navigationArea, bool showDetail = false)
         {
             MainShipMgr.StartLoadStage(navigationChapter, navigationArea, showDetail);
         }
