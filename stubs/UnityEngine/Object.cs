@@ -136,6 +136,17 @@ namespace UnityEngine
             EngineLoop.ScheduleDestroy(obj, t);
         }
 
+        // Unity 4's older name of Destroy.
+        public static void DestroyObject(Object obj)
+        {
+            Destroy(obj, 0f);
+        }
+
+        public static void DestroyObject(Object obj, float t)
+        {
+            Destroy(obj, t);
+        }
+
         public static void DestroyImmediate(Object obj)
         {
             DestroyImmediate(obj, false);

@@ -106,6 +106,7 @@ namespace UnityEngine
             if (made == typeof(GameObject))
             {
                 GameObject template = GameObject.CreateAsset(name);
+                PrefabContents.Fill(template);
                 return template;
             }
             if (!typeof(Object).IsAssignableFrom(made) || made.IsAbstract || typeof(Component).IsAssignableFrom(made))
