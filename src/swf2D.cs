@@ -140,6 +140,9 @@ public class swf2D : MonoBehaviour
             m_lastTickTime = Time.realtimeSinceStartup;
             xLuaEnv.Tick();
         }
+
+        // The background sound follows the scene every frame (city/map BGM rotation, ambience).
+        SoundManager.Update();
     }
 
     void OnDestroy()
