@@ -2,6 +2,18 @@ using UnityEngine;
 using System.Collections.Generic;
 
 public class Base : MonoBehaviour {
+
+	/// <summary>
+	/// The states the world map's own city shows (ForDemoFakeHeadQuaters); NORMAL and FIGHT are
+	/// BaseConfig.BaseState.k_normal and k_inBattle, which StartFighting sets.
+	/// </summary>
+	public enum Type
+	{
+		NORMAL = BaseConfig.BaseState.k_normal,
+		FIGHT = BaseConfig.BaseState.k_inBattle,
+		BURN = 4,
+		SMOKING = 5,
+	}
 	
 	public Vector2 m_cPos;
 

@@ -32,7 +32,7 @@ public static class Common
         TraverseSetLayer(obj, LayerMask.NameToLayer(layerName));
     }
 
-    public static void TraverseSetLayer(GameObject obj, int layer)
+    public static void TraverseSetLayer(this GameObject obj, int layer)
     {
         if (obj == null)
         {

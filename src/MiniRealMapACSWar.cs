@@ -33,7 +33,7 @@ public class MiniRealMapACSWar : MiniMapBaseIcon
         SetBuildStateColor(color);
         SetBuildStateName(string.Empty);
         SetDiplomacyIcon(-1);
-        SetMiniMapInfoBarLevelIcon();
+        SetMiniMapInfoBarLevelIcon(false);
         SetMiniMapInfoPos(playerIconOff, eulerAngles, localScale);
         int layer = LayerMask.NameToLayer("RealMiniMap");
         SetMiniMapInfoLayer(layer);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using XLuaStruct;
 using System.Collections.Generic;
 using XLua;
 

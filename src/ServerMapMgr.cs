@@ -1,4 +1,5 @@
 using UnityEngine;
+using XLuaStruct;
 
 /// <summary>
 /// Opens and closes the single server map instance and forwards calls to it; every forwarder does

@@ -1,5 +1,6 @@
 using System;
 using XLua;
+using XLuaStruct;
 using LuaDLL = XLua.LuaDLL;
 using LuaAPI = XLua.LuaDLL.Lua;
 
