@@ -1,6 +1,6 @@
 /// <summary>
-/// Animation states of a city monster (world boss) model, as set on its animator's "state":
-/// Disappear is WorldBossPoint.disapperState.
+/// Animation states of a world boss's model as its point sets them (WorldBossPoint's states);
+/// Disappear has a particle of its own.
 /// </summary>
 public enum ECityMonsterAnim
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Carried by a pooled building of the home city: the name of the prefab (and pool) it came from.
+/// A city building spawned from the pool; PrefabName is the prefab it was spawned from.
 /// </summary>
 public class PoolCityBuilding : MonoBehaviour
 {
