@@ -105,7 +105,7 @@ public class IslandDefaultType : MonoBehaviour
             var lpos = slot.transform.localPosition;
             // The slot's position relative to the island is turned into a tile coordinate on the
             // 45-degree grid.
-            var sTilePos = TilePostion.RelativeWorldPosToRelativeTilePos45(lpos.x, lpos.z);
+            var sTilePos = TilePostion.RelativeWorldPosToRelativeTilePos45(lpos.x, lpos.z, 1, 1);
                             
             var p0 = TilePostion.OffWPostoTPos(new Vector2(
                 islandSlotAtt[i].marchPoint0.x, islandSlotAtt[i].marchPoint0.z));

@@ -12,6 +12,15 @@ public struct Vector2_Int : System.IEquatable<Vector2_Int>
         this.y = y;
     }
 
+    /// <summary>
+    /// From a map coordinate held in a Vector2 (whole numbers, as WorldMapConfig.PosToCoordinate gives them).
+    /// </summary>
+    public Vector2_Int(UnityEngine.Vector2 v)
+    {
+        x = (int)v.x;
+        y = (int)v.y;
+    }
+
     public static Vector2_Int operator +(Vector2_Int a, Vector2_Int b)
     {
         return new Vector2_Int(a.x + b.x, a.y + b.y);
