@@ -2,6 +2,18 @@ using UnityEngine;
 using System.Collections.Generic;
 
 public class Base : MonoBehaviour {
+
+	/// <summary>
+	/// What a city's base shows: normal, fighting, burning or smoking. The first two are the
+	/// BaseConfig states of the same meaning.
+	/// </summary>
+	public enum Type
+	{
+		NORMAL = BaseConfig.BaseState.k_normal,
+		FIGHT = BaseConfig.BaseState.k_inBattle,
+		BURN = 4,
+		SMOKING = 5,
+	}
 	
 	public Vector2 m_cPos;
 

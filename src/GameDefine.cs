@@ -243,6 +243,9 @@ public enum ERelicNPCEffect
 	Angry = 3,
 	Die = 4,
 	Attack = 5,
+	Level = 6,
+	Exp = 7,
+	LevelUp = 8,
 }
 
 public enum ERelicNPCState
