@@ -806,8 +806,8 @@ public class MiniMapMgr : Singleton<MiniMapMgr>
 			Dictionary<int,MiniMapIconData>.Enumerator infosIter = infos.GetEnumerator();
 			while (infosIter.MoveNext())
 			{
-				KeyValuePair<int,MiniMapIconData> current = infosIter.Current;
-				var posKey = current.Key;
+				KeyValuePair<int,MiniMapIconData> currentPoint = infosIter.Current;
+				var posKey = currentPoint.Key;
 				MiniMapIconData info = infosIter.Current.Value;
 				if (!mapInfo.ContainsKey(tileKey)) {
                     mapInfo[tileKey] = new Dictionary<int,MiniMapIconData>();

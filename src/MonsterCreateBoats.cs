@@ -148,7 +148,7 @@ public class MonsterCreateBoats : MonoBehaviour
                     // An ID of 0 means this slot has no mother ship and stays empty.
                     if (mainShip != 0)
                     {
-                        GameObject ship = FVBattleConfig.getMarchMainShip(mainShip);
+                        GameObject ship = FVBattleConfig.getMarchMainShip(mainShip, true);
                         ship.transform.parent = GetMotherShipRoot();
                         ship.transform.localPosition = GetMotherShipPos(i);
                         ship.transform.localEulerAngles = Vector3.zero;

@@ -1692,8 +1692,8 @@ public class NewMiniMapMgr
                     meshIcon.vertices = mesh.vertices;
                     if (smConfig != null)
                     {
-                        meshIcon.mmPos = new Vector3(smConfig.posX, smConfig.posY, smConfig.posZ);
-                        meshIcon.mmScale = new Vector2(smConfig.scaleX, smConfig.scaleZ);
+                        meshIcon.mmPos = new Vector3((float)smConfig.posX, (float)smConfig.posY, (float)smConfig.posZ);
+                        meshIcon.mmScale = new Vector2((float)smConfig.scaleX, (float)smConfig.scaleZ);
                         m_meshIcons.Add(smConfig.name, meshIcon);
                     }
                 }
