@@ -176,6 +176,25 @@ namespace MapEditor
         public string memberName;
         public string nodeName;
         public object val;
+
+        /// <summary>
+        /// A member with its attributes: the node is named by its XmlElement attribute, else by
+        /// the member.
+        /// </summary>
+        public NodeData(string memberName, object[] attrs, object val)
+        {
+            this.memberName = memberName;
+            this.nodeName = memberName;
+            foreach (object attr in attrs)
+            {
+                XmlElementAttribute element = attr as XmlElementAttribute;
+                if (element != null && !string.IsNullOrEmpty(element.ElementName))
+                {
+                    this.nodeName = element.ElementName;
+                }
+            }
+            this.val = val;
+        }
     }
 
     public delegate TemplateData OnCustomInspectorGUIDelegate(string attributeName, CSerialize csObj, TemplateData data);

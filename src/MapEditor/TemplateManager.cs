@@ -69,7 +69,7 @@ namespace MapEditor
             {
                 if (m_templateList == null)
                 {
-                    m_templateList = MapUtils.GetDictionary2Options<TemplateData>(m_templates, true);
+                    m_templateList = MapUtils.GetDictionary2Options(m_templates, true);
                 }
                 return m_templateList;
             }
