@@ -47,6 +47,7 @@ namespace UnityEngine
         {
             get
             {
+                s_Cameras.RemoveAll(c => c.m_Destroyed);
                 foreach (Camera c in s_Cameras)
                 {
                     if (c.isActiveAndEnabled && c.CompareTag("MainCamera"))
