@@ -4,8 +4,8 @@ using System.Collections.Generic;
 public class Base : MonoBehaviour {
 
 	/// <summary>
-	/// The states the world map's own city shows (ForDemoFakeHeadQuaters); NORMAL and FIGHT are
-	/// BaseConfig.BaseState.k_normal and k_inBattle, which StartFighting sets.
+	/// What a city's base shows: normal, fighting, burning or smoking. The first two are the
+	/// BaseConfig states of the same meaning.
 	/// </summary>
 	public enum Type
 	{

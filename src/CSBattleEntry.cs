@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The cross-server battle entrance on a city island: its owner is set by ForDemoFakeHeadQuaters, and
-/// MapCityBuilding.CheckCollidebox calls HandleClick when the owner touches it.
+/// The cross-server battle entry on a player's island. Clicking the player's own entry tells
+/// Lua, which opens the cross-server battle.
 /// </summary>
 public class CSBattleEntry : MonoBehaviour
 {
@@ -10,6 +10,6 @@ public class CSBattleEntry : MonoBehaviour
 
     public void HandleClick()
     {
-        LuaMessageMgr.SendMessage("OnClickCSBattleEntry", playerID.ToString());
+        LuaMessageMgr.SendMessage("onTouchCSBattleEntry", playerID.ToString());
     }
 }
