@@ -3,7 +3,7 @@ using UnityEngine;
 
 public struct IslandInfo 
 { 
-	public IslandInfo(int id, int pref, float x, float y, float scale, float markoffx, float markoffy, int marktype, byte templelevel)
+	public IslandInfo(int id, int pref, float x, float y, float scale, float markoffx = 0f, float markoffy = 0f, int marktype = 0, byte templelevel = 0)
 	{ 
 		this.id = id; PrefIndex = pref; X = x; Y = y; Scale = scale; markOffX = markoffx; markOffY = markoffy; markType = marktype ;
         this.templeLevel = templelevel;

@@ -21,6 +21,11 @@ public struct Vector2_Int : System.IEquatable<Vector2_Int>
         y = (int)v.y;
     }
 
+    public UnityEngine.Vector2 ToVector2()
+    {
+        return new UnityEngine.Vector2(x, y);
+    }
+
     public static Vector2_Int operator +(Vector2_Int a, Vector2_Int b)
     {
         return new Vector2_Int(a.x + b.x, a.y + b.y);

@@ -96,6 +96,15 @@ namespace MapEditor
 		}
 		
 		/// <summary>
+		/// A point marker (IslandDefaultType's march points): a circle of radius 0.5, the size
+		/// TowerMarker draws its points with.
+		/// </summary>
+		public static UnityEngine.Vector3[] GetGizmosCircle(float x, float y)
+		{
+			return GetGizmosCircle(x, y, 0.5f);
+		}
+		
+		/// <summary>
 		/// Returns pairs of segment endpoints for GizmosDrawLines. The circle lies flat at height
 		/// 0, and the y argument becomes world Z. Stepping 0.1 rad up to 2π gives about 63 points.
 		/// A final pair then joins the first point to the last one.
