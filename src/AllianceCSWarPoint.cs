@@ -66,7 +66,7 @@ public class AllianceCSWarPoint : ForDemoFakeBase
     {
         init();
 
-        m_type = (int)TYPE_POINT.STRATEGIC_UNION;
+        m_type = WorldMapConfig.MapPointTypeAllianceCSWar;
     }
 
     // Update is called once per frame

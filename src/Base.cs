@@ -14,6 +14,14 @@ public class Base : MonoBehaviour {
 		BURN = 4,
 		SMOKING = 5,
 	}
+
+	/// <summary>
+	/// States under the names the tutorial battle sets: a base beaten in battle.
+	/// </summary>
+	public static class State
+	{
+		public const int BEENOCCUPIED = BaseConfig.BaseState.k_battleFail;
+	}
 	
 	public Vector2 m_cPos;
 
