@@ -267,8 +267,8 @@ public class TutorialConfig {
     /// coordinates as the player city.
     /// </summary>
     public static IslandInfo[] fakeIslands = new IslandInfo[]{
-        new IslandInfo(islandID1, 0, 543, 543, 1.0f, 0, 0, 0, 0),
-        new IslandInfo(islandID2, 0, 557, 553, 1.0f, 0, 0, 0, 0)
+        new IslandInfo(islandID1, (int)ITEM_SUBTYPE.ITEMSUB_NONE, 543, 543, 1.0f),
+        new IslandInfo(islandID2, (int)ITEM_SUBTYPE.ITEMSUB_NONE, 557, 553, 1.0f)
     };
 
     /// <summary>
