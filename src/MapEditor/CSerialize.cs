@@ -185,6 +185,47 @@ namespace MapEditor
             return default(TemplateData);
         }
 
+        /// <summary>
+        /// Calls the static fn(CSerialize, TemplateData) of the first attribute class that has one,
+        /// with that attribute's data; null when none has it.
+        /// </summary>
+        public object GetResult(string fn)
+        {
+            foreach (var pair in allNumberfields)
+            {
+                Type clz = Type.GetType("MapEditor.Attributes." + pair.Value.typeName + "Attribute");
+                MethodInfo m = clz == null ? null : clz.GetMethod(fn, BindingFlags.Public | BindingFlags.Static);
+                if (m != null)
+                {
+                    return m.Invoke(null, new object[] { this, pair.Value });
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Lets every attribute read its value back from the object (position, rotation, ...).
+        /// </summary>
+        public void CheckSystemAttributes()
+        {
+            foreach (var pair in allNumberfields)
+            {
+                AttributeManager.Instance.CallOnSystemChanged(pair.Value.typeName, this, pair.Value);
+            }
+        }
+
+        /// <summary>
+        /// Applies the named attribute's value to the object, as an inspector edit does.
+        /// </summary>
+        public void OnAttributeValueChangedByName(string name)
+        {
+            if (allNumberfields.ContainsKey(name))
+            {
+                TemplateData data = allNumberfields[name];
+                AttributeManager.Instance.CallOnManualChanged(data.typeName, this, data);
+            }
+        }
+
         public TemplateData GetAttributeByName(string name)
         {
             // An unknown name gives the default value instead of throwing.

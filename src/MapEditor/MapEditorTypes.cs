@@ -176,6 +176,24 @@ namespace MapEditor
         public string memberName;
         public string nodeName;
         public object val;
+
+        /// <summary>
+        /// nodeName is the XML element name the member is written under, else the member's name.
+        /// </summary>
+        public NodeData(string memberName, object[] attrs, object val)
+        {
+            this.memberName = memberName;
+            this.nodeName = memberName;
+            this.val = val;
+            foreach (object a in attrs)
+            {
+                System.Xml.Serialization.XmlElementAttribute e = a as System.Xml.Serialization.XmlElementAttribute;
+                if (e != null && !string.IsNullOrEmpty(e.ElementName))
+                {
+                    this.nodeName = e.ElementName;
+                }
+            }
+        }
     }
 
     public delegate TemplateData OnCustomInspectorGUIDelegate(string attributeName, CSerialize csObj, TemplateData data);
