@@ -51,13 +51,13 @@ namespace MapEditor
                 MapUtils.Assert(h == worldMapData.metaData.h, "Map Flags height Error");
                 // The flag grid is indexed as [y][x]. GetFlags is 1-based, so x and y are shifted
                 // by one: cell [0][0] reads GetFlags(1, 1).
-                int[][] flags = new int[h][];
+                byte[][] flags = new byte[h][];
                 for (int y = 0; y < 0 + h; ++y)
                 {
-                    flags[y] = new int[w];
+                    flags[y] = new byte[w];
                     for (int x = 0; x < 0 + w; ++x)
                     {
-                        flags[y][x] = MapFlagManager.Instance.GetFlags(x + 1, y + 1);
+                        flags[y][x] = (byte)MapFlagManager.Instance.GetFlags(x + 1, y + 1);
                     }
                 }
                 worldMapData.flags = flags;

@@ -62,6 +62,14 @@ namespace MapEditor
         public int th { get { return flags.Length; } }        //寻路层地图高
         #endregion
 
+        /// <summary>
+        /// The flags of tile (x, y), 1-based as the exporters count tiles.
+        /// </summary>
+        public int GetFlags(int x, int y)
+        {
+            return flags[y - 1][x - 1];
+        }
+
         void Init()
         {
             

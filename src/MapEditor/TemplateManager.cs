@@ -69,7 +69,7 @@ namespace MapEditor
             {
                 if (m_templateList == null)
                 {
-                    m_templateList = MapUtils.GetDictionary2Options<TemplateData>(m_templates, true);
+                    m_templateList = MapUtils.GetDictionary2Options(m_templates, true);
                 }
                 return m_templateList;
             }
@@ -132,6 +132,35 @@ namespace MapEditor
                 return true;
             }
             return false;
+        }
+
+        public Dictionary<string, TemplateData> GetTemplate(string tmpName)
+        {
+            Dictionary<string, TemplateData> tmp;
+            m_templates.TryGetValue(tmpName, out tmp);
+            return tmp;
+        }
+
+        /// <summary>
+        /// The name of the template's first attribute of the given type (TemplateKeyWord), or null.
+        /// </summary>
+        public string GetTemplateData(Dictionary<string, TemplateData> tmp, string keyword)
+        {
+            foreach (var pair in tmp)
+            {
+                if (pair.Value.typeName == keyword)
+                {
+                    return pair.Key;
+                }
+            }
+            return null;
+        }
+
+        public List<STFList> GetListAttributes(string name)
+        {
+            List<STFList> list;
+            m_listAttributes.TryGetValue(name, out list);
+            return list;
         }
 
         #endregion
