@@ -48,12 +48,13 @@ namespace UnityEngine
             return ReferenceEquals(o, null) || o.m_Destroyed;
         }
 
+        // As Unity: a destroyed object equals null, but two live references compare by identity.
         private static bool CompareBaseObjects(Object a, Object b)
         {
-            bool aNull = IsNull(a);
-            bool bNull = IsNull(b);
+            bool aNull = ReferenceEquals(a, null);
+            bool bNull = ReferenceEquals(b, null);
             if (aNull || bNull)
-                return aNull && bNull;
+                return aNull ? (bNull || b.m_Destroyed) : a.m_Destroyed;
             return ReferenceEquals(a, b);
         }
 
@@ -134,6 +135,12 @@ namespace UnityEngine
             if (IsNull(obj))
                 return;
             EngineLoop.ScheduleDestroy(obj, t);
+        }
+
+        // Unity 4's old name for Destroy.
+        public static void DestroyObject(Object obj, float t = 0f)
+        {
+            Destroy(obj, t);
         }
 
         public static void DestroyImmediate(Object obj)
