@@ -218,7 +218,7 @@ public class Data2Csv
                 if(!markObject.rectInfo.TryGetValue("001", out t))
                     continue;
                 // Point-layer tiles are kept as pairs and exported as the template's tile list.
-                var pList = markObject.layers[(int)EIslandLayer.Point];
+                var pList = markObject.layers[IslandLayerType.k_layerPhy];
                 foreach(var v in pList)
                 {
                     iSLandData.Points.Add(new int[]{v.x,v.y});
@@ -232,7 +232,7 @@ public class Data2Csv
                 int markSlotCnt = 0; 
                 foreach(GeneratorA3Attribute.SlotInfo slot in markObject.slotInfo)
                 {
-                    if(slot.type != ESlotType.None)
+                    if(slot.type != IslandSlotType.Disable)
                     {
                         // The slot position is stored relative to the rectangle's corner, not as
                         // an absolute map tile.
@@ -857,7 +857,7 @@ public class Data2Csv
                 // the staggered grid.
                 if((pos.x + pos.y) % 2 != 0)continue;
 		        var flag = MapFlagManager.Instance.GetFlags(pos.x,pos.y);
-		        if(0 != (flag & (int)EMapFlagInfo.eMapFlagInfo_EarthTile))
+		        if(0 != (flag & (int)PhysicsFlags.Earth))
 		        {
                     WriteIndex();
                     WriteValue(mapType);

@@ -17,6 +17,8 @@ namespace MapEditor
     {
         minSize = 0,
         readerable = 1,
+        single = minSize,           // Data2Lua/Head2Lua: one line, trimmed
+        compact = minSize,          // Const2Lua: trimmed
     }
 
     public enum EExportType
@@ -178,21 +180,22 @@ namespace MapEditor
         public object val;
 
         /// <summary>
-        /// nodeName is the XML element name the member is written under, else the member's name.
+        /// A member with its attributes: the node is named by its XmlElement attribute, else by
+        /// the member.
         /// </summary>
         public NodeData(string memberName, object[] attrs, object val)
         {
             this.memberName = memberName;
             this.nodeName = memberName;
-            this.val = val;
-            foreach (object a in attrs)
+            foreach (object attr in attrs)
             {
-                System.Xml.Serialization.XmlElementAttribute e = a as System.Xml.Serialization.XmlElementAttribute;
-                if (e != null && !string.IsNullOrEmpty(e.ElementName))
+                XmlElementAttribute element = attr as XmlElementAttribute;
+                if (element != null && !string.IsNullOrEmpty(element.ElementName))
                 {
-                    this.nodeName = e.ElementName;
+                    this.nodeName = element.ElementName;
                 }
             }
+            this.val = val;
         }
     }
 
