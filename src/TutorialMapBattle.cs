@@ -170,16 +170,6 @@ public class TutorialMapBattle : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Round data BattleObjCreatorMap hands over during a tutorial replay. As in
-    /// TutorialMapBattleNew.InitBattleData, this battle keeps none of it: its troops come from
-    /// TutorialConfig.
-    /// </summary>
-    public void InitBattleData(bool isattacker, long troopid, bool isstart, string troopname, int unionicon, string heroicon, long playerid, long unionid,
-        int troopnum, int primaryIndex)
-    {
-    }
-
     public void SetCameraStopFollow()
     {
         Camera.main.transform.position = m_initCameraPos;

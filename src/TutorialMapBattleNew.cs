@@ -527,6 +527,17 @@ public class TutorialMapBattleNew : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// Puts the camera back where the tutorial battle found it (m_initCameraPos/Euler) under its
+    /// group, as the older TutorialMapBattle did.
+    /// </summary>
+    public void SetCameraStopFollow()
+    {
+        Camera.main.transform.position = m_initCameraPos;
+        Camera.main.transform.eulerAngles = m_initCameraEuler;
+        Camera.main.transform.parent = GameObject.Find("CameraGroup").transform;
+    }
+
     public void TutorialSetRadarPos()
     {
     }

@@ -20,7 +20,7 @@ public class TutorialMgr
     //教程地图战斗
     public bool inTutorialMapBattle = false;
     public bool inTutorialMapBattleRefresh = false;
-    public TutorialMapBattle m_battleMap;
+    public TutorialMapBattleNew m_battleMap;
     public BattleObjCreator m_shipCreator;
     public int m_BattleRound = 0;
 
@@ -99,7 +99,7 @@ public class TutorialMgr
         return inTutorialMapBattleNew;
     }
 
-    public void setInTutorialMapBattle(bool inBattle, TutorialMapBattle battleMap)
+    public void setInTutorialMapBattle(bool inBattle, TutorialMapBattleNew battleMap)
     {
         inTutorialMapBattle = inBattle;
         m_battleMap = battleMap;
