@@ -11,11 +11,29 @@ namespace MapEditor
         private static Dictionary<string, Dictionary<string, string>> m_typeUdids = new Dictionary<string, Dictionary<string, string>>();
         private static int m_autoUdid = 0;
         /// <summary>
-        /// Add throws on a repeated udid. The static table lives as long as the app domain.
+        /// A repeated udid (a map opened again in the same session) is kept once. The static table lives as long as the app domain.
         /// </summary>
         public static void pushUdid(string udid)
         {
-            m_udids.Add(udid, udid);
+            m_udids[udid] = udid;
+        }
+
+        /// <summary>
+        /// The next free id of a type: "type_n", counting per type.
+        /// </summary>
+        public static string NewUdid(string type)
+        {
+            int n;
+            m_typeID.TryGetValue(type, out n);
+            string udid;
+            do
+            {
+                n++;
+                udid = type + "_" + n;
+            }
+            while (m_udids.ContainsKey(udid));
+            m_typeID[type] = n;
+            return udid;
         }
     }
 

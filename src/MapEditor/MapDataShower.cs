@@ -29,7 +29,8 @@ namespace MapEditor
             EnemyLevel,
         }
         public EShowType showType = EShowType.ResLevel;
-        private string ip;
+        // The map server: a setting, this machine unless SetIP says otherwise.
+        private string ip = "127.0.0.1";
         public void SetIP(string ip)
         {
             this.ip = ip;

@@ -207,15 +207,109 @@ namespace MapEditor
         }
 
         #region 逻辑基础相关操作
+        /// <summary>
+        /// Builds the scene object of a template object's data: its prefab (the template's Prefab
+        /// attribute: group in debugValues[0], index in values[0]) or an empty object, under its
+        /// parent (parentId) or the export container, with a TemplateObject carrying the data;
+        /// every attribute is then applied to it.
+        /// </summary>
         public GameObject CreateObjectFromTemplateData(CSerialize cser)
         {
-            return null;
+            GameObject parent = null;
+            if (cser.parentId != null && m_objects.ContainsKey(cser.parentId))
+            {
+                parent = m_objects[cser.parentId];
+            }
+            if (parent == null)
+            {
+                parent = getParent(EObjType.Export);
+            }
+
+            GameObject obj;
+            TemplateData prefab = cser.GetAttributeByType(TemplateKeyWord.k_prefab);
+            GameObject res = prefab.typeName != null
+                ? PrefabManager.Instance.GetPefab((string)prefab.debugValues[0], int.Parse(prefab.values[0].ToString())) as GameObject
+                : null;
+            if (res != null)
+            {
+                obj = Instantiate(parent, res);
+            }
+            else
+            {
+                obj = new GameObject();
+                obj.transform.parent = parent.transform;
+            }
+            obj.name = cser.objTemplate;
+            cser.gameObject = obj;
+            TemplateObject tobj = obj.AddComponent<TemplateObject>();
+            tobj.info = cser;
+            Push(cser.id, obj);
+
+            foreach (var pair in cser.allNumberfields)
+            {
+                AttributeManager.Instance.CallOnManualChanged(pair.Value.typeName, cser, pair.Value);
+            }
+            return obj;
         }
 
-
+        /// <summary>
+        /// A new object of the template, with the template's default values, placed at pos.
+        /// </summary>
         public GameObject CreateObjectFromTemplate(GameObject parent, string name, Vector3 pos)
         {
-            return null;
+            CGameObject cser = NewTemplateData(parent, name);
+            GameObject obj = CreateObjectFromTemplateData(cser);
+            obj.transform.position = pos;
+            cser.CheckSystemAttributes();
+            obj.tag = typeof(CGameObject).FullName;
+            return obj;
+        }
+
+        /// <summary>
+        /// A new object of the template whose Prefab attribute takes the prefabIndex-th prefab of
+        /// its group.
+        /// </summary>
+        public GameObject CreateObjectFromTemplate(GameObject parent, string name, int prefabIndex)
+        {
+            CGameObject cser = NewTemplateData(parent, name);
+            string prefabName = TemplateManager.Instance.GetTemplateData(cser.allNumberfields, TemplateKeyWord.k_prefab);
+            if (prefabName != null)
+            {
+                cser.allNumberfields[prefabName].values[0] = prefabIndex;
+            }
+            GameObject obj = CreateObjectFromTemplateData(cser);
+            obj.tag = typeof(CGameObject).FullName;
+            return obj;
+        }
+
+        private CGameObject NewTemplateData(GameObject parent, string name)
+        {
+            Dictionary<string, TemplateData> tmp = TemplateManager.Instance.GetTemplate(name);
+            CGameObject cser = new CGameObject();
+            cser.objTemplate = name;
+            cser.id = UdidManager.NewUdid(name);
+            cser.allNumberfields = new SerializableDictionary<string, TemplateData>();
+            foreach (var pair in tmp)
+            {
+                cser.allNumberfields.Add(pair.Key, new TemplateData(pair.Value));
+            }
+            if (parent != null)
+            {
+                TemplateObject pobj = parent.GetComponent<TemplateObject>();
+                if (pobj != null)
+                {
+                    cser.parentId = pobj.info.id;
+                }
+                else
+                {
+                    cser.parentId = parent.name;
+                    if (!m_objects.ContainsKey(parent.name))
+                    {
+                        Push(parent.name, parent);
+                    }
+                }
+            }
+            return cser;
         }
         #endregion
 

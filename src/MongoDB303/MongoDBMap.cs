@@ -58,6 +58,33 @@ namespace MongoDB303
 
 
 		public void Read(JsonData data,Dictionary<string,int> monsterConfig){
+			this.mapID = (int)data["mapID"];
+			this.mapType = (int)data["mapType"];
+			this.name = (string)data["name"];
+
+			this.resTiles = new List<ResTile>();
+			JsonData res = data["resTiles"];
+			for(int i = 0; i < res.Count; i++){
+				ResTile tile = new ResTile();
+				tile.Read(res[i]);
+				this.resTiles.Add(tile);
+			}
+
+			this.cityTiles = new List<CityTile>();
+			JsonData city = data["cityTiles"];
+			for(int i = 0; i < city.Count; i++){
+				CityTile tile = new CityTile();
+				tile.Read(city[i]);
+				this.cityTiles.Add(tile);
+			}
+
+			this.monsterTiles = new List<MonsterTile>();
+			JsonData monster = data["monsterTiles"];
+			for(int i = 0; i < monster.Count; i++){
+				MonsterTile tile = new MonsterTile();
+				tile.Read(monster[i], monsterConfig);
+				this.monsterTiles.Add(tile);
+			}
 		}
 
 	}
@@ -93,14 +120,57 @@ namespace MongoDB303
 			}
 		}
 
+		/// <summary>
+		/// Reads the monster config, then the maps, from the server's HTTP interface
+		/// (port 28017, one collection per URL, documents under "rows").
+		/// </summary>
 		public void Connect(){
+			string url = "http://" + ip + ":" + k_httpPort + "/" + k_dbName + "/";
+			UnityEngine.WWW config = new UnityEngine.WWW(url + "config/");
+			if(config.error != null){
+				UnityEngine.Debug.LogError("MongoDBMap: " + config.error);
+				return;
+			}
+			ReadDataConfig(config.text);
+			UnityEngine.WWW map = new UnityEngine.WWW(url + "map/");
+			if(map.error != null){
+				UnityEngine.Debug.LogError("MongoDBMap: " + map.error);
+				return;
+			}
+			ReadDataMap(map.text);
 		}
 
+		const int k_httpPort = 28017;
+		const string k_dbName = "map303";
+
+		static JsonData Rows(JsonData data){
+			return data.IsObject && data.ContainsKey("rows") ? data["rows"] : data;
+		}
+
+		/// <summary>
+		/// A list of map documents; needs the monster config read first for the levels.
+		/// </summary>
 		public void ReadDataMap(string rawContent){
-
+			serverMapDatas = new Dictionary<int, ServerMapData>();
+			JsonData rows = Rows(JsonMapper.ToObject(rawContent));
+			for(int i = 0; i < rows.Count; i++){
+				ServerMapData map = new ServerMapData();
+				map.Read(rows[i], monsterLevel);
+				serverMapDatas[map.mapID] = map;
+			}
 		}
 
+		/// <summary>
+		/// A list of {groupID, monsterID, level}: the level of each "groupID_monsterID".
+		/// </summary>
 		public void ReadDataConfig(string rawContent){
+			jsonDataConfig = JsonMapper.ToObject(rawContent);
+			monsterLevel = new Dictionary<string, int>();
+			JsonData rows = Rows(jsonDataConfig);
+			for(int i = 0; i < rows.Count; i++){
+				JsonData row = rows[i];
+				monsterLevel[string.Empty + (int)row["groupID"] + "_" + (int)row["monsterID"]] = (int)row["level"];
+			}
 		}
 
 	}
