@@ -1,5 +1,6 @@
 /// <summary>
-/// Item sub-types; an island of the tutorial map carries ITEMSUB_NONE (no item).
+/// An item's subtype; an island without a special prefab has none (TutorialConfig's fake
+/// islands).
 /// </summary>
 public enum ITEM_SUBTYPE
 {
