@@ -1,6 +1,5 @@
 /// <summary>
-/// An item's subtype; an island without a special prefab has none (TutorialConfig's fake
-/// islands).
+/// Item sub-types; an island of the tutorial map carries ITEMSUB_NONE (no item).
 /// </summary>
 public enum ITEM_SUBTYPE
 {
