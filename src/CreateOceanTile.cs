@@ -107,6 +107,11 @@ public class CreateOceanTile : MonoBehaviour
         // An even tile count has no middle tile, so tiles are shifted half a tile to keep the grid
         // centred on the camera point.
         isAlignMeshCenter = width % 2 == 0;
+
+        // Nothing else builds the tile ring: it is laid round the point the main camera looks at,
+        // and MoveOceanBuffer (from the camera's moves) scrolls it from there.
+        Vector3 lookAt = CameraUtils.Instance.CameraCtr ? CameraUtils.Instance.CameraCtr.GetLookAt() : Vector3.zero;
+        CreateOceanBuffer(lookAt.x, lookAt.z);
     }
 
     void OnDestroy()
