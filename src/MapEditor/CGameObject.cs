@@ -39,12 +39,12 @@ namespace MapEditor
 
         public void WriteBin(BinaryWriter writer)
         {
-
+            WriteSerializeBin(writer);
         }
 
         public void ReadBin(BinaryReader reader)
         {
-
+            ReadSerializeBin(reader);
         }
     }
 }

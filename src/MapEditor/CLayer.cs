@@ -98,8 +98,16 @@ namespace MapEditor
         {
         }
 
+        /// <summary>
+        /// Builds the layer's scene object in the export container, tagged with the type's full
+        /// name so CMap.CollectSerializeInfoStart finds it.
+        /// </summary>
         public override void OnInitEnd()
         {
+            gameObject = ObjectManager.Instance.CreateObject(id, EObjType.Export);
+            gameObject.name = name;
+            gameObject.AddComponent<CLayerObject>().info = this;
+            gameObject.tag = this.GetType().FullName;
         }
 
         private void DrawRect()
@@ -121,7 +129,11 @@ namespace MapEditor
 
         public void InitTiles()
         {
-
+            tiles = new int[nCols][];
+            for (int y = 0; y < nCols; y++)
+            {
+                tiles[y] = new int[nRows];
+            }
         }
 
         public void CreateTile(int tx, int ty, int type)
@@ -148,12 +160,45 @@ namespace MapEditor
 
         public void WriteBin(BinaryWriter writer)
         {
-
+            WriteSerializeBin(writer);
+            writer.Write(name ?? string.Empty);
+            writer.Write((int)mapType);
+            writer.Write(nRows);
+            writer.Write(nCols);
+            writer.Write(tw);
+            writer.Write(th);
+            writer.Write(tiles == null ? 0 : tiles.Length);
+            if (tiles != null)
+            {
+                foreach (int[] row in tiles)
+                {
+                    writer.Write(row.Length);
+                    foreach (int t in row)
+                    {
+                        writer.Write(t);
+                    }
+                }
+            }
         }
 
         public void ReadBin(BinaryReader reader)
         {
-
+            ReadSerializeBin(reader);
+            name = reader.ReadString();
+            mapType = (EMapType)reader.ReadInt32();
+            nRows = reader.ReadInt32();
+            nCols = reader.ReadInt32();
+            tw = reader.ReadSingle();
+            th = reader.ReadSingle();
+            tiles = new int[reader.ReadInt32()][];
+            for (int y = 0; y < tiles.Length; y++)
+            {
+                tiles[y] = new int[reader.ReadInt32()];
+                for (int x = 0; x < tiles[y].Length; x++)
+                {
+                    tiles[y][x] = reader.ReadInt32();
+                }
+            }
         }
     }
 }

@@ -157,9 +157,31 @@ namespace MapEditor
             this.isInit = true;
         }
 
+        /// <summary>
+        /// Reads the whole map (layers and objects) and builds its scene objects in a coroutine;
+        /// OnInitCoroutineEnd marks it loaded.
+        /// </summary>
         public static void Open(string fileFullName)
         {
+            if (fileFullName == null)
+            {
+                fileFullName = GetMapSavingName();
+            }
 
+            if (MapGlobalConfig.k_saveFormat == SavingFormat.Bin)
+            {
+                m_intance = new CMap();
+                using (FileStream fs = new FileStream(fileFullName, FileMode.Open))
+                {
+                    BinaryReader reader = new BinaryReader(fs);
+                    m_intance.ReadBin(reader);
+                }
+            }
+            else if (SavingFormat.Xml == MapGlobalConfig.k_saveFormat)
+            {
+                m_intance = (CMap)DataManager.LoadFromXml(fileFullName, typeof(CMap));
+            }
+            CoroutineManager.Instance.Start(m_intance.CreateReadOnlyGameObject);
         }
 
         public static void ReadMapBinHead(string fileFullName)
@@ -214,7 +236,17 @@ namespace MapEditor
 
         public IEnumerator CreateReadOnlyGameObject(GameObject startObject)
         {
+            foreach (CLayer layer in layers.Values)
+            {
+                layer.OnInitEnd();
+            }
             yield return null;
+            foreach (CGameObject obj in objects.Values)
+            {
+                obj.OnInitEnd();
+            }
+            yield return null;
+            OnInitCoroutineEnd(startObject);
         }
 
         public void CreateExportConfig()
@@ -222,8 +254,33 @@ namespace MapEditor
 
         }
 
+        /// <summary>
+        /// Collects the scene into the map (each object's attributes read back from it) and writes
+        /// mapFileName in the saving format.
+        /// </summary>
         public void Save()
         {
+            CollectSerializeInfoStart();
+            foreach (CGameObject obj in objects.Values)
+            {
+                if (obj.gameObject != null)
+                {
+                    obj.CheckSystemAttributes();
+                }
+            }
+            Directory.CreateDirectory(mapFileRootPath);
+            if (MapGlobalConfig.k_saveFormat == SavingFormat.Bin)
+            {
+                using (FileStream fs = new FileStream(mapFileName, FileMode.Create))
+                {
+                    BinaryWriter writer = new BinaryWriter(fs);
+                    WriteBin(writer);
+                }
+            }
+            else
+            {
+                DataManager.SaveToXml(mapFileName, this, typeof(CMap));
+            }
         }
 
         public override void OnInitCoroutineEnd(GameObject coroutineObject)
@@ -286,17 +343,68 @@ namespace MapEditor
 
         public void CreateLayer(string name, int row, int col, float w, float h)
         {
-
+            CLayer layer = new CLayer();
+            layer.id = UdidManager.NewUdid("layer");
+            layer.name = name;
+            layer.mapType = this.mapType;
+            layer.nRows = row;
+            layer.nCols = col;
+            layer.tw = w;
+            layer.th = h;
+            layer.allNumberfields = new SerializableDictionary<string, TemplateData>();
+            layer.InitTiles();
+            layer.OnInitEnd();
+            layers.Add(layer.id, layer);
         }
 
+        /// <summary>
+        /// The head that ReadMapBinHead reads, then the layers and the objects.
+        /// </summary>
         public void WriteBin(BinaryWriter writer)
         {
-            
+            writer.Write(m_id ?? string.Empty);
+            writer.Write(name ?? string.Empty);
+            writer.Write(nRows);
+            writer.Write(nCols);
+            writer.Write(tileWidth);
+            writer.Write(tileHeight);
+            writer.Write((int)mapType);
+            writer.Write(layers.Count);
+            foreach (CLayer layer in layers.Values)
+            {
+                layer.WriteBin(writer);
+            }
+            writer.Write(objects.Count);
+            foreach (CGameObject obj in objects.Values)
+            {
+                obj.WriteBin(writer);
+            }
         }
 
         public void ReadBin(BinaryReader reader)
         {
-            
+            m_id = reader.ReadString();
+            UdidManager.pushUdid(m_id);
+            name = reader.ReadString();
+            nRows = reader.ReadInt32();
+            nCols = reader.ReadInt32();
+            tileWidth = reader.ReadSingle();
+            tileHeight = reader.ReadSingle();
+            mapType = (EMapType)reader.ReadInt32();
+            layers.Clear();
+            for (int i = reader.ReadInt32(); i > 0; i--)
+            {
+                CLayer layer = new CLayer();
+                layer.ReadBin(reader);
+                layers.Add(layer.id, layer);
+            }
+            objects.Clear();
+            for (int i = reader.ReadInt32(); i > 0; i--)
+            {
+                CGameObject obj = new CGameObject();
+                obj.ReadBin(reader);
+                objects.Add(obj.id, obj);
+            }
         }
 
 

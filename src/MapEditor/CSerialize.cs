@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Reflection;
 using System;
+using System.IO;
 
 
 namespace MapEditor
@@ -223,6 +224,112 @@ namespace MapEditor
             {
                 TemplateData data = allNumberfields[name];
                 AttributeManager.Instance.CallOnManualChanged(data.typeName, this, data);
+            }
+        }
+
+        /// <summary>
+        /// The common part in binary: id, parent id, template, then each attribute with its values
+        /// (each value prefixed by its kind: 0 int, 1 float, 2 string, 3 bool). debugValues and
+        /// desc are not written: they come back from the template (RestoreTemplateInfo).
+        /// </summary>
+        protected void WriteSerializeBin(BinaryWriter writer)
+        {
+            writer.Write(m_id ?? string.Empty);
+            writer.Write(parentId ?? string.Empty);
+            writer.Write(objTemplate ?? string.Empty);
+            writer.Write(allNumberfields == null ? 0 : allNumberfields.Count);
+            if (allNumberfields == null)
+            {
+                return;
+            }
+            foreach (var pair in allNumberfields)
+            {
+                writer.Write(pair.Key);
+                writer.Write(pair.Value.name ?? string.Empty);
+                writer.Write((int)pair.Value.dataType);
+                writer.Write(pair.Value.typeName ?? string.Empty);
+                object[] values = pair.Value.values ?? new object[0];
+                writer.Write(values.Length);
+                foreach (object v in values)
+                {
+                    if (v is int)
+                    {
+                        writer.Write((byte)0);
+                        writer.Write((int)v);
+                    }
+                    else if (v is float)
+                    {
+                        writer.Write((byte)1);
+                        writer.Write((float)v);
+                    }
+                    else if (v is bool)
+                    {
+                        writer.Write((byte)3);
+                        writer.Write((bool)v);
+                    }
+                    else
+                    {
+                        writer.Write((byte)2);
+                        writer.Write(v == null ? string.Empty : v.ToString());
+                    }
+                }
+            }
+        }
+
+        protected void ReadSerializeBin(BinaryReader reader)
+        {
+            m_id = reader.ReadString();
+            UdidManager.pushUdid(m_id);
+            string parent = reader.ReadString();
+            parentId = parent.Length == 0 ? null : parent;
+            objTemplate = reader.ReadString();
+            int count = reader.ReadInt32();
+            allNumberfields = new SerializableDictionary<string, TemplateData>();
+            for (int i = 0; i < count; i++)
+            {
+                string key = reader.ReadString();
+                TemplateData data = new TemplateData();
+                data.name = reader.ReadString();
+                data.dataType = (ETemplateDataType)reader.ReadInt32();
+                data.typeName = reader.ReadString();
+                data.values = new object[reader.ReadInt32()];
+                for (int k = 0; k < data.values.Length; k++)
+                {
+                    switch (reader.ReadByte())
+                    {
+                        case 0: data.values[k] = reader.ReadInt32(); break;
+                        case 1: data.values[k] = reader.ReadSingle(); break;
+                        case 3: data.values[k] = reader.ReadBoolean(); break;
+                        default: data.values[k] = reader.ReadString(); break;
+                    }
+                }
+                allNumberfields.Add(key, data);
+            }
+        }
+
+        /// <summary>
+        /// Gives loaded attributes back what is kept in the template only (debugValues, desc).
+        /// </summary>
+        public void RestoreTemplateInfo()
+        {
+            if (allNumberfields == null)
+            {
+                allNumberfields = new SerializableDictionary<string, TemplateData>();
+            }
+            Dictionary<string, TemplateData> tmp = objTemplate == null ? null : TemplateManager.Instance.GetTemplate(objTemplate);
+            if (tmp == null)
+            {
+                return;
+            }
+            foreach (var pair in tmp)
+            {
+                if (allNumberfields.ContainsKey(pair.Key))
+                {
+                    TemplateData data = allNumberfields[pair.Key];
+                    data.debugValues = pair.Value.debugValues != null ? (object[])pair.Value.debugValues.Clone() : null;
+                    data.desc = pair.Value.desc;
+                    allNumberfields[pair.Key] = data;
+                }
             }
         }
 

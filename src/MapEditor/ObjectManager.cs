@@ -215,6 +215,7 @@ namespace MapEditor
         /// </summary>
         public GameObject CreateObjectFromTemplateData(CSerialize cser)
         {
+            cser.RestoreTemplateInfo();
             GameObject parent = null;
             if (cser.parentId != null && m_objects.ContainsKey(cser.parentId))
             {

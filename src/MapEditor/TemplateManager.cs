@@ -115,9 +115,97 @@ namespace MapEditor
         }
         #endregion
 
+        /// <summary>
+        /// Template.txt, tab-separated, '#' starts a comment line:
+        ///   template  name  desc                          starts a template
+        ///   attrName  typeName  dataType  values  debugValues   one attribute of it; values and
+        ///             debugValues are ';'-separated (values: an int, a float with '.', else a string;
+        ///             debugValues stay strings), dataType an ETemplateDataType name
+        ///   list      name  valueNum  valueString          one entry of a list attribute
+        ///   text|enum|category  name  type  length       a text field, enum or category
+        /// A missing file leaves no templates.
+        /// </summary>
         private void ReadTemplate()
         {
+            if (!System.IO.File.Exists(m_templateFile))
+            {
+                MapUtils.LogError("Template file " + m_templateFile + " not found.");
+                return;
+            }
+            Dictionary<string, TemplateData> current = null;
+            foreach (string raw in System.IO.File.ReadAllLines(m_templateFile))
+            {
+                string line = raw.TrimEnd('\r');
+                if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#"))
+                {
+                    continue;
+                }
+                string[] f = line.Split('\t');
+                switch (f[0])
+                {
+                    case "template":
+                        current = new Dictionary<string, TemplateData>();
+                        m_templates[f[1]] = current;
+                        m_templateDesc[f[1]] = f.Length > 2 ? f[2] : string.Empty;
+                        break;
+                    case "list":
+                        if (!m_listAttributes.ContainsKey(f[1]))
+                        {
+                            m_listAttributes.Add(f[1], new List<STFList>());
+                        }
+                        STFList item;
+                        item.valueNum = int.Parse(f[2]);
+                        item.valueString = f[3];
+                        m_listAttributes[f[1]].Add(item);
+                        break;
+                    case "text":
+                    case "enum":
+                    case "category":
+                        STextField field;
+                        field.name = f[1];
+                        field.type = f[2];
+                        field.length = int.Parse(f[3]);
+                        (f[0] == "text" ? m_textAttributes : f[0] == "enum" ? m_enumAttributes : m_categoryAttributes)[f[1]] = field;
+                        break;
+                    default:
+                        TemplateData data = new TemplateData();
+                        data.name = f[0];
+                        data.typeName = f[1];
+                        data.dataType = (ETemplateDataType)System.Enum.Parse(typeof(ETemplateDataType), f[2]);
+                        data.values = ParseValues(f.Length > 3 ? f[3] : string.Empty);
+                        data.debugValues = f.Length > 4 && f[4].Length > 0 ? f[4].Split(';') : new object[0];
+                        current.Add(data.name, data);
+                        break;
+                }
+            }
+        }
 
+        private static object[] ParseValues(string text)
+        {
+            if (text.Length == 0)
+            {
+                return new object[0];
+            }
+            string[] parts = text.Split(';');
+            object[] values = new object[parts.Length];
+            for (int i = 0; i < parts.Length; i++)
+            {
+                int n;
+                float v;
+                if (int.TryParse(parts[i], System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out n))
+                {
+                    values[i] = n;
+                }
+                else if (parts[i].Contains(".") && float.TryParse(parts[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v))
+                {
+                    values[i] = v;
+                }
+                else
+                {
+                    values[i] = parts[i];
+                }
+            }
+            return values;
         }
 
         #region Member Functions
