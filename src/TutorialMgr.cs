@@ -103,7 +103,7 @@ public class TutorialMgr
     {
         inTutorialMapBattle = inBattle;
         m_battleMap = battleMap;
-        m_shipCreator = battleMap != null ? battleMap.m_shipCreator : null;
+        m_shipCreator = battleMap != null ? battleMap.m_shipCreator.GetComponent<BattleObjCreator>() : null;
     }
 
     /// <summary>
