@@ -261,6 +261,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
+            EnterDefaultState(layerIndex);
             AnimatorStateInfo info = new AnimatorStateInfo();
             LayerState state;
             if (m_layers.TryGetValue(layerIndex, out state))
@@ -276,6 +277,7 @@ namespace UnityEngine
 
         public AnimationInfo[] GetCurrentAnimationClipState(int layerIndex)
         {
+            EnterDefaultState(layerIndex);
             LayerState state;
             if (!m_layers.TryGetValue(layerIndex, out state) || state.clip == null)
             {
@@ -290,9 +292,27 @@ namespace UnityEngine
             m_layers.Clear();
         }
 
+        /// <summary>
+        /// A layer nothing was played on is in the controller's default state: as the stand-in
+        /// keeps no state machine, the base layer's default state is the controller's first clip.
+        /// </summary>
+        void EnterDefaultState(int layerIndex)
+        {
+            if (layerIndex != 0 || m_layers.ContainsKey(0) || runtimeAnimatorController == null)
+            {
+                return;
+            }
+            AnimationClip[] clips = runtimeAnimatorController.animationClips;
+            if (clips != null && clips.Length > 0 && clips[0] != null)
+            {
+                Play(clips[0].name, 0, 0f);
+            }
+        }
+
         /// <summary>Moves every layer's state on by deltaTime times speed.</summary>
         public void Update(float deltaTime)
         {
+            EnterDefaultState(0);
             foreach (LayerState state in m_layers.Values)
             {
                 state.time += deltaTime * speed;

@@ -8,9 +8,12 @@ using System.Runtime.CompilerServices;
 namespace UnityEngine
 {
     // Text-like files load as TextAsset with their bytes; an empty file stands for a piece of art and loads
-    // as a blank placeholder of the asked type (a GameObject template when nothing narrower is asked).
+    // as a blank placeholder of the asked type (a GameObject template when nothing narrower is asked; a sound
+    // clip of k_BlankClipSeconds).
     internal sealed class AssetFolder
     {
+        // Seconds a blank (empty-file) sound clip lasts.
+        public const int k_BlankClipSeconds = 10;
         private static readonly string[] s_TextExtensions = { ".xml", ".txt", ".bytes", ".lua", ".json", ".csv" };
         private readonly string m_Root;
         private readonly Dictionary<string, Object> m_Loaded = new Dictionary<string, Object>();
@@ -111,6 +114,11 @@ namespace UnityEngine
             }
             if (!typeof(Object).IsAssignableFrom(made) || made.IsAbstract || typeof(Component).IsAssignableFrom(made))
                 return null;
+            if (made == typeof(AudioClip))
+            {
+                // A blank sound lasts k_BlankClipSeconds, so what plays it hears it play and end.
+                return AudioClip.Create(name, k_BlankClipSeconds * 44100, 1, 44100, false);
+            }
             Object blank = CreateBlank(made);
             blank.name = name;
             return blank;
