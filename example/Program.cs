@@ -1,14 +1,112 @@
 // The host's part: what Unity's first scene and player loop would do.
 using System;
+using System.IO;
+using UnityEngine;
 
 namespace Example
 {
     public static class Program
     {
+        // Frames the start may take to preload everything (30 frames a second).
+        public const int k_maxStartFrames = 3000;
+
         public static int Main(string[] args)
         {
-            Console.WriteLine("example: no scene yet");
+            string root = FindRepoRoot();
+            SetPaths(root);
+
+            BuildScene();
+            bool done = RunUntil(() => Loading.isLoadingDataDone, k_maxStartFrames);
+            if (!done)
+            {
+                Console.WriteLine("example: the start did not finish loading within " + k_maxStartFrames + " frames");
+                Stop();
+                return 1;
+            }
+
+            Stop();
             return 0;
+        }
+
+        /// <summary>
+        /// The folder holding data/ and example/, found upwards from the program's folder (the
+        /// program runs from example/bin/... or from the tests' bin folder).
+        /// </summary>
+        public static string FindRepoRoot()
+        {
+            string dir = AppContext.BaseDirectory;
+            while (dir != null)
+            {
+                if (Directory.Exists(Path.Combine(dir, "data", "StreamingAssets")) && Directory.Exists(Path.Combine(dir, "example")))
+                {
+                    return dir;
+                }
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            return Directory.GetCurrentDirectory();
+        }
+
+        /// <summary>
+        /// The engine's folders point at the repository's data; the game's Lua side (main.lua) is
+        /// found in example/.
+        /// </summary>
+        public static void SetPaths(string root)
+        {
+            Application.dataPath = Path.Combine(root, "data");
+            Application.streamingAssetsPath = Path.Combine(root, "data", "StreamingAssets");
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "GameDoc");
+            string exampleDir = Path.Combine(root, "example");
+            if (!swf2D.luaSearchPaths.Contains(exampleDir))
+            {
+                swf2D.luaSearchPaths.Add(exampleDir);
+            }
+        }
+
+        /// <summary>
+        /// The first scene: the start object (swf2D), the shared helpers, the bundle loader and
+        /// the main camera, in the order Unity would wake them.
+        /// </summary>
+        public static void BuildScene()
+        {
+            GameObject start = new GameObject("swf2D");
+            start.AddComponent<swf2D>();
+
+            GameObject utils = new GameObject("GameUtils");
+            utils.AddComponent<GameUtils>();
+
+            GameObject sound = new GameObject("SoundNTF");
+            sound.AddComponent<SoundNTF>();
+
+            GameObject camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            camera.AddComponent<MainCameraController>();
+
+            GameObject loader = new GameObject("BundleLoader");
+            loader.AddComponent<BundleLoaderComponent>();
+        }
+
+        public static bool RunUntil(Func<bool> done, int maxFrames)
+        {
+            for (int i = 0; i < maxFrames; i++)
+            {
+                if (done())
+                {
+                    return true;
+                }
+                EngineLoop.Step();
+            }
+            return done();
+        }
+
+        /// <summary>
+        /// Unloads the scene the way the game restarts, so the next run starts afresh.
+        /// </summary>
+        public static void Stop()
+        {
+            BundleManager.Instance.RestartGame();
+            EngineLoop.Step();
+            EngineLoop.Reset();
         }
     }
 }

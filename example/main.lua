@@ -1,0 +1,58 @@
+-- The game's Lua side as the start needs it: it answers what the C# start waits for and
+-- prints every message C# sends.
+
+local SEP = "\1"
+
+-- The login answer: who the player is and where (id, name, pos, mapID, mapType, unionID,
+-- mapIslandID, islandType, slotId).
+local ROLE = table.concat({ "1001", "Captain", "1200060", "1", "1", "0", "30001", "0", "1" }, SEP)
+
+local function OnConfigLoaded()
+    CS.LuaWorldMapUtils.WorldMapUtils.UpdateRoleInfo(ROLE)
+    -- The map limits: cells 100..1300 on both axes, no border margin.
+    CS.WorldMapConfig.SetMapLimit(1000100, 13001300, 0)
+
+    local channels = {
+        { count = 4, is3D = false, isBGM = false, isMul = true },
+        { count = 1, is3D = false, isBGM = true, isMul = false },
+        { count = 4, is3D = true, isBGM = false, isMul = true },
+    }
+    local sounds = {
+        sfx_amb_base = { name = "sfx_amb_base", isBGM = false, isLoop = true, is2D = true, priority = 1, channel = 0 },
+        bgm_map = { name = "bgm_map", isBGM = true, isLoop = true, is2D = true, priority = 2, channel = 1 },
+        sfx_map_teleport = { name = "sfx_map_teleport", isBGM = false, isLoop = false, is2D = false, priority = 1, channel = 2 },
+    }
+    CS.XLuaSoundManager.SetSoundConfig(channels, sounds)
+end
+
+local handlers = {
+    LoadBundle_Config = OnConfigLoaded,
+    DataLoadingDone = function()
+        print("DataLoadingDone")
+    end,
+}
+
+-- Every message from LuaMessageMgr.SendMessage arrives here.
+function OnMessage(name, arg)
+    print("[C#->Lua] " .. name .. " " .. tostring(arg):gsub(SEP, "|"))
+    local handler = handlers[name]
+    if handler then
+        handler(arg)
+    end
+end
+
+-- Functions C# fetches through LuaMessageWrapper ("Lua" + LuaMessageID name).
+function LuaGetTerrainID(mapID)
+    return 1
+end
+
+function LuaGetDebugConfig(name)
+    return false
+end
+
+-- The bundles in the package are version 1; the user has agreed and the game has begun.
+CS.BundleManager.Instance:SetBundleVersion(1)
+local bcm = CS.BundleConfigManager.Instance
+bcm.isStart = true
+bcm.isBegin = true
+bcm.isUserAgree = true
