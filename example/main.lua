@@ -5,12 +5,12 @@ local SEP = "\1"
 
 -- The login answer: who the player is and where (id, name, pos, mapID, mapType, unionID,
 -- mapIslandID, islandType, slotId).
-local ROLE = table.concat({ "1001", "Captain", "1200060", "1", "1", "0", "30001", "0", "1" }, SEP)
+local ROLE = table.concat({ "1001", "Captain", "100030", "1", "1", "0", "30001", "0", "1" }, SEP)
 
 local function OnConfigLoaded()
     CS.LuaWorldMapUtils.WorldMapUtils.UpdateRoleInfo(ROLE)
-    -- The map limits: cells 100..1300 on both axes, no border margin.
-    CS.WorldMapConfig.SetMapLimit(1000100, 13001300, 0)
+    -- The map limits: the whole 40 x 40 map (cells 1..40 on both axes), no border margin.
+    CS.WorldMapConfig.SetMapLimit(10001, 400040, 0)
 
     local channels = {
         { count = 4, is3D = false, isBGM = false, isMul = true },

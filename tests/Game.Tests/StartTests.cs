@@ -1,0 +1,187 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The start (swf2D through the preload queue), the bundle catalogue, the Lua bridge and the
+    /// pools, run through the example's scene and the real Lua state.
+    /// </summary>
+    public class StartTests
+    {
+        /// <summary>
+        /// Builds the example's scene on the given data folder and runs frames until loading is
+        /// done or the frame budget ends; returns what was written to stdout and stderr.
+        /// </summary>
+        static bool RunStart(string root, out string stdout, out string stderr)
+        {
+            TextWriter oldOut = Console.Out;
+            TextWriter oldErr = Console.Error;
+            StringWriter o = new StringWriter();
+            StringWriter e = new StringWriter();
+            Console.SetOut(o);
+            Console.SetError(e);
+            bool done;
+            try
+            {
+                Example.Program.SetPaths(root);
+                Example.Program.BuildScene();
+                done = Example.Program.RunUntil(() => Loading.isLoadingDataDone, 600);
+            }
+            finally
+            {
+                Console.SetOut(oldOut);
+                Console.SetError(oldErr);
+            }
+            stdout = o.ToString();
+            stderr = e.ToString();
+            return done;
+        }
+
+        static void WithStartedGame(Action check)
+        {
+            string stdout, stderr;
+            Assert.True(RunStart(Example.Program.FindRepoRoot(), out stdout, out stderr), stderr);
+            try
+            {
+                check();
+            }
+            finally
+            {
+                Example.Program.Stop();
+            }
+        }
+
+        [Fact]
+        public void StartRunsThroughTheQueueToDataLoadingDone()
+        {
+            string stdout, stderr;
+            bool done = RunStart(Example.Program.FindRepoRoot(), out stdout, out stderr);
+            try
+            {
+                Assert.True(done, stderr);
+                Assert.Contains("[C#->Lua] LoadBundle_Config", stdout);
+                Assert.Contains("[C#->Lua] OnPetLoadEnd 1000003", stdout);
+                Assert.Contains("\nDataLoadingDone", stdout);
+                Assert.Equal(BundleManager.k_StateDoEnd, BundleManager.Instance.GetBundleState(BundleManager.k_MapData));
+                Assert.NotNull(TerrainManager.getInstance().sData.flags);
+                Assert.Equal("SoundMain2", SoundManager.getInstance().m_soundInfo["sfx_map_teleport"]);
+                Assert.Equal("Pet_1000002", SoundManager.getInstance().m_soundInfo["sfx_pet_1000002_idle"]);
+            }
+            finally
+            {
+                Example.Program.Stop();
+            }
+        }
+
+        [Fact]
+        public void MissingMapDataBundleIsReportedAndLoadingStops()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "start-missing-" + Guid.NewGuid().ToString("N"));
+            string repo = Example.Program.FindRepoRoot();
+            CopyDir(Path.Combine(repo, "data"), Path.Combine(root, "data"));
+            Directory.CreateDirectory(Path.Combine(root, "example"));
+            File.Copy(Path.Combine(repo, "example", "main.lua"), Path.Combine(root, "example", "main.lua"));
+            Directory.Delete(Path.Combine(root, "data", "StreamingAssets", "AssetsBundle", "WorldMapData.tfb"), true);
+            try
+            {
+                string stdout, stderr;
+                bool done = RunStart(root, out stdout, out stderr);
+                Example.Program.Stop();
+                Assert.False(done);
+                Assert.Contains("FXXX LoadObjectFromBundle:WorldMapData", stderr);
+                Assert.DoesNotContain("\nDataLoadingDone", stdout);
+            }
+            finally
+            {
+                Example.Program.SetPaths(repo);
+                Directory.Delete(root, true);
+            }
+        }
+
+        static void CopyDir(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from))
+            {
+                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+            }
+            foreach (string dir in Directory.GetDirectories(from))
+            {
+                CopyDir(dir, Path.Combine(to, Path.GetFileName(dir)));
+            }
+        }
+
+        [Fact]
+        public void CatalogueFindsAssetsThroughTheirGroup()
+        {
+            WithStartedGame(() =>
+            {
+                BundleConfigManager bcm = BundleConfigManager.Instance;
+                Assert.Equal("WorldMapMotherShip", bcm.GetPrefabGroupName("TroopLine"));
+                Assert.Equal("Assets/BundleRes/WorldMap/SoundMain/bgm_map.ogg", bcm.GetPrefabPath("SoundMain", "bgm_map"));
+                // Only prefabs, materials and fonts are found by name alone.
+                Assert.False(bcm.IsPrefabInBundle("bgm_map"));
+
+                GameObject troopLine = BundleManager.Instance.GetObject("TroopLine") as GameObject;
+                Assert.NotNull(troopLine);
+                Assert.Equal("TroopLine", troopLine.name);
+                Assert.Same(troopLine, WorldMapMgr.getInstance().troopLinePrefab);
+            });
+        }
+
+        [Fact]
+        public void LuaConstantsTextsAndMessagesCrossBothWays()
+        {
+            WithStartedGame(() =>
+            {
+                int bTower = swf2D.xLuaEnv.Global.GetInPath<int>("SA_PosType.bTower");
+                Assert.Equal(bTower, InvokeLua.Instance.GetLuaConst("SA_PosType.bTower"));
+                Assert.NotEqual(InvokeLua.Instance.GetLuaConst("SA_PosType.mTower"), InvokeLua.Instance.GetLuaConst("SA_PosType.bTower"));
+                Assert.Equal("No alliance", InvokeLua.Instance.GetGameText("LC_MAP_Tower_No_Ally_Name"));
+                Assert.Equal("LC_NOT_THERE", InvokeLua.Instance.GetGameText("LC_NOT_THERE"));
+
+                swf2D.xLuaEnv.DoString("function LuaOnMapPointAddOK(pos) lastAddedPos = pos end", "test", null);
+                LuaOnMapPointAddOK addOK = LuaMessageWrapper.Instance.GetLuaFunction<LuaOnMapPointAddOK>(LuaMessageID.OnMapPointAddOK);
+                addOK(1200060);
+                Assert.Equal(1200060, swf2D.xLuaEnv.Global.Get<int>("lastAddedPos"));
+                Assert.Null(LuaMessageWrapper.Instance.GetLuaFunction<LuaGachaAniEnd>(LuaMessageID.GachaAniEnd));
+
+                swf2D.xLuaEnv.DoString("handlers_seen = {} local old = OnMessage function OnMessage(n, a) handlers_seen[n] = a old(n, a) end", "test", null);
+                LuaMessageMgr.SendMessage("SelectCity", "1\u00012");
+                Assert.Equal("1\u00012", swf2D.xLuaEnv.Global.GetInPath<string>("handlers_seen.SelectCity"));
+            });
+        }
+
+        [Fact]
+        public void PoolSpawnsDespawnsAndSpawnsAgainFromThePool()
+        {
+            WithStartedGame(() =>
+            {
+                GameObject first = PoolManager.Spawn("TroopLine");
+                PoolObject po = first.GetComponent<PoolObject>();
+                int spawned = 0, despawned = 0;
+                po.Spawned += (s, e) => spawned++;
+                po.Despawned += (s, e) => despawned++;
+
+                PoolManager.Despawn(first);
+                Assert.False(first.activeSelf);
+                Assert.Equal(1, despawned);
+
+                GameObject again = PoolManager.Spawn("TroopLine");
+                Assert.Same(first, again);
+                Assert.True(again.activeSelf);
+                Assert.Equal(1, spawned);
+                Assert.Contains(again, PoolManager.GetObjects());
+
+                GameObject second = PoolManager.Spawn("TroopLine");
+                Assert.NotSame(first, second);
+
+                PoolManager.ReleasePoolObject("TroopLine");
+                Assert.False(PoolManager.PoolExists("TroopLine"));
+            });
+        }
+    }
+}
