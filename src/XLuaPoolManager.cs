@@ -1,0 +1,13 @@
+using XLua;
+
+/// <summary>
+/// Entry point for Lua to push the pool configuration (SPrefabConfig per prefab name).
+/// </summary>
+[LuaCallCSharp(XLua.GenFlag.No)]
+public class XLuaPoolManager
+{
+    public static void SetPrefabConfig(SPrefabConfig[] configs)
+    {
+        PoolManager.Instance.SetConfig(configs);
+    }
+}
