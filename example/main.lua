@@ -28,12 +28,17 @@ end
 local handlers = {
     LoadBundle_Config = OnConfigLoaded,
     DataLoadingDone = function()
+        dataLoadingDone = true
         print("DataLoadingDone")
     end,
 }
 
+-- The last argument of each message received, by message name.
+received = {}
+
 -- Every message from LuaMessageMgr.SendMessage arrives here.
 function OnMessage(name, arg)
+    received[name] = arg
     print("[C#->Lua] " .. name .. " " .. tostring(arg):gsub(SEP, "|"))
     local handler = handlers[name]
     if handler then

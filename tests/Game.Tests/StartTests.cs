@@ -62,9 +62,9 @@ namespace Game.Tests
             try
             {
                 Assert.True(done, stderr);
-                Assert.Contains("[C#->Lua] LoadBundle_Config", stdout);
-                Assert.Contains("[C#->Lua] OnPetLoadEnd 1000003", stdout);
-                Assert.Contains("\nDataLoadingDone", stdout);
+                Assert.True(swf2D.xLuaEnv.Global.Get<bool>("dataLoadingDone"));
+                Assert.Equal("1000003", swf2D.xLuaEnv.Global.GetInPath<string>("received.OnPetLoadEnd"));
+                Assert.StartsWith("MapData\u0001", swf2D.xLuaEnv.Global.GetInPath<string>("received.LoadBundle_MapData"));
                 Assert.Equal(BundleManager.k_StateDoEnd, BundleManager.Instance.GetBundleState(BundleManager.k_MapData));
                 Assert.NotNull(TerrainManager.getInstance().sData.flags);
                 Assert.Equal("SoundMain2", SoundManager.getInstance().m_soundInfo["sfx_map_teleport"]);
@@ -89,10 +89,11 @@ namespace Game.Tests
             {
                 string stdout, stderr;
                 bool done = RunStart(root, out stdout, out stderr);
+                bool luaGotDone = swf2D.xLuaEnv.Global.Get<bool>("dataLoadingDone");
                 Example.Program.Stop();
                 Assert.False(done);
+                Assert.False(luaGotDone);
                 Assert.Contains("FXXX LoadObjectFromBundle:WorldMapData", stderr);
-                Assert.DoesNotContain("\nDataLoadingDone", stdout);
             }
             finally
             {
@@ -149,9 +150,8 @@ namespace Game.Tests
                 Assert.Equal(1200060, swf2D.xLuaEnv.Global.Get<int>("lastAddedPos"));
                 Assert.Null(LuaMessageWrapper.Instance.GetLuaFunction<LuaGachaAniEnd>(LuaMessageID.GachaAniEnd));
 
-                swf2D.xLuaEnv.DoString("handlers_seen = {} local old = OnMessage function OnMessage(n, a) handlers_seen[n] = a old(n, a) end", "test", null);
                 LuaMessageMgr.SendMessage("SelectCity", "1\u00012");
-                Assert.Equal("1\u00012", swf2D.xLuaEnv.Global.GetInPath<string>("handlers_seen.SelectCity"));
+                Assert.Equal("1\u00012", swf2D.xLuaEnv.Global.GetInPath<string>("received.SelectCity"));
             });
         }
 
