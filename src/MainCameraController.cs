@@ -8,6 +8,15 @@ using UnityEngine;
 /// </summary>
 public class MainCameraController : MonoBehaviour
 {
+    /// <summary>
+    /// Whether a building's menu is open over the city.
+    /// </summary>
+    public enum MenuState
+    {
+        CloseAll = 0,
+        Open = 1,
+    }
+
     public enum MoveOrZoom
     {
         Together = 0,
@@ -93,10 +102,7 @@ public class MainCameraController : MonoBehaviour
     private Transform m_followTarget;
     private float m_followSpeed;
 
-    public EMenuState menuState
-    {
-        get { return curMenuState; }
-    }
+    public MenuState menuState = MenuState.CloseAll;
 
     void Awake()
     {
