@@ -49,6 +49,14 @@ public class BundleManager
     public const int k_StateBegin = 1;
     public const int k_StateEnd = 2;
     public const int k_StateDoEnd = 3;
+
+    public enum BuildState
+    {
+        BundleUnbegin = k_StateUnbegin,
+        BundleBegin = k_StateBegin,
+        BundleEnd = k_StateEnd,
+        BundleDone = k_StateDoEnd,
+    }
     #endregion
 
     #region const define
