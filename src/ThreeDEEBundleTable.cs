@@ -4,10 +4,5 @@
 /// </summary>
 public enum ThreeDEEBundleTable
 {
-    Config = BundleManager.k_Config,
-    Public = BundleManager.k_Public,
-    Map = BundleManager.k_Map,
     TerrainMesh = BundleManager.k_MapData,
-    Sound = BundleManager.k_Sound,
-    Pet = BundleManager.k_Pet,
 }
