@@ -24,8 +24,15 @@ namespace Example
                 return 1;
             }
 
+            // After the start, the given Lua file runs as the game's Lua side, in the game's LuaEnv.
+            int rc = 0;
+            if (args.Length > 0)
+            {
+                rc = LuaRunner.RunLua(swf2D.xLuaEnv, args[0]);
+            }
+
             Stop();
-            return 0;
+            return rc;
         }
 
         /// <summary>
