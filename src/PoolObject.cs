@@ -11,7 +11,7 @@ public class PoolObject : MonoBehaviour
 {
     public string poolName;
 
-    public bool isSpawned;
+    public bool IsSpawned { get; private set; }
 
     public event EventHandler Spawned;
 
@@ -22,7 +22,7 @@ public class PoolObject : MonoBehaviour
 
     public void OnSpawned()
     {
-        isSpawned = true;
+        IsSpawned = true;
         if (Spawned != null)
         {
             Spawned(this, EventArgs.Empty);
@@ -32,7 +32,7 @@ public class PoolObject : MonoBehaviour
 
     public void OnDespawned()
     {
-        isSpawned = false;
+        IsSpawned = false;
         if (Despawned != null)
         {
             Despawned(this, EventArgs.Empty);

@@ -24,6 +24,9 @@ public class UIManager
     //港口塔的UI，key为坐标
     public Dictionary<int, Transform> BTowerUITrans = new Dictionary<int, Transform>();
 
+    //驻扎点的UI，key为坐标
+    public Dictionary<int, Transform> FortUITrans = new Dictionary<int, Transform>();
+
     public Dictionary<int, Transform> MapChatContents = new Dictionary<int, Transform>();
     public Dictionary<int, Transform> MapSpecialHeathBarContents = new Dictionary<int, Transform>();
     public Dictionary<int, Transform> MiniMapAFUITrans = new Dictionary<int, Transform>();
