@@ -50,11 +50,11 @@ public class BundleManager
     public const int k_StateEnd = 2;
     public const int k_StateDoEnd = 3;
 
+    /// <summary>
+    /// A loader's state by name: BundleDone once its end has run (k_StateDoEnd).
+    /// </summary>
     public enum BuildState
     {
-        BundleUnbegin = k_StateUnbegin,
-        BundleBegin = k_StateBegin,
-        BundleEnd = k_StateEnd,
         BundleDone = k_StateDoEnd,
     }
     #endregion

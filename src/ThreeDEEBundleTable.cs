@@ -1,6 +1,5 @@
 /// <summary>
-/// The 3D scene's loader slots of BundleManager by what they load; TerrainMesh is the map data
-/// (k_MapData).
+/// The bundle loaders of the 3D map by what they load, as BundleManager numbers them.
 /// </summary>
 public enum ThreeDEEBundleTable
 {
