@@ -11,6 +11,12 @@ public class CameraUtils
 {
     public delegate void ZoomEndCallback();
 
+    /// <summary>
+    /// Called when a move in the city ends, with the building the camera was sent to
+    /// (CameraCtr.selectBuildingDbid).
+    /// </summary>
+    public delegate void MoveEndCallback(long selectBuildingDbid);
+
     public class HideMenuUiType
     {
         public const int LodModel_Lod_Box = 2;
@@ -395,9 +401,15 @@ public class CameraUtils
         CameraCtr.MoveTo(pos, viewX, viewY, bImmediately ? 0f : moveTime, onMoveEnd);
     }
 
-    public void MoveToPositionCity(Vector2 pos, bool bImmediately = false, float moveTime = 0.2f, ZoomEndCallback onMoveEnd = null)
+    public void MoveToPositionCity(Vector2 pos, bool bImmediately = false, float moveTime = 0.2f, MoveEndCallback onMoveEnd = null)
     {
-        MoveToPosition(pos, bImmediately, moveTime, onMoveEnd, null, 0.5f, 0.5f);
+        ZoomEndCallback onEnd = null;
+        if (onMoveEnd != null)
+        {
+            // The building is read when the move ends, as callers set it after starting the move.
+            onEnd = () => onMoveEnd(CameraCtr.selectBuildingDbid);
+        }
+        MoveToPosition(pos, bImmediately, moveTime, onEnd, null, 0.5f, 0.5f);
     }
 
     public void FocusPos(Vector2 pos, bool bImmediately, float viewX, float viewY)

@@ -305,8 +305,8 @@ public class MainCameraController : MonoBehaviour
         m_isMoving = true;
         if (moveTime <= 0f && m_movezoom != MoveOrZoom.ZoomFirst)
         {
+            // The camera jumps now; the move ends (and calls back) on the next frame, as moves do.
             m_lookAt = m_moveTarget;
-            FinishMove();
             UpdateCameraView();
         }
     }
@@ -321,7 +321,6 @@ public class MainCameraController : MonoBehaviour
         if (speed <= 0f && !m_zoomPending)
         {
             curCameraDis = m_zoomTarget;
-            FinishZoom();
             UpdateCameraView();
         }
     }
