@@ -28,7 +28,24 @@ public class TutorialMgr
     private const int k_maxBattlePoints = 16;
     public int[] m_AttackSrcPoses = new int[k_maxBattlePoints];
 
+    //教程舞台上的假战斗点
+    public GameObject[] m_battlePoints;
+    public FVMapBattleField[] m_shipCreators;
+    public TutorialMonsterBattle[] m_battleMaps;
+    public GameObject m_selfBattlePoint;
+    public FVMapBattleField m_selfShipCreator;
+    public TutorialMonsterBattle m_selfBattleMap;
+
+    //教程战斗中进场的部队数
+    public int m_attackTroopCount = 0;
+    public int m_defendTroopCount = 0;
+
     public bool m_isNpcDead = false;
+
+    //下一回合开始前的等待
+    private const float k_roundDelay = 1.0f;
+    private float m_roundDelay = -1f;
+    private TutorialMapBattleNew m_battleMapNew;
 
     public static TutorialMgr getInstance()
     {
@@ -73,9 +90,25 @@ public class TutorialMgr
         }
     }
 
+    TutorialMapBattleNew BattleMapNew
+    {
+        get
+        {
+            if (!m_battleMapNew)
+            {
+                m_battleMapNew = Object.FindObjectOfType<TutorialMapBattleNew>();
+            }
+            return m_battleMapNew;
+        }
+    }
+
+    /// <summary>
+    /// Whether the scripted map battle of the new tutorial is being fought.
+    /// </summary>
     public bool GetInTutorialMapBattleNew()
     {
-        return inTutorialMapBattle && m_battleMap == null;
+        TutorialMapBattleNew battle = BattleMapNew;
+        return battle != null && battle.isInBattle;
     }
 
     public void setInTutorialMapBattle(bool inBattle, TutorialMapBattle battleMap)
@@ -85,9 +118,90 @@ public class TutorialMgr
         m_shipCreator = battleMap != null ? battleMap.m_shipCreator : null;
     }
 
+    /// <summary>
+    /// The next round of the tutorial battle begins after a short wait (UpdateDelayAnimACT).
+    /// </summary>
     public void AddRound()
     {
         m_BattleRound++;
+        m_roundDelay = k_roundDelay;
+    }
+
+    /// <summary>
+    /// Runs each frame of the tutorial battle: once the wait after AddRound is over, the battle's
+    /// next round starts.
+    /// </summary>
+    public void UpdateDelayAnimACT()
+    {
+        if (m_roundDelay < 0f)
+        {
+            return;
+        }
+        m_roundDelay -= Time.deltaTime;
+        if (m_roundDelay < 0f && BattleMapNew != null)
+        {
+            BattleMapNew.StartBattleRound(m_BattleRound);
+        }
+    }
+
+    public void addTroopInfo(int isAttacker)
+    {
+        if (isAttacker > 0)
+        {
+            m_attackTroopCount++;
+        }
+        else
+        {
+            m_defendTroopCount++;
+        }
+    }
+
+    /// <summary>
+    /// Each fake battle's march starts where its battle point stands (x*10000+y).
+    /// </summary>
+    public void InitAttackTroopPos()
+    {
+        if (m_battlePoints == null)
+        {
+            return;
+        }
+        for (int i = 0; i < m_battlePoints.Length && i < m_AttackSrcPoses.Length; i++)
+        {
+            if (m_battlePoints[i] != null)
+            {
+                Vector3 pos = m_battlePoints[i].transform.position;
+                Vector2 coord = WorldMapConfig.PosToCoordinate(pos.x, pos.z);
+                m_AttackSrcPoses[i] = WorldMapConfig.GetMapKey((int)coord.x, (int)coord.y);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The camera pulls back to see the hydra the player's ships attack.
+    /// </summary>
+    public void FocusNPC()
+    {
+        m_isNpcDead = false;
+        CameraUtils.Instance.StopCamera();
+        CameraUtils.Instance.ZoomToDis(CameraLODConst.m_tutorialHydraDis);
+    }
+
+    /// <summary>
+    /// The player's own fake battle ends when the player's troop heads back.
+    /// </summary>
+    public void DestroySelfFakeBattle()
+    {
+        if (m_selfBattleMap != null)
+        {
+            Object.Destroy(m_selfBattleMap);
+            m_selfBattleMap = null;
+        }
+        if (m_selfBattlePoint != null)
+        {
+            WorldMapMgr.getInstance().DestroyPoint(m_selfBattlePoint);
+            m_selfBattlePoint = null;
+        }
+        m_selfShipCreator = null;
     }
 
     public void SetCameraStopFollow()
