@@ -45,7 +45,7 @@ public class TutorialMgr
     //下一回合开始前的等待
     private const float k_roundDelay = 1.0f;
     private float m_roundDelay = -1f;
-    private TutorialMapBattleNew m_battleMapNew;
+    public bool inTutorialMapBattleNew = false;
 
     public static TutorialMgr getInstance()
     {
@@ -90,25 +90,13 @@ public class TutorialMgr
         }
     }
 
-    TutorialMapBattleNew BattleMapNew
-    {
-        get
-        {
-            if (!m_battleMapNew)
-            {
-                m_battleMapNew = Object.FindObjectOfType<TutorialMapBattleNew>();
-            }
-            return m_battleMapNew;
-        }
-    }
-
     /// <summary>
-    /// Whether the scripted map battle of the new tutorial is being fought.
+    /// Whether the scripted map battle of the new tutorial is being fought (the tutorial's Lua
+    /// steps start and end it).
     /// </summary>
     public bool GetInTutorialMapBattleNew()
     {
-        TutorialMapBattleNew battle = BattleMapNew;
-        return battle != null && battle.isInBattle;
+        return inTutorialMapBattleNew;
     }
 
     public void setInTutorialMapBattle(bool inBattle, TutorialMapBattle battleMap)
@@ -128,8 +116,8 @@ public class TutorialMgr
     }
 
     /// <summary>
-    /// Runs each frame of the tutorial battle: once the wait after AddRound is over, the battle's
-    /// next round starts.
+    /// Runs each frame of the tutorial battle: once the wait after AddRound is over, Lua is told
+    /// the next round may begin (its steps start it).
     /// </summary>
     public void UpdateDelayAnimACT()
     {
@@ -138,9 +126,9 @@ public class TutorialMgr
             return;
         }
         m_roundDelay -= Time.deltaTime;
-        if (m_roundDelay < 0f && BattleMapNew != null)
+        if (m_roundDelay < 0f)
         {
-            BattleMapNew.StartBattleRound(m_BattleRound);
+            LuaMessageMgr.SendMessage("TutorialBattleRound", m_BattleRound.ToString());
         }
     }
 
