@@ -9,5 +9,6 @@ public class TutorialMonsterBattle : MonoBehaviour
     public FVMapBattleField m_shipCreator;
     public bool isSelf;
     public int index;
-    public FTEBattleStage m_battleStage;
+    // The FTEBattleStage that made it.
+    public MonoBehaviour m_battleStage;
 }
