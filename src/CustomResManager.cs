@@ -31,7 +31,7 @@ public static class CustomResManager
 
     /// <summary>
     /// Sets the folders from the engine's paths; the document folder comes from the device and
-    /// falls back to a folder under the system's temporary path.
+    /// falls back to the engine's persistent data folder.
     /// </summary>
     public static void InitPath()
     {
@@ -41,7 +41,7 @@ public static class CustomResManager
         string docPath = GameUtils.GetDocPath();
         if (string.IsNullOrEmpty(docPath))
         {
-            docPath = Path.Combine(Path.GetTempPath(), "GameDoc");
+            docPath = Application.persistentDataPath;
         }
         docResPath = docPath;
     }
