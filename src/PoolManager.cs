@@ -78,7 +78,12 @@ public class PoolManager
         Pool pool;
         if (m_pools.TryGetValue(name, out pool))
         {
-            return pool;
+            if (pool.prefab)
+            {
+                return pool;
+            }
+            // The prefab's bundle was unloaded with its objects: the pool starts over.
+            m_pools.Remove(name);
         }
 
         GameObject prefab = LoadPrefab(name);
@@ -143,6 +148,12 @@ public class PoolManager
         if (pool == null)
         {
             return null;
+        }
+
+        // Objects destroyed while waiting (with their scene) are dropped.
+        while (pool.inactive.Count > 0 && !pool.inactive.Peek())
+        {
+            pool.inactive.Pop();
         }
 
         if (pool.inactive.Count == 0)
