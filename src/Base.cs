@@ -2,6 +2,26 @@ using UnityEngine;
 using System.Collections.Generic;
 
 public class Base : MonoBehaviour {
+
+	/// <summary>
+	/// What a city's base shows: normal, fighting, burning or smoking. The first two are the
+	/// BaseConfig states of the same meaning.
+	/// </summary>
+	public enum Type
+	{
+		NORMAL = BaseConfig.BaseState.k_normal,
+		FIGHT = BaseConfig.BaseState.k_inBattle,
+		BURN = 4,
+		SMOKING = 5,
+	}
+
+	/// <summary>
+	/// States under the names the tutorial battle sets: a base beaten in battle.
+	/// </summary>
+	public static class State
+	{
+		public const int BEENOCCUPIED = BaseConfig.BaseState.k_battleFail;
+	}
 	
 	public Vector2 m_cPos;
 
