@@ -33,6 +33,42 @@ namespace MapEditor
 		
 		[XmlIgnore]
 		private Dictionary<int, ColBorder> m_border;
+		/// <summary>
+		/// The tiles of a layer with each tile grown to a scale x scale block, worked out once per
+		/// layer and scale.
+		/// </summary>
+		public List<STilePos> Get(int layer, int scale)
+		{
+			if (collisionScale == null)
+			{
+				collisionScale = new Dictionary<int, Dictionary<int, List<STilePos>>>();
+			}
+			if (!collisionScale.ContainsKey(layer))
+			{
+				collisionScale.Add(layer, new Dictionary<int, List<STilePos>>());
+			}
+			List<STilePos> tiles;
+			if (!collisionScale[layer].TryGetValue(scale, out tiles))
+			{
+				tiles = new List<STilePos>();
+				if (collision.ContainsKey(layer))
+				{
+					foreach (STilePos pos in collision[layer])
+					{
+						for (int i = 0; i < scale; i++)
+						{
+							for (int j = 0; j < scale; j++)
+							{
+								tiles.Add(new STilePos(pos.x * scale + i, pos.y * scale + j));
+							}
+						}
+					}
+				}
+				collisionScale[layer].Add(scale, tiles);
+			}
+			return tiles;
+		}
+
 		private ColBorder ReCalcBorder(int key)
 		{
 			ColBorder border = new ColBorder();

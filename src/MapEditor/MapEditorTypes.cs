@@ -17,6 +17,8 @@ namespace MapEditor
     {
         minSize = 0,
         readerable = 1,
+        single = minSize,           // Data2Lua/Head2Lua: one line, trimmed
+        compact = minSize,          // Const2Lua: trimmed
     }
 
     public enum EExportType
