@@ -103,7 +103,6 @@ public class TutorialMgr
     {
         inTutorialMapBattle = inBattle;
         m_battleMap = battleMap;
-        m_shipCreator = battleMap != null ? battleMap.m_shipCreator : null;
     }
 
     /// <summary>
