@@ -10,6 +10,9 @@ namespace Example
         // Frames the start may take to preload everything (30 frames a second).
         public const int k_maxStartFrames = 3000;
 
+        // Frames run after the Lua file (3 s at 30 frames a second).
+        public const int k_afterScriptFrames = 90;
+
         public static int Main(string[] args)
         {
             string root = FindRepoRoot();
@@ -29,6 +32,8 @@ namespace Example
             if (args.Length > 0)
             {
                 rc = LuaRunner.RunLua(swf2D.xLuaEnv, args[0]);
+                // What the script started (bundle loads, moves, battles) runs on for a few seconds.
+                EngineLoop.Run(k_afterScriptFrames);
             }
 
             Stop();
@@ -75,6 +80,7 @@ namespace Example
         /// </summary>
         public static void BuildScene()
         {
+            ChapterPrefabs.Register();
             GameObject start = new GameObject("swf2D");
             start.AddComponent<swf2D>();
 

@@ -1,0 +1,95 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The chapter part's jobs (chapters, MS chapters, tutorial, octopus battle, cross-server war,
+    /// send troop), each run from Lua in the started example.
+    /// </summary>
+    public class ChapterTests
+    {
+        /// <summary>
+        /// Starts the example's scene up to "DataLoadingDone", runs the Lua chunk as the game's Lua
+        /// side, then the check; the scene is unloaded afterwards.
+        /// </summary>
+        static void InStartedGame(string lua, Action check)
+        {
+            TextWriter oldOut = Console.Out;
+            Console.SetOut(new StringWriter());
+            try
+            {
+                Example.Program.SetPaths(Example.Program.FindRepoRoot());
+                Example.Program.BuildScene();
+                Assert.True(Example.Program.RunUntil(() => Loading.isLoadingDataDone, 600));
+                swf2D.xLuaEnv.DoString(lua, "chapters", null);
+                check();
+            }
+            finally
+            {
+                Console.SetOut(oldOut);
+                Example.Program.Stop();
+            }
+        }
+
+        static string LuaGlobal(string path)
+        {
+            return swf2D.xLuaEnv.Global.GetInPath<string>(path);
+        }
+
+        [Fact]
+        public void CrossServerWarBundleLoadsTellsLuaAndIsDisposed()
+        {
+            InStartedGame(@"
+                function LuaOnCustomBundleLoadEnd(name, arg) loaded = name end
+                CS.LuaAllianceCSWarUtils.AllianceCSWarUtils.StartLoadAllianceCSWar()", () =>
+            {
+                Example.Program.RunUntil(() => LuaGlobal("loaded") != null, 60);
+                Assert.Equal("AllianceCSWar", LuaGlobal("loaded"));
+                Assert.NotNull(BundleManager.Instance.GetObject("AllianceCSWar", "Alliance_Jammer", false));
+
+                swf2D.xLuaEnv.DoString("CS.AllianceCSWarMgr.DestroyWar()", "chapters", null);
+                Assert.Null(BundleManager.Instance.GetObject("AllianceCSWar", "Alliance_Jammer", false));
+            });
+        }
+
+        [Fact]
+        public void MSChapterAreaAndScrollLoadArePlacedAndAClickReachesLua()
+        {
+            InStartedGame(@"
+                loads = {}
+                function LuaOnCustomBundleLoadEnd(name, arg) loads[name] = name .. ':' .. arg end
+                function LuaClickMSChapterItem(t, id, x, y) clicked = t .. ':' .. id end
+                CS.LuaMSChapterUtils.MSChapterUtils.StartLoadArea()", () =>
+            {
+                Example.Program.RunUntil(() => LuaGlobal("loads.MSChapterArea") != null, 60);
+                Assert.Equal("MSChapterArea:", LuaGlobal("loads.MSChapterArea"));
+                swf2D.xLuaEnv.DoString("CS.LuaMSChapterUtils.MSChapterUtils.StartLoadScroll(1)", "chapters", null);
+                Example.Program.RunUntil(() => LuaGlobal("loads.MSChapterScroll") != null, 60);
+                Assert.Equal("MSChapterScroll:1", LuaGlobal("loads.MSChapterScroll"));
+
+                // The scroll stands at its coordinate with two of its three columns open; the second
+                // item is clicked (as the FTE's guide does).
+                swf2D.xLuaEnv.DoString(@"
+                    local items = {
+                        { index = 1, id = 101, txt = 'Reef', type = 0, state = 1 },
+                        { index = 2, id = 102, txt = 'Strait', type = 1, state = 1 },
+                        { index = 3, id = 103, txt = 'Abyss', type = 2, state = 1 },
+                    }
+                    CS.LuaMSChapterUtils.MSChapterUtils.SetScrollData(1, 100020, { id = 1, unlock = 2, items = items })
+                    CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils.FTE_clickScroll(1, 2)", "chapters", null);
+
+                GameObject scroll = MSChapterMgr.GetScrollObjs()[0];
+                Vector2 at = WorldMapConfig.CoordinateToPos(100020);
+                Assert.Equal(new Vector3(at.x, 0, at.y), scroll.transform.position);
+                MSChapterScroll s = scroll.GetComponent<MSChapterScroll>();
+                Assert.Equal("Strait", s.items[1].txt.text);
+                Assert.False(s.locks[1].activeSelf);
+                Assert.True(s.locks[2].activeSelf);
+                Assert.Equal("Scroll:102", LuaGlobal("clicked"));
+            });
+        }
+    }
+}
