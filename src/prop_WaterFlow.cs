@@ -1,6 +1,5 @@
 using System.Timers;
 using UnityEngine;
-using Dbg = FastDebug.FastDebug;
 
 /// <summary>
 /// Untyped callback: arguments and result are boxed objects, so callers must cast.
