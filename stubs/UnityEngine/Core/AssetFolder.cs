@@ -97,6 +97,9 @@ namespace UnityEngine
             string ext = Path.GetExtension(file).ToLowerInvariant();
             bool empty = new FileInfo(file).Length == 0;
             bool text = Array.IndexOf(s_TextExtensions, ext) >= 0;
+            Object registered = PrefabContents.MakeAsset(name);
+            if (registered != null && (type == typeof(Object) || type.IsInstanceOfType(registered)))
+                return registered;
             if (type == typeof(TextAsset) || (type == typeof(Object) && (text || !empty)))
             {
                 TextAsset ta = new TextAsset(File.ReadAllBytes(file));

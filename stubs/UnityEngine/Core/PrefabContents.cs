@@ -30,6 +30,25 @@ namespace UnityEngine
             return child;
         }
 
+        private static readonly Dictionary<string, Func<Object>> s_Assets = new Dictionary<string, Func<Object>>();
+
+        /// <summary>What a non-GameObject asset of that name (a ScriptableObject, say) holds: made when it loads.</summary>
+        public static void RegisterAsset(string assetName, Func<Object> make)
+        {
+            s_Assets[assetName] = make;
+        }
+
+        internal static Object MakeAsset(string assetName)
+        {
+            Func<Object> make;
+            if (!s_Assets.TryGetValue(assetName, out make))
+                return null;
+            Object asset = make();
+            if (asset != null)
+                asset.name = assetName;
+            return asset;
+        }
+
         internal static void Fill(GameObject template)
         {
             Action<GameObject> fill;
