@@ -4,6 +4,7 @@ using System.Linq;
 using MapEditor;
 using UnityEngine;
 using Xunit;
+using Prj303.Control;
 
 namespace Game.Tests
 {
@@ -79,6 +80,78 @@ namespace Game.Tests
                 Assert.Equal(placed, obj.gameObject.transform.position);
                 Assert.NotNull(GameObject.Find("ContainerExport/Island"));
             }
+        }
+
+        [Fact]
+        public void ConstantsExportAsALuaTableTheLuaEnvLoads()
+        {
+            string config = Path.Combine(CMap.mapExportConfigRootPath, "MapEditorConst.xml");
+            Const2Lua export = new Const2Lua(Const2Lua.savePath, config);
+            export.Export();
+
+            using (XLua.LuaEnv env = new XLua.LuaEnv())
+            {
+                env.DoString("MapEditorConst = " + File.ReadAllText(Const2Lua.savePath));
+                object[] r = env.DoString("local c = MapEditorConst return c.enum['MapEditor.EMapType'].Degree45, c.datatypelist.IslandLevel.large, c.prefablist.newisland['001']");
+                Assert.Equal(1L, Convert.ToInt64(r[0]));
+                Assert.Equal(2L, Convert.ToInt64(r[1]));
+                Assert.Equal(0L, Convert.ToInt64(r[2]));
+            }
+        }
+
+        [Fact]
+        public void TilesConvertAndTest()
+        {
+            STilePos p = new STilePos(1230045);
+            Assert.Equal(123, p.x);
+            Assert.Equal(45, p.y);
+            Assert.Equal(1230045, p.ToInt());
+            Assert.Equal(3, new STilePos(1, 1).GetNear8Tiles().Count());
+
+            // A tile rect holds the tiles of one parity: x = y = 0, w = h = 2 gives five.
+            STileRect rect = new STileRect { x = 0, y = 0, w = 2, h = 2 };
+            Assert.Equal(new[] { 100010, 120010, 110011, 100012, 120012 }, rect.GetEachTiles(10, 10).Select(t => t.ToInt()));
+
+            TemplateData data = new TemplateData { typeName = "TileRect45", values = new object[] { 4, 5, 3, 2 } };
+            Assert.Equal(new[] { 40005, 60005, 50006 }, MapEditor.Attributes.TileRect45Attribute.GetTiles(null, data).Select(t => t.ToInt()));
+
+            EngineLoop.Reset();
+            GameObject circle = new GameObject("circle");
+            circle.SetActive(false);
+            circle.AddComponent<CircleArea>().m_adius = 3f;
+            circle.SetActive(true);
+            Vector3[] ring = circle.GetComponent<MeshFilter>().mesh.vertices;
+            Assert.True(ring.Length > 8);
+            Assert.All(ring.Where(v => v != Vector3.zero), v => Assert.Equal(3f, v.magnitude, 3));
+        }
+
+        [Fact]
+        public void TouchesTurnIntoDragAndPinch()
+        {
+            EngineLoop.Reset();
+            TouchMgr touch = new TouchMgr();
+            Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(100, 100), phase = TouchPhase.Began });
+            touch.Update();
+            Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(120, 100), deltaPosition = new Vector2(20, 0), phase = TouchPhase.Moved });
+            touch.Update();
+            Assert.True(touch.bStartDrag);
+            Assert.Equal(20f, touch.getMoveX());
+            Assert.Equal(20f, touch.GetBuffX());
+
+            Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(100, 100), phase = TouchPhase.Began },
+                             new Touch { fingerId = 1, position = new Vector2(200, 100), phase = TouchPhase.Began });
+            touch.Update();
+            Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(80, 100), phase = TouchPhase.Moved },
+                             new Touch { fingerId = 1, position = new Vector2(220, 100), phase = TouchPhase.Moved });
+            touch.Update();
+            Assert.True(touch.isScaleTouch());
+            Assert.Equal(1.4f, touch.getThisTimeScale(), 4);
+            Assert.Equal(1.4f, touch.getCurrentScale(), 4);
+
+            Input.SetTouches();
+            touch.Update();
+            Assert.False(touch.bNoMoveRelease);
+            Assert.Equal(1f, touch.getThisTimeScale());
         }
     }
 }

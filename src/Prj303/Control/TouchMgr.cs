@@ -269,8 +269,16 @@ namespace Prj303.Control
 			this.thisTimeScale = 1f;
 		}
 
+		/// <summary>
+		/// A moving finger counts towards starting a drag and its movement goes into the touch buffer.
+		/// </summary>
 		private void UpdateOneTouch(SwfTouch touch, bool release)
 		{
+			if (touch.phase == TouchPhase.Moved)
+			{
+				this.CheckStartDrag(touch);
+				this.AddToTouchBuff(touch.deltaPosition);
+			}
 		}
 
 		public void CheckStartDrag(SwfTouch touch)
