@@ -80,14 +80,14 @@ public class TutorialMapBattleNew : MonoBehaviour {
 
                 m_shipCreator.MapBattleCreateBoat(data.m_troopid, data.m_soldiertype[i], 1000, 1000
                    , data.m_isattacker > 0, data.m_ismonster > 0, data.m_isstart, lvNums, data.m_troopnum[i]
-                   , data.m_maxLevel[i], buffs, buffsValuse, 0, data.m_troopname, data.m_unionicon);
+                   , data.m_maxLevel[i], buffs, buffsValuse, 0, data.m_troopname, data.m_unionicon, 0);
             }
 
             for (int i = 0; i < data.m_mainShipID.Length; ++i)
             {
                 m_shipCreator.MapBattleCreateMainShip(data.m_troopid, data.m_mainShipID[i], false,
                     FormularConstValueict.BATTLE_MAIN_SHIP_POS_START + i + 1,
-                    1000, 1000, data.m_isattacker > 0, data.m_ismonster > 0, data.m_isstart, buffs, buffsValuse, 0, data.m_troopname, data.m_unionicon);
+                    1000, 1000, data.m_isattacker > 0, data.m_ismonster > 0, data.m_isstart, buffs, buffsValuse, 0, data.m_troopname, data.m_unionicon, 0);
 
                 // The first defending main ship targets m_atkTroop1, and later ones target
                 // m_atkTroops[i - 1]. This needs at least (main ship count - 1) attack troops
@@ -316,12 +316,12 @@ public class TutorialMapBattleNew : MonoBehaviour {
         // marked as live.
         m_shipCreator.StartBattleRefresh();
         {
-            TutorialConfig.TutorialTroopData data = null;
+            TutorialConfig.TutorialTroopData data = default(TutorialConfig.TutorialTroopData);
 
             long[] lvNums = new long[10];
 
             //gongji 
-            TutorialConfig.TutorialTroopData defdata = null;
+            TutorialConfig.TutorialTroopData defdata = default(TutorialConfig.TutorialTroopData);
             // The player's troop is always the last attack troop. It attacks
             // m_atkTroops[enemyIndex], so enemyIndex must be a valid index below
             // m_atkTroops.Length - 1.
@@ -434,14 +434,14 @@ public class TutorialMapBattleNew : MonoBehaviour {
 
                     m_shipCreator.MapBattleCreateBoat(data.m_troopid, data.m_soldiertype[i], 400, 1000
                         , data.m_isattacker > 0, data.m_ismonster > 0, false, lvNums, data.m_troopnum[i]
-                       , data.m_maxLevel[i], buffs, buffsValuse, 0, data.m_troopname, data.m_unionicon);
+                       , data.m_maxLevel[i], buffs, buffsValuse, 0, data.m_troopname, data.m_unionicon, 0);
                 }
 
                 for (int i = 0; i < data.m_mainShipID.Length; i++)
                 {
                     m_shipCreator.MapBattleCreateMainShip(data.m_troopid, data.m_mainShipID[i], false,
                         data.m_bStation[i], 400, 1000, data.m_isattacker > 0, data.m_ismonster > 0, false, buffs, buffsValuse, 0, data.m_troopname
-                        , data.m_unionicon);
+                        , data.m_unionicon, 0);
                 }
                 m_shipCreator.SetTroopHpInfo(false, data.m_troopid, 1000, 400);
             }
