@@ -416,7 +416,7 @@ namespace MapEditor
             }
             
             //周边格子里面找最近
-            List<STilePos> near8 = p.islandTilePos.GetNear8Tiles();
+            List<STilePos> near8 = new List<STilePos>(p.islandTilePos.GetNear8Tiles());
             foreach (var r in near8)
             {
                 int tKey = r.ToInt();
