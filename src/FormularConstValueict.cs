@@ -1,14 +1,26 @@
 /// <summary>
-/// Battle layout constants the tutorial map battle uses: a ship's slot is the thousands digit of
-/// its soldier type minus Battle_Init_Soldier_Pos (as FVMapBattleField computes it), a troop has
-/// BATTLE_MAX_UNION_ARRAY_SUM ship-group slots (FVTroopGroupHandle's four), and main ships take
-/// the slots after BATTLE_MAIN_SHIP_POS_START. Event_group_attack is the owner code passed where
-/// the troop is only looked up, never created.
+/// The battle-layout numbers the tutorial map battle (TutorialMapBattleNew) builds its fleets with, as the battle fields
+/// count them.
 /// </summary>
 public static class FormularConstValueict
 {
-    public const int Battle_Init_Soldier_Pos = 1;
+    /// <summary>
+    /// Slot numbers from here on hold main ships (FVBattleField.GetMainShipPosIndexByPosAndIndex: slot 4 is the first).
+    /// </summary>
+    public const int BATTLE_MAIN_SHIP_POS_START = 4;
+
+    /// <summary>
+    /// Boat group slots 0..3 (FVBattleField: the soldier type's thousands digit less one must index AttackPos/DefendPos).
+    /// </summary>
     public const int BATTLE_MAX_UNION_ARRAY_SUM = 4;
-    public const int BATTLE_MAIN_SHIP_POS_START = 3;
-    public const int Event_group_attack = 0;
+
+    /// <summary>
+    /// The soldier type's thousands digit counts slots from 1.
+    /// </summary>
+    public const int Battle_Init_Soldier_Pos = 1;
+
+    /// <summary>
+    /// The owner code a looked-up attack group is filed under (FVMapBattleField.GetTroopByTroopId's own default).
+    /// </summary>
+    public const int Event_group_attack = 2;
 }
