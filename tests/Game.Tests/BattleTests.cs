@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -64,6 +65,91 @@ namespace Game.Tests
             Assert.Equal(5f, mid.x, 3);
             Assert.True(mid.y > 1.5f);
             Assert.Equal(new Vector3(10, 0, 0), track.Evaluate(1f, Vector3.zero, new Vector3(10, 0, 0)));
+            TrackMgr.Init();
+        }
+
+        static string s_res;
+
+        // An asset of that name in the Resources folder the pools load from; filler says what the
+        // prefab carries.
+        static void Prefab(string name, System.Action<GameObject> filler)
+        {
+            if (s_res == null)
+            {
+                s_res = Path.Combine(Path.GetTempPath(), "battle-res-" + System.Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(s_res);
+            }
+            Resources.RootPath = s_res;
+            File.WriteAllBytes(Path.Combine(s_res, name), new byte[0]);
+            if (filler != null)
+            {
+                PrefabContents.Register(name, filler);
+            }
+        }
+
+        [Fact]
+        public void MainShipMissileFliesItsTrackToTheTargetAndGoesBackToThePool()
+        {
+            EngineLoop.Reset();
+            TrackMgr.Init();
+            TrackInfo arc = ScriptableObject.CreateInstance<TrackInfo>();
+            arc.YMoveCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 3), new Keyframe(1, 0));
+            TrackMgr.TrackInfoMap["MSMissileTrack"] = arc;
+
+            Prefab("TestExplode", null);
+            Prefab("TestMissile", go =>
+            {
+                FVMotherShipShootObjBase shot = go.AddComponent<FVMotherShipShootObjBase>();
+                shot.m_explodeObjPrefab = Resources.Load("TestExplode") as GameObject;
+                shot.tails = new TrailRenderer[0];
+                shot.pTails = new ParticleSystem[0];
+                shot.tCount = 0.5f;
+            });
+            Prefab("TestMuzzle", null);
+
+            // The ship: its handle only carries the ship's transform here; the missile launcher
+            // fires one volley from one shoot point.
+            GameObject ship = new GameObject("MainShip");
+            ship.SetActive(false);
+            FVMotherShipHandle handle = ship.AddComponent<FVMotherShipHandle>();
+            handle.cacheTrans = ship.transform;
+            handle.enabled = false;
+            GameObject point = new GameObject("shootPoint");
+            point.transform.parent = ship.transform;
+            point.transform.localPosition = new Vector3(0, 0, 0.5f);
+            FVMSShootNormalMissile launcher = ship.AddComponent<FVMSShootNormalMissile>();
+            launcher.m_handle = handle;
+            launcher.m_shootPoint = new Transform[] { point.transform };
+            launcher.m_shootParticlePrefab = Resources.Load("TestMuzzle") as GameObject;
+            launcher.m_shootObjName = "TestMissile";
+            launcher.m_track_name = "MSMissileTrack";
+            launcher.m_interval = 0.1f;
+            launcher.m_delayShoot = 0.1f;
+            launcher.m_attackTimes = 1;
+            ship.SetActive(true);
+
+            Vector3 target = new Vector3(0, 0, 10.5f);
+            launcher.AddShootTarget(target, 120, null, 0);
+            launcher.StartAttack();
+            EngineLoop.Run(8);
+
+            GameObject missile = PoolManager.GetObjects().Find(o => o.name == "TestMissile");
+            Assert.True(missile != null);
+            Assert.True(missile.activeSelf);
+
+            // Halfway it is over the sea on its arc, between the ship and the target.
+            EngineLoop.Run(30);
+            Vector3 mid = missile.transform.position;
+            Assert.InRange(mid.z, 1f, 10f);
+            Assert.True(mid.y > 0.5f);
+
+            // On arrival it explodes at the target, and two seconds later it is back in the pool.
+            EngineLoop.Run(60);
+            Assert.True(Vector3.Distance(target, missile.transform.position) < 0.3f);
+            EngineLoop.Run(70);
+            Assert.False(missile.activeSelf);
+            Assert.DoesNotContain(missile, PoolManager.GetObjects());
+            Assert.All(launcher.m_allShootObj, s => Assert.True(s == null));
             TrackMgr.Init();
         }
     }
