@@ -18,6 +18,49 @@ namespace Example
             {
                 PrefabContents.Register("MSChapterScroll_" + i, FillScroll);
             }
+            PrefabContents.Register("OctBattleScene", FillOctBattleScene);
+            PrefabContents.Register("OctCannon_1", FillOctCannon);
+            PrefabContents.Register("OctShell", FillOctShell);
+        }
+
+        // The octopus battle: the weapon stand, the octopus (its animator and the point its
+        // shells aim at), the skybox it shows.
+        static void FillOctBattleScene(GameObject root)
+        {
+            OctBattleScene scene = root.AddComponent<OctBattleScene>();
+            scene.skybox = new Material((Shader)null) { name = "OctSkybox" };
+            scene.weaponRoot = PrefabContents.AddChild(root, "WeaponRoot").transform;
+            GameObject octopus = PrefabContents.AddChild(root, "Octopus");
+            octopus.transform.localPosition = new Vector3(0, 0, 40f);
+            octopus.AddComponent<Animator>();
+            OctMonster monster = octopus.AddComponent<OctMonster>();
+            GameObject hitPoint = PrefabContents.AddChild(octopus, "HitPoint");
+            hitPoint.transform.localPosition = new Vector3(0, 3f, 0);
+            monster.hitPoints = new GameObject[] { hitPoint };
+            scene.monster = monster;
+        }
+
+        // A cannon with two muzzles firing "OctShell".
+        static void FillOctCannon(GameObject root)
+        {
+            OctCannon cannon = root.AddComponent<OctCannon>();
+            cannon.randomOffset = 0.5f;
+            cannon.muzzles = new OctMuzzle[2];
+            for (int i = 0; i < cannon.muzzles.Length; i++)
+            {
+                GameObject barrel = PrefabContents.AddChild(root, "Muzzle_" + i);
+                barrel.transform.localPosition = new Vector3(i * 2f - 1f, 1f, 0);
+                OctMuzzle muzzle = barrel.AddComponent<OctMuzzle>();
+                muzzle.bulletName = "OctShell";
+                cannon.muzzles[i] = muzzle;
+            }
+        }
+
+        // A shell flying its effect "OctShellFly" (blank art) to the target.
+        static void FillOctShell(GameObject root)
+        {
+            OctHitShell shell = root.AddComponent<OctHitShell>();
+            shell.flyEffect = new AssetRef { assetPath = "Assets/BundleRes/WorldMap/OctBattle/OctShellFly.prefab" };
         }
 
         static void FillArea(GameObject root)

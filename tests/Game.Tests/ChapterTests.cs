@@ -91,5 +91,47 @@ namespace Game.Tests
                 Assert.Equal("Scroll:102", LuaGlobal("clicked"));
             });
         }
+
+        [Fact]
+        public void OctopusBattleCannonsHitUntilLuaEndsIt()
+        {
+            InStartedGame(@"
+                octHp = 3
+                hits = 0
+                function LuaOctBattleOnHit()
+                    hits = hits + 1
+                    octHp = octHp - 1
+                    if octHp == 0 then CS.OctBattleDelegate.SetMonsterAnimState(CS.OctMonster.eAnimState.Flee) end
+                end
+                function LuaOctOnMonsterDisappear() octEnded = true; CS.OctBattleDelegate.UnloadScene() end
+                CS.OctBattleDelegate.LoadScene()", () =>
+            {
+                Example.Program.RunUntil(() => LuaGlobal("received.OctBattleLoadEnd") != null, 60);
+                Assert.Equal("0\u00011\u00010", LuaGlobal("received.EnableCamera"));
+                OctBattleScene scene = UnityEngine.Object.FindObjectOfType<OctBattleScene>();
+                Assert.Equal(new Vector3(10000, 10000, 0), scene.transform.position);
+                Assert.Equal("OctSkybox", RenderSettings.skybox.name);
+
+                // Three volleys of two shells, half a second in flight each: only the last
+                // muzzle's shell tells Lua, once per volley.
+                swf2D.xLuaEnv.DoString("CS.OctBattleDelegate.SwitchWeapon('OctCannon_1')", "chapters", null);
+                for (int i = 0; i < 3; i++)
+                {
+                    swf2D.xLuaEnv.DoString("CS.OctBattleDelegate.Shot(0.5)", "chapters", null);
+                    Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<int>("hits") > i, 30);
+                }
+                Assert.Equal(0, swf2D.xLuaEnv.Global.Get<int>("octHp"));
+                Animator octopus = scene.monster.GetComponent<Animator>();
+                Assert.Equal((int)OctMonster.eAnimState.Flee, octopus.GetInteger("AnimState"));
+
+                // The flee clip's end event: the octopus is gone, Lua closes the battle and the
+                // main camera comes back.
+                scene.monster.SendMessage("OnDead");
+                EngineLoop.Step();
+                Assert.True(swf2D.xLuaEnv.Global.Get<bool>("octEnded"));
+                Assert.True(scene == null);
+                Assert.Null(BundleManager.Instance.GetObject("OctBattle", "OctBattleScene", false));
+            });
+        }
     }
 }
