@@ -1,0 +1,190 @@
+// The host's part for the home city's stages: what the missing art's prefabs carry (children,
+// components and their settings), as the prefab files in the bundles would hold them.
+using UnityEngine;
+
+namespace Example
+{
+    public static class CityPrefabs
+    {
+        public static void Register()
+        {
+            PrefabContents.Register("GachaShowStage", FillGachaShowStage);
+            PrefabContents.Register("shiyanshicell", FillGachaCell);
+            PrefabContents.Register("MainShip_1", FillMainShip);
+            PrefabContents.Register("HeroShow", FillHeroShow);
+            for (int id = 1000001; id <= 1000003; id++)
+            {
+                PrefabContents.Register("Pet_" + id, FillPet);
+            }
+            PrefabContents.Register("Hero_3001", FillHero);
+            PrefabContents.Register("Weapon_1_3", FillWeapon);
+            PrefabContents.Register("Weapon_1_3_1", FillWeapon);
+        }
+
+        static GameObject Child(GameObject parent, string name, Vector3 localPos)
+        {
+            GameObject child = PrefabContents.AddChild(parent, name);
+            child.transform.localPosition = localPos;
+            return child;
+        }
+
+        static GameObject Art(GameObject parent, string name, Vector3 localPos)
+        {
+            GameObject child = Child(parent, name, localPos);
+            child.AddComponent<MeshFilter>();
+            MeshRenderer r = child.AddComponent<MeshRenderer>();
+            r.sharedMaterial = new Material(Shader.Find("Standard"));
+            r.sharedMaterial.name = name;
+            return child;
+        }
+
+        /// <summary>
+        /// The gacha stage: the stage camera zooming onto the cell, the floating embryo, the
+        /// officer and Halloween stands and the three backgrounds.
+        /// </summary>
+        static void FillGachaShowStage(GameObject root)
+        {
+            GameObject aspect = Child(root, "AspectRoot", Vector3.zero);
+            GameObject cam = Child(root, "StageCamera", new Vector3(0, 1, -5));
+            cam.AddComponent<Camera>();
+            GameObject cell = Child(root, "Cell", new Vector3(0, 1, -1));
+            GameObject zoomGo = Child(root, "CameraZoom", Vector3.zero);
+            GachaCameraZoom zoom = zoomGo.AddComponent<GachaCameraZoom>();
+            zoom.camera = cam.transform;
+            zoom.cell = cell.transform;
+            zoom.duration = 1f;
+            zoom.floatCurve_Halloween = AnimationCurve.Linear(0, 0, 1, 1);
+
+            GachaStage stage = root.AddComponent<GachaStage>();
+            stage.aspectRoot = aspect.transform;
+            stage.stageCamera = cam.GetComponent<Camera>();
+            stage.cameraZoom = zoom;
+            stage.glass = Art(aspect, "glass", Vector3.zero);
+            stage.embryo = Art(aspect, "embryo", new Vector3(0, 0.5f, 0));
+            stage.peiyangmi = Art(aspect, "peiyangmi", Vector3.zero);
+            stage.background = Art(root, "background", new Vector3(0, 0, 5));
+            stage.background2 = Art(root, "background2", new Vector3(0, 0, 5));
+            stage.background3 = Art(root, "background3", new Vector3(0, 0, 5));
+            stage.adjutant = Art(aspect, "adjutant", new Vector3(0, 0.5f, 0));
+            stage.floatCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 0.05f), new Keyframe(1, 0));
+            stage.floatCurve_Halloween = stage.floatCurve;
+            stage.dissolveDuration = 1f;
+            stage.floatPeriod = 1f;
+            stage.officerTran = Child(aspect, "OfficerPos", new Vector3(0, 0.2f, 0)).transform;
+            stage.halloweenTran = Child(root, "HalloweenPos", new Vector3(0, 0.2f, 0)).transform;
+            stage.halloweenBox = Art(root, "HalloweenBox", Vector3.zero).transform;
+        }
+
+        /// <summary>
+        /// The draw's cell: its Animator plays "cell_04 0", whose events call the listener.
+        /// </summary>
+        static void FillGachaCell(GameObject root)
+        {
+            root.AddComponent<Animator>();
+            GachaEventListener listener = root.AddComponent<GachaEventListener>();
+            GameObject cam = Child(root, "CellCamera", new Vector3(0, 0, -2));
+            listener.camera = cam.AddComponent<Camera>();
+            listener.camera.enabled = false;
+            listener.bloom = cam.AddComponent<BGFXBloom>();
+            listener.bloom.enabled = false;
+            GameObject fx = Child(root, "fx_0", Vector3.zero);
+            fx.AddComponent<ParticleSystem>();
+            listener.particleObj = new GameObject[] { fx };
+        }
+
+        /// <summary>
+        /// A main ship: its equipment sockets, one attach node per equipment piece.
+        /// </summary>
+        static void FillMainShip(GameObject root)
+        {
+            Art(root, "hull", Vector3.zero);
+            MainShipEquipSocket socket = root.AddComponent<MainShipEquipSocket>();
+            socket.partNodes = new MSEquipPartNodes();
+            for (int i = 0; i < socket.partNodes.Value.Length; i++)
+            {
+                socket.partNodes.Value[i] = Child(root, "Node_" + i, new Vector3(0, 0.1f, 0.2f * i - 0.8f)).transform;
+            }
+        }
+
+        /// <summary>
+        /// An equipment piece: its Animator's first state "fire" turns on the muzzle particles.
+        /// </summary>
+        static void FillWeapon(GameObject root)
+        {
+            Art(root, "barrel", Vector3.zero);
+            AnimationClip fire = new AnimationClip();
+            fire.name = "fire";
+            RuntimeAnimatorController controller = new RuntimeAnimatorController();
+            controller.animationClips = new AnimationClip[] { fire };
+            root.AddComponent<Animator>().runtimeAnimatorController = controller;
+
+            GameObject fx = Child(root, "fx_fire", new Vector3(0, 0, 0.1f));
+            MainShipEquipParticle particle = fx.AddComponent<MainShipEquipParticle>();
+            particle.particles = new System.Collections.Generic.List<ParticleSystem> { fx.AddComponent<ParticleSystem>() };
+            MainShipEquipAnim anim = root.AddComponent<MainShipEquipAnim>();
+            anim.names = new System.Collections.Generic.List<string> { "fire" };
+            anim.particles = new System.Collections.Generic.List<MainShipEquipParticle> { particle };
+        }
+
+        /// <summary>
+        /// The hero show stage: the heroes' root, the stand a hero moves through when switching,
+        /// the background, and the stage's own clips (hide, unlock camera).
+        /// </summary>
+        static void FillHeroShow(GameObject root)
+        {
+            Child(root, "Heros", Vector3.zero);
+            Child(root, "HeroPos", new Vector3(0, 0, -0.5f));
+            Animation clips = root.AddComponent<Animation>();
+            AnimationClip hide = new AnimationClip();
+            hide.name = "HeroSwitchHideByOrder";
+            clips.AddClip(hide, hide.name);
+            NewHeroShow show = root.AddComponent<NewHeroShow>();
+            show.m_background = Art(root, "Background", new Vector3(0, 0, 3));
+        }
+
+        /// <summary>
+        /// A hero model: its Animator (idle variants picked by the "random" parameter), its blob
+        /// shadow and its animation-event receiver.
+        /// </summary>
+        static void FillHero(GameObject root)
+        {
+            Art(root, "body", Vector3.zero);
+            Art(root, "character_shadow", Vector3.zero);
+            root.AddComponent<Animator>();
+            root.AddComponent<HeroEvent>();
+        }
+
+        static readonly string[] k_petAnims = { "idle", "movef", "moveEnd", "rotate", "rotatef", "hungry", "fly_begin", "fly", "fly_end" };
+
+        /// <summary>
+        /// A pet: its model and its egg, its sound sources, and its animation clips (each state
+        /// name plays the clip of the same name).
+        /// </summary>
+        static void FillPet(GameObject root)
+        {
+            PetBase pet = root.AddComponent<PetBase>();
+            pet.petFbx = Art(root, "fbx", Vector3.zero).transform;
+            pet.egg = Art(root, "egg", Vector3.zero).transform;
+            pet.egg_opens = new GameObject[0];
+            pet.allShadows = new Transform[0];
+            pet.allParticles = new Transform[0];
+            pet.animsName = k_petAnims;
+            pet.clipNames = k_petAnims;
+            pet.m_radius = 0.02f;
+
+            Animation animation = root.AddComponent<Animation>();
+            foreach (string name in k_petAnims)
+            {
+                AnimationClip clip = new AnimationClip();
+                clip.name = name;
+                animation.AddClip(clip, name);
+            }
+
+            GameObject voice = Child(root, "sound", Vector3.zero);
+            PetSound sound = voice.AddComponent<PetSound>();
+            sound.SFXSounds = new AudioSource[] { voice.AddComponent<AudioSource>() };
+            sound.VOSounds = new AudioSource[] { voice.AddComponent<AudioSource>() };
+            pet.petSound = sound;
+        }
+    }
+}

@@ -1,0 +1,262 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The home city's jobs (gacha, sound, main-ship equipment, pets, heroes, city layout), each
+    /// run from Lua in the started example.
+    /// </summary>
+    public class CityTests
+    {
+        /// <summary>
+        /// Starts the example (swf2D up to DataLoadingDone), runs check, then unloads the scene.
+        /// </summary>
+        static void WithStartedGame(Action check)
+        {
+            TextWriter oldOut = Console.Out;
+            StringWriter o = new StringWriter();
+            Console.SetOut(o);
+            bool done;
+            try
+            {
+                Example.Program.SetPaths(Example.Program.FindRepoRoot());
+                Example.Program.BuildScene();
+                done = Example.Program.RunUntil(() => Loading.isLoadingDataDone, 600);
+            }
+            finally
+            {
+                Console.SetOut(oldOut);
+            }
+            try
+            {
+                Assert.True(done, o.ToString());
+                check();
+            }
+            finally
+            {
+                Example.Program.Stop();
+            }
+        }
+
+        static object[] Lua(string chunk)
+        {
+            return swf2D.xLuaEnv.DoString(chunk);
+        }
+
+        static T LuaGlobal<T>(string path)
+        {
+            return swf2D.xLuaEnv.Global.GetInPath<T>(path);
+        }
+
+        [Fact]
+        public void GachaDrawPlaysAndReturnsToIdleWithLuaToldOfTheEnd()
+        {
+            WithStartedGame(() =>
+            {
+                Lua(@"
+                    gachaEnded = false
+                    function LuaGachaAniEnd() gachaEnded = true end
+                    local G = CS.LuaGachaUtils.GachaUtils
+                    G.LoadStage()
+                    G.ShowStage()
+                    G.SwitchBackground(1)
+                    G.BeginGacha()");
+                GachaStage stage = UnityEngine.Object.FindObjectOfType<GachaStage>();
+                Assert.NotNull(stage);
+                Assert.True(stage.embryo.activeSelf);
+
+                // The camera zooms onto the cell for its duration, then the cell's clip plays.
+                Example.Program.RunUntil(() => stage.anim.GetCurrentAnimatorStateInfo(0).IsName("cell_04 0"), 60);
+                Assert.True(stage.anim.GetCurrentAnimatorStateInfo(0).IsName("cell_04 0"));
+                Assert.False(stage.aspectRoot.gameObject.activeSelf);
+                Assert.True(stage.eventListener.bloom.enabled);
+
+                // The clip's end event, as the animation sends it.
+                stage.animGo.SendMessage("OnGachaEnd");
+                Assert.True(LuaGlobal<bool>("gachaEnded"));
+                Assert.True(stage.aspectRoot.gameObject.activeSelf);
+                Assert.True(stage.adjutant.activeSelf);
+                Assert.False(stage.embryo.activeSelf);
+                Assert.False(stage.eventListener.camera.enabled);
+
+                // The figure dissolves in over dissolveDuration.
+                Example.Program.RunUntil(() => false, 40);
+                Assert.Equal(0f, stage.adjutant.GetComponent<Renderer>().sharedMaterial.GetFloat(PropertyToId.Property_ID_DISSOLVE));
+
+                Lua("CS.LuaGachaUtils.GachaUtils.UnloadStage()");
+                EngineLoop.Step();
+                Assert.Null(UnityEngine.Object.FindObjectOfType<GachaStage>());
+            });
+        }
+
+        [Fact]
+        public void SoundPlaysStopsAndFadesByNameAndTheBackgroundFollowsTheScene()
+        {
+            WithStartedGame(() =>
+            {
+                Lua(@"
+                    function LuaFTENPTutorialIsDone() return true end
+                    CS.GlobalSetting.m_isLuaEnterCity = true");
+                SoundManager sm = SoundManager.getInstance();
+                Assert.Equal(3, SoundConfig.getInstance().k_Channels.Length);
+                // In the city with the BGM channel silent, the city theme starts.
+                EngineLoop.Step();
+                AudioSource bgm = FindPlaying(sm, "Maintheme_BGM1");
+                Assert.NotNull(bgm);
+
+                // A battle switches the background to the battle theme, leaving it goes back.
+                Lua("CS.SoundManager.PlayBattleBGM()");
+                Assert.NotNull(FindPlaying(sm, "m_battle_1"));
+                Assert.Null(FindPlaying(sm, "Maintheme_BGM1"));
+                Lua("CS.SoundManager.StopBattleBGM()");
+                Assert.Null(FindPlaying(sm, "m_battle_1"));
+                bgm = FindPlaying(sm, "Maintheme_BGM1");
+                Assert.NotNull(bgm);
+
+                // A sound by name on its channel, stopped by name.
+                Lua("CS.SoundManager.Play2DSound('sfx_building_drop_wrong', false)");
+                AudioSource sfx = FindPlaying(sm, "sfx_building_drop_wrong");
+                Assert.StartsWith("AudioPlayer_0_", sfx.name);
+                Lua("CS.SoundManager.StopSound('sfx_building_drop_wrong')");
+                Assert.Null(FindPlaying(sm, "sfx_building_drop_wrong"));
+
+                // The BGM fades over to another track in the given time.
+                Lua("CS.SoundManager.getInstance():ChangeBGMWithTime('bgm_map', 0.5)");
+                Example.Program.RunUntil(() => false, 6);
+                AudioSource next = FindPlaying(sm, "bgm_map");
+                Assert.InRange(next.volume, 0.1f, 0.9f);
+                Assert.InRange(bgm.volume, 0.1f, 0.9f);
+                Example.Program.RunUntil(() => false, 20);
+                Assert.Equal(1f, next.volume);
+                Assert.False(bgm.isPlaying);
+            });
+        }
+
+        static AudioSource FindPlaying(SoundManager sm, string clipName)
+        {
+            foreach (AudioSource s in sm.Get2DSoundHolder().GetComponentsInChildren<AudioSource>())
+            {
+                if (s.isPlaying && s.clip != null && s.clip.name == clipName)
+                {
+                    return s;
+                }
+            }
+            return null;
+        }
+
+        [Fact]
+        public void MainShipEquipmentFromLuaMountsPiecesOnSocketsAndPlaysTheirAnimation()
+        {
+            WithStartedGame(() =>
+            {
+                Lua(@"
+                    function LuaGetEquipNameDir(group, attr, quality, index, pos)
+                        if pos > 0 then return 'Weapon_' .. group .. '_' .. index .. '_' .. pos end
+                        return 'Weapon_' .. group .. '_' .. index
+                    end
+                    local M = CS.LuaMainShipUtils.MainShipUtils
+                    M.StartLoadStage(1, 1)
+                    M.StartLoadWeapon()");
+                Example.Program.RunUntil(() => UnityEngine.Object.FindObjectOfType<MainShipEquipSocket>() != null, 100);
+                MainShipEquipSocket socket = UnityEngine.Object.FindObjectOfType<MainShipEquipSocket>();
+                Assert.NotNull(socket);
+                Example.Program.RunUntil(() => false, 5);
+
+                // Front part (1): two pieces on attach nodes 0 and 1; piece 1 has its own model,
+                // piece 2 falls back to the equipment's model.
+                Lua("CS.LuaMainShipUtils.MainShipUtils.CreateWeaponNew(CS.MainShipEquData(1, 2, 1, 3))");
+                Transform node0 = socket.partNodes.Value[0];
+                Transform node1 = socket.partNodes.Value[1];
+                Assert.Equal(1, node0.childCount);
+                Assert.StartsWith("Weapon_1_3_1", node0.GetChild(0).name);
+                Assert.StartsWith("Weapon_1_3(", node1.GetChild(0).name);
+                Assert.Equal(0, socket.partNodes.Value[2].childCount);
+
+                // The pieces' animators play their first state and its particles go on.
+                Example.Program.RunUntil(() => false, 2);
+                MainShipEquipAnim anim = node0.GetChild(0).GetComponent<MainShipEquipAnim>();
+                Assert.Equal("fire", anim.animName);
+                Assert.True(anim.particle.particles[0].isPlaying);
+                Assert.NotEqual(0f, anim.m_animator.GetFloat("random"));
+
+                // Mounting again takes the old pieces off first.
+                Lua("CS.LuaMainShipUtils.MainShipUtils.CreateWeaponNew(CS.MainShipEquData(1, 2, 4, 3))");
+                Assert.Equal(0, node0.childCount);
+                Assert.Equal(1, socket.partNodes.Value[6].childCount);
+            });
+        }
+
+        [Fact]
+        public void HeroStageShowsTheHeroWithRandomIdleAndTellsLua()
+        {
+            WithStartedGame(() =>
+            {
+                Lua(@"
+                    CS.NewHeroShowMgr.getInstance():SetHeroIDs({ 3001 })
+                    CS.BundleManager.Instance:LoadHeroBase()");
+                Example.Program.RunUntil(() => NewHeroShowMgr.getInstance().HeroShow != null, 100);
+                Assert.Equal("", LuaGlobal<string>("received.HeroLoadingDone"));
+
+                Lua("CS.NewHeroShowMgr.getInstance().HeroShow:ShowHero(0)");
+                Example.Program.RunUntil(() => LuaGlobal<string>("received.HeroInitEnd") != null, 100);
+                Animator hero = NewHeroShowMgr.getInstance().HeroShow.transform.FindChild("Heros").GetComponentInChildren<Animator>();
+                Assert.NotNull(hero);
+                Assert.True(hero.enabled);
+                Assert.True(hero.gameObject.activeInHierarchy);
+                Assert.False(NewHeroShowMgr.getInstance().IsLoadingHero(0));
+
+                // Each frame feeds a new "random" (the idle variant) and the idle time grows.
+                EngineLoop.Step();
+                float r1 = hero.GetFloat("random");
+                float idle1 = hero.GetFloat("idleTime");
+                EngineLoop.Step();
+                Assert.NotEqual(r1, hero.GetFloat("random"));
+                Assert.True(hero.GetFloat("idleTime") > idle1);
+            });
+        }
+
+        [Fact]
+        public void PetsAreCreatedInTheirHomeWanderApartAndReportToLua()
+        {
+            WithStartedGame(() =>
+            {
+                Lua(@"
+                    local P = CS.LuaPetUtils.PetUtils
+                    P.OnEnterCitySetPetHomePos(1001, 100030, 0, 1)
+                    P.CreatePet(1000001, 2, 0.03)
+                    P.CreatePet(1000002, 2, 0.03)
+                    P.CreatePet(1000003, 1, 0.03)");
+                PetManager pm = PetManager.getInstance();
+                Assert.Equal(3, pm.m_allPets.Count);
+                PetBase a = pm.GetPetById(1000001);
+                PetBase b = pm.GetPetById(1000002);
+                Assert.True(InHome(pm, a.transform.position));
+                Assert.True((a.transform.position - b.transform.position).magnitude >= 0.03f + b.m_radius);
+                Assert.True(pm.GetPetById(1000003).egg.gameObject.activeSelf);
+                Assert.False(pm.GetPetById(1000003).petFbx.gameObject.activeSelf);
+
+                // Wandering: the pet turns and walks to random points in its home.
+                Vector3 start = a.transform.position;
+                Lua("CS.LuaPetUtils.PetUtils.SetPetMoveRandom(1000001, 3)");
+                Example.Program.RunUntil(() => false, 60);
+                Assert.NotEqual(start, a.transform.position);
+                Assert.True(InHome(pm, a.transform.position));
+
+                Lua(@"
+                    CS.LuaPetUtils.PetUtils.ShowPetPopMenu(1000002)
+                    CS.PetManager.getInstance():GetPetViewPos(1000002)");
+                Assert.StartsWith("1000002|", LuaGlobal<string>("received.ShowPetPopMenu"));
+                Assert.Contains("\u0001", LuaGlobal<string>("received.SetPetViewPos"));
+            });
+        }
+
+        static bool InHome(PetManager pm, Vector3 p)
+        {
+            Vector3 d = p - pm.m_petHomePos;
+            return Mathf.Abs(d.x) <= pm.homeWidth + 1e-4f && Mathf.Abs(d.z) <= pm.homeHeight + 1e-4f;
+        }
+    }
+}
