@@ -79,7 +79,7 @@ public class FVChapterBattleField : MonoBehaviour
 
 	public ForDemoFakeBase m_myBase;
 
-	public List<FVMotherShipHandle> battleSkillBoats;
+	public List<FVMotherShipHandle> battleSkillBoats = new List<FVMotherShipHandle>();
 
 	public GameObject m_mesh;
 

@@ -52,7 +52,7 @@ public class FVMapBattleField : MonoBehaviour
     public Dictionary<long, int> TroopIDToAtkTime;
 
     //战斗主船技能处理
-    public List<FVMotherShipHandle> battleSkillBoats;//进行主船技能的主船列表
+    public List<FVMotherShipHandle> battleSkillBoats = new List<FVMotherShipHandle>();//进行主船技能的主船列表
     private float m_t;
     public bool m_isNeedShowDefBoats;//是否需要创建防守base的舰船
     private long m_lastBattleID;//上一帧的战斗ID

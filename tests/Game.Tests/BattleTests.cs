@@ -152,5 +152,65 @@ namespace Game.Tests
             Assert.All(launcher.m_allShootObj, s => Assert.True(s == null));
             TrackMgr.Init();
         }
+
+        [Fact]
+        public void MapBattleFromLuaLaysOutTheFieldAndClearsWhenTheBattleEnds()
+        {
+            EngineLoop.Reset();
+            Prefab("Base_FVPosition_Map", go =>
+            {
+                FVMapBasePointPosition pos = go.AddComponent<FVMapBasePointPosition>();
+                pos.allPos = new Vector3[] { new Vector3(-1, 0, 0), new Vector3(1, 0, 0), new Vector3(0, 0, -1), new Vector3(0, 0, 1), new Vector3(-1, 0, -1), new Vector3(1, 0, 1) };
+            });
+            Prefab("BattlePoint", go =>
+            {
+                FVBatllePosAutoCalc calc = go.AddComponent<FVBatllePosAutoCalc>();
+                calc.m_firstCirclePosCount = 4;
+                calc.m_circleCount = 1;
+                calc.m_radius = new float[] { 2.5f };
+                calc.everyCirclePosCount = new int[] { 4 };
+                calc.m_troopStart = go.transform;
+            });
+            Prefab("FVTroopGroup", go =>
+            {
+                FVTroopGroupHandle handle = go.AddComponent<FVTroopGroupHandle>();
+                handle.m_pool = go.AddComponent<PoolObject>();
+                handle.combat = go.AddComponent<FVTroopGroupCombatComponent>();
+                handle.combat.m_handle = handle;
+                handle.buffHandle = go.AddComponent<FVTroopGroupBuffHandle>();
+                handle.buffHandle.m_handle = handle;
+            });
+
+            // A map point with its battle field on the "Base" child, as the point prefabs carry it.
+            GameObject point = new GameObject("NPCPoint");
+            point.SetActive(false);
+            NPCPoint npc = point.AddComponent<NPCPoint>();
+            GameObject baseObj = new GameObject("Base");
+            baseObj.transform.parent = point.transform;
+            FVMapBattleField field = baseObj.AddComponent<FVMapBattleField>();
+            point.SetActive(true);
+            npc.OnSpawn();
+            npc.battleID = 7;
+            EngineLoop.Step();
+            Assert.Same(field, WorldMapMgr.getInstance().FindeMapFVBattleByBattleID(7));
+
+            using (XLua.LuaEnv env = new XLua.LuaEnv())
+            {
+                env.DoString("CS.LuaBattleDispatcherUtils.BattleDispatcherUtils.StartRefreshMapBattle(7)");
+                env.DoString("CS.LuaBattleDispatcherUtils.BattleDispatcherUtils.EndRefreshMapBattle(7)");
+            }
+            Assert.True(field.BattlePostion != null);
+            Assert.True(field.DefendTroop != null);
+            Assert.Equal(4, field.curRotate.Length);
+            EngineLoop.Run(5);
+
+            // The point's battle ends: the field lets go of its layout and defenders.
+            npc.battleID = 0;
+            EngineLoop.Run(2);
+            Assert.Equal(0, field.battleID);
+            Assert.True(field.BattlePostion == null);
+            Assert.True(field.DefendTroop == null);
+            Assert.Null(WorldMapMgr.getInstance().FindeMapFVBattleByBattleID(7));
+        }
     }
 }
