@@ -18,9 +18,33 @@ namespace Example
             {
                 PrefabContents.Register("MSChapterScroll_" + i, FillScroll);
             }
+            PrefabContents.Register("BattleChapterShips", FillChapterShips);
+            PrefabContents.Register("ChapterIsland", FillChapterPoint);
+            PrefabContents.Register("ChapterSaleShip", FillChapterPoint);
             PrefabContents.Register("OctBattleScene", FillOctBattleScene);
             PrefabContents.Register("OctCannon_1", FillOctCannon);
             PrefabContents.Register("OctShell", FillOctShell);
+        }
+
+        // The chapter's fleet: two ship mounts, moved apart when two main ships sail.
+        static void FillChapterShips(GameObject root)
+        {
+            BattleChapterShips ships = root.AddComponent<BattleChapterShips>();
+            ships.shipPos1 = PrefabContents.AddChild(root, "ShipPos1").transform;
+            ships.shipPos2 = PrefabContents.AddChild(root, "ShipPos2").transform;
+            ships.deltaPos = new Vector3(0.8f, 0, 0);
+            ships.speed = 2f;
+        }
+
+        // A chapter point (island, merchant ship): its model and its pool hook.
+        static void FillChapterPoint(GameObject root)
+        {
+            ChapterPointBase point = root.AddComponent<ChapterPointBase>();
+            point.m_pool = root.AddComponent<PoolObject>();
+            GameObject mesh = PrefabContents.AddChild(root, "Mesh");
+            point.m_mesh = mesh.transform;
+            point.m_meshRender = mesh.AddComponent<MeshRenderer>();
+            mesh.AddComponent<BoxCollider>();
         }
 
         // The octopus battle: the weapon stand, the octopus (its animator and the point its

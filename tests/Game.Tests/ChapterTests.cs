@@ -133,5 +133,43 @@ namespace Game.Tests
                 Assert.Null(BundleManager.Instance.GetObject("OctBattle", "OctBattleScene", false));
             });
         }
+
+        [Fact]
+        public void BattleChapterPlacesPointsSailsTheFleetAndReportsBack()
+        {
+            InStartedGame(@"
+                cells = 0
+                function LuaOnCustomBundleLoadEnd(name, arg) if name == 'BattleChapter' then chapterLoaded = true end end
+                function LuaRefreshNebCloud(posKey) cells = cells + 1 end
+                function LuaBattleChapterMainShipMoveEnd() moveEnded = true end
+                function LuaClickChapterPoint(pos) clickedPoint = pos end
+                CS.LuaBattleChapterUtils.BattleChapterUtils.StartLoadStage()", () =>
+            {
+                Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<bool>("chapterLoaded"), 60);
+                // An island and a merchant ship; the fleet starts at (10, 10) and sails two cells
+                // north along its line.
+                swf2D.xLuaEnv.DoString(@"
+                    local U = CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils
+                    U.SetChapterSceneInfo(100010, { 100012, 120012 }, { 9, 3 }, { false, false }, { 1, 1 }, { 1, 1 }, { false, false })
+                    U.MoveToTargetPos({ 100010, 100011, 100012 }, { 100010, 100012 }, false)", "chapters", null);
+
+                BattleChapterSceneMgr mgr = Singleton<BattleChapterSceneMgr>.Instance;
+                Assert.Equal(2, mgr.m_points.Count);
+                Vector2 island = WorldMapConfig.CoordinateToPos(100012);
+                Assert.Equal(new Vector3(island.x, 0, island.y), mgr.m_points[100012].transform.position);
+                Assert.Equal(ChapterEvent.Trade, mgr.m_points[120012].GetComponent<ChapterPointBase>().m_pointType);
+
+                Assert.True(Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<bool>("moveEnded"), 300));
+                Assert.Equal(new Vector3(island.x, 0, island.y), mgr.m_mainShip.transform.position);
+                Assert.True(swf2D.xLuaEnv.Global.Get<int>("cells") >= 2);
+                Assert.False(mgr.isMoving);
+
+                // Lua asks where the merchant ship shows on screen, and the player taps it.
+                swf2D.xLuaEnv.DoString("CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils.FTE_GetMonsterPos(120012)", "chapters", null);
+                Assert.Contains("\u0001", LuaGlobal("received.SetChapterMonsterViewPos"));
+                mgr.m_points[120012].SendMessage("BeClick");
+                Assert.Equal(120012, swf2D.xLuaEnv.Global.Get<int>("clickedPoint"));
+            });
+        }
     }
 }
