@@ -40,12 +40,12 @@ namespace XLua
 
         const string InitChunk = @"
 local ErrorMarker, import_type = ...
-local error, type, tostring, rawget, rawset, setmetatable = error, type, tostring, rawget, rawset, setmetatable
+local error, type, tostring, rawget, rawset, setmetatable, select = error, type, tostring, rawget, rawset, setmetatable, select
 local traceback = debug.traceback
 
-local function check(a, ...)
-    if a == ErrorMarker then error((...), 0) end
-    return a, ...
+local function check(...)
+    if ... == ErrorMarker then error((select(2, ...)), 0) end
+    return ...
 end
 local function wrap(f)
     return function(...) return check(f(...)) end

@@ -14,6 +14,8 @@ namespace Game.Tests
             using (LuaEnv env = new LuaEnv())
             {
                 object[] r = env.DoString(@"
+                    -- a static through its generated wrap (InvokeCSharpWrap)
+                    CS.InvokeCSharp.SetSwfResolution(1136, 640)
                     -- a struct through its generated wrap (XLuaStructMiniMapIconWrap): constructor, fields
                     local icon = CS.XLuaStruct.MiniMapIcon()
                     icon.pos = 1230045
@@ -30,6 +32,8 @@ namespace Game.Tests
                     go.name = go.name .. '_1'
                     return icon, d, go.transform.position.x, p.x, go, go.name, CS.System.String.Concat('ab', 'cd'), relics, relics.buffs[2]
                 ");
+                Assert.Equal(1136, InvokeCSharp.swfWidth);
+                Assert.Equal(640, InvokeCSharp.swfHeight);
                 XLuaStruct.MiniMapIcon icon = (XLuaStruct.MiniMapIcon)r[0];
                 Assert.Equal(1230045, icon.pos);
                 Assert.Equal(3, icon.type);
