@@ -1126,9 +1126,12 @@ namespace MapEditor
         {
         }
 
+        /// <summary>
+        /// The bake of the open map, beside its saved file.
+        /// </summary>
         public string GetBakeFileName()
         {
-            return string.Empty;
+            return MapUtils.pathJoin(CMap.mapFileRootPath, CMap.Instance.name + "Bake.bin");
         }
 
         /// <summary>

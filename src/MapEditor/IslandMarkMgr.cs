@@ -146,7 +146,23 @@ namespace MapEditor
 			}
 		}
 
+		/// <summary>
+		/// The mark named by the object's IslandMark attribute (values[0]) among the marks of the
+		/// prefab its Prefab attribute picks; null when it has none.
+		/// </summary>
 		public SMarkObject GetMarkInfoByObject(CSerialize ser){
+			TemplateData markData = ser.GetAttributeByType("IslandMark");
+			if(markData.typeName == null){
+				return null;
+			}
+			TemplateData prefabData = ser.GetAttributeByType("Prefab");
+			string tableIndex = (string)prefabData.debugValues[0];
+			int index = int.Parse(prefabData.values[0].ToString());
+			Dictionary<string,SMarkObject> marks = GetMarks(PrefabManager.Instance.GetNameList(tableIndex)[index]);
+			string markName = markData.values[0].ToString();
+			if(marks != null && marks.ContainsKey(markName)){
+				return marks[markName];
+			}
 			return null;
 		}
 

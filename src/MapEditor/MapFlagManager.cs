@@ -46,9 +46,14 @@ namespace MapEditor
 		[XmlIgnore]
 		public static string xmlPath { get { return MapUtils.pathJoin(Application.dataPath, "MapEditor", "MapData", "Save"); } }
         
+		/// <summary>
+		/// Rebuilds the flags from the open map's layers; false when no map is open.
+		/// </summary>
 		public static bool Open()
 		{
-			return false;
+			m_intance = new MapFlagManager();
+			m_intance.Init();
+			return m_intance.flags != null;
 		}
 
         #region 公共属性，对应每一种寻路格子的宽和高
@@ -70,9 +75,35 @@ namespace MapEditor
             return flags[y - 1][x - 1];
         }
 
+        /// <summary>
+        /// One row per map column count (nCols rows of nRows tiles, indexed [y][x] as the layers'
+        /// tiles are); each tile's flags are the bits its layers set there.
+        /// </summary>
         void Init()
         {
-            
+            if (!CMap.Instance.isInit)
+            {
+                return;
+            }
+            flags = new Int32[CMap.Instance.nCols][];
+            for (int y = 0; y < flags.Length; y++)
+            {
+                flags[y] = new Int32[CMap.Instance.nRows];
+            }
+            foreach (CLayer layer in CMap.Instance.layers.Values)
+            {
+                if (layer.tiles == null)
+                {
+                    continue;
+                }
+                for (int y = 0; y < flags.Length && y < layer.tiles.Length; y++)
+                {
+                    for (int x = 0; x < flags[y].Length && x < layer.tiles[y].Length; x++)
+                    {
+                        flags[y][x] |= layer.tiles[y][x];
+                    }
+                }
+            }
         }
         
         public Dictionary<int, float> GetTilesArea(GameObject obj, int layer = -1)

@@ -24,6 +24,14 @@ namespace MapEditor.Attributes
 		public PrefabInsIDAttribute()
 		{
 		}
+
+		/// <summary>
+		/// The object's prefab instance id, values[0].
+		/// </summary>
+		public static int GetPrefabInsID(CSerialize csObj, TemplateData data)
+		{
+			return int.Parse(data.values[0].ToString());
+		}
 		
 		/// <summary>
 		/// debugValues[0] selects the list, and values[0] must parse as an int or int.Parse throws.
