@@ -166,7 +166,7 @@ namespace Example
             pet.petFbx = Art(root, "fbx", Vector3.zero).transform;
             pet.egg = Art(root, "egg", Vector3.zero).transform;
             pet.egg_opens = new GameObject[0];
-            pet.allShadows = new Transform[0];
+            pet.allShadows = new Transform[] { Art(root, "shadow", Vector3.zero).transform };
             pet.allParticles = new Transform[0];
             pet.animsName = k_petAnims;
             pet.clipNames = k_petAnims;

@@ -20,6 +20,9 @@ namespace Game.Tests
             StringWriter o = new StringWriter();
             Console.SetOut(o);
             bool done;
+            // A fresh process: the last run's scene (and the GameUtils kept across scene loads) is
+            // gone, so the next GameUtils is the first again and hosts CoroutineMgr's coroutines.
+            typeof(GameUtils).GetField("isFirstInit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
             try
             {
                 Example.Program.SetPaths(Example.Program.FindRepoRoot());
@@ -129,9 +132,11 @@ namespace Game.Tests
                 AudioSource next = FindPlaying(sm, "bgm_map");
                 Assert.InRange(next.volume, 0.1f, 0.9f);
                 Assert.InRange(bgm.volume, 0.1f, 0.9f);
-                Example.Program.RunUntil(() => false, 20);
-                Assert.Equal(1f, next.volume);
+                // The fade steps 0.01 s a frame (its WaitForSeconds(0.01) ends each frame), so 0.5 s
+                // takes 50 frames.
+                Example.Program.RunUntil(() => !bgm.isPlaying, 60);
                 Assert.False(bgm.isPlaying);
+                Assert.Equal(1f, next.volume);
             });
         }
 
