@@ -153,16 +153,20 @@ namespace Game.Tests
             TrackMgr.Init();
         }
 
-        [Fact]
-        public void MapBattleFromLuaLaysOutTheFieldAndClearsWhenTheBattleEnds()
+        // The layout prefabs a battle field spawns (point positions, slot calculator) and the
+        // troop group prefab with the components it carries.
+        static void BattleLayoutPrefabs(string positionName, string pointName)
         {
-            EngineLoop.Reset();
-            Prefab("Base_FVPosition_Map", go =>
+            // Pools outlive a test's scene: start them afresh.
+            PoolManager.ReleasePoolObject(positionName);
+            PoolManager.ReleasePoolObject(pointName);
+            PoolManager.ReleasePoolObject("FVTroopGroup");
+            Prefab(positionName, go =>
             {
                 FVMapBasePointPosition pos = go.AddComponent<FVMapBasePointPosition>();
                 pos.allPos = new Vector3[] { new Vector3(-1, 0, 0), new Vector3(1, 0, 0), new Vector3(0, 0, -1), new Vector3(0, 0, 1), new Vector3(-1, 0, -1), new Vector3(1, 0, 1) };
             });
-            Prefab("BattlePoint", go =>
+            Prefab(pointName, go =>
             {
                 FVBatllePosAutoCalc calc = go.AddComponent<FVBatllePosAutoCalc>();
                 calc.m_firstCirclePosCount = 4;
@@ -180,6 +184,14 @@ namespace Game.Tests
                 handle.buffHandle = go.AddComponent<FVTroopGroupBuffHandle>();
                 handle.buffHandle.m_handle = handle;
             });
+
+        }
+
+        [Fact]
+        public void MapBattleFromLuaLaysOutTheFieldAndClearsWhenTheBattleEnds()
+        {
+            EngineLoop.Reset();
+            BattleLayoutPrefabs("Base_FVPosition_Map", "BattlePoint");
 
             // A map point with its battle field on the "Base" child, as the point prefabs carry it.
             GameObject point = new GameObject("NPCPoint");
@@ -211,6 +223,38 @@ namespace Game.Tests
             Assert.True(field.BattlePostion == null);
             Assert.True(field.DefendTroop == null);
             Assert.Null(WorldMapMgr.getInstance().FindeMapFVBattleByBattleID(7));
+        }
+
+        [Fact]
+        public void ChapterBattleFromLuaPausesItsTroopsAndEndsOnSetChapterBattleEnd()
+        {
+            EngineLoop.Reset();
+            BattleLayoutPrefabs("Base_FVPosition_Chapter", "BattlePoint_Chapter");
+            GameObject point = new GameObject("ChapterPoint");
+            point.AddComponent<PoolObject>();
+            FVChapterBattleField field = point.AddComponent<FVChapterBattleField>();
+            field.OnSpawn();
+            Singleton<BattleChapterSceneMgr>.Instance.m_points[321] = point;
+            Singleton<BattleChapterSceneMgr>.Instance.m_troopPos = 321;
+
+            using (XLua.LuaEnv env = new XLua.LuaEnv())
+            {
+                env.DoString("CS.LuaBattleDispatcherUtils.BattleDispatcherUtils.StartChapterBattleRefresh()");
+                Assert.True(field.BattlePostion != null);
+                FVTroopGroupHandle defender = field.DefendTroop;
+                Assert.True(defender != null);
+
+                // Lua pauses the battle's troops for 1.5 s; they run again afterwards.
+                env.DoString("CS.LuaBattleDispatcherUtils.BattleDispatcherUtils.SetChapterTroopPause(1.5)");
+                Assert.Equal(1.5f, defender.m_passivePauseTime, 3);
+                env.DoString("CS.LuaBattleDispatcherUtils.BattleDispatcherUtils.EndChapterBattleRefresh()");
+
+                env.DoString("CS.LuaBattleDispatcherUtils.BattleDispatcherUtils.SetChapterBattleEnd()");
+                Assert.True(field.BattlePostion == null);
+                Assert.True(field.DefendTroop == null);
+                Assert.False(defender.gameObject.activeSelf);
+            }
+            Singleton<BattleChapterSceneMgr>.Instance.m_points.Clear();
         }
     }
 }
