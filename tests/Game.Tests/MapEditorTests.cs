@@ -180,5 +180,27 @@ namespace Game.Tests
             Assert.Empty(shapes.GetShapes());
             Assert.Empty(shapes.GetPoints());
         }
+
+        [Fact]
+        public void MapHeadExportsAsALuaTableTheLuaEnvLoads()
+        {
+            CMap map = new CMap();
+            map.Init(EMapType.Degree45, "map9", "map9", 40, 30, 2f, 1f);
+            string file = Path.Combine(CMap.mapExportDataRootPath, "MapHead.lua");
+            Head2Lua export = new Head2Lua(file, Path.Combine(CMap.mapExportConfigRootPath, "MapHead.xml"));
+            export.Begin();
+            export.Write(map);
+            export.End();
+
+            using (XLua.LuaEnv env = new XLua.LuaEnv())
+            {
+                object[] r = env.DoString("local h = " + File.ReadAllText(file) + " return h.name, h.nRows, h.nCols, h.tileWidth, h.mapType");
+                Assert.Equal("map9", r[0]);
+                Assert.Equal(40L, Convert.ToInt64(r[1]));
+                Assert.Equal(30L, Convert.ToInt64(r[2]));
+                Assert.Equal(2.0, Convert.ToDouble(r[3]));
+                Assert.Equal(1L, Convert.ToInt64(r[4]));
+            }
+        }
     }
 }
