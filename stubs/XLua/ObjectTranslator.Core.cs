@@ -456,9 +456,12 @@ namespace XLua
 
         // ------------------------------------------------------------------ get
 
+        // The general conversion, or the type's own typed Get of src when one is registered (a
+        // registered Get never falls back on this generic one, so they cannot call each other).
         public void Get<T>(IntPtr L, int index, out T val)
         {
-            object o = ConvertTo(L, index, typeof(T));
+            ObjectCast caster;
+            object o = customCasters.TryGetValue(typeof(T), out caster) ? caster(L, LuaAPI.lua_absindex(L, index), null) : ConvertTo(L, index, typeof(T));
             val = o == null ? default(T) : (T)o;
         }
 
