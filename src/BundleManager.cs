@@ -1030,6 +1030,10 @@ public class BundleManager
         WorldMapConfig.isBorderSetDone = false;
         BundleConfigManager.Instance.isBundleConfigInit = false;
         SoundManager.getInstance().FreeCacheSound();
+        // The on-demand scenes forget what they had loaded from the bundles unloaded above.
+        BattleChapterMgr.OnRestart();
+        MSChapterMgr.OnRestart();
+        AllianceCSWarMgr.OnRestart();
     }
     #endregion
 

@@ -34,6 +34,16 @@ namespace Game.Tests
             }
         }
 
+        // Lua leaves the chapter: points back to the pool, the fleet and the scene gone.
+        static void ExitChapter()
+        {
+            swf2D.xLuaEnv.DoString(@"
+                local U = CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils
+                U.ExitChapter()
+                U.DestroyChapter()", "chapters", null);
+            EngineLoop.Step();
+        }
+
         static string LuaGlobal(string path)
         {
             return swf2D.xLuaEnv.Global.GetInPath<string>(path);
@@ -169,6 +179,53 @@ namespace Game.Tests
                 Assert.Contains("\u0001", LuaGlobal("received.SetChapterMonsterViewPos"));
                 mgr.m_points[120012].SendMessage("BeClick");
                 Assert.Equal(120012, swf2D.xLuaEnv.Global.Get<int>("clickedPoint"));
+                ExitChapter();
+            });
+        }
+
+        [Fact]
+        public void AreaMarkerSitsOffsetOnLaterIslandsAndHidesOutOfRange()
+        {
+            EngineLoop.Reset();
+            GameObject root = new GameObject("MSChapterArea");
+            MSChapterArea area = root.AddComponent<MSChapterArea>();
+            area.areas = new MSChapterItem[2];
+            for (int i = 0; i < 2; i++)
+            {
+                GameObject island = new GameObject("Area_" + (i + 1));
+                island.transform.position = new Vector3(i * 6f, 0, 5f);
+                area.areas[i] = island.AddComponent<MSChapterItem>();
+            }
+            area.selectEFX = new GameObject("selectEFX");
+
+            area.SetAreaData(1);
+            Assert.Equal(new Vector3(0, 0, 5f), area.selectEFX.transform.position);
+            area.SetAreaData(2);
+            Assert.Equal(new Vector3(5.65f, 0, 5.42f), area.selectEFX.transform.position);
+            Assert.True(area.selectEFX.activeSelf);
+            area.SetAreaData(3);
+            Assert.False(area.selectEFX.activeSelf);
+            EngineLoop.Reset();
+        }
+
+        [Fact]
+        public void AMoveToWhereTheFleetStandsEndsAtOnce()
+        {
+            InStartedGame(@"
+                function LuaOnCustomBundleLoadEnd(name, arg) if name == 'BattleChapter' then chapterLoaded = true end end
+                function LuaBattleChapterMainShipMoveEnd() moveEnded = true end
+                CS.LuaBattleChapterUtils.BattleChapterUtils.StartLoadStage()", () =>
+            {
+                Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<bool>("chapterLoaded"), 60);
+                swf2D.xLuaEnv.DoString(@"
+                    local U = CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils
+                    U.SetChapterSceneInfo(100010, { 100012 }, { 9 }, { false }, { 1 }, { 1 }, { false })
+                    U.MoveToTargetPos({ 100010 }, { 100010 }, false)", "chapters", null);
+                // Told in the same call, before any frame; no line is drawn and the fleet stays.
+                Assert.True(swf2D.xLuaEnv.Global.Get<bool>("moveEnded"));
+                Vector2 start = WorldMapConfig.CoordinateToPos(100010);
+                Assert.Equal(new Vector3(start.x, 0, start.y), Singleton<BattleChapterSceneMgr>.Instance.m_mainShip.transform.position);
+                ExitChapter();
             });
         }
     }
