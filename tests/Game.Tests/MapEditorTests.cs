@@ -26,6 +26,11 @@ namespace Game.Tests
             Application.dataPath = s_assets;
         }
 
+        public MapEditorTests()
+        {
+            Application.dataPath = s_assets;
+        }
+
         static void CopyDir(string from, string to)
         {
             Directory.CreateDirectory(to);
