@@ -238,6 +238,10 @@ public class TerrainManager
         {
             return;
         }
+        if (CurInfo.ColorOceans == null)
+        {
+            CurInfo.ColorOceans = new List<Vector3>();
+        }
         CurInfo.ColorOceans.Clear();
         foreach (SColorOcean ocean in sData.mapColorOceans.oceans)
         {
