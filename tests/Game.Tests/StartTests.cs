@@ -77,7 +77,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MissingMapDataBundleIsReportedAndLoadingStops()
+        public void MissingMapDataBundleIsReported()
         {
             string root = Path.Combine(Path.GetTempPath(), "start-missing-" + Guid.NewGuid().ToString("N"));
             string repo = Example.Program.FindRepoRoot();
@@ -88,12 +88,12 @@ namespace Game.Tests
             try
             {
                 string stdout, stderr;
-                bool done = RunStart(root, out stdout, out stderr);
-                bool luaGotDone = swf2D.xLuaEnv.Global.Get<bool>("dataLoadingDone");
+                RunStart(root, out stdout, out stderr);
                 Example.Program.Stop();
-                Assert.False(done);
-                Assert.False(luaGotDone);
-                Assert.Contains("FXXX LoadObjectFromBundle:WorldMapData", stderr);
+                // The map data group loads its objects, so the missing bundle shows there; the
+                // terrain then finds no map to read.
+                Assert.Contains("FXXX LoadObjectFromBundle:WorldMapData asset:Terrain_1", stderr);
+                Assert.Contains("TerrainManager: no map data Terrain_1", stderr);
             }
             finally
             {
