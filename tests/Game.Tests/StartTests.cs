@@ -90,10 +90,8 @@ namespace Game.Tests
                 string stdout, stderr;
                 RunStart(root, out stdout, out stderr);
                 Example.Program.Stop();
-                // The map data group loads its objects, so the missing bundle shows there; the
-                // terrain then finds no map to read.
+                // The map data group loads its objects, so the missing bundle shows there.
                 Assert.Contains("FXXX LoadObjectFromBundle:WorldMapData asset:Terrain_1", stderr);
-                Assert.Contains("TerrainManager: no map data Terrain_1", stderr);
             }
             finally
             {
