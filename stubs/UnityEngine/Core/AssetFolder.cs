@@ -8,9 +8,12 @@ using System.Runtime.CompilerServices;
 namespace UnityEngine
 {
     // Text-like files load as TextAsset with their bytes; an empty file stands for a piece of art and loads
-    // as a blank placeholder of the asked type (a GameObject template when nothing narrower is asked).
+    // as a blank placeholder of the asked type (a GameObject template when nothing narrower is asked; a sound
+    // clip of k_BlankClipSeconds).
     internal sealed class AssetFolder
     {
+        // Seconds a blank (empty-file) sound clip lasts.
+        public const int k_BlankClipSeconds = 10;
         private static readonly string[] s_TextExtensions = { ".xml", ".txt", ".bytes", ".lua", ".json", ".csv" };
         private readonly string m_Root;
         private readonly Dictionary<string, Object> m_Loaded = new Dictionary<string, Object>();
@@ -94,6 +97,9 @@ namespace UnityEngine
             string ext = Path.GetExtension(file).ToLowerInvariant();
             bool empty = new FileInfo(file).Length == 0;
             bool text = Array.IndexOf(s_TextExtensions, ext) >= 0;
+            Object registered = PrefabContents.MakeAsset(name);
+            if (registered != null && (type == typeof(Object) || type.IsInstanceOfType(registered)))
+                return registered;
             if (type == typeof(TextAsset) || (type == typeof(Object) && (text || !empty)))
             {
                 TextAsset ta = new TextAsset(File.ReadAllBytes(file));
@@ -111,6 +117,11 @@ namespace UnityEngine
             }
             if (!typeof(Object).IsAssignableFrom(made) || made.IsAbstract || typeof(Component).IsAssignableFrom(made))
                 return null;
+            if (made == typeof(AudioClip))
+            {
+                // A blank sound lasts k_BlankClipSeconds, so what plays it hears it play and end.
+                return AudioClip.Create(name, k_BlankClipSeconds * 44100, 1, 44100, false);
+            }
             Object blank = CreateBlank(made);
             blank.name = name;
             return blank;
