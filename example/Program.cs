@@ -27,6 +27,9 @@ namespace Example
                 return 1;
             }
 
+            // The world map scene's ocean follows the camera from here on.
+            MiniMapPrefabs.BuildOcean();
+
             // After the start, the given Lua file runs as the game's Lua side, in the game's LuaEnv.
             int rc = 0;
             if (args.Length > 0)
@@ -81,6 +84,7 @@ namespace Example
         public static void BuildScene()
         {
             ChapterPrefabs.Register();
+            MiniMapPrefabs.Register();
             GameObject start = new GameObject("swf2D");
             start.AddComponent<swf2D>();
 

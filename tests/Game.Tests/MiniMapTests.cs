@@ -1,13 +1,133 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    // The minimap part's pieces that stand in the build: the own city's building list and the area borders' strip mesh.
+    // The minimap part's jobs through the example's scene and the real Lua state, and its rules.
     public class MiniMapTests
     {
+        /// <summary>
+        /// Starts the example's scene (the start up to DataLoadingDone), runs check, and stops the scene.
+        /// </summary>
+        static void WithStartedGame(Action check)
+        {
+            TextWriter oldOut = Console.Out;
+            Console.SetOut(new StringWriter());
+            bool done;
+            try
+            {
+                // Resources read from the repository's data (another test may have pointed them elsewhere).
+                Resources.RootPath = null;
+                Example.Program.SetPaths(Example.Program.FindRepoRoot());
+                Example.Program.BuildScene();
+                done = Example.Program.RunUntil(() => Loading.isLoadingDataDone, 600);
+            }
+            finally
+            {
+                Console.SetOut(oldOut);
+            }
+            Assert.True(done);
+            try
+            {
+                check();
+            }
+            finally
+            {
+                Loading.IsMap = false;
+                Example.Program.Stop();
+            }
+        }
+
+        [Fact]
+        public void OceanTilesFollowTheCameraAndAskLuaForTheView()
+        {
+            WithStartedGame(() =>
+            {
+                swf2D.xLuaEnv.DoString(@"
+                    views = {}
+                    function LuaUpdateWorldMapView(x, y) views[#views + 1] = x * 10000 + y end
+                ");
+                // The world map is entered (what the map scene's entry sets), and its scene's ocean is built.
+                Loading.IsMap = true;
+                WorldMapMgr.getInstance().hasEnterGame = true;
+                GameObject ocean = Example.MiniMapPrefabs.BuildOcean().gameObject;
+                EngineLoop.Step();
+
+                // A 3 x 3 ring of 16-unit tiles round the camera's look-at (the origin).
+                Assert.Equal(9, ocean.transform.childCount);
+                Assert.Equal(new Vector3(-16f, 0f, -16f), MinTile(ocean.transform));
+
+                CameraUtils.Instance.MoveToPosition(new Vector2(120f, 200f), false);
+                for (int i = 0; i < 30; i++)
+                {
+                    EngineLoop.Step();
+                }
+                // The ring has scrolled to the camera's new place, and Lua was asked for the view (first entry: the
+                // player's city, 10 x 30).
+                Assert.Equal(9, ocean.transform.childCount);
+                Assert.Equal(new Vector3(96f, 0f, 176f), MinTile(ocean.transform));
+                XLua.LuaTable views = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("views");
+                Assert.Equal(1, views.Length);
+                Assert.Equal(100030, views.Get<int, int>(1));
+                Assert.Equal(1, WorldMapMgr.getInstance().isLoadOceanTile);
+            });
+        }
+
+        static Vector3 MinTile(Transform ring)
+        {
+            Vector3 min = new Vector3(float.MaxValue, 0f, float.MaxValue);
+            foreach (Transform t in ring)
+            {
+                min = Vector3.Min(min, t.position);
+            }
+            return min;
+        }
+
+        [Fact]
+        public void ServerMapFromLuaBuildsBlocksAroundTheCameraAndAsksLuaForTheirServers()
+        {
+            WithStartedGame(() =>
+            {
+                swf2D.xLuaEnv.DoString(@"
+                    asked = {}
+                    function LuaSendServerInfoReq(ids)
+                        for i = 1, #ids do asked[#asked + 1] = ids[i] end
+                    end
+                    CS.ServerMapBridge.SetServerCount(20)
+                    CS.ServerMapBridge.OpenServerMap()
+                    CS.ServerMapBridge.SetMapSize(3)
+                    CS.ServerMapBridge.SetViewSize(1)
+                ");
+                EngineLoop.Step();
+                ServerMap map = GameObject.FindObjectOfType<ServerMap>();
+                Assert.True(map != null);
+                // One block in view (view size 1): the block under the camera, with its style's mesh.
+                ServerBlock[] blocks = map.GetComponentsInChildren<ServerBlock>(true);
+                ServerBlock block = Assert.Single(blocks);
+                Assert.Equal(2, block.blockID);
+                Assert.Equal(ServerMapUtils.GetBlockPos(2), block.GetPosition());
+                Assert.True(block.transform.Find("ServerBlock03") != null);
+                // Lua is asked for the servers of that block it has not sent yet: 15..20 (20 servers in all).
+                XLua.LuaTable asked = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("asked");
+                Assert.Equal(6, asked.Length);
+                Assert.Equal(15, asked.Get<int, int>(1));
+                Assert.Equal(20, asked.Get<int, int>(6));
+
+                swf2D.xLuaEnv.DoString("CS.ServerMapBridge.SelectServer(17)");
+                // Server 17 is block 2's third area: its overlay is built from the style's area data.
+                Transform area = block.transform.Find("area_0_3");
+                Assert.True(area != null);
+                Assert.Equal(3, area.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
+
+                swf2D.xLuaEnv.DoString("CS.ServerMapBridge.UnselectServer(17)");
+                EngineLoop.Step();
+                Assert.True(block.transform.Find("area_0_3") == null);
+            });
+        }
+
         [Fact]
         public void OwnCityListGivesHeaderAndOneBuildingPerTriple()
         {
