@@ -80,6 +80,7 @@ namespace Example
         /// </summary>
         public static void BuildScene()
         {
+            CityPrefabs.Register();
             ChapterPrefabs.Register();
             GameObject start = new GameObject("swf2D");
             start.AddComponent<swf2D>();
