@@ -83,6 +83,7 @@ namespace Example
         /// </summary>
         public static void BuildScene()
         {
+            CityPrefabs.Register();
             ChapterPrefabs.Register();
             MiniMapPrefabs.Register();
             GameObject start = new GameObject("swf2D");
