@@ -21,6 +21,7 @@ namespace Example
             PrefabContents.Register("BattleChapterShips", FillChapterShips);
             PrefabContents.Register("ChapterIsland", FillChapterPoint);
             PrefabContents.Register("ChapterSaleShip", FillChapterPoint);
+            PrefabContents.Register("FTEStage", FillFTEStage);
             PrefabContents.Register("OctBattleScene", FillOctBattleScene);
             PrefabContents.Register("OctCannon_1", FillOctCannon);
             PrefabContents.Register("OctShell", FillOctShell);
@@ -45,6 +46,17 @@ namespace Example
             point.m_mesh = mesh.transform;
             point.m_meshRender = mesh.AddComponent<MeshRenderer>();
             mesh.AddComponent<BoxCollider>();
+        }
+
+        // The first-time stage: the black overlay it fades in and out between tutorial steps.
+        static void FillFTEStage(GameObject root)
+        {
+            FTEStage stage = root.AddComponent<FTEStage>();
+            GameObject bg = PrefabContents.AddChild(root, "BlackBG");
+            stage.blackBG = bg.AddComponent<MeshRenderer>();
+            stage.blackBG.sharedMaterial = new Material((Shader)null) { name = "FTEBlack", color = new Color(0, 0, 0, 0) };
+            stage.perOff = 0.1f;
+            bg.SetActive(false);
         }
 
         // The octopus battle: the weapon stand, the octopus (its animator and the point its

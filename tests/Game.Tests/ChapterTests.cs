@@ -228,5 +228,32 @@ namespace Game.Tests
                 ExitChapter();
             });
         }
+
+        [Fact]
+        public void FirstTimeStageFadesAndTellsLuaEachStepIsDone()
+        {
+            InStartedGame(@"
+                function LuaOnCustomBundleLoadEnd(name, arg) if name == 'WorldMapFTE' then fteLoaded = true end end
+                CS.BundleManager.Instance:LoadFTEStage()", () =>
+            {
+                Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<bool>("fteLoaded"), 60);
+                // The tutorial's step: the screen goes black, the map's cloud layer is hidden.
+                swf2D.xLuaEnv.DoString(@"
+                    fteStage = CS.TutorialMgr.getInstance().m_fteStage:GetComponent(typeof(CS.FTEStage))
+                    fteStage:StartBlackAni(true)", "chapters", null);
+                FTEStage stage = TutorialMgr.getInstance().m_fteStage.GetComponent<FTEStage>();
+                Assert.True(stage.blackBG.gameObject.activeSelf);
+                Assert.Null(LuaGlobal("received.CSFTESetStepOK"));
+                Assert.True(Example.Program.RunUntil(() => LuaGlobal("received.CSFTESetStepOK") != null, 30));
+                Assert.Equal(1f, stage.m_blackMaterial.color.a);
+                Assert.False(ContainerMgr.Instance.Cloud.activeSelf);
+
+                // The next step fades back: the overlay clears and the cloud layer returns.
+                swf2D.xLuaEnv.DoString("received.CSFTESetStepOK = nil; fteStage:StartBlackAni(false)", "chapters", null);
+                Assert.True(Example.Program.RunUntil(() => LuaGlobal("received.CSFTESetStepOK") != null, 30));
+                Assert.Equal(0f, stage.m_blackMaterial.color.a);
+                Assert.True(ContainerMgr.Instance.Cloud.activeSelf);
+            });
+        }
     }
 }
