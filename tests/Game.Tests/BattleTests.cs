@@ -256,5 +256,26 @@ namespace Game.Tests
             }
             Singleton<BattleChapterSceneMgr>.Instance.m_points.Clear();
         }
+
+        [Fact]
+        public void BoatSpriteStepsThroughItsFramesOnTheSheetAndLoops()
+        {
+            EngineLoop.Reset();
+            GameObject boat = new GameObject("boat");
+            boat.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Unlit/Transparent"));
+            MapBattleBoatUVAnim anim = boat.AddComponent<MapBattleBoatUVAnim>();
+
+            // Frames 1..3 of the 5x5 sheet, one frame a step: frame 1 is column 1 of the top row.
+            anim.SetPlayUVAnim(new UVAnimStruct(1, 3, 1f));
+            Material mat = boat.GetComponent<MeshRenderer>().material;
+            Assert.Equal(new Vector2(0.2f, 0.8f), mat.GetTextureOffset("_MainTex"));
+            EngineLoop.Step();
+            Assert.Equal(new Vector2(0.4f, 0.8f), mat.GetTextureOffset("_MainTex"));
+            EngineLoop.Step();
+            Assert.Equal(new Vector2(0.6f, 0.8f), mat.GetTextureOffset("_MainTex"));
+            // Past the last frame the clip starts over.
+            EngineLoop.Step();
+            Assert.Equal(new Vector2(0.2f, 0.8f), mat.GetTextureOffset("_MainTex"));
+        }
     }
 }
