@@ -18,6 +18,73 @@ namespace Example
             {
                 PrefabContents.Register("MSChapterScroll_" + i, FillScroll);
             }
+            PrefabContents.Register("BattleChapterShips", FillChapterShips);
+            PrefabContents.Register("ChapterIsland", FillChapterPoint);
+            PrefabContents.Register("ChapterSaleShip", FillChapterPoint);
+            PrefabContents.Register("OctBattleScene", FillOctBattleScene);
+            PrefabContents.Register("OctCannon_1", FillOctCannon);
+            PrefabContents.Register("OctShell", FillOctShell);
+        }
+
+        // The chapter's fleet: two ship mounts, moved apart when two main ships sail.
+        static void FillChapterShips(GameObject root)
+        {
+            BattleChapterShips ships = root.AddComponent<BattleChapterShips>();
+            ships.shipPos1 = PrefabContents.AddChild(root, "ShipPos1").transform;
+            ships.shipPos2 = PrefabContents.AddChild(root, "ShipPos2").transform;
+            ships.deltaPos = new Vector3(0.8f, 0, 0);
+            ships.speed = 2f;
+        }
+
+        // A chapter point (island, merchant ship): its model and its pool hook.
+        static void FillChapterPoint(GameObject root)
+        {
+            ChapterPointBase point = root.AddComponent<ChapterPointBase>();
+            point.m_pool = root.AddComponent<PoolObject>();
+            GameObject mesh = PrefabContents.AddChild(root, "Mesh");
+            point.m_mesh = mesh.transform;
+            point.m_meshRender = mesh.AddComponent<MeshRenderer>();
+            mesh.AddComponent<BoxCollider>();
+        }
+
+        // The octopus battle: the weapon stand, the octopus (its animator and the point its
+        // shells aim at), the skybox it shows.
+        static void FillOctBattleScene(GameObject root)
+        {
+            OctBattleScene scene = root.AddComponent<OctBattleScene>();
+            scene.skybox = new Material((Shader)null) { name = "OctSkybox" };
+            scene.weaponRoot = PrefabContents.AddChild(root, "WeaponRoot").transform;
+            GameObject octopus = PrefabContents.AddChild(root, "Octopus");
+            octopus.transform.localPosition = new Vector3(0, 0, 40f);
+            octopus.AddComponent<Animator>();
+            OctMonster monster = octopus.AddComponent<OctMonster>();
+            GameObject hitPoint = PrefabContents.AddChild(octopus, "HitPoint");
+            hitPoint.transform.localPosition = new Vector3(0, 3f, 0);
+            monster.hitPoints = new GameObject[] { hitPoint };
+            scene.monster = monster;
+        }
+
+        // A cannon with two muzzles firing "OctShell".
+        static void FillOctCannon(GameObject root)
+        {
+            OctCannon cannon = root.AddComponent<OctCannon>();
+            cannon.randomOffset = 0.5f;
+            cannon.muzzles = new OctMuzzle[2];
+            for (int i = 0; i < cannon.muzzles.Length; i++)
+            {
+                GameObject barrel = PrefabContents.AddChild(root, "Muzzle_" + i);
+                barrel.transform.localPosition = new Vector3(i * 2f - 1f, 1f, 0);
+                OctMuzzle muzzle = barrel.AddComponent<OctMuzzle>();
+                muzzle.bulletName = "OctShell";
+                cannon.muzzles[i] = muzzle;
+            }
+        }
+
+        // A shell flying its effect "OctShellFly" (blank art) to the target.
+        static void FillOctShell(GameObject root)
+        {
+            OctHitShell shell = root.AddComponent<OctHitShell>();
+            shell.flyEffect = new AssetRef { assetPath = "Assets/BundleRes/WorldMap/OctBattle/OctShellFly.prefab" };
         }
 
         static void FillArea(GameObject root)

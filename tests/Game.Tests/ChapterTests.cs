@@ -91,5 +91,85 @@ namespace Game.Tests
                 Assert.Equal("Scroll:102", LuaGlobal("clicked"));
             });
         }
+
+        [Fact]
+        public void OctopusBattleCannonsHitUntilLuaEndsIt()
+        {
+            InStartedGame(@"
+                octHp = 3
+                hits = 0
+                function LuaOctBattleOnHit()
+                    hits = hits + 1
+                    octHp = octHp - 1
+                    if octHp == 0 then CS.OctBattleDelegate.SetMonsterAnimState(CS.OctMonster.eAnimState.Flee) end
+                end
+                function LuaOctOnMonsterDisappear() octEnded = true; CS.OctBattleDelegate.UnloadScene() end
+                CS.OctBattleDelegate.LoadScene()", () =>
+            {
+                Example.Program.RunUntil(() => LuaGlobal("received.OctBattleLoadEnd") != null, 60);
+                Assert.Equal("0\u00011\u00010", LuaGlobal("received.EnableCamera"));
+                OctBattleScene scene = UnityEngine.Object.FindObjectOfType<OctBattleScene>();
+                Assert.Equal(new Vector3(10000, 10000, 0), scene.transform.position);
+                Assert.Equal("OctSkybox", RenderSettings.skybox.name);
+
+                // Three volleys of two shells, half a second in flight each: only the last
+                // muzzle's shell tells Lua, once per volley.
+                swf2D.xLuaEnv.DoString("CS.OctBattleDelegate.SwitchWeapon('OctCannon_1')", "chapters", null);
+                for (int i = 0; i < 3; i++)
+                {
+                    swf2D.xLuaEnv.DoString("CS.OctBattleDelegate.Shot(0.5)", "chapters", null);
+                    Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<int>("hits") > i, 30);
+                }
+                Assert.Equal(0, swf2D.xLuaEnv.Global.Get<int>("octHp"));
+                Animator octopus = scene.monster.GetComponent<Animator>();
+                Assert.Equal((int)OctMonster.eAnimState.Flee, octopus.GetInteger("AnimState"));
+
+                // The flee clip's end event: the octopus is gone, Lua closes the battle and the
+                // main camera comes back.
+                scene.monster.SendMessage("OnDead");
+                EngineLoop.Step();
+                Assert.True(swf2D.xLuaEnv.Global.Get<bool>("octEnded"));
+                Assert.True(scene == null);
+                Assert.Null(BundleManager.Instance.GetObject("OctBattle", "OctBattleScene", false));
+            });
+        }
+
+        [Fact]
+        public void BattleChapterPlacesPointsSailsTheFleetAndReportsBack()
+        {
+            InStartedGame(@"
+                cells = 0
+                function LuaOnCustomBundleLoadEnd(name, arg) if name == 'BattleChapter' then chapterLoaded = true end end
+                function LuaRefreshNebCloud(posKey) cells = cells + 1 end
+                function LuaBattleChapterMainShipMoveEnd() moveEnded = true end
+                function LuaClickChapterPoint(pos) clickedPoint = pos end
+                CS.LuaBattleChapterUtils.BattleChapterUtils.StartLoadStage()", () =>
+            {
+                Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<bool>("chapterLoaded"), 60);
+                // An island and a merchant ship; the fleet starts at (10, 10) and sails two cells
+                // north along its line.
+                swf2D.xLuaEnv.DoString(@"
+                    local U = CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils
+                    U.SetChapterSceneInfo(100010, { 100012, 120012 }, { 9, 3 }, { false, false }, { 1, 1 }, { 1, 1 }, { false, false })
+                    U.MoveToTargetPos({ 100010, 100011, 100012 }, { 100010, 100012 }, false)", "chapters", null);
+
+                BattleChapterSceneMgr mgr = Singleton<BattleChapterSceneMgr>.Instance;
+                Assert.Equal(2, mgr.m_points.Count);
+                Vector2 island = WorldMapConfig.CoordinateToPos(100012);
+                Assert.Equal(new Vector3(island.x, 0, island.y), mgr.m_points[100012].transform.position);
+                Assert.Equal(ChapterEvent.Trade, mgr.m_points[120012].GetComponent<ChapterPointBase>().m_pointType);
+
+                Assert.True(Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<bool>("moveEnded"), 300));
+                Assert.Equal(new Vector3(island.x, 0, island.y), mgr.m_mainShip.transform.position);
+                Assert.True(swf2D.xLuaEnv.Global.Get<int>("cells") >= 2);
+                Assert.False(mgr.isMoving);
+
+                // Lua asks where the merchant ship shows on screen, and the player taps it.
+                swf2D.xLuaEnv.DoString("CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils.FTE_GetMonsterPos(120012)", "chapters", null);
+                Assert.Contains("\u0001", LuaGlobal("received.SetChapterMonsterViewPos"));
+                mgr.m_points[120012].SendMessage("BeClick");
+                Assert.Equal(120012, swf2D.xLuaEnv.Global.Get<int>("clickedPoint"));
+            });
+        }
     }
 }
