@@ -1,0 +1,35 @@
+-- The chapter part's jobs, run by the example after the start: each bundle load's end starts the
+-- next step, and what comes back is printed. (The octopus battle turns the main camera off while it
+-- runs, so it is not mixed in here; tests/Game.Tests/ChapterTests.cs runs it on its own.)
+local U = CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils
+
+function LuaOnCustomBundleLoadEnd(name, arg)
+    print("bundle loaded: " .. name .. " " .. arg)
+    if name == "BattleChapter" then
+        U.SetChapterSceneInfo(100010, { 100012, 120012 }, { 9, 3 }, { false, false }, { 1, 1 }, { 1, 1 }, { false, false })
+        U.MoveToTargetPos({ 100010, 100011, 100012 }, { 100010, 100012 }, false)
+        CS.LuaMSChapterUtils.MSChapterUtils.StartLoadScroll(1)
+    elseif name == "MSChapterScroll" then
+        CS.LuaMSChapterUtils.MSChapterUtils.SetScrollData(1, 100020, { id = 1, unlock = 2, items = {
+            { index = 1, id = 101, txt = "Reef", type = 0, state = 1 },
+            { index = 2, id = 102, txt = "Strait", type = 1, state = 1 },
+        } })
+        U.FTE_clickScroll(1, 2)
+    elseif name == "WorldMapFTE" then
+        CS.TutorialMgr.getInstance().m_fteStage:GetComponent(typeof(CS.FTEStage)):StartBlackAni(true)
+    elseif name == "AllianceCSWar" then
+        CS.AllianceCSWarMgr.DestroyWar()
+        print("war bundle disposed")
+    end
+end
+
+function LuaRefreshNebCloud(posKey) print("fleet enters cell " .. posKey) end
+function LuaBattleChapterMainShipMoveEnd()
+    print("fleet arrived")
+    U.FTE_GetMonsterPos(120012)
+end
+function LuaClickMSChapterItem(t, id, x, y) print("scroll item clicked: " .. t .. " " .. id) end
+
+CS.LuaBattleChapterUtils.BattleChapterUtils.StartLoadStage()
+CS.BundleManager.Instance:LoadFTEStage()
+CS.LuaAllianceCSWarUtils.AllianceCSWarUtils.StartLoadAllianceCSWar()
