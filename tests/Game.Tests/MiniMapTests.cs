@@ -53,6 +53,10 @@ namespace Game.Tests
                 // The world map is entered (what the map scene's entry sets), and its scene's ocean is built.
                 Loading.IsMap = true;
                 WorldMapMgr.getInstance().hasEnterGame = true;
+                // The player's first entry (WorldMapMgr outlives a restart, and other tests have entered before).
+                WorldMapMgr.getInstance().isFirstInMap = true;
+                WorldMapMgr.getInstance().isLoadOceanTile = 0;
+                WorldMapMgr.getInstance().m_viewTileKey = 0;
                 GameObject ocean = Example.MiniMapPrefabs.BuildOcean().gameObject;
                 EngineLoop.Step();
 
@@ -66,12 +70,12 @@ namespace Game.Tests
                     EngineLoop.Step();
                 }
                 // The ring has scrolled to the camera's new place, and Lua was asked for the view (first entry: the
-                // player's city, 10 x 30).
+                // player's city).
                 Assert.Equal(9, ocean.transform.childCount);
                 Assert.Equal(new Vector3(96f, 0f, 176f), MinTile(ocean.transform));
                 XLua.LuaTable views = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("views");
                 Assert.Equal(1, views.Length);
-                Assert.Equal(100030, views.Get<int, int>(1));
+                Assert.Equal(RoleMgr.CurrentRole.pos, views.Get<int, int>(1));
                 Assert.Equal(1, WorldMapMgr.getInstance().isLoadOceanTile);
             });
         }
