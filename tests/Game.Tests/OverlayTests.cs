@@ -1,0 +1,139 @@
+using System;
+using System.IO;
+using UnityEngine;
+using XLua;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The overlay, moving-NPC and own-city jobs through the example's scene and the real Lua state.
+    public class OverlayTests
+    {
+        /// <summary>
+        /// Starts the example's scene (the start up to DataLoadingDone), enters the world map, runs check with
+        /// the game's Lua state, and stops the scene.
+        /// </summary>
+        static void InMap(Action<LuaEnv> check)
+        {
+            TextWriter oldOut = Console.Out;
+            Console.SetOut(new StringWriter());
+            bool done;
+            try
+            {
+                Resources.RootPath = null;
+                Example.Program.SetPaths(Example.Program.FindRepoRoot());
+                Example.Program.BuildScene();
+                done = Example.Program.RunUntil(() => Loading.isLoadingDataDone, Example.Program.k_maxStartFrames);
+            }
+            finally
+            {
+                Console.SetOut(oldOut);
+            }
+            Assert.True(done);
+            try
+            {
+                swf2D.xLuaEnv.DoString("CS.Loading.IsMap = true\nCS.Loading.IsLoading = false\nCS.WorldMapMgr.getInstance().hasEnterGame = true\n");
+                check(swf2D.xLuaEnv);
+            }
+            finally
+            {
+                Loading.IsMap = false;
+                WorldMapMgr.getInstance().hasEnterGame = false;
+                Example.Program.Stop();
+            }
+        }
+
+        static void Frames(int n)
+        {
+            for (int i = 0; i < n; i++)
+            {
+                EngineLoop.Step();
+            }
+        }
+
+        static Vector3 CellPos(int x, int y)
+        {
+            Vector2 p = WorldMapConfig.CoordinateToPos(x, y);
+            return new Vector3(p.x, 0f, p.y);
+        }
+
+        static void Near(Vector3 expected, Vector3 actual)
+        {
+            Assert.True(Vector3.Distance(expected, actual) < 1e-3f, "expected " + expected + ", was " + actual);
+        }
+
+        [Fact]
+        public void NpcRouteGoesRoundTheReefAndTheShipSailsItBackAndForthOnServerTime()
+        {
+            InMap(lua =>
+            {
+                // Path 11 from cell (10, 20) to cell (30, 20) on the map loaded at start: its reef runs along x = 20
+                // from y = 5 to y = 34.
+                lua.DoString(@"
+                    tiles = {}
+                    function LuaSetMovingTileList(pathID, list) tiles[pathID] = list end
+                    local npc = CS.NPCMgr.getInstance()
+                    npc:GetMovingTileList(11, 100020, 300020)
+                    npc:AddNPC(11, 1, 100020, 300020, CS.GameUtils.ServerTimeMSec, 'NPCShip', 10000)
+                    npc:OnAddNPCEnd()
+                ");
+                string[] cells = lua.Global.Get<LuaTable>("tiles").Get<int, string>(11).Split('\u0002');
+                Assert.Equal("100020", cells[0]);
+                Assert.Equal("300020", cells[cells.Length - 1]);
+                foreach (string cell in cells)
+                {
+                    int key = int.Parse(cell);
+                    int x = key / 10000, y = key % 10000;
+                    Assert.True(x != 20 || y < 5 || y > 34, "the route crosses the reef at " + cell);
+                }
+                // Start and end lie at y = 20, so going round means leaving the reef's rows.
+                Assert.Contains(cells, c => int.Parse(c) % 10000 > 34 || int.Parse(c) % 10000 < 5);
+
+                GameObject ship = NPCMgr.getInstance().GetNPCObject(11, 1);
+                Vector3 from = CellPos(10, 20), to = CellPos(30, 20);
+                // 2 s of its 10 s leg: a fifth of the way out.
+                Frames(60);
+                Near(Vector3.Lerp(from, to, 0.2f), ship.transform.position);
+                // 12 s: the second leg, a fifth of the way back.
+                Frames(300);
+                Near(Vector3.Lerp(to, from, 0.2f), ship.transform.position);
+            });
+        }
+
+        [Fact]
+        public void NpcTipReportsTheShipsScreenPlaceToLuaAsTheCameraMoves()
+        {
+            InMap(lua =>
+            {
+                // Ship 1 on path 12 waits at cell (10, 20) (its start is far ahead) with an "Attack" tip.
+                lua.DoString(@"
+                    tips = {}
+                    function LuaUpdateTipPosView(key1, key2, vx, vy, scale, args, dbID)
+                        tips[#tips + 1] = { key1 = key1, key2 = key2, vx = vx, vy = vy }
+                    end
+                    local npc = CS.NPCMgr.getInstance()
+                    npc:AddNPC(12, 1, 100020, 300020, CS.GameUtils.ServerTimeMSec + 1e9, 'NPCShip', 10000)
+                    npc:OnWorldNPCTipChanged(12, 1, 1, 'Attack', '', 0)
+                ");
+                Frames(1);
+                Vector3 ship = CellPos(10, 20);
+                Vector3 view = Camera.main.WorldToViewportPoint(ship);
+                LuaTable tips = lua.Global.Get<LuaTable>("tips");
+                LuaTable tip = tips.Get<int, LuaTable>(tips.Length);
+                Assert.Equal("Attack", tip.Get<string, string>("key1"));
+                Assert.Equal((100000000 + 12 * 10000 + 1).ToString(), tip.Get<string, string>("key2"));
+                Assert.Equal(view.x, tip.Get<string, float>("vx"), 3);
+                Assert.Equal(view.y, tip.Get<string, float>("vy"), 3);
+
+                // The camera centres on the ship: the next reports put it in the middle of the screen.
+                int before = tips.Length;
+                CameraUtils.Instance.MoveToPosition(new Vector2(ship.x, ship.z), true);
+                Frames(2);
+                tip = tips.Get<int, LuaTable>(tips.Length);
+                Assert.True(tips.Length > before);
+                Assert.Equal(0.5f, tip.Get<string, float>("vx"), 3);
+                Assert.Equal(0.5f, tip.Get<string, float>("vy"), 3);
+            });
+        }
+    }
+}
