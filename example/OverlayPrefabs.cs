@@ -9,9 +9,73 @@ namespace Example
         // The moving NPC ship Lua names in NPCMgr.AddNPC.
         public const string k_npcShip = "NPCShip";
 
+        // The city buildings whose prefabs are given: the headquarters and the cash building.
+        const int k_headquarters = 1015;
+        static readonly int[] k_buildings = { k_headquarters, 1001 };
+
         public static void Register()
         {
             PrefabContents.Register(k_npcShip, FillNPCShip);
+            PrefabContents.Register("City", FillCity);
+            PrefabContents.Register("PlayerInfo", FillPlayerInfo);
+            PrefabContents.Register("NewIsland1P_3", FillIsland);
+            PrefabContents.Register("PetHabitat", FillPetHabitat);
+            PrefabContents.Register("CityFlag", FillCityFlag);
+            PrefabContents.Register("BuildingUnknow", root => FillBuilding(root, "BuildingUnknow"));
+            foreach (int id in k_buildings)
+            {
+                PrefabContents.Register("Building" + id + "_new", root => FillBuilding(root, "Building" + id + "_res"));
+            }
+        }
+
+        /// <summary>
+        /// A player's city on the world map: the headquarters point with its LOD, its base (the building layout and
+        /// the city's battle field) and the node the buildings hang under.
+        /// </summary>
+        static void FillCity(GameObject root)
+        {
+            GameObject mesh = PrefabContents.AddChild(root, "Mesh");
+            GameObject buildings = PrefabContents.AddChild(root, "CityBuildings");
+            buildings.AddComponent<TileObjectControl>();
+            GameObject baseObj = PrefabContents.AddChild(root, "Base");
+            baseObj.AddComponent<Base>();
+            baseObj.AddComponent<FVMapBattleField>();
+            ForDemoFakeHeadQuaters hq = root.AddComponent<ForDemoFakeHeadQuaters>();
+            hq.mesh = mesh;
+            MapCityBuilding layout = baseObj.AddComponent<MapCityBuilding>();
+            layout.m_headquater = hq;
+            layout.m_cityBuildings = buildings;
+            hq.m_mapCityBuild = layout;
+            root.AddComponent<LodCity>();
+        }
+
+        /// <summary>
+        /// The name plate over a city: its head icon, name text (with the union icon) and rank row.
+        /// </summary>
+        static void FillPlayerInfo(GameObject root)
+        {
+            GameObject txt = PrefabContents.AddChild(root, "Txt");
+            txt.AddComponent<TextMesh>();
+            txt.AddComponent<MeshRenderer>();
+            TxtBtn btn = txt.AddComponent<TxtBtn>();
+            btn.m_txt = txt;
+            GameObject icon = PrefabContents.AddChild(txt, "icon");
+            icon.AddComponent<UnionIcon>();
+            Art(PrefabContents.AddChild(icon, "contain"), "bg");
+            GameObject level = PrefabContents.AddChild(root, "Level");
+            Art(level, "bg");
+            PlayerInfo info = root.AddComponent<PlayerInfo>();
+            info.playerTxt = txt;
+            info.Txt = txt.transform;
+            info.unionIconBase = icon;
+            info.level = level;
+            info.objLev = level;
+            info.levText = level.AddComponent<TextMesh>();
+            info.nameBg = PrefabContents.AddChild(root, "NameBg").transform;
+            info.militaryRoot = PrefabContents.AddChild(root, "Military");
+            info.allMilitaryIcon = new GameObject[0];
+            info.allMilitaryStr = new string[0];
+            info.DiplomacyRoot = PrefabContents.AddChild(root, "Diplomacy");
         }
 
         /// <summary>
@@ -26,6 +90,89 @@ namespace Example
             root.AddComponent<Rigidbody>();
             NPCPoint point = root.AddComponent<NPCPoint>();
             point.mesh = mesh;
+        }
+
+        /// <summary>
+        /// A city's island: its parking with the sliding door, the portal (with its shadow), the cross-server battle
+        /// entry and the two tower foundations.
+        /// </summary>
+        static void FillIsland(GameObject root)
+        {
+            Island_1P island = root.AddComponent<Island_1P>();
+            island.park = PrefabContents.AddChild(root, "island_parking");
+            island.parkDoor = PrefabContents.AddChild(island.park, "door");
+            island.portal = PrefabContents.AddChild(root, "Portal");
+            island.portalShadow = PrefabContents.AddChild(root, "PortalShadow");
+            PortalControl portal = island.portal.AddComponent<PortalControl>();
+            portal.m_shadow = island.portalShadow.transform;
+            island.csBattleEntry = PrefabContents.AddChild(root, "CSBattleEntry");
+            island.csBattleEntry.AddComponent<CSBattleEntry>();
+            island.foundations = new GameObject[2];
+            for (int i = 0; i < island.foundations.Length; i++)
+            {
+                island.foundations[i] = PrefabContents.AddChild(root, "Foundation" + (i + 1));
+                island.foundations[i].AddComponent<FoundationControl>();
+            }
+            island.CSWarFXList = new GameObject[0];
+        }
+
+        /// <summary>
+        /// The pets' habitat beside a city: its unlocked model (hall, mailbox, egg nest) and its locked one.
+        /// </summary>
+        static void FillPetHabitat(GameObject root)
+        {
+            PetHabitat habitat = root.AddComponent<PetHabitat>();
+            habitat.petHabitatUnLock = PrefabContents.AddChild(root, "Unlocked");
+            foreach (string part in new[] { "PetHall", "PetMailbox", "egg_nest" })
+            {
+                Art(habitat.petHabitatUnLock, part);
+            }
+            habitat.petHabitatLocked = Art(root, "Locked");
+        }
+
+        /// <summary>
+        /// A city's national flag: the flag (with its collider) and its base, switched by its LOD.
+        /// </summary>
+        static void FillCityFlag(GameObject root)
+        {
+            GameObject flag = Art(root, "Flag");
+            LodCityFlag lod = root.AddComponent<LodCityFlag>();
+            lod.boxCollider = flag.AddComponent<BoxCollider>();
+            lod.baseObj = Art(root, "Base");
+            root.AddComponent<CityFlag>();
+        }
+
+        /// <summary>
+        /// A city building: its tile component and the node its art (resName) hangs under.
+        /// </summary>
+        static void FillBuilding(GameObject root, string resName)
+        {
+            GameObject parent = PrefabContents.AddChild(root, "Building");
+            Art(parent, resName);
+            CityTileComponent tile = root.AddComponent<CityTileComponent>();
+            tile.m_buildingParent = parent;
+            if (resName == "Building" + k_headquarters + "_res")
+            {
+                // The headquarters shows one of its level stages (a UV-animated model each) and has a festival model.
+                tile.m_buildingResList = new System.Collections.Generic.List<GameObject>();
+                for (int stage = 0; stage <= (int)UVAnimConfig.Building_Headquarters.UVend; stage++)
+                {
+                    GameObject model = Art(parent, "Stage" + stage);
+                    model.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
+                    model.AddComponent<MapBattleBoatUVAnim>();
+                    tile.m_buildingResList.Add(model);
+                }
+                tile.m_buildingRes_SkinNoZoom = Art(parent, "SkinNoZoom");
+            }
+        }
+
+        // A piece of art: a child with a mesh and its renderer.
+        static GameObject Art(GameObject parent, string name)
+        {
+            GameObject child = PrefabContents.AddChild(parent, name);
+            child.AddComponent<MeshFilter>();
+            child.AddComponent<MeshRenderer>();
+            return child;
         }
     }
 }

@@ -1,6 +1,7 @@
--- The overlay and moving-NPC jobs from Lua: a merchant route round the map's reef (its tile list comes back
--- through LuaSetMovingTileList), an NPC ship sailing it on server time, and the ship's tip reporting its
--- screen position (LuaUpdateTipPosView) each frame as the ship and the camera move.
+-- The overlay, moving-NPC and city jobs from Lua: a merchant route round the map's reef (its tile list comes back
+-- through LuaSetMovingTileList), an NPC ship sailing it on server time, the ship's tip reporting its screen
+-- position (LuaUpdateTipPosView) each frame as the ship and the camera move, and a rival's city whose buildings
+-- are placed from the lists Lua sends (the short one with the point, the full one when the city asks).
 
 CS.Loading.IsMap = true
 CS.Loading.IsLoading = false
@@ -19,6 +20,10 @@ function LuaUpdateTipPosView(key1, key2, vx, vy, scale, args, dbID)
     tips[#tips + 1] = { key1 = key1, key2 = key2, vx = vx, vy = vy }
 end
 
+local function vec(v)
+    return string.format("(%.3f, %.3f, %.3f)", v.x, v.y, v.z)
+end
+
 local function frames(n)
     for i = 1, n do CS.UnityEngine.EngineLoop.Step() end
 end
@@ -32,7 +37,7 @@ npc:AddNPC(3, 7, 100020, 300020, CS.GameUtils.ServerTimeMSec, "NPCShip", 10000)
 npc:OnAddNPCEnd()
 local ship = npc:GetNPCObject(3, 7)
 frames(60)
-print("ship after 2 s: " .. tostring(ship.transform.position))
+print("ship after 2 s: " .. vec(ship.transform.position))
 
 -- The ship's tip: each frame its place on the screen goes to Lua.
 npc:OnWorldNPCTipChanged(3, 7, 1, "Attack", "", 0)
@@ -43,3 +48,39 @@ CS.CameraUtils.Instance:MoveToPosition(CS.UnityEngine.Vector2(20, 20), false)
 frames(30)
 t = tips[#tips]
 print(string.format("after the camera moved: tip at %.3f, %.3f (%d reports)", t.vx, t.vy, #tips))
+
+-- A rival's city at cell (15, 25): the building sizes (main id, tiles wide, tiles high, built), then the point
+-- with its short building list (the headquarters and a cash building, at map detail).
+local SEP1, SEP2 = "\1", "\2"
+CS.CityBuildingMgr.getInstance():InitBuildingInfo(table.concat({ 1015, 5, 5, 1, 1001, 3, 3, 1 }, SEP1), false)
+local pos = 150025
+local tile = CS.WorldMapConfig.PosToViewTile(pos)
+-- The camera looks at the city's cell.
+CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(pos), true)
+frames(1)
+local simple = table.concat({ tile, pos, 90001, 1015, 10, 10, 1001, 20, 10 }, SEP2)
+local U = CS.LuaWorldMapUtils.WorldMapUtils
+U.ParseCityPointInfo(CS.LuaWorldMapUtils.PointCity('City', tile, pos, 90001, 'Rival', 0, '', '', 3, 0,
+    1001, 0, 5, 0, '{}', 1, 0, 0, simple, '1', 0, 0, 5, 0, 0, 0, 0, 1, '', '', 0,
+    CS.MainShipEquData(0, 0, 0, 0), false, 0, 0, -1, 0, {}), 'UpdateOceanPoint')
+U.UpdateOceanPointsEnd(tile)
+frames(2)
+
+local mgr = CS.WorldMapMgr.getInstance()
+local city = mgr:FindPointObject(mgr.mapInfo:get_Item(tile):get_Item(pos).gameObjectName)
+local function printBuildings(when)
+    local node = city.transform:Find("CityBuildings")
+    print(when .. ": " .. node.childCount .. " buildings")
+    for i = 0, node.childCount - 1 do
+        local b = node:GetChild(i)
+        local c = b:GetComponent(typeof(CS.CityTileComponent))
+        print(string.format("  %d at tile (%d, %d): %s", c.m_assetID, c.m_tileX, c.m_tileY, vec(b.position)))
+    end
+end
+printBuildings("the city at map detail")
+
+-- The camera is near enough: the city asked for its full building list (GetPlayerCityDetail), and Lua answers.
+print("asked for: " .. string.gsub(received.GetPlayerCityDetail, SEP1, "|"))
+CS.MapDetailMgr.Instance:OnPlayerCityDetail(90001, table.concat({ tile, pos, 90001, 1015, 10, 10, 1001, 20, 10, 1001, 20, 20 }, SEP1))
+frames(1)
+printBuildings("the city at full detail")

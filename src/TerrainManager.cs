@@ -36,7 +36,22 @@ public class TerrainManager
     public Vector2 dataCenter;
     public Vector2 tileCenter;
 
-    public GameObject m_islandRootObj;
+    private GameObject m_islandRoot;
+
+    /// <summary>
+    /// The scene's island container, which the city islands and the shown islands hang under; made on first use.
+    /// </summary>
+    public GameObject m_islandRootObj
+    {
+        get
+        {
+            if (m_islandRoot == null)
+            {
+                m_islandRoot = ContainerMgr.Instance.Island;
+            }
+            return m_islandRoot;
+        }
+    }
     public List<GameObject> m_randomOrnaments = new List<GameObject>();
 
     private Dictionary<int, TypeInfo> m_typeInfos = new Dictionary<int, TypeInfo>();
@@ -935,10 +950,6 @@ public class TerrainManager
     {
         get
         {
-            if (m_islandRootObj == null)
-            {
-                m_islandRootObj = ContainerMgr.Instance.Island;
-            }
             return m_islandRootObj.transform;
         }
     }

@@ -18,6 +18,9 @@ namespace Game.Tests
             TextWriter oldOut = Console.Out;
             Console.SetOut(new StringWriter());
             bool done;
+            // Each session starts as a fresh program: the scene's GameUtils registers itself as the coroutine host
+            // again (the engine loop's reset destroyed the last one).
+            typeof(GameUtils).GetField("isFirstInit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
             try
             {
                 Resources.RootPath = null;
@@ -133,6 +136,60 @@ namespace Game.Tests
                 Assert.True(tips.Length > before);
                 Assert.Equal(0.5f, tip.Get<string, float>("vx"), 3);
                 Assert.Equal(0.5f, tip.Get<string, float>("vy"), 3);
+            });
+        }
+        const string k_rivalCity = @"
+            local SEP1, SEP2 = '\1', '\2'
+            pos = 150025
+            tile = CS.WorldMapConfig.PosToViewTile(pos)
+            CS.CityBuildingMgr.getInstance():InitBuildingInfo(table.concat({ 1015, 5, 5, 1, 1001, 3, 3, 1 }, SEP1), false)
+            CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(pos), true)
+            CS.UnityEngine.EngineLoop.Step()
+            local simple = table.concat({ tile, pos, 90001, 1015, 10, 10, 1001, 20, 10 }, SEP2)
+            local U = CS.LuaWorldMapUtils.WorldMapUtils
+            U.ParseCityPointInfo(CS.LuaWorldMapUtils.PointCity('City', tile, pos, 90001, 'Rival', 0, '', '', 3, 0,
+                1001, 0, 5, 0, '{}', 1, 0, 0, simple, '1', 0, 0, 5, 0, 0, 0, 0, 1, '', '', 0,
+                CS.MainShipEquData(0, 0, 0, 0), false, 0, 0, -1, 0, {}), 'UpdateOceanPoint')
+            U.UpdateOceanPointsEnd(tile)
+        ";
+
+        static CityTileComponent[] Buildings(GameObject city)
+        {
+            return city.transform.Find("CityBuildings").GetComponentsInChildren<CityTileComponent>();
+        }
+
+        [Fact]
+        public void RivalCityFromLuaStandsOnItsIslandAndPlacesTheBuildingListLuaSends()
+        {
+            InMap(lua =>
+            {
+                // A rival's city at cell (15, 25), with its short building list (map detail): the headquarters at
+                // tile (10, 10) and a cash building at (20, 10).
+                lua.DoString(k_rivalCity);
+                Frames(2);
+                WorldMapMgr mgr = WorldMapMgr.getInstance();
+                GameObject city = mgr.FindPointObject(mgr.mapInfo[10001][150025].gameObjectName);
+                ForDemoFakeHeadQuaters hq = city.GetComponent<ForDemoFakeHeadQuaters>();
+                Assert.Same(TerrainManager.getInstance().m_islandRootObj.transform, hq.island.parent);
+                Assert.Equal(new Vector3(city.transform.position.x, 0f, city.transform.position.z), hq.island.position);
+                CityTileComponent[] buildings = Buildings(city);
+                Assert.Equal(2, buildings.Length);
+                // The headquarters carries the city's level (5).
+                Assert.Equal(1015005, buildings[0].m_assetID);
+                Assert.Equal(1001000, buildings[1].m_assetID);
+
+                // The camera is near: the city asked Lua for its full list, and Lua answers with a second cash
+                // building ten tiles from the first.
+                Assert.Equal("90001\u0001150025", lua.DoString("return received.GetPlayerCityDetail")[0]);
+                lua.DoString(@"CS.MapDetailMgr.Instance:OnPlayerCityDetail(90001,
+                    table.concat({ tile, pos, 90001, 1015, 10, 10, 1001, 20, 10, 1001, 20, 20 }, '\1'))");
+                buildings = Buildings(city);
+                Assert.Equal(3, buildings.Length);
+                Vector3 a = buildings[1].transform.position, b = buildings[2].transform.position;
+                Assert.Equal(20, buildings[2].m_tileX);
+                Assert.Equal(20, buildings[2].m_tileY);
+                Assert.Equal(a.y, b.y, 4);
+                Assert.Equal(10 * CityTileConfig.CityTileSide, Vector3.Distance(a, b), 4);
             });
         }
     }
