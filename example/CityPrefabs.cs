@@ -19,6 +19,7 @@ namespace Example
             PrefabContents.Register("Hero_3001", FillHero);
             PrefabContents.Register("Weapon_1_3", FillWeapon);
             PrefabContents.Register("Weapon_1_3_1", FillWeapon);
+            PrefabContents.Register("HeroHead", FillHeroHead);
         }
 
         static GameObject Child(GameObject parent, string name, Vector3 localPos)
@@ -185,6 +186,30 @@ namespace Example
             sound.SFXSounds = new AudioSource[] { voice.AddComponent<AudioSource>() };
             sound.VOSounds = new AudioSource[] { voice.AddComponent<AudioSource>() };
             pet.petSound = sound;
+        }
+
+        /// <summary>
+        /// The battle's hero head: its own camera looking at the head meshes, one head per hero
+        /// (each with its animator and state control), the first shown by default.
+        /// </summary>
+        static void FillHeroHead(GameObject root)
+        {
+            HeroHead head = root.AddComponent<HeroHead>();
+            GameObject cam = Child(root, "HeadCamera", new Vector3(0, 0, -2));
+            head.relativeCam = cam.AddComponent<Camera>();
+            head.heroCam = head.relativeCam;
+            head.heroMesh = Child(root, "HeadMesh", Vector3.zero);
+            head.heroHeads = new GameObject[2];
+            for (int i = 0; i < head.heroHeads.Length; i++)
+            {
+                GameObject h = Art(head.heroMesh, "Head_" + i, Vector3.zero);
+                GameObject face = Child(h, "face", Vector3.zero);
+                HeroHeadControl control = face.AddComponent<HeroHeadControl>();
+                control.animator = face.AddComponent<Animator>();
+                h.SetActive(false);
+                head.heroHeads[i] = h;
+            }
+            head.defaulthero = 0;
         }
     }
 }

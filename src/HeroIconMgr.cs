@@ -27,6 +27,13 @@ public class HeroIconMgr
     {
         if(!Loading.IsCity)
         {
+            if (heroHead == null)
+            {
+                heroHead = PoolManager.Spawn("HeroHead");
+                heroHead.transform.position = GlobalConfig.HeroHeadConfig.k_ShowPos;
+                headScript = heroHead.GetComponent<HeroHead>();
+            }
+            heroHead.SetActive(false);
         }
     }
 
@@ -76,5 +83,7 @@ public class HeroIconMgr
 
     public void SetHeroHeadState(int headstate)
     {
+        if (headScript != null)
+            headScript.SetHeroHeadState(headstate);
     }
 }

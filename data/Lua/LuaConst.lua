@@ -165,8 +165,8 @@ SA_Hero = {
 }
 
 SA_HeroHeadAnimState = {
-    Normal = 1,
-    Self_Cast_Skill = 2,
+    Self_Cast_Skill = 1,
+    Normal = 2,
 }
 
 SA_HeroRotaDirection = {

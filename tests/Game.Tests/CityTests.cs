@@ -224,6 +224,47 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HeroHeadShowsTheChosenHeroAndPlaysASkillStateThatEnds()
+        {
+            WithStartedGame(() =>
+            {
+                try
+                {
+                    // The head lives on the battle map: Init spawns it hidden, Show picks a head.
+                    Lua(@"
+                        CS.Loading.IsCity = false
+                        local icons = CS.HeroIconMgr.getInstance()
+                        icons:Init()
+                        icons:ShowHeroIcon(1)");
+                    HeroHead head = UnityEngine.Object.FindObjectOfType<HeroHead>();
+                    Assert.Same(Camera.main.transform, head.transform.parent);
+                    EngineLoop.Step();
+
+                    // Showing another hero after hiding leaves only that head on.
+                    Lua(@"
+                        local icons = CS.HeroIconMgr.getInstance()
+                        icons:HideHeroIcon()
+                        icons:ShowHeroIcon(2)");
+                    Assert.False(head.heroHeads[0].activeSelf);
+                    Assert.True(head.heroHeads[1].activeSelf);
+                    Assert.Equal(new Color(14f / 255f, 29f / 255f, 47f / 255f), head.heroCam.backgroundColor);
+
+                    // A skill cast sets the head's state, which falls back to normal after 1.5 s.
+                    EngineLoop.Step();
+                    Lua("CS.HeroIconMgr.getInstance():SetHeroHeadState(CS.InvokeLua.Instance:GetLuaConst('SA_HeroHeadAnimState.Self_Cast_Skill'))");
+                    Animator face = head.heroHeads[1].GetComponentInChildren<Animator>();
+                    Assert.Equal(1, face.GetInteger("HeroHeadState"));
+                    Example.Program.RunUntil(() => false, 50);
+                    Assert.Equal(2, face.GetInteger("HeroHeadState"));
+                }
+                finally
+                {
+                    Loading.IsCity = true;
+                }
+            });
+        }
+
+        [Fact]
         public void PetsAreCreatedInTheirHomeWanderApartAndReportToLua()
         {
             WithStartedGame(() =>
