@@ -23,6 +23,8 @@ namespace Game.Tests
             // A fresh process: the last run's scene (and the GameUtils kept across scene loads) is
             // gone, so the next GameUtils is the first again and hosts CoroutineMgr's coroutines.
             typeof(GameUtils).GetField("isFirstInit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
+            // Resources read the repository's data/Resources (other tests point it elsewhere).
+            Resources.RootPath = null;
             try
             {
                 Example.Program.SetPaths(Example.Program.FindRepoRoot());
