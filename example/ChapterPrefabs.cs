@@ -25,6 +25,87 @@ namespace Example
             PrefabContents.Register("OctBattleScene", FillOctBattleScene);
             PrefabContents.Register("OctCannon_1", FillOctCannon);
             PrefabContents.Register("OctShell", FillOctShell);
+            PrefabContents.Register("Alliance_Jammer", FillWarPoint);
+            PrefabContents.Register("AllianceBuildInfo", FillBuildInfo);
+            PrefabContents.Register("MTowerShield", FillShield);
+        }
+
+        // Cross-server war camps (SA_AllianceCSWarCamp: 1 blue, 2 red, 3 unoccupied; 0 none).
+        public const int k_warCampCount = 4;
+
+        // The war point (a jammer): its model with the state animator, one occupation effect and
+        // one material per camp.
+        static void FillWarPoint(GameObject root)
+        {
+            AllianceCSWarPoint point = root.AddComponent<AllianceCSWarPoint>();
+            GameObject mesh = PrefabContents.AddChild(root, "Mesh");
+            point.mesh = mesh;
+            point.baseTrans = root.transform;
+            mesh.AddComponent<Animator>();
+            AllianceCSWarPointAnim anim = mesh.AddComponent<AllianceCSWarPointAnim>();
+            anim.meshRe = mesh.AddComponent<MeshRenderer>();
+            anim.needModifyMaterial = true;
+            anim.particlePrefabs = new System.Collections.Generic.List<GameObject>();
+            anim.materials = new System.Collections.Generic.List<Material>();
+            for (int camp = 0; camp < k_warCampCount; camp++)
+            {
+                // A template of its own, not a child of the point.
+                GameObject fx = PrefabContents.AddChild(root, "OccupyFX_" + camp);
+                fx.transform.SetParent(null, false);
+                fx.AddComponent<ParticleSystem>();
+                anim.particlePrefabs.Add(fx);
+                anim.materials.Add(new Material((Shader)null) { name = "Jammer_" + camp });
+            }
+        }
+
+        // The name and state bar over an alliance building: name, state line, alliance icon.
+        static void FillBuildInfo(GameObject root)
+        {
+            AllianceBuildInfo bar = root.AddComponent<AllianceBuildInfo>();
+            root.AddComponent<LodAllianceBuildInfo>();
+            bar.nameBg = PrefabContents.AddChild(root, "NameBg").transform;
+            bar.playerTxt = AddText(root, "PlayerTxt");
+            bar.StateTxtBg = PrefabContents.AddChild(root, "StateTxtBg").transform;
+            bar.StateTxt = AddText(root, "StateTxt");
+            bar.unionIconBase = PrefabContents.AddChild(bar.playerTxt, "icon");
+            bar.unionIconBase.AddComponent<UnionIcon>();
+        }
+
+        static GameObject AddText(GameObject parent, string name)
+        {
+            GameObject obj = PrefabContents.AddChild(parent, name);
+            obj.AddComponent<TextMesh>();
+            obj.AddComponent<MeshRenderer>();
+            obj.AddComponent<TxtBtn>().m_txt = obj;
+            return obj;
+        }
+
+        /// <summary>
+        /// The scene's minimap colour tables (MiniMapSetting's inspector values): seven owner
+        /// colours, and one colour per cross-server war camp.
+        /// </summary>
+        public static void AddMiniMapSetting()
+        {
+            GameObject obj = new GameObject("MiniMapSetting");
+            obj.SetActive(false);
+            MiniMapSetting setting = obj.AddComponent<MiniMapSetting>();
+            Color[] owners = { Color.white, new Color(0.99f, 0.95f, 0f, 1f), new Color(0f, 0.88f, 1f, 1f), new Color(0f, 1f, 0f, 1f),
+                new Color(1f, 0.3f, 0.3f, 1f), new Color(0.7f, 0.4f, 1f, 1f), new Color(0.6f, 0.6f, 0.6f, 1f) };
+            float[] highlights = { 1f, 1.2f, 1.2f, 1.2f, 1.2f, 1.2f, 1f };
+            setting.minimapIconOwnerColor = owners;
+            setting.minimapIconAllianceCSWarOwnerColor = new Color[] { new Color(0.6f, 0.6f, 0.6f, 1f), new Color(0.2f, 0.5f, 1f, 1f), new Color(1f, 0.2f, 0.2f, 1f), Color.white };
+            setting.area = setting.icon = setting.iconBG = setting.glow = owners;
+            setting.hydra = setting.hydraGlow = setting.selectServer = setting.selectServerGlow = owners;
+            setting.areaHighlight = setting.glowHighlight = setting.hydraHighlight = setting.hydraGowHighlight = highlights;
+            setting.selectServerHighlight = setting.selectServerGlowHighlight = highlights;
+            setting.borderColor = Color.white;
+            obj.SetActive(true);
+        }
+
+        // The protection dome over a point.
+        static void FillShield(GameObject root)
+        {
+            root.AddComponent<MTowerShieldControl>().particle = root.AddComponent<ParticleSystem>();
         }
 
         // The chapter's fleet: two ship mounts, moved apart when two main ships sail.

@@ -100,6 +100,8 @@ namespace Example
             camera.AddComponent<Camera>();
             camera.AddComponent<MainCameraController>();
 
+            ChapterPrefabs.AddMiniMapSetting();
+
             GameObject loader = new GameObject("BundleLoader");
             loader.AddComponent<BundleLoaderComponent>();
         }

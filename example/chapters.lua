@@ -18,9 +18,25 @@ function LuaOnCustomBundleLoadEnd(name, arg)
     elseif name == "WorldMapFTE" then
         CS.TutorialMgr.getInstance().m_fteStage:GetComponent(typeof(CS.FTEStage)):StartBlackAni(true)
     elseif name == "AllianceCSWar" then
-        CS.AllianceCSWarMgr.DestroyWar()
-        print("war bundle disposed")
+        -- A war point of the loaded bundle, unoccupied and protected for a minute and a half.
+        CS.Loading.IsMap = true
+        CS.Loading.IsLoading = false
+        CS.WorldMapMgr.getInstance().hasEnterGame = true
+        local now = CS.GameUtils.ServerTimeMSec
+        local W = CS.LuaWorldMapUtils.WorldMapUtils
+        W.ParseAllianceCSWarPointInfo(CS.LuaWorldMapUtils.PointAllianceCSWar("AllianceCSWar", 10002, 100020, 0, "Jammer", 7, "ABC", 3, 0,
+            "100020", "Alliance_Jammer", "ABC", "0", CS.InvokeLua.Instance:GetLuaConst("SA_AllianceCSWarPosState.CS_BUILD_PROTECT"), 1, { now + 90000, 0 }), "UpdateOceanPoint")
+        W.UpdateOceanPointsEnd(10002)
     end
+end
+
+function LuaOnMapPointAddOK(pos)
+    local mgr = CS.WorldMapMgr.getInstance()
+    local point = mgr:FindPointObject(mgr.mapInfo:get_Item(10002):get_Item(pos).gameObjectName):GetComponent(typeof(CS.AllianceCSWarPoint))
+    print("war point " .. pos .. ": state " .. point.mesh:GetComponent(typeof(CS.UnityEngine.Animator)):GetInteger("state")
+        .. ", shield " .. tostring(point.transform:Find("MTowerShield") ~= nil) .. ", name " .. point.buildInfoBar.playerTxt:GetComponent(typeof(CS.UnityEngine.TextMesh)).text)
+    CS.AllianceCSWarMgr.DestroyWar()
+    print("war bundle disposed")
 end
 
 function LuaRefreshNebCloud(posKey) print("fleet enters cell " .. posKey) end

@@ -21,6 +21,8 @@ namespace Game.Tests
             Console.SetOut(new StringWriter());
             try
             {
+                // A fresh program: the scene's GameUtils hosts the coroutines again.
+                typeof(GameUtils).GetField("isFirstInit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
                 Example.Program.SetPaths(Example.Program.FindRepoRoot());
                 Example.Program.BuildScene();
                 Assert.True(Example.Program.RunUntil(() => Loading.isLoadingDataDone, 600));
@@ -253,6 +255,65 @@ namespace Game.Tests
                 Assert.True(Example.Program.RunUntil(() => LuaGlobal("received.CSFTESetStepOK") != null, 30));
                 Assert.Equal(0f, stage.m_blackMaterial.color.a);
                 Assert.True(ContainerMgr.Instance.Cloud.activeSelf);
+            });
+        }
+        [Fact]
+        public void WarPointShowsItsProtectionThenItsOccupierFromLua()
+        {
+            InStartedGame(@"
+                CS.Loading.IsMap = true
+                CS.Loading.IsLoading = false
+                CS.WorldMapMgr.getInstance().hasEnterGame = true
+                local C = CS.InvokeLua.Instance
+                function WarPoint(state, camp, protectEnd, occEnd)
+                    return CS.LuaWorldMapUtils.PointAllianceCSWar('AllianceCSWar', 10002, 100020, 0, 'Jammer', 7, 'ABC', camp, 0,
+                        '100020', 'Alliance_Jammer', 'ABC', '0', C:GetLuaConst(state), 1, { protectEnd, occEnd })
+                end
+                function LuaOnCustomBundleLoadEnd(name, arg) if name == 'AllianceCSWar' then warLoaded = true end end
+                CS.LuaAllianceCSWarUtils.AllianceCSWarUtils.StartLoadAllianceCSWar()", () =>
+            {
+                try
+                {
+                    Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<bool>("warLoaded"), 60);
+                    // Unoccupied and protected for a minute and a half.
+                    swf2D.xLuaEnv.DoString(@"
+                        local U = CS.LuaWorldMapUtils.WorldMapUtils
+                        local now = CS.GameUtils.ServerTimeMSec
+                        U.ParseAllianceCSWarPointInfo(WarPoint('SA_AllianceCSWarPosState.CS_BUILD_PROTECT', 3, now + 90000, 0), 'UpdateOceanPoint')
+                        U.UpdateOceanPointsEnd(10002)", "chapters", null);
+                    Example.Program.RunUntil(() => false, 5);
+                    WorldMapMgr mgr = WorldMapMgr.getInstance();
+                    AllianceCSWarPoint point = mgr.FindPointObject(mgr.mapInfo[10002][100020].gameObjectName).GetComponent<AllianceCSWarPoint>();
+                    Transform shield = point.transform.Find("MTowerShield");
+                    Assert.NotNull(shield);
+                    Assert.Equal(Vector3.one * 3f, shield.localScale);
+                    TextMesh state = point.buildInfoBar.StateTxt.GetComponent<TextMesh>();
+                    Assert.StartsWith("(Protected", state.text);
+                    Assert.Equal(3, point.mesh.GetComponent<Animator>().GetInteger("state"));
+                    Assert.Equal("[ABC]Jammer", point.buildInfoBar.playerTxt.GetComponent<TextMesh>().text);
+
+                    // The red camp takes it (the server sends the point anew): the dome goes, the
+                    // red occupation effect and skin show.
+                    swf2D.xLuaEnv.DoString(@"
+                        local U = CS.LuaWorldMapUtils.WorldMapUtils
+                        local now = CS.GameUtils.ServerTimeMSec
+                        U.OnOceanPointDeleted('AllianceCSWar', 10002, 100020, 0)
+                        U.ParseAllianceCSWarPointInfo(WarPoint('SA_AllianceCSWarPosState.CS_BUILD_OCCUPY', 2, 0, now + 60000), 'OnOceanPointAdded')", "chapters", null);
+                    Example.Program.RunUntil(() => false, 3);
+                    point = mgr.FindPointObject(mgr.mapInfo[10002][100020].gameObjectName).GetComponent<AllianceCSWarPoint>();
+                    state = point.buildInfoBar.StateTxt.GetComponent<TextMesh>();
+                    Assert.Null(point.transform.Find("MTowerShield"));
+                    AllianceCSWarPointAnim anim = point.meshCom;
+                    Assert.True(anim.GetParticles(2, true).activeSelf);
+                    Assert.Equal("Jammer_2", anim.meshRe.sharedMaterial.name);
+                    Assert.StartsWith("(Occupying", state.text);
+                    Assert.Equal(2, point.mesh.GetComponent<Animator>().GetInteger("state"));
+                }
+                finally
+                {
+                    Loading.IsMap = false;
+                    WorldMapMgr.getInstance().hasEnterGame = false;
+                }
             });
         }
     }
