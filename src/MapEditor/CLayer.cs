@@ -62,7 +62,19 @@ namespace MapEditor
         /// and columns by x.
         /// </summary>
         [XmlElementAttribute("tiles")]
+        [XmlIgnoreAttribute]
         public int[][] tiles;
+
+        /// <summary>
+        /// The tile grid in the .xml form, which XmlSerializer cannot write as a jagged array: rows
+        /// joined by ';', the values of a row by ','.
+        /// </summary>
+        [XmlAttributeAttribute("tiles")]
+        public string tilesText
+        {
+            get { return tiles == null ? null : string.Join(";", System.Array.ConvertAll(tiles, row => string.Join(",", row))); }
+            set { tiles = System.Array.ConvertAll(value.Split(new[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries), row => System.Array.ConvertAll(row.Split(','), int.Parse)); }
+        }
 
         #endregion
 

@@ -11,7 +11,7 @@ namespace Game.Tests
     // The map editor's jobs, started as the editor would: through its own classes' public methods.
     public class MapEditorTests
     {
-        static readonly string s_assets;
+        internal static readonly string s_assets;
 
         // The editor reads and writes under Application.dataPath/MapEditor: a temp copy of the shipped folder.
         static MapEditorTests()
