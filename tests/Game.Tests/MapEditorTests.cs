@@ -49,6 +49,7 @@ namespace Game.Tests
         {
             EngineLoop.Reset();
             CMap map = CMap.Instance;
+            map.layers.Clear();
             map.Init(EMapType.Degree45, "map7", "map7", 20, 20, 1f, 1f);
             map.CreateLayer("phy", 20, 20, 1f, 1f);
             map.layers.Values.First().CreateTile(3, 4, 2);
