@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -1070,9 +1071,50 @@ namespace MapEditor
         }
 
         // calculate the share edge between neighbor 
+        /// <summary>
+        /// For each pair of areas with a common segment: key GetShareKey(area, neighbour), value the
+        /// common segments as start point -> end point in the area's own order.
+        /// </summary>
         public Dictionary<int, Dictionary<int, int>> CalShareEdge(Dictionary<int, int[]> area)
         {
             Dictionary<int, Dictionary<int, int>> ret = new Dictionary<int, Dictionary<int, int>>();
+            // <segment key (lower point, higher point), areas having it>
+            Dictionary<int, List<int>> segments = new Dictionary<int, List<int>>();
+            foreach (KeyValuePair<int, int[]> i in area)
+            {
+                for (int k = 0; k < i.Value.Length; ++k)
+                {
+                    int a = i.Value[k];
+                    int b = i.Value[(k + 1) % i.Value.Length];
+                    int key = GetShareKey(Math.Min(a, b), Math.Max(a, b));
+                    if (!segments.ContainsKey(key))
+                    {
+                        segments.Add(key, new List<int>());
+                    }
+                    segments[key].Add(i.Key);
+                }
+            }
+            foreach (KeyValuePair<int, int[]> i in area)
+            {
+                for (int k = 0; k < i.Value.Length; ++k)
+                {
+                    int a = i.Value[k];
+                    int b = i.Value[(k + 1) % i.Value.Length];
+                    foreach (int other in segments[GetShareKey(Math.Min(a, b), Math.Max(a, b))])
+                    {
+                        if (other == i.Key)
+                        {
+                            continue;
+                        }
+                        int shareKey = GetShareKey(i.Key, other);
+                        if (!ret.ContainsKey(shareKey))
+                        {
+                            ret.Add(shareKey, new Dictionary<int, int>());
+                        }
+                        ret[shareKey][a] = b;
+                    }
+                }
+            }
             return ret;
         }
 
@@ -1080,13 +1122,81 @@ namespace MapEditor
         public Dictionary<int, SMesh> CalAreaMesh(Dictionary<int, int[]> area, List<Vector3> pointList)
         {
             Dictionary<int, SMesh> ret = new Dictionary<int, SMesh>();
+            foreach (KeyValuePair<int, int[]> i in area)
+            {
+                ret.Add(i.Key, CalOneAreaMesh(pointList, i.Value));
+            }
             return ret;
         }
 
+        /// <summary>
+        /// The area's polygon cut into triangles (ear clipping in XZ), one vertex per shape point,
+        /// each triangle clockwise seen from above so it faces up.
+        /// </summary>
         public SMesh CalOneAreaMesh(List<Vector3> pointList, int[] pointsIndex)
         {
             SMesh ret = new SMesh();
+            int n = pointsIndex.Length;
+            Vector3[] v = new Vector3[n];
+            float s = 0f;
+            for (int i = 0; i < n; ++i)
+            {
+                v[i] = pointList[pointsIndex[i]];
+            }
+            for (int i = 0; i < n; ++i)
+            {
+                s += v[i].x * v[(i + 1) % n].z - v[(i + 1) % n].x * v[i].z;
+            }
+            // the points left to cut, counter-clockwise
+            List<int> left = new List<int>();
+            for (int i = 0; i < n; ++i)
+            {
+                left.Add(s >= 0 ? i : n - 1 - i);
+            }
+            List<int> triangles = new List<int>();
+            while (left.Count >= 3)
+            {
+                int ear = -1;
+                for (int k = 0; k < left.Count && ear < 0; ++k)
+                {
+                    int a = left[(k + left.Count - 1) % left.Count], b = left[k], c = left[(k + 1) % left.Count];
+                    if (left.Count > 3 && Cross(v[a], v[b], v[c]) <= 0f)
+                    {
+                        continue;
+                    }
+                    bool empty = true;
+                    foreach (int p in left)
+                    {
+                        if (p != a && p != b && p != c && Cross(v[a], v[b], v[p]) >= 0f && Cross(v[b], v[c], v[p]) >= 0f && Cross(v[c], v[a], v[p]) >= 0f)
+                        {
+                            empty = false;
+                            break;
+                        }
+                    }
+                    if (empty || left.Count == 3)
+                    {
+                        ear = k;
+                    }
+                }
+                if (ear < 0)
+                {
+                    MapUtils.Assert(false, "Area can not be cut into triangles", pointsIndex);
+                    break;
+                }
+                triangles.Add(left[(ear + left.Count - 1) % left.Count]);
+                triangles.Add(left[(ear + 1) % left.Count]);
+                triangles.Add(left[ear]);
+                left.RemoveAt(ear);
+            }
+            ret.vertices = v;
+            ret.triangles = triangles.ToArray();
             return ret;
+        }
+
+        // turn of a -> b -> c in XZ: positive when counter-clockwise
+        private static float Cross(Vector3 a, Vector3 b, Vector3 c)
+        {
+            return (b.x - a.x) * (c.z - b.z) - (b.z - a.z) * (c.x - b.x);
         }
 
         public void BeginGetAreaTile()
@@ -1094,9 +1204,28 @@ namespace MapEditor
             LoadFromBake();
         }
 
+        /// <summary>
+        /// The map tiles inside the area's shape: 1 for land (earth flag), 0 for sea.
+        /// </summary>
         private Dictionary<int, int> GetShapeTile(SArea area)
         {
-            return null;
+            Dictionary<int, int> ret = new Dictionary<int, int>();
+            CShape shape = new CShape(area.shapeID);
+            foreach (int i in area.shape)
+            {
+                shape.AddPoint(areaMap.point[i]);
+            }
+            shape.CloseShape();
+            MapFlagManager flags = MapFlagManager.Instance;
+            foreach (Vector2 pos in shape.GetShapePoint())
+            {
+                STilePos tile = new STilePos(TilePostion.WPostoTPos(pos));
+                if (0 < tile.x && tile.x <= flags.tw && 0 < tile.y && tile.y <= flags.th)
+                {
+                    ret[tile.ToInt()] = (flags.GetFlags(tile.x, tile.y) & (int)PhysicsFlags.Earth) != 0 ? 1 : 0;
+                }
+            }
+            return ret;
         }
 
         // tile pos
@@ -1184,8 +1313,138 @@ namespace MapEditor
             }
         }
 
+        /// <summary>
+        /// Rebuilds areaMap from the open map: every closed shape of its layers is an area, with the
+        /// islands (NewIsland, by prefab instance id) and towers (by ID; the "Tower" template is the
+        /// area's tower, the other tower templates its city towers) standing in it, its tiles,
+        /// neighbours, common edges, the outer border and the meshes. This editor version has no
+        /// sub areas, so the inside collections stay empty.
+        /// </summary>
         public void RefreshData()
         {
+            areaMap = new SAreaMap();
+            areaMap.point = new Dictionary<int, Vector3>();
+            areaMap.area = new Dictionary<int, SArea>();
+            areaMap.insideArea = new Dictionary<int, SArea>();
+            areaMap.pointList = new List<Vector3>();
+            areaMap.pointIndex = new Dictionary<int, int[]>();
+            areaMap.pointInsideIndex = new Dictionary<int, int[]>();
+            areaMap.badPointIndex = new Dictionary<int, int[]>();
+            areaMap.neighbor = new Dictionary<int, int[]>();
+            areaMap.tileIDs = new Dictionary<int, int>();
+            areaMap.tileInsideIDs = new Dictionary<int, int>();
+            areaMap.inside = new Dictionary<int, int[]>();
+            areaMap.areaInsideMesh = new Dictionary<int, SMesh>();
+
+            SortedDictionary<int, CShape> shapes = new SortedDictionary<int, CShape>();
+            foreach (CLayer layer in CMap.Instance.layers.Values)
+            {
+                foreach (CShape shape in layer.ShapeManager.GetShapes())
+                {
+                    if (shape.Close && shape.Points.Count >= 3)
+                    {
+                        shapes[shape.ShapeID] = shape;
+                    }
+                }
+            }
+
+            // shapes share their common points: one id per position
+            Dictionary<Vector3, int> pointIDs = new Dictionary<Vector3, int>();
+            foreach (CShape shape in shapes.Values)
+            {
+                int[] index = new int[shape.Points.Count];
+                for (int i = 0; i < index.Length; ++i)
+                {
+                    Vector3 p = shape.Points[i];
+                    if (!pointIDs.TryGetValue(p, out index[i]))
+                    {
+                        index[i] = areaMap.pointList.Count;
+                        pointIDs.Add(p, index[i]);
+                        areaMap.pointList.Add(p);
+                        areaMap.point.Add(index[i], p);
+                    }
+                }
+                SArea area = new SArea();
+                area.shapeID = shape.ShapeID;
+                area.shape = new List<int>(index);
+                area.island = new List<SAreaObject>();
+                area.cityTower = new List<SAreaObject>();
+                areaMap.area.Add(shape.ShapeID, area);
+                areaMap.pointIndex.Add(shape.ShapeID, index);
+            }
+
+            foreach (CGameObject obj in CMap.Instance.objects.Values)
+            {
+                bool isIsland = obj.objTemplate == "NewIsland";
+                if (!isIsland && !MapUtils.IsTower(obj.objTemplate))
+                {
+                    continue;
+                }
+                SAreaObject o = new SAreaObject();
+                o.wpos = obj.gameObject.transform.position;
+                o.id = int.Parse((isIsland ? obj.GetResult("GetPrefabInsID") : obj.GetAttributeByName("ID").values[0]).ToString());
+                o.type = int.Parse(obj.GetAttributeByType("Prefab").values[0].ToString());
+                o.tpos = new STilePos(TilePostion.WPostoTPos(new Vector2(o.wpos.x, o.wpos.z))).ToInt();
+
+                SArea area = null;
+                foreach (CShape shape in shapes.Values)
+                {
+                    if (shape.InShape(new Vector3(o.wpos.x, 0, o.wpos.z)))
+                    {
+                        area = areaMap.area[shape.ShapeID];
+                        break;
+                    }
+                }
+                if (area == null)
+                {
+                    if (isIsland)
+                    {
+                        areaMap.badPointIndex[o.id] = new int[] { o.tpos };
+                    }
+                }
+                else if (isIsland)
+                {
+                    area.island.Add(o);
+                }
+                else if (obj.objTemplate == "Tower")
+                {
+                    MapUtils.Assert(area.tower == null, "Area has two towers", area.shapeID);
+                    area.tower = o;
+                }
+                else
+                {
+                    area.cityTower.Add(o);
+                }
+            }
+
+            MapFlagManager.Open();
+            foreach (SArea area in areaMap.area.Values)
+            {
+                area.tiles = GetShapeTile(area);
+                foreach (int tile in area.tiles.Keys)
+                {
+                    areaMap.tileIDs[tile] = area.shapeID;
+                }
+            }
+
+            areaMap.shareEdge = CalShareEdge(areaMap.pointIndex);
+            Dictionary<int, List<int>> neighbor = new Dictionary<int, List<int>>();
+            foreach (int key in areaMap.shareEdge.Keys)
+            {
+                int main = 0, sub = 0;
+                DecodeShareKey(key, ref main, ref sub);
+                if (!neighbor.ContainsKey(main))
+                {
+                    neighbor.Add(main, new List<int>());
+                }
+                neighbor[main].Add(sub);
+            }
+            foreach (KeyValuePair<int, List<int>> i in neighbor)
+            {
+                areaMap.neighbor.Add(i.Key, i.Value.ToArray());
+            }
+            areaMap.circle = GetEdge();
+            areaMap.areaMesh = CalAreaMesh(areaMap.pointIndex, areaMap.pointList);
         }
 
         /// <summary>
@@ -1209,10 +1468,72 @@ namespace MapEditor
             return 0;
         }
 
+        /// <summary>
+        /// The outer borders: the segments only one area has, chained into closed point loops in
+        /// that area's order.
+        /// </summary>
         private List<List<int>> GetEdge()
         {
+            // <point, <other point, areas having the segment>>
             Dictionary<int, Dictionary<int, int>> edge = new Dictionary<int, Dictionary<int, int>>();
-            return null;
+            foreach (int[] p in areaMap.pointIndex.Values)
+            {
+                for (int k = 0; k < p.Length; ++k)
+                {
+                    int a = p[k], b = p[(k + 1) % p.Length];
+                    for (int d = 0; d < 2; ++d, a = p[(k + 1) % p.Length], b = p[k])
+                    {
+                        if (!edge.ContainsKey(a))
+                        {
+                            edge.Add(a, new Dictionary<int, int>());
+                        }
+                        int count;
+                        edge[a].TryGetValue(b, out count);
+                        edge[a][b] = count + 1;
+                    }
+                }
+            }
+            Dictionary<int, List<int>> next = new Dictionary<int, List<int>>();
+            foreach (int[] p in areaMap.pointIndex.Values)
+            {
+                for (int k = 0; k < p.Length; ++k)
+                {
+                    int a = p[k], b = p[(k + 1) % p.Length];
+                    if (edge[a][b] == 1)
+                    {
+                        if (!next.ContainsKey(a))
+                        {
+                            next.Add(a, new List<int>());
+                        }
+                        next[a].Add(b);
+                    }
+                }
+            }
+            List<List<int>> ret = new List<List<int>>();
+            while (next.Count > 0)
+            {
+                List<int> loop = new List<int>();
+                int start = next.Keys.Min();
+                int cur = start;
+                List<int> to;
+                while (next.TryGetValue(cur, out to))
+                {
+                    loop.Add(cur);
+                    int n = to[0];
+                    to.RemoveAt(0);
+                    if (to.Count == 0)
+                    {
+                        next.Remove(cur);
+                    }
+                    cur = n;
+                    if (cur == start)
+                    {
+                        break;
+                    }
+                }
+                ret.Add(loop);
+            }
+            return ret;
         }
 
         /// <summary>

@@ -724,6 +724,27 @@ namespace MapEditor
         }
 
         /// <summary>
+        /// The sections this editor places nothing for (dark seas, area decorations, lighthouse
+        /// ships, trade islands, minimap meshes, the water mask, gates, the old border lines) are
+        /// written empty, so the file keeps the layout MapData reads.
+        /// </summary>
+        void CollectUnplaced()
+        {
+            worldMapData.mapDarkSea.darkSea = new List<SDarkSea>();
+            worldMapData.mapDarkSea.prefabNames = new List<string>();
+            worldMapData.areaDecorateLines.prefabNames = new string[0];
+            worldMapData.areaDecorateLines.decorates = new SRectAreaDecorate[0];
+            worldMapData.towerMPos.mPosDic = new Dictionary<int, List<Vector3>>();
+            worldMapData.tradeIsLand.tradeIslands = new List<STradeIslandPoint>();
+            worldMapData.tradeIsLand.prefabNames = new List<string>();
+            worldMapData.miniMapMesh = new SMiniMap[0];
+            worldMapData.islandWaterMask.mask = new int[0, 0];
+            worldMapData.gates = new SGate[0];
+            worldMapData.borderLines.prefabNames = new string[0];
+            worldMapData.borderLines.borderPoints = new SBorderPoint[0];
+        }
+
+        /// <summary>
         /// Each call starts from a fresh SWorldMapData. CollectMapHeadData must run before
         /// CollectPhysicsData, which checks the flag grid size against metaData.w and h.
         /// </summary>
@@ -742,6 +763,7 @@ namespace MapEditor
             CollectColorOcean();
             CollectTowerArea();
             CollectTowerBPos();
+            CollectUnplaced();
         }
 
         void CopyFile()

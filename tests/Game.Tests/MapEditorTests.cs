@@ -131,6 +131,95 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ClientExportWritesTheMapFileTheGameReads()
+        {
+            EngineLoop.Reset();
+            string marks = Path.Combine(s_assets, "BundleRes", "WorldMap");
+            Directory.CreateDirectory(Path.Combine(marks, "WorldMapIslandMarks"));
+            Directory.CreateDirectory(Path.Combine(marks, "WorldMapData"));
+            Directory.CreateDirectory(Path.Combine(marks, "WorldMapTowerMarks"));
+            File.WriteAllText(Path.Combine(marks, "WorldMapTowerMarks", "Mark_tower_001_001.prefab"), "");
+            // The tower's mark: one battle slot two units off the tower, facing D90.
+            PrefabContents.Register("Mark_tower_001_001", root =>
+            {
+                GameObject slot = PrefabContents.AddChild(root, "slot");
+                slot.transform.localPosition = new Vector3(2, 0, 0);
+                TowerMarker marker = root.AddComponent<TowerMarker>();
+                marker.slots = new System.Collections.Generic.List<Transform> { slot.transform };
+                marker.towerAtt = new System.Collections.Generic.List<TowerAtt> { new TowerAtt { dir = IslandSlotDir.D90, marchPoint0 = Vector3.one, marchPoint = Vector3.up } };
+            });
+
+            // A map open from an earlier test keeps nothing of the new scene.
+            CMap map = CMap.Instance;
+            map.CollectSerializeInfoStart();
+            map.Init(EMapType.Degree45, "map5", "map5", 20, 20, 1f, 1f);
+            map.CreateLayer("phy", 20, 20, 1f, 1f);
+            CLayer layer = map.layers.Values.Single();
+            layer.CreateTile(13, 11, (int)PhysicsFlags.Earth);
+
+            // Two territories side by side, sharing the edge x = 0.
+            CShapeManager shapes = layer.ShapeManager;
+            int west = shapes.AddPointToShape(new Vector3(-8, 0, -8));
+            shapes.AppendPointToShape(west, new Vector3(0, 0, -8));
+            shapes.AppendPointToShape(west, new Vector3(0, 0, 8));
+            shapes.AppendPointToShape(west, new Vector3(-8, 0, 8));
+            shapes.CloseShape(west);
+            int east = shapes.AddPointToShape(new Vector3(0, 0, -8));
+            shapes.AppendPointToShape(east, new Vector3(8, 0, -8));
+            shapes.AppendPointToShape(east, new Vector3(8, 0, 8));
+            shapes.AppendPointToShape(east, new Vector3(0, 0, 8));
+            shapes.CloseShape(east);
+
+            GameObject island = ObjectManager.Instance.CreateObjectFromTemplate(null, "NewIsland", new Vector3(-4, 0, 2));
+            island.GetComponent<TemplateObject>().info.allNumberfields["PrefabInsID"].values[0] = 7;
+            GameObject tower = ObjectManager.Instance.CreateObjectFromTemplate(null, "Tower", new Vector3(-1, 0, -1));
+            CSerialize towerInfo = tower.GetComponent<TemplateObject>().info;
+            towerInfo.allNumberfields["ID"].values[0] = 30;
+            towerInfo.allNumberfields["TowerMark"].values[0] = "001";
+
+            map.Save();
+            AreaManager.Instance.Bake();
+            new ClientData2Bin().Export();
+
+            TextAsset bytes = Resources.LoadAssetAtPath<TextAsset>("Assets/BundleRes/WorldMap/WorldMapData/map5.bytes");
+            SWorldMapData data = new MapData().ReadData(bytes);
+            Assert.Equal("map5", data.metaData.name);
+            Assert.Equal(5, data.metaData.id);
+            Assert.Equal(20, data.flags.Length);
+            Assert.Equal((byte)PhysicsFlags.Earth, data.flags[10][12]);
+            Assert.Equal(1, data.flags.Sum(row => row.Count(f => f != 0)));
+
+            SIsland read = data.mapIslands.islands.Single();
+            Assert.Equal(7, read.id);
+            Assert.Equal(-4, read.x);
+            Assert.Equal(2, read.y);
+            Assert.Equal(new[] { "001" }, data.mapIslands.prefabNames);
+
+            // The tower at tile (12, 10), its block from MeshTileRect2D, and its battle slot two
+            // units off it: tile (12, 10) + (-2, -2).
+            Assert.Equal(12, data.tower.Single().x);
+            Assert.Equal(10, data.tower.Single().y);
+            Assert.Equal(-1, data.mapTower.towers.Single().x);
+            Assert.Equal("tower3x3", data.mapTower.prefabNames.Single());
+            Assert.Equal(WorldMapConfig.GetMapKey(10, 8), data.towerBPos.dirs.Keys.Single());
+            Assert.Equal((int)IslandSlotDir.D90, data.towerBPos.dirs.Values.Single());
+
+            // The territories: six points, the common edge from each side, one outer border, two
+            // triangles each; the island and the tower stand in the west one.
+            STowerArea area = data.mapTowerArea;
+            Assert.Equal(6, area.pointList.Count);
+            int p1 = area.pointList.IndexOf(new Vector3(0, 0, -8)), p2 = area.pointList.IndexOf(new Vector3(0, 0, 8));
+            Assert.Equal(p2, area.shareEdge[(west << 16) | east][p1]);
+            Assert.Equal(p1, area.shareEdge[(east << 16) | west][p2]);
+            Assert.Equal(6, area.border.Single().Count);
+            Assert.Equal(6, area.areaMesh[west].triangles.Length);
+            Assert.Equal(7, AreaManager.Instance.areaMap.area[west].island.Single().id);
+            Assert.Equal(30, AreaManager.Instance.GetBelongTowerByID(7).id);
+            Assert.Equal(1, AreaManager.Instance.areaMap.area[west].tiles[130011]);
+            Assert.Equal(0, AreaManager.Instance.areaMap.area[west].tiles[120010]);
+        }
+
+        [Fact]
         public void TouchesTurnIntoDragAndPinch()
         {
             EngineLoop.Reset();
