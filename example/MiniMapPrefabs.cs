@@ -1,6 +1,7 @@
 // What the minimap part's prefabs and assets carry (the project ships no art): the server-selection map with its
-// camera, its block meshes and each block style's server areas, as the host registers them with the engine
-// stand-in's PrefabContents.
+// camera, its block meshes and each block style's server areas; the ocean minimap's point icons (base, logo, level
+// text), the city's info bar and the gather flag, as the host registers them with the engine stand-in's
+// PrefabContents. Also the world map scene's parts the minimap reads (SeaMapConfig, the minimap's colour settings).
 using UnityEngine;
 
 namespace Example
@@ -19,6 +20,35 @@ namespace Example
                 PrefabContents.Register("ServerBlock0" + style, FillServerBlock);
                 PrefabContents.RegisterAsset("ServerMapData" + style, MakeServerMapData);
             }
+            PrefabContents.Register("MiniMapIconRes", root => FillPointIcon<MiniMapIconRes>(root));
+            PrefabContents.Register("MiniMapIconMonster", root => FillPointIcon<MiniMapIconMonster>(root));
+            PrefabContents.Register("MiniMapIconCity", FillCityIcon);
+            PrefabContents.Register("MiniMapInfoBar", FillInfoBar);
+            PrefabContents.Register("MiniMapGatherIcon", FillGatherIcon);
+        }
+
+        /// <summary>
+        /// The world map scene's settings the minimap reads: SeaMapConfig (the map's meshes and UI) and the minimap's
+        /// colour settings (owner colours of the point icons, area and hydra colours), one entry per owner index.
+        /// </summary>
+        public static GameObject BuildMapSettings()
+        {
+            GameObject settings = new GameObject("MapSettings");
+            settings.SetActive(false);
+            settings.AddComponent<SeaMapConfig>();
+            MiniMapSetting colours = settings.AddComponent<MiniMapSetting>();
+            colours.minimapIconOwnerColor = new Color[]
+            {
+                Color.white, Color.green, Color.blue, Color.red, Color.grey, new Color(0f, 1f, 1f), new Color(1f, 0.5f, 0f)
+            };
+            colours.minimapIconAllianceCSWarOwnerColor = new Color[] { Color.red, Color.blue, Color.green, Color.yellow };
+            colours.area = colours.icon = colours.iconBG = colours.glow = colours.hydra = colours.hydraGlow = colours.selectServer =
+                colours.selectServerGlow = new Color[] { Color.white, Color.green, Color.blue, Color.red, Color.yellow };
+            colours.areaHighlight = colours.glowHighlight = colours.hydraHighlight = colours.hydraGowHighlight =
+                colours.selectServerHighlight = colours.selectServerGlowHighlight = new float[] { 1f, 1.2f, 1.4f, 1.6f, 1.8f };
+            colours.borderColor = Color.white;
+            settings.SetActive(true);
+            return settings;
         }
 
         /// <summary>
@@ -88,6 +118,100 @@ namespace Example
                 vertices = vertices,
                 triangles = new int[] { 0, 1, 2 },
             };
+        }
+
+        /// <summary>A unit quad lying on the map plane (x, z) with uvs 0..1, as the icons' logo meshes are.</summary>
+        static Mesh Quad(string name)
+        {
+            Mesh mesh = new Mesh();
+            mesh.name = name;
+            mesh.vertices = new Vector3[] { new Vector3(-0.5f, 0f, -0.5f), new Vector3(0.5f, 0f, -0.5f), new Vector3(-0.5f, 0f, 0.5f), new Vector3(0.5f, 0f, 0.5f) };
+            mesh.uv = new Vector2[] { new Vector2(0f, 0f), new Vector2(1f, 0f), new Vector2(0f, 1f), new Vector2(1f, 1f) };
+            mesh.triangles = new int[] { 0, 2, 1, 2, 3, 1 };
+            return mesh;
+        }
+
+        static GameObject QuadChild(GameObject parent, string name, string material)
+        {
+            GameObject child = PrefabContents.AddChild(parent, name);
+            child.AddComponent<MeshFilter>().sharedMesh = Quad(name);
+            child.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Transparent")) { name = material };
+            return child;
+        }
+
+        static GameObject TextChild(GameObject parent, string name)
+        {
+            GameObject child = PrefabContents.AddChild(parent, name);
+            child.AddComponent<TextMesh>();
+            child.AddComponent<MeshRenderer>();
+            return child;
+        }
+
+        /// <summary>
+        /// A point icon: its base (scaled with the LOD) holding the logo (a cell of the 3 x 3 icon sheet) and the level
+        /// text.
+        /// </summary>
+        static T FillPointIcon<T>(GameObject root) where T : MiniMapBaseIcon
+        {
+            GameObject objBase = PrefabContents.AddChild(root, "base");
+            GameObject logo = QuadChild(objBase, "logo", "MiniMapIcon");
+            GameObject txt = TextChild(objBase, "level");
+            T icon = root.AddComponent<T>();
+            icon.objBase = objBase;
+            icon.logo = logo;
+            icon.txtObj = txt;
+            icon.txtMesh = txt.GetComponent<TextMesh>();
+            icon.m_needSetAlphaObjects = new Renderer[] { txt.GetComponent<Renderer>() };
+            return icon;
+        }
+
+        static void FillCityIcon(GameObject root)
+        {
+            MiniMapIconCity city = FillPointIcon<MiniMapIconCity>(root);
+            city.DangerIcon = QuadChild(city.objBase, "danger", "MiniMapDanger");
+        }
+
+        /// <summary>
+        /// The name bar over a city: name and state texts, the union emblem, the level badge, the military and
+        /// diplomacy icons.
+        /// </summary>
+        static void FillInfoBar(GameObject root)
+        {
+            MiniMapInfoBar bar = root.AddComponent<MiniMapInfoBar>();
+            bar.nameBg = QuadChild(root, "nameBg", "MiniMapNameBg").transform;
+            bar.playerTxt = PrefabContents.AddChild(root, "playerTxt");
+            TxtBtn name = bar.playerTxt.AddComponent<TxtBtn>();
+            name.m_txt = TextChild(bar.playerTxt, "txt");
+            bar.Txt = name.m_txt.transform;
+            bar.StateTxtBg = QuadChild(root, "stateBg", "MiniMapStateBg").transform;
+            GameObject state = PrefabContents.AddChild(root, "stateTxt");
+            state.AddComponent<TxtBtn>().m_txt = TextChild(state, "txt");
+            bar.StateTxt = state.transform;
+
+            bar.unionIconBase = PrefabContents.AddChild(root, "unionIcon");
+            GameObject contain = PrefabContents.AddChild(bar.unionIconBase, "contain");
+            UnionIcon union = bar.unionIconBase.AddComponent<UnionIcon>();
+            union.bg = QuadChild(contain, "bg", "UnionIconBg");
+            union.logo = QuadChild(contain, "logo", "UnionIconLogo");
+
+            bar.levelObj = PrefabContents.AddChild(root, "level");
+            QuadChild(bar.levelObj, "bg", "MiniMapLevelBg");
+            bar.levText = TextChild(bar.levelObj, "txt").GetComponent<TextMesh>();
+
+            bar.militaryRoot = PrefabContents.AddChild(root, "military");
+            bar.allMilitaryIcon = new GameObject[] { QuadChild(bar.militaryRoot, "military1", "Military1"), QuadChild(bar.militaryRoot, "military2", "Military2") };
+            bar.DiplomacyRoot = QuadChild(root, "diplomacy", "Diplomacy");
+            bar.DiplomacyIconRender = bar.DiplomacyRoot.GetComponent<MeshRenderer>();
+        }
+
+        /// <summary>The flag over an occupied resource point: its material tells whose gatherers are there.</summary>
+        static void FillGatherIcon(GameObject root)
+        {
+            root.AddComponent<MeshFilter>().sharedMesh = Quad("GatherIcon");
+            MeshRenderer r = root.AddComponent<MeshRenderer>();
+            MiniMapGatherIcon gather = root.AddComponent<MiniMapGatherIcon>();
+            gather.resMaterial = r;
+            gather.m_needSetAlphaObjects = new Renderer[] { r };
         }
     }
 }

@@ -27,8 +27,10 @@ namespace Example
                 return 1;
             }
 
-            // The world map scene's ocean follows the camera from here on.
+            // The world map scene's ocean follows the camera from here on; its settings (SeaMapConfig, the minimap's
+            // colours) are there for the minimap.
             MiniMapPrefabs.BuildOcean();
+            MiniMapPrefabs.BuildMapSettings();
 
             // After the start, the given Lua file runs as the game's Lua side, in the game's LuaEnv.
             int rc = 0;

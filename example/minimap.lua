@@ -1,5 +1,6 @@
--- The minimap part's jobs from Lua: the server-selection map (blocks, the server-info request, a selection)
--- and the view requests the ocean and the minimap send when the camera moves.
+-- The minimap part's jobs from Lua: the server-selection map (blocks, the server-info request, a selection),
+-- the view requests the ocean and the minimap send when the camera moves, and the minimap's answer: the points
+-- round the view, whose icons the C# side places.
 
 function LuaSendServerInfoReq(ids)
     local t = {}
@@ -7,7 +8,19 @@ function LuaSendServerInfoReq(ids)
     print("server infos asked for: " .. table.concat(t, ","))
 end
 function LuaUpdateWorldMapView(x, y) print("world map view: " .. x .. "," .. y) end
-function LuaUpdateMiniMapView(x, y, flod) print("minimap view: " .. x .. "," .. y .. " lod " .. flod) end
+function LuaUpdateMiniMapView(x, y, flod)
+    print("minimap view: " .. x .. "," .. y .. " lod " .. flod)
+    local tile = CS.WorldMapConfig.PosToViewTile(x * 10000 + y)
+    local function point(pos, pointType, owner, level, name)
+        CS.MiniMapUtils.UpdateMiniMapPointInfo({ tileKey = tile, pos = pos, pointType = pointType, owner = owner,
+            level = level, type = 1, name = name }, "UpdateOceanPoint")
+    end
+    point((x + 2) * 10000 + y, SA_PositionState.Resource, SA_WorldPointOwner.Enemy, 5, "")
+    point(x * 10000 + y + 4, SA_PositionState.Monster, SA_WorldPointOwner.Unoccupied, 12, "")
+    point((x - 3) * 10000 + y + 1, SA_PositionState.City, SA_WorldPointOwner.Enemy, 20, "Rival")
+    CS.MiniMapUtils.UpdateOceanPointsEnd(tile)
+end
+function LuaOnMapPointAddOK(pos) print("minimap icon placed for point " .. pos) end
 
 CS.ServerMapBridge.SetServerCount(20)
 CS.ServerMapBridge.OpenServerMap()
@@ -19,4 +32,7 @@ local block = map:GetComponentInChildren(typeof(CS.ServerBlock))
 print("block " .. block.blockID .. ", server 17 selected: " .. tostring(block.transform:Find("area_0_3") ~= nil))
 CS.ServerMapBridge.CloseServerMap()
 
+-- On the world map (what entering it sets), the minimap asks for its view.
+CS.Loading.IsMap = true
+CS.WorldMapMgr.getInstance().hasEnterGame = true
 CS.CameraUtils.Instance:UpdateMiniMapBuffer(CS.CameraUtils.Instance.CameraCtr)

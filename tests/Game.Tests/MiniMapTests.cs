@@ -17,6 +17,9 @@ namespace Game.Tests
             TextWriter oldOut = Console.Out;
             Console.SetOut(new StringWriter());
             bool done;
+            // The last run's scene (and the GameUtils kept across scene loads) is gone, so the next GameUtils is the
+            // first again and hosts CoroutineMgr's coroutines.
+            typeof(GameUtils).GetField("isFirstInit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
             try
             {
                 // Resources read from the repository's data (another test may have pointed them elsewhere).
@@ -78,6 +81,80 @@ namespace Game.Tests
                 Assert.Equal(RoleMgr.CurrentRole.pos, views.Get<int, int>(1));
                 Assert.Equal(1, WorldMapMgr.getInstance().isLoadOceanTile);
             });
+        }
+
+        [Fact]
+        public void MiniMapViewFromLuaPlacesTheIconsOfThePointsLuaGives()
+        {
+            WithStartedGame(() =>
+            {
+                // The world map scene's settings, and the minimap's point state as a restart leaves it.
+                Example.MiniMapPrefabs.BuildMapSettings();
+                Singleton<MiniMapMgr>.Instance.InitOnRestart();
+                WorldMapMgr.getInstance().hasEnterGame = true;
+                swf2D.xLuaEnv.DoString(@"
+                    CS.Loading.IsMap = true
+                    added = {}
+                    function LuaOnMapPointAddOK(pos) added[#added + 1] = pos end
+                    -- The view asked for: the points round it, then the end of the list.
+                    function LuaUpdateMiniMapView(x, y, flod)
+                        local tile = CS.WorldMapConfig.PosToViewTile(x * 10000 + y)
+                        local function point(pos, pointType, owner, level, name)
+                            CS.MiniMapUtils.UpdateMiniMapPointInfo({ tileKey = tile, pos = pos, pointType = pointType,
+                                owner = owner, level = level, type = 1, name = name }, 'UpdateOceanPoint')
+                        end
+                        point((x + 2) * 10000 + y, SA_PositionState.Resource, SA_WorldPointOwner.Enemy, 5, '')
+                        point(x * 10000 + y + 4, SA_PositionState.Monster, SA_WorldPointOwner.Unoccupied, 12, '')
+                        point((x - 3) * 10000 + y + 1, SA_PositionState.City, SA_WorldPointOwner.Enemy, 20, 'Rival')
+                        CS.MiniMapUtils.UpdateOceanPointsEnd(tile)
+                        view = x * 10000 + y
+                    end
+                    CS.CameraUtils.Instance:UpdateMiniMapBuffer(CS.CameraUtils.Instance.CameraCtr)
+                ");
+                EngineLoop.Run(5);
+
+                int view = swf2D.xLuaEnv.Global.Get<int>("view");
+                int x = view / 10000;
+                int y = view % 10000;
+                Assert.Equal(3, swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("added").Length);
+                MiniMapMgr mgr = Singleton<MiniMapMgr>.Instance;
+                Assert.Equal(3, mgr.pointsDict.Count);
+
+                // Each icon is of its point's kind, under its kind's node, at its point's place on the map.
+                MiniMapIconRes res = Icon<MiniMapIconRes>(mgr, "Resource", (x + 2) * 10000 + y);
+                MiniMapIconMonster monster = Icon<MiniMapIconMonster>(mgr, "Monster", x * 10000 + y + 4);
+                MiniMapIconCity city = Icon<MiniMapIconCity>(mgr, "City", (x - 3) * 10000 + y + 1);
+                // An enemy's resource point carries the enemy's gather flag; the monster shows its level.
+                Transform gather = res.objBase.transform.Find("GatherIcon");
+                Assert.True(gather.gameObject.activeSelf);
+                Assert.Equal("MapResGatherIconEnemy", gather.GetComponent<MeshRenderer>().sharedMaterial.name);
+                Assert.Equal("12", monster.txtMesh.text);
+                // The city's logo is in the enemy's colour, and its info bar has the name and level.
+                Assert.Equal(Color.red, city.logo.GetComponent<MeshFilter>().mesh.colors[0]);
+                MiniMapInfoBar bar = city.GetComponentInChildren<MiniMapInfoBar>(true);
+                Assert.Equal("Rival", bar.Txt.GetComponent<TextMesh>().text);
+                Assert.Equal("20", bar.levText.text);
+            });
+        }
+
+        static T Icon<T>(MiniMapMgr mgr, string kind, int pos) where T : MiniMapBaseIcon
+        {
+            GameObject obj = null;
+            foreach (KeyValuePair<string, GameObject> kv in mgr.pointsDict)
+            {
+                if (kv.Key.StartsWith(kind + "_" + pos + "_"))
+                {
+                    obj = kv.Value;
+                }
+            }
+            Assert.True(obj != null);
+            Assert.Equal(kind, obj.transform.parent.name);
+            Vector2 at = WorldMapConfig.CoordinateToPos(pos);
+            Assert.Equal(new Vector3(at.x, 0f, at.y), obj.transform.position);
+            T icon = obj.GetComponent<T>();
+            Assert.True(icon != null);
+            Assert.Equal(pos, icon.pos);
+            return icon;
         }
 
         static Vector3 MinTile(Transform ring)
