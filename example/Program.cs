@@ -86,6 +86,7 @@ namespace Example
             CityPrefabs.Register();
             ChapterPrefabs.Register();
             MiniMapPrefabs.Register();
+            BattlePrefabs.Register();
             GameObject start = new GameObject("swf2D");
             start.AddComponent<swf2D>();
 

@@ -151,40 +151,20 @@ namespace Game.Tests
             Assert.DoesNotContain(missile, PoolManager.GetObjects());
             Assert.All(launcher.m_allShootObj, s => Assert.True(s == null));
             TrackMgr.Init();
+            Resources.RootPath = null;
         }
 
         // The layout prefabs a battle field spawns (point positions, slot calculator) and the
-        // troop group prefab with the components it carries.
+        // troop group prefab, as the example's data and BattlePrefabs give them.
         static void BattleLayoutPrefabs(string positionName, string pointName)
         {
             // Pools outlive a test's scene: start them afresh.
             PoolManager.ReleasePoolObject(positionName);
             PoolManager.ReleasePoolObject(pointName);
             PoolManager.ReleasePoolObject("FVTroopGroup");
-            Prefab(positionName, go =>
-            {
-                FVMapBasePointPosition pos = go.AddComponent<FVMapBasePointPosition>();
-                pos.allPos = new Vector3[] { new Vector3(-1, 0, 0), new Vector3(1, 0, 0), new Vector3(0, 0, -1), new Vector3(0, 0, 1), new Vector3(-1, 0, -1), new Vector3(1, 0, 1) };
-            });
-            Prefab(pointName, go =>
-            {
-                FVBatllePosAutoCalc calc = go.AddComponent<FVBatllePosAutoCalc>();
-                calc.m_firstCirclePosCount = 4;
-                calc.m_circleCount = 1;
-                calc.m_radius = new float[] { 2.5f };
-                calc.everyCirclePosCount = new int[] { 4 };
-                calc.m_troopStart = go.transform;
-            });
-            Prefab("FVTroopGroup", go =>
-            {
-                FVTroopGroupHandle handle = go.AddComponent<FVTroopGroupHandle>();
-                handle.m_pool = go.AddComponent<PoolObject>();
-                handle.combat = go.AddComponent<FVTroopGroupCombatComponent>();
-                handle.combat.m_handle = handle;
-                handle.buffHandle = go.AddComponent<FVTroopGroupBuffHandle>();
-                handle.buffHandle.m_handle = handle;
-            });
-
+            Example.Program.SetPaths(Example.Program.FindRepoRoot());
+            Resources.RootPath = null;
+            Example.BattlePrefabs.Register();
         }
 
         [Fact]
@@ -276,6 +256,95 @@ namespace Game.Tests
             // Past the last frame the clip starts over.
             EngineLoop.Step();
             Assert.Equal(new Vector2(0.2f, 0.8f), mat.GetTextureOffset("_MainTex"));
+        }
+
+        /// <summary>
+        /// Starts the example's scene up to DataLoadingDone, runs the example's Lua file as the
+        /// game's Lua side, then the check; the scene is taken down afterwards.
+        /// </summary>
+        static void InStartedGame(string luaFile, System.Action check)
+        {
+            TextWriter oldOut = System.Console.Out;
+            System.Console.SetOut(new StringWriter());
+            typeof(GameUtils).GetField("isFirstInit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
+            Resources.RootPath = null;
+            try
+            {
+                string root = Example.Program.FindRepoRoot();
+                Example.Program.SetPaths(root);
+                Example.Program.BuildScene();
+                Assert.True(Example.Program.RunUntil(() => Loading.isLoadingDataDone, Example.Program.k_maxStartFrames));
+                Assert.Equal(0, Example.LuaRunner.RunLua(swf2D.xLuaEnv, Path.Combine(root, "example", luaFile)));
+                check();
+            }
+            finally
+            {
+                System.Console.SetOut(oldOut);
+                Loading.IsMap = false;
+                WorldMapMgr.getInstance().hasEnterGame = false;
+                Example.Program.Stop();
+            }
+        }
+
+        [Fact]
+        public void MapBattleRoundFromLuaSailsInFiresShellsAndEasesHpDown()
+        {
+            InStartedGame("battle.lua", () =>
+            {
+                // The point Lua placed carries the battle: both sides' gunboats stand on slot 2, the
+                // first round's HP shown at once.
+                FVMapBattleField field = WorldMapMgr.getInstance().FindeMapFVBattleByBattleID(7);
+                FVTroopGroupHandle attacker = field.AttackTroopList[101];
+                FVShipGroupDisplay atk = attacker.GetShipGroupByPos(2).m_display;
+                FVShipGroupDisplay def = field.DefendTroop.GetShipGroupByPos(2).m_display;
+                Assert.Equal(1000, atk.m_handle.m_combat.m_hpDisplay);
+                Assert.Equal(1000, def.m_handle.m_combat.m_hpDisplay);
+                Assert.Contains(atk.GetShipMoveState(), new[] { 2, 3 });
+
+                // Each side's ships aim at the other's group as it stands when the round is read.
+                Vector3 atkAim = atk.m_ships[8].GetComponent<FVShootShells>().m_targetPosition;
+                Vector3 defAim = def.m_ships[8].GetComponent<FVShootShells>().m_targetPosition;
+                Assert.Equal(def.m_centerObj.position, atkAim);
+                Assert.Equal(atk.m_centerObj.position, defAim);
+
+                // Each landed shell is kept with where it landed; over 10 s both sides fire.
+                System.Collections.Generic.Dictionary<GameObject, Vector3> landed = new System.Collections.Generic.Dictionary<GameObject, Vector3>();
+                long atkMidway = -1;
+                long defMidway = -1;
+                for (int frame = 1; frame <= 300; frame++)
+                {
+                    EngineLoop.Step();
+                    if (frame == 45)
+                    {
+                        atkMidway = atk.m_handle.m_combat.m_hpDisplay;
+                        defMidway = def.m_handle.m_combat.m_hpDisplay;
+                    }
+                    foreach (GameObject shell in PoolManager.GetObjects())
+                    {
+                        if (shell.name == "FVShell" && shell.activeSelf && shell.GetComponent<FVGunboatShell>().m_isDead && !landed.ContainsKey(shell))
+                        {
+                            landed[shell] = shell.transform.position;
+                        }
+                    }
+                }
+
+                // HP eased from the first round's values to the second's, the ship count with it.
+                Assert.InRange(atkMidway, 601, 999);
+                Assert.InRange(defMidway, 401, 999);
+                Assert.Equal(600, atk.m_handle.m_combat.m_hpDisplay);
+                Assert.Equal(12, atk.m_countNow);
+                Assert.Equal(400, def.m_handle.m_combat.m_hpDisplay);
+                Assert.Equal(8, def.m_countNow);
+                Assert.Equal(600, attacker.combat.m_hpDisplay);
+                Assert.Equal(0.6f, attacker.troopInfoBar.curHpBar.fillAmount, 3);
+
+                // The attackers sailed to their slot; both sides' shells landed where they aimed and
+                // the early ones are back in the pool.
+                Assert.Equal(1, atk.GetShipMoveState());
+                Assert.Contains(landed.Values, p => GameUtils.GetVector3NoHeight(p - atkAim).magnitude < 0.1f);
+                Assert.Contains(landed.Values, p => GameUtils.GetVector3NoHeight(p - defAim).magnitude < 0.1f);
+                Assert.Contains(landed.Keys, shell => !shell.activeSelf);
+            });
         }
     }
 }

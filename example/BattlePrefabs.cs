@@ -1,0 +1,255 @@
+// What the map battle's prefabs carry (the project ships no art): the battle point's layout, the
+// troop and ship groups, the gunboats with their shells, the battle bars and numbers, as the
+// host registers them with the engine stand-in's PrefabContents. The pooled ones are blank files
+// in data/Resources (the pools fall back to Resources), the bars and numbers sit in WorldMapUI.
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static class BattlePrefabs
+    {
+        // Ship tiers 1..5 (levels 1..10 halved) of the escort types the example fights with.
+        public const int k_tierCount = 5;
+
+        public static void Register()
+        {
+            PrefabContents.Register("AllianceBoss", FillAllianceBossPoint);
+            PrefabContents.Register("Base_FVPosition_Map", FillBasePosition);
+            PrefabContents.Register("Base_FVPosition_Chapter", FillBasePosition);
+            PrefabContents.Register("BattlePoint", FillBattlePoint);
+            PrefabContents.Register("BattlePoint_Chapter", FillBattlePoint);
+            PrefabContents.Register("FVTroopGroup", FillTroopGroup);
+            PrefabContents.Register("FVEmptyTroopGroup", FillEmptyTroopGroup);
+            PrefabContents.Register("FVShipGroupGunboat", root => FillShipGroup(root, UVAnimBoatType.gunboat));
+            PrefabContents.Register("FV_E_gunboat", root => FillShip(root, UVAnimBoatType.gunboat));
+            for (int tier = 1; tier <= k_tierCount; tier++)
+            {
+                PrefabContents.Register("FV_gunboatT" + tier, root => FillShip(root, UVAnimBoatType.gunboat));
+            }
+            PrefabContents.Register("FVShell", FillShell);
+            PrefabContents.Register("FVShellMuzzle", FillParticle);
+            PrefabContents.Register("FVShellHit", FillParticle);
+            PrefabContents.Register("FVShellMiss", FillParticle);
+            PrefabContents.Register("FVShellTrail", FillParticle);
+            PrefabContents.Register("FVShipDead", FillParticle);
+            PrefabContents.Register("MiniMapIconTroop", FillMiniMapIconTroop);
+            PrefabContents.Register("FVMapBattleBuffs", FillBattleBuffs);
+            PrefabContents.Register("MapShipHealthBar", FillHealthBar);
+            PrefabContents.Register("MapBattleMeasture", FillMeasture);
+            PrefabContents.Register("MapBattleMeastureSkill", FillMeastureSkill);
+            PrefabContents.Register("MapBattleMiss", FillMeastureSkill);
+            PrefabContents.Register("MapBattleRepairing", FillMeastureSkill);
+        }
+
+        static GameObject Child(GameObject parent, string name, Vector3 localPos)
+        {
+            GameObject child = PrefabContents.AddChild(parent, name);
+            child.transform.localPosition = localPos;
+            return child;
+        }
+
+        static GameObject Prefab(string name)
+        {
+            return Resources.Load(name) as GameObject;
+        }
+
+        // A blank quad's art: the renderer the sprite sheets and shells draw with.
+        static GameObject Art(GameObject parent, string name, Vector3 localPos)
+        {
+            GameObject art = Child(parent, name, localPos);
+            art.AddComponent<MeshFilter>().sharedMesh = new Mesh();
+            MeshRenderer r = art.AddComponent<MeshRenderer>();
+            r.sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+            r.sharedMaterial.name = name;
+            return art;
+        }
+
+        /// <summary>
+        /// The alliance boss point: its battle field sits on the "Base" child, as the map's battle
+        /// points carry it; defenders' ships are shown at this kind of point.
+        /// </summary>
+        static void FillAllianceBossPoint(GameObject root)
+        {
+            root.AddComponent<AllianceBossPoint>();
+            GameObject baseObj = Child(root, "Base", Vector3.zero);
+            baseObj.AddComponent<Base>();
+            baseObj.AddComponent<FVMapBattleField>();
+        }
+
+        // The point's layout: six slots around the point (the fifth is the main-ship centre).
+        static void FillBasePosition(GameObject root)
+        {
+            FVMapBasePointPosition pos = root.AddComponent<FVMapBasePointPosition>();
+            pos.allPos = new Vector3[] { new Vector3(-0.6f, 0, 0), new Vector3(0.6f, 0, 0), new Vector3(0, 0, -0.6f), new Vector3(0, 0, 0.6f), Vector3.zero, new Vector3(0.6f, 0, 0.6f) };
+            pos.proLPos = new Vector3(-0.8f, 0, 0);
+            pos.proRPos = new Vector3(0.8f, 0, 0);
+        }
+
+        // The attackers' slots: four places on one circle around the point.
+        static void FillBattlePoint(GameObject root)
+        {
+            FVBatllePosAutoCalc calc = root.AddComponent<FVBatllePosAutoCalc>();
+            calc.m_firstCirclePosCount = 4;
+            calc.m_circleCount = 1;
+            calc.m_radius = new float[] { 2.5f };
+            calc.everyCirclePosCount = new int[] { 4 };
+            calc.m_troopStart = root.transform;
+        }
+
+        static void FillTroopGroup(GameObject root)
+        {
+            FVTroopGroupHandle handle = root.AddComponent<FVTroopGroupHandle>();
+            handle.m_pool = root.AddComponent<PoolObject>();
+            handle.combat = root.AddComponent<FVTroopGroupCombatComponent>();
+            handle.combat.m_handle = handle;
+            handle.buffHandle = root.AddComponent<FVTroopGroupBuffHandle>();
+            handle.buffHandle.m_handle = handle;
+            handle.m_deadParticle = Prefab("FVShipDead");
+        }
+
+        static void FillEmptyTroopGroup(GameObject root)
+        {
+            FVEmptyTroopGroupHandle handle = root.AddComponent<FVEmptyTroopGroupHandle>();
+            handle.m_pool = root.AddComponent<PoolObject>();
+        }
+
+        /// <summary>
+        /// A ship group: nine ship places in a 3x3 block (the fifth is the centre), two LOD bands
+        /// (near and far, the map's camera is in the far one) showing all nine, the group's HP and its LOD hook.
+        /// </summary>
+        static void FillShipGroup(GameObject root, UVAnimBoatType type)
+        {
+            FVShipGroupHandle handle = root.AddComponent<FVShipGroupHandle>();
+            handle.m_pool = root.AddComponent<PoolObject>();
+            handle.cacheTrans = root.transform;
+            handle.buffScale = 1f;
+            FVShipGroupDisplay display = root.AddComponent<FVShipGroupDisplay>();
+            display.m_handle = handle;
+            display.m_boatType = type;
+            display.m_shipLocalPos = new Vector3[9];
+            for (int i = 0; i < 9; i++)
+            {
+                display.m_shipLocalPos[i] = new Vector3((i % 3 - 1) * 0.15f, 0, (i / 3 - 1) * 0.15f);
+            }
+            display.m_centerObj = Child(root, "Center", Vector3.zero).transform;
+            ShipGroupControl all = new ShipGroupControl();
+            all.smallScale = 1f;
+            all.bigScale = 1f;
+            all.displayIndexs = new int[] { 0, 1, 2, 3, 4, 5, 6, 7, 8 };
+            display.m_scaleControl = new System.Collections.Generic.List<ShipGroupControl> { all, all };
+            display.m_lodList = new int[] { 100000, 1000, -100000 };
+            display.m_deadParticle = Prefab("FVShipDead");
+            handle.m_display = display;
+            handle.m_combat = root.AddComponent<FVShipGroupCombatComponent>();
+            handle.m_combat.m_handle = handle;
+            handle.m_lodSG = root.AddComponent<LodShipGroup>();
+            handle.m_lodSG.m_ShipGroupDisplay = display;
+        }
+
+        /// <summary>
+        /// One escort ship: its handle, shell launcher (two shoot points), turret aim and mover; the
+        /// sprite sheet sits two levels down, where its attack frame finds the launcher.
+        /// </summary>
+        static void FillShip(GameObject root, UVAnimBoatType type)
+        {
+            FVNormalShipHandle handle = root.AddComponent<FVNormalShipHandle>();
+            handle.m_pool = root.AddComponent<PoolObject>();
+            handle.cacheTrans = root.transform;
+            GameObject model = Child(root, "Model", Vector3.zero);
+            GameObject sheet = Art(model, "UV", Vector3.zero);
+            MapBattleBoatUVAnim anim = sheet.AddComponent<MapBattleBoatUVAnim>();
+            anim.m_handle = handle;
+            anim.m_boatType = type;
+            handle.m_anim = anim;
+
+            FVShootShells shoot = root.AddComponent<FVShootShells>();
+            shoot.m_handle = handle;
+            shoot.shootPoints = new Transform[]
+            {
+                Child(root, "ShootPoint1", new Vector3(-0.02f, 0.05f, 0.05f)).transform,
+                Child(root, "ShootPoint2", new Vector3(0.02f, 0.05f, 0.05f)).transform,
+            };
+            shoot.Shootparticleprefab = Prefab("FVShellMuzzle");
+            shoot.m_shootObjName = "FVShell";
+            shoot.missileType = MissileType.Bullet;
+            handle.m_shoot = shoot;
+            handle.m_aiming = root.AddComponent<FVAimComponent>();
+            root.AddComponent<FVMoveComponent>();
+        }
+
+        static void FillShell(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            Art(root, "UVShell", Vector3.zero);
+            FVGunboatShell shell = root.AddComponent<FVGunboatShell>();
+            shell.miss_p_prefab = Prefab("FVShellMiss");
+            shell.hit_p_prefab = Prefab("FVShellHit");
+            shell.follow_p_prefab = Prefab("FVShellTrail");
+        }
+
+        static void FillParticle(GameObject root)
+        {
+            root.AddComponent<ParticleSystem>();
+        }
+
+        static void FillMiniMapIconTroop(GameObject root)
+        {
+            MiniMapIconTroop icon = root.AddComponent<MiniMapIconTroop>();
+            icon.logo = Art(root, "Logo", Vector3.zero);
+            icon.m_needSetAlphaObjects = new Renderer[] { icon.logo.GetComponent<MeshRenderer>() };
+        }
+
+        // No buff effect is drawn in the example: every buff slot is empty.
+        static void FillBattleBuffs(GameObject root)
+        {
+            root.AddComponent<FVMapBattleBuffs>().buffs = new GameObject[32];
+        }
+
+        /// <summary>
+        /// A troop's bar over the battle: name, union icon (two levels down, under the icon bar)
+        /// and the three coloured fills, one per side.
+        /// </summary>
+        static void FillHealthBar(GameObject root)
+        {
+            MapShipHealthBar bar = root.AddComponent<MapShipHealthBar>();
+            GameObject name = Child(root, "Name", Vector3.zero);
+            name.AddComponent<Text>();
+            bar.nameText = name.transform;
+            bar.NameBar = name;
+            GameObject iconBar = Child(root, "IconBar", Vector3.zero);
+            bar.icon = Child(iconBar, "Icon", Vector3.zero).AddComponent<UnionIcon>();
+            bar.redBg = Child(root, "Red", Vector3.zero).AddComponent<Image>();
+            bar.greenBg = Child(root, "Green", Vector3.zero).AddComponent<Image>();
+            bar.buleBg = Child(root, "Blue", Vector3.zero).AddComponent<Image>();
+        }
+
+        // An HP number's two texts (normal and skill) and the animation that shows them.
+        static Transform HpText(GameObject root, string name)
+        {
+            GameObject text = Child(root, name, Vector3.zero);
+            text.AddComponent<Text>();
+            return text.transform;
+        }
+
+        // The HP number over a troop.
+        static void FillMeasture(GameObject root)
+        {
+            MapBattleMeasture m = root.AddComponent<MapBattleMeasture>();
+            m.normalHp = HpText(root, "NormalHp");
+            m.skillHp = HpText(root, "SkillHp");
+            root.AddComponent<Animation>();
+        }
+
+        // A number popping up over a ship group (damage, miss, repair).
+        static void FillMeastureSkill(GameObject root)
+        {
+            MapBattleMeastureSkill m = root.AddComponent<MapBattleMeastureSkill>();
+            m.normalHp = HpText(root, "NormalHp");
+            m.skillHp = HpText(root, "SkillHp");
+            m.curHp = m.skillHp;
+            m.animName = "MapUIBattleMeasurement";
+            root.AddComponent<Animation>();
+        }
+    }
+}
