@@ -87,6 +87,7 @@ namespace Example
             ChapterPrefabs.Register();
             MiniMapPrefabs.Register();
             BattlePrefabs.Register();
+            OverlayPrefabs.Register();
             GameObject start = new GameObject("swf2D");
             start.AddComponent<swf2D>();
 
@@ -100,6 +101,8 @@ namespace Example
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>();
             camera.AddComponent<MainCameraController>();
+
+            ChapterPrefabs.AddMiniMapSetting();
 
             GameObject loader = new GameObject("BundleLoader");
             loader.AddComponent<BundleLoaderComponent>();
