@@ -80,28 +80,6 @@ namespace Example
             return obj;
         }
 
-        /// <summary>
-        /// The scene's minimap colour tables (MiniMapSetting's inspector values): seven owner
-        /// colours, and one colour per cross-server war camp.
-        /// </summary>
-        public static void AddMiniMapSetting()
-        {
-            GameObject obj = new GameObject("MiniMapSetting");
-            obj.SetActive(false);
-            MiniMapSetting setting = obj.AddComponent<MiniMapSetting>();
-            Color[] owners = { Color.white, new Color(0.99f, 0.95f, 0f, 1f), new Color(0f, 0.88f, 1f, 1f), new Color(0f, 1f, 0f, 1f),
-                new Color(1f, 0.3f, 0.3f, 1f), new Color(0.7f, 0.4f, 1f, 1f), new Color(0.6f, 0.6f, 0.6f, 1f) };
-            float[] highlights = { 1f, 1.2f, 1.2f, 1.2f, 1.2f, 1.2f, 1f };
-            setting.minimapIconOwnerColor = owners;
-            setting.minimapIconAllianceCSWarOwnerColor = new Color[] { new Color(0.6f, 0.6f, 0.6f, 1f), new Color(0.2f, 0.5f, 1f, 1f), new Color(1f, 0.2f, 0.2f, 1f), Color.white };
-            setting.area = setting.icon = setting.iconBG = setting.glow = owners;
-            setting.hydra = setting.hydraGlow = setting.selectServer = setting.selectServerGlow = owners;
-            setting.areaHighlight = setting.glowHighlight = setting.hydraHighlight = setting.hydraGowHighlight = highlights;
-            setting.selectServerHighlight = setting.selectServerGlowHighlight = highlights;
-            setting.borderColor = Color.white;
-            obj.SetActive(true);
-        }
-
         // The protection dome over a point.
         static void FillShield(GameObject root)
         {

@@ -103,8 +103,6 @@ namespace Example
             camera.AddComponent<Camera>();
             camera.AddComponent<MainCameraController>();
 
-            ChapterPrefabs.AddMiniMapSetting();
-
             GameObject loader = new GameObject("BundleLoader");
             loader.AddComponent<BundleLoaderComponent>();
         }

@@ -275,6 +275,7 @@ namespace Game.Tests
                 try
                 {
                     Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<bool>("warLoaded"), 60);
+                    Example.MiniMapPrefabs.BuildMapSettings();
                     // Unoccupied and protected for a minute and a half.
                     swf2D.xLuaEnv.DoString(@"
                         local U = CS.LuaWorldMapUtils.WorldMapUtils
