@@ -168,8 +168,13 @@ namespace MapEditor
             return null;
         }
 
+        /// <summary>
+        /// Gathers this object's data from the scene, start and end.
+        /// </summary>
         public void CollectSerializeInfoAll()
         {
+            CollectSerializeInfoStart();
+            CollectSerializeInfoEnd();
         }
 
         public TemplateData GetAttributeByType(string typeName)

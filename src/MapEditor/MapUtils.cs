@@ -292,13 +292,24 @@ namespace MapEditor
 			}
 		}
 
+		/// <summary>
+		/// Runs an outside tool and waits for it; a tool that cannot be started is reported, and
+		/// the caller goes on.
+		/// </summary>
 		public static void RunCmd(string cmd, string args)
 		{
 			ProcessStartInfo info = new ProcessStartInfo(cmd, args);
 			info.UseShellExecute = false;
-			using (Process p = Process.Start(info))
+			try
 			{
-				p.WaitForExit();
+				using (Process p = Process.Start(info))
+				{
+					p.WaitForExit();
+				}
+			}
+			catch (System.ComponentModel.Win32Exception e)
+			{
+				UnityEngine.Debug.LogError("RunCmd " + cmd + ": " + e.Message);
 			}
 		}
 

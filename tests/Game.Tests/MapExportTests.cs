@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using MapEditor;
 using UnityEngine;
 using Xunit;
@@ -58,6 +60,78 @@ namespace Game.Tests
             Assert.Equal(5, int.Parse(obj.allNumberfields["TilePos"].values[0].ToString()));
             Assert.Equal(7, int.Parse(obj.allNumberfields["TilePos"].values[1].ToString()));
             Assert.Equal(island.transform.position, obj.gameObject.transform.position);
+        }
+
+        // Island prefab 001's mark, as the editor's mark prefab holds it: slot 001 an NPC port one
+        // unit west of the island's centre, and its tile area 001.
+        static void MakeIslandMark()
+        {
+            string dir = Path.Combine(MapEditorTests.s_assets, "BundleRes", "WorldMap", "WorldMapIslandMarks");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "Mark_001_001.prefab"), "");
+            PrefabContents.Register("Mark_001_001", root =>
+            {
+                PrefabContents.AddChild(root, "Slot001").transform.localPosition = new Vector3(-1, 0, 0);
+                TileRect45 area = PrefabContents.AddChild(root, "IslandArea001").AddComponent<TileRect45>();
+                area.w = 2;
+                area.h = 2;
+                root.AddComponent<IslandDefaultType>().islandSlotAtt = new List<SlotAtt> { new SlotAtt { type = IslandSlotType.NPCPort } };
+            });
+            IslandMarkMgr.Instance.Init();
+        }
+
+        // A new map with islands of prefab 001 and mark 001, prefab instance ids 1, 2, ...
+        static CMap MakeMapWithIslands(string name, params Vector3[] at)
+        {
+            EngineLoop.Reset();
+            MakeIslandMark();
+            CMap map = CMap.Instance;
+            map.CollectSerializeInfoStart();
+            map.Init(EMapType.Degree45, name, name, 40, 40, 1f, 1f);
+            for (int i = 0; i < at.Length; i++)
+            {
+                CSerialize info = ObjectManager.Instance.CreateObjectFromTemplate(null, "NewIsland", at[i]).GetComponent<TemplateObject>().info;
+                info.allNumberfields["PrefabInsID"].values[0] = i + 1;
+                info.allNumberfields["IslandMark"].values[0] = "001";
+            }
+            map.Save();
+            return map;
+        }
+
+        // IslandPathMgr reads the open map's islands and its saved paths once, when first used.
+        static IslandPathMgr NewIslandPathMgr()
+        {
+            typeof(IslandPathMgr).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            return IslandPathMgr.Instance;
+        }
+
+        [Fact]
+        public void IslandPortsPairIntoNpcPathsThatAreSavedAndReadBack()
+        {
+            MakeMapWithIslands("map6", new Vector3(4, 0, 0), new Vector3(0, 0, 4), new Vector3(-4, 0, 0));
+            IslandPathMgr paths = NewIslandPathMgr();
+            Assert.Equal(new[] { 1, 2, 3 }, paths.islandNpcPort.Keys.OrderBy(k => k));
+            Assert.Equal(new Vector3(3, 0, 0), paths.islandNpcPort[1].portWorldPos);
+            Assert.Empty(paths.islandBakePath);
+
+            // This draw makes a group of two: islands 1 and 2; island 3 is left without a partner
+            // and gets no path.
+            UnityEngine.Random.InitState(1);
+            paths.RandomPairIslandPort();
+            paths.CalAllPath();
+            paths.Save();
+            IslandPortPath path = paths.islandBakePath.Values.Single();
+            Assert.Equal(100002L, path.pathKey);
+            Assert.Equal(new[] { new Vector3(3, 0, 0), new Vector3(-1, 0, 4) }, path.path);
+
+            // Opened again with the same islands, the saved path is kept.
+            paths = NewIslandPathMgr();
+            Assert.Equal(path.path, paths.islandBakePath[100002L].path);
+            Assert.Equal(path.tPos2, paths.islandBakePath[100002L].tPos2);
+
+            // A new island makes the saved paths too old: they are dropped.
+            MakeMapWithIslands("map6", new Vector3(4, 0, 0), new Vector3(0, 0, 4), new Vector3(-4, 0, 0), new Vector3(0, 0, -4));
+            Assert.Empty(NewIslandPathMgr().islandBakePath);
         }
     }
 }
