@@ -86,6 +86,7 @@ namespace Example
             CityPrefabs.Register();
             ChapterPrefabs.Register();
             MiniMapPrefabs.Register();
+            OverlayPrefabs.Register();
             GameObject start = new GameObject("swf2D");
             start.AddComponent<swf2D>();
 
@@ -99,6 +100,8 @@ namespace Example
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>();
             camera.AddComponent<MainCameraController>();
+
+            ChapterPrefabs.AddMiniMapSetting();
 
             GameObject loader = new GameObject("BundleLoader");
             loader.AddComponent<BundleLoaderComponent>();
