@@ -133,5 +133,37 @@ namespace Game.Tests
             MakeMapWithIslands("map6", new Vector3(4, 0, 0), new Vector3(0, 0, 4), new Vector3(-4, 0, 0), new Vector3(0, 0, -4));
             Assert.Empty(NewIslandPathMgr().islandBakePath);
         }
+
+        [Fact]
+        public void ServerTablesExportAsTabSeparatedFiles()
+        {
+            CMap map = MakeMapWithIslands("map4", new Vector3(4, 0, 0), new Vector3(0, 0, 4));
+            map.CreateLayer("phy", 40, 40, 1f, 1f);
+            CLayer layer = map.layers.Values.Single();
+            layer.CreateTile(13, 11, (int)PhysicsFlags.Earth);
+            layer.CreateTile(14, 12, 3 << 10);
+            IslandPathMgr paths = NewIslandPathMgr();
+            UnityEngine.Random.InitState(1);
+            paths.RandomPairIslandPort();
+            paths.CalAllPath();
+
+            new Data2Csv().Export();
+
+            // Rows of tab-ended values, LF line ends; csv2xls.py is not there, and the tables stay.
+            string dir = Path.Combine(CMap.mapExportDataRootPath, "map4");
+            Func<string, string[]> rows = name => File.ReadAllText(Path.Combine(dir, name)).Split('\n');
+            Assert.Equal(10, Directory.GetFiles(dir, "*.csv").Length);
+            // Mark 001 of the first island prefab: 2 x 2 tiles, its NPC port (type 4) at (1, 1).
+            Assert.Equal("1\t2\t2\t1\t10001\t4\t0\t", rows("islandcon.csv")[1]);
+            // The islands at tiles (16, 16) and (16, 24) of map 4, mine level 1, no buff, no tower.
+            Assert.Equal(new[] { "1\t4\t1\t160016\t1\t0\t1\t0\t", "2\t4\t2\t160024\t1\t0\t1\t0\t", "" }, rows("islandpos.csv").Skip(1));
+            Assert.Equal("1\t4\t130011\t1\t", rows("map_tiles.csv")[1]);
+            Assert.Equal("1\t4\t140012\t3\t", rows("area_tiles.csv")[1]);
+            // The two ports' path in hundredths: (3, 0) to (-1, 4).
+            Assert.Equal("4\t1\t2\t300,0,-100,400,\t", rows("npcAIPath.csv")[1]);
+            // Island 001's footprint from its collision file, and one placement per island.
+            Assert.Equal("1\tIsland\t{0, 10001, }\t", rows("collisionCon.csv")[1]);
+            Assert.Equal(4, rows("collisionPos.csv").Length);
+        }
     }
 }
