@@ -133,7 +133,7 @@ namespace MapEditor
                 // depth must return to 0 before the closing brace so the gameobject table starts
                 // unindented.
                 depth--;
-                StreamWriter("}\n");
+                StreamWriter("},\n");
             }
         }
         void WriteGameObject()
@@ -161,11 +161,12 @@ namespace MapEditor
                     if (kv.Value.objTemplate != superMode)
                         continue;
                     WriteSpace();
+                    StreamWriter("{");
                     foreach (AttributeConfig ac in l.config)
                     {
                         WriteValue(kv.Value, ac);
                     }
-                    StreamWriter("\n");
+                    StreamWriter("},\n");
                 }
                 depth--;
                 WriteSpace();

@@ -116,7 +116,7 @@ namespace MapEditor
                 StreamWriter(",\n");
                 depth--;
                 WriteSpace();
-                StreamWriter("},\n");
+                StreamWriter("}");
             }
             else if (obj is IDictionary)
             {
@@ -156,7 +156,7 @@ namespace MapEditor
                 }
                 depth--;
                 WriteSpace();
-                StreamWriter("},\n");
+                StreamWriter("}");
             }
             else if( obj.GetType().IsEnum)
             {

@@ -23,6 +23,11 @@ namespace Game.Tests
             }
             s_assets = Path.Combine(Path.GetTempPath(), "mapeditor-" + Guid.NewGuid().ToString("N"), "Assets");
             CopyDir(Path.Combine(dir, "data", "MapEditor"), Path.Combine(s_assets, "MapEditor"));
+            // The game's map folders the editor reads marks from and copies its export to.
+            foreach (string folder in new[] { "WorldMapIslandMarks", "WorldMapTowerMarks", "WorldMapData" })
+            {
+                Directory.CreateDirectory(Path.Combine(s_assets, "BundleRes", "WorldMap", folder));
+            }
             Application.dataPath = s_assets;
         }
 
@@ -135,9 +140,6 @@ namespace Game.Tests
         {
             EngineLoop.Reset();
             string marks = Path.Combine(s_assets, "BundleRes", "WorldMap");
-            Directory.CreateDirectory(Path.Combine(marks, "WorldMapIslandMarks"));
-            Directory.CreateDirectory(Path.Combine(marks, "WorldMapData"));
-            Directory.CreateDirectory(Path.Combine(marks, "WorldMapTowerMarks"));
             File.WriteAllText(Path.Combine(marks, "WorldMapTowerMarks", "Mark_tower_001_001.prefab"), "");
             // The tower's mark: one battle slot two units off the tower, facing D90.
             PrefabContents.Register("Mark_tower_001_001", root =>
@@ -217,6 +219,73 @@ namespace Game.Tests
             Assert.Equal(30, AreaManager.Instance.GetBelongTowerByID(7).id);
             Assert.Equal(1, AreaManager.Instance.areaMap.area[west].tiles[130011]);
             Assert.Equal(0, AreaManager.Instance.areaMap.area[west].tiles[120010]);
+        }
+
+        [Fact]
+        public void MapDataExportsAsLuaTablesTheLuaEnvLoads()
+        {
+            EngineLoop.Reset();
+            CMap map = CMap.Instance;
+            map.CollectSerializeInfoStart();
+            map.Init(EMapType.Degree45, "map6", "map6", 10, 10, 1f, 1f);
+            map.CreateLayer("phy", 10, 10, 1f, 1f);
+            map.layers.Values.Single().CreateTiles(4, 4, 2, 2, (int)PhysicsFlags.Earth);
+            ObjectManager.Instance.CreateObjectFromTemplate(null, "NewIsland", new Vector3(1, 0, 0));
+            ObjectManager.Instance.CreateObjectFromTemplate(null, "NewIsland", new Vector3(-2, 0, 1));
+            GameObject island = ObjectManager.Instance.CreateObjectFromTemplate(null, "Island", Vector3.zero);
+            island.transform.eulerAngles = new Vector3(0, 44.6f, 0);
+            map.Save();
+
+            string file = Path.Combine(Data2Lua.savePath, "map6.lua");
+            new Data2Lua(file, null).Export();
+
+            using (XLua.LuaEnv env = new XLua.LuaEnv())
+            {
+                object[] r = env.DoString("local physics, objects = " + File.ReadAllText(file) + @"
+                    local tiles = {}
+                    for _, t in ipairs(physics) do tiles[#tiles + 1] = t.tilepos end
+                    local a, b = objects.NewIsland[1], objects.NewIsland[2]
+                    return table.concat(tiles, ','), #objects.NewIsland, a.tile, b.tile, b.x, objects.Island[1].ry");
+                // The walkable tiles of the 2 x 2 rect at (4, 4): (4, 4), (5, 5) (x + y even).
+                Assert.Equal("40004,50005", r[0]);
+                Assert.Equal(2L, Convert.ToInt64(r[1]));
+                Assert.Equal(40004L, Convert.ToInt64(r[2]));
+                Assert.Equal(60008L, Convert.ToInt64(r[3]));
+                Assert.Equal(-2.0, Convert.ToDouble(r[4]));
+                Assert.Equal(45.0, Convert.ToDouble(r[5]));
+            }
+        }
+
+        [Fact]
+        public void MapWithLayersAndObjectsExportsAsALuaTableTheLuaEnvLoads()
+        {
+            EngineLoop.Reset();
+            CMap map = CMap.Instance;
+            map.CollectSerializeInfoStart();
+            map.Init(EMapType.Degree45, "map8", "map8", 4, 4, 1f, 1f);
+            map.CreateLayer("phy", 4, 4, 1f, 1f);
+            map.layers.Values.Single().CreateTile(3, 2, 1);
+            ObjectManager.Instance.CreateObjectFromTemplate(null, "Island", Vector3.zero);
+            map.Save();
+
+            // Nested lists (a layer's tile rows, an attribute's values) are table fields like any other.
+            string file = Path.Combine(CMap.mapExportDataRootPath, "MapLayers.lua");
+            Head2Lua export = new Head2Lua(file, Path.Combine(CMap.mapExportConfigRootPath, "MapLayers.xml"));
+            export.Begin();
+            export.Write(map);
+            export.End();
+
+            using (XLua.LuaEnv env = new XLua.LuaEnv())
+            {
+                object[] r = env.DoString("local m = " + File.ReadAllText(file) + @"
+                    local layer = next(m.layers)
+                    local _, island = next(m.objects)
+                    return m.layers[layer].tiles[2][3], #m.layers[layer].tiles, island.TEMPLATE, island.TEXTFIELD.TilePos.VALUE[1]");
+                Assert.Equal(1L, Convert.ToInt64(r[0]));
+                Assert.Equal(4L, Convert.ToInt64(r[1]));
+                Assert.Equal("Island", r[2]);
+                Assert.Equal(2L, Convert.ToInt64(r[3]));
+            }
         }
 
         [Fact]
