@@ -11,7 +11,7 @@ namespace Game.Tests
     // The map editor's jobs, started as the editor would: through its own classes' public methods.
     public class MapEditorTests
     {
-        static readonly string s_assets;
+        internal static readonly string s_assets;
 
         // The editor reads and writes under Application.dataPath/MapEditor: a temp copy of the shipped folder.
         static MapEditorTests()
@@ -54,6 +54,7 @@ namespace Game.Tests
         {
             EngineLoop.Reset();
             CMap map = CMap.Instance;
+            map.layers.Clear();
             map.Init(EMapType.Degree45, "map7", "map7", 20, 20, 1f, 1f);
             map.CreateLayer("phy", 20, 20, 1f, 1f);
             map.layers.Values.First().CreateTile(3, 4, 2);
