@@ -28,6 +28,7 @@ namespace Example
             PrefabContents.Register("Alliance_Jammer", FillWarPoint);
             PrefabContents.Register("AllianceBuildInfo", FillBuildInfo);
             PrefabContents.Register("MTowerShield", FillShield);
+            SendTroopPrefabs.Register();
         }
 
         // Cross-server war camps (SA_AllianceCSWarCamp: 1 blue, 2 red, 3 unoccupied; 0 none).

@@ -35,7 +35,7 @@ namespace Example
         {
             GameObject settings = new GameObject("MapSettings");
             settings.SetActive(false);
-            settings.AddComponent<SeaMapConfig>();
+            settings.AddComponent<SeaMapConfig>().m_sendTroopAnims = SendTroopPrefabs.SendTroopClips();
             MiniMapSetting colours = settings.AddComponent<MiniMapSetting>();
             colours.minimapIconOwnerColor = new Color[]
             {

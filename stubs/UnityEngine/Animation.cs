@@ -16,12 +16,83 @@ namespace UnityEngine
         PlayNow = 2
     }
 
-    /// <summary>Stand-in for Unity's AnimationClip: a named clip with its length and wrap mode.</summary>
+    /// <summary>Stand-in for Unity's AnimationEvent: a function of the animated object's scripts called when its clip passes time.</summary>
+    public sealed class AnimationEvent
+    {
+        public float time { get; set; }
+
+        public string functionName { get; set; }
+
+        public string stringParameter { get; set; }
+
+        public float floatParameter { get; set; }
+
+        public int intParameter { get; set; }
+
+        public Object objectReferenceParameter { get; set; }
+    }
+
+    /// <summary>Stand-in for Unity's AnimationClip: a named clip with its length, wrap mode and events.</summary>
     public sealed class AnimationClip : Object
     {
+        readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
+
         public AnimationClip()
         {
             name = "";
+        }
+
+        /// <summary>The clip's events, by time.</summary>
+        public AnimationEvent[] events
+        {
+            get { return m_events.ToArray(); }
+            set
+            {
+                m_events.Clear();
+                foreach (AnimationEvent e in value)
+                {
+                    AddEvent(e);
+                }
+            }
+        }
+
+        public void AddEvent(AnimationEvent evt)
+        {
+            int i = m_events.Count;
+            while (i > 0 && m_events[i - 1].time > evt.time)
+            {
+                i--;
+            }
+            m_events.Insert(i, evt);
+        }
+
+        /// <summary>The events a forward play from time from (exclusive, inclusive at 0) to time to (inclusive) passes, a looping clip's repeats counted.</summary>
+        internal List<AnimationEvent> EventsBetween(float from, float to, bool loop)
+        {
+            List<AnimationEvent> passed = new List<AnimationEvent>();
+            if (m_events.Count == 0 || to < from)
+            {
+                return passed;
+            }
+            int firstCycle = 0;
+            int lastCycle = 0;
+            if (loop && length > 0f)
+            {
+                firstCycle = Mathf.FloorToInt(from / length);
+                lastCycle = Mathf.FloorToInt(to / length);
+            }
+            for (int cycle = firstCycle; cycle <= lastCycle; cycle++)
+            {
+                foreach (AnimationEvent e in m_events)
+                {
+                    float t = e.time + cycle * length;
+                    if ((t > from || (from == 0f && t == 0f)) && t <= to)
+                    {
+                        passed.Add(e);
+                    }
+                }
+            }
+            return passed;
         }
 
         public float length { get; set; }
@@ -171,10 +242,6 @@ namespace UnityEngine
                 m_states.Add(state);
             }
             state.clip = clip;
-            if (m_clip == null)
-            {
-                m_clip = clip;
-            }
         }
 
         public void RemoveClip(string clipName)
@@ -316,14 +383,21 @@ namespace UnityEngine
         /// </summary>
         internal void Advance(float deltaTime)
         {
+            List<AnimationEvent> passed = new List<AnimationEvent>();
             foreach (AnimationState state in m_states)
             {
                 if (!state.m_enabled)
                 {
                     continue;
                 }
+                float from = state.time;
                 state.time += deltaTime * state.speed;
                 WrapMode wrap = state.EffectiveWrap();
+                bool loop = wrap == WrapMode.Loop || wrap == WrapMode.PingPong;
+                if (state.clip != null && state.speed >= 0f)
+                {
+                    passed.AddRange(state.clip.EventsBetween(from, loop ? state.time : Mathf.Min(state.time, state.length), loop));
+                }
                 bool ended = state.speed >= 0f ? state.time >= state.length : state.time <= 0f;
                 if (!ended)
                 {
@@ -333,10 +407,15 @@ namespace UnityEngine
                 {
                     state.time = Mathf.Clamp(state.time, 0f, state.length);
                 }
-                else if (wrap != WrapMode.Loop && wrap != WrapMode.PingPong)
+                else if (!loop)
                 {
                     StopState(state);
                 }
+            }
+            // The events go out once the states are moved on, so a function may play the next clip.
+            foreach (AnimationEvent e in passed)
+            {
+                EngineLoop.SendAnimationEvent(gameObject, e);
             }
             while (m_queue.Count > 0 && !isPlaying)
             {

@@ -197,6 +197,49 @@ namespace UnityEngine
             return received;
         }
 
+        /// <summary>
+        /// An animation event reaches the function of that name on each script of the object, with the event's
+        /// parameter the function takes (string, float, int, object or the event itself), or none.
+        /// </summary>
+        internal static void SendAnimationEvent(GameObject go, AnimationEvent e)
+        {
+            if (go == null || !go.activeInHierarchy || string.IsNullOrEmpty(e.functionName))
+                return;
+            foreach (Component c in go.m_Components.ToArray())
+            {
+                MonoBehaviour b = c as MonoBehaviour;
+                if (b == null || b.m_Destroyed)
+                    continue;
+                for (Type t = b.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                {
+                    MethodInfo m = Array.Find(t.GetMethods(kAnyInstance), x => x.Name == e.functionName && x.GetParameters().Length <= 1);
+                    if (m == null)
+                        continue;
+                    ParameterInfo[] ps = m.GetParameters();
+                    if (ps.Length == 0)
+                        Call(b, m);
+                    else if (ps.Length == 1)
+                        Call(b, m, AnimationEventArgument(e, ps[0].ParameterType));
+                    break;
+                }
+            }
+        }
+
+        private static object AnimationEventArgument(AnimationEvent e, Type type)
+        {
+            if (type == typeof(string))
+                return e.stringParameter;
+            if (type == typeof(float))
+                return e.floatParameter;
+            if (type == typeof(int))
+                return e.intParameter;
+            if (type == typeof(AnimationEvent))
+                return e;
+            if (type.IsEnum)
+                return Enum.ToObject(type, e.intParameter);
+            return e.objectReferenceParameter;
+        }
+
         private static MethodInfo FindMessageTarget(Type type, string name, object value)
         {
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
