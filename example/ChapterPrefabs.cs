@@ -127,6 +127,8 @@ namespace Example
             point.m_mesh = mesh.transform;
             point.m_meshRender = mesh.AddComponent<MeshRenderer>();
             mesh.AddComponent<BoxCollider>();
+            // The battle fought at this point (BattleDispatcherUtils' chapter calls).
+            root.AddComponent<FVChapterBattleField>();
         }
 
         // The first-time stage: the black overlay it fades in and out between tutorial steps.

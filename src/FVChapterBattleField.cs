@@ -381,6 +381,7 @@ public class FVChapterBattleField : MonoBehaviour
 				fVShipGroupHandle.m_pos = num2;
 			}
 			CameraUtils.Instance.ForceUpdateLod(fVShipGroupHandle.m_lodSG);
+			fVShipGroupHandle.m_isPassiveUpdate = true;
 		}
 		else
 		{
@@ -453,6 +454,7 @@ public class FVChapterBattleField : MonoBehaviour
 					return;
 				}
 				fVMotherShipHandle = FVBattleConfig.getBattleMainShip(msID, ismonster, false, isMaxStar).GetComponent<FVMotherShipHandle>();
+				fVMotherShipHandle.m_isPassiveUpdate = true;
 				fVMotherShipHandle.m_troopHandle = fVTroopGroupHandle;
 				fVMotherShipHandle.m_msID = msID;
 				if (fVTroopGroupHandle.GetMSByMSID(msID) != null)
@@ -499,6 +501,7 @@ public class FVChapterBattleField : MonoBehaviour
 			{
 				fVTroopGroupHandle.SetDefendHpInfo(hp, atkHp, maxhp);
 				fVMotherShipHandle = FVBattleConfig.getBattleMainShip(msID, ismonster, false, isMaxStar).GetComponent<FVMotherShipHandle>();
+				fVMotherShipHandle.m_isPassiveUpdate = true;
 				fVMotherShipHandle.m_troopHandle = fVTroopGroupHandle;
 				fVMotherShipHandle.m_msID = msID;
 				if (fVTroopGroupHandle.GetMSByMSID(msID) != null)
@@ -627,6 +630,7 @@ public class FVChapterBattleField : MonoBehaviour
 			value.transform.position = base.transform.position;
 			value.SetTroopGroupID(troopID);
 			value.battleFieldChapter = this;
+			value.m_isPassiveUpdate = true;
 			dic.Add(troopID, value);
 		}
 		return value;
@@ -636,6 +640,7 @@ public class FVChapterBattleField : MonoBehaviour
 	{
 		DefendTroop = PoolManager.Spawn("FVTroopGroup").GetComponent<FVTroopGroupHandle>();
 		DefendTroop.SetTroopGroupID(0L);
+		DefendTroop.m_isPassiveUpdate = true;
 		DefendTroop.transform.parent = base.transform;
 		DefendTroop.transform.position = base.transform.position;
 		DefendTroop.battleFieldChapter = this;

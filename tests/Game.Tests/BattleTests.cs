@@ -1,3 +1,4 @@
+using System.Linq;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -321,7 +322,7 @@ namespace Game.Tests
                     }
                     foreach (GameObject shell in PoolManager.GetObjects())
                     {
-                        if (shell.name == "FVShell" && shell.activeSelf && shell.GetComponent<FVGunboatShell>().m_isDead && !landed.ContainsKey(shell))
+                        if (shell != null && shell.name == "FVShell" && shell.activeSelf && shell.GetComponent<FVGunboatShell>().m_isDead && !landed.ContainsKey(shell))
                         {
                             landed[shell] = shell.transform.position;
                         }
@@ -344,6 +345,39 @@ namespace Game.Tests
                 Assert.Contains(landed.Values, p => GameUtils.GetVector3NoHeight(p - atkAim).magnitude < 0.1f);
                 Assert.Contains(landed.Values, p => GameUtils.GetVector3NoHeight(p - defAim).magnitude < 0.1f);
                 Assert.Contains(landed.Keys, shell => !shell.activeSelf);
+            });
+        }
+
+        [Fact]
+        public void ChapterBattleReportsHpToLuaAsItEasesAndLuaEndsIt()
+        {
+            InStartedGame("chapterbattle.lua", () =>
+            {
+                XLua.LuaEnv lua = swf2D.xLuaEnv;
+                Assert.True(Example.Program.RunUntil(() => lua.Global.GetInPath<bool>("chapter.ended"), 200));
+
+                // The chapter's troop 100 and the defenders both report while their HP eases from
+                // the first round's 1000 toward the second's; the defenders' last report is 300.
+                System.Collections.Generic.List<long> fleet = new System.Collections.Generic.List<long>();
+                System.Collections.Generic.List<long> defenders = new System.Collections.Generic.List<long>();
+                object[] all = lua.DoString("local t = {} for i, r in ipairs(hpReports) do t[#t + 1] = (r.isAttack and 1 or 0) .. ':' .. r.hp .. ':' .. r.maxHp end return table.concat(t, ',')");
+                foreach (string report in ((string)all[0]).Split(','))
+                {
+                    string[] f = report.Split(':');
+                    Assert.Equal("1000", f[2]);
+                    (f[0] == "1" ? fleet : defenders).Add(long.Parse(f[1]));
+                }
+                Assert.NotEmpty(fleet);
+                Assert.All(fleet, hp => Assert.InRange(hp, 700, 999));
+                Assert.Equal(fleet.OrderByDescending(hp => hp), fleet);
+                Assert.Equal(300, defenders[defenders.Count - 1]);
+                Assert.Equal(defenders.OrderByDescending(hp => hp), defenders);
+
+                // Lua ended the battle at the point: its layout and troops are gone.
+                FVChapterBattleField field = Singleton<BattleChapterSceneMgr>.Instance.GetCurPointBattleField();
+                Assert.True(field.BattlePostion == null);
+                Assert.True(field.DefendTroop == null);
+                Assert.Empty(field.AttackTroopList);
             });
         }
     }
