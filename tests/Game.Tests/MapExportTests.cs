@@ -165,5 +165,23 @@ namespace Game.Tests
             Assert.Equal("1\tIsland\t{0, 10001, }\t", rows("collisionCon.csv")[1]);
             Assert.Equal(4, rows("collisionPos.csv").Length);
         }
+
+        [Fact]
+        public void ServerExportLeavesTheFolderOfAMapNotOpenAndRenewsItOtherwise()
+        {
+            CMap map = MakeMapWithIslands("map3", new Vector3(4, 0, 0));
+            string dir = Path.Combine(CMap.mapExportDataRootPath, "map3");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "old.csv"), "");
+
+            map.isInit = false;
+            new Data2Csv().Export();
+            Assert.Equal(new[] { "old.csv" }, Directory.GetFiles(dir).Select(Path.GetFileName));
+
+            map.isInit = true;
+            new Data2Csv().Export();
+            Assert.False(File.Exists(Path.Combine(dir, "old.csv")));
+            Assert.Equal(10, Directory.GetFiles(dir).Length);
+        }
     }
 }
