@@ -34,6 +34,7 @@ namespace Example
                 }
             }
             PrefabContents.Register("ship_fall", FillWave);
+            PrefabContents.Register(k_marchMainShip, FillMarchMainShip);
             PrefabContents.Register("ShipyardPoint", FillShipyardPoint);
             for (int i = 0; i < k_shipMains.Length; i++)
             {
@@ -41,6 +42,18 @@ namespace Example
                 PrefabContents.Register("Shipyard" + k_shipMains[i], root => FillYardGroup(root, type, k_yardGroupShips));
                 PrefabContents.Register("ShipyardMove" + k_shipMains[i], root => FillYardGroup(root, type, 1));
             }
+        }
+
+        // The main ship as it sails on the map (the name Lua gives for a main ship's march model).
+        public const string k_marchMainShip = "MarchMainShip_1";
+
+        static void FillMarchMainShip(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            GameObject hull = PrefabContents.AddChild(root, "Hull");
+            hull.AddComponent<MeshFilter>();
+            hull.AddComponent<MeshRenderer>();
+            root.AddComponent<LodMainShip>();
         }
 
         // The boat type of each shipyard group prefab (Shipyard4001 .. 4004), as UVAnimConfig names them.
