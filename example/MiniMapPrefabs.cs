@@ -1,7 +1,8 @@
 // What the minimap part's prefabs and assets carry (the project ships no art): the server-selection map with its
 // camera, its block meshes and each block style's server areas; the ocean minimap's point icons (base, logo, level
 // text), the city's info bar and the gather flag, as the host registers them with the engine stand-in's
-// PrefabContents. Also the world map scene's parts the minimap reads (SeaMapConfig, the minimap's colour settings).
+// PrefabContents; an alliance territory's border (its strip mesh, materials and
+// line widths). Also the world map scene's parts the minimap reads (SeaMapConfig, the minimap's colour settings).
 using UnityEngine;
 
 namespace Example
@@ -25,6 +26,9 @@ namespace Example
             PrefabContents.Register("MiniMapIconCity", FillCityIcon);
             PrefabContents.Register("MiniMapInfoBar", FillInfoBar);
             PrefabContents.Register("MiniMapGatherIcon", FillGatherIcon);
+            PrefabContents.Register("MapAllianceTerritory", root => FillTerritory<LodMapAllianceTerritory>(root));
+            PrefabContents.Register("MiniMapAllianceTerritory", root => FillTerritory<LodMiniMapAllianceTerritory>(root));
+            PrefabContents.Register("MiniMapAllianceTerritoryNoBuildDone", root => FillTerritory<LodMiniMapAllianceTerritory>(root));
         }
 
         /// <summary>
@@ -212,6 +216,35 @@ namespace Example
             MiniMapGatherIcon gather = root.AddComponent<MiniMapGatherIcon>();
             gather.resMaterial = r;
             gather.m_needSetAlphaObjects = new Renderer[] { r };
+        }
+
+        // The border strip's rings, from the outline outwards (negative: inside), and its texture rows.
+        static readonly float[] k_territoryLineWidths = { -0.15f, -0.1f, -0.05f, 0f, 0.05f };
+        static readonly float[] k_territoryLineUVs = { 0.98f, 0.78f, 0.01f };
+
+        /// <summary>
+        /// An alliance territory: the border mesh on its corner child, the materials (built, building) and the
+        /// blink animation; L is the LOD part that shows it on the map or the minimap.
+        /// </summary>
+        static void FillTerritory<L>(GameObject root) where L : LodControlBase
+        {
+            root.AddComponent<PoolObject>();
+            Animation blink = root.AddComponent<Animation>();
+            blink.AddClip(new AnimationClip { name = "TerritoryBlink" }, "TerritoryBlink");
+            GameObject corner = PrefabContents.AddChild(root, "corner");
+            corner.AddComponent<MeshFilter>();
+            corner.AddComponent<MeshRenderer>();
+            MapAllianceTerritory territory = root.AddComponent<MapAllianceTerritory>();
+            territory.m_corner = corner.transform;
+            territory.m_changeMaterials = new Material[4];
+            for (int i = 0; i < territory.m_changeMaterials.Length; i++)
+            {
+                territory.m_changeMaterials[i] = new Material(Shader.Find("Unlit/Transparent")) { name = "Territory" + i };
+            }
+            territory.k_lineWidthList = k_territoryLineWidths;
+            territory.k_lineUVList = k_territoryLineUVs;
+            territory.cornerLength = k_territoryLineWidths.Length;
+            root.AddComponent<L>();
         }
     }
 }

@@ -1,6 +1,6 @@
 -- The minimap part's jobs from Lua: the server-selection map (blocks, the server-info request, a selection),
 -- the view requests the ocean and the minimap send when the camera moves, and the minimap's answer: the points
--- round the view, whose icons the C# side places.
+-- round the view, whose icons the C# side places; an alliance's territory outline (example/territory.lua).
 
 function LuaSendServerInfoReq(ids)
     local t = {}
@@ -36,3 +36,9 @@ CS.ServerMapBridge.CloseServerMap()
 CS.Loading.IsMap = true
 CS.WorldMapMgr.getInstance().hasEnterGame = true
 CS.CameraUtils.Instance:UpdateMiniMapBuffer(CS.CameraUtils.Instance.CameraCtr)
+
+-- Alliance 7's territory: the 3 x 3 tiles round (20, 20), drawn as one rounded outline.
+local T = require "territory"
+CS.BaseMapUtils.SetMapTerritoryDatas({ T.Data(20, 20, 1, 7, "FF0000", true) })
+local territory = CS.ContainerMgr.Instance.Territory[0]:GetComponentInChildren(typeof(CS.MapAllianceTerritory))
+print("territory outline vertices: " .. territory.m_corner:GetComponent(typeof(CS.UnityEngine.MeshFilter)).sharedMesh.vertexCount)

@@ -549,8 +549,9 @@ public partial class WorldMapMgr
                 XLuaStruct.MapTerritoryEgde edge = edges[i];
 
                 // Offsets are relative to centerPos because the territory object is later placed
-                // at the center position.
-                Vector2 poff = WorldMapConfig.CoordinateToPos(edge.pos) - center;
+                // at the center position. The Vector2 form keeps the half-unit offset of a tile
+                // whose x + y is odd (the int form truncates it), as IntToVector3List does.
+                Vector2 poff = WorldMapConfig.CoordinateToPos(new Vector2(edge.pos / 10000, edge.pos % 10000)) - center;
 
                 foreach (string borderType in edge.edgeTypes)
                 {

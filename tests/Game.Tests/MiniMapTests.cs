@@ -137,6 +137,46 @@ namespace Game.Tests
             });
         }
 
+        [Fact]
+        public void TerritoryFromLuaIsOneRoundedOutlineRoundTheTilesAndGoesWhenNoLongerSent()
+        {
+            WithStartedGame(() =>
+            {
+                // The territory roots as a restart leaves them (the last run's scene is gone).
+                ContainerMgr.Instance.OnRestart();
+                EngineLoop.Step();
+                // Alliance 7's territory: the 3 x 3 tiles round (20, 20), a diamond of side 3 on the map.
+                swf2D.xLuaEnv.DoString(@"
+                    local T = require 'territory'
+                    CS.BaseMapUtils.SetMapTerritoryDatas({ T.Data(20, 20, 1, 7, 'FF0000', true) })
+                ");
+                MapAllianceTerritory territory = Assert.Single(ContainerMgr.Instance.Territory[0].GetComponentsInChildren<MapAllianceTerritory>());
+                Vector2 centre = WorldMapConfig.CoordinateToPos(200020);
+                Assert.Equal(new Vector3(centre.x, 0f, centre.y), territory.transform.position);
+
+                // One closed outline of 4 corners, each rounded into 7 points, each point with one vertex per line
+                // width; the zero-width ring runs round the diamond inside its corners (1.5 from the centre).
+                Mesh mesh = territory.m_corner.GetComponent<MeshFilter>().sharedMesh;
+                int rings = territory.k_lineWidthList.Length;
+                Assert.Equal(4 * 7 * rings, mesh.vertices.Length);
+                Assert.Equal(mesh.vertices.Length, mesh.uv.Length);
+                int zeroRing = Array.IndexOf(territory.k_lineWidthList, 0f);
+                for (int i = zeroRing; i < mesh.vertices.Length; i += rings)
+                {
+                    Vector3 v = mesh.vertices[i];
+                    float d = Mathf.Abs(v.x) + Mathf.Abs(v.z);
+                    Assert.True(d <= 1.5f + 1e-4f && d > 1.2f, "outline point " + v);
+                }
+                // Coloured in the alliance's colour (packed with the highlight factor), built material.
+                Assert.Equal(0.1f * Color.red, mesh.colors[0]);
+                Assert.Equal("Territory0", territory.m_corner.GetComponent<MeshRenderer>().sharedMaterial.name);
+
+                // The next list Lua sends no longer holds alliance 7: its territory goes back to the pool.
+                swf2D.xLuaEnv.DoString("CS.BaseMapUtils.SetMapTerritoryDatas({})");
+                Assert.Empty(ContainerMgr.Instance.Territory[0].GetComponentsInChildren<MapAllianceTerritory>());
+            });
+        }
+
         static T Icon<T>(MiniMapMgr mgr, string kind, int pos) where T : MiniMapBaseIcon
         {
             GameObject obj = null;
