@@ -183,5 +183,29 @@ namespace Game.Tests
             Assert.False(File.Exists(Path.Combine(dir, "old.csv")));
             Assert.Equal(10, Directory.GetFiles(dir).Length);
         }
+
+        [Fact]
+        public void PathEditorConnectsTwoPickedIslandsAndDropsThePathsOfThePickedOne()
+        {
+            MakeMapWithIslands("map2", new Vector3(4, 0, 0), new Vector3(0, 0, 4), new Vector3(-4, 0, 0));
+            IslandPathMgr paths = NewIslandPathMgr();
+            GameObject go = new GameObject("PathEditor");
+            go.AddComponent<PathShower>();
+            PathEditor editor = go.AddComponent<PathEditor>();
+            EngineLoop.Run(1);
+
+            editor.SelectedIsland(3);
+            editor.SelectedIsland(1);
+            editor.SelectedIsland(2);
+            // The first pick stays picked: 3 is joined to 1 and to 2, the island of the smaller port
+            // tile first (island 3's port is at tile (25, 25)).
+            Assert.Equal(new[] { 100003L, 200003L }, paths.islandBakePath.Keys.OrderBy(k => k));
+            Assert.Equal(new Vector3(-5, 0, 0), paths.islandBakePath[100003L].path[1]);
+
+            editor.UnselectedIsland();
+            editor.SelectedIsland(2);
+            editor.TryRemoveSelectPath();
+            Assert.Equal(100003L, paths.islandBakePath.Keys.Single());
+        }
     }
 }
