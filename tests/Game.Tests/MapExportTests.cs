@@ -142,6 +142,31 @@ namespace Game.Tests
             CLayer layer = map.layers.Values.Single();
             layer.CreateTile(13, 11, (int)PhysicsFlags.Earth);
             layer.CreateTile(14, 12, 3 << 10);
+
+            // Tower 30 of level 2 at tile (22, 20), its mark 002 with three battle slots two units
+            // off it; a ring area of level 3 around tile (20, 20).
+            string marks = Path.Combine(MapEditorTests.s_assets, "BundleRes", "WorldMap", "WorldMapTowerMarks");
+            Directory.CreateDirectory(marks);
+            File.WriteAllText(Path.Combine(marks, "Mark_tower_001_002.prefab"), "");
+            PrefabContents.Register("Mark_tower_001_002", root =>
+            {
+                TowerMarker marker = root.AddComponent<TowerMarker>();
+                marker.slots = new[] { new Vector3(2, 0, 0), new Vector3(0, 0, 2), new Vector3(-2, 0, 0) }.Select(v =>
+                {
+                    Transform slot = PrefabContents.AddChild(root, "slot").transform;
+                    slot.localPosition = v;
+                    return slot;
+                }).ToList();
+                marker.towerAtt = marker.slots.Select(t => new TowerAtt()).ToList();
+            });
+            TowerMarkMgr.Instance.Init();
+            CSerialize tower = ObjectManager.Instance.CreateObjectFromTemplate(null, "Tower", new Vector3(-1, 0, -1)).GetComponent<TemplateObject>().info;
+            tower.allNumberfields["ID"].values[0] = 30;
+            tower.allNumberfields["level"].values[0] = 2;
+            tower.allNumberfields["TowerMark"].values[0] = "002";
+            CSerialize ring = ObjectManager.Instance.CreateObjectFromTemplate(null, "AnnulusArea", Vector3.zero).GetComponent<TemplateObject>().info;
+            ring.allNumberfields["level"].values[0] = 3;
+
             IslandPathMgr paths = NewIslandPathMgr();
             UnityEngine.Random.InitState(1);
             paths.RandomPairIslandPort();
@@ -161,9 +186,14 @@ namespace Game.Tests
             Assert.Equal("1\t4\t140012\t3\t", rows("area_tiles.csv")[1]);
             // The two ports' path in hundredths: (3, 0) to (-1, 4).
             Assert.Equal("4\t1\t2\t300,0,-100,400,\t", rows("npcAIPath.csv")[1]);
-            // Island 001's footprint from its collision file, and one placement per island.
+            // The footprints from the prefabs' collision files (island 001, tower_001, the battle
+            // point), one placement per island, tower and battle slot.
             Assert.Equal("1\tIsland\t{0, 10001, }\t", rows("collisionCon.csv")[1]);
-            Assert.Equal(4, rows("collisionPos.csv").Length);
+            Assert.Equal("30\t4\t220020\t200018\t200022\t240022\t2\t1\t0\t0\t", rows("sTowerPos.csv")[1]);
+            Assert.Equal("1\t1\t3\t20\t20\t4\t4\t8\t8\t", rows("map_area.csv")[1]);
+            Assert.Equal("3\tBattlePoint\t{0, }\t", rows("collisionCon.csv")[3]);
+            Assert.Equal("3\t4\t2\t220020\t", rows("collisionPos.csv")[3]);
+            Assert.Equal(8, rows("collisionPos.csv").Length);
         }
 
         [Fact]
