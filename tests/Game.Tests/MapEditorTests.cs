@@ -151,6 +151,8 @@ namespace Game.Tests
                 marker.slots = new System.Collections.Generic.List<Transform> { slot.transform };
                 marker.towerAtt = new System.Collections.Generic.List<TowerAtt> { new TowerAtt { dir = IslandSlotDir.D90, marchPoint0 = Vector3.one, marchPoint = Vector3.up } };
             });
+            // The marks are read when first asked for: again, in case an earlier test asked.
+            TowerMarkMgr.Instance.Init();
 
             // A map open from an earlier test keeps nothing of the new scene.
             CMap map = CMap.Instance;

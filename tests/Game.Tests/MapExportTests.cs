@@ -67,7 +67,6 @@ namespace Game.Tests
         static void MakeIslandMark()
         {
             string dir = Path.Combine(MapEditorTests.s_assets, "BundleRes", "WorldMap", "WorldMapIslandMarks");
-            Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "Mark_001_001.prefab"), "");
             PrefabContents.Register("Mark_001_001", root =>
             {
@@ -146,7 +145,6 @@ namespace Game.Tests
             // Tower 30 of level 2 at tile (22, 20), its mark 002 with three battle slots two units
             // off it; a ring area of level 3 around tile (20, 20).
             string marks = Path.Combine(MapEditorTests.s_assets, "BundleRes", "WorldMap", "WorldMapTowerMarks");
-            Directory.CreateDirectory(marks);
             File.WriteAllText(Path.Combine(marks, "Mark_tower_001_002.prefab"), "");
             PrefabContents.Register("Mark_tower_001_002", root =>
             {
@@ -186,11 +184,12 @@ namespace Game.Tests
             Assert.Equal("1\t4\t140012\t3\t", rows("area_tiles.csv")[1]);
             // The two ports' path in hundredths: (3, 0) to (-1, 4).
             Assert.Equal("4\t1\t2\t300,0,-100,400,\t", rows("npcAIPath.csv")[1]);
+            // Tower 30 at (22, 20), its battle points at (20, 18), (20, 22), (24, 22); the ring.
+            Assert.Equal("30\t4\t220020\t200018\t200022\t240022\t2\t1\t0\t0\t", rows("sTowerPos.csv")[1]);
+            Assert.Equal("1\t1\t3\t20\t20\t4\t4\t8\t8\t", rows("map_area.csv")[1]);
             // The footprints from the prefabs' collision files (island 001, tower_001, the battle
             // point), one placement per island, tower and battle slot.
             Assert.Equal("1\tIsland\t{0, 10001, }\t", rows("collisionCon.csv")[1]);
-            Assert.Equal("30\t4\t220020\t200018\t200022\t240022\t2\t1\t0\t0\t", rows("sTowerPos.csv")[1]);
-            Assert.Equal("1\t1\t3\t20\t20\t4\t4\t8\t8\t", rows("map_area.csv")[1]);
             Assert.Equal("3\tBattlePoint\t{0, }\t", rows("collisionCon.csv")[3]);
             Assert.Equal("3\t4\t2\t220020\t", rows("collisionPos.csv")[3]);
             Assert.Equal(8, rows("collisionPos.csv").Length);
