@@ -11,7 +11,7 @@ namespace Game.Tests
     // The map editor's jobs, started as the editor would: through its own classes' public methods.
     public class MapEditorTests
     {
-        static readonly string s_assets;
+        internal static readonly string s_assets;
 
         // The editor reads and writes under Application.dataPath/MapEditor: a temp copy of the shipped folder.
         static MapEditorTests()
@@ -23,6 +23,11 @@ namespace Game.Tests
             }
             s_assets = Path.Combine(Path.GetTempPath(), "mapeditor-" + Guid.NewGuid().ToString("N"), "Assets");
             CopyDir(Path.Combine(dir, "data", "MapEditor"), Path.Combine(s_assets, "MapEditor"));
+            // The game's map folders the editor reads marks from and copies its export to.
+            foreach (string folder in new[] { "WorldMapIslandMarks", "WorldMapTowerMarks", "WorldMapData" })
+            {
+                Directory.CreateDirectory(Path.Combine(s_assets, "BundleRes", "WorldMap", folder));
+            }
             Application.dataPath = s_assets;
         }
 
@@ -49,6 +54,7 @@ namespace Game.Tests
         {
             EngineLoop.Reset();
             CMap map = CMap.Instance;
+            map.layers.Clear();
             map.Init(EMapType.Degree45, "map7", "map7", 20, 20, 1f, 1f);
             map.CreateLayer("phy", 20, 20, 1f, 1f);
             map.layers.Values.First().CreateTile(3, 4, 2);
@@ -128,6 +134,161 @@ namespace Game.Tests
             Vector3[] ring = circle.GetComponent<MeshFilter>().mesh.vertices;
             Assert.True(ring.Length > 8);
             Assert.All(ring.Where(v => v != Vector3.zero), v => Assert.Equal(3f, v.magnitude, 3));
+        }
+
+        [Fact]
+        public void ClientExportWritesTheMapFileTheGameReads()
+        {
+            EngineLoop.Reset();
+            string marks = Path.Combine(s_assets, "BundleRes", "WorldMap");
+            File.WriteAllText(Path.Combine(marks, "WorldMapTowerMarks", "Mark_tower_001_001.prefab"), "");
+            // The tower's mark: one battle slot two units off the tower, facing D90.
+            PrefabContents.Register("Mark_tower_001_001", root =>
+            {
+                GameObject slot = PrefabContents.AddChild(root, "slot");
+                slot.transform.localPosition = new Vector3(2, 0, 0);
+                TowerMarker marker = root.AddComponent<TowerMarker>();
+                marker.slots = new System.Collections.Generic.List<Transform> { slot.transform };
+                marker.towerAtt = new System.Collections.Generic.List<TowerAtt> { new TowerAtt { dir = IslandSlotDir.D90, marchPoint0 = Vector3.one, marchPoint = Vector3.up } };
+            });
+            // The marks are read when first asked for: again, in case an earlier test asked.
+            TowerMarkMgr.Instance.Init();
+
+            // A map open from an earlier test keeps nothing of the new scene.
+            CMap map = CMap.Instance;
+            map.CollectSerializeInfoStart();
+            map.Init(EMapType.Degree45, "map5", "map5", 20, 20, 1f, 1f);
+            map.CreateLayer("phy", 20, 20, 1f, 1f);
+            CLayer layer = map.layers.Values.Single();
+            layer.CreateTile(13, 11, (int)PhysicsFlags.Earth);
+
+            // Two territories side by side, sharing the edge x = 0.
+            CShapeManager shapes = layer.ShapeManager;
+            int west = shapes.AddPointToShape(new Vector3(-8, 0, -8));
+            shapes.AppendPointToShape(west, new Vector3(0, 0, -8));
+            shapes.AppendPointToShape(west, new Vector3(0, 0, 8));
+            shapes.AppendPointToShape(west, new Vector3(-8, 0, 8));
+            shapes.CloseShape(west);
+            int east = shapes.AddPointToShape(new Vector3(0, 0, -8));
+            shapes.AppendPointToShape(east, new Vector3(8, 0, -8));
+            shapes.AppendPointToShape(east, new Vector3(8, 0, 8));
+            shapes.AppendPointToShape(east, new Vector3(0, 0, 8));
+            shapes.CloseShape(east);
+
+            GameObject island = ObjectManager.Instance.CreateObjectFromTemplate(null, "NewIsland", new Vector3(-4, 0, 2));
+            island.GetComponent<TemplateObject>().info.allNumberfields["PrefabInsID"].values[0] = 7;
+            GameObject tower = ObjectManager.Instance.CreateObjectFromTemplate(null, "Tower", new Vector3(-1, 0, -1));
+            CSerialize towerInfo = tower.GetComponent<TemplateObject>().info;
+            towerInfo.allNumberfields["ID"].values[0] = 30;
+            towerInfo.allNumberfields["TowerMark"].values[0] = "001";
+
+            map.Save();
+            AreaManager.Instance.Bake();
+            new ClientData2Bin().Export();
+
+            TextAsset bytes = Resources.LoadAssetAtPath<TextAsset>("Assets/BundleRes/WorldMap/WorldMapData/map5.bytes");
+            SWorldMapData data = new MapData().ReadData(bytes);
+            Assert.Equal("map5", data.metaData.name);
+            Assert.Equal(5, data.metaData.id);
+            Assert.Equal(20, data.flags.Length);
+            Assert.Equal((byte)PhysicsFlags.Earth, data.flags[10][12]);
+            Assert.Equal(1, data.flags.Sum(row => row.Count(f => f != 0)));
+
+            SIsland read = data.mapIslands.islands.Single();
+            Assert.Equal(7, read.id);
+            Assert.Equal(-4, read.x);
+            Assert.Equal(2, read.y);
+            Assert.Equal(new[] { "001" }, data.mapIslands.prefabNames);
+
+            // The tower at tile (12, 10), its block from MeshTileRect2D, and its battle slot two
+            // units off it: tile (12, 10) + (-2, -2).
+            Assert.Equal(12, data.tower.Single().x);
+            Assert.Equal(10, data.tower.Single().y);
+            Assert.Equal(-1, data.mapTower.towers.Single().x);
+            Assert.Equal("tower3x3", data.mapTower.prefabNames.Single());
+            Assert.Equal(WorldMapConfig.GetMapKey(10, 8), data.towerBPos.dirs.Keys.Single());
+            Assert.Equal((int)IslandSlotDir.D90, data.towerBPos.dirs.Values.Single());
+
+            // The territories: six points, the common edge from each side, one outer border, two
+            // triangles each; the island and the tower stand in the west one.
+            STowerArea area = data.mapTowerArea;
+            Assert.Equal(6, area.pointList.Count);
+            int p1 = area.pointList.IndexOf(new Vector3(0, 0, -8)), p2 = area.pointList.IndexOf(new Vector3(0, 0, 8));
+            Assert.Equal(p2, area.shareEdge[(west << 16) | east][p1]);
+            Assert.Equal(p1, area.shareEdge[(east << 16) | west][p2]);
+            Assert.Equal(6, area.border.Single().Count);
+            Assert.Equal(6, area.areaMesh[west].triangles.Length);
+            Assert.Equal(7, AreaManager.Instance.areaMap.area[west].island.Single().id);
+            Assert.Equal(30, AreaManager.Instance.GetBelongTowerByID(7).id);
+            Assert.Equal(1, AreaManager.Instance.areaMap.area[west].tiles[130011]);
+            Assert.Equal(0, AreaManager.Instance.areaMap.area[west].tiles[120010]);
+        }
+
+        [Fact]
+        public void MapDataExportsAsLuaTablesTheLuaEnvLoads()
+        {
+            EngineLoop.Reset();
+            CMap map = CMap.Instance;
+            map.CollectSerializeInfoStart();
+            map.Init(EMapType.Degree45, "map6", "map6", 10, 10, 1f, 1f);
+            map.CreateLayer("phy", 10, 10, 1f, 1f);
+            map.layers.Values.Single().CreateTiles(4, 4, 2, 2, (int)PhysicsFlags.Earth);
+            ObjectManager.Instance.CreateObjectFromTemplate(null, "NewIsland", new Vector3(1, 0, 0));
+            ObjectManager.Instance.CreateObjectFromTemplate(null, "NewIsland", new Vector3(-2, 0, 1));
+            GameObject island = ObjectManager.Instance.CreateObjectFromTemplate(null, "Island", Vector3.zero);
+            island.transform.eulerAngles = new Vector3(0, 44.6f, 0);
+            map.Save();
+
+            string file = Path.Combine(Data2Lua.savePath, "map6.lua");
+            new Data2Lua(file, null).Export();
+
+            using (XLua.LuaEnv env = new XLua.LuaEnv())
+            {
+                object[] r = env.DoString("local physics, objects = " + File.ReadAllText(file) + @"
+                    local tiles = {}
+                    for _, t in ipairs(physics) do tiles[#tiles + 1] = t.tilepos end
+                    local a, b = objects.NewIsland[1], objects.NewIsland[2]
+                    return table.concat(tiles, ','), #objects.NewIsland, a.tile, b.tile, b.x, objects.Island[1].ry");
+                // The walkable tiles of the 2 x 2 rect at (4, 4): (4, 4), (5, 5) (x + y even).
+                Assert.Equal("40004,50005", r[0]);
+                Assert.Equal(2L, Convert.ToInt64(r[1]));
+                Assert.Equal(40004L, Convert.ToInt64(r[2]));
+                Assert.Equal(60008L, Convert.ToInt64(r[3]));
+                Assert.Equal(-2.0, Convert.ToDouble(r[4]));
+                Assert.Equal(45.0, Convert.ToDouble(r[5]));
+            }
+        }
+
+        [Fact]
+        public void MapWithLayersAndObjectsExportsAsALuaTableTheLuaEnvLoads()
+        {
+            EngineLoop.Reset();
+            CMap map = CMap.Instance;
+            map.CollectSerializeInfoStart();
+            map.Init(EMapType.Degree45, "map8", "map8", 4, 4, 1f, 1f);
+            map.CreateLayer("phy", 4, 4, 1f, 1f);
+            map.layers.Values.Single().CreateTile(3, 2, 1);
+            ObjectManager.Instance.CreateObjectFromTemplate(null, "Island", Vector3.zero);
+            map.Save();
+
+            // Nested lists (a layer's tile rows, an attribute's values) are table fields like any other.
+            string file = Path.Combine(CMap.mapExportDataRootPath, "MapLayers.lua");
+            Head2Lua export = new Head2Lua(file, Path.Combine(CMap.mapExportConfigRootPath, "MapLayers.xml"));
+            export.Begin();
+            export.Write(map);
+            export.End();
+
+            using (XLua.LuaEnv env = new XLua.LuaEnv())
+            {
+                object[] r = env.DoString("local m = " + File.ReadAllText(file) + @"
+                    local layer = next(m.layers)
+                    local _, island = next(m.objects)
+                    return m.layers[layer].tiles[2][3], #m.layers[layer].tiles, island.TEMPLATE, island.TEXTFIELD.TilePos.VALUE[1]");
+                Assert.Equal(1L, Convert.ToInt64(r[0]));
+                Assert.Equal(4L, Convert.ToInt64(r[1]));
+                Assert.Equal("Island", r[2]);
+                Assert.Equal(2L, Convert.ToInt64(r[3]));
+            }
         }
 
         [Fact]

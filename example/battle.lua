@@ -1,0 +1,33 @@
+-- The map battle's job, run by the example after the start: an alliance boss point stands on the
+-- map with a battle going on; one round lays out an attacking gunboat group and the point's
+-- defending gunboats, each side aiming at the other, and the next round brings both sides' HP down.
+-- The ships sail in, fire their shells and the HP eases down while the example runs on.
+local W = CS.LuaWorldMapUtils.WorldMapUtils
+local B = CS.LuaBattleDispatcherUtils.BattleDispatcherUtils
+local D = CS.LuaBattleDispatcherUtils
+local data = require "battledata"
+
+battle = { id = 7, tile = 10001, pos = 150025, attacker = 101, owner = 3 }
+
+CS.Loading.IsMap = true
+CS.Loading.IsLoading = false
+CS.WorldMapMgr.getInstance().hasEnterGame = true
+
+function BattleRound(atkHp, defHp, isStart)
+    B.StartRefreshMapBattle(battle.id)
+    B.SetMapBattleBoatsRefresh(data.gunboats(battle.attacker, atkHp, true, isStart, "Raider", 130025, battle.owner, true), battle.id)
+    B.SetMapBattleBoatsRefresh(data.gunboats(0, defHp, false, isStart, "Kraken", 130025, battle.owner, false), battle.id)
+    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, true, battle.attacker, 1000, atkHp))
+    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, false, 0, 1000, defHp))
+    B.SetMapBattleAttackData(data.target(battle.attacker, true, battle.id, 0))
+    B.SetMapBattleAttackData(data.target(0, false, battle.id, battle.attacker))
+    B.EndRefreshMapBattle(battle.id)
+    print(string.format("battle %d round: attacker %d hp, defender %d hp", battle.id, atkHp, defHp))
+end
+
+W.ParseAllianceBossPointInfo(CS.LuaWorldMapUtils.PointAllianceBoss("AllianceBoss", battle.tile, battle.pos,
+    0, "Kraken", 0, "", battle.owner, battle.id, "", "AllianceBoss", 100, 5), "UpdateOceanPoint")
+W.UpdateOceanPointsEnd(battle.tile)
+
+BattleRound(1000, 1000, true)
+BattleRound(600, 400, false)
