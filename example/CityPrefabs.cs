@@ -20,6 +20,11 @@ namespace Example
             PrefabContents.Register("Weapon_1_3", FillWeapon);
             PrefabContents.Register("Weapon_1_3_1", FillWeapon);
             PrefabContents.Register("HeroHead", FillHeroHead);
+            PrefabContents.Register("Building1001_new", FillBuilding);
+            PrefabContents.Register("Building1020_new", FillBuilding);
+            PrefabContents.Register("building_am", FillBuildingAnim);
+            PrefabContents.Register("Basetile_S", FillBuildingBase);
+            PrefabContents.Register("Basetile_M", FillBuildingBase);
         }
 
         static GameObject Child(GameObject parent, string name, Vector3 localPos)
@@ -210,6 +215,74 @@ namespace Example
                 head.heroHeads[i] = h;
             }
             head.defaulthero = 0;
+        }
+
+        static Material Mat(string name)
+        {
+            Material m = new Material(Shader.Find("Standard"));
+            m.name = name;
+            return m;
+        }
+
+        /// <summary>
+        /// A city building ("Building&lt;mainID&gt;_new"): its CityTileComponent with the selection
+        /// materials, and under "BuildingParent" (the child scaled to the building size) the
+        /// model "Building&lt;mainID&gt;_res".
+        /// </summary>
+        static void FillBuilding(GameObject root)
+        {
+            string mainID = root.name.Substring("Building".Length, root.name.Length - "Building".Length - "_new".Length);
+            GameObject parent = Child(root, "BuildingParent", Vector3.zero);
+            Art(parent, "Building" + mainID + "_res", Vector3.zero);
+            CityTileComponent building = root.AddComponent<CityTileComponent>();
+            building.m_base_buildingNoZTest = Mat("building_noztest");
+            building.m_base_buildingSelectEffect = Mat("building_select");
+            building.m_base_buildingSelectEffectHover = Mat("building_select_hover");
+            building.m_base_buildingOrnamentNoZTest = building.m_base_buildingNoZTest;
+            building.m_base_buildingOrnamentSelectEffect = building.m_base_buildingSelectEffect;
+            building.m_base_buildingOrnamentSelectEffectHover = building.m_base_buildingSelectEffectHover;
+        }
+
+        /// <summary>
+        /// A building's work animation (shown while it builds or upgrades): its materials, and the
+        /// animated part whose child plays the UV frames.
+        /// </summary>
+        static void FillBuildingAnim(GameObject root)
+        {
+            BuildingAnim anim = root.AddComponent<BuildingAnim>();
+            anim.m_buildingNoZTest = Mat("building_am_noztest");
+            anim.m_buildingSelectEffect = Mat("building_am_select");
+            anim.m_buildingSelectEffectHover = Mat("building_am_select_hover");
+            GameObject part = Art(root, "am", Vector3.zero);
+            Art(part, "am_uv", Vector3.zero).AddComponent<MapBattleBoatUVAnim>();
+        }
+
+        /// <summary>
+        /// The ground plate under a building, by footprint size.
+        /// </summary>
+        static void FillBuildingBase(GameObject root)
+        {
+            root.AddComponent<MeshFilter>();
+            root.AddComponent<MeshRenderer>().sharedMaterial = Mat(root.name);
+        }
+
+        /// <summary>
+        /// The city scene's tile markers: "CityTiles", holding the 40 x 40 tile quads in row
+        /// order, each showing its state (free, hold, conflict, has building) by material.
+        /// </summary>
+        public static GameObject BuildCityTiles()
+        {
+            GameObject tiles = new GameObject("CityTiles");
+            Material[] states = { Mat("tile_free"), Mat("tile_hold"), Mat("tile_conflict"), Mat("tile_hasBuilding") };
+            for (int i = 0; i < CityTileConfig.CityTileAmountPerLine * CityTileConfig.CityTileAmountPerRow; i++)
+            {
+                GameObject tile = new GameObject("Tile_" + i);
+                tile.transform.SetParent(tiles.transform, false);
+                tile.AddComponent<MeshFilter>();
+                tile.AddComponent<MeshRenderer>().sharedMaterial = states[0];
+                tile.AddComponent<CityTileChangeMat>().m_stateMaterials = states;
+            }
+            return tiles;
         }
     }
 }

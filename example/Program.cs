@@ -108,6 +108,8 @@ namespace Example
 
             GameObject loader = new GameObject("BundleLoader");
             loader.AddComponent<BundleLoaderComponent>();
+
+            CityPrefabs.BuildCityTiles();
         }
 
         public static bool RunUntil(Func<bool> done, int maxFrames)

@@ -10,3 +10,32 @@ local head = CS.UnityEngine.Object.FindObjectOfType(typeof(CS.HeroHead))
 print("hero head 2 shown: " .. tostring(head.heroHeads[1].activeSelf) .. ", head 1 shown: " .. tostring(head.heroHeads[0].activeSelf))
 icons:HideHeroIcon()
 CS.Loading.IsCity = true
+
+-- City layout: the scene's tile markers ("CityTiles", 40 x 40 in row order) become the manager's
+-- tiles; then the building sizes (main id, tile width, height, all built) and the buildings
+-- (dbID, asset id, 1-based tile x, y, state, flag) as the server sends them.
+local M = CS.CityBuildingMgr.getInstance()
+local tiles = CS.UnityEngine.GameObject.Find("CityTiles")
+M.m_allTileParent = tiles
+M.m_allTile:Clear()
+for i = 0, tiles.transform.childCount - 1 do
+    M.m_allTile:Add(tiles.transform:GetChild(i).gameObject)
+end
+M:InitBuildingInfo(table.concat({ 1001, 3, 3, 1, 1020, 4, 4, 1 }, "\1"))
+M:InitAllTileMap(CS.UnityEngine.Vector3.zero)
+M:OnBuildingChanged(table.concat({ 11, 1001001, 5, 5, 0, 1, 12, 1020001, 10, 5, 0, 0 }, "\1"))
+local side = CS.CityTileConfig.CityTileSide
+local b = M:GetBuildingComponent(11)
+print("building 11 centred at " .. b.transform.position.x / side .. ", " .. b.transform.position.z / side .. " tile sides")
+
+-- A tap selects it (PopMenu), a drag of two tiles moves it (SetDragBuilding), letting go sends
+-- MoveBuilding; a long press on the other one sends SetBuildingInfo.
+M:CheckHoldBuilding(5.5 * side, 5.5 * side)
+M:SetBuildingViewPos(11)
+CS.MainCameraController.Instance.m_isHoldBuilding = true
+M:UpdateHold(7.5 * side, 5.5 * side)
+CS.UnityEngine.EngineLoop.Step()
+M:CheckCancelHolding()
+CS.MainCameraController.Instance.m_isHoldBuilding = false
+M:CheckHoldBuilding(11 * side, 7 * side, false, true)
+print("building 11 now at tile x " .. M:GetBuildingComponent(11).m_tiles[0].coordX)

@@ -266,6 +266,71 @@ namespace Game.Tests
             });
         }
 
+        // The city from Lua: the scene's tile markers become the manager's tiles, then the
+        // building sizes and the buildings (dbID, asset id, 1-based tile x/y, state, flag).
+        const string k_cityLayout = @"
+            local M = CS.CityBuildingMgr.getInstance()
+            local tiles = CS.UnityEngine.GameObject.Find('CityTiles')
+            M.m_allTileParent = tiles
+            M.m_allTile:Clear()
+            for i = 0, tiles.transform.childCount - 1 do M.m_allTile:Add(tiles.transform:GetChild(i).gameObject) end
+            M:InitBuildingInfo(table.concat({ 1001, 3, 3, 1, 1020, 4, 4, 1 }, '\1'))
+            M:InitAllTileMap(CS.UnityEngine.Vector3.zero)
+            M:OnBuildingChanged(table.concat({ 11, 1001001, 5, 5, 0, 1, 12, 1020001, 10, 5, 0, 0 }, '\1'))";
+
+        [Fact]
+        public void CityBuildingsStandOnTheirTilesMoveByDragAndReportClicksToLua()
+        {
+            WithStartedGame(() =>
+            {
+                Lua(k_cityLayout);
+                CityBuildingMgr mgr = CityBuildingMgr.getInstance();
+                float side = CityTileConfig.CityTileSide;
+                CityTileComponent embassy = mgr.GetBuildingComponent(11);
+                CityTileComponent center = mgr.GetBuildingComponent(12);
+                // A 3 x 3 building from tile (4,4) is centred on tile (5,5); a 4 x 4 one from
+                // (9,4) on the corner between tiles 10 and 11.
+                Assert.Equal(5.5f * side, embassy.transform.position.x, 4);
+                Assert.Equal(5.5f * side, embassy.transform.position.z, 4);
+                Assert.Equal(11f * side, center.transform.position.x, 4);
+                Assert.Same(embassy, mgr.GetTileInfoByIndex(6, 6));
+                Assert.Same(center, mgr.GetTileInfoByIndex(12, 7));
+                Assert.Null(mgr.GetTileInfoByIndex(7, 7));
+                Assert.Equal("", LuaGlobal<string>("received.LoadBuildingEnd"));
+
+                // A tap on the building selects it and opens its menu; its place on screen goes
+                // to Lua.
+                float x = 5.5f * side;
+                Lua("CS.CityBuildingMgr.getInstance():CheckHoldBuilding(" + x + ", " + x + ")");
+                Assert.StartsWith("1001001|11|", LuaGlobal<string>("received.PopMenu"));
+                Assert.Equal("true|11", LuaGlobal<string>("received.SetSelectBuildingFlag"));
+                Lua("CS.CityBuildingMgr.getInstance():SetBuildingViewPos(11)");
+                Assert.Contains("\u0001", LuaGlobal<string>("received.SetBuildingViewPos"));
+
+                // Dragging it two tiles right moves it there with the tiles shown, and letting go
+                // sends the new place (server tile x, y) to Lua.
+                Lua(@"
+                    CS.MainCameraController.Instance.m_isHoldBuilding = true
+                    CS.CityBuildingMgr.getInstance():UpdateHold(" + (x + 2 * side) + ", " + x + ")");
+                EngineLoop.Step();
+                Assert.Equal("true", LuaGlobal<string>("received.SetDragBuilding"));
+                Assert.True(mgr.m_allTileParent.activeSelf);
+                Assert.Equal(7.5f * side, embassy.transform.position.x, 4);
+                Assert.Equal(CityTileConfig.cityTileStatus.state_hold, mgr.m_allTile[5 * 40 + 8].GetComponent<CityTileChangeMat>().m_state);
+                Lua(@"
+                    CS.CityBuildingMgr.getInstance():CheckCancelHolding()
+                    CS.MainCameraController.Instance.m_isHoldBuilding = false");
+                Assert.Equal((7 * 10000 + 5).ToString(), LuaGlobal<string>("received.MoveBuilding"));
+                Assert.Same(embassy, mgr.GetTileInfoByIndex(8, 6));
+                Assert.Null(mgr.GetTileInfoByIndex(4, 4));
+                Assert.False(mgr.m_allTileParent.activeSelf);
+
+                // A long press on the other building tells Lua which one is picked up.
+                Lua("CS.CityBuildingMgr.getInstance():CheckHoldBuilding(" + 11f * side + ", " + 7f * side + ", false, true)");
+                Assert.Equal("1020001|12", LuaGlobal<string>("received.SetBuildingInfo"));
+            });
+        }
+
         [Fact]
         public void PetsAreCreatedInTheirHomeWanderApartAndReportToLua()
         {
