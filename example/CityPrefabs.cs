@@ -23,6 +23,7 @@ namespace Example
             PrefabContents.Register("Building1001_new", FillBuilding);
             PrefabContents.Register("Building1020_new", FillBuilding);
             PrefabContents.Register("building_am", FillBuildingAnim);
+            PrefabContents.Register("CityTiles", FillCityTiles);
             PrefabContents.Register("Basetile_S", FillBuildingBase);
             PrefabContents.Register("Basetile_M", FillBuildingBase);
         }
@@ -267,22 +268,19 @@ namespace Example
         }
 
         /// <summary>
-        /// The city scene's tile markers: "CityTiles", holding the 40 x 40 tile quads in row
-        /// order, each showing its state (free, hold, conflict, has building) by material.
+        /// The city's tile markers ("CityTiles"): the 40 x 40 tile quads in row order, each showing
+        /// its state (free, hold, conflict, has building) by material.
         /// </summary>
-        public static GameObject BuildCityTiles()
+        static void FillCityTiles(GameObject root)
         {
-            GameObject tiles = new GameObject("CityTiles");
             Material[] states = { Mat("tile_free"), Mat("tile_hold"), Mat("tile_conflict"), Mat("tile_hasBuilding") };
             for (int i = 0; i < CityTileConfig.CityTileAmountPerLine * CityTileConfig.CityTileAmountPerRow; i++)
             {
-                GameObject tile = new GameObject("Tile_" + i);
-                tile.transform.SetParent(tiles.transform, false);
+                GameObject tile = PrefabContents.AddChild(root, "Tile_" + i);
                 tile.AddComponent<MeshFilter>();
                 tile.AddComponent<MeshRenderer>().sharedMaterial = states[0];
                 tile.AddComponent<CityTileChangeMat>().m_stateMaterials = states;
             }
-            return tiles;
         }
     }
 }

@@ -106,8 +106,6 @@ namespace Example
 
             GameObject loader = new GameObject("BundleLoader");
             loader.AddComponent<BundleLoaderComponent>();
-
-            CityPrefabs.BuildCityTiles();
         }
 
         public static bool RunUntil(Func<bool> done, int maxFrames)

@@ -11,11 +11,12 @@ print("hero head 2 shown: " .. tostring(head.heroHeads[1].activeSelf) .. ", head
 icons:HideHeroIcon()
 CS.Loading.IsCity = true
 
--- City layout: the scene's tile markers ("CityTiles", 40 x 40 in row order) become the manager's
--- tiles; then the building sizes (main id, tile width, height, all built) and the buildings
--- (dbID, asset id, 1-based tile x, y, state, flag) as the server sends them.
+-- City layout: the city's tile markers (the CityRelated prefab "CityTiles", 40 x 40 in row
+-- order) become the manager's tiles; then the building sizes (main id, tile width, height, all
+-- built) and the buildings (dbID, asset id, 1-based tile x, y, state, flag) as the server sends
+-- them.
 local M = CS.CityBuildingMgr.getInstance()
-local tiles = CS.UnityEngine.GameObject.Find("CityTiles")
+local tiles = CS.UnityEngine.Object.Instantiate(CS.TerrainManager.getInstance():GetCityRelatedPrefabByName("CityTiles"))
 M.m_allTileParent = tiles
 M.m_allTile:Clear()
 for i = 0, tiles.transform.childCount - 1 do

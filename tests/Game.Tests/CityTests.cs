@@ -266,11 +266,12 @@ namespace Game.Tests
             });
         }
 
-        // The city from Lua: the scene's tile markers become the manager's tiles, then the
-        // building sizes and the buildings (dbID, asset id, 1-based tile x/y, state, flag).
+        // The city from Lua: the city's tile markers (a CityRelated prefab) become the manager's
+        // tiles, then the building sizes and the buildings (dbID, asset id, 1-based tile x/y,
+        // state, flag).
         const string k_cityLayout = @"
             local M = CS.CityBuildingMgr.getInstance()
-            local tiles = CS.UnityEngine.GameObject.Find('CityTiles')
+            local tiles = CS.UnityEngine.Object.Instantiate(CS.TerrainManager.getInstance():GetCityRelatedPrefabByName('CityTiles'))
             M.m_allTileParent = tiles
             M.m_allTile:Clear()
             for i = 0, tiles.transform.childCount - 1 do M.m_allTile:Add(tiles.transform:GetChild(i).gameObject) end
