@@ -67,7 +67,6 @@ namespace Game.Tests
         static void MakeIslandMark()
         {
             string dir = Path.Combine(MapEditorTests.s_assets, "BundleRes", "WorldMap", "WorldMapIslandMarks");
-            Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "Mark_001_001.prefab"), "");
             PrefabContents.Register("Mark_001_001", root =>
             {
@@ -142,6 +141,30 @@ namespace Game.Tests
             CLayer layer = map.layers.Values.Single();
             layer.CreateTile(13, 11, (int)PhysicsFlags.Earth);
             layer.CreateTile(14, 12, 3 << 10);
+
+            // Tower 30 of level 2 at tile (22, 20), its mark 002 with three battle slots two units
+            // off it; a ring area of level 3 around tile (20, 20).
+            string marks = Path.Combine(MapEditorTests.s_assets, "BundleRes", "WorldMap", "WorldMapTowerMarks");
+            File.WriteAllText(Path.Combine(marks, "Mark_tower_001_002.prefab"), "");
+            PrefabContents.Register("Mark_tower_001_002", root =>
+            {
+                TowerMarker marker = root.AddComponent<TowerMarker>();
+                marker.slots = new[] { new Vector3(2, 0, 0), new Vector3(0, 0, 2), new Vector3(-2, 0, 0) }.Select(v =>
+                {
+                    Transform slot = PrefabContents.AddChild(root, "slot").transform;
+                    slot.localPosition = v;
+                    return slot;
+                }).ToList();
+                marker.towerAtt = marker.slots.Select(t => new TowerAtt()).ToList();
+            });
+            TowerMarkMgr.Instance.Init();
+            CSerialize tower = ObjectManager.Instance.CreateObjectFromTemplate(null, "Tower", new Vector3(-1, 0, -1)).GetComponent<TemplateObject>().info;
+            tower.allNumberfields["ID"].values[0] = 30;
+            tower.allNumberfields["level"].values[0] = 2;
+            tower.allNumberfields["TowerMark"].values[0] = "002";
+            CSerialize ring = ObjectManager.Instance.CreateObjectFromTemplate(null, "AnnulusArea", Vector3.zero).GetComponent<TemplateObject>().info;
+            ring.allNumberfields["level"].values[0] = 3;
+
             IslandPathMgr paths = NewIslandPathMgr();
             UnityEngine.Random.InitState(1);
             paths.RandomPairIslandPort();
@@ -161,9 +184,15 @@ namespace Game.Tests
             Assert.Equal("1\t4\t140012\t3\t", rows("area_tiles.csv")[1]);
             // The two ports' path in hundredths: (3, 0) to (-1, 4).
             Assert.Equal("4\t1\t2\t300,0,-100,400,\t", rows("npcAIPath.csv")[1]);
-            // Island 001's footprint from its collision file, and one placement per island.
+            // Tower 30 at (22, 20), its battle points at (20, 18), (20, 22), (24, 22); the ring.
+            Assert.Equal("30\t4\t220020\t200018\t200022\t240022\t2\t1\t0\t0\t", rows("sTowerPos.csv")[1]);
+            Assert.Equal("1\t1\t3\t20\t20\t4\t4\t8\t8\t", rows("map_area.csv")[1]);
+            // The footprints from the prefabs' collision files (island 001, tower_001, the battle
+            // point), one placement per island, tower and battle slot.
             Assert.Equal("1\tIsland\t{0, 10001, }\t", rows("collisionCon.csv")[1]);
-            Assert.Equal(4, rows("collisionPos.csv").Length);
+            Assert.Equal("3\tBattlePoint\t{0, }\t", rows("collisionCon.csv")[3]);
+            Assert.Equal("3\t4\t2\t220020\t", rows("collisionPos.csv")[3]);
+            Assert.Equal(8, rows("collisionPos.csv").Length);
         }
 
         [Fact]
@@ -182,6 +211,30 @@ namespace Game.Tests
             new Data2Csv().Export();
             Assert.False(File.Exists(Path.Combine(dir, "old.csv")));
             Assert.Equal(10, Directory.GetFiles(dir).Length);
+        }
+
+        [Fact]
+        public void PathEditorConnectsTwoPickedIslandsAndDropsThePathsOfThePickedOne()
+        {
+            MakeMapWithIslands("map2", new Vector3(4, 0, 0), new Vector3(0, 0, 4), new Vector3(-4, 0, 0));
+            IslandPathMgr paths = NewIslandPathMgr();
+            GameObject go = new GameObject("PathEditor");
+            go.AddComponent<PathShower>();
+            PathEditor editor = go.AddComponent<PathEditor>();
+            EngineLoop.Run(1);
+
+            editor.SelectedIsland(3);
+            editor.SelectedIsland(1);
+            editor.SelectedIsland(2);
+            // The first pick stays picked: 3 is joined to 1 and to 2, the island of the smaller port
+            // tile first (island 3's port is at tile (25, 25)).
+            Assert.Equal(new[] { 100003L, 200003L }, paths.islandBakePath.Keys.OrderBy(k => k));
+            Assert.Equal(new Vector3(-5, 0, 0), paths.islandBakePath[100003L].path[1]);
+
+            editor.UnselectedIsland();
+            editor.SelectedIsland(2);
+            editor.TryRemoveSelectPath();
+            Assert.Equal(100003L, paths.islandBakePath.Keys.Single());
         }
     }
 }
