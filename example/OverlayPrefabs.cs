@@ -9,9 +9,8 @@ namespace Example
         // The moving NPC ship Lua names in NPCMgr.AddNPC.
         public const string k_npcShip = "NPCShip";
 
-        // The city buildings whose prefabs are given: the headquarters and the cash building.
+        // The headquarters (the other city buildings' prefabs are given in CityPrefabs).
         const int k_headquarters = 1015;
-        static readonly int[] k_buildings = { k_headquarters, 1001 };
 
         public static void Register()
         {
@@ -22,10 +21,7 @@ namespace Example
             PrefabContents.Register("PetHabitat", FillPetHabitat);
             PrefabContents.Register("CityFlag", FillCityFlag);
             PrefabContents.Register("BuildingUnknow", root => FillBuilding(root, "BuildingUnknow"));
-            foreach (int id in k_buildings)
-            {
-                PrefabContents.Register("Building" + id + "_new", root => FillBuilding(root, "Building" + id + "_res"));
-            }
+            PrefabContents.Register("Building" + k_headquarters + "_new", root => FillBuilding(root, "Building" + k_headquarters + "_res"));
         }
 
         /// <summary>
@@ -147,10 +143,9 @@ namespace Example
         /// </summary>
         static void FillBuilding(GameObject root, string resName)
         {
-            GameObject parent = PrefabContents.AddChild(root, "Building");
+            GameObject parent = PrefabContents.AddChild(root, "BuildingParent");
             Art(parent, resName);
             CityTileComponent tile = root.AddComponent<CityTileComponent>();
-            tile.m_buildingParent = parent;
             if (resName == "Building" + k_headquarters + "_res")
             {
                 // The headquarters shows one of its level stages (a UV-animated model each) and has a festival model.
