@@ -24,6 +24,10 @@ namespace Example
             PrefabContents.Register("Building1020_new", FillBuilding);
             PrefabContents.Register("building_am", FillBuildingAnim);
             PrefabContents.Register("CityTiles", FillCityTiles);
+            PrefabContents.Register("PetShowStage", FillPetShowStage);
+            PrefabContents.Register("Pet_High_1000001", FillPetHigh);
+            PrefabContents.Register("PetFood", FillPetFood);
+            PrefabContents.Register("EatApple", FillEatApple);
             PrefabContents.Register("Basetile_S", FillBuildingBase);
             PrefabContents.Register("Basetile_M", FillBuildingBase);
         }
@@ -281,6 +285,96 @@ namespace Example
                 tile.AddComponent<MeshRenderer>().sharedMaterial = states[0];
                 tile.AddComponent<CityTileChangeMat>().m_stateMaterials = states;
             }
+        }
+
+        /// <summary>
+        /// One-second clips by name; the idle ones loop.
+        /// </summary>
+        static Animation Clips(GameObject root, params string[] names)
+        {
+            Animation animation = root.AddComponent<Animation>();
+            foreach (string name in names)
+            {
+                AnimationClip clip = new AnimationClip();
+                clip.name = name;
+                clip.length = 1f;
+                clip.wrapMode = name.EndsWith("idle") ? WrapMode.Loop : WrapMode.Once;
+                animation.AddClip(clip, name);
+            }
+            return animation;
+        }
+
+        /// <summary>
+        /// The pet close-up stage: its camera, the root the pet model goes under, the point food
+        /// is thrown from, the background and the feed effects' canvas.
+        /// </summary>
+        static void FillPetShowStage(GameObject root)
+        {
+            PetShowStage stage = root.AddComponent<PetShowStage>();
+            GameObject cam = Child(root, "PetCamera", new Vector3(0, 0.05f, -0.3f));
+            stage.m_petCamera = cam.AddComponent<Camera>();
+            cam.AddComponent<AudioListener>();
+            stage.m_petRoot = Child(root, "PetRoot", Vector3.zero).transform;
+            stage.m_foodPoint = Child(root, "FoodPoint", new Vector3(0, 0.02f, -0.2f)).transform;
+            stage.m_bg = Art(root, "bg", new Vector3(0, 0, 0.1f));
+            stage.m_canvas = Child(root, "Canvas", Vector3.zero);
+            stage.m_feedExcellentEFX = Child(stage.m_canvas, "FeedExcellent", Vector3.zero);
+            stage.m_feedExcellentEFX.SetActive(false);
+            stage.m_feedLevelUpEFX = Child(stage.m_canvas, "FeedLevelUp", Vector3.zero);
+            stage.m_feedLevelUpEFX.SetActive(false);
+        }
+
+        static readonly string[] k_petHighAnims = { "hello", "idle", "touch", "hungry", "hungry_idle", "eat_start", "eat_idle", "eat_end", "idle_eat_start", "idle_eat_idle", "idle_eat_end", "birth" };
+
+        /// <summary>
+        /// A pet's close-up model: its clips (state name = clip name), the hand the eaten apple
+        /// sits in and the points thrown food flies to (sitting up, or lying hungry).
+        /// </summary>
+        static void FillPetHigh(GameObject root)
+        {
+            Art(root, "fbx", Vector3.zero);
+            PetHighBase pet = root.AddComponent<PetHighBase>();
+            pet.m_eatHand = Child(root, "hand", new Vector3(0.01f, 0.03f, -0.01f)).transform;
+            pet.m_throwPoint = Child(root, "throw", new Vector3(0, 0.04f, -0.02f)).transform;
+            pet.m_throwPointHungry = Child(root, "throw_hungry", new Vector3(0, 0.01f, -0.03f)).transform;
+            pet.clipNames = k_petHighAnims;
+            pet.animsName = k_petHighAnims;
+            pet.allParticles = new Transform[0];
+            pet.allEatApple = new GameObject[3];
+            Clips(root, k_petHighAnims);
+            GameObject voice = Child(root, "sound", Vector3.zero);
+            PetSound sound = voice.AddComponent<PetSound>();
+            sound.SFXSounds = new AudioSource[] { voice.AddComponent<AudioSource>() };
+            sound.VOSounds = new AudioSource[] { voice.AddComponent<AudioSource>() };
+            pet.petSound = sound;
+        }
+
+        /// <summary>
+        /// A thrown apple (pooled): green for a friend's feeding, red for the owner's; it flies to
+        /// the pet in timeCount seconds.
+        /// </summary>
+        static void FillPetFood(GameObject root)
+        {
+            PetFood food = root.AddComponent<PetFood>();
+            food.greenApple = Art(root, "green", Vector3.zero);
+            food.redApple = Art(root, "red", Vector3.zero);
+            PetFoodMove move = root.AddComponent<PetFoodMove>();
+            move.m_pf = food;
+            move.timeCount = 0.5f;
+            Clips(root, "3DPetThrowOut");
+        }
+
+        /// <summary>
+        /// The apple being eaten in the pet's hand, both colours hidden until one is chosen.
+        /// </summary>
+        static void FillEatApple(GameObject root)
+        {
+            PetFoodEat eat = root.AddComponent<PetFoodEat>();
+            eat.greenApple = Art(root, "green", Vector3.zero);
+            eat.greenApple.SetActive(false);
+            eat.redApple = Art(root, "red", Vector3.zero);
+            eat.redApple.SetActive(false);
+            Clips(root, "EatApple2");
         }
     }
 }

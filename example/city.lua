@@ -40,3 +40,20 @@ M:CheckCancelHolding()
 CS.MainCameraController.Instance.m_isHoldBuilding = false
 M:CheckHoldBuilding(11 * side, 7 * side, false, true)
 print("building 11 now at tile x " .. M:GetBuildingComponent(11).m_tiles[0].coordX)
+
+-- Pets: two pets in their home, one walks; the pet stage shows a hungry pet and an apple is thrown
+-- to it, which it eats when the apple lands.
+local P = CS.LuaPetUtils.PetUtils
+P.RemoveAllPets()
+P.OnEnterCitySetPetHomePos(1001, 100030, 0, 1)
+P.CreatePet(1000001, 2, 0.03)
+P.CreatePet(1000002, 2, 0.03)
+P.SetPetMoveRandom(1000001, 3)
+P.ShowPetPopMenu(1000002)
+CS.PetManager.getInstance():GetPetViewPos(1000002)
+local S = CS.PetStageShowMgr.getInstance()
+S:ShowPetStage(1000001, CS.InvokeLua.Instance:GetLuaConst("SA_PetState.PET_STATE_OUT"), true)
+S:ThrowOut3DPetFood(1, true)
+for i = 1, 20 do CS.UnityEngine.EngineLoop.Step() end
+local pet = S.m_petStage.m_curPet:GetComponent(typeof(CS.PetHighBase))
+print("pet on the stage eating: " .. tostring(pet.self_animation:IsPlaying("eat_start") or pet.self_animation:IsPlaying("eat_idle")) .. ", still hungry: " .. tostring(pet.m_isHungry))

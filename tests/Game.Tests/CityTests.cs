@@ -339,6 +339,7 @@ namespace Game.Tests
             {
                 Lua(@"
                     local P = CS.LuaPetUtils.PetUtils
+                    P.RemoveAllPets()
                     P.OnEnterCitySetPetHomePos(1001, 100030, 0, 1)
                     P.CreatePet(1000001, 2, 0.03)
                     P.CreatePet(1000002, 2, 0.03)
@@ -364,6 +365,77 @@ namespace Game.Tests
                     CS.PetManager.getInstance():GetPetViewPos(1000002)");
                 Assert.StartsWith("1000002|", LuaGlobal<string>("received.ShowPetPopMenu"));
                 Assert.Contains("\u0001", LuaGlobal<string>("received.SetPetViewPos"));
+            });
+        }
+
+        [Fact]
+        public void HungryPetOnTheStageEatsTheThrownAppleAndIsFed()
+        {
+            WithStartedGame(() =>
+            {
+                Lua(@"
+                    local S = CS.PetStageShowMgr.getInstance()
+                    S:ShowPetStage(1000001, CS.InvokeLua.Instance:GetLuaConst('SA_PetState.PET_STATE_OUT'), true)
+                    S:ThrowOut3DPetFood(1, true)");
+                PetShowStage stage = PetStageShowMgr.getInstance().m_petStage;
+                PetHighBase pet = stage.m_curPet.GetComponent<PetHighBase>();
+                PetFood food = stage.GetComponentInChildren<PetFood>();
+                Assert.True(food.redApple.activeSelf);
+                Assert.False(food.greenApple.activeSelf);
+                Assert.True(pet.self_animation.IsPlaying("hungry"));
+
+                // The apple flies to the hungry pet's mouth; shortly before it lands the pet
+                // starts eating.
+                Vector3 target = pet.m_throwPointHungry.position;
+                float startDistance = (stage.m_foodPoint.position - target).magnitude;
+                Example.Program.RunUntil(() => pet.self_animation.IsPlaying("eat_start"), 30);
+                Assert.True(pet.self_animation.IsPlaying("eat_start"));
+                Assert.InRange((food.transform.position - target).magnitude, 0f, startDistance / 2);
+
+                // On landing the apple goes back to the pool and a red apple is eaten in the hand.
+                Example.Program.RunUntil(() => !food.gameObject.activeSelf, 30);
+                PetFoodEat eaten = pet.m_eatHand.GetComponentInChildren<PetFoodEat>();
+                Assert.True(eaten.redApple.activeSelf);
+                Assert.Same(eaten.gameObject, pet.allEatApple[0]);
+
+                // After two seconds of eating the pet is fed and gets up.
+                Example.Program.RunUntil(() => pet.self_animation.IsPlaying("eat_end"), 90);
+                Assert.True(pet.self_animation.IsPlaying("eat_end"));
+                Assert.False(pet.m_isHungry);
+                Lua("CS.PetStageShowMgr.getInstance():HidePetStage()");
+            });
+        }
+
+        [Fact]
+        public void WalkingPetThatBumpsIntoAnotherIsSentBackWhenLuaAsks()
+        {
+            WithStartedGame(() =>
+            {
+                Lua(@"
+                    local P = CS.LuaPetUtils.PetUtils
+                    P.RemoveAllPets()
+                    P.OnEnterCitySetPetHomePos(1001, 100030, 0, 1)
+                    P.CreatePet(1000001, 2, 0.03)
+                    P.CreatePet(1000002, 2, 0.03)
+                    P.SetPetMoveRandom(1000001, 3)");
+                PetManager pm = PetManager.getInstance();
+                PetBase a = pm.GetPetById(1000001);
+                PetBase b = pm.GetPetById(1000002);
+                Example.Program.RunUntil(() => a.m_petMove.m_isMove, 60);
+                EngineLoop.Step();
+
+                // The other pet steps right in front of the walking one: it collides, keeping
+                // where it stood the frame before.
+                b.transform.position = a.transform.position + a.transform.forward * 0.01f;
+                EngineLoop.Step();
+                Assert.True(a.m_isCollideOther);
+                Vector3 back = a.m_posBeforeCollide;
+                Assert.NotEqual(Vector3.zero, back);
+
+                // Lua's check reports the collision once and puts the pet back there.
+                Assert.True((bool)Lua("return CS.LuaPetUtils.PetUtils.IsPetCollideOther(1000001)")[0]);
+                Assert.Equal(back, a.transform.position);
+                Assert.False((bool)Lua("return CS.LuaPetUtils.PetUtils.IsPetCollideOther(1000001)")[0]);
             });
         }
 
