@@ -30,6 +30,7 @@ namespace Example
             PrefabContents.Register("EatApple", FillEatApple);
             PrefabContents.Register("Basetile_S", FillBuildingBase);
             PrefabContents.Register("Basetile_M", FillBuildingBase);
+            PrefabContents.Register("Basetile_L", FillBuildingBase);
         }
 
         static GameObject Child(GameObject parent, string name, Vector3 localPos)

@@ -103,6 +103,8 @@ namespace Example
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>();
             camera.AddComponent<MainCameraController>();
+            // The cloud layer's camera follows the main one (the map's entry switches it on).
+            camera.AddComponent<CameraCloud>();
 
             GameObject loader = new GameObject("BundleLoader");
             loader.AddComponent<BundleLoaderComponent>();

@@ -317,5 +317,97 @@ namespace Game.Tests
                 }
             });
         }
+        // The player's own city (player 1001 of main.lua's login answer) from Lua, at its cell
+        // (10, 30); Lua's shipyard manager hears that the city is (re)set.
+        const string k_homeCity = @"
+            CS.Loading.IsMap = true
+            CS.Loading.IsLoading = false
+            CS.WorldMapMgr.getInstance().hasEnterGame = true
+            CS.WorldMapMgr.getInstance().utilsMyCity = nil
+            ShipyardMgrNew = { OnCityReSet = function(self) cityReset = true end }
+            function LuaGetMarchMainShipPrefabName(id, isMonster, isDefend, isMaxStar, isSpec) return 'MarchMainShip_1' end
+            local SEP2 = '\2'
+            local pos = 100030
+            local tile = CS.WorldMapConfig.PosToViewTile(pos)
+            local M = CS.CityBuildingMgr.getInstance()
+            local tiles = CS.UnityEngine.Object.Instantiate(CS.TerrainManager.getInstance():GetCityRelatedPrefabByName('CityTiles'))
+            M.m_allTileParent = tiles
+            M.m_allTile:Clear()
+            for i = 0, tiles.transform.childCount - 1 do M.m_allTile:Add(tiles.transform:GetChild(i).gameObject) end
+            M:InitBuildingInfo(table.concat({ 1015, 5, 5, 1 }, '\1'), false)
+            M:OnBuildingChanged(table.concat({ 1, 1015005, 18, 18, 0, 0 }, '\1'))
+            CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(pos), true)
+            CS.UnityEngine.EngineLoop.Step()
+            local U = CS.LuaWorldMapUtils.WorldMapUtils
+            U.ParseCityPointInfo(CS.LuaWorldMapUtils.PointCity('City', tile, pos, 1001, 'Captain', 0, '', '', CS.InvokeLua.Instance:GetLuaConst('SA_WorldPointOwner.Mine'), 0,
+                1001, 0, 5, 0, '{}', 1, 0, 0, table.concat({ tile, pos, 1001, 1015, 10, 10 }, SEP2), '1', 0, 0, 5, 0, 0, 0, 0, 1, '', '', 0,
+                CS.MainShipEquData(0, 0, 0, 0), false, 0, 0, -1, 0, {}), 'UpdateOceanPoint')
+            U.UpdateOceanPointsEnd(tile)";
+
+        [Fact]
+        public void HomeCityFormationTakesInTheShipsLuaSendsAndTheShipyardLaunchesNewOnes()
+        {
+            InStartedGame(k_homeCity, () =>
+            {
+                try
+                {
+                    Example.MiniMapPrefabs.BuildMapSettings();
+                    Example.Program.RunUntil(() => WorldMapMgr.getInstance().utilsMyCity != null, 5);
+                    Assert.True(swf2D.xLuaEnv.Global.Get<bool>("cityReset"));
+
+                    // The send-troop screen opens: a flagship on the first mount, and 400
+                    // destroyers fly into their formation.
+                    swf2D.xLuaEnv.DoString(@"
+                        troop = CS.WorldMapMgr.getInstance().utilsMyCity.citySendTroop
+                        troop:SetParentActive(true)
+                        troop:SetMainShipByPos(0, 1001, CS.MainShipEquData(0, 0, 0, 0))
+                        troop:AddGroupSoldier(4002001, 400, 0)", "chapters", null);
+                    SendTroopControl troop = WorldMapMgr.getInstance().utilsMyCity.citySendTroop;
+                    Assert.Equal(1001, troop.MainShipPos[0].GetComponent<SendMainShip>().assestID);
+                    Assert.Equal("MarchMainShip_1", troop.MainShipPos[0].transform.GetChild(1).name);
+                    Assert.False(troop.LightAddObjs[0].activeSelf);
+                    SendTroopGroup destroyers = troop.GetMatrixTroop()[1];
+                    Assert.Equal(0, destroyers.m_logicCount);
+                    Assert.True(Example.Program.RunUntil(() => LuaGlobal("received.OnPrepareInSendTroop") != null, 60));
+                    Assert.Equal("4002001\u0001400", LuaGlobal("received.OnPrepareInSendTroop"));
+                    Assert.Equal(400, destroyers.m_logicCount);
+                    Assert.Equal(2, destroyers.m_showCount);
+
+                    // The shipyard's gunboat matrix holds 400 (two boats shown, the root of the
+                    // hundreds); five new ones are launched: each sails from the yard to the
+                    // matrix and Lua hears of it; at 405 the matrix shows three boats.
+                    swf2D.xLuaEnv.DoString(@"
+                        yard = CS.WorldMapMgr.getInstance().utilsMyCity.cityShipyard
+                        yard.gameObject:SetActive(true)
+                        yard:ResetMatrix()
+                        yard:SetMatrix(4003001, 400)
+                        yard:SetMatrixDisplay()", "chapters", null);
+                    ShipyardControl yard = WorldMapMgr.getInstance().utilsMyCity.cityShipyard;
+                    ShipGroupZoom standing = yard.matrixTroop[2].GetComponentInChildren<ShipGroupZoom>();
+                    Assert.Equal(2, standing.m_shipNum);
+                    swf2D.xLuaEnv.DoString("yard:SoldierProduced(4003001, 5)", "chapters", null);
+                    Assert.Equal(5, yard.soldierRoot.GetComponentsInChildren<ShipyardGroup>().Length);
+                    Assert.True(Example.Program.RunUntil(() => yard.matrixTroop[2].m_logicCount == 405, 900));
+                    Assert.Equal("4003001\u00011", LuaGlobal("received.CS_OnShipyardSoldierPrepair"));
+                    Assert.Empty(yard.soldierRoot.GetComponentsInChildren<ShipyardGroup>());
+                    Assert.Equal(3, standing.m_shipNum);
+
+                    // The screen closes: the flagship goes back to its pool and the light shows again.
+                    swf2D.xLuaEnv.DoString("troop:EndSendTroop()", "chapters", null);
+                    Assert.Equal(0, troop.MainShipPos[0].GetComponent<SendMainShip>().assestID);
+                    Assert.False(troop.transform.parent.gameObject.activeSelf);
+                }
+                finally
+                {
+                    Loading.IsMap = false;
+                    WorldMapMgr.getInstance().hasEnterGame = false;
+                    // The home city's building grid stays with the program: the next test starts
+                    // with a fresh one.
+                    typeof(CityBuildingMgr).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                    CityTileConfig.TileStartX = 0;
+                    CityTileConfig.TileStartY = 0;
+                }
+            });
+        }
     }
 }
