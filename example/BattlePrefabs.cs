@@ -14,7 +14,7 @@ namespace Example
 
         public static void Register()
         {
-            PrefabContents.Register("AllianceBoss", FillAllianceBossPoint);
+            PrefabContents.Register("AllianceBoss", FillAllianceBossPoint<FVMapBattleField>);
             PrefabContents.Register("Base_FVPosition_Map", FillBasePosition);
             PrefabContents.Register("Base_FVPosition_Chapter", FillBasePosition);
             PrefabContents.Register("BattlePoint", FillBattlePoint);
@@ -40,6 +40,7 @@ namespace Example
             PrefabContents.Register("MapBattleMeastureSkill", FillMeastureSkill);
             PrefabContents.Register("MapBattleMiss", FillMeastureSkill);
             PrefabContents.Register("MapBattleRepairing", FillMeastureSkill);
+            FleetPrefabs.Register();
         }
 
         static GameObject Child(GameObject parent, string name, Vector3 localPos)
@@ -66,15 +67,16 @@ namespace Example
         }
 
         /// <summary>
-        /// The alliance boss point: its battle field sits on the "Base" child, as the map's battle
-        /// points carry it; defenders' ships are shown at this kind of point.
+        /// An alliance boss point: what stages its battle (the battle field, or the older creator)
+        /// sits on the "Base" child, as the map's battle points carry it; defenders' ships are
+        /// shown at this kind of point.
         /// </summary>
-        static void FillAllianceBossPoint(GameObject root)
+        internal static void FillAllianceBossPoint<T>(GameObject root) where T : Component
         {
             root.AddComponent<AllianceBossPoint>();
             GameObject baseObj = Child(root, "Base", Vector3.zero);
             baseObj.AddComponent<Base>();
-            baseObj.AddComponent<FVMapBattleField>();
+            baseObj.AddComponent<T>();
         }
 
         // The point's layout: six slots around the point (the fifth is the main-ship centre).

@@ -2550,6 +2550,41 @@ public class BattleObjCreatorMap : MonoBehaviour
     //创建指示信息
     public void GetBattlePosInfo()
     {
+        // The layout prefab follows the point type, as FVBattleField picks it; the layout is
+        // placed on the point, its slots are read, turned for the battle's direction and then
+        // moved to the point's world position.
+        m_prefabName = "Base_Position_New";
+        Transform parentTran = transform.parent;
+        if (parentTran.GetComponent<NPCPoint>() != null)
+        {
+            m_prefabName = "Base_Position_NPC_New";
+        }
+        else if ((parentTran.GetComponent<MonsterPoint>() != null || parentTran.GetComponent<AllianceEliteBossPoint>() != null) && !parentTran.name.Contains("EmptyCity"))
+        {
+            m_prefabName = "Base_Position_Monster_New";
+        }
+        else if (parentTran.GetComponent<ForDemoFakeBTower>() != null)
+        {
+            m_prefabName = TutorialMgr.getInstance().IsTutorialOffLine() ? "Base_Position_BTowerTutorial_New" : "Base_Position_BTower_New";
+        }
+        else if (parentTran.GetComponent<ForDemoFakeResources>() != null)
+        {
+            m_prefabName = "Base_Position_Res_New";
+        }
+        else if (parentTran.GetComponent<AllianceBossBattlePoint>() != null)
+        {
+            m_prefabName = "Base_Position_AllianceBossBattle_New";
+        }
+        BattlePostion = PoolManager.Spawn(m_prefabName, false);
+        BattlePostion.transform.position = parentTran.position;
+        BattlePostion.transform.rotation = parentTran.rotation;
+        BattlePostion.transform.parent = parentTran;
+        SetBattlePosInfo();
+        if (m_isNeedSetDir)
+        {
+            SetBattlePosDir();
+        }
+        SetBattlePosInfoWithTransform();
     }
 
     /// <summary>

@@ -380,5 +380,38 @@ namespace Game.Tests
                 Assert.Empty(field.AttackTroopList);
             });
         }
+
+        [Fact]
+        public void OlderBattleFleetsSailInTurningAndFightToTheEnd()
+        {
+            InStartedGame("fleetbattle.lua", () =>
+            {
+                XLua.LuaTable fleet = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("fleet");
+
+                // The creator made nine boats for the raiding fleet, each with its own shooter,
+                // mover and facing picker.
+                Assert.Equal(9, fleet.Get<int>("armed"));
+
+                // The raider turned toward its slot (the sheet for its new facing), sailed there
+                // and turned back to face the point.
+                System.Collections.Generic.List<string> facings = fleet.Get<System.Collections.Generic.List<string>>("facings");
+                Assert.Equal(new[] { "gunboat_dir6", "gunboat_dir7", "gunboat_dir6" }, facings);
+                Assert.InRange(fleet.Get<int>("sailFrames"), 30, 600);
+
+                // The defenders' HP eased to nothing: their boats went down over the next seconds,
+                // while the raiders kept 7 of 9 at 700 of 1000 HP.
+                System.Collections.Generic.List<int> left = fleet.Get<System.Collections.Generic.List<int>>("shipsLeft");
+                Assert.Contains(left, n => n > 0 && n < 9);
+                Assert.Equal(left.OrderByDescending(n => n), left);
+                Assert.Equal(0, left[left.Count - 1]);
+                Assert.Equal(7, fleet.Get<int>("raidersLeft"));
+
+                // The point's battle ended: the creator let go of its layout and fleets.
+                BattleObjCreatorMap creator = fleet.Get<BattleObjCreatorMap>("creator");
+                Assert.True(creator.BattlePostion == null);
+                Assert.Empty(creator.AttackList);
+                Assert.Empty(creator.DefendList);
+            });
+        }
     }
 }
