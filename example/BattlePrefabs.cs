@@ -27,6 +27,10 @@ namespace Example
             {
                 PrefabContents.Register("FV_gunboatT" + tier, root => FillShip(root, UVAnimBoatType.gunboat));
             }
+            PrefabContents.Register("FVMotherShip_1", FillMainShip);
+            PrefabContents.Register("MSLaser", FillLaser);
+            PrefabContents.Register("laser_effect_01hit01", FillParticle);
+            PrefabContents.Register("MapUIShipSkillActive", FillSkillBanner);
             PrefabContents.Register("FVShell", FillShell);
             PrefabContents.Register("FVShellMuzzle", FillParticle);
             PrefabContents.Register("FVShellHit", FillParticle);
@@ -178,6 +182,87 @@ namespace Example
             handle.m_shoot = shoot;
             handle.m_aiming = root.AddComponent<FVAimComponent>();
             root.AddComponent<FVMoveComponent>();
+        }
+
+        /// <summary>
+        /// A main ship (msID 1): its handle, a laser battery firing two beams a round from its two
+        /// guns, a laser skill from its bow, its HP, bobbing hull, mover, LOD and the mount for its
+        /// equipment.
+        /// </summary>
+        static void FillMainShip(GameObject root)
+        {
+            FVMotherShipHandle handle = root.AddComponent<FVMotherShipHandle>();
+            handle.m_pool = root.AddComponent<PoolObject>();
+            handle.cacheTrans = root.transform;
+            handle.m_deadParticle = Prefab("FVShipDead");
+            handle.showBuffs = new GameObject[32];
+            handle.curBuffs = new int[32];
+            GameObject hull = Art(root, "Hull", new Vector3(0, 0.05f, 0));
+            Transform[] guns =
+            {
+                Child(root, "Gun1", new Vector3(-0.1f, 0.1f, 0.2f)).transform,
+                Child(root, "Gun2", new Vector3(0.1f, 0.1f, 0.2f)).transform,
+            };
+            FVMSShootNormalLaser shoot = root.AddComponent<FVMSShootNormalLaser>();
+            shoot.m_handle = handle;
+            shoot.m_shootPoint = guns;
+            shoot.m_shootParticlePrefab = Prefab("FVShellMuzzle");
+            shoot.m_shootObjName = "MSLaser";
+            shoot.m_interval = 0.3f;
+            shoot.m_delayShoot = 0.1f;
+            shoot.m_attackTimes = 2;
+            handle.m_shoot = shoot;
+            FVMSSkillNormalLaser skill = root.AddComponent<FVMSSkillNormalLaser>();
+            skill.m_handle = handle;
+            skill.m_shootPoint = new Transform[] { Child(root, "Bow", new Vector3(0, 0.1f, 0.3f)).transform };
+            skill.m_shootParticlePrefab = shoot.m_shootParticlePrefab;
+            skill.m_shootObjName = "MSLaser";
+            skill.m_interval = 0.3f;
+            skill.m_delayShoot = 0.1f;
+            skill.m_attackTimes = 1;
+            handle.m_skill = skill;
+            handle.m_combat = root.AddComponent<FVMotherShipCombatComponent>();
+            handle.m_combat.m_handle = handle;
+            // The hull bobs on a 2 s cycle over its shadow.
+            handle.m_idle = root.AddComponent<FVMotherShipIdle>();
+            handle.m_idle.m_handle = handle;
+            handle.m_idle.m_boatQuad = hull.transform;
+            handle.m_idle.m_shadow = Child(root, "Shadow", Vector3.zero).transform;
+            handle.m_idle.m_idleCircle = 2f;
+            handle.m_idle.factor = 0.2f;
+            handle.m_idle.shadowFactor = 0.2f;
+            handle.m_move = root.AddComponent<FVMotherShipMoveComponent>();
+            handle.m_move.m_handle = handle;
+            handle.m_lod = root.AddComponent<LodMotherShip>();
+            handle.m_weapon = Child(root, "Weapons", Vector3.zero).AddComponent<FVMotherShipWeapon>();
+            handle.m_weapon.m_handle = handle;
+            // No equipment fitted: the serialized lists stand empty, as Unity keeps them.
+            handle.m_weapon.m_weapon = new FVMothershipWeaponBase[0];
+            handle.m_weapon.m_curGroupPos = new Vector3[0];
+            handle.m_weapon.m_weaponCurPos = new Vector3[0];
+            handle.m_weapon.m_targetBuffs = new int[0];
+            handle.m_weapon.m_selfBuffs = new int[0];
+        }
+
+        // A beam: it stretches to its target, holds, then fades.
+        static void FillLaser(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            FVMotherShipLaserControl laser = root.AddComponent<FVMotherShipLaserControl>();
+            laser.m_tCount = 0.5f;
+            laser.m_disapT = 0.3f;
+            laser.m_laserExplodeObj = Child(root, "Hit", new Vector3(0, 0, 2));
+        }
+
+        // The banner naming the skill a main ship casts.
+        static void FillSkillBanner(GameObject root)
+        {
+            MapUIShipSkillActive banner = root.AddComponent<MapUIShipSkillActive>();
+            banner.skillInfo = Child(root, "SkillInfo", Vector3.zero);
+            banner.nameText = Child(banner.skillInfo, "Name", Vector3.zero).transform;
+            banner.nameText.gameObject.AddComponent<Text>();
+            banner.skillIcon = Child(banner.skillInfo, "Icon", Vector3.zero).AddComponent<Image>();
+            banner.iconBg = Child(banner.skillInfo, "IconBg", Vector3.zero).AddComponent<Image>();
         }
 
         static void FillShell(GameObject root)

@@ -1,13 +1,17 @@
 -- The map battle's job, run by the example after the start: an alliance boss point stands on the
--- map with a battle going on; one round lays out an attacking gunboat group and the point's
--- defending gunboats, each side aiming at the other, and the next round brings both sides' HP down.
--- The ships sail in, fire their shells and the HP eases down while the example runs on.
+-- map with a battle going on; one round lays out an attacking gunboat group with its main ship and
+-- the point's defending gunboats, each side aiming at the other, and the next round brings both
+-- sides' HP down while the main ship casts its laser skill and aims its equipment. The ships sail
+-- in, fire their shells and beams and the HP eases down while the example runs on.
 local W = CS.LuaWorldMapUtils.WorldMapUtils
 local B = CS.LuaBattleDispatcherUtils.BattleDispatcherUtils
 local D = CS.LuaBattleDispatcherUtils
 local data = require "battledata"
 
-battle = { id = 7, tile = 10001, pos = 150025, attacker = 101, owner = 3 }
+battle = { id = 7, tile = 10001, pos = 150025, attacker = 101, owner = 3, ms = 1, skill = 1000200 }
+
+function LuaGetMainShipPrefabName(msID, isMonster, isDefend, isMaxStar) return "FVMotherShip_" .. msID end
+function LuaGetSkillNameBySkillID(skillID) return "Laser Barrage" end
 
 CS.Loading.IsMap = true
 CS.Loading.IsLoading = false
@@ -17,10 +21,18 @@ function BattleRound(atkHp, defHp, isStart)
     B.StartRefreshMapBattle(battle.id)
     B.SetMapBattleBoatsRefresh(data.gunboats(battle.attacker, atkHp, true, isStart, "Raider", 130025, battle.owner, true), battle.id)
     B.SetMapBattleBoatsRefresh(data.gunboats(0, defHp, false, isStart, "Kraken", 130025, battle.owner, false), battle.id)
-    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, true, battle.attacker, 1000, atkHp))
+    B.SetMapBattleMainShipRefresh(data.mainShip(battle.attacker, battle.ms, atkHp, isStart, "Raider", 130025, battle.owner), battle.id)
+    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, true, battle.attacker, 2000, 2 * atkHp))
     B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, false, 0, 1000, defHp))
     B.SetMapBattleAttackData(data.target(battle.attacker, true, battle.id, 0))
     B.SetMapBattleAttackData(data.target(0, false, battle.id, battle.attacker))
+    B.SetMapBattleAttackData(data.target(battle.attacker, true, battle.id, 0, battle.ms, 120))
+    if not isStart then
+        B.SetMapBattleSkillData(D.LuaMapSkillData(battle.attacker, battle.skill, true, battle.id, 4, battle.ms,
+            { 0 }, { 2 }, { 0 }, { 150 }, 0))
+        B.SetMapBattleWeaponData(D.LuaMapWeaponData(battle.attacker, battle.id, true, false, battle.ms,
+            { 0 }, { 2 }, { 0 }, { 80 }, data.zeros(8), data.zeros(8)))
+    end
     B.EndRefreshMapBattle(battle.id)
     print(string.format("battle %d round: attacker %d hp, defender %d hp", battle.id, atkHp, defHp))
 end

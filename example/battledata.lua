@@ -16,9 +16,17 @@ function M.gunboats(troopID, hp, isAttacker, isStart, name, srcPos, owner, sailI
         M.zeros(33), M.zeros(33), name, 0, srcPos, owner, 2, 0, 0, sailIn, false, 0)
 end
 
--- Slot 2 of one side fires at slot 2 of the target troop.
-function M.target(troopID, isAttacker, battleID, targetTroopID)
-    return D.LuaMapTargetData(troopID, isAttacker, battleID, 2, 0, targetTroopID, { 2 }, { 0 }, { 1.0 }, { 0 })
+-- Slot 2 of one side (or the main ship msID, on slot 4) fires at slot 2 of the target troop.
+function M.target(troopID, isAttacker, battleID, targetTroopID, msID, delHp)
+    local selfPos = msID and 4 or 2
+    return D.LuaMapTargetData(troopID, isAttacker, battleID, selfPos, msID or 0, targetTroopID, { 2 }, { 0 }, { 1.0 }, { delHp or 0 })
+end
+
+-- The main ship msID (no equipment fitted) on slot 4 of an attacking troop, out of 1000 HP.
+function M.mainShip(troopID, msID, hp, isStart, name, srcPos, owner)
+    local none = CS.MainShipEquData(0, 0, 0, 0)
+    return D.LuaMainShipDisplayData(troopID, msID, false, 4, hp, 1000, true, false, isStart, M.zeros(33), M.zeros(33),
+        name, 0, srcPos, owner, 0, 0, false, false, 0, none, none)
 end
 
 return M

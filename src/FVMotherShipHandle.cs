@@ -67,6 +67,12 @@ public class FVMotherShipHandle : FVHandleBase {
 
 	public bool m_isNeedHide;
 
+	private void Awake()
+	{
+		m_pool.Spawned += new EventHandler(OnSpawn);
+		m_pool.Despawned += new EventHandler(OnDespawn);
+	}
+
 	public override void OnSpawn (object sender, EventArgs e)
 	{
 

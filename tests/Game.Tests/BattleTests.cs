@@ -113,6 +113,7 @@ namespace Game.Tests
             GameObject ship = new GameObject("MainShip");
             ship.SetActive(false);
             FVMotherShipHandle handle = ship.AddComponent<FVMotherShipHandle>();
+            handle.m_pool = ship.AddComponent<PoolObject>();
             handle.cacheTrans = ship.transform;
             handle.enabled = false;
             GameObject point = new GameObject("shootPoint");
@@ -288,7 +289,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MapBattleRoundFromLuaSailsInFiresShellsAndEasesHpDown()
+        public void MapBattleRoundFromLuaSailsInFiresShellsAndBeamsAndEasesHpDown()
         {
             InStartedGame("battle.lua", () =>
             {
@@ -302,6 +303,14 @@ namespace Game.Tests
                 Assert.Equal(1000, def.m_handle.m_combat.m_hpDisplay);
                 Assert.Contains(atk.GetShipMoveState(), new[] { 2, 3 });
 
+                // The troop's main ship stands on its slot; the second round's skill is announced
+                // over it and its equipment mount holds the weapon target Lua sent.
+                FVMotherShipHandle ship = attacker.GetMSByMSID(1);
+                Assert.Equal("Laser Barrage", ship.skillInfoAnim.nameText.GetComponent<UnityEngine.UI.Text>().text);
+                Assert.True(ship.skillInfoAnim.skillInfo.activeSelf);
+                Assert.Single(ship.m_weapon.m_targets);
+                Assert.Equal(80, ship.m_weapon.m_delHp[0]);
+
                 // Each side's ships aim at the other's group as it stands when the round is read.
                 Vector3 atkAim = atk.m_ships[8].GetComponent<FVShootShells>().m_targetPosition;
                 Vector3 defAim = def.m_ships[8].GetComponent<FVShootShells>().m_targetPosition;
@@ -310,6 +319,8 @@ namespace Game.Tests
 
                 // Each landed shell is kept with where it landed; over 10 s both sides fire.
                 System.Collections.Generic.Dictionary<GameObject, Vector3> landed = new System.Collections.Generic.Dictionary<GameObject, Vector3>();
+                System.Collections.Generic.HashSet<GameObject> beams = new System.Collections.Generic.HashSet<GameObject>();
+                Vector3 defCenter = def.m_centerObj.position;
                 long atkMidway = -1;
                 long defMidway = -1;
                 for (int frame = 1; frame <= 300; frame++)
@@ -322,6 +333,16 @@ namespace Game.Tests
                     }
                     foreach (GameObject shell in PoolManager.GetObjects())
                     {
+                        // A main-ship beam reaches the defenders: their group (the volley) or
+                        // their troop's centre (the area skill).
+                        if (shell != null && shell.name == "MSLaser" && shell.activeSelf && !beams.Contains(shell))
+                        {
+                            beams.Add(shell);
+                            Vector3 reach = shell.transform.position + shell.transform.forward * 2f * shell.transform.localScale.z;
+                            Vector3 toGroup = GameUtils.GetVector3NoHeight(reach - defCenter);
+                            Vector3 toTroop = GameUtils.GetVector3NoHeight(reach - field.DefendTroop.troopCenterPos);
+                            Assert.True(toGroup.magnitude < 0.1f || toTroop.magnitude < 0.1f);
+                        }
                         if (shell != null && shell.name == "FVShell" && shell.activeSelf && shell.GetComponent<FVGunboatShell>().m_isDead && !landed.ContainsKey(shell))
                         {
                             landed[shell] = shell.transform.position;
@@ -336,7 +357,8 @@ namespace Game.Tests
                 Assert.Equal(12, atk.m_countNow);
                 Assert.Equal(400, def.m_handle.m_combat.m_hpDisplay);
                 Assert.Equal(8, def.m_countNow);
-                Assert.Equal(600, attacker.combat.m_hpDisplay);
+                // The troop counts its gunboats and its main ship: 1200 of 2000.
+                Assert.Equal(1200, attacker.combat.m_hpDisplay);
                 Assert.Equal(0.6f, attacker.troopInfoBar.curHpBar.fillAmount, 3);
 
                 // The attackers sailed to their slot; both sides' shells landed where they aimed and
@@ -345,6 +367,7 @@ namespace Game.Tests
                 Assert.Contains(landed.Values, p => GameUtils.GetVector3NoHeight(p - atkAim).magnitude < 0.1f);
                 Assert.Contains(landed.Values, p => GameUtils.GetVector3NoHeight(p - defAim).magnitude < 0.1f);
                 Assert.Contains(landed.Keys, shell => !shell.activeSelf);
+                Assert.True(beams.Count >= 3);
             });
         }
 
