@@ -1,7 +1,8 @@
 // What the minimap part's prefabs and assets carry (the project ships no art): the server-selection map with its
 // camera, its block meshes and each block style's server areas; the ocean minimap's point icons (base, logo, level
 // text), the city's info bar and the gather flag, as the host registers them with the engine stand-in's
-// PrefabContents; an alliance territory's border (its strip mesh, materials and
+// PrefabContents; the area/tower minimap's areas, borders, city and tower icons and the alliance pop on a
+// tower; an alliance territory's border (its strip mesh, materials and
 // line widths). Also the world map scene's parts the minimap reads (SeaMapConfig, the minimap's colour settings).
 using UnityEngine;
 
@@ -29,6 +30,78 @@ namespace Example
             PrefabContents.Register("MapAllianceTerritory", root => FillTerritory<LodMapAllianceTerritory>(root));
             PrefabContents.Register("MiniMapAllianceTerritory", root => FillTerritory<LodMiniMapAllianceTerritory>(root));
             PrefabContents.Register("MiniMapAllianceTerritoryNoBuildDone", root => FillTerritory<LodMiniMapAllianceTerritory>(root));
+            PrefabContents.Register("MiniMapDist", FillArea);
+            PrefabContents.Register("MiniMapArea", FillAreaMesh);
+            PrefabContents.Register("MiniMapArea2", FillBorder);
+            PrefabContents.Register("MiniMapCity", FillMiniMapCity);
+            PrefabContents.Register("MiniMapTower", FillTower);
+            PrefabContents.Register("MiniMapCTowerIcon", FillTower);
+            PrefabContents.Register("MiniMapIconTower", root => FillPointIcon<MiniMapIconTower>(root));
+            PrefabContents.Register("UIMapAllianceInfoPop", FillAllianceInfoPop);
+        }
+
+        /// <summary>
+        /// The world map scene's minimap (NewMiniMapInit's holder): the parents of the islands, the areas and the tower
+        /// icons, the clouds and sea backgrounds, and its UI (camera, layer switcher, arrow canvas).
+        /// </summary>
+        public static GameObject BuildMiniMap()
+        {
+            GameObject holder = new GameObject("MiniMap");
+            holder.SetActive(false);
+            new GameObject("Islands").transform.SetParent(holder.transform, false);
+            new GameObject("Area").transform.SetParent(holder.transform, false);
+            new GameObject("TowerIcons").transform.SetParent(holder.transform, false);
+            Clouds(holder, "MiniMapCloud");
+            Clouds(holder, "MiniMapCameraBg");
+            GameObject bgStage = new GameObject("MiniMapBGStage");
+            bgStage.transform.SetParent(holder.transform, false);
+            MiniMapSeaBG seaBG = bgStage.AddComponent<MiniMapSeaBG>();
+            seaBG.MapBG = SceneQuad(bgStage, "MapBG");
+            seaBG.BGMap = SceneQuad(bgStage, "BGMap");
+            seaBG.BGMap2 = SceneQuad(bgStage, "BGMap2");
+
+            GameObject ui = new GameObject("MiniMapUI");
+            ui.transform.SetParent(holder.transform, false);
+            GameObject cam = new GameObject("MiniMapCamera");
+            cam.transform.SetParent(ui.transform, false);
+            cam.transform.localPosition = new Vector3(0f, 500f, 0f);
+            cam.AddComponent<Camera>().orthographic = true;
+            GameObject gui = new GameObject("MiniMapGUI");
+            gui.transform.SetParent(ui.transform, false);
+            GameObject switcher = new GameObject("Switcher");
+            switcher.transform.SetParent(gui.transform, false);
+            switcher.AddComponent<MiniMapSwitchLayer>().toggles = new UnityEngine.UI.Toggle[0];
+            GameObject arrow = new GameObject("CanvasArrow");
+            arrow.transform.SetParent(gui.transform, false);
+            arrow.AddComponent<RectTransform>();
+            GameObject arrowBase = new GameObject("Base");
+            arrowBase.transform.SetParent(arrow.transform, false);
+            arrowBase.AddComponent<RectTransform>();
+
+            holder.AddComponent<NewMiniMapInit>();
+            holder.SetActive(true);
+            return holder;
+        }
+
+        static MeshRenderer SceneQuad(GameObject parent, string name)
+        {
+            GameObject child = new GameObject(name);
+            child.transform.SetParent(parent.transform, false);
+            child.AddComponent<MeshFilter>().sharedMesh = Quad(name);
+            MeshRenderer r = child.AddComponent<MeshRenderer>();
+            r.sharedMaterial = new Material(Shader.Find("Unlit/Transparent")) { name = name };
+            return r;
+        }
+
+        static void Clouds(GameObject holder, string name)
+        {
+            GameObject clouds = new GameObject(name);
+            clouds.transform.SetParent(holder.transform, false);
+            clouds.transform.localScale = new Vector3(2000f, 1f, 2000f);
+            MiniMapCloud cloud = clouds.AddComponent<MiniMapCloud>();
+            cloud.Cloud = SceneQuad(clouds, "Cloud");
+            cloud.MapBG = SceneQuad(clouds, "MapBG");
+            cloud.ResMap = SceneQuad(clouds, "ResMap");
         }
 
         /// <summary>
@@ -245,6 +318,69 @@ namespace Example
             territory.k_lineUVList = k_territoryLineUVs;
             territory.cornerLength = k_territoryLineWidths.Length;
             root.AddComponent<L>();
+        }
+
+        /// <summary>The alliance emblem of meshes: logo and background quads.</summary>
+        static UnionIcon Emblem(GameObject parent)
+        {
+            GameObject emblem = PrefabContents.AddChild(parent, "emblem");
+            GameObject contain = PrefabContents.AddChild(emblem, "contain");
+            UnionIcon union = emblem.AddComponent<UnionIcon>();
+            union.bg = QuadChild(contain, "bg", "UnionIconBg");
+            union.logo = QuadChild(contain, "logo", "UnionIconLogo");
+            return union;
+        }
+
+        /// <summary>A minimap area: its base with the name and the owner's emblem (the area mesh is added to it).</summary>
+        static void FillArea(GameObject root)
+        {
+            GameObject objBase = PrefabContents.AddChild(root, "base");
+            MiniMapDist area = root.AddComponent<MiniMapDist>();
+            area.objBase = objBase;
+            area.gameText = TextChild(objBase, "name").GetComponent<TextMesh>();
+            area.objIcon = Emblem(objBase);
+        }
+
+        static void FillAreaMesh(GameObject root)
+        {
+            root.AddComponent<MeshFilter>();
+            root.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Transparent")) { name = "MiniMapArea" };
+        }
+
+        static void FillBorder(GameObject root)
+        {
+            FillAreaMesh(root);
+            root.AddComponent<MiniMapShareArea>();
+        }
+
+        static void FillMiniMapCity(GameObject root)
+        {
+            MiniMapCity city = root.AddComponent<MiniMapCity>();
+            city.objBase = QuadChild(root, "base", "MiniMapCity");
+        }
+
+        /// <summary>A tower on the minimap: its logo (a cell of the tower sheet), emblem, name and the owner's mark.</summary>
+        static void FillTower(GameObject root)
+        {
+            GameObject objBase = PrefabContents.AddChild(root, "base");
+            MiniMapTowerIcon tower = root.AddComponent<MiniMapTowerIcon>();
+            tower.objBase = objBase;
+            tower.logo = QuadChild(objBase, "logo", "MiniMapTowerSheet");
+            tower.objIcon = Emblem(objBase);
+            tower.txtMesh = TextChild(objBase, "name").GetComponent<TextMesh>();
+            tower.mIcon = QuadChild(objBase, "mIcon", "MiniMapTowerMark");
+            tower.mIconBG = QuadChild(objBase, "mIconBG", "MiniMapTowerMarkBg");
+        }
+
+        /// <summary>The alliance's name and emblem over a tower on the minimap.</summary>
+        static void FillAllianceInfoPop(GameObject root)
+        {
+            UIMapAllianceInfoPop pop = root.AddComponent<UIMapAllianceInfoPop>();
+            pop.m_base = PrefabContents.AddChild(root, "base");
+            pop.m_basePos = PrefabContents.AddChild(pop.m_base, "pos");
+            pop.text = PrefabContents.AddChild(pop.m_basePos, "name").AddComponent<UnityEngine.UI.Text>();
+            pop.unionIconBase = PrefabContents.AddChild(pop.m_basePos, "unionIcon");
+            pop.unionIconBase.AddComponent<UIUnionIcon>();
         }
     }
 }

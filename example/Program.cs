@@ -28,9 +28,12 @@ namespace Example
             }
 
             // The world map scene's ocean follows the camera from here on; its settings (SeaMapConfig, the minimap's
-            // colours) are there for the minimap.
+            // colours) and its area/tower minimap are there for the minimap.
             MiniMapPrefabs.BuildOcean();
             MiniMapPrefabs.BuildMapSettings();
+            MiniMapPrefabs.BuildMiniMap();
+            // The scene's new parts wake and start.
+            EngineLoop.Step();
 
             // After the start, the given Lua file runs as the game's Lua side, in the game's LuaEnv.
             int rc = 0;

@@ -59,6 +59,11 @@ function LuaGetDebugConfig(name)
     return false
 end
 
+-- The player's map is no cross-server alliance war map.
+function LuaCheckIsAllianceCSWarMap()
+    return false
+end
+
 -- The bundles in the package are version 1; the user has agreed and the game has begun.
 CS.BundleManager.Instance:SetBundleVersion(1)
 local bcm = CS.BundleConfigManager.Instance

@@ -1,6 +1,7 @@
 -- The minimap part's jobs from Lua: the server-selection map (blocks, the server-info request, a selection),
 -- the view requests the ocean and the minimap send when the camera moves, and the minimap's answer: the points
--- round the view, whose icons the C# side places; an alliance's territory outline (example/territory.lua).
+-- round the view, whose icons the C# side places; the area/tower minimap (the map's areas, their border and the
+-- towers' icons, example/areaminimap.lua); an alliance's territory outline (example/territory.lua).
 
 function LuaSendServerInfoReq(ids)
     local t = {}
@@ -42,3 +43,11 @@ local T = require "territory"
 CS.BaseMapUtils.SetMapTerritoryDatas({ T.Data(20, 20, 1, 7, "FF0000", true) })
 local territory = CS.ContainerMgr.Instance.Territory[0]:GetComponentInChildren(typeof(CS.MapAllianceTerritory))
 print("territory outline vertices: " .. territory.m_corner:GetComponent(typeof(CS.UnityEngine.MeshFilter)).sharedMesh.vertexCount)
+
+-- The area/tower minimap: the map's areas and their border, the centre tower of area 1 and a tower of area 2.
+require("areaminimap").Show(330033, 70007)
+local towers = CS.NewMiniMapMgr.Instance.m_towersIconParent.transform
+for i = 0, towers.childCount - 1 do
+    local t = towers:GetChild(i)
+    print("minimap " .. t.name .. " at " .. tostring(t.position))
+end

@@ -1034,6 +1034,7 @@ public class BundleManager
         BattleChapterMgr.OnRestart();
         MSChapterMgr.OnRestart();
         AllianceCSWarMgr.OnRestart();
+        NewMiniMapMgr.Instance.OnRestart();
     }
     #endregion
 

@@ -177,6 +177,51 @@ namespace Game.Tests
             });
         }
 
+        [Fact]
+        public void AreaMinimapFromLuaBuildsTheMapsAreasBorderAndTowerIcons()
+        {
+            WithStartedGame(() =>
+            {
+                Example.MiniMapPrefabs.BuildMapSettings();
+                GameObject holder = Example.MiniMapPrefabs.BuildMiniMap();
+                EngineLoop.Step();
+                // NewMiniMapInit has handed the minimap's parts to NewMiniMapMgr.
+                NewMiniMapMgr mgr = NewMiniMapMgr.Instance;
+                Assert.Same(holder, mgr.m_holder);
+                Assert.Same(holder.transform.Find("MiniMapUI/MiniMapCamera").GetComponent<Camera>(), mgr.MiniMapCamera);
+
+                // The map's two areas (west and east of x = 0), the border round them, the centre tower of the west
+                // area (Lua's tower type 4) and a tower of the east one.
+                swf2D.xLuaEnv.DoString("require('areaminimap').Show(330033, 70007)");
+
+                // Each area is its polygon from the map data, coloured for its level's hydra colour.
+                STowerArea areas = TerrainManager.getInstance().sData.mapTowerArea;
+                foreach (int id in new[] { 1, 2 })
+                {
+                    MiniMapDist area = holder.transform.Find("Area/dist" + id).GetComponent<MiniMapDist>();
+                    Mesh mesh = area.objArea.GetComponent<MeshFilter>().sharedMesh;
+                    Assert.Equal(areas.area[id].Length, mesh.vertexCount);
+                    Assert.Equal(areas.pointList[areas.area[id][1]], mesh.vertices[1]);
+                    Assert.Equal(WorldMapMgr.GetHydraBgColor(id == 1 ? 3 : 2) * area.m_areaHilght * 0.1f, mesh.colors[0]);
+                }
+                // The outer border: three rings of the six border points.
+                MiniMapShareArea border = holder.transform.Find("Area/border").GetComponent<MiniMapShareArea>();
+                Assert.Equal(6 * 3, border.GetComponent<MeshFilter>().sharedMesh.vertexCount);
+                // The towers stand at their tiles, shown, with the centre tower's and the normal tower's icon.
+                Transform centre = holder.transform.Find("TowerIcons/Tower4_330033");
+                Transform normal = holder.transform.Find("TowerIcons/Tower1_70007");
+                Assert.True(centre.gameObject.activeSelf && normal.gameObject.activeSelf);
+                Assert.Equal(new Vector3(-13f, 0f, 0f), centre.position);
+                Assert.Equal("MiniMapCenterTowerIcon", TowerMaterial(centre));
+                Assert.Equal("MiniMapTowerIcon", TowerMaterial(normal));
+            });
+        }
+
+        static string TowerMaterial(Transform tower)
+        {
+            return tower.GetComponent<MiniMapTowerIcon>().minimapIcon.logo.GetComponent<Renderer>().sharedMaterial.name;
+        }
+
         static T Icon<T>(MiniMapMgr mgr, string kind, int pos) where T : MiniMapBaseIcon
         {
             GameObject obj = null;
