@@ -333,6 +333,45 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BuildingDroppedOnAnotherIsRefusedAndGoesBackToItsTiles()
+        {
+            WithStartedGame(() =>
+            {
+                Lua(k_cityLayout);
+                CityBuildingMgr mgr = CityBuildingMgr.getInstance();
+                float side = CityTileConfig.CityTileSide;
+                CityTileComponent embassy = mgr.GetBuildingComponent(11);
+                float x = 5.5f * side;
+
+                // Dragged four tiles right it lies over the other building: its tiles show the
+                // conflict.
+                Lua(@"
+                    local M = CS.CityBuildingMgr.getInstance()
+                    M:CheckHoldBuilding(" + x + ", " + x + @")
+                    CS.MainCameraController.Instance.m_isHoldBuilding = true
+                    M:UpdateHold(" + (x + 4 * side) + ", " + x + ")");
+                EngineLoop.Step();
+                Assert.Equal(9.5f * side, embassy.transform.position.x, 4);
+                Assert.False(embassy.m_MovePosLegal);
+                Assert.Equal(CityTileConfig.cityTileStatus.state_conflict, mgr.m_allTile[5 * 40 + 9].GetComponent<CityTileChangeMat>().m_state);
+
+                // Letting go there sends nothing to the server and keeps it held; the next
+                // release puts it back on its own tiles.
+                Lua(@"
+                    CS.CityBuildingMgr.getInstance():CheckCancelHolding()
+                    CS.MainCameraController.Instance.m_isHoldBuilding = false");
+                Assert.Null(LuaGlobal<string>("received.MoveBuilding"));
+                Assert.Same(embassy, mgr.m_buildingHold);
+                Assert.True(embassy.m_needRecover);
+                Lua("CS.CityBuildingMgr.getInstance():CheckCancelHolding()");
+                Assert.Null(mgr.m_buildingHold);
+                Assert.Equal(x, embassy.transform.position.x, 4);
+                Assert.Same(embassy, mgr.GetTileInfoByIndex(4, 4));
+                Assert.False(mgr.m_allTileParent.activeSelf);
+            });
+        }
+
+        [Fact]
         public void PetsAreCreatedInTheirHomeWanderApartAndReportToLua()
         {
             WithStartedGame(() =>
