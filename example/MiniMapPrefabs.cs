@@ -2,7 +2,7 @@
 // camera, its block meshes and each block style's server areas; the ocean minimap's point icons (base, logo, level
 // text), the city's info bar and the gather flag, as the host registers them with the engine stand-in's
 // PrefabContents; the area/tower minimap's areas, borders, city and tower icons and the alliance pop on a
-// tower; an alliance territory's border (its strip mesh, materials and
+// tower; an alliance's map mark (its pop, mask with the light, real-minimap mark); an alliance territory's border (its strip mesh, materials and
 // line widths). Also the world map scene's parts the minimap reads (SeaMapConfig, the minimap's colour settings).
 using UnityEngine;
 
@@ -38,7 +38,14 @@ namespace Example
             PrefabContents.Register("MiniMapCTowerIcon", FillTower);
             PrefabContents.Register("MiniMapIconTower", root => FillPointIcon<MiniMapIconTower>(root));
             PrefabContents.Register("UIMapAllianceInfoPop", FillAllianceInfoPop);
+            PrefabContents.Register("UIMapMark", FillAllyMarkPop);
+            PrefabContents.Register("MapAllyMark", FillAllyMask);
+            PrefabContents.Register(k_allyMaskAttack, FillAllyMaskEffect);
+            PrefabContents.Register("MiniRealMapAllyMark", root => FillPointIcon<MiniRealMapAllyMark>(root));
         }
+
+        // The mask an alliance's attack mark carries (the mask prefab Lua names).
+        public const string k_allyMaskAttack = "MapAllyMaskAttack";
 
         /// <summary>
         /// The world map scene's minimap (NewMiniMapInit's holder): the parents of the islands, the areas and the tower
@@ -381,6 +388,38 @@ namespace Example
             pop.text = PrefabContents.AddChild(pop.m_basePos, "name").AddComponent<UnityEngine.UI.Text>();
             pop.unionIconBase = PrefabContents.AddChild(pop.m_basePos, "unionIcon");
             pop.unionIconBase.AddComponent<UIUnionIcon>();
+        }
+
+        static RectTransform RectChild(GameObject parent, string name)
+        {
+            return PrefabContents.AddChild(parent, name).AddComponent<RectTransform>();
+        }
+
+        /// <summary>An alliance's mark on the map: the pop with its description and the base the mask hangs on.</summary>
+        static void FillAllyMarkPop(GameObject root)
+        {
+            UIMapAllyMarkDescriptionPop pop = root.AddComponent<UIMapAllyMarkDescriptionPop>();
+            pop.popBg = RectChild(root, "bg");
+            pop.TransBtn = RectChild(root, "translate");
+            pop.TextRect = RectChild(root, "text");
+            pop.text = pop.TextRect.gameObject.AddComponent<UnityEngine.UI.Text>();
+            pop.m_base = PrefabContents.AddChild(root, "base");
+            root.AddComponent<LodUIMapAllyMark>();
+        }
+
+        /// <summary>The mark's mask on the map: the base its mask (the kind Lua names) is spawned under.</summary>
+        static void FillAllyMask(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            root.AddComponent<MapAllyMask>().m_base = PrefabContents.AddChild(root, "base");
+            root.AddComponent<LodMapAllyMask>();
+        }
+
+        static void FillAllyMaskEffect(GameObject root)
+        {
+            GameObject light = PrefabContents.AddChild(root, "centerLight");
+            light.transform.localPosition = new Vector3(0f, 25f, 0f);
+            root.AddComponent<MapAllyMaskEffect>().centerLight = light.AddComponent<ParticleSystem>();
         }
     }
 }

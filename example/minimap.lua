@@ -1,7 +1,8 @@
 -- The minimap part's jobs from Lua: the server-selection map (blocks, the server-info request, a selection),
 -- the view requests the ocean and the minimap send when the camera moves, and the minimap's answer: the points
 -- round the view, whose icons the C# side places; the area/tower minimap (the map's areas, their border and the
--- towers' icons, example/areaminimap.lua); an alliance's territory outline (example/territory.lua).
+-- towers' icons, example/areaminimap.lua); an alliance's territory outline (example/territory.lua) and
+-- an alliance's map mark.
 
 function LuaSendServerInfoReq(ids)
     local t = {}
@@ -51,3 +52,8 @@ for i = 0, towers.childCount - 1 do
     local t = towers:GetChild(i)
     print("minimap " .. t.name .. " at " .. tostring(t.position))
 end
+
+-- An alliance's attack mark on tile (18, 22): its pop, its mask on the map and its mark on the real minimap.
+CS.WorldMapMgr.getInstance():UpdateMapMarkUI({ "1", "180022", "MapAllyMaskAttack", "-1", "-1", "0", "Attack here",
+    tostring(SA_FavoritesType.STOW_U_ATTACK) })
+print("ally mark at " .. tostring(CS.UIManager.GetInstance().MapMarksUITrans:get_Item(180022).position))

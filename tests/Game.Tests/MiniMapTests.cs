@@ -222,6 +222,48 @@ namespace Game.Tests
             return tower.GetComponent<MiniMapTowerIcon>().minimapIcon.logo.GetComponent<Renderer>().sharedMaterial.name;
         }
 
+        [Fact]
+        public void AllyMarkFromLuaShowsItsMaskAndMinimapMarkAtTheTileAndGoesWhenHidden()
+        {
+            WithStartedGame(() =>
+            {
+                Example.MiniMapPrefabs.BuildMapSettings();
+                EngineLoop.Step();
+                // Alliance mark "attack" on tile (18, 22), with its description.
+                swf2D.xLuaEnv.DoString(@"
+                    function Mark(visible)
+                        CS.WorldMapMgr.getInstance():UpdateMapMarkUI({ visible, '180022', 'MapAllyMaskAttack', '-1', '-1', '0',
+                            'Attack here', tostring(SA_FavoritesType.STOW_U_ATTACK) })
+                    end
+                    Mark('1')
+                ");
+                Transform ui = UIManager.GetInstance().MapMarksUITrans[180022];
+                Vector2 tile = WorldMapConfig.CoordinateToPos(180022);
+                Vector3 at = new Vector3(tile.x, 0f, tile.y) + new Vector3(0.5f, 0f, -0.5f);
+                Assert.Equal(at, ui.position);
+                UIMapAllyMarkDescriptionPop pop = ui.GetComponent<UIMapAllyMarkDescriptionPop>();
+                Assert.Equal("Attack here", pop.text.text);
+                // The mask stands there with the attack mask under its base; the real minimap's mark is in the
+                // attack colour.
+                GameObject mask = pop.markEffectObj;
+                Assert.Same(Singleton<MiniMapMgr>.Instance.mapAllyMaskParent.transform, mask.transform.parent);
+                Assert.Equal(at, mask.transform.position);
+                Assert.True(mask.GetComponent<MapAllyMask>().m_base.GetComponentInChildren<MapAllyMaskEffect>() != null);
+                MiniRealMapAllyMark real = Singleton<MiniMapMgr>.Instance.realMapAllyMarkParent.GetComponentInChildren<MiniRealMapAllyMark>();
+                Assert.Equal(at, real.transform.position);
+                Assert.Equal(MiniMapMgr.allyMarkColor[InvokeLua.Instance.GetLuaConst("SA_FavoritesType.STOW_U_ATTACK")],
+                    real.logo.GetComponent<MeshFilter>().mesh.colors[0]);
+
+                // Hidden: the pop goes, and the mask and the minimap mark go back to their pools.
+                swf2D.xLuaEnv.DoString("Mark('0')");
+                EngineLoop.Step();
+                Assert.False(UIManager.GetInstance().MapMarksUITrans.ContainsKey(180022));
+                Assert.True(ui == null);
+                Assert.False(mask.activeSelf);
+                Assert.False(real.gameObject.activeSelf);
+            });
+        }
+
         static T Icon<T>(MiniMapMgr mgr, string kind, int pos) where T : MiniMapBaseIcon
         {
             GameObject obj = null;
