@@ -20,6 +20,7 @@ namespace Example
             PrefabContents.Register("NewIsland1P_3", FillIsland);
             PrefabContents.Register("PetHabitat", FillPetHabitat);
             PrefabContents.Register("CityFlag", FillCityFlag);
+            PrefabContents.Register("Basetile_L", FillBuildingBase);
             PrefabContents.Register("BuildingUnknow", root => FillBuilding(root, "BuildingUnknow"));
             PrefabContents.Register("Building" + k_headquarters + "_new", root => FillBuilding(root, "Building" + k_headquarters + "_res"));
         }
@@ -159,6 +160,15 @@ namespace Example
                 }
                 tile.m_buildingRes_SkinNoZoom = Art(parent, "SkinNoZoom");
             }
+        }
+
+        /// <summary>
+        /// The ground plate under a 5 x 5 building (the headquarters).
+        /// </summary>
+        static void FillBuildingBase(GameObject root)
+        {
+            root.AddComponent<MeshFilter>();
+            root.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
         }
 
         // A piece of art: a child with a mesh and its renderer.

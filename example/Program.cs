@@ -103,6 +103,7 @@ namespace Example
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>();
             camera.AddComponent<MainCameraController>();
+            camera.AddComponent<CameraCloud>();
 
             GameObject loader = new GameObject("BundleLoader");
             loader.AddComponent<BundleLoaderComponent>();

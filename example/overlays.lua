@@ -1,7 +1,8 @@
 -- The overlay, moving-NPC and city jobs from Lua: a merchant route round the map's reef (its tile list comes back
 -- through LuaSetMovingTileList), an NPC ship sailing it on server time, the ship's tip reporting its screen
--- position (LuaUpdateTipPosView) each frame as the ship and the camera move, and a rival's city whose buildings
--- are placed from the lists Lua sends (the short one with the point, the full one when the city asks).
+-- position (LuaUpdateTipPosView) each frame as the ship and the camera move, a rival's city whose buildings
+-- are placed from the lists Lua sends (the short one with the point, the full one when the city asks), and the
+-- player's own city, which takes the home city's buildings onto the map.
 
 CS.Loading.IsMap = true
 CS.Loading.IsLoading = false
@@ -84,3 +85,28 @@ print("asked for: " .. string.gsub(received.GetPlayerCityDetail, SEP1, "|"))
 CS.MapDetailMgr.Instance:OnPlayerCityDetail(90001, table.concat({ tile, pos, 90001, 1015, 10, 10, 1001, 20, 10, 1001, 20, 20 }, SEP1))
 frames(1)
 printBuildings("the city at full detail")
+
+-- The player's own city: the home city's buildings (the city's tiles, a cash building and the headquarters) are
+-- taken onto the map around the player's city point at cell (10, 30), laid out as at home.
+ShipyardMgrNew = { OnCityReSet = function(self) print("Lua: the own city was set up again") end }
+local M = CS.CityBuildingMgr.getInstance()
+local cityTiles = CS.UnityEngine.Object.Instantiate(CS.TerrainManager.getInstance():GetCityRelatedPrefabByName('CityTiles'))
+M.m_allTileParent = cityTiles
+M.m_allTile:Clear()
+for i = 0, cityTiles.transform.childCount - 1 do M.m_allTile:Add(cityTiles.transform:GetChild(i).gameObject) end
+M:InitBuildingInfo(table.concat({ 1001, 3, 3, 1, 1015, 5, 5, 1 }, SEP1), true)
+M:InitAllTileMap(CS.UnityEngine.Vector3.zero)
+M:OnBuildingChanged(table.concat({ 11, 1001001, 5, 5, 0, 0, 13, 1015005, 20, 20, 0, 0 }, SEP1))
+local myPos = 100030
+local myTile = CS.WorldMapConfig.PosToViewTile(myPos)
+CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(myPos), true)
+frames(1)
+local mine = CS.InvokeLua.Instance:GetLuaConst('SA_WorldPointOwner.Mine')
+U.ParseCityPointInfo(CS.LuaWorldMapUtils.PointCity('City', myTile, myPos, 1001, 'Captain', 0, '', '', mine, 0,
+    1001, 0, 5, 0, '{}', 1, 0, 0, table.concat({ myTile, myPos, 1001 }, SEP2), '1', 0, 0, 5, 0, 0, 0, 0, 1, '', '', 0,
+    CS.MainShipEquData(0, 0, 0, 0), false, 0, 0, -1, 0, {}), 'UpdateOceanPoint')
+U.UpdateOceanPointsEnd(myTile)
+frames(2)
+city = mgr.utilsMyCity.myCity
+print("own city at " .. vec(city.transform.position) .. ", Lua told: " .. tostring(received.MapCityLoadEnd ~= nil))
+printBuildings("the own city")

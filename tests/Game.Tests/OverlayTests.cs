@@ -192,5 +192,74 @@ namespace Game.Tests
                 Assert.Equal(10 * CityTileConfig.CityTileSide, Vector3.Distance(a, b), 4);
             });
         }
+
+        [Fact]
+        public void OwnCityFromLuaTakesTheHomeCitysBuildingsOntoTheMapAroundIt()
+        {
+            // The home city's grid origin and layout direction are static: they are put back for the tests after.
+            float startX = CityTileConfig.TileStartX, startY = CityTileConfig.TileStartY;
+            int baseDir = CityBuildingMgr.getInstance().m_baseDir;
+            try
+            {
+                OwnCityOnTheMap();
+            }
+            finally
+            {
+                CityTileConfig.TileStartX = startX;
+                CityTileConfig.TileStartY = startY;
+                CityBuildingMgr.getInstance().m_baseDir = baseDir;
+            }
+        }
+
+        static void OwnCityOnTheMap()
+        {
+            InMap(lua =>
+            {
+                // The home city (its tiles, the building sizes, the headquarters and a cash building), then the
+                // player's own city point at the player's cell (10, 30).
+                lua.DoString(@"
+                    ShipyardMgrNew = { OnCityReSet = function(self) cityReset = true end }
+                    local M = CS.CityBuildingMgr.getInstance()
+                    local tiles = CS.UnityEngine.Object.Instantiate(CS.TerrainManager.getInstance():GetCityRelatedPrefabByName('CityTiles'))
+                    M.m_allTileParent = tiles
+                    M.m_allTile:Clear()
+                    for i = 0, tiles.transform.childCount - 1 do M.m_allTile:Add(tiles.transform:GetChild(i).gameObject) end
+                    M:InitBuildingInfo(table.concat({ 1001, 3, 3, 1, 1015, 5, 5, 1 }, '\1'))
+                    M:InitAllTileMap(CS.UnityEngine.Vector3.zero)
+                    M:OnBuildingChanged(table.concat({ 11, 1001001, 5, 5, 0, 0, 13, 1015005, 20, 20, 0, 0 }, '\1'))
+                    local pos = 100030
+                    local tile = CS.WorldMapConfig.PosToViewTile(pos)
+                    CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(pos), true)
+                    CS.UnityEngine.EngineLoop.Step()
+                    local mine = CS.InvokeLua.Instance:GetLuaConst('SA_WorldPointOwner.Mine')
+                    local U = CS.LuaWorldMapUtils.WorldMapUtils
+                    U.ParseCityPointInfo(CS.LuaWorldMapUtils.PointCity('City', tile, pos, 1001, 'Captain', 0, '', '', mine, 0,
+                        1001, 0, 5, 0, '{}', 1, 0, 0, table.concat({ tile, pos, 1001 }, '\2'), '1', 0, 0, 5, 0, 0, 0, 0, 1, '', '', 0,
+                        CS.MainShipEquData(0, 0, 0, 0), false, 0, 0, -1, 0, {}), 'UpdateOceanPoint')
+                    U.UpdateOceanPointsEnd(tile)");
+                CityBuildingMgr home = CityBuildingMgr.getInstance();
+                Transform cash = home.GetBuildingComponent(11).transform, hq = home.GetBuildingComponent(13).transform;
+                float apart = Vector3.Distance(cash.position, hq.position);
+                Frames(2);
+
+                // The buildings now stand in the city's building node, on the 40 x 40 tile grid centred on the city,
+                // laid out as at home (turned to the city's slot direction).
+                GameObject city = WorldMapMgr.getInstance().utilsMyCity.myCity;
+                Transform node = city.transform.Find("CityBuildings");
+                Assert.Same(node, cash.parent);
+                Assert.Same(node, hq.parent);
+                float half = CityTileConfig.CityTileAmountPerRow * CityTileConfig.CityTileSide / 2f;
+                Assert.Equal(city.transform.position.x - half, CityTileConfig.TileStartX, 4);
+                Assert.Equal(city.transform.position.z - half, CityTileConfig.TileStartY, 4);
+                Assert.Equal(apart, Vector3.Distance(cash.position, hq.position), 4);
+                foreach (Transform b in new[] { cash, hq })
+                {
+                    Assert.InRange(b.position.x, city.transform.position.x - half, city.transform.position.x + half);
+                    Assert.InRange(b.position.z, city.transform.position.z - half, city.transform.position.z + half);
+                }
+                Assert.Equal("", lua.DoString("return received.MapCityLoadEnd")[0]);
+                Assert.Equal(true, lua.DoString("return cityReset")[0]);
+            });
+        }
     }
 }
