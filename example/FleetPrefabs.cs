@@ -139,6 +139,7 @@ namespace Example
             };
             shoot.Shootparticleprefab = Resources.Load("FVShellMuzzle") as GameObject;
             root.AddComponent<UVMoveComponent>();
+            SendTroopPrefabs.AddFormationParts(root, sheet, anim);
         }
 
         // The side's flagship: halo and plate anchors; its big ship and escorts are made by Lua's

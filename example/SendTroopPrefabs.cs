@@ -176,21 +176,40 @@ namespace Example
             }
         }
 
-        // A pooled spine boat: its skeleton turning with the boat (8 facing materials, the frame animation),
-        // its mover and its send-troop animation with the ship and wake meshes.
+        // A pooled sprite boat (the tiers the fleet battle does not give): its sheet turning
+        // with the boat (8 facing materials, the frame animation), its mover, and what the
+        // formation and the shipyard play on it.
         static void FillBoat(GameObject root, UVAnimBoatType type)
         {
             root.AddComponent<PoolObject>();
-            GameObject boat = PrefabContents.AddChild(root, "Boat");
-            GameObject ship = PrefabContents.AddChild(boat, "Ship");
-            ship.AddComponent<MeshFilter>();
-            ship.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = root.name + "_0" };
-            GameObject wave = PrefabContents.AddChild(root, "Wave");
-            wave.AddComponent<MeshFilter>();
-            wave.AddComponent<MeshRenderer>();
-            // The spine boat: its skeleton, and one skeleton data per facing and action block.
-            SkeletonAnimation skeleton = ship.AddComponent<SkeletonAnimation>();
-            SkeletonDataControl spine = ship.AddComponent<SkeletonDataControl>();
+            GameObject boat = PrefabContents.AddChild(root, "Model");
+            GameObject sheet = PrefabContents.AddChild(boat, "UV");
+            sheet.AddComponent<MeshFilter>();
+            sheet.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = root.name + "_0" };
+            MapBattleBoatUVAnim uvAnim = sheet.AddComponent<MapBattleBoatUVAnim>();
+            uvAnim.m_boatType = type;
+            P_MapMonsterChangeMat mat = root.AddComponent<P_MapMonsterChangeMat>();
+            mat.p_Obj = sheet;
+            mat.m_Boat = boat;
+            mat.m_anim = uvAnim;
+            mat.m_changeMaterial = new Material[8];
+            for (int i = 0; i < mat.m_changeMaterial.Length; i++)
+            {
+                mat.m_changeMaterial[i] = new Material((Shader)null) { name = root.name + "_" + i };
+            }
+            root.AddComponent<UVMoveComponent>();
+            AddFormationParts(root, sheet, uvAnim);
+        }
+
+        /// <summary>
+        /// What a sprite boat carries for the home city's formation and shipyard: its spine
+        /// animation data (one skeleton data per facing and action block, which the frame
+        /// animation plays by name), and its send-troop animation with the ship and wake meshes.
+        /// </summary>
+        public static void AddFormationParts(GameObject root, GameObject sheet, MapBattleBoatUVAnim uvAnim)
+        {
+            SkeletonAnimation skeleton = sheet.AddComponent<SkeletonAnimation>();
+            SkeletonDataControl spine = sheet.AddComponent<SkeletonDataControl>();
             spine.m_animationControl = skeleton;
             spine.m_anim = new SkeletonDataAsset[UVAnimConfig.SKAnimDataCount * 3];
             for (int i = 0; i < spine.m_anim.Length; i++)
@@ -200,24 +219,12 @@ namespace Example
                 spine.m_anim[i].skeletonJSON = new TextAsset();
             }
             skeleton.skeletonDataAsset = spine.m_anim[0];
-            MapBattleBoatUVAnim uvAnim = ship.AddComponent<MapBattleBoatUVAnim>();
-            uvAnim.m_boatType = type;
-            uvAnim.m_useSpineAnim = true;
             uvAnim.m_spineAnimControl = spine;
-            P_MapMonsterChangeMat mat = root.AddComponent<P_MapMonsterChangeMat>();
-            mat.p_Obj = ship;
-            mat.m_Boat = boat;
-            mat.m_useSpineAnim = true;
-            mat.m_spineAnimControl = spine;
-            mat.m_anim = uvAnim;
-            mat.m_changeMaterial = new Material[8];
-            for (int i = 0; i < mat.m_changeMaterial.Length; i++)
-            {
-                mat.m_changeMaterial[i] = new Material((Shader)null) { name = root.name + "_" + i };
-            }
-            root.AddComponent<UVMoveComponent>();
+            GameObject wave = PrefabContents.AddChild(root, "Wave");
+            wave.AddComponent<MeshFilter>();
+            wave.AddComponent<MeshRenderer>();
             SendTroopAnimation anim = root.AddComponent<SendTroopAnimation>();
-            anim.ship = ship;
+            anim.ship = sheet;
             anim.wave = wave;
         }
 
