@@ -42,6 +42,7 @@ namespace Example
             PrefabContents.Register("MapAllyMark", FillAllyMask);
             PrefabContents.Register(k_allyMaskAttack, FillAllyMaskEffect);
             PrefabContents.Register("MiniRealMapAllyMark", root => FillPointIcon<MiniRealMapAllyMark>(root));
+            PrefabContents.Register("MiniRealMapRect", FillCameraRect);
         }
 
         // The mask an alliance's attack mark carries (the mask prefab Lua names).
@@ -87,6 +88,12 @@ namespace Example
 
             holder.AddComponent<NewMiniMapInit>();
             holder.SetActive(true);
+
+            // The switch between the map and the minimap as the camera zooms.
+            GameObject lod = new GameObject("MiniMapLod");
+            LodMiniMap lodMiniMap = lod.AddComponent<LodMiniMap>();
+            lodMiniMap.colorMap = new Color(0.1f, 0.3f, 0.5f);
+            lodMiniMap.colorMiniMap = new Color(0.05f, 0.15f, 0.3f);
             return holder;
         }
 
@@ -420,6 +427,15 @@ namespace Example
             GameObject light = PrefabContents.AddChild(root, "centerLight");
             light.transform.localPosition = new Vector3(0f, 25f, 0f);
             root.AddComponent<MapAllyMaskEffect>().centerLight = light.AddComponent<ParticleSystem>();
+        }
+
+        /// <summary>The outline of the main camera's view on the real minimap (a rectangle, rebuilt as the camera moves).</summary>
+        static void FillCameraRect(GameObject root)
+        {
+            MiniRealMapRect rect = root.AddComponent<MiniRealMapRect>();
+            rect.m_mesh = root.AddComponent<MeshFilter>();
+            root.AddComponent<MeshRenderer>();
+            rect.m_pointList = new Vector3[] { new Vector3(-1f, 0f, -1f), new Vector3(-1f, 0f, 1f), new Vector3(1f, 0f, 1f), new Vector3(1f, 0f, -1f) };
         }
     }
 }

@@ -34,10 +34,11 @@ local block = map:GetComponentInChildren(typeof(CS.ServerBlock))
 print("block " .. block.blockID .. ", server 17 selected: " .. tostring(block.transform:Find("area_0_3") ~= nil))
 CS.ServerMapBridge.CloseServerMap()
 
--- On the world map (what entering it sets), the minimap asks for its view.
+-- On the world map (what entering it sets), the camera zooms out below the minimap's height: the next frames
+-- switch to the minimap, which asks for its view.
 CS.Loading.IsMap = true
 CS.WorldMapMgr.getInstance().hasEnterGame = true
-CS.CameraUtils.Instance:UpdateMiniMapBuffer(CS.CameraUtils.Instance.CameraCtr)
+CS.CameraUtils.Instance:ZoomToDis(230, nil, 0.5, 0.5, 0)
 
 -- Alliance 7's territory: the 3 x 3 tiles round (20, 20), drawn as one rounded outline.
 local T = require "territory"

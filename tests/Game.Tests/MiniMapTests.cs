@@ -84,13 +84,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MiniMapViewFromLuaPlacesTheIconsOfThePointsLuaGives()
+        public void ZoomingIntoTheMinimapAsksLuaForTheViewAndPlacesTheIconsOfThePointsLuaGives()
         {
             WithStartedGame(() =>
             {
-                // The world map scene's settings, and the minimap's point state as a restart leaves it.
+                // The world map scene's settings and minimap, and the minimap's point state as a restart leaves it.
                 Example.MiniMapPrefabs.BuildMapSettings();
+                Example.MiniMapPrefabs.BuildMiniMap();
                 Singleton<MiniMapMgr>.Instance.InitOnRestart();
+                EngineLoop.Step();
                 WorldMapMgr.getInstance().hasEnterGame = true;
                 swf2D.xLuaEnv.DoString(@"
                     CS.Loading.IsMap = true
@@ -109,9 +111,11 @@ namespace Game.Tests
                         CS.MiniMapUtils.UpdateOceanPointsEnd(tile)
                         view = x * 10000 + y
                     end
-                    CS.CameraUtils.Instance:UpdateMiniMapBuffer(CS.CameraUtils.Instance.CameraCtr)
+                    -- The camera zooms out below the minimap's height.
+                    CS.CameraUtils.Instance:ZoomToDis(230, nil, 0.5, 0.5, 0)
                 ");
                 EngineLoop.Run(5);
+                Assert.Equal(EMenuState.MiniMap, MainCameraController.Instance.curMenuState);
 
                 int view = swf2D.xLuaEnv.Global.Get<int>("view");
                 int x = view / 10000;
@@ -119,6 +123,7 @@ namespace Game.Tests
                 Assert.Equal(3, swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("added").Length);
                 MiniMapMgr mgr = Singleton<MiniMapMgr>.Instance;
                 Assert.Equal(3, mgr.pointsDict.Count);
+                Assert.True(mgr.pointRoot.activeSelf);
 
                 // Each icon is of its point's kind, under its kind's node, at its point's place on the map.
                 MiniMapIconRes res = Icon<MiniMapIconRes>(mgr, "Resource", (x + 2) * 10000 + y);
