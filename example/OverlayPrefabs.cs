@@ -1,5 +1,5 @@
 // What the overlay, moving-NPC and own-city prefabs carry (the project ships no art), as the host registers
-// them with the engine stand-in's PrefabContents, and the world map scene's SeaMapConfig.
+// them with the engine stand-in's PrefabContents.
 using UnityEngine;
 
 namespace Example
@@ -15,6 +15,7 @@ namespace Example
         public static void Register()
         {
             PrefabContents.Register(k_npcShip, FillNPCShip);
+            PrefabContents.Register("UIMap", FillUIMap);
             PrefabContents.Register("City", FillCity);
             PrefabContents.Register("PlayerInfo", FillPlayerInfo);
             PrefabContents.Register("NewIsland1P_3", FillIsland);
@@ -23,6 +24,45 @@ namespace Example
             PrefabContents.Register("Basetile_L", FillBuildingBase);
             PrefabContents.Register("BuildingUnknow", root => FillBuilding(root, "BuildingUnknow"));
             PrefabContents.Register("Building" + k_headquarters + "_new", root => FillBuilding(root, "Building" + k_headquarters + "_res"));
+        }
+
+        /// <summary>
+        /// The floating map UI over a point (SeaMapConfig.uiMap): the pop bubble (mission, emoji and avatar logos),
+        /// the countdown bar (slider, time text, logos and backgrounds) and the land marker.
+        /// </summary>
+        static void FillUIMap(GameObject root)
+        {
+            UIMap ui = root.AddComponent<UIMap>();
+            ui.Pop = PrefabContents.AddChild(root, "Pop");
+            ui.PopAnimation = ui.Pop.AddComponent<Animation>();
+            ui.PopMissionLogo = UIImage(ui.Pop, "MissionLogo");
+            ui.PopBg = UIImage(ui.Pop, "Bg");
+            ui.PopEmojiBoom = UIImage(ui.Pop, "EmojiBoom");
+            ui.PopEmojiLogo = UIImage(ui.Pop, "EmojiLogo");
+            ui.PopAvatarLogo = UIImage(ui.Pop, "AvatarLogo");
+            ui.ProgressBar = PrefabContents.AddChild(root, "ProgressBar");
+            ui.PBSlider = PrefabContents.AddChild(ui.ProgressBar, "Slider").AddComponent<UnityEngine.UI.Slider>();
+            ui.PBText = PrefabContents.AddChild(ui.ProgressBar, "Time").AddComponent<UnityEngine.UI.Text>();
+            ui.PBLogo = UIImage(ui.ProgressBar, "Logo");
+            ui.PBBg = UIImage(ui.ProgressBar, "Bg");
+            ui.BarBg = UIImage(ui.ProgressBar, "BarBg");
+            ui.PBHeroIcon = UIImage(ui.PBBg.gameObject, "TypeHeroLogo");
+            UIImage(ui.PBBg.gameObject, "TypePetLogo");
+            UIImage(ui.PBBg.gameObject, "TypeMainShipLogo");
+            ui.PBTitleIcon = UIImage(ui.ProgressBar, "TitleIcon");
+            ui.PBDebuff = PrefabContents.AddChild(ui.ProgressBar, "Debuff");
+            ui.Pop.AddComponent<CameraFacingBillboard>();
+            ui.ProgressBar.AddComponent<CameraFacingBillboard>();
+            ui.LandPop = PrefabContents.AddChild(root, "LandPop");
+            ui.LandPopBg = UIImage(ui.LandPop, "Bg");
+            ui.LandPopIcon = UIImage(ui.LandPop, "Icon");
+            ui.LandPopNum = PrefabContents.AddChild(ui.LandPop, "Num").AddComponent<UnityEngine.UI.Text>();
+            root.AddComponent<LodUIMap>();
+        }
+
+        static UnityEngine.UI.Image UIImage(GameObject parent, string name)
+        {
+            return PrefabContents.AddChild(parent, name).AddComponent<UnityEngine.UI.Image>();
         }
 
         /// <summary>

@@ -50,6 +50,18 @@ frames(30)
 t = tips[#tips]
 print(string.format("after the camera moved: tip at %.3f, %.3f (%d reports)", t.vx, t.vy, #tips))
 
+-- Ship 8 sails the same route with a 4 s mission countdown: a map bar (UIMap) floats over it (the camera looks at
+-- the route's start again, so the bar is in view).
+CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(100020), true)
+npc:AddNPC(3, 8, 100020, 300020, CS.GameUtils.ServerTimeMSec, "NPCShip", 10000)
+npc:OnWorldNPCTipChanged(3, 8, 1, "ProgressBar", table.concat({ 1, 0, 0 }, "\2"), CS.GameUtils.ServerTimeMSec + 4000)
+frames(60)
+local ship8 = npc:GetNPCObject(3, 8)
+local bar = ship8:GetComponent(typeof(CS.TipPos)).ui_MapUI:GetComponent(typeof(CS.UIMap))
+print("ship 8 at " .. vec(ship8.transform.position) .. ", its bar at " .. vec(bar.transform.position) .. ", " .. bar.PBText.text .. " left")
+frames(90)
+print("after its end the bar shows: " .. tostring(bar.ProgressBar.activeSelf))
+
 -- A rival's city at cell (15, 25): the building sizes (main id, tiles wide, tiles high, built), then the point
 -- with its short building list (the headquarters and a cash building, at map detail).
 local SEP1, SEP2 = "\1", "\2"

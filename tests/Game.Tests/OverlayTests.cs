@@ -138,6 +138,40 @@ namespace Game.Tests
                 Assert.Equal(0.5f, tip.Get<string, float>("vy"), 3);
             });
         }
+        [Fact]
+        public void NpcCountdownTipFloatsAMapBarOverTheSailingShipUntilItsEnd()
+        {
+            InMap(lua =>
+            {
+                // The map scene's settings (SeaMapConfig holds the map UI), then ship 1 on path 13 sailing from now,
+                // with a 4 s mission countdown (type 1) over it.
+                Example.MiniMapPrefabs.BuildMapSettings();
+                lua.DoString(@"
+                    local npc = CS.NPCMgr.getInstance()
+                    local now = CS.GameUtils.ServerTimeMSec
+                    npc:AddNPC(13, 1, 100020, 300020, now, 'NPCShip', 10000)
+                    npc:OnWorldNPCTipChanged(13, 1, 1, 'ProgressBar', table.concat({ 1, 0, 0 }, '\2'), now + 4000)");
+                Frames(2);
+                Transform ship = NPCMgr.getInstance().GetNPCObject(13, 1).transform;
+                TipPos tip = ship.GetComponent<TipPos>();
+                UIMap ui = tip.ui_MapUI.GetComponent<UIMap>();
+                Assert.Same(UIManager.GetInstance().GetCanvasRoot().transform, ui.transform.parent);
+                Assert.True(ui.ProgressBar.activeSelf);
+                Assert.False(ui.Pop.activeSelf);
+                // The bar floats half a unit over the ship (its mesh is at scale 1), and follows it.
+                Near(ship.position + new Vector3(0f, 0.5f, 0f), ui.transform.position);
+                Frames(60);
+                Near(ship.position + new Vector3(0f, 0.5f, 0f), ui.transform.position);
+                Assert.Equal("00:00:02", ui.PBText.text);
+                Assert.InRange(ui.PBSlider.value, 0.2f, 0.6f);
+
+                // Past its end the bar hides and the tip turns itself off.
+                Frames(90);
+                Assert.False(ui.ProgressBar.activeSelf);
+                Assert.False(tip.enabled);
+            });
+        }
+
         const string k_rivalCity = @"
             local SEP1, SEP2 = '\1', '\2'
             pos = 150025
