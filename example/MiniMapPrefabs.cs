@@ -1,6 +1,6 @@
 // What the minimap part's prefabs and assets carry (the project ships no art): the server-selection map with its
 // camera, its block meshes and each block style's server areas; the ocean minimap's point icons (base, logo, level
-// text), the city's info bar and the gather flag, as the host registers them with the engine stand-in's
+// text), the city's info bar, the player's head over the own city and the gather flag, as the host registers them with the engine stand-in's
 // PrefabContents; the area/tower minimap's areas, borders, city and tower icons and the alliance pop on a
 // tower; an alliance's map mark (its pop, mask with the light, real-minimap mark); an alliance territory's border (its strip mesh, materials and
 // line widths). Also the world map scene's parts the minimap reads (SeaMapConfig, the minimap's colour settings).
@@ -43,6 +43,7 @@ namespace Example
             PrefabContents.Register(k_allyMaskAttack, FillAllyMaskEffect);
             PrefabContents.Register("MiniRealMapAllyMark", root => FillPointIcon<MiniRealMapAllyMark>(root));
             PrefabContents.Register("MiniRealMapRect", FillCameraRect);
+            PrefabContents.Register("PlayerHead", FillPlayerHead);
         }
 
         // The mask an alliance's attack mark carries (the mask prefab Lua names).
@@ -436,6 +437,19 @@ namespace Example
             rect.m_mesh = root.AddComponent<MeshFilter>();
             root.AddComponent<MeshRenderer>();
             rect.m_pointList = new Vector3[] { new Vector3(-1f, 0f, -1f), new Vector3(-1f, 0f, 1f), new Vector3(1f, 0f, 1f), new Vector3(1f, 0f, -1f) };
+        }
+
+        /// <summary>The player's head over the own city on the minimap: one icon per head the player may pick.</summary>
+        static void FillPlayerHead(GameObject root)
+        {
+            PlayerHead head = root.AddComponent<PlayerHead>();
+            head.allHeadIcon = new GameObject[3];
+            for (int i = 0; i < head.allHeadIcon.Length; i++)
+            {
+                head.allHeadIcon[i] = QuadChild(root, "head" + (i + 1), "PlayerHead" + (i + 1));
+            }
+            head.playerIcon = head.allHeadIcon[0];
+            head.playerIconTrans = head.playerIcon.transform;
         }
     }
 }

@@ -12,15 +12,7 @@ end
 function LuaUpdateWorldMapView(x, y) print("world map view: " .. x .. "," .. y) end
 function LuaUpdateMiniMapView(x, y, flod)
     print("minimap view: " .. x .. "," .. y .. " lod " .. flod)
-    local tile = CS.WorldMapConfig.PosToViewTile(x * 10000 + y)
-    local function point(pos, pointType, owner, level, name)
-        CS.MiniMapUtils.UpdateMiniMapPointInfo({ tileKey = tile, pos = pos, pointType = pointType, owner = owner,
-            level = level, type = 1, name = name }, "UpdateOceanPoint")
-    end
-    point((x + 2) * 10000 + y, SA_PositionState.Resource, SA_WorldPointOwner.Enemy, 5, "")
-    point(x * 10000 + y + 4, SA_PositionState.Monster, SA_WorldPointOwner.Unoccupied, 12, "")
-    point((x - 3) * 10000 + y + 1, SA_PositionState.City, SA_WorldPointOwner.Enemy, 20, "Rival")
-    CS.MiniMapUtils.UpdateOceanPointsEnd(tile)
+    require("minimappoints").Answer(x, y)
 end
 function LuaOnMapPointAddOK(pos) print("minimap icon placed for point " .. pos) end
 

@@ -83,46 +83,41 @@ namespace Game.Tests
             });
         }
 
+        /// <summary>
+        /// On the world map (its settings and minimap built, the minimap's point state as a restart leaves it), Lua
+        /// zooms the camera out below the minimap's height and answers the minimap's view request with the points of
+        /// example/minimappoints.lua; gives the view asked for (x * 10000 + y).
+        /// </summary>
+        static int ZoomIntoTheMinimapWithLuasPoints()
+        {
+            Example.MiniMapPrefabs.BuildMapSettings();
+            Example.MiniMapPrefabs.BuildMiniMap();
+            Singleton<MiniMapMgr>.Instance.InitOnRestart();
+            EngineLoop.Step();
+            WorldMapMgr.getInstance().hasEnterGame = true;
+            swf2D.xLuaEnv.DoString(@"
+                CS.Loading.IsMap = true
+                added = {}
+                function LuaOnMapPointAddOK(pos) added[#added + 1] = pos end
+                function LuaUpdateMiniMapView(x, y, flod) require('minimappoints').Answer(x, y) end
+                CS.CameraUtils.Instance:ZoomToDis(230, nil, 0.5, 0.5, 0)
+            ");
+            EngineLoop.Run(5);
+            return (int)(long)swf2D.xLuaEnv.DoString("return require('minimappoints').view")[0];
+        }
+
         [Fact]
         public void ZoomingIntoTheMinimapAsksLuaForTheViewAndPlacesTheIconsOfThePointsLuaGives()
         {
             WithStartedGame(() =>
             {
-                // The world map scene's settings and minimap, and the minimap's point state as a restart leaves it.
-                Example.MiniMapPrefabs.BuildMapSettings();
-                Example.MiniMapPrefabs.BuildMiniMap();
-                Singleton<MiniMapMgr>.Instance.InitOnRestart();
-                EngineLoop.Step();
-                WorldMapMgr.getInstance().hasEnterGame = true;
-                swf2D.xLuaEnv.DoString(@"
-                    CS.Loading.IsMap = true
-                    added = {}
-                    function LuaOnMapPointAddOK(pos) added[#added + 1] = pos end
-                    -- The view asked for: the points round it, then the end of the list.
-                    function LuaUpdateMiniMapView(x, y, flod)
-                        local tile = CS.WorldMapConfig.PosToViewTile(x * 10000 + y)
-                        local function point(pos, pointType, owner, level, name)
-                            CS.MiniMapUtils.UpdateMiniMapPointInfo({ tileKey = tile, pos = pos, pointType = pointType,
-                                owner = owner, level = level, type = 1, name = name }, 'UpdateOceanPoint')
-                        end
-                        point((x + 2) * 10000 + y, SA_PositionState.Resource, SA_WorldPointOwner.Enemy, 5, '')
-                        point(x * 10000 + y + 4, SA_PositionState.Monster, SA_WorldPointOwner.Unoccupied, 12, '')
-                        point((x - 3) * 10000 + y + 1, SA_PositionState.City, SA_WorldPointOwner.Enemy, 20, 'Rival')
-                        CS.MiniMapUtils.UpdateOceanPointsEnd(tile)
-                        view = x * 10000 + y
-                    end
-                    -- The camera zooms out below the minimap's height.
-                    CS.CameraUtils.Instance:ZoomToDis(230, nil, 0.5, 0.5, 0)
-                ");
-                EngineLoop.Run(5);
+                int view = ZoomIntoTheMinimapWithLuasPoints();
                 Assert.Equal(EMenuState.MiniMap, MainCameraController.Instance.curMenuState);
-
-                int view = swf2D.xLuaEnv.Global.Get<int>("view");
                 int x = view / 10000;
                 int y = view % 10000;
-                Assert.Equal(3, swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("added").Length);
+                Assert.Equal(4, swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("added").Length);
                 MiniMapMgr mgr = Singleton<MiniMapMgr>.Instance;
-                Assert.Equal(3, mgr.pointsDict.Count);
+                Assert.Equal(4, mgr.pointsDict.Count);
                 Assert.True(mgr.pointRoot.activeSelf);
 
                 // Each icon is of its point's kind, under its kind's node, at its point's place on the map.
@@ -139,6 +134,29 @@ namespace Game.Tests
                 MiniMapInfoBar bar = city.GetComponentInChildren<MiniMapInfoBar>(true);
                 Assert.Equal("Rival", bar.Txt.GetComponent<TextMesh>().text);
                 Assert.Equal("20", bar.levText.text);
+            });
+        }
+
+        [Fact]
+        public void OwnCityHangsOutsideTheKindNodesWithItsHeadAndADeletedPointLeaves()
+        {
+            WithStartedGame(() =>
+            {
+                ZoomIntoTheMinimapWithLuasPoints();
+                MiniMapMgr mgr = Singleton<MiniMapMgr>.Instance;
+                // The player's own city hangs straight under the point root (the kind toggles never hide it), with
+                // the player's head (head 2) over it.
+                GameObject own = mgr.GetMyCity();
+                Assert.Same(mgr.pointRoot.transform, own.transform.parent);
+                PlayerHead head = own.GetComponentInChildren<PlayerHead>();
+                Assert.True(head.allHeadIcon[1].activeSelf && !head.allHeadIcon[0].activeSelf);
+
+                // Lua deletes the resource point: its icon goes back to the pool, the others stay.
+                KeyValuePair<string, GameObject> res = Assert.Single(mgr.pointsDict, kv => kv.Key.StartsWith("Resource_"));
+                int pos = res.Value.GetComponent<MiniMapBaseIcon>().pos;
+                swf2D.xLuaEnv.DoString("CS.MiniMapUtils.OnOceanPointDeleted('Resource', CS.WorldMapConfig.PosToViewTile(" + pos + "), " + pos + ", 0)");
+                Assert.False(res.Value.activeSelf);
+                Assert.Equal(3, mgr.pointsDict.Count);
             });
         }
 
