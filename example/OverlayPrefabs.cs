@@ -16,6 +16,7 @@ namespace Example
         {
             PrefabContents.Register(k_npcShip, FillNPCShip);
             PrefabContents.Register("UIMap", FillUIMap);
+            PrefabContents.Register("BTower", FillBTower);
             PrefabContents.Register("City", FillCity);
             PrefabContents.Register("PlayerInfo", FillPlayerInfo);
             PrefabContents.Register("NewIsland1P_3", FillIsland);
@@ -58,6 +59,14 @@ namespace Example
             ui.LandPopIcon = UIImage(ui.LandPop, "Icon");
             ui.LandPopNum = PrefabContents.AddChild(ui.LandPop, "Num").AddComponent<UnityEngine.UI.Text>();
             root.AddComponent<LodUIMap>();
+        }
+
+        /// <summary>
+        /// A bombard tower point: its mesh.
+        /// </summary>
+        static void FillBTower(GameObject root)
+        {
+            root.AddComponent<ForDemoFakeBTower>().mesh = Art(root, "Mesh");
         }
 
         static UnityEngine.UI.Image UIImage(GameObject parent, string name)

@@ -62,6 +62,15 @@ print("ship 8 at " .. vec(ship8.transform.position) .. ", its bar at " .. vec(ba
 frames(90)
 print("after its end the bar shows: " .. tostring(bar.ProgressBar.activeSelf))
 
+-- A bombard tower at cell (12, 25): its place on the screen goes to Lua (LuaSetPosView) whenever the camera moves.
+function LuaSetPosView(key, pos, vx, vy, args) print(string.format("view %s %d at %.3f, %.3f", key, pos, vx, vy)) end
+local towerPos = 120025
+local towerTile = CS.WorldMapConfig.PosToViewTile(towerPos)
+CS.LuaWorldMapUtils.WorldMapUtils.ParseBTowerPointInfo(CS.LuaWorldMapUtils.PointBTower('BTower', towerTile, towerPos, 0,
+    'Tower', 0, '', 1, 0, '', '', 'BTowerView', 0, '0', 0, 0, 0), 'UpdateOceanPoint')
+CS.LuaWorldMapUtils.WorldMapUtils.UpdateOceanPointsEnd(towerTile)
+frames(2)
+
 -- A rival's city at cell (15, 25): the building sizes (main id, tiles wide, tiles high, built), then the point
 -- with its short building list (the headquarters and a cash building, at map detail).
 local SEP1, SEP2 = "\1", "\2"

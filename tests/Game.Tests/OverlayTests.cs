@@ -104,6 +104,59 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PathsTheServerNoLongerReportsLoseTheirShipsAtTheBatchEnd()
+        {
+            InMap(lua =>
+            {
+                lua.DoString(@"
+                    local npc = CS.NPCMgr.getInstance()
+                    local now = CS.GameUtils.ServerTimeMSec
+                    npc:AddNPC(21, 1, 100020, 300020, now, 'NPCShip', 10000)
+                    npc:AddNPC(22, 1, 100020, 300020, now, 'NPCShip', 10000)
+                    npc:OnAddNPCEnd()
+                    npc:AddNPC(21, 1, 100020, 300020, now, 'NPCShip', 10000)
+                    npc:OnAddNPCEnd()");
+                GameObject kept = NPCMgr.getInstance().GetNPCObject(21, 1);
+                Assert.NotNull(kept);
+                Assert.True(kept.activeSelf);
+                // Path 22 was not in the second batch: its ship went back to the pool and left the manager.
+                Assert.Null(NPCMgr.getInstance().GetNPCObject(22, 1));
+                Assert.Null(WorldMapMgr.getInstance().FindPointObject("NPC_M_22_1"));
+            });
+        }
+
+        [Fact]
+        public void ATipPastItsEndOrTakenAwayStopsReportingAndItsComponentTurnsOff()
+        {
+            InMap(lua =>
+            {
+                lua.DoString(@"
+                    reports = 0
+                    function LuaUpdateTipPosView(key1) reports = reports + 1 end
+                    local npc = CS.NPCMgr.getInstance()
+                    npc:AddNPC(23, 1, 100020, 300020, CS.GameUtils.ServerTimeMSec + 1e9, 'NPCShip', 10000)
+                    npc:AddNPC(23, 2, 100020, 300020, CS.GameUtils.ServerTimeMSec + 1e9, 'NPCShip', 10000)
+                    npc:OnWorldNPCTipChanged(23, 1, 1, 'Attack', '', CS.GameUtils.ServerTimeMSec + 1000)
+                    npc:OnWorldNPCTipChanged(23, 2, 1, 'Attack', '', 0)");
+                TipPos ending = NPCMgr.getInstance().GetNPCObject(23, 1).GetComponent<TipPos>();
+                TipPos open = NPCMgr.getInstance().GetNPCObject(23, 2).GetComponent<TipPos>();
+                Frames(15);
+                // Both report each frame while live.
+                Assert.Equal(30L, lua.DoString("return reports")[0]);
+                Frames(30);
+                Assert.False(ending.enabled);
+                Assert.True(open.enabled);
+
+                // Lua takes the second tip away: it reports no more and turns off too.
+                lua.DoString("CS.NPCMgr.getInstance():OnWorldNPCTipChanged(23, 2, 0, 'Attack', '', 0)");
+                long before = (long)lua.DoString("return reports")[0];
+                Frames(5);
+                Assert.Equal(before, (long)lua.DoString("return reports")[0]);
+                Assert.False(open.enabled);
+            });
+        }
+
+        [Fact]
         public void NpcTipReportsTheShipsScreenPlaceToLuaAsTheCameraMoves()
         {
             InMap(lua =>
@@ -138,6 +191,41 @@ namespace Game.Tests
                 Assert.Equal(0.5f, tip.Get<string, float>("vy"), 3);
             });
         }
+        [Fact]
+        public void TowerPointFromLuaReportsItsScreenPlaceWhenTheCameraMoves()
+        {
+            InMap(lua =>
+            {
+                // A bombard tower at cell (15, 25) with the view key Lua gave it.
+                lua.DoString(@"
+                    views = {}
+                    function LuaSetPosView(key, pos, vx, vy, args) views[#views + 1] = { key = key, pos = pos, vx = vx, vy = vy } end
+                    local pos = 150025
+                    local tile = CS.WorldMapConfig.PosToViewTile(pos)
+                    local U = CS.LuaWorldMapUtils.WorldMapUtils
+                    U.ParseBTowerPointInfo(CS.LuaWorldMapUtils.PointBTower('BTower', tile, pos, 0, 'Tower', 0, '', 1, 0, '', '',
+                        'BTowerView', 0, '0', 0, 0, 0), 'UpdateOceanPoint')
+                    U.UpdateOceanPointsEnd(tile)");
+                Frames(3);
+                LuaTable views = lua.Global.Get<LuaTable>("views");
+                // One report (its first frame); the camera has not moved since.
+                Assert.Equal(1, views.Length);
+                LuaTable view = views.Get<int, LuaTable>(1);
+                Assert.Equal("BTowerView", view.Get<string, string>("key"));
+                Assert.Equal(150025, view.Get<string, int>("pos"));
+                Vector3 tower = CellPos(15, 25);
+                Assert.Equal(Camera.main.WorldToViewportPoint(tower).y, view.Get<string, float>("vy"), 3);
+
+                // The camera centres on the tower: one more report, the middle of the screen.
+                CameraUtils.Instance.MoveToPosition(new Vector2(tower.x, tower.z), true);
+                Frames(3);
+                Assert.Equal(2, views.Length);
+                view = views.Get<int, LuaTable>(2);
+                Assert.Equal(0.5f, view.Get<string, float>("vx"), 3);
+                Assert.Equal(0.5f, view.Get<string, float>("vy"), 3);
+            });
+        }
+
         [Fact]
         public void NpcCountdownTipFloatsAMapBarOverTheSailingShipUntilItsEnd()
         {
