@@ -1,7 +1,8 @@
 // What the minimap part's prefabs and assets carry (the project ships no art): the server-selection map with its
 // camera, its block meshes and each block style's server areas; the ocean minimap's point icons (base, logo, level
 // text), the city's info bar, the player's head over the own city and the gather flag, as the host registers them with the engine stand-in's
-// PrefabContents; the area/tower minimap's areas, borders, city and tower icons and the alliance pop on a
+// PrefabContents; the area/tower minimap's areas, borders, city and tower icons, the
+// select-area phase's names and lock/chest icons and the alliance pop on a
 // tower; an alliance's map mark (its pop, mask with the light, real-minimap mark); an alliance territory's border (its strip mesh, materials and
 // line widths). Also the world map scene's parts the minimap reads (SeaMapConfig, the minimap's colour settings).
 using UnityEngine;
@@ -44,6 +45,10 @@ namespace Example
             PrefabContents.Register("MiniRealMapAllyMark", root => FillPointIcon<MiniRealMapAllyMark>(root));
             PrefabContents.Register("MiniRealMapRect", FillCameraRect);
             PrefabContents.Register("PlayerHead", FillPlayerHead);
+            PrefabContents.Register("MiniMapTxt", root => FillAreaName(root, new Vector3(0f, 1f, 0f)));
+            PrefabContents.Register("MiniMapTxtCenter", root => FillAreaName(root, new Vector3(0f, 2f, 0f)));
+            PrefabContents.Register("Lock", root => QuadChild(root, "icon", "MiniMapLock"));
+            PrefabContents.Register("Chest", root => QuadChild(root, "icon", "MiniMapChest"));
         }
 
         // The mask an alliance's attack mark carries (the mask prefab Lua names).
@@ -450,6 +455,14 @@ namespace Example
             }
             head.playerIcon = head.allHeadIcon[0];
             head.playerIconTrans = head.playerIcon.transform;
+        }
+
+        /// <summary>An area's big name in the select-area phase, at its prefab's height.</summary>
+        static void FillAreaName(GameObject root, Vector3 localPos)
+        {
+            root.transform.localPosition = localPos;
+            root.AddComponent<TextMesh>().fontSize = 140;
+            root.AddComponent<MeshRenderer>();
         }
     }
 }

@@ -240,6 +240,33 @@ namespace Game.Tests
             });
         }
 
+        [Fact]
+        public void SelectAreaPhaseNamesTheAreasAndLocksTheLockedOneUntilTheIconsAreRemoved()
+        {
+            WithStartedGame(() =>
+            {
+                Example.MiniMapPrefabs.BuildMapSettings();
+                GameObject holder = Example.MiniMapPrefabs.BuildMiniMap();
+                EngineLoop.Step();
+                swf2D.xLuaEnv.DoString("require('areaminimap').SelectArea(330033, 70007)");
+
+                // The centre area carries its centred name; area 2 around it its name and its lock, and neither shows
+                // the in-game name or emblem.
+                MiniMapDist centre = holder.transform.Find("Area/dist1").GetComponent<MiniMapDist>();
+                MiniMapDist around = holder.transform.Find("Area/dist2").GetComponent<MiniMapDist>();
+                Assert.Equal("Capital", centre.gameTextBigCenter.text);
+                Assert.Equal("North", around.gameTextBig.text);
+                Assert.Same(around.objBase.transform, around.LockIcon.transform.parent);
+                Assert.True(around.m_isLock);
+                Assert.False(around.objIcon.gameObject.activeSelf || around.gameText.gameObject.activeSelf);
+
+                // Once an area is chosen, the phase's names and icons are removed.
+                swf2D.xLuaEnv.DoString("CS.NewMiniMapMgr.Instance:RemoveAreaIcon()");
+                EngineLoop.Step();
+                Assert.True(around.LockIcon == null && around.gameTextBig == null && centre.gameTextBigCenter == null);
+            });
+        }
+
         static string TowerMaterial(Transform tower)
         {
             return tower.GetComponent<MiniMapTowerIcon>().minimapIcon.logo.GetComponent<Renderer>().sharedMaterial.name;
