@@ -29,6 +29,7 @@ namespace Example
             }
             PrefabContents.Register("FVMotherShip_1", FillMainShip);
             PrefabContents.Register("MSLaser", FillLaser);
+            PrefabContents.Register("EQT_Emma_Att_P_1", FillEquipmentLaser);
             PrefabContents.Register("laser_effect_01hit01", FillParticle);
             PrefabContents.Register("MapUIShipSkillActive", FillSkillBanner);
             PrefabContents.Register("FVShell", FillShell);
@@ -242,6 +243,23 @@ namespace Example
             handle.m_weapon.m_weaponCurPos = new Vector3[0];
             handle.m_weapon.m_targetBuffs = new int[0];
             handle.m_weapon.m_selfBuffs = new int[0];
+        }
+
+        // An attack equipment piece fitted to a main ship: a turret firing one beam per target.
+        static void FillEquipmentLaser(GameObject root)
+        {
+            FVEQT_Emma_Att_P_1 piece = root.AddComponent<FVEQT_Emma_Att_P_1>();
+            piece.m_pool = root.AddComponent<PoolObject>();
+            piece.m_weapon = Art(root, "Turret", Vector3.zero);
+            FVWeaponMechanicsControl turret = root.AddComponent<FVWeaponMechanicsControl>();
+            turret.m_shootPoint = new Transform[] { Child(root, "Muzzle", new Vector3(0, 0.05f, 0.05f)).transform };
+            turret.m_shootParticlePrefab = Prefab("FVShellMuzzle");
+            turret.m_shootObjName = "MSLaser";
+            turret.m_interval = 0.2f;
+            turret.m_delayShoot = 0.1f;
+            turret.m_attackTimes = 1;
+            turret.m_weaponCom = piece;
+            piece.m_attack = turret;
         }
 
         // A beam: it stretches to its target, holds, then fades.

@@ -12,6 +12,11 @@ battle = { id = 7, tile = 10001, pos = 150025, attacker = 101, owner = 3, ms = 1
 
 function LuaGetMainShipPrefabName(msID, isMonster, isDefend, isMaxStar) return "FVMotherShip_" .. msID end
 function LuaGetSkillNameBySkillID(skillID) return "Laser Barrage" end
+function LuaGet2DEquipNameDir(group, attr, index) return "EQT_Emma_Att_P_1" end
+
+-- The main ship's front equipment: a Human attack turret.
+local C = CS.InvokeLua.Instance
+local turret = CS.MainShipEquData(C:GetLuaConst("SA_EquRace.Human"), C:GetLuaConst("SA_EquGroup.Attack"), 1, 7)
 
 CS.Loading.IsMap = true
 CS.Loading.IsLoading = false
@@ -21,7 +26,7 @@ function BattleRound(atkHp, defHp, isStart)
     B.StartRefreshMapBattle(battle.id)
     B.SetMapBattleBoatsRefresh(data.gunboats(battle.attacker, atkHp, true, isStart, "Raider", 130025, battle.owner, true), battle.id)
     B.SetMapBattleBoatsRefresh(data.gunboats(0, defHp, false, isStart, "Kraken", 130025, battle.owner, false), battle.id)
-    B.SetMapBattleMainShipRefresh(data.mainShip(battle.attacker, battle.ms, atkHp, isStart, "Raider", 130025, battle.owner), battle.id)
+    B.SetMapBattleMainShipRefresh(data.mainShip(battle.attacker, battle.ms, atkHp, isStart, "Raider", 130025, battle.owner, turret), battle.id)
     B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, true, battle.attacker, 2000, 2 * atkHp))
     B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, false, 0, 1000, defHp))
     B.SetMapBattleAttackData(data.target(battle.attacker, true, battle.id, 0))

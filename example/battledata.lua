@@ -22,11 +22,11 @@ function M.target(troopID, isAttacker, battleID, targetTroopID, msID, delHp)
     return D.LuaMapTargetData(troopID, isAttacker, battleID, selfPos, msID or 0, targetTroopID, { 2 }, { 0 }, { 1.0 }, { delHp or 0 })
 end
 
--- The main ship msID (no equipment fitted) on slot 4 of an attacking troop, out of 1000 HP.
-function M.mainShip(troopID, msID, hp, isStart, name, srcPos, owner)
-    local none = CS.MainShipEquData(0, 0, 0, 0)
+-- The main ship msID on slot 4 of an attacking troop, out of 1000 HP, with the given equipment
+-- (MainShipEquData) on its front and no transformed (temporary) equipment.
+function M.mainShip(troopID, msID, hp, isStart, name, srcPos, owner, equipment)
     return D.LuaMainShipDisplayData(troopID, msID, false, 4, hp, 1000, true, false, isStart, M.zeros(33), M.zeros(33),
-        name, 0, srcPos, owner, 0, 0, false, false, 0, none, none)
+        name, 0, srcPos, owner, 0, 0, false, false, 0, equipment, CS.MainShipEquData(0, 0, 0, 0))
 end
 
 return M

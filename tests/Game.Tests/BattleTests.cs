@@ -303,9 +303,11 @@ namespace Game.Tests
                 Assert.Equal(1000, def.m_handle.m_combat.m_hpDisplay);
                 Assert.Contains(atk.GetShipMoveState(), new[] { 2, 3 });
 
-                // The troop's main ship stands on its slot; the second round's skill is announced
-                // over it and its equipment mount holds the weapon target Lua sent.
+                // The troop's main ship stands on its slot with its turret fitted; the second
+                // round's skill is announced over it and its equipment mount holds the weapon
+                // target Lua sent.
                 FVMotherShipHandle ship = attacker.GetMSByMSID(1);
+                Assert.IsType<FVEQT_Emma_Att_P_1>(Assert.Single(ship.m_weapon.m_weapon));
                 Assert.Equal("Laser Barrage", ship.skillInfoAnim.nameText.GetComponent<UnityEngine.UI.Text>().text);
                 Assert.True(ship.skillInfoAnim.skillInfo.activeSelf);
                 Assert.Single(ship.m_weapon.m_targets);
@@ -319,8 +321,11 @@ namespace Game.Tests
 
                 // Each landed shell is kept with where it landed; over 10 s both sides fire.
                 System.Collections.Generic.Dictionary<GameObject, Vector3> landed = new System.Collections.Generic.Dictionary<GameObject, Vector3>();
-                System.Collections.Generic.HashSet<GameObject> beams = new System.Collections.Generic.HashSet<GameObject>();
+                // Beams come from one pool: a beam is counted in the frame it is fired.
+                int beams = 0;
+                System.Collections.Generic.HashSet<GameObject> lit = new System.Collections.Generic.HashSet<GameObject>();
                 Vector3 defCenter = def.m_centerObj.position;
+                bool turretFired = false;
                 long atkMidway = -1;
                 long defMidway = -1;
                 for (int frame = 1; frame <= 300; frame++)
@@ -331,23 +336,26 @@ namespace Game.Tests
                         atkMidway = atk.m_handle.m_combat.m_hpDisplay;
                         defMidway = def.m_handle.m_combat.m_hpDisplay;
                     }
+                    System.Collections.Generic.HashSet<GameObject> litNow = new System.Collections.Generic.HashSet<GameObject>();
                     foreach (GameObject shell in PoolManager.GetObjects())
                     {
-                        // A main-ship beam reaches the defenders: their group (the volley) or
-                        // their troop's centre (the area skill).
-                        if (shell != null && shell.name == "MSLaser" && shell.activeSelf && !beams.Contains(shell))
+                        // A main-ship beam reaches the defenders: their group (the volley, the
+                        // turret) or their troop's centre (the area skill).
+                        if (shell != null && shell.name == "MSLaser" && shell.activeSelf && litNow.Add(shell) && !lit.Contains(shell))
                         {
-                            beams.Add(shell);
+                            beams++;
                             Vector3 reach = shell.transform.position + shell.transform.forward * 2f * shell.transform.localScale.z;
                             Vector3 toGroup = GameUtils.GetVector3NoHeight(reach - defCenter);
                             Vector3 toTroop = GameUtils.GetVector3NoHeight(reach - field.DefendTroop.troopCenterPos);
                             Assert.True(toGroup.magnitude < 0.1f || toTroop.magnitude < 0.1f);
+                            turretFired |= shell.GetComponent<FVMotherShipLaserControl>().m_mother is FVWeaponMechanicsControl;
                         }
                         if (shell != null && shell.name == "FVShell" && shell.activeSelf && shell.GetComponent<FVGunboatShell>().m_isDead && !landed.ContainsKey(shell))
                         {
                             landed[shell] = shell.transform.position;
                         }
                     }
+                    lit = litNow;
                 }
 
                 // HP eased from the first round's values to the second's, the ship count with it.
@@ -367,7 +375,8 @@ namespace Game.Tests
                 Assert.Contains(landed.Values, p => GameUtils.GetVector3NoHeight(p - atkAim).magnitude < 0.1f);
                 Assert.Contains(landed.Values, p => GameUtils.GetVector3NoHeight(p - defAim).magnitude < 0.1f);
                 Assert.Contains(landed.Keys, shell => !shell.activeSelf);
-                Assert.True(beams.Count >= 3);
+                Assert.True(beams >= 4);
+                Assert.True(turretFired);
             });
         }
 
