@@ -204,23 +204,12 @@ namespace Example
                 Child(root, "Gun1", new Vector3(-0.1f, 0.1f, 0.2f)).transform,
                 Child(root, "Gun2", new Vector3(0.1f, 0.1f, 0.2f)).transform,
             };
-            FVMSShootNormalLaser shoot = root.AddComponent<FVMSShootNormalLaser>();
-            shoot.m_handle = handle;
-            shoot.m_shootPoint = guns;
-            shoot.m_shootParticlePrefab = Prefab("FVShellMuzzle");
-            shoot.m_shootObjName = "MSLaser";
-            shoot.m_interval = 0.3f;
+            FVMSShootNormalLaser shoot = Beams<FVMSShootNormalLaser>(root, handle, guns, 0.3f, 2);
             shoot.m_delayShoot = 0.1f;
-            shoot.m_attackTimes = 2;
             handle.m_shoot = shoot;
-            FVMSSkillNormalLaser skill = root.AddComponent<FVMSSkillNormalLaser>();
-            skill.m_handle = handle;
-            skill.m_shootPoint = new Transform[] { Child(root, "Bow", new Vector3(0, 0.1f, 0.3f)).transform };
-            skill.m_shootParticlePrefab = shoot.m_shootParticlePrefab;
-            skill.m_shootObjName = "MSLaser";
-            skill.m_interval = 0.3f;
+            Transform[] bow = { Child(root, "Bow", new Vector3(0, 0.1f, 0.3f)).transform };
+            FVMSSkillNormalLaser skill = Beams<FVMSSkillNormalLaser>(root, handle, bow, 0.3f, 1);
             skill.m_delayShoot = 0.1f;
-            skill.m_attackTimes = 1;
             handle.m_skill = skill;
             handle.m_combat = root.AddComponent<FVMotherShipCombatComponent>();
             handle.m_combat.m_handle = handle;
@@ -245,19 +234,29 @@ namespace Example
             handle.m_weapon.m_selfBuffs = new int[0];
         }
 
+        // A beam battery: each round fires `times` beams, one every `interval` seconds, from its
+        // shoot points in turn, each with a muzzle flash.
+        static T Beams<T>(GameObject root, FVMotherShipHandle handle, Transform[] points, float interval, int times) where T : FVMotherShipShootBase
+        {
+            T battery = root.AddComponent<T>();
+            battery.m_handle = handle;
+            battery.m_shootPoint = points;
+            battery.m_shootParticlePrefab = Prefab("FVShellMuzzle");
+            battery.m_shootObjName = "MSLaser";
+            battery.m_interval = interval;
+            battery.m_attackTimes = times;
+            return battery;
+        }
+
         // An attack equipment piece fitted to a main ship: a turret firing one beam per target.
         static void FillEquipmentLaser(GameObject root)
         {
             FVEQT_Emma_Att_P_1 piece = root.AddComponent<FVEQT_Emma_Att_P_1>();
             piece.m_pool = root.AddComponent<PoolObject>();
             piece.m_weapon = Art(root, "Turret", Vector3.zero);
-            FVWeaponMechanicsControl turret = root.AddComponent<FVWeaponMechanicsControl>();
-            turret.m_shootPoint = new Transform[] { Child(root, "Muzzle", new Vector3(0, 0.05f, 0.05f)).transform };
-            turret.m_shootParticlePrefab = Prefab("FVShellMuzzle");
-            turret.m_shootObjName = "MSLaser";
-            turret.m_interval = 0.2f;
+            Transform[] muzzle = { Child(root, "Muzzle", new Vector3(0, 0.05f, 0.05f)).transform };
+            FVWeaponMechanicsControl turret = Beams<FVWeaponMechanicsControl>(root, null, muzzle, 0.2f, 1);
             turret.m_delayShoot = 0.1f;
-            turret.m_attackTimes = 1;
             turret.m_weaponCom = piece;
             piece.m_attack = turret;
         }
