@@ -344,8 +344,12 @@ namespace Game.Tests
                 CS.MainShipEquData(0, 0, 0, 0), false, 0, 0, -1, 0, {}), 'UpdateOceanPoint')
             U.UpdateOceanPointsEnd(tile)";
 
-        [Fact]
-        public void HomeCityFormationTakesInTheShipsLuaSendsAndTheShipyardLaunchesNewOnes()
+        /// <summary>
+        /// The started game with the player's own city from Lua (k_homeCity) and the map scene's
+        /// settings; the home city's building grid, which stays with the program, is dropped
+        /// afterwards so the next test starts with a fresh one.
+        /// </summary>
+        static void InHomeCity(Action check)
         {
             InStartedGame(k_homeCity, () =>
             {
@@ -353,60 +357,95 @@ namespace Game.Tests
                 {
                     Example.MiniMapPrefabs.BuildMapSettings();
                     Example.Program.RunUntil(() => WorldMapMgr.getInstance().utilsMyCity != null, 5);
-                    Assert.True(swf2D.xLuaEnv.Global.Get<bool>("cityReset"));
-
-                    // The send-troop screen opens: a flagship on the first mount, and 400
-                    // destroyers fly into their formation.
-                    swf2D.xLuaEnv.DoString(@"
-                        troop = CS.WorldMapMgr.getInstance().utilsMyCity.citySendTroop
-                        troop:SetParentActive(true)
-                        troop:SetMainShipByPos(0, 1001, CS.MainShipEquData(0, 0, 0, 0))
-                        troop:AddGroupSoldier(4002001, 400, 0)", "chapters", null);
-                    SendTroopControl troop = WorldMapMgr.getInstance().utilsMyCity.citySendTroop;
-                    Assert.Equal(1001, troop.MainShipPos[0].GetComponent<SendMainShip>().assestID);
-                    Assert.Equal("MarchMainShip_1", troop.MainShipPos[0].transform.GetChild(1).name);
-                    Assert.False(troop.LightAddObjs[0].activeSelf);
-                    SendTroopGroup destroyers = troop.GetMatrixTroop()[1];
-                    Assert.Equal(0, destroyers.m_logicCount);
-                    Assert.True(Example.Program.RunUntil(() => LuaGlobal("received.OnPrepareInSendTroop") != null, 60));
-                    Assert.Equal("4002001\u0001400", LuaGlobal("received.OnPrepareInSendTroop"));
-                    Assert.Equal(400, destroyers.m_logicCount);
-                    Assert.Equal(2, destroyers.m_showCount);
-
-                    // The shipyard's gunboat matrix holds 400 (two boats shown, the root of the
-                    // hundreds); five new ones are launched: each sails from the yard to the
-                    // matrix and Lua hears of it; at 405 the matrix shows three boats.
-                    swf2D.xLuaEnv.DoString(@"
-                        yard = CS.WorldMapMgr.getInstance().utilsMyCity.cityShipyard
-                        yard.gameObject:SetActive(true)
-                        yard:ResetMatrix()
-                        yard:SetMatrix(4003001, 400)
-                        yard:SetMatrixDisplay()", "chapters", null);
-                    ShipyardControl yard = WorldMapMgr.getInstance().utilsMyCity.cityShipyard;
-                    ShipGroupZoom standing = yard.matrixTroop[2].GetComponentInChildren<ShipGroupZoom>();
-                    Assert.Equal(2, standing.m_shipNum);
-                    swf2D.xLuaEnv.DoString("yard:SoldierProduced(4003001, 5)", "chapters", null);
-                    Assert.Equal(5, yard.soldierRoot.GetComponentsInChildren<ShipyardGroup>().Length);
-                    Assert.True(Example.Program.RunUntil(() => yard.matrixTroop[2].m_logicCount == 405, 900));
-                    Assert.Equal("4003001\u00011", LuaGlobal("received.CS_OnShipyardSoldierPrepair"));
-                    Assert.Empty(yard.soldierRoot.GetComponentsInChildren<ShipyardGroup>());
-                    Assert.Equal(3, standing.m_shipNum);
-
-                    // The screen closes: the flagship goes back to its pool and the light shows again.
-                    swf2D.xLuaEnv.DoString("troop:EndSendTroop()", "chapters", null);
-                    Assert.Equal(0, troop.MainShipPos[0].GetComponent<SendMainShip>().assestID);
-                    Assert.False(troop.transform.parent.gameObject.activeSelf);
+                    check();
                 }
                 finally
                 {
                     Loading.IsMap = false;
                     WorldMapMgr.getInstance().hasEnterGame = false;
-                    // The home city's building grid stays with the program: the next test starts
-                    // with a fresh one.
                     typeof(CityBuildingMgr).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
                     CityTileConfig.TileStartX = 0;
                     CityTileConfig.TileStartY = 0;
                 }
+            });
+        }
+
+        [Fact]
+        public void HomeCityFormationTakesInTheShipsLuaSendsAndTheShipyardLaunchesNewOnes()
+        {
+            InHomeCity(() =>
+            {
+                Assert.True(swf2D.xLuaEnv.Global.Get<bool>("cityReset"));
+
+                // The send-troop screen opens: a flagship on the first mount, and 400
+                // destroyers fly into their formation.
+                swf2D.xLuaEnv.DoString(@"
+                    troop = CS.WorldMapMgr.getInstance().utilsMyCity.citySendTroop
+                    troop:SetParentActive(true)
+                    troop:SetMainShipByPos(0, 1001, CS.MainShipEquData(0, 0, 0, 0))
+                    troop:AddGroupSoldier(4002001, 400, 0)", "chapters", null);
+                SendTroopControl troop = WorldMapMgr.getInstance().utilsMyCity.citySendTroop;
+                Assert.Equal(1001, troop.MainShipPos[0].GetComponent<SendMainShip>().assestID);
+                Assert.Equal("MarchMainShip_1", troop.MainShipPos[0].transform.GetChild(1).name);
+                Assert.False(troop.LightAddObjs[0].activeSelf);
+                SendTroopGroup destroyers = troop.GetMatrixTroop()[1];
+                Assert.Equal(0, destroyers.m_logicCount);
+                Assert.True(Example.Program.RunUntil(() => LuaGlobal("received.OnPrepareInSendTroop") != null, 60));
+                Assert.Equal("4002001\u0001400", LuaGlobal("received.OnPrepareInSendTroop"));
+                Assert.Equal(400, destroyers.m_logicCount);
+                Assert.Equal(2, destroyers.m_showCount);
+
+                // The shipyard's gunboat matrix holds 400 (two boats shown, the root of the
+                // hundreds); five new ones are launched: each sails from the yard to the
+                // matrix and Lua hears of it; at 405 the matrix shows three boats.
+                swf2D.xLuaEnv.DoString(@"
+                    yard = CS.WorldMapMgr.getInstance().utilsMyCity.cityShipyard
+                    yard.gameObject:SetActive(true)
+                    yard:ResetMatrix()
+                    yard:SetMatrix(4003001, 400)
+                    yard:SetMatrixDisplay()", "chapters", null);
+                ShipyardControl yard = WorldMapMgr.getInstance().utilsMyCity.cityShipyard;
+                ShipGroupZoom standing = yard.matrixTroop[2].GetComponentInChildren<ShipGroupZoom>();
+                Assert.Equal(2, standing.m_shipNum);
+                swf2D.xLuaEnv.DoString("yard:SoldierProduced(4003001, 5)", "chapters", null);
+                Assert.Equal(5, yard.soldierRoot.GetComponentsInChildren<ShipyardGroup>().Length);
+                Assert.True(Example.Program.RunUntil(() => yard.matrixTroop[2].m_logicCount == 405, 900));
+                Assert.Equal("4003001\u00011", LuaGlobal("received.CS_OnShipyardSoldierPrepair"));
+                Assert.Empty(yard.soldierRoot.GetComponentsInChildren<ShipyardGroup>());
+                Assert.Equal(3, standing.m_shipNum);
+
+                // The screen closes: the flagship goes back to its pool and the light shows again.
+                swf2D.xLuaEnv.DoString("troop:EndSendTroop()", "chapters", null);
+                Assert.Equal(0, troop.MainShipPos[0].GetComponent<SendMainShip>().assestID);
+                Assert.False(troop.transform.parent.gameObject.activeSelf);
+            });
+        }
+
+        [Fact]
+        public void ShipsTakenOffTheScreenComeFromTheNewestArrivalsFirstThenTheFormation()
+        {
+            InHomeCity(() =>
+            {
+                // 300 destroyers stand in the formation; 400 and then 200 more are on their way.
+                swf2D.xLuaEnv.DoString(@"
+                    troop = CS.WorldMapMgr.getInstance().utilsMyCity.citySendTroop
+                    troop:SetParentActive(true)
+                    troop:SetMatrix(4002001, 300)
+                    troop:AddGroupSoldier(4002001, 400, 0)
+                    troop:AddGroupSoldier(4002001, 200, 0)
+                    troop:DelGroupSoldier(4002001, 500)", "chapters", null);
+                EngineLoop.Step();
+                SendTroopControl troop = WorldMapMgr.getInstance().utilsMyCity.citySendTroop;
+                // The 200 group goes whole, 300 come off the 400 group; the formation keeps its 300.
+                SendTroopGroup[] flying = troop.soldierRoot.GetComponentsInChildren<SendTroopGroup>(true);
+                Assert.Equal(300, troop.GetMatrixTroop()[1].m_logicCount);
+                Assert.Contains(flying, g => g != troop.GetMatrixTroop()[1] && g.m_logicCount == 100);
+                Assert.DoesNotContain(flying, g => g.m_logicCount == 200);
+
+                // Taking more than is on its way takes the rest off the formation, down to none.
+                swf2D.xLuaEnv.DoString("troop:DelGroupSoldier(4002001, 1000)", "chapters", null);
+                Assert.Equal(0, troop.GetMatrixTroop()[1].m_logicCount);
+                Assert.Equal(0, troop.GetMatrixTroop()[1].m_showCount);
             });
         }
     }
