@@ -1,10 +1,14 @@
-// What the minimap part's prefabs and assets carry (the project ships no art): the server-selection map with its
-// camera, its block meshes and each block style's server areas; the ocean minimap's point icons (base, logo, level
-// text), the city's info bar, the player's head over the own city and the gather flag, as the host registers them with the engine stand-in's
-// PrefabContents; the area/tower minimap's areas, borders, city and tower icons, the
-// select-area phase's names and lock/chest icons and the alliance pop on a
-// tower; an alliance's map mark (its pop, mask with the light, real-minimap mark); an alliance territory's border (its strip mesh, materials and
-// line widths). Also the world map scene's parts the minimap reads (SeaMapConfig, the minimap's colour settings).
+// What the minimap part's prefabs and assets carry (the project ships no art), as the host registers them with the
+// engine stand-in's PrefabContents:
+// - the server-selection map with its camera, its block meshes and each block style's server areas;
+// - the ocean minimap's point icons (base, logo, level text), the city's info bar, the player's head over the own
+//   city and the gather flag;
+// - the area/tower minimap's areas, borders, city and tower icons, the alliance pop on a tower, and the
+//   select-area phase's names and lock/chest icons;
+// - an alliance's map mark (its pop, its mask with the light, its real-minimap mark) and an alliance territory's
+//   border (strip mesh, materials, line widths).
+// Also the world map scene's parts the minimap reads: SeaMapConfig, the minimap's colour settings, the minimap
+// holder (NewMiniMapInit) and the map/minimap switch (LodMiniMap).
 using UnityEngine;
 
 namespace Example
