@@ -445,5 +445,24 @@ namespace Game.Tests
                 Assert.Empty(creator.DefendList);
             });
         }
+
+        [Fact]
+        public void RelicAndBossDefendersOpenFireIntoTheQuarterTheirTargetIsIn()
+        {
+            EngineLoop.Reset();
+            GameObject point = new GameObject("Point");
+            GameObject baseObj = new GameObject("Base");
+            baseObj.transform.parent = point.transform;
+            FVMapBattleField field = baseObj.AddComponent<FVMapBattleField>();
+
+            // The diagonals split the sea round the point: east 0, south 1, west 2, north 3.
+            Assert.Equal(0, field.GetOpenFireAreaID(2, 0));
+            Assert.Equal(1, field.GetOpenFireAreaID(0, -2));
+            Assert.Equal(2, field.GetOpenFireAreaID(-2, 0));
+            Assert.Equal(3, field.GetOpenFireAreaID(0, 2));
+            // The north-east diagonal belongs to the north quarter.
+            Assert.Equal(3, field.GetOpenFireAreaID(2, 2));
+            EngineLoop.Reset();
+        }
     }
 }
