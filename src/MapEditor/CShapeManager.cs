@@ -611,10 +611,8 @@ namespace MapEditor
             { //删除范围点容器
                 CShapePoint sp = m_Points[srcPoint].Clone();
                 m_Points.Remove(srcPoint);
-                // This key is built as (z,x), but AddPointToRange keys as (x,z), so it matches
-                // only when both cell indices are equal. Removing it also drops the whole cell and
-                // every other point in it.
-                Vector2 key = new Vector2(Mathf.FloorToInt(srcPoint.z / 50), Mathf.FloorToInt(srcPoint.x / 50));
+                // Removing the key drops the whole cell and every other point in it.
+                Vector2 key = new Vector2(Mathf.FloorToInt(srcPoint.x / 50), Mathf.FloorToInt(srcPoint.z / 50));
                 m_Ranges.Remove(key);
                 sp.SetPosition(destPoint);
                 
