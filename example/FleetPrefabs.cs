@@ -22,6 +22,7 @@ namespace Example
                 UVAnimBoatType type = (UVAnimBoatType)i;
                 PrefabContents.Register(k_boats[i], root => FillBoat(root, type));
             }
+            PrefabContents.Register("shell", FillShell);
             PrefabContents.Register("BattleBoatPrimary", FillPrimary);
             PrefabContents.Register("GroupHaloAtk", FillHalo);
             PrefabContents.Register("GroupHaloDef", FillHalo);
@@ -112,7 +113,7 @@ namespace Example
         }
 
         /// <summary>
-        /// One sprite boat: its shell launcher, mover, and the facing picker with one sheet per
+        /// One sprite boat: its shell launcher (on, as the prefab sets it), mover, and the facing picker with one sheet per
         /// facing (eight); the sheet's quad two levels down.
         /// </summary>
         static void FillBoat(GameObject root, UVAnimBoatType type)
@@ -138,8 +139,21 @@ namespace Example
                 Child(root, "ShootPoint2", new Vector3(0.02f, 0.05f, 0.05f)).transform,
             };
             shoot.Shootparticleprefab = Resources.Load("FVShellMuzzle") as GameObject;
+            shoot.m_enable = true;
             root.AddComponent<UVMoveComponent>();
             SendTroopPrefabs.AddFormationParts(root, sheet, anim);
+        }
+
+        // The shell a boat's launcher fires on its attack frame: its quad, hit, miss and trail bursts.
+        static void FillShell(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            Art(root, "UVShell");
+            Shell shell = root.AddComponent<Shell>();
+            shell.miss_p_prefab = Resources.Load("FVShellMiss") as GameObject;
+            shell.hit_p_prefab = Resources.Load("FVShellHit") as GameObject;
+            shell.follow_p_prefab = Resources.Load("FVShellTrail") as GameObject;
+            shell.specialEffectPrefabs = new GameObject[0];
         }
 
         // The side's flagship: halo and plate anchors; its big ship and escorts are made by Lua's

@@ -1,8 +1,9 @@
 -- The older battle system's job (BattleObjCreatorMap and its ShipGroupZoom fleets), run by the
 -- example after the start: an alliance boss point whose battle is staged by the older creator; a
 -- raiding gunboat fleet and the point's defending fleet sail in from their reinforcement points,
--- turning (each boat's sheet follows its facing), then the defenders' HP drops to nothing and their
--- boats go down one by one; when the point's battle ends the field is cleared.
+-- turning (each boat's sheet follows its facing), and fire shells at each other on their sheets'
+-- attack frame; then the defenders' HP drops to nothing and their boats go down one by one; when
+-- the point's battle ends the field is cleared.
 local W = CS.LuaWorldMapUtils.WorldMapUtils
 
 fleet = { id = 9, tile = 10001, pos = 170025, facings = {}, shipsLeft = {} }
@@ -11,8 +12,61 @@ CS.Loading.IsMap = true
 CS.Loading.IsLoading = false
 CS.WorldMapMgr.getInstance().hasEnterGame = true
 
+-- The boats' shells, watched each frame: one newly out of the pool is a shot fired (where it
+-- starts is noted); its hit or miss burst going off is where it landed: how far it flew, and how
+-- far that is from the nearest boat of either fleet; one gone from the pool's list went back.
+fleet.shots = { fired = 0, landed = 0, shortest = 1e9, besideBoat = 0, back = 0 }
+local flying = {}
+
+local function nearestBoat(pos)
+    local best = 1e9
+    for _, side in ipairs({ fleet.creator.AttackPosObj, fleet.creator.DefendPosObj }) do
+        local g = side[2] and side[2]:GetComponent(typeof(CS.ShipGroupZoom))
+        for i = 0, 8 do
+            local ship = g and g.m_ships and g.m_ships[i]
+            if ship then best = math.min(best, CS.UnityEngine.Vector3.Distance(ship.transform.position, pos)) end
+        end
+    end
+    return best
+end
+
+local function watchShells()
+    local now = {}
+    local out = CS.PoolManager.GetObjects()
+    for i = 0, out.Count - 1 do
+        local shell = out[i]
+        if shell.name == "shell" then
+            local id = shell:GetInstanceID()
+            local shot = flying[id]
+            if not shot then
+                shot = { from = shell.transform.position }
+                fleet.shots.fired = fleet.shots.fired + 1
+            end
+            now[id] = shot
+            for j = 0, shell.transform.childCount - 1 do
+                local burst = shell.transform:GetChild(j)
+                local ps = burst:GetComponent(typeof(CS.UnityEngine.ParticleSystem))
+                if not shot.landed and ps and ps.isPlaying and burst.name ~= "FVShellTrail(Clone)" then
+                    shot.landed = true
+                    fleet.shots.landed = fleet.shots.landed + 1
+                    local at = burst.position
+                    fleet.shots.shortest = math.min(fleet.shots.shortest, CS.UnityEngine.Vector3.Distance(shot.from, at))
+                    if nearestBoat(at) < 0.08 then fleet.shots.besideBoat = fleet.shots.besideBoat + 1 end
+                end
+            end
+        end
+    end
+    for id in pairs(flying) do
+        if not now[id] then fleet.shots.back = fleet.shots.back + 1 end
+    end
+    flying = now
+end
+
 local function frames(n)
-    for i = 1, n do CS.UnityEngine.EngineLoop.Step() end
+    for i = 1, n do
+        CS.UnityEngine.EngineLoop.Step()
+        if fleet.creator then watchShells() end
+    end
 end
 
 local function group(isAttacker)
@@ -80,6 +134,10 @@ end
 
 fleet.raidersLeft = group(true).m_shipNum
 print("raiding boats left: " .. fleet.raidersLeft)
+-- The shells still out land and go back to the pool.
+frames(300)
+print(string.format("shells fired %d, landed %d (%d beside a boat, the shortest flight %.2f), back in the pool %d",
+    fleet.shots.fired, fleet.shots.landed, fleet.shots.besideBoat, fleet.shots.shortest, fleet.shots.back))
 
 -- The point's battle ends: the field is cleared.
 W.OnBattleNotify("end", fleet.id, fleet.pos, fleet.tile)

@@ -808,6 +808,16 @@ public class MapBattleBoatUVAnim : MonoBehaviour
 		{
 			handle.ShootTargetByAnim(m_target);
 		}
+		else
+		{
+			// The older fleets' boats (ShipGroupZoom) carry a UVShootBase, which finds this sprite
+			// with GetComponentInChildren.
+			UVShootBase uvShoot = GetComponentInParent<UVShootBase>();
+			if (uvShoot != null)
+			{
+				uvShoot.ShootTargetByAnim(m_target);
+			}
+		}
 	}
 
 	/// <summary>

@@ -438,6 +438,17 @@ namespace Game.Tests
                 Assert.Equal(0, left[left.Count - 1]);
                 Assert.Equal(7, fleet.Get<int>("raidersLeft"));
 
+                // The boats fired on their sheets' attack frame: shells came out of the pool, flew
+                // across the 3 units between the fleets, burst at (or just beside) a boat and went
+                // back to the pool.
+                XLua.LuaTable shots = fleet.Get<XLua.LuaTable>("shots");
+                int fired = shots.Get<int>("fired");
+                Assert.True(fired > 0);
+                Assert.Equal(fired, shots.Get<int>("landed"));
+                Assert.Equal(fired, shots.Get<int>("besideBoat"));
+                Assert.True(shots.Get<float>("shortest") > 2.5f);
+                Assert.Equal(fired, shots.Get<int>("back"));
+
                 // The point's battle ended: the creator let go of its layout and fleets.
                 BattleObjCreatorMap creator = fleet.Get<BattleObjCreatorMap>("creator");
                 Assert.True(creator.BattlePostion == null);
