@@ -132,6 +132,13 @@ namespace XLua
         int PushMember(IntPtr L, Type type, object obj, MemberInfo[] found, string name, bool isStatic)
         {
             MemberInfo m = found[0];
+            foreach (MemberInfo f in found)
+            {
+                if (f.DeclaringType.IsSubclassOf(m.DeclaringType))
+                {
+                    m = f;
+                }
+            }
             switch (m.MemberType)
             {
                 case MemberTypes.Field:

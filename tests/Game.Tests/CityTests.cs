@@ -72,6 +72,10 @@ namespace Game.Tests
                 GachaStage stage = UnityEngine.Object.FindObjectOfType<GachaStage>();
                 Assert.NotNull(stage);
                 Assert.True(stage.embryo.activeSelf);
+                // Fields hiding Component.camera read as the fields from Lua.
+                object[] cams = Lua("local s = CS.UnityEngine.Object.FindObjectOfType(typeof(CS.GachaStage)) return s.cameraZoom.camera, s.eventListener.camera");
+                Assert.Same(stage.cameraZoom.camera, cams[0]);
+                Assert.Same(stage.eventListener.camera, cams[1]);
 
                 // The camera zooms onto the cell for its duration, then the cell's clip plays.
                 Example.Program.RunUntil(() => stage.anim.GetCurrentAnimatorStateInfo(0).IsName("cell_04 0"), 60);
