@@ -611,9 +611,11 @@ namespace MapEditor
             { //删除范围点容器
                 CShapePoint sp = m_Points[srcPoint].Clone();
                 m_Points.Remove(srcPoint);
-                // Removing the key drops the whole cell and every other point in it.
+                // Only the moved point leaves its cell; the cell's other points stay findable.
                 Vector2 key = new Vector2(Mathf.FloorToInt(srcPoint.x / 50), Mathf.FloorToInt(srcPoint.z / 50));
-                m_Ranges.Remove(key);
+                CPointRange pr = m_Ranges[key].Clone();
+                pr.Points.Remove(srcPoint);
+                m_Ranges[key] = pr;
                 sp.SetPosition(destPoint);
                 
                 //添加目标点

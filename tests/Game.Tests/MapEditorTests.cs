@@ -324,7 +324,7 @@ namespace Game.Tests
         public void TowerTerritoryShapeIsDrawnClosedMovedAndRemoved()
         {
             CShapeManager shapes = new CShapeManager();
-            Vector3 a = new Vector3(0, 0, 0), b = new Vector3(90, 0, 0), c = new Vector3(100, 0, 60);
+            Vector3 a = new Vector3(0, 0, 0), b = new Vector3(90, 0, 0), c = new Vector3(90, 0, 40);
             int id = shapes.AddPointToShape(a);
             Assert.False(shapes.CanAppendPointToShape(id, new Vector3(3, 0, 0), 5));
             shapes.AppendPointToShape(id, b);
@@ -335,12 +335,13 @@ namespace Game.Tests
             Assert.True(shapes.CanCloseShape(id, new Vector3(2, 0, 1), 5));
             shapes.CloseShape(id);
             Assert.True(shapes.GetShape(id).Close);
-            Assert.False(shapes.CanAddPointToShape(new Vector3(101, 0, 59), 5, false));
+            Assert.False(shapes.CanAddPointToShape(new Vector3(91, 0, 39), 5, false));
             Assert.Equal(b, shapes.GetNearPoint(new Vector3(88, 0, 2), 5));
 
             shapes.MovePoint(c, new Vector3(0, 0, 100));
             Assert.Equal(new[] { a, b, new Vector3(0, 0, 100) }, shapes.GetShape(id).Points);
             Assert.Null(shapes.GetNearPoint(c, 5));
+            Assert.Equal(b, shapes.GetNearPoint(b, 5));
 
             Assert.True(shapes.CanRemoveShape(id));
             shapes.RemoveShape(id);
