@@ -1,8 +1,10 @@
-// Stand-in for Unity's asset loading: AssetBundle (a folder of that name), Resources (a root folder), WWW (local files only).
+// Stand-in for Unity's asset loading: AssetBundle (a folder of that name), Resources (a root folder), WWW (local files, or an HTTP GET).
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net.Http;
 using System.Text;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -200,11 +202,14 @@ namespace UnityEngine
         }
     }
 
-    // Reads local paths (file:// or plain) at once; there is no network, so http(s) fails with an error.
+    // Reads local paths (file:// or plain) at once; http(s) is a real GET, done when its answer has come.
     public class WWW : IDisposable
     {
-        private readonly byte[] m_Bytes = new byte[0];
+        private static readonly HttpClient s_Http = new HttpClient();
+        private byte[] m_Bytes = new byte[0];
         private readonly AssetBundle m_Bundle;
+        private Task<HttpResponseMessage> m_Get;
+        private string m_Error;
 
         public WWW(string url)
         {
@@ -212,7 +217,7 @@ namespace UnityEngine
             responseHeaders = new Dictionary<string, string>();
             if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
             {
-                error = "Cannot connect to destination host";
+                m_Get = s_Http.GetAsync(url);
                 return;
             }
             string path = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? url.Substring(7) : url;
@@ -231,28 +236,53 @@ namespace UnityEngine
             return new WWW(url);
         }
 
+        // Takes in the GET's answer once it has come; until then error, bytes and headers stay empty.
+        private bool Received()
+        {
+            if (m_Get == null || !m_Get.IsCompleted)
+                return m_Get == null;
+            if (m_Get.IsFaulted)
+                m_Error = m_Get.Exception.GetBaseException().Message;
+            else
+            {
+                HttpResponseMessage response = m_Get.Result;
+                m_Bytes = response.Content.ReadAsByteArrayAsync().Result;
+                responseHeaders["STATUS"] = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
+                if (!response.IsSuccessStatusCode)
+                    m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
+            }
+            m_Get = null;
+            return true;
+        }
+
         public string url { get; private set; }
-        public string error { get; private set; }
+
+        public string error
+        {
+            get { Received(); return m_Error; }
+            private set { m_Error = value; }
+        }
+
         public Dictionary<string, string> responseHeaders { get; private set; }
 
         public bool isDone
         {
-            get { return true; }
+            get { return Received(); }
         }
 
         public float progress
         {
-            get { return 1f; }
+            get { return isDone ? 1f : 0f; }
         }
 
         public byte[] bytes
         {
-            get { return m_Bytes; }
+            get { Received(); return m_Bytes; }
         }
 
         public string text
         {
-            get { return Encoding.UTF8.GetString(m_Bytes).TrimStart('\uFEFF'); }
+            get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); }
         }
 
         public AssetBundle assetBundle
