@@ -4,8 +4,8 @@ using MongoDB303;
 namespace MapEditor
 {
     /// <summary>
-    /// Lazily created singleton. The IP must be set before FetchMapData, which opens a MongoDB
-    /// connection to it.
+    /// Lazily created singleton. FetchMapData reads the map of mapID from the map server at the IP;
+    /// ShowInScene places it in the open map.
     /// </summary>
     public class MapDataShower
     {
@@ -47,17 +47,52 @@ namespace MapEditor
             this.mapType = mapType;
         }
 
-        private ServerMapData serverMapData;
+        private MongoDB303.ServerMapData serverMapData;
         private MongoDBMap mongoDBMap;
 
         public void FetchMapData()
         {
             mongoDBMap = new MongoDBMap(ip);
             mongoDBMap.Connect();
+            serverMapData = mongoDBMap.GetMapData(mapID);
         }
         private GameObject container;
+        /// <summary>
+        /// Rebuilds the container: an object at each res, city and monster tile, its text what
+        /// showType names (empty where the tile has no such value). None, or no map, shows nothing.
+        /// </summary>
         public void ShowInScene()
         {
+            if (container != null)
+            {
+                Object.DestroyImmediate(container);
+            }
+            container = new GameObject("MapDataShower");
+            if (serverMapData == null || showType == EShowType.None)
+            {
+                return;
+            }
+            foreach (ResTile tile in serverMapData.resTiles)
+            {
+                AddTile("ResTile", tile.pos, showType == EShowType.ResLevel ? tile.level.ToString() : showType == EShowType.ResType ? tile.resType.ToString() : "");
+            }
+            foreach (CityTile tile in serverMapData.cityTiles)
+            {
+                AddTile("CityTile", tile.pos, "");
+            }
+            foreach (MonsterTile tile in serverMapData.monsterTiles)
+            {
+                AddTile("MonsterTile", tile.pos, showType == EShowType.EnemyLevel ? tile.level.ToString() : "");
+            }
+        }
+
+        private void AddTile(string name, int pos, string text)
+        {
+            GameObject obj = new GameObject(name);
+            obj.transform.parent = container.transform;
+            Vector2 w = TilePostion.TPostoWPos(pos);
+            obj.transform.position = new Vector3(w.x, 0f, w.y);
+            obj.AddComponent<TextMesh>().text = text;
         }
     }
 }

@@ -127,12 +127,14 @@ namespace MongoDB303
 		public void Connect(){
 			string url = "http://" + ip + ":" + k_httpPort + "/" + k_dbName + "/";
 			UnityEngine.WWW config = new UnityEngine.WWW(url + "config/");
+			while(!config.isDone){}
 			if(config.error != null){
 				UnityEngine.Debug.LogError("MongoDBMap: " + config.error);
 				return;
 			}
 			ReadDataConfig(config.text);
 			UnityEngine.WWW map = new UnityEngine.WWW(url + "map/");
+			while(!map.isDone){}
 			if(map.error != null){
 				UnityEngine.Debug.LogError("MongoDBMap: " + map.error);
 				return;

@@ -369,5 +369,43 @@ namespace Game.Tests
                 Assert.Equal(1L, Convert.ToInt64(r[4]));
             }
         }
+
+        [Fact]
+        public void ServerMapDataShowsOneMapsTilesByShowType()
+        {
+            EngineLoop.Reset();
+            CMap.Instance.Init(EMapType.Degree45, "map7", "map7", 20, 20, 1f, 1f);
+            string dir = AppContext.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(dir, "data", "MapServer")))
+            {
+                dir = Path.GetDirectoryName(dir);
+            }
+            using (new MapServer.Server(Path.Combine(dir, "data", "MapServer")))
+            {
+                MapDataShower shower = MapDataShower.Instance;
+                shower.showType = MapDataShower.EShowType.None;
+                shower.SetMapID(1);
+                shower.FetchMapData();
+                MapDataComponent view = new GameObject("MapData").AddComponent<MapDataComponent>();
+                EngineLoop.Run(1);
+                // Switches the view's showType, then lists each shown object as kind@x,z=text.
+                Func<MapDataShower.EShowType, string> show = type =>
+                {
+                    view.showType = type;
+                    EngineLoop.Run(1);
+                    Transform c = GameObject.Find("MapDataShower").transform;
+                    return string.Join(" ", Enumerable.Range(0, c.childCount).Select(i => c.GetChild(i))
+                        .Select(t => t.name + "@" + t.position.x + "," + t.position.z + "=" + t.GetComponent<TextMesh>().text));
+                };
+                Assert.Equal("ResTile@4,1=3 ResTile@1,1=1 CityTile@0,0= MonsterTile@-2,0=", show(MapDataShower.EShowType.ResLevel));
+                Assert.Equal("ResTile@4,1=2 ResTile@1,1=4 CityTile@0,0= MonsterTile@-2,0=", show(MapDataShower.EShowType.ResType));
+                Assert.Equal("ResTile@4,1= ResTile@1,1= CityTile@0,0= MonsterTile@-2,0=5", show(MapDataShower.EShowType.EnemyLevel));
+                Assert.Equal("", show(MapDataShower.EShowType.None));
+
+                shower.SetMapID(99);
+                shower.FetchMapData();
+                Assert.Equal("", show(MapDataShower.EShowType.EnemyLevel));
+            }
+        }
     }
 }
