@@ -74,11 +74,14 @@ namespace Example
         /// <summary>
         /// An alliance boss point: what stages its battle (the battle field, or the older creator)
         /// sits on the "Base" child, as the map's battle points carry it; defenders' ships are
-        /// shown at this kind of point.
+        /// shown at this kind of point. Its octopus model hangs three levels under the point, where
+        /// the model's death callback finds the point again.
         /// </summary>
         internal static void FillAllianceBossPoint<T>(GameObject root) where T : Component
         {
-            root.AddComponent<AllianceBossPoint>();
+            GameObject model = Child(Child(Child(root, "Mesh", Vector3.zero), "Model", Vector3.zero), "Octopus", Vector3.zero);
+            model.AddComponent<OctopusBase>();
+            root.AddComponent<AllianceBossPoint>().mesh = model;
             GameObject baseObj = Child(root, "Base", Vector3.zero);
             baseObj.AddComponent<Base>();
             baseObj.AddComponent<T>();

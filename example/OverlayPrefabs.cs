@@ -1,5 +1,5 @@
-// What the overlay, moving-NPC and own-city prefabs carry (the project ships no art), as the host registers
-// them with the engine stand-in's PrefabContents.
+// What the overlay, moving-NPC, own-city and map point (tower, monster, alliance flag) prefabs carry (the project
+// ships no art), as the host registers them with the engine stand-in's PrefabContents.
 using UnityEngine;
 
 namespace Example
@@ -17,6 +17,8 @@ namespace Example
             PrefabContents.Register(k_npcShip, FillNPCShip);
             PrefabContents.Register("UIMap", FillUIMap);
             PrefabContents.Register("BTower", FillBTower);
+            PrefabContents.Register("Monster", root => root.AddComponent<ForDemoFakeBase>());
+            PrefabContents.Register("AllianceFlag", root => root.AddComponent<AllianceFlagPoint>());
             PrefabContents.Register("City", FillCity);
             PrefabContents.Register("PlayerInfo", FillPlayerInfo);
             PrefabContents.Register("NewIsland1P_3", FillIsland);
