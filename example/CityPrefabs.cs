@@ -31,6 +31,7 @@ namespace Example
             PrefabContents.Register("Basetile_S", FillBuildingBase);
             PrefabContents.Register("Basetile_M", FillBuildingBase);
             PrefabContents.Register("Basetile_L", FillBuildingBase);
+            PrefabContents.Register("Bird", root => root.AddComponent<CityBirdMove>());
         }
 
         static GameObject Child(GameObject parent, string name, Vector3 localPos)
