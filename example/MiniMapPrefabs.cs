@@ -1,6 +1,7 @@
 // What the minimap part's prefabs and assets carry (the project ships no art), as the host registers them with the
 // engine stand-in's PrefabContents:
-// - the server-selection map with its camera, its block meshes and each block style's server areas;
+// - the server-selection map with its camera, its block meshes, each block style's server areas and the servers'
+//   labels;
 // - the ocean minimap's point icons (base, logo, level text), the city's info bar, the player's head over the own
 //   city and the gather flag;
 // - the area/tower minimap's areas, borders, city and tower icons, the alliance pop on a tower, and the
@@ -27,6 +28,7 @@ namespace Example
                 PrefabContents.Register("ServerBlock0" + style, FillServerBlock);
                 PrefabContents.RegisterAsset("ServerMapData" + style, MakeServerMapData);
             }
+            PrefabContents.Register("ServerView", FillServerView);
             PrefabContents.Register("MiniMapIconRes", root => FillPointIcon<MiniMapIconRes>(root));
             PrefabContents.Register("MiniMapIconMonster", root => FillPointIcon<MiniMapIconMonster>(root));
             PrefabContents.Register("MiniMapIconCity", FillCityIcon);
@@ -183,6 +185,25 @@ namespace Example
         {
             root.AddComponent<MeshFilter>();
             root.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
+        }
+
+        /// <summary>
+        /// A server's label on its block area: the earth, new and develop icons, the name over its background, the
+        /// avatar icon, and the union's emblem and name.
+        /// </summary>
+        static void FillServerView(GameObject root)
+        {
+            ServerView view = root.AddComponent<ServerView>();
+            view.serverNameBG = QuadChild(root, "nameBG", "ServerNameBg").transform;
+            view.iconEarth = QuadChild(root, "earth", "ServerEarth").transform;
+            view.iconDevelope = QuadChild(root, "develope", "ServerDevelope").transform;
+            view.iconNew = QuadChild(PrefabContents.AddChild(root, "new"), "icon", "ServerNew").transform;
+            view.iconAvatar = QuadChild(root, "avatar", "ServerAvatar").transform;
+            view.serverName = TextChild(root, "serverName").GetComponent<TextMesh>();
+            GameObject union = PrefabContents.AddChild(root, "union");
+            view.unionTrans = union.transform;
+            view.unionIcon = Emblem(union);
+            view.unionName = TextChild(union, "unionName").GetComponent<TextMesh>();
         }
 
         // A block style's areas: the middle (area 0) and one triangle per server round it, in the block's uv space
