@@ -20,7 +20,7 @@ local function OnConfigLoaded()
     local sounds = {
         sfx_amb_base = { name = "sfx_amb_base", isBGM = false, isLoop = true, is2D = true, priority = 1, channel = 0 },
         bgm_map = { name = "bgm_map", isBGM = true, isLoop = true, is2D = true, priority = 2, channel = 1 },
-        sfx_map_teleport = { name = "sfx_map_teleport", isBGM = false, isLoop = false, is2D = false, priority = 1, channel = 2 },
+        sfx_map_teleport = { name = "sfx_map_teleport", isBGM = false, isLoop = false, is2D = true, priority = 1, channel = 0 },
         -- The city/map theme (SoundManager's BGM channel is the one this sound is on) and the battle theme.
         Maintheme_BGM1 = { name = "Maintheme_BGM1", isBGM = true, isLoop = false, is2D = true, priority = 2, channel = 1 },
         m_battle_1 = { name = "m_battle_1", isBGM = true, isLoop = true, is2D = true, priority = 3, channel = 1 },
