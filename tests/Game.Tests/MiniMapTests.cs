@@ -134,6 +134,12 @@ namespace Game.Tests
                 MiniMapInfoBar bar = city.GetComponentInChildren<MiniMapInfoBar>(true);
                 Assert.Equal("Rival", bar.Txt.GetComponent<TextMesh>().text);
                 Assert.Equal("20", bar.levText.text);
+
+                // Back in at the city's height the map shows again, the city's birds fly and Lua is told.
+                CameraUtils.Instance.ZoomToDis(CameraLODConst.m_defaultCityDis, null, 0.5f, 0.5f, 0);
+                EngineLoop.Run(5);
+                Assert.Equal(16, CityBuildingMgr.getInstance().m_allBirds.Count);
+                Assert.NotNull(swf2D.xLuaEnv.DoString("return received.ViewZoomIn")[0]);
             });
         }
 
@@ -373,6 +379,9 @@ namespace Game.Tests
                 Assert.Equal(6, asked.Length);
                 Assert.Equal(15, asked.Get<int, int>(1));
                 Assert.Equal(20, asked.Get<int, int>(6));
+                // Lua sends server 17's info: its label on the block shows the server's name.
+                swf2D.xLuaEnv.DoString("local s = CS.XLuaStruct.ServerInfo()\ns.mapID, s.serverName, s.unionName = 17, 'S17', 'U'\nCS.ServerMapBridge.AddServerInfos({ s })");
+                Assert.Equal("S17", block.GetComponentInChildren<ServerView>().serverName.text);
 
                 swf2D.xLuaEnv.DoString("CS.ServerMapBridge.SelectServer(17)");
                 // Server 17 is block 2's third area: its overlay is built from the style's area data.

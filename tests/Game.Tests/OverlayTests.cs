@@ -312,6 +312,13 @@ namespace Game.Tests
                 Assert.Equal(20, buildings[2].m_tileY);
                 Assert.Equal(a.y, b.y, 4);
                 Assert.Equal(10 * CityTileConfig.CityTileSide, Vector3.Distance(a, b), 4);
+
+                // The rival teleports away (its record and object go) and back in (Lua adds the point again).
+                lua.DoString("CS.LuaWorldMapUtils.WorldMapUtils.OnOceanPointDeleted('City', tile, pos, 0)");
+                Assert.False(mgr.mapInfo[10001].ContainsKey(150025));
+                Assert.Null(mgr.FindPointObject(city.name));
+                lua.DoString(k_rivalCity.Replace("'UpdateOceanPoint'", "'OnOceanPointAdded'"));
+                Assert.True(mgr.FindPointObject(mgr.mapInfo[10001][150025].gameObjectName) != null);
             });
         }
 
