@@ -21,6 +21,20 @@ namespace Example
             PrefabContents.Register("BattleChapterShips", FillChapterShips);
             PrefabContents.Register("ChapterIsland", FillChapterPoint);
             PrefabContents.Register("ChapterSaleShip", FillChapterPoint);
+            // The other point types BattleChapterSceneMgr spawns: monsters and bosses by group
+            // colour (a boss also as model 2), the box, and the event points.
+            foreach (string color in new[] { "", "_blue", "_green" })
+            {
+                PrefabContents.Register("ChapterMonster1" + color, FillChapterMonster);
+                PrefabContents.Register("ChapterMonster2" + color, FillChapterMonster);
+                PrefabContents.Register("ChapterBoss" + color, FillChapterMonster);
+                PrefabContents.Register("ChapterBoss" + color + "_2", FillChapterMonster);
+            }
+            PrefabContents.Register("ChapterBox", FillChapterBox);
+            foreach (string name in new[] { "ChapterAtkShip", "ChapterMysteriousStatue", "ChapterGoddessStatue", "ChapterRepair", "ChapterIntensify", "ChapterPortal", "ChapterPortal2", "ChapterBlock" })
+            {
+                PrefabContents.Register(name, FillChapterPoint);
+            }
             PrefabContents.Register("FTEStage", FillFTEStage);
             PrefabContents.Register("OctBattleScene", FillOctBattleScene);
             PrefabContents.Register("OctCannon_1", FillOctCannon);
@@ -97,10 +111,15 @@ namespace Example
             ships.speed = 2f;
         }
 
-        // A chapter point (island, merchant ship): its model and its pool hook.
+        // A chapter point (island, merchant ship, event): its model and its pool hook.
         static void FillChapterPoint(GameObject root)
         {
-            ChapterPointBase point = root.AddComponent<ChapterPointBase>();
+            ChapterPoint<ChapterPointBase>(root);
+        }
+
+        static T ChapterPoint<T>(GameObject root) where T : ChapterPointBase
+        {
+            T point = root.AddComponent<T>();
             point.m_pool = root.AddComponent<PoolObject>();
             GameObject mesh = PrefabContents.AddChild(root, "Mesh");
             point.m_mesh = mesh.transform;
@@ -108,6 +127,33 @@ namespace Example
             mesh.AddComponent<BoxCollider>();
             // The battle fought at this point (BattleDispatcherUtils' chapter calls).
             root.AddComponent<FVChapterBattleField>();
+            return point;
+        }
+
+        // A monster or boss point: its model's animator (idle, attack, die) and no wreckage.
+        static void FillChapterMonster(GameObject root)
+        {
+            ChapterMonsterPoint point = ChapterPoint<ChapterMonsterPoint>(root);
+            point.m_battleField = root.GetComponent<FVChapterBattleField>();
+            point.m_monsterBase = point.m_mesh.gameObject.AddComponent<ChapterMonsterBase>();
+            point.m_monsterBase.m_point = point;
+            point.m_monsterBase.m_anim = point.m_mesh.gameObject.AddComponent<Animator>();
+            point.m_monsterBase.m_deadObjsPrefab = new GameObject[0];
+            point.m_monsterBase.m_deadPoint = new GameObject[0];
+        }
+
+        // A box point: the box model (two levels down, its open effect beside the model) with its
+        // animation and the effect it shows while opening.
+        static void FillChapterBox(GameObject root)
+        {
+            ChapterBoxPoint point = ChapterPoint<ChapterBoxPoint>(root);
+            GameObject box = PrefabContents.AddChild(point.m_mesh.gameObject, "Box");
+            box.AddComponent<Animation>();
+            point.box = box.AddComponent<BoxAnimation>();
+            // A template of its own, not a child of the point.
+            point.box.openEffectPrefab = PrefabContents.AddChild(root, "OpenFX");
+            point.box.openEffectPrefab.transform.SetParent(null, false);
+            point.box.openEffectPrefab.AddComponent<ParticleSystem>();
         }
 
         // The first-time stage: the black overlay it fades in and out between tutorial steps.
