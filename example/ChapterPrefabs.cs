@@ -82,8 +82,7 @@ namespace Example
             bar.playerTxt = AddText(root, "PlayerTxt");
             bar.StateTxtBg = PrefabContents.AddChild(root, "StateTxtBg").transform;
             bar.StateTxt = AddText(root, "StateTxt");
-            bar.unionIconBase = PrefabContents.AddChild(bar.playerTxt, "icon");
-            bar.unionIconBase.AddComponent<UnionIcon>();
+            bar.unionIconBase = MiniMapPrefabs.Emblem(bar.playerTxt).gameObject;
         }
 
         static GameObject AddText(GameObject parent, string name)

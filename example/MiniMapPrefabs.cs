@@ -345,7 +345,7 @@ namespace Example
         }
 
         /// <summary>The alliance emblem of meshes: logo and background quads.</summary>
-        static UnionIcon Emblem(GameObject parent)
+        internal static UnionIcon Emblem(GameObject parent)
         {
             GameObject emblem = PrefabContents.AddChild(parent, "emblem");
             GameObject contain = PrefabContents.AddChild(emblem, "contain");
