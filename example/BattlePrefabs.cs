@@ -242,6 +242,7 @@ namespace Example
             battery.m_handle = handle;
             battery.m_shootPoint = points;
             battery.m_shootParticlePrefab = Prefab("FVShellMuzzle");
+            battery.m_shootParticle = new GameObject[0];
             battery.m_shootObjName = "MSLaser";
             battery.m_interval = interval;
             battery.m_attackTimes = times;
@@ -269,6 +270,8 @@ namespace Example
             laser.m_tCount = 0.5f;
             laser.m_disapT = 0.3f;
             laser.m_laserExplodeObj = Child(root, "Hit", new Vector3(0, 0, 2));
+            laser.tails = new TrailRenderer[0];
+            laser.pTails = new ParticleSystem[0];
         }
 
         // The banner naming the skill a main ship casts.
