@@ -231,6 +231,77 @@ namespace Game.Tests
             });
         }
 
+        /// <summary>
+        /// A war point with a union icon shows it (icon 5 of the 4 x 4 sheet). Lua places a chapter
+        /// point of every type, group colour and model; at the first monster the fleet's main ship
+        /// casts its laser skill, and Lua pauses and resumes the battle while the beam is out.
+        /// </summary>
+        [Fact]
+        public void AWarPointShowsItsUnionIconAndEveryChapterPointTypeIsPlacedAndItsBattlePausesWithBeamsOut()
+        {
+            InStartedGame(@"
+                loaded = {}
+                function LuaOnCustomBundleLoadEnd(name, arg) loaded[name] = true end
+                function LuaGetMainShipPrefabName(msID) return 'FVMotherShip_' .. msID end
+                function LuaGetSkillNameBySkillID(skillID) return 'Laser Barrage' end
+                CS.LuaBattleChapterUtils.BattleChapterUtils.StartLoadStage()
+                CS.LuaAllianceCSWarUtils.AllianceCSWarUtils.StartLoadAllianceCSWar()", () =>
+            {
+                try
+                {
+                    Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.GetInPath<bool>("loaded.BattleChapter") && swf2D.xLuaEnv.Global.GetInPath<bool>("loaded.AllianceCSWar"), 60);
+                    Example.MiniMapPrefabs.BuildMapSettings();
+                    swf2D.xLuaEnv.DoString(@"
+                        CS.Loading.IsMap = true
+                        CS.Loading.IsLoading = false
+                        CS.WorldMapMgr.getInstance().hasEnterGame = true
+                        local U = CS.LuaWorldMapUtils.WorldMapUtils
+                        U.ParseAllianceCSWarPointInfo(CS.LuaWorldMapUtils.PointAllianceCSWar('AllianceCSWar', 10002, 100020, 0, 'Jammer', 7, 'ABC', 3, 0, '100020', 'Alliance_Jammer',
+                            'ABC', '506304005', CS.InvokeLua.Instance:GetLuaConst('SA_AllianceCSWarPosState.CS_BUILD_PROTECT'), 1, { CS.GameUtils.ServerTimeMSec + 90000, 0 }), 'UpdateOceanPoint')
+                        U.UpdateOceanPointsEnd(10002)", "chapters", null);
+                    Example.Program.RunUntil(() => false, 5);
+                    WorldMapMgr map = WorldMapMgr.getInstance();
+                    UnionIcon icon = map.FindPointObject(map.mapInfo[10002][100020].gameObjectName).GetComponent<AllianceCSWarPoint>().buildInfoBar.unionIconBase.GetComponent<UnionIcon>();
+                    Assert.True(icon.gameObject.activeSelf);
+                    Assert.Equal(new Vector2(0.25f, 0.5f), icon.logo.GetComponent<MeshFilter>().mesh.uv[3]);
+
+                    swf2D.xLuaEnv.DoString(@"
+                        local pos, types, no, models, groups = {}, {}, {}, {}, {}
+                        for t = 1, 13 do for g = 1, 3 do for m = 1, 2 do
+                            pos[#pos + 1] = (10 + t) * 10000 + g * 10 + m
+                            types[#pos], no[#pos], models[#pos], groups[#pos] = t, false, m, g
+                        end end end
+                        CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils.SetChapterSceneInfo(pos[1], pos, types, no, models, groups, no)
+                        local B = CS.LuaBattleDispatcherUtils.BattleDispatcherUtils
+                        local data = dofile('" + Path.Combine(Example.Program.FindRepoRoot(), "example", "battledata.lua") + @"')
+                        for round = 1, 2 do
+                            B.StartChapterBattleRefresh()
+                            B.SetChapterBattleBoatsRefresh(data.gunboats(0, 1000, false, round == 1, 'Pirates', pos[1], 2, false))
+                            B.SetChapterBattleMainShipRefresh(data.mainShip(100, 1, 1000, round == 1, 'Fleet', pos[1], 2, CS.MainShipEquData(0, 0, 0, 0)))
+                            if round == 2 then
+                                B.SetChapterSkillData(CS.LuaBattleDispatcherUtils.LuaMapSkillData(100, 1000200, true, 0, 4, 1, { 0 }, { 2 }, { 0 }, { 150 }, 0))
+                            end
+                            B.EndChapterBattleRefresh()
+                        end", "chapters", null);
+                    BattleChapterSceneMgr mgr = Singleton<BattleChapterSceneMgr>.Instance;
+                    Assert.Equal(78, mgr.m_points.Count);
+                    Assert.All(mgr.m_points, p => Assert.Equal(p.Key / 10000 - 10, (int)p.Value.GetComponent<ChapterPointBase>().m_pointType));
+
+                    FVMotherShipSkillBase skill = mgr.GetCurPointBattleField().AttackTroopList[100].GetMSByMSID(1).m_skill;
+                    Assert.True(Example.Program.RunUntil(() => Array.Exists(skill.m_allShootObj, b => b != null && b.gameObject.activeSelf), 60));
+                    swf2D.xLuaEnv.DoString(@"
+                        CS.LuaBattleDispatcherUtils.BattleDispatcherUtils.SetChapterTroopPause(0.5)
+                        CS.LuaBattleDispatcherUtils.BattleDispatcherUtils.SetChapterTroopPause(-1)", "chapters", null);
+                    ExitChapter();
+                }
+                finally
+                {
+                    Loading.IsMap = false;
+                    WorldMapMgr.getInstance().hasEnterGame = false;
+                }
+            });
+        }
+
         [Fact]
         public void FirstTimeStageFadesAndTellsLuaEachStepIsDone()
         {
