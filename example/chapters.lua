@@ -6,7 +6,10 @@ local U = CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils
 function LuaOnCustomBundleLoadEnd(name, arg)
     print("bundle loaded: " .. name .. " " .. arg)
     if name == "BattleChapter" then
-        U.SetChapterSceneInfo(100010, { 100012, 120012 }, { 9, 3 }, { false, false }, { 1, 1 }, { 1, 1 }, { false, false })
+        -- An island, a merchant ship, a monster, a box, a blue boss (model 2) and a portal.
+        U.SetChapterSceneInfo(100010, { 100012, 120012, 140012, 160012, 180012, 200012 }, { 9, 3, 1, 10, 11, 12 },
+            { false, false, false, false, false, false }, { 1, 1, 1, 1, 2, 1 }, { 1, 1, 1, 1, 2, 1 }, { false, false, false, false, false, false })
+        print("chapter points placed: " .. CS.BattleChapterSceneMgr.Instance.m_points.Count)
         U.MoveToTargetPos({ 100010, 100011, 100012 }, { 100010, 100012 }, false)
         CS.LuaMSChapterUtils.MSChapterUtils.StartLoadScroll(1)
     elseif name == "MSChapterScroll" then
@@ -18,14 +21,15 @@ function LuaOnCustomBundleLoadEnd(name, arg)
     elseif name == "WorldMapFTE" then
         CS.TutorialMgr.getInstance().m_fteStage:GetComponent(typeof(CS.FTEStage)):StartBlackAni(true)
     elseif name == "AllianceCSWar" then
-        -- A war point of the loaded bundle, unoccupied and protected for a minute and a half.
+        -- A war point of the loaded bundle, unoccupied and protected for a minute and a half, with its
+        -- alliance's union icon.
         CS.Loading.IsMap = true
         CS.Loading.IsLoading = false
         CS.WorldMapMgr.getInstance().hasEnterGame = true
         local now = CS.GameUtils.ServerTimeMSec
         local W = CS.LuaWorldMapUtils.WorldMapUtils
         W.ParseAllianceCSWarPointInfo(CS.LuaWorldMapUtils.PointAllianceCSWar("AllianceCSWar", 10002, 100020, 0, "Jammer", 7, "ABC", 3, 0,
-            "100020", "Alliance_Jammer", "ABC", "0", CS.InvokeLua.Instance:GetLuaConst("SA_AllianceCSWarPosState.CS_BUILD_PROTECT"), 1, { now + 90000, 0 }), "UpdateOceanPoint")
+            "100020", "Alliance_Jammer", "ABC", "506304005", CS.InvokeLua.Instance:GetLuaConst("SA_AllianceCSWarPosState.CS_BUILD_PROTECT"), 1, { now + 90000, 0 }), "UpdateOceanPoint")
         W.UpdateOceanPointsEnd(10002)
     end
 end
@@ -34,7 +38,8 @@ function LuaOnMapPointAddOK(pos)
     local mgr = CS.WorldMapMgr.getInstance()
     local point = mgr:FindPointObject(mgr.mapInfo:get_Item(10002):get_Item(pos).gameObjectName):GetComponent(typeof(CS.AllianceCSWarPoint))
     print("war point " .. pos .. ": state " .. point.mesh:GetComponent(typeof(CS.UnityEngine.Animator)):GetInteger("state")
-        .. ", shield " .. tostring(point.transform:Find("MTowerShield") ~= nil) .. ", name " .. point.buildInfoBar.playerTxt:GetComponent(typeof(CS.UnityEngine.TextMesh)).text)
+        .. ", shield " .. tostring(point.transform:Find("MTowerShield") ~= nil) .. ", name " .. point.buildInfoBar.playerTxt:GetComponent(typeof(CS.UnityEngine.TextMesh)).text
+        .. ", union icon " .. tostring(point.buildInfoBar.unionIconBase.activeSelf))
     CS.AllianceCSWarMgr.DestroyWar()
     print("war bundle disposed")
 end
