@@ -167,6 +167,11 @@ public class PoolManager
         GameObject obj = pool.inactive.Pop();
         obj.transform.parent = underRoot ? Instance.Root : null;
         obj.SetActive(true);
+        LodControlBase[] lods = obj.GetComponents<LodControlBase>();
+        for (int i = 0; i < lods.Length; i++)
+        {
+            lods[i].AddLodUpdateCallback();
+        }
         pool.spawned.Add(obj);
         obj.GetComponent<PoolObject>().OnSpawned();
         return obj;
@@ -192,6 +197,13 @@ public class PoolManager
 
         pool.spawned.Remove(obj);
         po.OnDespawned();
+        // Out of the LOD pass while waiting (as LodMonster leaves it on despawn), or the pass would
+        // show it again under the active pool root.
+        LodControlBase[] lods = obj.GetComponents<LodControlBase>();
+        for (int i = 0; i < lods.Length; i++)
+        {
+            lods[i].RemoveLodUpdateCallback();
+        }
         obj.SetActive(false);
         obj.transform.parent = Instance.Root;
         pool.inactive.Push(obj);

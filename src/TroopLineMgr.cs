@@ -40,6 +40,7 @@ public class TroopLineMgr
         {
             line.OnFetchFromPool();
             line.gameObject.SetActive(true);
+            line.AddLodUpdateCallback();
         }
         else
         {
@@ -58,6 +59,8 @@ public class TroopLineMgr
             return;
         }
         line.troop = null;
+        // Out of the LOD pass while pooled, or the pass would show the line again.
+        line.RemoveLodUpdateCallback();
         line.gameObject.SetActive(false);
         if (!m_pool.Contains(line))
         {
