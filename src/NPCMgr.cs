@@ -284,13 +284,10 @@ public class NPCMgr
 
         List<Vector3> path = TerrainManager.getInstance().FindPath(src, dest, null, false);
 
-        // An empty path search falls back to a direct path. The destination is appended only after
-        // a successful search.
+        // An empty path search falls back to a direct path; both end at the destination.
         if (path.Count == 0)
         {
             path = TerrainManager.getInstance().FindDirectPath(src, dest, null);
-        }else{
-            path.Add(new Vector3(destTile.x, 0, destTile.y));
         }
         
         List<Vector2> tilePos = new List<Vector2>();

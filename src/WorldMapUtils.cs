@@ -55,14 +55,10 @@ public static class WorldMapUtils {
 		Vector3 fromVec = new Vector3(fromPosTemp.x, 0, fromPosTemp.y);
 		Vector3 toVec = new Vector3(toPosTemp.x, 0, toPosTemp.y);
 		List<Vector3> path = TerrainManager.getInstance().FindPath(fromVec, toVec);
-		// An empty search result falls back to a direct path; otherwise the exact target position
-		// is appended.
+		// An empty search result falls back to a direct path; both end at the exact target position.
 		if (path.Count == 0){
 			path = TerrainManager.getInstance().FindDirectPath(fromVec, toVec);
 		} 
-		else {
-			path.Add(new Vector3(toPosTemp.x, 0, toPosTemp.y));
-		}
 
 		string paths = string.Empty;
 		List<Vector2> list = new List<Vector2>();

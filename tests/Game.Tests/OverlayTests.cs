@@ -104,6 +104,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RouteTileListsEndOnceOnTheirDestination()
+        {
+            InMap(lua =>
+            {
+                object[] lists = lua.DoString(@"
+                    local tiles
+                    function LuaSetMovingTileList(pathID, list) tiles = list end
+                    CS.NPCMgr.getInstance():GetMovingTileList(12, 100020, 300020)
+                    return tiles, CS.WorldMapUtils.OnTroopBegin(0, table.concat({ 10, 20, 30, 20, 70, 9, 0, '', '', 0, '', '' }, '\1'))");
+                string[] npc = ((string)lists[0]).Split('\u0002');
+                string[] march = ((string)lists[1]).Split('\u0001');
+                Assert.Equal("300020", npc[npc.Length - 1]);
+                Assert.NotEqual("300020", npc[npc.Length - 2]);
+                // The march's list ends with the destination, then its army info.
+                Assert.Equal("300020", march[march.Length - 2]);
+                Assert.NotEqual("300020", march[march.Length - 3]);
+            });
+        }
+
+        [Fact]
         public void PathsTheServerNoLongerReportsLoseTheirShipsAtTheBatchEnd()
         {
             InMap(lua =>
