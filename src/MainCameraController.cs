@@ -380,7 +380,10 @@ public class MainCameraController : MonoBehaviour
         {
             return;
         }
-        float t = m_moveTime <= 0f ? 1f : Mathf.Clamp01(dt / m_moveTime);
+        // m_moveTime is the time left: each frame covers its share of the rest, so the move
+        // arrives when its time is up.
+        float t = m_moveTime <= dt ? 1f : dt / m_moveTime;
+        m_moveTime -= dt;
         m_lookAt = Vector3.Lerp(m_lookAt, m_moveTarget, t);
         if ((m_lookAt - m_moveTarget).magnitude < k_arriveDis)
         {

@@ -72,14 +72,14 @@ namespace Game.Tests
                 {
                     EngineLoop.Step();
                 }
-                // The ring has scrolled to the camera's new place, and Lua was asked for the view (first entry: the
-                // player's city).
+                // The ring has scrolled to the camera's new place, and Lua was asked for the view as the map was
+                // entered and again once the camera arrived (first entry: both times the player's city).
                 Assert.Equal(9, ocean.transform.childCount);
                 Assert.Equal(new Vector3(96f, 0f, 176f), MinTile(ocean.transform));
                 XLua.LuaTable views = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("views");
-                Assert.Equal(1, views.Length);
-                Assert.Equal(RoleMgr.CurrentRole.pos, views.Get<int, int>(1));
-                Assert.Equal(1, WorldMapMgr.getInstance().isLoadOceanTile);
+                Assert.Equal(2, views.Length);
+                Assert.Equal(RoleMgr.CurrentRole.pos, views.Get<int, int>(2));
+                Assert.Equal(2, WorldMapMgr.getInstance().isLoadOceanTile);
             });
         }
 
