@@ -15,6 +15,7 @@ namespace Example
         public static void Register()
         {
             PrefabContents.Register("AllianceBossFleet", BattlePrefabs.FillAllianceBossPoint<BattleObjCreatorMap>);
+            PrefabContents.Register("AllianceBossTutorial", FillTutorialPoint);
             PrefabContents.Register("Base_Position_New", FillLayout);
             PrefabContents.Register("ShipGroupGunboat", FillFleet);
             for (int i = 0; i < k_boats.Length; i++)
@@ -57,6 +58,16 @@ namespace Example
         static void Serialized(object target, string field, object value)
         {
             target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+        }
+
+        /// <summary>
+        /// The tutorial battle's point: its battle field, and beside it on "Base" the older
+        /// creator, which hands the server's rounds on to the tutorial battle.
+        /// </summary>
+        static void FillTutorialPoint(GameObject root)
+        {
+            BattlePrefabs.FillAllianceBossPoint<FVMapBattleField>(root);
+            root.transform.FindChild("Base").gameObject.AddComponent<BattleObjCreatorMap>();
         }
 
         /// <summary>

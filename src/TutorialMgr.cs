@@ -21,7 +21,7 @@ public class TutorialMgr
     public bool inTutorialMapBattle = false;
     public bool inTutorialMapBattleRefresh = false;
     public TutorialMapBattleNew m_battleMap;
-    public BattleObjCreator m_shipCreator;
+    public BattleObjCreatorMap m_shipCreator;
     public int m_BattleRound = 0;
 
     //教程中各条行军的出发坐标（x*10000+y），每个战斗点一条
@@ -103,7 +103,7 @@ public class TutorialMgr
     {
         inTutorialMapBattle = inBattle;
         m_battleMap = battleMap;
-        m_shipCreator = battleMap != null ? battleMap.m_shipCreator.GetComponent<BattleObjCreator>() : null;
+        m_shipCreator = battleMap != null ? battleMap.m_shipCreator.GetComponent<BattleObjCreatorMap>() : null;
     }
 
     /// <summary>
