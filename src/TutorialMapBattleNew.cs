@@ -36,7 +36,7 @@ public class TutorialMapBattleNew : MonoBehaviour {
     public TutorialConfig.TutorialTroopData m_atkReinforce;
     public TutorialConfig.TutorialTroopData m_defReinforce;	// 敌方增援
 
-    private int[] buffs = new int[7];
+    private int[] buffs = new int[32];
     private long[] buffsValuse = new long[7];
 
     public bool m_needUpdateRadar;
