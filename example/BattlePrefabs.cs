@@ -27,6 +27,15 @@ namespace Example
             {
                 PrefabContents.Register("FV_gunboatT" + tier, root => FillShip(root, UVAnimBoatType.gunboat));
             }
+            // The tutorial battle's scripted fleets: destroyers (levels 1, the monster's too),
+            // submarines (3) and aircraft carriers (7) beside the gunboats (5).
+            PrefabContents.Register("FVShipGroupDestroyer", root => FillShipGroup(root, UVAnimBoatType.destroyer));
+            PrefabContents.Register("FVShipGroupSubmarine", root => FillShipGroup(root, UVAnimBoatType.submarine));
+            PrefabContents.Register("FVShipGroupAircraft", root => FillShipGroup(root, UVAnimBoatType.aircraft));
+            PrefabContents.Register("FV_destroyerT1", root => FillSpineShip(root, UVAnimBoatType.destroyer));
+            PrefabContents.Register("FV_E_destroyer", root => FillSpineShip(root, UVAnimBoatType.destroyer));
+            PrefabContents.Register("FV_submarineT2", root => FillSpineShip(root, UVAnimBoatType.submarine));
+            PrefabContents.Register("FV_aircraftT4", root => FillSpineShip(root, UVAnimBoatType.aircraft));
             PrefabContents.Register("FVMotherShip_1", FillMainShip);
             PrefabContents.Register("MSLaser", FillLaser);
             PrefabContents.Register("EQT_Emma_Att_P_1", FillEquipmentLaser);
@@ -38,6 +47,9 @@ namespace Example
             PrefabContents.Register("FVShellMiss", FillParticle);
             PrefabContents.Register("FVShellTrail", FillParticle);
             PrefabContents.Register("FVShipDead", FillParticle);
+            PrefabContents.Register("FVProCoverShow", FillParticle);
+            PrefabContents.Register("FVProCoverIdle", FillParticle);
+            PrefabContents.Register("FVProCoverBoom", FillParticle);
             PrefabContents.Register("MiniMapIconTroop", FillMiniMapIconTroop);
             PrefabContents.Register("FVMapBattleBuffs", FillBattleBuffs);
             PrefabContents.Register("MapShipHealthBar", FillHealthBar);
@@ -84,11 +96,12 @@ namespace Example
             baseObj.AddComponent<T>();
         }
 
-        // The point's layout: six slots around the point (the fifth is the main-ship centre).
+        // The point's layout: seven slots around the point (the fifth is the main-ship centre, the
+        // sixth and seventh hold a troop's further main ships).
         static void FillBasePosition(GameObject root)
         {
             FVMapBasePointPosition pos = root.AddComponent<FVMapBasePointPosition>();
-            pos.allPos = new Vector3[] { new Vector3(-0.6f, 0, 0), new Vector3(0.6f, 0, 0), new Vector3(0, 0, -0.6f), new Vector3(0, 0, 0.6f), Vector3.zero, new Vector3(0.6f, 0, 0.6f) };
+            pos.allPos = new Vector3[] { new Vector3(-0.6f, 0, 0), new Vector3(0.6f, 0, 0), new Vector3(0, 0, -0.6f), new Vector3(0, 0, 0.6f), Vector3.zero, new Vector3(0.6f, 0, 0.6f), new Vector3(-0.6f, 0, 0.6f) };
             pos.proLPos = new Vector3(-0.8f, 0, 0);
             pos.proRPos = new Vector3(0.8f, 0, 0);
         }
@@ -113,6 +126,9 @@ namespace Example
             handle.buffHandle = root.AddComponent<FVTroopGroupBuffHandle>();
             handle.buffHandle.m_handle = handle;
             handle.m_deadParticle = Prefab("FVShipDead");
+            // The shield a skill raises over the troop, by CoverType: its show burst, idle cover
+            // and break burst.
+            handle.buffHandle.proCoverListNormal = new GameObject[] { Prefab("FVProCoverShow"), Prefab("FVProCoverIdle"), Prefab("FVProCoverBoom") };
         }
 
         static void FillEmptyTroopGroup(GameObject root)
@@ -183,6 +199,15 @@ namespace Example
             handle.m_shoot = shoot;
             handle.m_aiming = root.AddComponent<FVAimComponent>();
             root.AddComponent<FVMoveComponent>();
+        }
+
+        // A destroyer, submarine or carrier: an escort ship whose sheet also plays its spine
+        // animation (these types play it by name in every state).
+        static void FillSpineShip(GameObject root, UVAnimBoatType type)
+        {
+            FillShip(root, type);
+            GameObject sheet = root.transform.FindChild("Model/UV").gameObject;
+            SendTroopPrefabs.AddSpine(root, sheet, sheet.GetComponent<MapBattleBoatUVAnim>());
         }
 
         /// <summary>

@@ -203,10 +203,24 @@ namespace Example
 
         /// <summary>
         /// What a sprite boat carries for the home city's formation and shipyard: its spine
-        /// animation data (one skeleton data per facing and action block, which the frame
-        /// animation plays by name), and its send-troop animation with the ship and wake meshes.
+        /// animation data, and its send-troop animation with the ship and wake meshes.
         /// </summary>
         public static void AddFormationParts(GameObject root, GameObject sheet, MapBattleBoatUVAnim uvAnim)
+        {
+            AddSpine(root, sheet, uvAnim);
+            GameObject wave = PrefabContents.AddChild(root, "Wave");
+            wave.AddComponent<MeshFilter>();
+            wave.AddComponent<MeshRenderer>();
+            SendTroopAnimation anim = root.AddComponent<SendTroopAnimation>();
+            anim.ship = sheet;
+            anim.wave = wave;
+        }
+
+        /// <summary>
+        /// A sprite boat's spine animation data: one skeleton data per facing and action block,
+        /// which the frame animation plays by name.
+        /// </summary>
+        public static void AddSpine(GameObject root, GameObject sheet, MapBattleBoatUVAnim uvAnim)
         {
             SkeletonAnimation skeleton = sheet.AddComponent<SkeletonAnimation>();
             SkeletonDataControl spine = sheet.AddComponent<SkeletonDataControl>();
@@ -220,12 +234,6 @@ namespace Example
             }
             skeleton.skeletonDataAsset = spine.m_anim[0];
             uvAnim.m_spineAnimControl = spine;
-            GameObject wave = PrefabContents.AddChild(root, "Wave");
-            wave.AddComponent<MeshFilter>();
-            wave.AddComponent<MeshRenderer>();
-            SendTroopAnimation anim = root.AddComponent<SendTroopAnimation>();
-            anim.ship = sheet;
-            anim.wave = wave;
         }
 
         // The splash a boat makes when it drops into the formation.
