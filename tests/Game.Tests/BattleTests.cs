@@ -458,6 +458,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TutorialMapBattleRunsRoundsOneToFiveAndTellsLuaEachStep()
+        {
+            InStartedGame("tutorial.lua", () =>
+            {
+                try
+                {
+                    // The tutorial battle's creator is the older one beside its battle field; the
+                    // server's first round on the point told Lua the step was done (round 0).
+                    FVMapBattleField field = WorldMapMgr.getInstance().FindeMapFVBattleByBattleID(11);
+                    Assert.Same(field.GetComponent<BattleObjCreatorMap>(), TutorialMgr.getInstance().m_shipCreator);
+                    XLua.LuaTable tutorial = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("tutorial");
+                    Assert.Equal(new[] { 1, 2, 3, 4, 5 }, tutorial.Get<System.Collections.Generic.List<int>>("rounds"));
+                    Assert.Equal(new[] { 0, 1, 2, 5 }, tutorial.Get<System.Collections.Generic.List<int>>("steps"));
+
+                    // Round 1 laid out the scripted troops: the player's own (4) with its two main
+                    // ships and its shield up, and the hydra defending.
+                    FVTroopGroupHandle player = field.AttackTroopList[4];
+                    Assert.NotNull(player.GetMSByMSID(61010001));
+                    Assert.NotNull(player.GetMSByMSID(61010002));
+                    Assert.NotNull(player.buffHandle.showProCover);
+                    Assert.NotNull(field.DefendTroop.GetShipGroupByPos(0));
+                }
+                finally
+                {
+                    // The tutorial's state is the manager's, which outlives the scene.
+                    typeof(TutorialMgr).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                }
+            });
+        }
+
+        [Fact]
         public void RelicAndBossDefendersOpenFireIntoTheQuarterTheirTargetIsIn()
         {
             EngineLoop.Reset();
