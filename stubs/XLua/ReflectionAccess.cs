@@ -57,6 +57,14 @@ namespace XLua
                         }
                     }
                 }
+                // The most derived member first, as C# takes a member that hides a base one.
+                for (int i = 1; i < found.Length; i++)
+                {
+                    if (found[i].DeclaringType.IsSubclassOf(found[0].DeclaringType))
+                    {
+                        (found[0], found[i]) = (found[i], found[0]);
+                    }
+                }
                 members[key] = found;
             }
             return found;
@@ -132,13 +140,6 @@ namespace XLua
         int PushMember(IntPtr L, Type type, object obj, MemberInfo[] found, string name, bool isStatic)
         {
             MemberInfo m = found[0];
-            foreach (MemberInfo f in found)
-            {
-                if (f.DeclaringType.IsSubclassOf(m.DeclaringType))
-                {
-                    m = f;
-                }
-            }
             switch (m.MemberType)
             {
                 case MemberTypes.Field:

@@ -72,8 +72,8 @@ namespace Game.Tests
                 GachaStage stage = UnityEngine.Object.FindObjectOfType<GachaStage>();
                 Assert.NotNull(stage);
                 Assert.True(stage.embryo.activeSelf);
-                // Fields hiding Component.camera read as the fields from Lua.
-                object[] cams = Lua("local s = CS.UnityEngine.Object.FindObjectOfType(typeof(CS.GachaStage)) return s.cameraZoom.camera, s.eventListener.camera");
+                // Fields hiding Component.camera are read and written as the fields from Lua.
+                object[] cams = Lua("local s = CS.UnityEngine.Object.FindObjectOfType(typeof(CS.GachaStage)) s.eventListener.camera = s.eventListener.camera return s.cameraZoom.camera, s.eventListener.camera");
                 Assert.Same(stage.cameraZoom.camera, cams[0]);
                 Assert.Same(stage.eventListener.camera, cams[1]);
 
