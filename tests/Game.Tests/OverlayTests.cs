@@ -82,7 +82,9 @@ namespace Game.Tests
                 ");
                 string[] cells = lua.Global.Get<LuaTable>("tiles").Get<int, string>(11).Split('\u0002');
                 Assert.Equal("100020", cells[0]);
+                // The route ends once on its destination.
                 Assert.Equal("300020", cells[cells.Length - 1]);
+                Assert.NotEqual("300020", cells[cells.Length - 2]);
                 foreach (string cell in cells)
                 {
                     int key = int.Parse(cell);
@@ -104,19 +106,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RouteTileListsEndOnceOnTheirDestination()
+        public void MarchRouteTileListEndsOnceOnItsDestination()
         {
             InMap(lua =>
             {
                 object[] lists = lua.DoString(@"
-                    local tiles
-                    function LuaSetMovingTileList(pathID, list) tiles = list end
-                    CS.NPCMgr.getInstance():GetMovingTileList(12, 100020, 300020)
-                    return tiles, CS.WorldMapUtils.OnTroopBegin(0, table.concat({ 10, 20, 30, 20, 70, 9, 0, '', '', 0, '', '' }, '\1'))");
-                string[] npc = ((string)lists[0]).Split('\u0002');
-                string[] march = ((string)lists[1]).Split('\u0001');
-                Assert.Equal("300020", npc[npc.Length - 1]);
-                Assert.NotEqual("300020", npc[npc.Length - 2]);
+                    return CS.WorldMapUtils.OnTroopBegin(0, table.concat({ 10, 20, 30, 20, 70, 9, 0, '', '', 0, '', '' }, '\1'))");
+                string[] march = ((string)lists[0]).Split('\u0001');
                 // The march's list ends with the destination, then its army info.
                 Assert.Equal("300020", march[march.Length - 2]);
                 Assert.NotEqual("300020", march[march.Length - 3]);
