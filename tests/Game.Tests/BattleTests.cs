@@ -266,8 +266,10 @@ namespace Game.Tests
         /// </summary>
         static void InStartedGame(string luaFile, System.Action check)
         {
-            TextWriter oldOut = System.Console.Out;
+            TextWriter oldOut = System.Console.Out, oldErr = System.Console.Error;
+            StringWriter err = new StringWriter();
             System.Console.SetOut(new StringWriter());
+            System.Console.SetError(err);
             typeof(GameUtils).GetField("isFirstInit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
             Resources.RootPath = null;
             try
@@ -278,10 +280,13 @@ namespace Game.Tests
                 Assert.True(Example.Program.RunUntil(() => Loading.isLoadingDataDone, Example.Program.k_maxStartFrames));
                 Assert.Equal(0, Example.LuaRunner.RunLua(swf2D.xLuaEnv, Path.Combine(root, "example", luaFile)));
                 check();
+                // What the frames ran threw nothing (the engine loop logs it and goes on).
+                Assert.DoesNotContain("Exception:", err.ToString());
             }
             finally
             {
                 System.Console.SetOut(oldOut);
+                System.Console.SetError(oldErr);
                 Loading.IsMap = false;
                 WorldMapMgr.getInstance().hasEnterGame = false;
                 Example.Program.Stop();
