@@ -272,6 +272,8 @@ namespace Example
             battery.m_shootParticlePrefab = Prefab("FVShellMuzzle");
             battery.m_shootParticle = new GameObject[0];
             battery.m_shootObjName = "MSLaser";
+            // No shoot sound is set: the serialized name stands empty, as Unity keeps an unset string.
+            battery.m_shootSoundName = "";
             battery.m_interval = interval;
             battery.m_attackTimes = times;
             return battery;

@@ -281,7 +281,7 @@ namespace Game.Tests
                 Assert.Equal(0, Example.LuaRunner.RunLua(swf2D.xLuaEnv, Path.Combine(root, "example", luaFile)));
                 check();
                 // What the frames ran threw nothing (the engine loop logs it and goes on).
-                Assert.DoesNotContain("Exception:", err.ToString());
+                Assert.False(err.ToString().Contains("Exception:"), err.ToString());
             }
             finally
             {
