@@ -127,7 +127,7 @@ namespace Example
         }
 
         /// <summary>
-        /// A moving NPC: the point (NPCPoint) with its ship mesh and the rigid body NPCMoving moves.
+        /// A moving NPC: the point (NPCPoint) with its ship mesh (its effect first) and the rigid body NPCMoving moves.
         /// </summary>
         static void FillNPCShip(GameObject root)
         {
@@ -135,6 +135,7 @@ namespace Example
             mesh.AddComponent<MeshFilter>();
             mesh.AddComponent<MeshRenderer>();
             mesh.AddComponent<BoxCollider>();
+            PurposePrefabs.FillNPCEffect(mesh);
             root.AddComponent<Rigidbody>();
             NPCPoint point = root.AddComponent<NPCPoint>();
             point.mesh = mesh;

@@ -1,0 +1,41 @@
+-- The world map's purposes that the tutorial and the events start from Lua, run by the example after the start: the
+-- player's own city comes onto the map and its pet hall unlocks (its level-up burst plays there); the tutorial blinks
+-- the centre tower's minimap icon and the own city, each telling Lua CSFTESetStepOK when its clip has played, and
+-- places its NPC point, whose disappear state ends in NPCFTEPointDisappearEnd.
+CS.Loading.IsMap = true
+CS.Loading.IsLoading = false
+CS.WorldMapMgr.getInstance().hasEnterGame = true
+
+local function vec(v)
+    return string.format("(%.2f, %.2f, %.2f)", v.x, v.y, v.z)
+end
+
+local function frames(n)
+    for i = 1, n do CS.UnityEngine.EngineLoop.Step() end
+end
+
+local U = CS.LuaWorldMapUtils.WorldMapUtils
+local city = require("owncity").Enter()
+local hq = city.myCity:GetComponent(typeof(CS.ForDemoFakeHeadQuaters))
+print("pet hall locked: " .. tostring(hq.petHabitatLocked.activeSelf))
+U.SetMycityPetHabitatState(false)
+print("pet hall unlocked: " .. tostring(hq.petHabitat.activeSelf) .. ", burst at " .. vec(hq.transform:Find("unlockAnim").position))
+
+-- The tutorial: the centre tower's icon on the area minimap blinks, then the own city.
+require("areaminimap").Show(330033, 70007)
+local C = CS.CoroutineMgr.GetInstance()
+C:FTEStartCTowerBlink()
+frames(40)
+print("centre tower blinked, Lua told: " .. tostring(received.CSFTESetStepOK ~= nil))
+received.CSFTESetStepOK = nil
+C:FTEStartMyCityBlink()
+frames(40)
+print("own city blinked, Lua told: " .. tostring(received.CSFTESetStepOK ~= nil))
+
+-- The tutorial's NPC point at cell (12, 25) shows and disappears.
+local npc = CS.NPCMgr.getInstance()
+npc:FTECreatePoint(120025, "NPCShip", "NPC")
+frames(1)
+npc:FTEPlayDisappearAnim()
+frames(20)
+print("FTE point gone, Lua told: " .. tostring(received.NPCFTEPointDisappearEnd ~= nil))
