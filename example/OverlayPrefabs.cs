@@ -83,6 +83,8 @@ namespace Example
         static void FillCity(GameObject root)
         {
             GameObject mesh = PrefabContents.AddChild(root, "Mesh");
+            // The anchor the city's level number (MapElementLv2) is put under.
+            PrefabContents.AddChild(mesh, "Resource_Lv_Point");
             GameObject buildings = PrefabContents.AddChild(root, "CityBuildings");
             buildings.AddComponent<TileObjectControl>();
             GameObject baseObj = PrefabContents.AddChild(root, "Base");
@@ -144,7 +146,7 @@ namespace Example
         /// A city's island: its parking with the sliding door, the portal (with its shadow), the cross-server battle
         /// entry and the two tower foundations.
         /// </summary>
-        static void FillIsland(GameObject root)
+        internal static void FillIsland(GameObject root)
         {
             Island_1P island = root.AddComponent<Island_1P>();
             island.park = PrefabContents.AddChild(root, "island_parking");
@@ -223,7 +225,7 @@ namespace Example
         }
 
         // A piece of art: a child with a mesh and its renderer.
-        static GameObject Art(GameObject parent, string name)
+        internal static GameObject Art(GameObject parent, string name)
         {
             GameObject child = PrefabContents.AddChild(parent, name);
             child.AddComponent<MeshFilter>();

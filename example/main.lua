@@ -25,6 +25,9 @@ local function OnConfigLoaded()
         Maintheme_BGM1 = { name = "Maintheme_BGM1", isBGM = true, isLoop = false, is2D = true, priority = 2, channel = 1 },
         m_battle_1 = { name = "m_battle_1", isBGM = true, isLoop = true, is2D = true, priority = 3, channel = 1 },
         sfx_building_drop_wrong = { name = "sfx_building_drop_wrong", isBGM = false, isLoop = false, is2D = true, priority = 1, channel = 0 },
+        -- A burning city's fire, near and far.
+        sfx_amb_burning_close = { name = "sfx_amb_burning_close", isBGM = false, isLoop = true, is2D = true, priority = 1, channel = 0 },
+        sfx_amb_burning_far = { name = "sfx_amb_burning_far", isBGM = false, isLoop = true, is2D = true, priority = 1, channel = 0 },
     }
     CS.XLuaSoundManager.SetSoundConfig(channels, sounds)
 end

@@ -339,6 +339,59 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RivalCityFromLuaShowsItsFireScoutShieldSnowIslandDockedShipAndLevel()
+        {
+            InMap(lua =>
+            {
+                // A rival's city at cell (15, 25): burning (needBurnState 2), scouted, shielded for an hour, on the snow
+                // island (skin 7) with its main ship (1) docked; then the city changes to level 6.
+                lua.DoString(@"
+                    function LuaGetMarchMainShipPrefabName(id, isMonster, isDefend, isMaxStar, isSpec) return 'MarchMainShip_1' end
+                    local pos = 150025
+                    local tile = CS.WorldMapConfig.PosToViewTile(pos)
+                    CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(pos), true)
+                    CS.UnityEngine.EngineLoop.Step()
+                    local shield = string.format('{""%d"": %d}', CS.InvokeLua.Instance:GetLuaConst('SA_Proto.CITY_STATUS_SHIELD'),
+                        math.floor(CS.GameUtils.ServerTimeSec) + 3600)
+                    local function city(level)
+                        return CS.LuaWorldMapUtils.PointCity('City', tile, pos, 90001, 'Rival', 0, '', '', 3, 0, 1001, 0, level, 0,
+                            shield, 1, 0, 0, table.concat({ tile, pos, 90001 }, '\2'), '1', 2, 1, 5, 0, 0, 0, 0, 1, '', '', 1,
+                            CS.MainShipEquData(0, 0, 0, 0), false, 7, 0, -1, 0, {})
+                    end
+                    local U = CS.LuaWorldMapUtils.WorldMapUtils
+                    U.ParseCityPointInfo(city(5), 'UpdateOceanPoint')
+                    U.UpdateOceanPointsEnd(tile)
+                    CS.UnityEngine.EngineLoop.Step()
+                    U.ParseCityPointInfo(city(6), 'OnOceanPointChanged')");
+                WorldMapMgr mgr = WorldMapMgr.getInstance();
+                Transform city = mgr.FindPointObject(mgr.mapInfo[10001][150025].gameObjectName).transform;
+                ForDemoFakeHeadQuaters hq = city.GetComponent<ForDemoFakeHeadQuaters>();
+                // Fire, scout planes and shield stand on the city; from the map's distance all three show.
+                CameraUtils.Instance.ZoomToDis(CameraLODConst.m_defaultMapDis, null, 0.5f, 0.5f, 0);
+                Frames(30);
+                foreach (string state in new[] { "CityFireBig", "CityScout", "Shield" })
+                {
+                    Transform obj = city.Find(state);
+                    Near(city.position, obj.position);
+                    Assert.True(obj.gameObject.activeInHierarchy, state);
+                }
+                Assert.True(city.Find("CityFireBig").GetComponent<LodCityFire>().m_fireNormal.activeSelf);
+                // The snow island (with its bow and tree) under the island root, below the city.
+                Assert.Equal("1P_land_snow", hq.island.name);
+                Assert.Same(TerrainManager.getInstance().m_islandRootObj.transform, hq.island.parent);
+                Assert.True(hq.island.Find("1P_land_snow/1p_land_ground/bowknot").gameObject.activeSelf);
+                // The main ship docked off the city's cell, on its dock's mesh anchor.
+                Transform dock = city.Find("StayShip");
+                Near(CellPos(15, 25) + new Vector3(0.555f, 0f, 0.738f), dock.position);
+                Assert.Same(hq.stayShipObj.transform.parent, dock.Find("Base/Mesh"));
+                Assert.True(hq.stayShipObj.activeInHierarchy);
+                // The level number over the headquarters.
+                Transform level = hq.mesh.transform.Find("Resource_Lv_Point").GetChild(0);
+                Assert.Equal("6", level.GetComponent<MapElementLevelNumber>().m_text.text);
+            });
+        }
+
+        [Fact]
         public void OwnCityFromLuaTakesTheHomeCitysBuildingsOntoTheMapAroundIt()
         {
             // The home city's grid origin and layout direction are static: they are put back for the tests after.

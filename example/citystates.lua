@@ -1,0 +1,58 @@
+-- A rival's city in its states, from Lua: burning (needBurnState 2, the big fire), scouted (scoutState 1), under a
+-- shield (status key 3 ends in an hour), on the snow island (skinIndex 7), with its main ship docked (mainShipID 1)
+-- and, once the city changes, its level number over the headquarters.
+CS.Loading.IsMap = true
+CS.Loading.IsLoading = false
+CS.WorldMapMgr.getInstance().hasEnterGame = true
+-- The game scene is entered (sounds play: the fire crackles).
+CS.GlobalSetting.m_isLuaEnterCity = true
+
+function LuaGetMarchMainShipPrefabName(id, isMonster, isDefend, isMaxStar, isSpec) return "MarchMainShip_1" end
+
+local function frames(n)
+    for i = 1, n do CS.UnityEngine.EngineLoop.Step() end
+end
+
+local U = CS.LuaWorldMapUtils.WorldMapUtils
+local C = CS.InvokeLua.Instance
+local pos = 150025
+local tile = CS.WorldMapConfig.PosToViewTile(pos)
+CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(pos), true)
+frames(1)
+
+local status = string.format('{"%d": %d}', C:GetLuaConst("SA_Proto.CITY_STATUS_SHIELD"), math.floor(CS.GameUtils.ServerTimeSec) + 3600)
+local function city(level)
+    return CS.LuaWorldMapUtils.PointCity('City', tile, pos, 90001, 'Rival', 0, '', '', 3, 0,
+        1001, 0, level, 0, status, 1, 0, 0, table.concat({ tile, pos, 90001 }, "\2"), '1', 2, 1, 5, 0, 0, 0, 0, 1, '', '', 1,
+        CS.MainShipEquData(0, 0, 0, 0), false, 7, 0, -1, 0, {})
+end
+U.ParseCityPointInfo(city(5), 'UpdateOceanPoint')
+U.UpdateOceanPointsEnd(tile)
+frames(2)
+
+local mgr = CS.WorldMapMgr.getInstance()
+local obj = mgr:FindPointObject(mgr.mapInfo:get_Item(tile):get_Item(pos).gameObjectName)
+local hq = obj:GetComponent(typeof(CS.ForDemoFakeHeadQuaters))
+local function shown(name)
+    local t = obj.transform:Find(name)
+    return t ~= nil and t.gameObject.activeInHierarchy
+end
+local function report(when)
+    print(when .. ": fire " .. tostring(shown("CityFireBig")) .. ", scout " .. tostring(shown("CityScout"))
+        .. ", shield " .. tostring(shown("Shield")) .. ", main ship docked " .. tostring(shown("StayShip/Base/Mesh/MarchMainShip_1"))
+        .. ", island " .. hq.island.name)
+end
+report("near")
+
+-- From further away (the map's camera distance) the shield and the scout planes show too, and the fire is the normal one.
+CS.CameraUtils.Instance:ZoomToDis(CS.CameraLODConst.m_defaultMapDis, nil, 0.5, 0.5, 0)
+frames(30)
+report("on the map")
+local fire = obj.transform:Find("CityFireBig"):GetComponent(typeof(CS.LodCityFire))
+print("fire near/normal/far: " .. tostring(fire.m_fireNear.activeSelf) .. "/" .. tostring(fire.m_fireNormal.activeSelf) .. "/" .. tostring(fire.m_fireFar.activeSelf))
+
+-- The city changes (level 6): its level number shows under the headquarters mesh.
+U.ParseCityPointInfo(city(6), 'OnOceanPointChanged')
+frames(1)
+local anchor = hq.mesh.transform:Find("Resource_Lv_Point")
+print("level: " .. anchor:GetChild(0):GetComponent(typeof(CS.MapElementLevelNumber)).m_text.text)
