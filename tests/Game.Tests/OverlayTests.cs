@@ -343,8 +343,9 @@ namespace Game.Tests
         {
             InMap(lua =>
             {
-                // A rival's city at cell (15, 25): burning (needBurnState 2), scouted, shielded for an hour, on the snow
-                // island (skin 7) with its main ship (1) docked; then the city changes to level 6.
+                // A rival's city (player 90002: the rival city test waits for 90001's building list) at cell (15, 25):
+                // burning (needBurnState 2), scouted, shielded for an hour, on the snow island (skin 7) with its main
+                // ship (1) docked; then the city changes to level 6.
                 lua.DoString(@"
                     function LuaGetMarchMainShipPrefabName(id, isMonster, isDefend, isMaxStar, isSpec) return 'MarchMainShip_1' end
                     local pos = 150025
@@ -354,8 +355,8 @@ namespace Game.Tests
                     local shield = string.format('{""%d"": %d}', CS.InvokeLua.Instance:GetLuaConst('SA_Proto.CITY_STATUS_SHIELD'),
                         math.floor(CS.GameUtils.ServerTimeSec) + 3600)
                     local function city(level)
-                        return CS.LuaWorldMapUtils.PointCity('City', tile, pos, 90001, 'Rival', 0, '', '', 3, 0, 1001, 0, level, 0,
-                            shield, 1, 0, 0, table.concat({ tile, pos, 90001 }, '\2'), '1', 2, 1, 5, 0, 0, 0, 0, 1, '', '', 1,
+                        return CS.LuaWorldMapUtils.PointCity('City', tile, pos, 90002, 'Rival', 0, '', '', 3, 0, 1001, 0, level, 0,
+                            shield, 1, 0, 0, table.concat({ tile, pos, 90002 }, '\2'), '1', 2, 1, 5, 0, 0, 0, 0, 1, '', '', 1,
                             CS.MainShipEquData(0, 0, 0, 0), false, 7, 0, -1, 0, {})
                     end
                     local U = CS.LuaWorldMapUtils.WorldMapUtils
