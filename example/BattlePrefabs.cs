@@ -12,6 +12,9 @@ namespace Example
         // Ship tiers 1..5 (levels 1..10 halved) of the escort types the example fights with.
         public const int k_tierCount = 5;
 
+        // The city tower the example's rival city has (SA_AssetNoLevel.MagnTower).
+        public const int k_magnTower = 1017;
+
         public static void Register()
         {
             PrefabContents.Register("AllianceBoss", FillAllianceBossPoint<FVMapBattleField>);
@@ -19,6 +22,11 @@ namespace Example
             PrefabContents.Register("Base_FVPosition_Chapter", FillBasePosition);
             PrefabContents.Register("BattlePoint", FillBattlePoint);
             PrefabContents.Register("BattlePoint_Chapter", FillBattlePoint);
+            // The special points keep the ring their layouts were authored with: a city's round
+            // its island, a world boss's round the small or the big boss.
+            PrefabContents.Register("BattlePoint_City", root => FillBattlePoint(root, 3.5f));
+            PrefabContents.Register("BattlePoint_WorldbossSmall", root => FillBattlePoint(root, 3f));
+            PrefabContents.Register("BattlePoint_WorldbossBig", root => FillBattlePoint(root, 4f));
             PrefabContents.Register("FVTroopGroup", FillTroopGroup);
             PrefabContents.Register("FVEmptyTroopGroup", FillEmptyTroopGroup);
             PrefabContents.Register("FVShipGroupGunboat", root => FillShipGroup(root, UVAnimBoatType.gunboat));
@@ -36,7 +44,15 @@ namespace Example
             PrefabContents.Register("FV_E_destroyer", root => FillSpineShip(root, UVAnimBoatType.destroyer));
             PrefabContents.Register("FV_submarineT2", root => FillSpineShip(root, UVAnimBoatType.submarine));
             PrefabContents.Register("FV_aircraftT4", root => FillSpineShip(root, UVAnimBoatType.aircraft));
+            PrefabContents.Register("FV_defend_aircraft", FillDefendCarrier);
+            PrefabContents.Register("FVAirPlane", FillPlane);
+            PrefabContents.Register("FVPlaneShell", FillShell);
             PrefabContents.Register("FVMotherShip_1", FillMainShip);
+            // A rival city's towers in battle (magnetic towers, asset 1017xxx): the tower building
+            // (its materials by exterior), the foundation it rises from and the turret that fires.
+            PrefabContents.Register("Building" + k_magnTower + "_new", FillTowerBuilding);
+            PrefabContents.Register("Foundation3D", FillFoundation);
+            PrefabContents.Register("FVDefendBuilding" + k_magnTower, FillTowerDefend);
             PrefabContents.Register("MSLaser", FillLaser);
             PrefabContents.Register("EQT_Emma_Att_P_1", FillEquipmentLaser);
             PrefabContents.Register("laser_effect_01hit01", FillParticle);
@@ -112,10 +128,15 @@ namespace Example
         // The attackers' slots: four places on one circle around the point.
         static void FillBattlePoint(GameObject root)
         {
+            FillBattlePoint(root, 2.5f);
+        }
+
+        static void FillBattlePoint(GameObject root, float radius)
+        {
             FVBatllePosAutoCalc calc = root.AddComponent<FVBatllePosAutoCalc>();
             calc.m_firstCirclePosCount = 4;
             calc.m_circleCount = 1;
-            calc.m_radius = new float[] { 2.5f };
+            calc.m_radius = new float[] { radius };
             calc.everyCirclePosCount = new int[] { 4 };
             calc.m_troopStart = root.transform;
         }
@@ -179,16 +200,7 @@ namespace Example
         /// </summary>
         static void FillShip(GameObject root, UVAnimBoatType type)
         {
-            FVNormalShipHandle handle = root.AddComponent<FVNormalShipHandle>();
-            handle.m_pool = root.AddComponent<PoolObject>();
-            handle.cacheTrans = root.transform;
-            GameObject model = Child(root, "Model", Vector3.zero);
-            GameObject sheet = Art(model, "UV", Vector3.zero);
-            MapBattleBoatUVAnim anim = sheet.AddComponent<MapBattleBoatUVAnim>();
-            anim.m_handle = handle;
-            anim.m_boatType = type;
-            handle.m_anim = anim;
-
+            FVNormalShipHandle handle = FillHull(root, type);
             FVShootShells shoot = root.AddComponent<FVShootShells>();
             shoot.m_handle = handle;
             shoot.shootPoints = new Transform[]
@@ -200,8 +212,37 @@ namespace Example
             shoot.m_shootObjName = "FVShell";
             shoot.missileType = MissileType.Bullet;
             handle.m_shoot = shoot;
+        }
+
+        // An escort ship's handle, turret aim and mover, and its sprite sheet two levels down.
+        static FVNormalShipHandle FillHull(GameObject root, UVAnimBoatType type)
+        {
+            FVNormalShipHandle handle = root.AddComponent<FVNormalShipHandle>();
+            handle.m_pool = root.AddComponent<PoolObject>();
+            handle.cacheTrans = root.transform;
+            GameObject model = Child(root, "Model", Vector3.zero);
+            GameObject sheet = Art(model, "UV", Vector3.zero);
+            MapBattleBoatUVAnim anim = sheet.AddComponent<MapBattleBoatUVAnim>();
+            anim.m_handle = handle;
+            anim.m_boatType = type;
+            handle.m_anim = anim;
             handle.m_aiming = root.AddComponent<FVAimComponent>();
             root.AddComponent<FVMoveComponent>();
+            return handle;
+        }
+
+        /// <summary>
+        /// The carrier a special point (city, relic, world boss) shows for each attacking troop:
+        /// its sheet plays the spine animation and its deck launches a pair of planes at a time.
+        /// </summary>
+        static void FillDefendCarrier(GameObject root)
+        {
+            FVNormalShipHandle handle = FillHull(root, UVAnimBoatType.aircraft);
+            SendTroopPrefabs.AddSpine(root, handle.m_anim.gameObject, handle.m_anim);
+            FVDefendShootPlane deck = root.AddComponent<FVDefendShootPlane>();
+            deck.m_handle = handle;
+            deck.shootPoint = Child(root, "Deck", new Vector3(0, 0.05f, 0.05f)).transform;
+            handle.m_shoot = deck;
         }
 
         // A destroyer, submarine or carrier: an escort ship whose sheet also plays its spine
@@ -211,6 +252,18 @@ namespace Example
             FillShip(root, type);
             GameObject sheet = root.transform.FindChild("Model/UV").gameObject;
             SendTroopPrefabs.AddSpine(root, sheet, sheet.GetComponent<MapBattleBoatUVAnim>());
+        }
+
+        /// <summary>
+        /// A carrier's plane: its sprite sheet (one frame per facing) sits under a holder the plane
+        /// turns back against its own heading.
+        /// </summary>
+        static void FillPlane(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            GameObject sheet = Art(Child(root, "Model", Vector3.zero), "UV", Vector3.zero);
+            sheet.AddComponent<MapBattleBoatUVAnim>().m_boatType = UVAnimBoatType.aircraftPlane;
+            root.AddComponent<FVAircraftPlane>();
         }
 
         /// <summary>
@@ -260,6 +313,43 @@ namespace Example
             handle.m_weapon.m_weaponCurPos = new Vector3[0];
             handle.m_weapon.m_targetBuffs = new int[0];
             handle.m_weapon.m_selfBuffs = new int[0];
+        }
+
+        // A tower building: a city building that also carries its tower materials, one per exterior.
+        static void FillTowerBuilding(GameObject root)
+        {
+            CityPrefabs.FillBuilding(root);
+            CityTowerInfo info = root.AddComponent<CityTowerInfo>();
+            info.m_TowerNoZTests = new Material[] { new Material(Shader.Find("Unlit/Transparent")) { name = "tower_noztest" } };
+            info.m_TowerSelectEffects = new Material[] { new Material(Shader.Find("Unlit/Transparent")) { name = "tower_select" } };
+            info.m_TowerDamage = new Material(Shader.Find("Unlit/Transparent")) { name = "tower_damage" };
+        }
+
+        // A tower foundation in 3D: the tower model (its sprite sheet plays the show and attack
+        // frames) and the animator that raises it.
+        static void FillFoundation(GameObject root)
+        {
+            FoundationControl3D foundation = root.AddComponent<FoundationControl3D>();
+            foundation.m_building_Res = Art(root, "Tower", Vector3.zero);
+            foundation.m_cityTowerAnim = foundation.m_building_Res.AddComponent<MapBattleBoatUVAnim>();
+            foundation.m_foundationAnimator = root.AddComponent<Animator>();
+        }
+
+        /// <summary>
+        /// A city tower in battle: a main-ship handle whose turret fires a volley of beams a
+        /// round, the second a quarter second after the first, from the top of the tower.
+        /// </summary>
+        static void FillTowerDefend(GameObject root)
+        {
+            FVMotherShipHandle handle = root.AddComponent<FVMotherShipHandle>();
+            handle.m_pool = root.AddComponent<PoolObject>();
+            handle.cacheTrans = root.transform;
+            handle.showBuffs = new GameObject[32];
+            handle.curBuffs = new int[32];
+            Transform[] top = { Child(root, "Top", new Vector3(0, 0.4f, 0)).transform };
+            FVCityTowerDefendShoot1 turret = Beams<FVCityTowerDefendShoot1>(root, handle, top, 1f, 1);
+            turret.m_sonIntervals = new float[] { 0f, 0.25f };
+            handle.m_shoot = turret;
         }
 
         // A beam battery: each round fires `times` beams, one every `interval` seconds, from its

@@ -236,7 +236,7 @@ namespace Example
         /// materials, and under "BuildingParent" (the child scaled to the building size) the
         /// model "Building&lt;mainID&gt;_res".
         /// </summary>
-        static void FillBuilding(GameObject root)
+        internal static void FillBuilding(GameObject root)
         {
             string mainID = root.name.Substring("Building".Length, root.name.Length - "Building".Length - "_new".Length);
             GameObject parent = Child(root, "BuildingParent", Vector3.zero);

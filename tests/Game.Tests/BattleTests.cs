@@ -494,6 +494,42 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MapBattlesAtSpecialPointsRunTheirRoundsAndLuaReadsTheHp()
+        {
+            InStartedGame("battlepoints.lua", () =>
+            {
+                XLua.LuaTable city = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("city");
+
+                // The rival city's battle stands on its own ring; a tower turret stands on each of
+                // the island's two foundations and beamed the raiders, and the carrier standing in
+                // for the raiders launched its planes.
+                FVMapBattleField field = city.Get<FVMapBattleField>("field");
+                Island_1P island = ((ForDemoFakeHeadQuaters)field.m_myBase).island.GetComponent<Island_1P>();
+                for (int i = 0; i < 2; i++)
+                {
+                    FVMotherShipHandle tower = field.DefendTroop.cityTowerDefends[i];
+                    Assert.IsType<FVCityTowerDefendShoot1>(tower.m_shoot);
+                    Assert.Same(field.DefendTroop, tower.m_troopHandle);
+                    Assert.Equal(island.foundations[i].transform.position, tower.transform.position);
+                }
+                XLua.LuaTable shots = city.Get<XLua.LuaTable>("shots");
+                Assert.True(shots.Get<int>("MSLaser") >= 4);
+                Assert.True(shots.Get<int>("FVAirPlane") >= 2);
+
+                // Lua read both sides' HP each second: full after the first round, easing down to
+                // the second round's values.
+                foreach (XLua.LuaTable b in new[] { city })
+                {
+                    System.Collections.Generic.List<XLua.LuaTable> hp = b.Get<System.Collections.Generic.List<XLua.LuaTable>>("hp");
+                    Assert.Equal(1000, hp[2].Get<long>("def"));
+                    Assert.Contains(hp, r => r.Get<long>("def") > 400 && r.Get<long>("def") < 1000);
+                    Assert.Equal(600, hp[hp.Count - 1].Get<long>("atk"));
+                    Assert.Equal(400, hp[hp.Count - 1].Get<long>("def"));
+                }
+            });
+        }
+
+        [Fact]
         public void RelicAndBossDefendersOpenFireIntoTheQuarterTheirTargetIsIn()
         {
             EngineLoop.Reset();

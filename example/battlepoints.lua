@@ -1,0 +1,82 @@
+-- Map battles at the special points, run by the example after the start: a rival city whose two
+-- magnetic towers rise on its island's foundations and beam the raiders. Each battle takes two
+-- rounds: the first lays the raiding gunboats out on the point's own ring (a carrier stands in
+-- for each raiding troop beside the defender) at full HP, the second brings both sides' HP down;
+-- Lua reads the HP the battle shows as it eases, and counts the beams and planes in the air.
+local W = CS.LuaWorldMapUtils.WorldMapUtils
+local B = CS.LuaBattleDispatcherUtils.BattleDispatcherUtils
+local D = CS.LuaBattleDispatcherUtils
+local data = require "battledata"
+
+CS.Loading.IsMap = true
+CS.Loading.IsLoading = false
+CS.WorldMapMgr.getInstance().hasEnterGame = true
+
+local SEP1, SEP2 = "\1", "\2"
+local mgr = CS.WorldMapMgr.getInstance()
+
+-- Each battle's troops, what Lua saw of its HP (attacker and defender, each second) and what
+-- flew: beams (from towers and defenders) and carrier planes, counted as they come out of the pool.
+city = { id = 21, pos = 150025, attacker = 101, owner = 3, tower = 1017005 }
+
+local function frames(b, n)
+    local seen = {}
+    for f = 1, n do
+        CS.UnityEngine.EngineLoop.Step()
+        local out = CS.PoolManager.GetObjects()
+        for i = 0, out.Count - 1 do
+            local o = out[i]
+            if o.activeSelf and (o.name == "MSLaser" or o.name == "FVAirPlane") then
+                local id = o:GetInstanceID()
+                if not b.flying[id] then b.shots[o.name] = (b.shots[o.name] or 0) + 1 end
+                seen[id] = true
+            end
+        end
+        b.flying = seen
+        if f % 30 == 0 then
+            b.hp[#b.hp + 1] = { atk = b.field.AttackTroopList:get_Item(b.attacker).combat.m_hpDisplay,
+                def = b.field.DefendTroop.combat.m_hpDisplay }
+        end
+    end
+end
+
+-- One round at the point: the raiders' gunboats and both sides' HP; the defender's name (which
+-- brings in the point's own defender); then what the point adds (its towers); each side aims at
+-- the other.
+local function round(b, atkHp, defHp, isStart, defend)
+    B.StartRefreshMapBattle(b.id)
+    B.SetMapBattleBoatsRefresh(data.gunboats(b.attacker, atkHp, true, isStart, "Raider", 130025, b.owner, true), b.id)
+    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(b.id, true, b.attacker, 1000, atkHp))
+    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(b.id, false, 0, 1000, defHp))
+    defend(b)
+    B.SetMapBattleAttackData(data.target(b.attacker, true, b.id, 0))
+    B.SetMapBattleAttackData(data.target(0, false, b.id, b.attacker))
+    B.EndRefreshMapBattle(b.id)
+    b.field = b.field or mgr:FindeMapFVBattleByBattleID(b.id)
+    b.hp, b.shots, b.flying = b.hp or {}, b.shots or {}, b.flying or {}
+    frames(b, 90)
+end
+
+-- The rival city at cell (15, 25), in battle: its headquarters and island, and the towers on
+-- the island's two foundations.
+city.tile = CS.WorldMapConfig.PosToViewTile(city.pos)
+CS.CityBuildingMgr.getInstance():InitBuildingInfo(table.concat({ 1015, 5, 5, 1 }, SEP1), false)
+CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(city.pos), true)
+W.ParseCityPointInfo(CS.LuaWorldMapUtils.PointCity('City', city.tile, city.pos, 90001, 'Rival', 0, '', '', city.owner, city.id,
+    1001, 0, 5, 0, '{}', 1, 0, 0, table.concat({ city.tile, city.pos, 90001, 1015, 10, 10 }, SEP2), '1', 0, 0, 5, 0, 0, 0, 0, 1, '', '', 0,
+    CS.MainShipEquData(0, 0, 0, 0), false, 0, 0, -1, 0, {}), 'UpdateOceanPoint')
+W.UpdateOceanPointsEnd(city.tile)
+local function cityTowers(b)
+    B.SetDefTroopInfo(D.LuaDefTroppInfo(b.id, "Rival", 0, b.owner, false))
+    for pos = 1, 2 do
+        B.SetCityTowerInfo(D.LuaCityTowerData(b.id, b.tower, pos, 500, { b.attacker }))
+    end
+end
+round(city, 1000, 1000, true, cityTowers)
+round(city, 600, 400, false, cityTowers)
+
+for _, b in ipairs({ city }) do
+    local last = b.hp[#b.hp]
+    print(string.format("battle %d: attacker %d hp, defender %d hp; %d beams, %d planes", b.id, last.atk, last.def,
+        b.shots.MSLaser or 0, b.shots.FVAirPlane or 0))
+end
