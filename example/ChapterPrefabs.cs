@@ -1,5 +1,6 @@
-// What the chapter part's prefabs carry (the project ships no art): the MS chapter area and its
-// scrolls, as the host registers them with the engine stand-in's PrefabContents.
+// What the chapter part's prefabs carry (the project ships no art): the chapter's points, fog and
+// cover, the MS chapter area and its scrolls, as the host registers them with the engine
+// stand-in's PrefabContents.
 using UnityEngine;
 
 namespace Example
@@ -35,6 +36,9 @@ namespace Example
             {
                 PrefabContents.Register(name, FillChapterPoint);
             }
+            // The chapter's fog and the cover over its scene.
+            PrefabContents.Register("MapCloud", root => root.AddComponent<MapCloud>());
+            PrefabContents.Register("LayerCover", root => FillCover(root));
             PrefabContents.Register("FTEStage", FillFTEStage);
             PrefabContents.Register("OctBattleScene", FillOctBattleScene);
             PrefabContents.Register("OctCannon_1", FillOctCannon);
@@ -141,13 +145,21 @@ namespace Example
             point.m_monsterBase.m_deadPoint = new GameObject[0];
         }
 
+        public const float k_boxOpeningLength = 1f;
+
         // A box point: the box model (two levels down, its open effect beside the model) with its
         // animation and the effect it shows while opening.
         static void FillChapterBox(GameObject root)
         {
             ChapterBoxPoint point = ChapterPoint<ChapterBoxPoint>(root);
             GameObject box = PrefabContents.AddChild(point.m_mesh.gameObject, "Box");
-            box.AddComponent<Animation>();
+            Animation anim = box.AddComponent<Animation>();
+            anim.AddClip(new AnimationClip { name = "idle", length = 1f, wrapMode = WrapMode.Loop }, "idle");
+            // Opening ends in the box's OpenEnd, which shows it opened and tells Lua.
+            AnimationClip opening = new AnimationClip { name = "opening", length = k_boxOpeningLength, wrapMode = WrapMode.Once };
+            opening.AddEvent(new UnityEngine.AnimationEvent { time = k_boxOpeningLength, functionName = "OpenEnd" });
+            anim.AddClip(opening, "opening");
+            anim.AddClip(new AnimationClip { name = "opened", length = 1f, wrapMode = WrapMode.Loop }, "opened");
             point.box = box.AddComponent<BoxAnimation>();
             // A template of its own, not a child of the point.
             point.box.openEffectPrefab = PrefabContents.AddChild(root, "OpenFX");
@@ -257,12 +269,18 @@ namespace Example
             {
                 scroll.locks[i] = PrefabContents.AddChild(root, "Lock_" + (i + 1));
             }
-            GameObject cover = PrefabContents.AddChild(root, "Cover");
+            scroll.m_layerCover = FillCover(PrefabContents.AddChild(root, "Cover"));
+        }
+
+        // A fog cover: its renderer, whose material takes the mask texture of raduis x raduis
+        // pixels (one a map cell).
+        static MapCover FillCover(GameObject cover)
+        {
             MapCover mapCover = cover.AddComponent<MapCover>();
             mapCover.raduis = 32;
             mapCover.render = cover.AddComponent<MeshRenderer>();
             mapCover.render.sharedMaterial = new Material((Shader)null) { name = "ChapterCover" };
-            scroll.m_layerCover = mapCover;
+            return mapCover;
         }
     }
 }

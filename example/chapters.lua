@@ -10,6 +10,14 @@ function LuaOnCustomBundleLoadEnd(name, arg)
         U.SetChapterSceneInfo(100010, { 100012, 120012, 140012, 160012, 180012, 200012 }, { 9, 3, 1, 10, 11, 12 },
             { false, false, false, false, false, false }, { 1, 1, 1, 1, 2, 1 }, { 1, 1, 1, 1, 2, 1 }, { false, false, false, false, false, false })
         print("chapter points placed: " .. CS.BattleChapterSceneMgr.Instance.m_points.Count)
+        -- The fog round the fleet (8 x 8 cells of a tile), the fleet's cell and the island's cleared;
+        -- the cover over the scene, open at two cells; the box opens.
+        U.InitMapCloud(100010, 8, 8, { { posKey = 100010, state = 0 } }, 1)
+        U.SetMapCloudMask({ { posKey = 100012, state = 0 } })
+        U.SetCoverInfos({ { x = 0, y = 0 }, { x = 1, y = 0 } })
+        local cover = CS.BattleChapterSceneMgr.Instance.m_layerCover
+        print("cover open at cell (0, 0): " .. tostring(cover.render.sharedMaterial:GetTexture("_MaskTex"):GetPixel(13, 14).r == 0))
+        U.OpenBox(160012)
         U.MoveToTargetPos({ 100010, 100011, 100012 }, { 100010, 100012 }, false)
         CS.LuaMSChapterUtils.MSChapterUtils.StartLoadScroll(1)
     elseif name == "MSChapterScroll" then
@@ -49,6 +57,7 @@ function LuaBattleChapterMainShipMoveEnd()
     print("fleet arrived")
     U.FTE_GetMonsterPos(120012)
 end
+function LuaChapterBoxOpened() print("chapter box opened") end
 function LuaClickMSChapterItem(t, id, x, y) print("scroll item clicked: " .. t .. " " .. id) end
 
 CS.LuaBattleChapterUtils.BattleChapterUtils.StartLoadStage()

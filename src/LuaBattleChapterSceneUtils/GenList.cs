@@ -64,6 +64,7 @@ namespace LuaBattleChapterSceneUtils
 
 		public static void SetCoverInfos(CoverData[] datas)
 		{
+			Singleton<BattleChapterSceneMgr>.Instance.SetCoverInfo(datas);
 		}
 
 

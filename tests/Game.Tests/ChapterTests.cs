@@ -232,6 +232,43 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// Lua lays the fog over the chapter and clears cells of it, covers the scene open at one
+        /// cell, and opens a box: the box plays its opening with the effect on, and its end shows it
+        /// opened and tells Lua.
+        /// </summary>
+        [Fact]
+        public void ChapterFogAndCoverShowAndABoxOpensAndTellsLua()
+        {
+            InStartedGame(@"
+                function LuaOnCustomBundleLoadEnd(name, arg) if name == 'BattleChapter' then chapterLoaded = true end end
+                function LuaChapterBoxOpened() boxOpened = true end
+                CS.LuaBattleChapterUtils.BattleChapterUtils.StartLoadStage()", () =>
+            {
+                Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<bool>("chapterLoaded"), 60);
+                swf2D.xLuaEnv.DoString(@"
+                    local U = CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils
+                    U.SetChapterSceneInfo(100010, { 160012 }, { 10 }, { false }, { 1 }, { 1 }, { false })
+                    U.InitMapCloud(100010, 8, 8, { { posKey = 100010, state = 0 } }, 1)
+                    U.SetMapCloudMask({ { posKey = 100012, state = 0 } })
+                    U.SetCoverInfos({ { x = 0, y = 0 } })
+                    U.OpenBox(160012)", "chapters", null);
+
+                BattleChapterSceneMgr mgr = Singleton<BattleChapterSceneMgr>.Instance;
+                Assert.Same(mgr.m_sceneState.transform, mgr.m_mapCloud.transform.parent);
+                // The cover's mask is open (black) at cell (0, 0), drawn at offset (13, 14).
+                Texture2D mask = (Texture2D)mgr.m_layerCover.render.sharedMaterial.GetTexture("_MaskTex");
+                Assert.Equal(Color.black, mask.GetPixel(13, 14));
+                Assert.Equal(Color.white, mask.GetPixel(14, 14));
+                BoxAnimation box = mgr.m_points[160012].GetComponent<ChapterBoxPoint>().box;
+                Assert.True(box.openEffectObj.activeSelf);
+                Assert.True(Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<bool>("boxOpened"), 60));
+                Assert.True(box.m_anim.IsPlaying("opened"));
+                Assert.False(box.openEffectObj.activeSelf);
+                ExitChapter();
+            });
+        }
+
+        /// <summary>
         /// A war point with a union icon shows it (icon 5 of the 4 x 4 sheet). Lua places a chapter
         /// point of every type, group colour and model; at the first monster the fleet's main ship
         /// casts its laser skill, and Lua pauses and resumes the battle while the beam is out.
