@@ -223,7 +223,7 @@ namespace Example
         }
 
         // A piece of art: a child with a mesh and its renderer.
-        static GameObject Art(GameObject parent, string name)
+        internal static GameObject Art(GameObject parent, string name)
         {
             GameObject child = PrefabContents.AddChild(parent, name);
             child.AddComponent<MeshFilter>();

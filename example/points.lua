@@ -1,0 +1,122 @@
+-- Every point kind from Lua: each point in the list below is added (OnOceanPointAdded), changed
+-- (OnOceanPointChanged) and deleted (OnOceanPointDeleted) through its Parse<Kind>PointInfo, and shows
+-- its states on the way (a resource site's owner flag, ...). A test may set POINTS_STEPWISE before
+-- running the file, then call AddPoints, ChangePoints and DeletePoints itself.
+
+CS.Loading.IsMap = true
+CS.Loading.IsLoading = false
+CS.WorldMapMgr.getInstance().hasEnterGame = true
+
+local U = CS.LuaWorldMapUtils.WorldMapUtils
+local P = CS.LuaWorldMapUtils
+local Owner = SA_WorldPointOwner
+
+-- A point's view tile and cell key from its cell.
+local function cell(x, y)
+    local pos = x * 10000 + y
+    return CS.WorldMapConfig.PosToViewTile(pos), pos
+end
+
+-- The states a point shows, read off its object.
+local function FlagState(obj)
+    local point = obj:GetComponent(typeof(CS.ForDemoFakeBase))
+    local base = point.mapFlagBase
+    if base == nil or not base.activeSelf then return "no flag" end
+    return "flag " .. point:GetFlagMaterial().mainTexture.name
+end
+
+local function HpState(obj)
+    local info = obj.transform:Find("mapHpInfo")
+    if info == nil or not info.gameObject.activeSelf then return "no hp bar" end
+    info = info:GetComponent(typeof(CS.MapHpInfo))
+    local bar = info.HPBar:GetComponent(typeof(CS.HpBarComponent))
+    return "hp " .. bar:getHp() .. "/" .. bar:getMaxHp()
+end
+
+-- A resource site's record (its owner is the point's; a change moves it to another strategy side).
+local function ResRecord(p, changed)
+    return P.PointRes('Res', p.tile, p.pos, 0, 'Res', 0, '', p.owner, 0, 3, 1, changed and 2 or 1, '', 0, 0, 0, 0, '', '', 0, 0)
+end
+
+-- Each point: its kind, its cell, its Parse function and its record (changed or not).
+Points = {
+    -- Resource sites owned by me, a friend and an enemy: each shows its owner's flag (an enemy's once its
+    -- record changes: the flag is drawn afresh then).
+    { kind = 'Res', x = 20, y = 20, parse = 'ParseResPointInfo', record = ResRecord, owner = Owner.Mine, state = FlagState },
+    { kind = 'Res', x = 22, y = 20, parse = 'ParseResPointInfo', record = ResRecord, owner = Owner.Friendly, state = FlagState },
+    { kind = 'Res', x = 24, y = 20, parse = 'ParseResPointInfo', record = ResRecord, owner = Owner.Enemy, state = FlagState },
+    -- A large NPC depot, damaged (its HP bar shows); changed, it is in battle and fires.
+    { kind = 'NPCDepotB', x = 30, y = 20, parse = 'ParseNPCDepotBPointInfo', record = function(p, changed)
+        return P.PointNPCDepotB('NPCDepotB', p.tile, p.pos, 0, 'Depot', 0, '', Owner.Enemy, changed and 7 or 0, '', '', 3, 90, { 1000, 400 })
+    end, state = function(obj) return HpState(obj) .. ", " .. obj:GetComponent(typeof(CS.NPCDepotBPoint)).curState:ToString() end },
+}
+
+for _, p in ipairs(Points) do
+    p.tile, p.pos = cell(p.x, p.y)
+end
+
+local function frames(n)
+    for i = 1, n do CS.UnityEngine.EngineLoop.Step() end
+end
+
+-- The scene object of a point, or nil.
+function PointObject(p)
+    local mgr = CS.WorldMapMgr.getInstance()
+    local ok, tile = mgr.mapInfo:TryGetValue(p.tile)
+    if not ok then return nil end
+    local found, info = tile:TryGetValue(p.pos)
+    if not found then return nil end
+    return mgr:FindPointObject(info.gameObjectName)
+end
+
+-- The object of the n-th point of a kind in the list (the first by default).
+function FindPoint(kind, n)
+    n = n or 1
+    for _, p in ipairs(Points) do
+        if p.kind == kind then
+            n = n - 1
+            if n == 0 then return PointObject(p) end
+        end
+    end
+    return nil
+end
+
+-- Each point's record (as added or changed) goes through its Parse function.
+local function ParsePoints(changed, funType)
+    for _, p in ipairs(Points) do
+        U[p.parse](p:record(changed), funType)
+    end
+    frames(3)
+end
+
+function AddPoints() ParsePoints(false, 'OnOceanPointAdded') end
+
+function ChangePoints() ParsePoints(true, 'OnOceanPointChanged') end
+
+function DeletePoints()
+    for _, p in ipairs(Points) do
+        U.OnOceanPointDeleted(p.kind, p.tile, p.pos, 0)
+    end
+    frames(3)
+end
+
+-- Prints each point's object and the state it shows.
+function ShowPoints(when)
+    for _, p in ipairs(Points) do
+        local obj = PointObject(p)
+        if obj == nil then
+            print(when .. ": " .. p.kind .. " at " .. p.pos .. ": no object")
+        else
+            print(when .. ": " .. p.kind .. " at " .. p.pos .. ": " .. obj.name .. (p.state and (", " .. p.state(obj)) or ""))
+        end
+    end
+end
+
+if not POINTS_STEPWISE then
+    AddPoints()
+    ShowPoints("added")
+    ChangePoints()
+    ShowPoints("changed")
+    DeletePoints()
+    ShowPoints("deleted")
+end
