@@ -94,6 +94,7 @@ namespace Example
             BattlePrefabs.Register();
             OverlayPrefabs.Register();
             CityStatePrefabs.Register();
+            PointPrefabs.Register();
             GameObject start = new GameObject("swf2D");
             start.AddComponent<swf2D>();
 
