@@ -62,8 +62,8 @@ end
 city.tile = CS.WorldMapConfig.PosToViewTile(city.pos)
 CS.CityBuildingMgr.getInstance():InitBuildingInfo(table.concat({ 1015, 5, 5, 1 }, SEP1), false)
 CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(city.pos), true)
-W.ParseCityPointInfo(CS.LuaWorldMapUtils.PointCity('City', city.tile, city.pos, 90001, 'Rival', 0, '', '', city.owner, city.id,
-    1001, 0, 5, 0, '{}', 1, 0, 0, table.concat({ city.tile, city.pos, 90001, 1015, 10, 10 }, SEP2), '1', 0, 0, 5, 0, 0, 0, 0, 1, '', '', 0,
+W.ParseCityPointInfo(CS.LuaWorldMapUtils.PointCity('City', city.tile, city.pos, 90003, 'Rival', 0, '', '', city.owner, city.id,
+    1001, 0, 5, 0, '{}', 1, 0, 0, table.concat({ city.tile, city.pos, 90003, 1015, 10, 10 }, SEP2), '1', 0, 0, 5, 0, 0, 0, 0, 1, '', '', 0,
     CS.MainShipEquData(0, 0, 0, 0), false, 0, 0, -1, 0, {}), 'UpdateOceanPoint')
 W.UpdateOceanPointsEnd(city.tile)
 local function cityTowers(b)
