@@ -93,6 +93,7 @@ namespace Example
             MiniMapPrefabs.Register();
             BattlePrefabs.Register();
             OverlayPrefabs.Register();
+            WorldPointPrefabs.Register();
             GameObject start = new GameObject("swf2D");
             start.AddComponent<swf2D>();
 

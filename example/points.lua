@@ -1,0 +1,145 @@
+-- Every point kind from Lua: each point in the list below is added (OnOceanPointAdded), changed
+-- (OnOceanPointChanged) and deleted (OnOceanPointDeleted) through its Parse<Kind>PointInfo, and shows
+-- its states on the way (a resource site's owner flag, ...). A test may set POINTS_STEPWISE before
+-- running the file, then call AddPoints, ChangePoints and DeletePoints itself.
+
+CS.Loading.IsMap = true
+CS.Loading.IsLoading = false
+CS.WorldMapMgr.getInstance().hasEnterGame = true
+
+local U = CS.LuaWorldMapUtils.WorldMapUtils
+local P = CS.LuaWorldMapUtils
+local Owner = SA_WorldPointOwner
+
+-- A point's view tile and cell key from its cell.
+local function cell(x, y)
+    local pos = x * 10000 + y
+    return CS.WorldMapConfig.PosToViewTile(pos), pos
+end
+
+-- The states a point shows, read off its object.
+local function FlagState(obj)
+    local point = obj:GetComponent(typeof(CS.ForDemoFakeBase))
+    local base = point.mapFlagBase
+    if base == nil or not base.activeSelf then return "no flag" end
+    return "flag " .. point:GetFlagMaterial().mainTexture.name
+end
+
+local function HpState(obj)
+    local info = obj:GetComponentInChildren(typeof(CS.MapHpInfo), true)
+    if info == nil or not info.gameObject.activeSelf then return "no hp bar" end
+    local bar = info.HPBar:GetComponent(typeof(CS.HpBarComponent))
+    return "hp " .. bar:getHp() .. "/" .. bar:getMaxHp()
+end
+
+-- Each point: its kind, its cell, its Parse function and its record (changed or not).
+Points = {
+    -- An NPC and a treasure-map dig site (its reward shows when it goes).
+    { kind = 'NPC', x = 14, y = 16, parse = 'ParseNPCPointInfo', record = function(p, changed)
+        return P.PointNPC('NPC', p.tile, p.pos, 0, 'Pirate', 0, '', Owner.Enemy, 0, '', '', changed and 1 or 0, '', '', 0, 0, '', '', '')
+    end },
+    { kind = 'TreasureMap', x = 16, y = 16, parse = 'ParseTreasureMapPointInfo', record = function(p, changed)
+        return P.PointTreasureMap('TreasureMap', p.tile, p.pos, 0, 'Chest', 0, '', 0, 0, '', '', changed and 1 or 0, '', '', 0)
+    end },
+    { kind = 'GveBoss', x = 18, y = 16, parse = 'ParseGveBossPointInfo', record = function(p, changed)
+        return P.PointGveBoss('GveBoss', p.tile, p.pos, 0, 'Leviathan', 0, '', Owner.Enemy, 0, '', '', changed and 2 or 1)
+    end },
+    { kind = 'IslandRes', x = 20, y = 16, parse = 'ParseIslandResPointInfo', record = function(p, changed)
+        return P.PointIslandRes('IslandRes', p.tile, p.pos, 0, 'Ore', 0, '', 0, 0, 1, changed and 2 or 1, '', '', '', 0, 0)
+    end },
+    { kind = 'PetTrade', x = 22, y = 16, parse = 'ParsePetTradePointInfo', record = function(p, changed)
+        return P.PointPetTrade('PetTrade', p.tile, p.pos, '', '')
+    end },
+    -- A swirl of the second kind.
+    { kind = 'Swirl', x = 12, y = 18, parse = 'ParseSwirlPointInfo', record = function(p, changed)
+        return P.PointSwirl('Swirl', p.tile, p.pos, 0, 'Swirl', 0, '', 0, 0, '', '', 2)
+    end, state = function(obj) return obj:GetComponent(typeof(CS.SwirlPoint)).swirl1.activeSelf and "swirl 1" or "swirl 2" end },
+    -- A swirl monster idling, turned 90 degrees.
+    { kind = 'SwirlMonster', x = 14, y = 18, parse = 'ParseSwirlMonsterPointInfo', record = function(p, changed)
+        return P.PointSwirlMonster('SwirlMonster', p.tile, p.pos, 0, 'Eddy', 0, '', Owner.Enemy, 0, '', '', 3, 90)
+    end, state = function(obj)
+        local point = obj:GetComponent(typeof(CS.SwirlMonsterPoint))
+        return point.m_curState:ToString() .. ", turned " .. math.floor(point.mesh.transform:GetChild(0).localEulerAngles.y + 0.5)
+    end },
+    -- An unknown area of size 3 (its middle footprint).
+    { kind = 'Unknow', x = 16, y = 18, parse = 'ParseUnknowPointInfo', record = function(p, changed)
+        return P.PointUnknow('Unknow', p.tile, p.pos, 0, '', 0, '', 0, 0, '', '', 3)
+    end, state = function(obj) return obj:GetComponent(typeof(CS.UnknowPoint)).size3.activeSelf and "size 3" or "not size 3" end },
+    -- A pumpkin monster idling; changed, it is in battle and attacks.
+    { kind = 'PumpkinMonster', x = 18, y = 18, parse = 'ParsePumpkinMonsterPointInfo', record = function(p, changed)
+        return P.PointPumpkinMonster('PumpkinMonster', p.tile, p.pos, 0, 'Pumpkin', 0, '', Owner.Enemy, changed and 9 or 0, {}, '', '')
+    end, state = function(obj)
+        local anims = obj:GetComponent(typeof(CS.PumpkinMonsterPoint)).mesh:GetComponent(typeof(CS.PumpkinMonster)).m_anims
+        return anims:IsPlaying('attach') and "attacks" or (anims:IsPlaying('idle') and "idles" or "still")
+    end },
+}
+
+for _, p in ipairs(Points) do
+    p.tile, p.pos = cell(p.x, p.y)
+end
+
+local function frames(n)
+    for i = 1, n do CS.UnityEngine.EngineLoop.Step() end
+end
+
+-- The scene object of a point, or nil.
+function PointObject(p)
+    local mgr = CS.WorldMapMgr.getInstance()
+    local ok, tile = mgr.mapInfo:TryGetValue(p.tile)
+    if not ok then return nil end
+    local found, info = tile:TryGetValue(p.pos)
+    if not found then return nil end
+    return mgr:FindPointObject(info.gameObjectName)
+end
+
+-- The object of the n-th point of a kind in the list (the first by default).
+function FindPoint(kind, n)
+    n = n or 1
+    for _, p in ipairs(Points) do
+        if p.kind == kind then
+            n = n - 1
+            if n == 0 then return PointObject(p) end
+        end
+    end
+    return nil
+end
+
+-- Each point's record (as added or changed) goes through its Parse function.
+local function ParsePoints(changed, funType)
+    for _, p in ipairs(Points) do
+        U[p.parse](p:record(changed), funType)
+    end
+    frames(3)
+end
+
+function AddPoints() ParsePoints(false, 'OnOceanPointAdded') end
+
+function ChangePoints() ParsePoints(true, 'OnOceanPointChanged') end
+
+function DeletePoints()
+    for _, p in ipairs(Points) do
+        U.OnOceanPointDeleted(p.kind, p.tile, p.pos, 0)
+    end
+    frames(3)
+end
+
+-- Prints each point's object and the state it shows.
+function ShowPoints(when)
+    for _, p in ipairs(Points) do
+        local obj = PointObject(p)
+        if obj == nil then
+            print(when .. ": " .. p.kind .. " at " .. p.pos .. ": no object")
+        else
+            print(when .. ": " .. p.kind .. " at " .. p.pos .. ": " .. obj.name .. (p.state and (", " .. p.state(obj)) or ""))
+        end
+    end
+end
+
+if not POINTS_STEPWISE then
+    AddPoints()
+    ShowPoints("added")
+    ChangePoints()
+    ShowPoints("changed")
+    DeletePoints()
+    ShowPoints("deleted")
+end
