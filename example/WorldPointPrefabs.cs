@@ -12,7 +12,7 @@ namespace Example
             PrefabContents.Register("NPC", root => Point<NPCPoint, LodNPCPoint>(root));
             PrefabContents.Register("TreasureMap", FillTreasureMap);
             PrefabContents.Register("GveBoss", root => Point<GveBossPoint, LodGveBossPoint>(root));
-            PrefabContents.Register("IslandRes", root => Art(root, "Mesh"));
+            PrefabContents.Register("IslandRes", root => OverlayPrefabs.Art(root, "Mesh"));
             PrefabContents.Register("PetTrade", FillPetTrade);
             PrefabContents.Register("Swirl", FillSwirl);
             PrefabContents.Register("SwirlMonster", FillSwirlMonster);
@@ -38,7 +38,7 @@ namespace Example
         {
             TreasurePoint point = Point<TreasurePoint, LodNPCPoint>(root);
             point.mesh.AddComponent<MapGetReward>();
-            Art(point.mesh, "Box");
+            OverlayPrefabs.Art(point.mesh, "Box");
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace Example
         static void FillPetTrade(GameObject root)
         {
             ForDemoFakePetTrade point = Point<ForDemoFakePetTrade, LodPetTrade>(root);
-            Art(point.mesh, "Building");
+            OverlayPrefabs.Art(point.mesh, "Building");
             point.txt = PrefabContents.AddChild(root, "Txt");
             point.txt.AddComponent<TextMesh>();
             point.txtFace = point.txt.AddComponent<CameraFacingBillboard>();
@@ -71,7 +71,7 @@ namespace Example
         static void FillSwirlMonster(GameObject root)
         {
             SwirlMonsterPoint point = Point<SwirlMonsterPoint, LodSwirlMonsterPoint>(root);
-            GameObject model = Art(point.mesh, "Model");
+            GameObject model = OverlayPrefabs.Art(point.mesh, "Model");
             Clips(model.AddComponent<Animation>(), "idle1", "idle2");
         }
 
@@ -83,7 +83,7 @@ namespace Example
             UnknowPoint point = Point<UnknowPoint, LodUnknowPoint>(root);
             foreach (string size in new[] { "Size1", "Size3", "Size5" })
             {
-                Art(point.mesh, size);
+                OverlayPrefabs.Art(point.mesh, size);
             }
         }
 
@@ -95,7 +95,7 @@ namespace Example
             PumpkinMonsterPoint point = Point<PumpkinMonsterPoint, LodPumpkinMonster>(root);
             point.txt = PrefabContents.AddChild(root, "Txt");
             PumpkinMonster monster = point.mesh.AddComponent<PumpkinMonster>();
-            GameObject model = Art(point.mesh, "Model");
+            GameObject model = OverlayPrefabs.Art(point.mesh, "Model");
             monster.m_anims = model.AddComponent<Animation>();
             Clips(monster.m_anims, "idle", "attach");
         }
@@ -107,15 +107,6 @@ namespace Example
             {
                 animation.AddClip(new AnimationClip { name = name, length = 1f, wrapMode = WrapMode.Loop }, name);
             }
-        }
-
-        // A piece of art: a child with a mesh and its renderer.
-        static GameObject Art(GameObject parent, string name)
-        {
-            GameObject child = PrefabContents.AddChild(parent, name);
-            child.AddComponent<MeshFilter>();
-            child.AddComponent<MeshRenderer>();
-            return child;
         }
     }
 }

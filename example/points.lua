@@ -26,14 +26,29 @@ local function FlagState(obj)
 end
 
 local function HpState(obj)
-    local info = obj:GetComponentInChildren(typeof(CS.MapHpInfo), true)
+    local info = obj.transform:Find("mapHpInfo")
     if info == nil or not info.gameObject.activeSelf then return "no hp bar" end
+    info = info:GetComponent(typeof(CS.MapHpInfo))
     local bar = info.HPBar:GetComponent(typeof(CS.HpBarComponent))
     return "hp " .. bar:getHp() .. "/" .. bar:getMaxHp()
 end
 
+-- A resource site's record (its owner is the point's; a change moves it to another strategy side).
+local function ResRecord(p, changed)
+    return P.PointRes('Res', p.tile, p.pos, 0, 'Res', 0, '', p.owner, 0, 3, 1, changed and 2 or 1, '', 0, 0, 0, 0, '', '', 0, 0)
+end
+
 -- Each point: its kind, its cell, its Parse function and its record (changed or not).
 Points = {
+    -- Resource sites owned by me, a friend and an enemy: each shows its owner's flag (an enemy's once its
+    -- record changes: the flag is drawn afresh then).
+    { kind = 'Res', x = 20, y = 20, parse = 'ParseResPointInfo', record = ResRecord, owner = Owner.Mine, state = FlagState },
+    { kind = 'Res', x = 22, y = 20, parse = 'ParseResPointInfo', record = ResRecord, owner = Owner.Friendly, state = FlagState },
+    { kind = 'Res', x = 24, y = 20, parse = 'ParseResPointInfo', record = ResRecord, owner = Owner.Enemy, state = FlagState },
+    -- A large NPC depot, damaged (its HP bar shows); changed, it is in battle and fires.
+    { kind = 'NPCDepotB', x = 30, y = 20, parse = 'ParseNPCDepotBPointInfo', record = function(p, changed)
+        return P.PointNPCDepotB('NPCDepotB', p.tile, p.pos, 0, 'Depot', 0, '', Owner.Enemy, changed and 7 or 0, '', '', 3, 90, { 1000, 400 })
+    end, state = function(obj) return HpState(obj) .. ", " .. obj:GetComponent(typeof(CS.NPCDepotBPoint)).curState:ToString() end },
     -- An NPC and a treasure-map dig site (its reward shows when it goes).
     { kind = 'NPC', x = 14, y = 16, parse = 'ParseNPCPointInfo', record = function(p, changed)
         return P.PointNPC('NPC', p.tile, p.pos, 0, 'Pirate', 0, '', Owner.Enemy, 0, '', '', changed and 1 or 0, '', '', 0, 0, '', '', '')
