@@ -49,6 +49,44 @@ Points = {
     { kind = 'NPCDepotB', x = 30, y = 20, parse = 'ParseNPCDepotBPointInfo', record = function(p, changed)
         return P.PointNPCDepotB('NPCDepotB', p.tile, p.pos, 0, 'Depot', 0, '', Owner.Enemy, changed and 7 or 0, '', '', 3, 90, { 1000, 400 })
     end, state = function(obj) return HpState(obj) .. ", " .. obj:GetComponent(typeof(CS.NPCDepotBPoint)).curState:ToString() end },
+    -- An NPC and a treasure-map dig site (its reward shows when it goes).
+    { kind = 'NPC', x = 14, y = 16, parse = 'ParseNPCPointInfo', record = function(p, changed)
+        return P.PointNPC('NPC', p.tile, p.pos, 0, 'Pirate', 0, '', Owner.Enemy, 0, '', '', changed and 1 or 0, '', '', 0, 0, '', '', '')
+    end },
+    { kind = 'TreasureMap', x = 16, y = 16, parse = 'ParseTreasureMapPointInfo', record = function(p, changed)
+        return P.PointTreasureMap('TreasureMap', p.tile, p.pos, 0, 'Chest', 0, '', 0, 0, '', '', changed and 1 or 0, '', '', 0)
+    end },
+    { kind = 'GveBoss', x = 18, y = 16, parse = 'ParseGveBossPointInfo', record = function(p, changed)
+        return P.PointGveBoss('GveBoss', p.tile, p.pos, 0, 'Leviathan', 0, '', Owner.Enemy, 0, '', '', changed and 2 or 1)
+    end },
+    { kind = 'IslandRes', x = 20, y = 16, parse = 'ParseIslandResPointInfo', record = function(p, changed)
+        return P.PointIslandRes('IslandRes', p.tile, p.pos, 0, 'Ore', 0, '', 0, 0, 1, changed and 2 or 1, '', '', '', 0, 0)
+    end },
+    { kind = 'PetTrade', x = 22, y = 16, parse = 'ParsePetTradePointInfo', record = function(p, changed)
+        return P.PointPetTrade('PetTrade', p.tile, p.pos, '', '')
+    end },
+    -- A swirl of the second kind.
+    { kind = 'Swirl', x = 12, y = 18, parse = 'ParseSwirlPointInfo', record = function(p, changed)
+        return P.PointSwirl('Swirl', p.tile, p.pos, 0, 'Swirl', 0, '', 0, 0, '', '', 2)
+    end, state = function(obj) return obj:GetComponent(typeof(CS.SwirlPoint)).swirl1.activeSelf and "swirl 1" or "swirl 2" end },
+    -- A swirl monster idling, turned 90 degrees.
+    { kind = 'SwirlMonster', x = 14, y = 18, parse = 'ParseSwirlMonsterPointInfo', record = function(p, changed)
+        return P.PointSwirlMonster('SwirlMonster', p.tile, p.pos, 0, 'Eddy', 0, '', Owner.Enemy, 0, '', '', 3, 90)
+    end, state = function(obj)
+        local point = obj:GetComponent(typeof(CS.SwirlMonsterPoint))
+        return point.m_curState:ToString() .. ", turned " .. math.floor(point.mesh.transform:GetChild(0).localEulerAngles.y + 0.5)
+    end },
+    -- An unknown area of size 3 (its middle footprint).
+    { kind = 'Unknow', x = 16, y = 18, parse = 'ParseUnknowPointInfo', record = function(p, changed)
+        return P.PointUnknow('Unknow', p.tile, p.pos, 0, '', 0, '', 0, 0, '', '', 3)
+    end, state = function(obj) return obj:GetComponent(typeof(CS.UnknowPoint)).size3.activeSelf and "size 3" or "not size 3" end },
+    -- A pumpkin monster idling; changed, it is in battle and attacks.
+    { kind = 'PumpkinMonster', x = 18, y = 18, parse = 'ParsePumpkinMonsterPointInfo', record = function(p, changed)
+        return P.PointPumpkinMonster('PumpkinMonster', p.tile, p.pos, 0, 'Pumpkin', 0, '', Owner.Enemy, changed and 9 or 0, {}, '', '')
+    end, state = function(obj)
+        local anims = obj:GetComponent(typeof(CS.PumpkinMonsterPoint)).mesh:GetComponent(typeof(CS.PumpkinMonster)).m_anims
+        return anims:IsPlaying('attach') and "attacks" or (anims:IsPlaying('idle') and "idles" or "still")
+    end },
 }
 
 for _, p in ipairs(Points) do
