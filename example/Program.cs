@@ -94,6 +94,9 @@ namespace Example
             BattlePrefabs.Register();
             OverlayPrefabs.Register();
             PurposePrefabs.Register();
+            CityStatePrefabs.Register();
+            PointPrefabs.Register();
+            WorldPointPrefabs.Register();
             GameObject start = new GameObject("swf2D");
             start.AddComponent<swf2D>();
 
