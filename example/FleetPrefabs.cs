@@ -1,7 +1,8 @@
 // What the older map battle's prefabs carry (BattleObjCreatorMap with its ShipGroupZoom fleets):
-// the point, its slot layout, the gunboat fleets and their sprite boats (eight facings each), the
-// flagship, the halos and the player plates. Pooled ones are blank files in data/Resources; the
-// fleets, the flagship and the halos sit in the WorldMapBattle_Boat bundle.
+// the point, its slot layout, the fleets of each boat type and their sprite boats (eight facings
+// each) with each type's shooter and shot, the carriers' planes, the octopus, the flagship, the
+// halos, the skill's bombers and the player plates. Pooled ones are blank files in data/Resources;
+// the fleets, the flagship and the halos sit in the WorldMapBattle_Boat bundle.
 using System.Reflection;
 using UnityEngine;
 
@@ -9,21 +10,38 @@ namespace Example
 {
     public static class FleetPrefabs
     {
-        // The sprite boats the fleets and the flagship's escorts are made of (tier 1), in boat type order.
-        static readonly string[] k_boats = { "spine_destroyerT1", "spine_submarineT1", "spine_gunboatT1", "spine_aircraftT1" };
+        // The fleets and the sprite boats they and the flagship's escorts are made of (tiers 1 to 5),
+        // in boat type order.
+        static readonly string[] k_fleets = { "ShipGroupDestroyer", "ShipGroupSubmarine", "ShipGroupGunboat", "ShipGroupAircraft" };
+        static readonly string[] k_boats = { "spine_destroyerT", "spine_submarineT", "spine_gunboatT", "spine_aircraftT" };
+
+        // How far and how long the skill's bombers fly out from the casting halo.
+        public const float k_bomberRange = 3f;
+        public const float k_bomberFlight = 2f;
 
         public static void Register()
         {
             PrefabContents.Register("AllianceBossFleet", BattlePrefabs.FillAllianceBossPoint<BattleObjCreatorMap>);
             PrefabContents.Register("AllianceBossTutorial", FillTutorialPoint);
             PrefabContents.Register("Base_Position_New", FillLayout);
-            PrefabContents.Register("ShipGroupGunboat", FillFleet);
             for (int i = 0; i < k_boats.Length; i++)
             {
                 UVAnimBoatType type = (UVAnimBoatType)i;
-                PrefabContents.Register(k_boats[i], root => FillBoat(root, type));
+                PrefabContents.Register(k_fleets[i], root => FillFleet(root, type));
+                for (int tier = 1; tier <= BattlePrefabs.k_tierCount; tier++)
+                {
+                    PrefabContents.Register(k_boats[i] + tier, root => FillBoat(root, type));
+                }
             }
-            PrefabContents.Register("shell", FillShell);
+            PrefabContents.Register("spine_E_octopus", root => FillBoat(root, UVAnimBoatType.octopus));
+            PrefabContents.Register("spine_aircraftplane_battle", FillPlane);
+            PrefabContents.Register("shell", root => Shot<Shell>(root, "UVShell"));
+            PrefabContents.Register("planeshell", root => Shot<Shell>(root, "UVShell"));
+            // A missile speeds up along its flight (its flight time comes from that).
+            PrefabContents.Register("missile", root => Shot<Missile>(root, "UVShell").m_hAcc = 1f);
+            PrefabContents.Register("torpedo", root => Shot<Torpedo>(root, "UVtorpedo"));
+            PrefabContents.Register("BomberGroup", FillBomberGroup);
+            PrefabContents.Register("Bomber", FillBomber);
             PrefabContents.Register("BattleBoatPrimary", FillPrimary);
             PrefabContents.Register("GroupHaloAtk", FillHalo);
             PrefabContents.Register("GroupHaloDef", FillHalo);
@@ -95,13 +113,13 @@ namespace Example
         }
 
         /// <summary>
-        /// A fleet of up to nine gunboats in a 3x3 block, its centre (halo anchor) and plate
+        /// A fleet of up to nine boats of one type in a 3x3 block, its centre (halo anchor) and plate
         /// anchor, one LOD band showing all nine, and its HP.
         /// </summary>
-        static void FillFleet(GameObject root)
+        static void FillFleet(GameObject root, UVAnimBoatType type)
         {
             ShipGroupZoom fleet = root.AddComponent<ShipGroupZoom>();
-            fleet.m_boatType = UVAnimBoatType.gunboat;
+            fleet.m_boatType = type;
             fleet.m_shipLocalPos = new Vector3[9];
             fleet.m_shipPos = new Transform[9];
             fleet.m_deadSeqIndex = new int[9];
@@ -124,8 +142,8 @@ namespace Example
         }
 
         /// <summary>
-        /// One sprite boat: its shell launcher (on, as the prefab sets it), mover, and the facing picker with one sheet per
-        /// facing (eight); the sheet's quad two levels down.
+        /// One sprite boat: the shooter its type fires with (on, as the prefab sets it), mover, and
+        /// the facing picker with one sheet per facing (eight); the sheet's quad two levels down.
         /// </summary>
         static void FillBoat(GameObject root, UVAnimBoatType type)
         {
@@ -143,28 +161,112 @@ namespace Example
             facing.p_Obj = sheet;
             facing.m_Boat = model;
             facing.m_anim = anim;
-            UVShootShells shoot = root.AddComponent<UVShootShells>();
-            shoot.shootPoints = new Transform[]
-            {
-                Child(root, "ShootPoint1", new Vector3(-0.02f, 0.05f, 0.05f)).transform,
-                Child(root, "ShootPoint2", new Vector3(0.02f, 0.05f, 0.05f)).transform,
-            };
-            shoot.Shootparticleprefab = Resources.Load("FVShellMuzzle") as GameObject;
-            shoot.m_enable = true;
+            AddShooter(root, type).m_enable = true;
             root.AddComponent<UVMoveComponent>();
             SendTroopPrefabs.AddFormationParts(root, sheet, anim);
         }
 
-        // The shell a boat's launcher fires on its attack frame: its quad, hit, miss and trail bursts.
-        static void FillShell(GameObject root)
+        /// <summary>
+        /// The shooter a boat type's code is written for: a destroyer's missiles, a submarine's
+        /// torpedoes, a carrier's planes, the octopus's shells from its two tentacles, a gunboat's
+        /// shells from its two guns.
+        /// </summary>
+        static UVShootBase AddShooter(GameObject root, UVAnimBoatType type)
+        {
+            GameObject muzzle = Resources.Load("FVShellMuzzle") as GameObject;
+            Transform Point(string name, float x) => Child(root, name, new Vector3(x, 0.05f, 0.05f)).transform;
+            Transform bow() => Point("ShootPoint", 0);
+            Transform[] pair() => new[] { Point("ShootPoint1", -0.02f), Point("ShootPoint2", 0.02f) };
+            switch (type)
+            {
+                case UVAnimBoatType.destroyer:
+                    UVShootMissiles missiles = root.AddComponent<UVShootMissiles>();
+                    missiles.shootPoint = bow();
+                    missiles.Shootparticleprefab = muzzle;
+                    return missiles;
+                case UVAnimBoatType.submarine:
+                    UVShootTorpedos torpedos = root.AddComponent<UVShootTorpedos>();
+                    torpedos.shootPoint = bow();
+                    torpedos.Shootparticleprefab = muzzle;
+                    return torpedos;
+                case UVAnimBoatType.aircraft:
+                    UVShootPlane planes = root.AddComponent<UVShootPlane>();
+                    planes.shootPoint = bow();
+                    return planes;
+                case UVAnimBoatType.octopus:
+                    UVShootOctopusBullets tentacles = root.AddComponent<UVShootOctopusBullets>();
+                    tentacles.shootPoints = pair();
+                    return tentacles;
+                default:
+                    UVShootShells shells = root.AddComponent<UVShootShells>();
+                    shells.shootPoints = pair();
+                    shells.Shootparticleprefab = muzzle;
+                    return shells;
+            }
+        }
+
+        /// <summary>
+        /// A carrier's plane: it flies at the carrier's target and drops a plane shell from itself;
+        /// its sheet (eight facings) sits under a holder it turns back by its heading.
+        /// </summary>
+        static void FillPlane(GameObject root)
         {
             root.AddComponent<PoolObject>();
-            Art(root, "UVShell");
-            Shell shell = root.AddComponent<Shell>();
-            shell.miss_p_prefab = Resources.Load("FVShellMiss") as GameObject;
-            shell.hit_p_prefab = Resources.Load("FVShellHit") as GameObject;
-            shell.follow_p_prefab = Resources.Load("FVShellTrail") as GameObject;
-            shell.specialEffectPrefabs = new GameObject[0];
+            GameObject sheet = Art(Child(root, "Model", Vector3.zero), "UV");
+            sheet.AddComponent<MapBattleBoatUVAnim>().m_boatType = UVAnimBoatType.aircraftPlane;
+            root.AddComponent<PlaneAttackComponent>();
+            root.AddComponent<UVPlaneShootTorpedos>();
+        }
+
+        /// <summary>
+        /// A shot a shooter fires (a shell, missile or torpedo): its quad, named as its class finds
+        /// it, and its miss, hit and trail bursts; it carries no special effects.
+        /// </summary>
+        static T Shot<T>(GameObject root, string quad) where T : Component
+        {
+            root.AddComponent<PoolObject>();
+            Art(root, quad);
+            T shot = root.AddComponent<T>();
+            string[] fields = { "miss_p_prefab", "hit_p_prefab", "follow_p_prefab" };
+            string[] bursts = { "FVShellMiss", "FVShellHit", "FVShellTrail" };
+            for (int i = 0; i < fields.Length; i++)
+            {
+                typeof(T).GetField(fields[i]).SetValue(shot, Resources.Load(bursts[i]));
+            }
+            typeof(T).GetField("specialEffectPrefabs").SetValue(shot, new GameObject[0]);
+            return shot;
+        }
+
+        /// <summary>
+        /// The skill's bombers: three slots in a wedge, the bombers drawn at half scale; its clip
+        /// flies the group from the halo it is put under straight out ahead of it, turning each
+        /// bomber's sheet to its heading as it sets off.
+        /// </summary>
+        static void FillBomberGroup(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            BomberGroup group = root.AddComponent<BomberGroup>();
+            group.m_slot = new Transform[]
+            {
+                Child(root, "Slot0", new Vector3(0, 0.5f, 0.1f)).transform,
+                Child(root, "Slot1", new Vector3(-0.15f, 0.5f, 0)).transform,
+                Child(root, "Slot2", new Vector3(0.15f, 0.5f, 0)).transform,
+            };
+            group.m_scale = 0.5f;
+            AnimationClip fly = new AnimationClip { name = "BomberFly", length = k_bomberFlight, wrapMode = WrapMode.Once };
+            fly.SetCurve("", typeof(Transform), "localPosition.x", AnimationCurve.Constant(0, k_bomberFlight, 0));
+            fly.SetCurve("", typeof(Transform), "localPosition.y", AnimationCurve.Constant(0, k_bomberFlight, 0));
+            fly.SetCurve("", typeof(Transform), "localPosition.z", AnimationCurve.Linear(0, 0, k_bomberFlight, k_bomberRange));
+            fly.AddEvent(new UnityEngine.AnimationEvent { time = 0, functionName = "UpdateDir" });
+            root.AddComponent<Animation>().clip = fly;
+        }
+
+        // One bomber: its facing picker and, under a holder it turns back by its heading, its sheet.
+        static void FillBomber(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            Art(Child(root, "Model", Vector3.zero), "UV").AddComponent<MapBattleBoatUVAnim>().m_boatType = UVAnimBoatType.aircraftPlane;
+            root.AddComponent<BomberDirComponent>();
         }
 
         // The side's flagship: halo and plate anchors; its big ship and escorts are made by Lua's

@@ -14,7 +14,8 @@ CS.WorldMapMgr.getInstance().hasEnterGame = true
 
 -- The boats' shells, watched each frame: one newly out of the pool is a shot fired (where it
 -- starts is noted); its hit or miss burst going off is where it landed: how far it flew, and how
--- far that is from the nearest boat of either fleet; one gone from the pool's list went back.
+-- far that is from the nearest boat of either fleet; one gone from the pool's list went back. (Shells
+-- an earlier scene destroyed stay in the pool's list until the pool starts over: they are skipped.)
 fleet.shots = { fired = 0, landed = 0, shortest = 1e9, besideBoat = 0, back = 0 }
 local flying = {}
 
@@ -35,7 +36,7 @@ local function watchShells()
     local out = CS.PoolManager.GetObjects()
     for i = 0, out.Count - 1 do
         local shell = out[i]
-        if shell.name == "shell" then
+        if shell.name == "shell" and not shell:Equals(nil) then
             local id = shell:GetInstanceID()
             local shot = flying[id]
             if not shot then

@@ -1,4 +1,4 @@
-// Stand-in for Unity's legacy Animation: its clips as named states, what plays and queues, and their advancing times (no pose evaluation).
+// Stand-in for Unity's legacy Animation: its clips as named states, what plays and queues, and their advancing times; of a pose, the clips' transform position curves are sampled.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -32,10 +32,11 @@ namespace UnityEngine
         public Object objectReferenceParameter { get; set; }
     }
 
-    /// <summary>Stand-in for Unity's AnimationClip: a named clip with its length, wrap mode and events.</summary>
+    /// <summary>Stand-in for Unity's AnimationClip: a named clip with its length, wrap mode, events and transform position curves.</summary>
     public sealed class AnimationClip : Object
     {
         readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
+        readonly List<(string path, int axis, AnimationCurve curve)> m_positionCurves = new List<(string, int, AnimationCurve)>();
 
         public AnimationClip()
         {
@@ -100,6 +101,31 @@ namespace UnityEngine
         public WrapMode wrapMode { get; set; }
 
         public bool legacy { get; set; } = true;
+
+        /// <summary>A curve of one axis of a transform's local position ("localPosition.x", .y or .z) at relativePath below the animated object; other properties draw nothing here.</summary>
+        public void SetCurve(string relativePath, System.Type type, string propertyName, AnimationCurve curve)
+        {
+            if (type == typeof(Transform) && propertyName.StartsWith("localPosition."))
+            {
+                m_positionCurves.Add((relativePath, "xyz".IndexOf(propertyName[propertyName.Length - 1]), curve));
+            }
+        }
+
+        /// <summary>Sets the positions the curves give at time on the transforms below root.</summary>
+        internal void SamplePositions(Transform root, float time)
+        {
+            foreach ((string path, int axis, AnimationCurve curve) in m_positionCurves)
+            {
+                Transform t = path.Length == 0 ? root : root.Find(path);
+                if (t == null)
+                {
+                    continue;
+                }
+                Vector3 p = t.localPosition;
+                p[axis] = curve.Evaluate(time);
+                t.localPosition = p;
+            }
+        }
     }
 
     /// <summary>Stand-in for Unity's AnimationState: one clip's playback inside an Animation.</summary>
@@ -397,6 +423,10 @@ namespace UnityEngine
                 if (state.clip != null && state.speed >= 0f)
                 {
                     passed.AddRange(state.clip.EventsBetween(from, loop ? state.time : Mathf.Min(state.time, state.length), loop));
+                }
+                if (state.clip != null)
+                {
+                    state.clip.SamplePositions(transform, loop && state.length > 0f ? Mathf.Repeat(state.time, state.length) : Mathf.Clamp(state.time, 0f, state.length));
                 }
                 bool ended = state.speed >= 0f ? state.time >= state.length : state.time <= 0f;
                 if (!ended)

@@ -463,6 +463,43 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OlderCreatorFleetsOfEveryBoatTypeFireTheirShotsAndItsSkillsBombersFlyOut()
+        {
+            InStartedGame("fleetskill.lua", () =>
+            {
+                XLua.LuaTable skill = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("skill");
+                BattleObjCreatorMap creator = skill.Get<BattleObjCreatorMap>("creator");
+
+                // Each attacking fleet is of its soldier type's boats at the tier of its level; the
+                // defenders' flagship is the octopus.
+                Assert.Equal("spine_destroyerT1", creator.AttackPosObj[0].GetComponent<ShipGroupZoom>().m_ships[0].name);
+                Assert.Equal("spine_submarineT3", creator.AttackPosObj[1].GetComponent<ShipGroupZoom>().m_ships[0].name);
+                Assert.Equal("spine_aircraftT5", creator.AttackPosObj[3].GetComponent<ShipGroupZoom>().m_ships[0].name);
+                Assert.IsType<UVShootOctopusBullets>(creator.DefBoatPrimaryFake.GetComponent<BattleCreateBoatPrimary>().m_MonsterBig.GetComponent<UVShootBase>());
+
+                // Each type's shooter fired its own shots, which came down on the other side: the
+                // destroyers' missiles, the submarines' torpedoes, the shells of the carriers'
+                // planes and of the gunboats.
+                XLua.LuaTable fired = skill.Get<XLua.LuaTable>("fired");
+                XLua.LuaTable landed = skill.Get<XLua.LuaTable>("landed");
+                foreach (string shot in new[] { "missile", "torpedo", "planeshell", "shell" })
+                {
+                    Assert.True(landed.Get<int>(shot) > 0, shot);
+                }
+                Assert.True(fired.Get<int>("spine_aircraftplane_battle") > 0);
+
+                // The skill's bombers (one a slot) flew from the casting halo over the defenders'
+                // flagship and on past it.
+                BomberGroup bombers = creator.AtkHalos[0].GetComponentInChildren<BomberGroup>();
+                Assert.Equal(bombers.m_slot.Length, bombers.GetComponentsInChildren<BomberDirComponent>().Length);
+                System.Collections.Generic.List<float> far = skill.Get<System.Collections.Generic.List<float>>("bombers");
+                Assert.True(far[0] > 2f);
+                Assert.True(far.Min() < 0.3f);
+                Assert.True(far[far.Count - 1] > 1.5f);
+            });
+        }
+
+        [Fact]
         public void TutorialMapBattleRunsRoundsOneToFiveAndTellsLuaEachStep()
         {
             InStartedGame("tutorial.lua", () =>
