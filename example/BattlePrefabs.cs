@@ -43,7 +43,7 @@ namespace Example
             PrefabContents.Register("FV_destroyerT1", root => FillSpineShip(root, UVAnimBoatType.destroyer));
             PrefabContents.Register("FV_E_destroyer", root => FillSpineShip(root, UVAnimBoatType.destroyer));
             PrefabContents.Register("FV_submarineT2", root => FillSpineShip(root, UVAnimBoatType.submarine));
-            PrefabContents.Register("FV_aircraftT4", root => FillSpineShip(root, UVAnimBoatType.aircraft));
+            PrefabContents.Register("FV_aircraftT4", FillCarrier<FVShootPlane>);
             PrefabContents.Register("FV_defend_aircraft", FillDefendCarrier);
             PrefabContents.Register("FVAirPlane", FillPlane);
             PrefabContents.Register("FVPlaneShell", FillShell);
@@ -237,11 +237,20 @@ namespace Example
         /// </summary>
         static void FillDefendCarrier(GameObject root)
         {
+            FillCarrier<FVDefendShootPlane>(root);
+        }
+
+        /// <summary>
+        /// A carrier: an escort ship whose sheet plays the spine animation and whose deck
+        /// launcher (T, FVShootPlane or FVDefendShootPlane) sends its planes from the deck.
+        /// </summary>
+        static void FillCarrier<T>(GameObject root) where T : FVNormalShipShootBase
+        {
             FVNormalShipHandle handle = FillHull(root, UVAnimBoatType.aircraft);
             SendTroopPrefabs.AddSpine(root, handle.m_anim.gameObject, handle.m_anim);
-            FVDefendShootPlane deck = root.AddComponent<FVDefendShootPlane>();
+            T deck = root.AddComponent<T>();
             deck.m_handle = handle;
-            deck.shootPoint = Child(root, "Deck", new Vector3(0, 0.05f, 0.05f)).transform;
+            typeof(T).GetField("shootPoint").SetValue(deck, Child(root, "Deck", new Vector3(0, 0.05f, 0.05f)).transform);
             handle.m_shoot = deck;
         }
 

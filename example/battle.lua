@@ -1,8 +1,9 @@
 -- The map battle's job, run by the example after the start: an alliance boss point stands on the
--- map with a battle going on; one round lays out an attacking gunboat group with its main ship and
--- the point's defending gunboats, each side aiming at the other, and the next round brings both
--- sides' HP down while the main ship casts its laser skill and aims its equipment. The ships sail
--- in, fire their shells and beams and the HP eases down while the example runs on.
+-- map with a battle going on; one round lays out an attacking gunboat group and carrier group with
+-- their main ship and the point's defending gunboats, each side aiming at the other, and the next
+-- round brings both sides' HP down while the main ship casts its laser skill and aims its
+-- equipment. The ships sail in, fire their shells and beams, the carriers launch planes that drop
+-- their shells on the defenders, and the HP eases down while the example runs on.
 local W = CS.LuaWorldMapUtils.WorldMapUtils
 local B = CS.LuaBattleDispatcherUtils.BattleDispatcherUtils
 local D = CS.LuaBattleDispatcherUtils
@@ -25,11 +26,13 @@ CS.WorldMapMgr.getInstance().hasEnterGame = true
 function BattleRound(atkHp, defHp, isStart)
     B.StartRefreshMapBattle(battle.id)
     B.SetMapBattleBoatsRefresh(data.gunboats(battle.attacker, atkHp, true, isStart, "Raider", 130025, battle.owner, true), battle.id)
+    B.SetMapBattleBoatsRefresh(data.carriers(battle.attacker, atkHp, true, isStart, "Raider", 130025, battle.owner, true), battle.id)
     B.SetMapBattleBoatsRefresh(data.gunboats(0, defHp, false, isStart, "Kraken", 130025, battle.owner, false), battle.id)
     B.SetMapBattleMainShipRefresh(data.mainShip(battle.attacker, battle.ms, atkHp, isStart, "Raider", 130025, battle.owner, turret), battle.id)
-    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, true, battle.attacker, 2000, 2 * atkHp))
+    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, true, battle.attacker, 3000, 3 * atkHp))
     B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, false, 0, 1000, defHp))
     B.SetMapBattleAttackData(data.target(battle.attacker, true, battle.id, 0))
+    B.SetMapBattleAttackData(D.LuaMapTargetData(battle.attacker, true, battle.id, 3, 0, 0, { 2 }, { 0 }, { 1.0 }, { 0 }))
     B.SetMapBattleAttackData(data.target(0, false, battle.id, battle.attacker))
     B.SetMapBattleAttackData(data.target(battle.attacker, true, battle.id, 0, battle.ms, 120))
     if not isStart then

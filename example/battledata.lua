@@ -16,6 +16,12 @@ function M.gunboats(troopID, hp, isAttacker, isStart, name, srcPos, owner, sailI
         M.zeros(33), M.zeros(33), name, 0, srcPos, owner, 2, 0, 0, sailIn, false, 0)
 end
 
+-- One carrier group (soldier type 4004xxx) of 2 level-7 carriers on slot 3, out of 1000 HP.
+function M.carriers(troopID, hp, isAttacker, isStart, name, srcPos, owner, sailIn)
+    return D.LuaDisplayData(troopID, 4004007, hp, 1000, isAttacker, false, isStart, { 7 }, { 2 }, 7,
+        M.zeros(33), M.zeros(33), name, 0, srcPos, owner, 3, 0, 0, sailIn, false, 0)
+end
+
 -- Slot 2 of one side (or the main ship msID, on slot 4) fires at slot 2 of the target troop.
 function M.target(troopID, isAttacker, battleID, targetTroopID, msID, delHp)
     local selfPos = msID and 4 or 2

@@ -1,7 +1,7 @@
 -- The older battle system's boat types and skill (BattleObjCreatorMap), run by the example after
--- the start: at an alliance boss point staged by the older creator, destroyers (soldier type 1xxx),
--- submarines (2xxx) and carriers (4xxx) attack the point's gunboats (3xxx) and its octopus troop
--- (5xxx, whose flagship is the octopus). Each type fires what its shooter fires: missiles,
+-- the start: at an alliance boss point staged by the older creator, destroyers (soldier type
+-- 4001xxx), submarines (4002xxx) and carriers (4004xxx) attack the point's gunboats (4003xxx) and its
+-- octopus troop (4005xxx, whose flagship is the octopus). Each type fires what its shooter fires: missiles,
 -- torpedoes, planes that drop plane shells on their target, shells. Then the attackers' flagship
 -- casts its skill: bombers take off from its halo and fly out toward the defenders.
 local W = CS.LuaWorldMapUtils.WorldMapUtils
@@ -68,11 +68,11 @@ frames(1)
 skill.creator = CS.WorldMapMgr.getInstance():FindeMapBattleByBattleID(skill.id)
 
 skill.creator:StartMapBattleRefresh()
-troop(301, 1001, 0, true, 1, 1, "Destroyers")
-troop(302, 2001, 1, true, 5, 1, "Submarines")
-troop(303, 4001, 3, true, 10, 1, "Carriers")
-troop(401, 5001, 0, false, 1, 5, "Kraken")
-troop(402, 3001, 2, false, 3, 5, "Gunboats")
+troop(301, 4001001, 0, true, 1, 1, "Destroyers")
+troop(302, 4002005, 1, true, 5, 1, "Submarines")
+troop(303, 4004010, 3, true, 10, 1, "Carriers")
+troop(401, 4005001, 0, false, 1, 5, "Kraken")
+troop(402, 4003003, 2, false, 3, 5, "Gunboats")
 skill.creator:EndMapBattleRefresh()
 print("fleets in: destroyers, submarines, carriers against the octopus and gunboats")
 

@@ -298,8 +298,8 @@ namespace Game.Tests
         {
             InStartedGame("battle.lua", () =>
             {
-                // The point Lua placed carries the battle: both sides' gunboats stand on slot 2, the
-                // first round's HP shown at once.
+                // The point Lua placed carries the battle: both sides' gunboats stand on slot 2 (the
+                // attackers' carriers on slot 3), the first round's HP shown at once.
                 FVMapBattleField field = WorldMapMgr.getInstance().FindeMapFVBattleByBattleID(7);
                 FVTroopGroupHandle attacker = field.AttackTroopList[101];
                 FVShipGroupDisplay atk = attacker.GetShipGroupByPos(2).m_display;
@@ -331,6 +331,7 @@ namespace Game.Tests
                 System.Collections.Generic.HashSet<GameObject> lit = new System.Collections.Generic.HashSet<GameObject>();
                 Vector3 defCenter = def.m_centerObj.position;
                 bool turretFired = false;
+                System.Collections.Generic.HashSet<GameObject> planes = new System.Collections.Generic.HashSet<GameObject>();
                 long atkMidway = -1;
                 long defMidway = -1;
                 for (int frame = 1; frame <= 300; frame++)
@@ -355,9 +356,13 @@ namespace Game.Tests
                             Assert.True(toGroup.magnitude < 0.1f || toTroop.magnitude < 0.1f);
                             turretFired |= shell.GetComponent<FVMotherShipLaserControl>().m_mother is FVWeaponMechanicsControl;
                         }
-                        if (shell != null && shell.name == "FVShell" && shell.activeSelf && shell.GetComponent<FVGunboatShell>().m_isDead && !landed.ContainsKey(shell))
+                        if (shell != null && (shell.name == "FVShell" || shell.name == "FVPlaneShell") && shell.activeSelf && shell.GetComponent<FVGunboatShell>().m_isDead && !landed.ContainsKey(shell))
                         {
                             landed[shell] = shell.transform.position;
+                        }
+                        if (shell != null && shell.name == "FVAirPlane" && shell.activeSelf)
+                        {
+                            planes.Add(shell);
                         }
                     }
                     lit = litNow;
@@ -370,8 +375,8 @@ namespace Game.Tests
                 Assert.Equal(12, atk.m_countNow);
                 Assert.Equal(400, def.m_handle.m_combat.m_hpDisplay);
                 Assert.Equal(8, def.m_countNow);
-                // The troop counts its gunboats and its main ship: 1200 of 2000.
-                Assert.Equal(1200, attacker.combat.m_hpDisplay);
+                // The troop counts its gunboats, its carriers and its main ship: 1800 of 3000.
+                Assert.Equal(1800, attacker.combat.m_hpDisplay);
                 Assert.Equal(0.6f, attacker.troopInfoBar.curHpBar.fillAmount, 3);
 
                 // The attackers sailed to their slot; both sides' shells landed where they aimed and
@@ -382,6 +387,11 @@ namespace Game.Tests
                 Assert.Contains(landed.Keys, shell => !shell.activeSelf);
                 Assert.True(beams >= 4);
                 Assert.True(turretFired);
+
+                // The troop's carriers launched their planes, whose shells came down on the
+                // defenders' group.
+                Assert.NotEmpty(planes);
+                Assert.Contains(landed, p => p.Key.name == "FVPlaneShell" && GameUtils.GetVector3NoHeight(p.Value - atkAim).magnitude < 0.1f);
             });
         }
 
