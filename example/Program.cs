@@ -93,6 +93,8 @@ namespace Example
             MiniMapPrefabs.Register();
             BattlePrefabs.Register();
             OverlayPrefabs.Register();
+            CityStatePrefabs.Register();
+            PointPrefabs.Register();
             GameObject start = new GameObject("swf2D");
             start.AddComponent<swf2D>();
 
