@@ -95,6 +95,7 @@ namespace Example
             OverlayPrefabs.Register();
             CityStatePrefabs.Register();
             PointPrefabs.Register();
+            WorldPointPrefabs.Register();
             GameObject start = new GameObject("swf2D");
             start.AddComponent<swf2D>();
 
