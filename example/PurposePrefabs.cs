@@ -1,5 +1,6 @@
-// What the world map's purpose prefabs and clips carry (the project ships no art): the tutorial's blink clip and
-// the FTE point's disappear effect, as the host registers them with the engine stand-in's PrefabContents.
+// What the world map's purpose prefabs and clips carry (the project ships no art): the tutorial's blink clip, the
+// FTE point's disappear effect, and the repair titan by the own city's harbour with its repair works and pops, as
+// the host registers them with the engine stand-in's PrefabContents.
 using UnityEngine;
 
 namespace Example
@@ -13,6 +14,53 @@ namespace Example
         public static void Register()
         {
             PrefabContents.RegisterAsset("FTEZooming", () => new AnimationClip { length = k_fteZoomingLength, wrapMode = WrapMode.Once });
+            PrefabContents.Register("RepairTitan", FillRepairTitan);
+            PrefabContents.Register("repair_alliance_building_01", FillRepairWorks);
+            PrefabContents.Register("UICityRepairTitanPop", root => root.AddComponent<UICityPopBase>());
+            PrefabContents.Register("UICityRepairTitanProgressPop", FillRepairProgressPop);
+        }
+
+        /// <summary>
+        /// The repair titan by the own city's harbour: the node its ship model and repair works hang under
+        /// (Base/Mesh), its LOD, and its two tips (0: the mission, 1: the repair progress).
+        /// </summary>
+        static void FillRepairTitan(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            PrefabContents.AddChild(PrefabContents.AddChild(root, "Base"), "Mesh");
+            root.AddComponent<RepairTitan>();
+            root.AddComponent<LodRepairTitan>();
+            root.AddComponent<TipPos>();
+            root.AddComponent<TipPos>();
+        }
+
+        // Length of the repair works' clip (seconds).
+        public const float k_repairLength = 2f;
+
+        /// <summary>
+        /// The repair works round a building being built or repaired: two railings and two cranes, whose clip
+        /// BuildingEffectAnim plays.
+        /// </summary>
+        static void FillRepairWorks(GameObject root)
+        {
+            BuildingEffectAnim works = root.AddComponent<BuildingEffectAnim>();
+            works.railings = new GameObject[] { OverlayPrefabs.Art(root, "Railing0"), OverlayPrefabs.Art(root, "Railing1") };
+            works.cranes = new GameObject[] { OverlayPrefabs.Art(root, "Crane0"), OverlayPrefabs.Art(root, "Crane1") };
+            Animation anim = root.AddComponent<Animation>();
+            AnimationClip clip = new AnimationClip { name = "repair", length = k_repairLength };
+            anim.AddClip(clip, clip.name);
+            anim.clip = clip;
+            works.anims = new Animation[] { anim };
+        }
+
+        /// <summary>
+        /// The repair progress pop: its fill bar and its number.
+        /// </summary>
+        static void FillRepairProgressPop(GameObject root)
+        {
+            UICityRepairTitan pop = root.AddComponent<UICityRepairTitan>();
+            pop.bg = PrefabContents.AddChild(root, "Bg").AddComponent<UnityEngine.UI.Image>();
+            pop.numText = PrefabContents.AddChild(root, "Num").AddComponent<UnityEngine.UI.Text>();
         }
 
         /// <summary>

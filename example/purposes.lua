@@ -1,10 +1,12 @@
 -- The world map's purposes that the tutorial and the events start from Lua, run by the example after the start: the
--- player's own city comes onto the map and its pet hall unlocks (its level-up burst plays there); the tutorial blinks
+-- player's own city comes onto the map and its pet hall unlocks (its level-up burst plays there); the repair titan
+-- stands by the city's harbour with its repair works playing and its mission and progress pops; the tutorial blinks
 -- the centre tower's minimap icon and the own city, each telling Lua CSFTESetStepOK when its clip has played, and
 -- places its NPC point, whose disappear state ends in NPCFTEPointDisappearEnd.
 CS.Loading.IsMap = true
 CS.Loading.IsLoading = false
 CS.WorldMapMgr.getInstance().hasEnterGame = true
+function LuaGetMarchMainShipPrefabName(id, isMonster, isDefend, isMaxStar, isSpec) return "MarchMainShip_1" end
 
 local function vec(v)
     return string.format("(%.2f, %.2f, %.2f)", v.x, v.y, v.z)
@@ -20,6 +22,20 @@ local hq = city.myCity:GetComponent(typeof(CS.ForDemoFakeHeadQuaters))
 print("pet hall locked: " .. tostring(hq.petHabitatLocked.activeSelf))
 U.SetMycityPetHabitatState(false)
 print("pet hall unlocked: " .. tostring(hq.petHabitat.activeSelf) .. ", burst at " .. vec(hq.transform:Find("unlockAnim").position))
+
+-- The repair titan (main ship 1001) by the harbour: its works play, its mission tip and repair progress (3 of 10) show.
+local W = CS.WorldMapMgr
+W.CreateRepairTitanNearHarbor(1001)
+W.SetTitanRepairAnimPlay(true)
+W.SetShowRepairTitanMissionTip(table.concat({ 0, 1, "RepairTitan", "", "Reward", 7 }, "\1"))
+W.SetShowRepairTitanProgress(table.concat({ 1, 1, "RepairTitanProgress", "", "3\2" .. "10", 8, "3\2" .. "10" }, "\1"))
+frames(1)
+local titan = W.getInstance():GetMyRepairTitan().transform
+print("repair titan at " .. vec(titan.position) .. ", its model " .. titan:Find("Base/Mesh/Titan").name .. ", works playing: "
+    .. tostring(titan:Find("Base/Mesh/Ornament"):GetComponent(typeof(CS.UnityEngine.Animation)).isPlaying))
+local pops = CS.UIManager.GetInstance().CityUITrans
+print("mission pop: " .. pops:get_Item(7):GetComponent(typeof(CS.UICity)).PopTrans.name .. ", progress: "
+    .. pops:get_Item(8):GetComponent(typeof(CS.UICity)).PopTrans:GetComponent(typeof(CS.UICityRepairTitan)).numText.text)
 
 -- The tutorial: the centre tower's icon on the area minimap blinks, then the own city.
 require("areaminimap").Show(330033, 70007)
