@@ -22,12 +22,16 @@ namespace Example
             PrefabContents.Register("HeroHead", FillHeroHead);
             PrefabContents.Register("Building1001_new", FillBuilding);
             PrefabContents.Register("Building1020_new", FillBuilding);
+            PrefabContents.Register("Building1019_new", FillBuilding);
+            PrefabContents.Register("Building1021_new", FillOnlineRewards);
             PrefabContents.Register("building_am", FillBuildingAnim);
             PrefabContents.Register("CityTiles", FillCityTiles);
             PrefabContents.Register("PetShowStage", FillPetShowStage);
             PrefabContents.Register("Pet_High_1000001", FillPetHigh);
             PrefabContents.Register("PetFood", FillPetFood);
             PrefabContents.Register("EatApple", FillEatApple);
+            PrefabContents.Register("PetFeedAddExpEFXMain", FillPetFeedEFX);
+            PrefabContents.Register("DebugUI", root => root.AddComponent<DebugUI>());
             PrefabContents.Register("Basetile_S", FillBuildingBase);
             PrefabContents.Register("Basetile_M", FillBuildingBase);
             PrefabContents.Register("Basetile_L", FillBuildingBase);
@@ -151,6 +155,17 @@ namespace Example
             AnimationClip hide = new AnimationClip();
             hide.name = "HeroSwitchHideByOrder";
             clips.AddClip(hide, hide.name);
+            // The unlock camera clip of hero 3001 (the example's hero): its events tell the stage
+            // (and through it Lua) where the unlock is, the last one shows the background again.
+            AnimationClip unlock = new AnimationClip();
+            unlock.name = "camera_hero_3001";
+            unlock.length = 4f;
+            string[] steps = { "OnUnlockCameraAnimStart", "OnUnlockCameraAnimShowEnd", "OnUnlockCameraAnimHideStart", "OnUnlockCameraAnimEnd", "PlayUnlockAnimEnd" };
+            for (int i = 0; i < steps.Length; i++)
+            {
+                unlock.AddEvent(new UnityEngine.AnimationEvent { time = i, functionName = steps[i] });
+            }
+            clips.AddClip(unlock, unlock.name);
             NewHeroShow show = root.AddComponent<NewHeroShow>();
             show.m_background = Art(root, "Background", new Vector3(0, 0, 3));
         }
@@ -248,6 +263,25 @@ namespace Example
             building.m_base_buildingOrnamentNoZTest = building.m_base_buildingNoZTest;
             building.m_base_buildingOrnamentSelectEffect = building.m_base_buildingSelectEffect;
             building.m_base_buildingOrnamentSelectEffectHover = building.m_base_buildingSelectEffectHover;
+        }
+
+        /// <summary>
+        /// The online-rewards building: under BuildingParent the falling box, hidden until it drops;
+        /// its Animator's drop clip ends by landing the box on the building.
+        /// </summary>
+        static void FillOnlineRewards(GameObject root)
+        {
+            FillBuilding(root);
+            GameObject box = Art(root.transform.FindChild("BuildingParent").gameObject, "onlineRewardsBox_air", new Vector3(0, 0.2f, 0));
+            AnimationClip drop = new AnimationClip();
+            drop.name = "onlineRewardsBox_air";
+            drop.length = 1f;
+            drop.AddEvent(new UnityEngine.AnimationEvent { time = drop.length, functionName = "OnOnlineBoxAirAnimationEnd" });
+            RuntimeAnimatorController controller = new RuntimeAnimatorController();
+            controller.animationClips = new AnimationClip[] { drop };
+            box.AddComponent<Animator>().runtimeAnimatorController = controller;
+            box.AddComponent<OnlineBoxAirAnimCallBack>();
+            box.SetActive(false);
         }
 
         /// <summary>
@@ -364,6 +398,16 @@ namespace Example
             move.m_pf = food;
             move.timeCount = 0.5f;
             Clips(root, "3DPetThrowOut");
+        }
+
+        /// <summary>
+        /// The experience popup of a feeding: its text shows the amount.
+        /// </summary>
+        static void FillPetFeedEFX(GameObject root)
+        {
+            GameObject text = Child(root, "Text", Vector3.zero);
+            text.AddComponent<UnityEngine.UI.Text>();
+            root.AddComponent<PetFeedEFX>().textObj = text;
         }
 
         /// <summary>

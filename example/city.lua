@@ -22,7 +22,7 @@ M.m_allTile:Clear()
 for i = 0, tiles.transform.childCount - 1 do
     M.m_allTile:Add(tiles.transform:GetChild(i).gameObject)
 end
-M:InitBuildingInfo(table.concat({ 1001, 3, 3, 1, 1020, 4, 4, 1 }, "\1"))
+M:InitBuildingInfo(table.concat({ 1001, 3, 3, 1, 1020, 4, 4, 1, 1019, 2, 2, 1, 1021, 2, 2, 1 }, "\1"))
 M:InitAllTileMap(CS.UnityEngine.Vector3.zero)
 M:OnBuildingChanged(table.concat({ 11, 1001001, 5, 5, 0, 1, 12, 1020001, 10, 5, 0, 0 }, "\1"))
 local side = CS.CityTileConfig.CityTileSide
@@ -41,6 +41,14 @@ CS.MainCameraController.Instance.m_isHoldBuilding = false
 M:CheckHoldBuilding(11 * side, 7 * side, false, true)
 print("building 11 now at tile x " .. M:GetBuildingComponent(11).m_tiles[0].coordX)
 
+-- A dog nest gets its dog; the online-rewards box drops, lands at its clip's end and Lua is told
+-- (PopOnlineReward).
+M:OnBuildingChanged(table.concat({ 21, 1019001, 15, 15, 0, 0, 22, 1021001, 20, 15, 0, 0 }, "\1"))
+print("dog nest has its dog: " .. tostring(M:GetBuildingComponent(21).transform:FindChild("CityDog") ~= nil))
+M:GetBuildingComponent(22):StartOnlineBox()
+for i = 1, 40 do CS.UnityEngine.EngineLoop.Step() end
+print("online box landed: " .. tostring(not M:GetBuildingComponent(22):IsOnlineBoxAnimPlay()))
+
 -- Pets: two pets in their home, one walks; the pet stage shows a hungry pet and an apple is thrown
 -- to it, which it eats when the apple lands.
 local P = CS.LuaPetUtils.PetUtils
@@ -57,3 +65,22 @@ S:ThrowOut3DPetFood(1, true)
 for i = 1, 20 do CS.UnityEngine.EngineLoop.Step() end
 local pet = S.m_petStage.m_curPet:GetComponent(typeof(CS.PetHighBase))
 print("pet on the stage eating: " .. tostring(pet.self_animation:IsPlaying("eat_start") or pet.self_animation:IsPlaying("eat_idle")) .. ", still hungry: " .. tostring(pet.m_isHungry))
+S:ShowFeedNormalEFX("+25")
+print("feed popup: " .. S.m_petStage.m_canvas:GetComponentInChildren(typeof(CS.PetFeedEFX)).textObj:GetComponent(typeof(CS.UnityEngine.UI.Text)).text)
+
+-- Hero unlock: the hero show plays the hero's camera clip, whose events tell Lua each step.
+CS.NewHeroShowMgr.getInstance():SetHeroIDs({ 3001 })
+CS.BundleManager.Instance:LoadHeroBase()
+for i = 1, 10 do CS.UnityEngine.EngineLoop.Step() end
+CS.NewHeroShowMgr.getInstance().HeroShow:ShowHero(0)
+for i = 1, 10 do CS.UnityEngine.EngineLoop.Step() end
+CS.NewHeroShowMgr.getInstance().HeroShow:PlayUnlockAnim()
+for i = 1, 150 do CS.UnityEngine.EngineLoop.Step() end
+
+-- Stages loaded on demand: the clone-officer stage, and the debug panel when the debug config asks.
+function LuaOnCustomBundleLoadEnd(name, arg) print("loaded: " .. name) end
+function LuaGetDebugConfig(name) return name == "isDebugUI" end
+CS.BundleManager.Instance:LoadCloneOfficerStage()
+CS.BundleManager.Instance:LoadDebug()
+for i = 1, 10 do CS.UnityEngine.EngineLoop.Step() end
+print("debug panel: " .. tostring(CS.DebugUI.Instance ~= nil))

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator (Mecanim): the state last played per layer, its advancing time, and the parameters set by name (no pose evaluation).
+// Stand-in for Unity's Animator (Mecanim): the state last played per layer, its advancing time, the events its clip passes, and the parameters set by name (no pose evaluation).
 using System.Collections.Generic;
 using System.Text;
 
@@ -309,13 +309,27 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Moves every layer's state on by deltaTime times speed.</summary>
+        /// <summary>
+        /// Moves every layer's state on by deltaTime times speed; the events its clip passes (a clip
+        /// that does not loop passes its end once) are then called on this object's scripts.
+        /// </summary>
         public void Update(float deltaTime)
         {
             EnterDefaultState(0);
+            List<AnimationEvent> passed = new List<AnimationEvent>();
             foreach (LayerState state in m_layers.Values)
             {
+                float from = state.time;
                 state.time += deltaTime * speed;
+                if (state.clip != null && speed >= 0f)
+                {
+                    bool loop = state.clip.wrapMode == WrapMode.Loop || state.clip.wrapMode == WrapMode.PingPong;
+                    passed.AddRange(state.clip.EventsBetween(from, loop ? state.time : Mathf.Min(state.time, ClipLength(state.clip)), loop));
+                }
+            }
+            foreach (AnimationEvent e in passed)
+            {
+                EngineLoop.SendAnimationEvent(gameObject, e);
             }
         }
     }

@@ -226,6 +226,18 @@ namespace Game.Tests
                 EngineLoop.Step();
                 Assert.NotEqual(r1, hero.GetFloat("random"));
                 Assert.True(hero.GetFloat("idleTime") > idle1);
+
+                // The unlock plays the hero's camera clip: its events hide the background and tell
+                // Lua each step; its last one shows the background again.
+                NewHeroShow show = NewHeroShowMgr.getInstance().HeroShow;
+                Lua("CS.NewHeroShowMgr.getInstance().HeroShow:PlayUnlockAnim()");
+                Example.Program.RunUntil(() => LuaGlobal<string>("received.HeroUnlockAnimStart") != null, 5);
+                Assert.False(show.m_background.activeSelf);
+                Assert.Null(LuaGlobal<string>("received.HeroUnlockAnimEnd"));
+                Example.Program.RunUntil(() => show.m_background.activeSelf, 150);
+                Assert.Equal("", LuaGlobal<string>("received.HeroUnlockAnimShowEnd"));
+                Assert.Equal("", LuaGlobal<string>("received.HeroUnlockAnimHideStart"));
+                Assert.Equal("", LuaGlobal<string>("received.HeroUnlockAnimEnd"));
             });
         }
 
@@ -279,7 +291,7 @@ namespace Game.Tests
             M.m_allTileParent = tiles
             M.m_allTile:Clear()
             for i = 0, tiles.transform.childCount - 1 do M.m_allTile:Add(tiles.transform:GetChild(i).gameObject) end
-            M:InitBuildingInfo(table.concat({ 1001, 3, 3, 1, 1020, 4, 4, 1 }, '\1'))
+            M:InitBuildingInfo(table.concat({ 1001, 3, 3, 1, 1020, 4, 4, 1, 1019, 2, 2, 1, 1021, 2, 2, 1 }, '\1'))
             M:InitAllTileMap(CS.UnityEngine.Vector3.zero)
             M:OnBuildingChanged(table.concat({ 11, 1001001, 5, 5, 0, 1, 12, 1020001, 10, 5, 0, 0 }, '\1'))";
 
@@ -376,6 +388,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DogNestHasItsDogAndTheOnlineBoxDropsLandsAndTellsLua()
+        {
+            WithStartedGame(() =>
+            {
+                // The dog nest and the online-rewards building come in one batch.
+                Lua(k_cityLayout);
+                Lua("CS.CityBuildingMgr.getInstance():OnBuildingChanged(table.concat({ 21, 1019001, 15, 15, 0, 0, 22, 1021001, 20, 15, 0, 0 }, '\\1'))");
+                CityBuildingMgr mgr = CityBuildingMgr.getInstance();
+                CityTileComponent nest = mgr.GetBuildingComponent(21);
+                Assert.Equal("Building1019_res", nest.m_buildingRes.name);
+                Assert.NotNull(nest.transform.FindChild("CityDog"));
+                CityTileComponent rewards = mgr.GetBuildingComponent(22);
+
+                // The box is shown falling while its clip plays; the clip's end lands it and
+                // Lua is told to pop the reward.
+                Lua("CS.CityBuildingMgr.getInstance():GetBuildingComponent(22):StartOnlineBox()");
+                EngineLoop.Step();
+                GameObject air = rewards.m_buildingParent.transform.FindChild("onlineRewardsBox_air").gameObject;
+                Assert.True(air.activeSelf);
+                Assert.True(rewards.IsOnlineBoxAnimPlay());
+                Example.Program.RunUntil(() => LuaGlobal<string>("received.PopOnlineReward") != null, 60);
+                Assert.Equal("", LuaGlobal<string>("received.PopOnlineReward"));
+                Assert.False(air.activeSelf);
+                Assert.False(rewards.IsOnlineBoxAnimPlay());
+            });
+        }
+
+        [Fact]
         public void PetsAreCreatedInTheirHomeWanderApartAndReportToLua()
         {
             WithStartedGame(() =>
@@ -445,6 +485,11 @@ namespace Game.Tests
                 Example.Program.RunUntil(() => pet.self_animation.IsPlaying("eat_end"), 90);
                 Assert.True(pet.self_animation.IsPlaying("eat_end"));
                 Assert.False(pet.m_isHungry);
+
+                // The feeding's experience popup shows its amount on the stage's canvas.
+                Lua("CS.PetStageShowMgr.getInstance():ShowFeedNormalEFX('+25')");
+                PetFeedEFX popup = stage.m_canvas.GetComponentInChildren<PetFeedEFX>();
+                Assert.Equal("+25", popup.textObj.GetComponent<UnityEngine.UI.Text>().text);
                 Lua("CS.PetStageShowMgr.getInstance():HidePetStage()");
             });
         }

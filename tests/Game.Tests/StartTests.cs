@@ -128,6 +128,18 @@ namespace Game.Tests
                 Assert.NotNull(troopLine);
                 Assert.Equal("TroopLine", troopLine.name);
                 Assert.Same(troopLine, WorldMapMgr.getInstance().troopLinePrefab);
+
+                // Groups loaded on demand: the clone-officer stage, and the debug panel when Lua's
+                // debug config asks for it.
+                swf2D.xLuaEnv.DoString(@"
+                    function LuaOnCustomBundleLoadEnd(name, arg) stageLoaded = name end
+                    function LuaGetDebugConfig(name) return name == 'isDebugUI' end
+                    CS.BundleManager.Instance:LoadCloneOfficerStage()
+                    CS.BundleManager.Instance:LoadDebug()", "test", null);
+                Example.Program.RunUntil(() => DebugUI.Instance != null, 30);
+                Assert.NotNull(DebugUI.Instance);
+                Assert.Equal("CloneOfficerStage", swf2D.xLuaEnv.Global.Get<string>("stageLoaded"));
+                Assert.NotNull(BundleManager.Instance.GetObject("CloneOfficerStage", "CloneOfficerStage"));
             });
         }
 
