@@ -53,6 +53,11 @@ namespace Example
             PrefabContents.Register("Building" + k_magnTower + "_new", FillTowerBuilding);
             PrefabContents.Register("Foundation3D", FillFoundation);
             PrefabContents.Register("FVDefendBuilding" + k_magnTower, FillTowerDefend);
+            // A relic centre's and a relic guardian's (NPC's) defence, and the label shown when a
+            // guardian wakes.
+            PrefabContents.Register("FVRelicsDefend", root => FillRelicsDefend(root, false));
+            PrefabContents.Register("FVRelicsNPCDefend", root => FillRelicsDefend(root, true));
+            PrefabContents.Register("RelicUINpcWakeActive", FillSkillBanner);
             PrefabContents.Register("MSLaser", FillLaser);
             PrefabContents.Register("EQT_Emma_Att_P_1", FillEquipmentLaser);
             PrefabContents.Register("laser_effect_01hit01", FillParticle);
@@ -350,6 +355,38 @@ namespace Example
             FVCityTowerDefendShoot1 turret = Beams<FVCityTowerDefendShoot1>(root, handle, top, 1f, 1);
             turret.m_sonIntervals = new float[] { 0f, 0.25f };
             handle.m_shoot = turret;
+        }
+
+        /// <summary>
+        /// A relic's defence: a main-ship handle with its relic handle and a beam turret. The
+        /// centre's turret has a pair of guns on each side (east, south, west, north) and fires
+        /// from the side its target is on; a guardian's fires from the gun of its place round the
+        /// centre (1 to 4); the gun beside fires too while the attack relic is on.
+        /// </summary>
+        static void FillRelicsDefend(GameObject root, bool isNpc)
+        {
+            FVMotherShipHandle handle = root.AddComponent<FVMotherShipHandle>();
+            handle.m_pool = root.AddComponent<PoolObject>();
+            handle.cacheTrans = root.transform;
+            handle.showBuffs = new GameObject[32];
+            handle.curBuffs = new int[32];
+            Transform[] guns = new Transform[isNpc ? 5 : 8];
+            for (int i = 0; i < guns.Length; i++)
+            {
+                Vector3 side = Quaternion.Euler(0, 90f * (isNpc ? i : i / 2), 0) * new Vector3(0.5f, 0, 0);
+                Vector3 beside = isNpc ? Vector3.zero : Vector3.Cross(side, Vector3.up) * (i % 2 == 0 ? 0.2f : -0.2f);
+                guns[i] = Child(root, "Gun" + (i + 1), side + beside).transform;
+            }
+            FVRelicsDefendShoot turret = Beams<FVRelicsDefendShoot>(root, handle, guns, 1f, 1);
+            turret.m_sonIntervals = new float[] { 0f, 0.3f };
+            turret.m_isNpc = isNpc;
+            handle.m_shoot = turret;
+            handle.m_relicsShoot = turret;
+            FVRelicsDefendHandle relics = root.AddComponent<FVRelicsDefendHandle>();
+            relics.m_pool = handle.m_pool;
+            relics.m_handle = handle;
+            relics.m_shoot = turret;
+            handle.m_relicsHandle = relics;
         }
 
         // A beam battery: each round fires `times` beams, one every `interval` seconds, from its
