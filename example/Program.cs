@@ -93,6 +93,9 @@ namespace Example
             MiniMapPrefabs.Register();
             BattlePrefabs.Register();
             OverlayPrefabs.Register();
+            CityStatePrefabs.Register();
+            PointPrefabs.Register();
+            WorldPointPrefabs.Register();
             GameObject start = new GameObject("swf2D");
             start.AddComponent<swf2D>();
 
