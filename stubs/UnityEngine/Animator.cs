@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator (Mecanim): the state last played per layer, its advancing time and its clip's events, and the parameters set by name (no pose evaluation).
+// Stand-in for Unity's Animator (Mecanim): the state last played per layer, its advancing time, the events its clip passes, and the parameters set by name (no pose evaluation).
 using System.Collections.Generic;
 using System.Text;
 
@@ -309,7 +309,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Moves every layer's state on by deltaTime times speed; the events its clip passes go out.</summary>
+        /// <summary>
+        /// Moves every layer's state on by deltaTime times speed; the events its clip passes (a clip
+        /// that does not loop passes its end once) are then called on this object's scripts.
+        /// </summary>
         public void Update(float deltaTime)
         {
             EnterDefaultState(0);
