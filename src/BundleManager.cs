@@ -1035,6 +1035,7 @@ public class BundleManager
         MSChapterMgr.OnRestart();
         AllianceCSWarMgr.OnRestart();
         NewMiniMapMgr.Instance.OnRestart();
+        MapDetailMgr.Instance.OnRestart();
     }
     #endregion
 

@@ -38,6 +38,15 @@ public class MapDetailMgr
         calls.Add(callback);
     }
 
+    /// <summary>
+    /// A restarted game's Lua side answers none of the last session's requests: they are forgotten, so a
+    /// city of the same player asks again.
+    /// </summary>
+    public void OnRestart()
+    {
+        m_calls.Clear();
+    }
+
     public void OnPlayerCityDetail(long playerID, string args)
     {
         List<Action<string>> calls;
