@@ -96,6 +96,7 @@ namespace Example
             layout.m_headquater = hq;
             layout.m_cityBuildings = buildings;
             hq.m_mapCityBuild = layout;
+            hq.npcAttackCityControl = PurposePrefabs.AddNpcAttack(root);
             root.AddComponent<LodCity>();
         }
 

@@ -1,6 +1,6 @@
 // What the world map's purpose prefabs and clips carry (the project ships no art): the tutorial's blink clip, the
-// FTE point's disappear effect, and the repair titan by the own city's harbour with its repair works and pops, as
-// the host registers them with the engine stand-in's PrefabContents.
+// FTE point's disappear effect, the repair titan by the own city's harbour with its repair works and pops, and an NPC
+// raid's bombers and bombs, as the host registers them with the engine stand-in's PrefabContents.
 using UnityEngine;
 
 namespace Example
@@ -18,6 +18,55 @@ namespace Example
             PrefabContents.Register("repair_alliance_building_01", FillRepairWorks);
             PrefabContents.Register("UICityRepairTitanPop", root => root.AddComponent<UICityPopBase>());
             PrefabContents.Register("UICityRepairTitanProgressPop", FillRepairProgressPop);
+            PrefabContents.Register("NpcAttackGroup", FillNpcAttackGroup);
+            PrefabContents.Register("MonsterPlane", FillMonsterPlane);
+            PrefabContents.Register("ThrowNpcAttackBomb", FillNpcAttackBomb);
+        }
+
+        // Height the raid's bombers fly at and the seconds their run takes.
+        public const float k_raidPlaneHeight = 0.8f;
+        public const float k_raidTime = 3f;
+        public const int k_raidPlanes = 3;
+
+        /// <summary>
+        /// A city's NPC raid: the control that sends the bombers over it.
+        /// </summary>
+        public static NpcAttackCityControl AddNpcAttack(GameObject city)
+        {
+            NpcAttackCityControl raid = city.AddComponent<NpcAttackCityControl>();
+            raid.effectPoses = new Vector3[0];
+            raid.m_planeHeight = k_raidPlaneHeight;
+            raid.tCount = k_raidTime;
+            return raid;
+        }
+
+        static void FillNpcAttackGroup(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            root.AddComponent<BomberNpcAttackComponent>();
+        }
+
+        // The bombers flying in a row.
+        static void FillMonsterPlane(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            GameObject[] planes = new GameObject[k_raidPlanes];
+            for (int i = 0; i < planes.Length; i++)
+            {
+                planes[i] = OverlayPrefabs.Art(root, "Plane" + i);
+                planes[i].transform.localPosition = new Vector3((i - 1) * 0.2f, 0, 0);
+            }
+            root.AddComponent<MonsterPlaneControl>().m_planes = planes;
+        }
+
+        // A falling bomb: its mesh and its hit and miss bursts.
+        static void FillNpcAttackBomb(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            OverlayPrefabs.Art(root, "Bomb");
+            ThrowNpcAttackBomb bomb = root.AddComponent<ThrowNpcAttackBomb>();
+            bomb.miss_p_prefab = Resources.Load("FVShellMiss") as GameObject;
+            bomb.hit_p_prefab = Resources.Load("FVShellHit") as GameObject;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 -- The world map's purposes that the tutorial and the events start from Lua, run by the example after the start: the
 -- player's own city comes onto the map and its pet hall unlocks (its level-up burst plays there); the repair titan
--- stands by the city's harbour with its repair works playing and its mission and progress pops; the tutorial blinks
+-- stands by the city's harbour with its repair works playing and its mission and progress pops; a challenge's blast
+-- and an NPC raid's bombers come over the city, dropping bombs until their run ends; the tutorial blinks
 -- the centre tower's minimap icon and the own city, each telling Lua CSFTESetStepOK when its clip has played, and
 -- places its NPC point, whose disappear state ends in NPCFTEPointDisappearEnd.
 CS.Loading.IsMap = true
@@ -36,6 +37,18 @@ print("repair titan at " .. vec(titan.position) .. ", its model " .. titan:Find(
 local pops = CS.UIManager.GetInstance().CityUITrans
 print("mission pop: " .. pops:get_Item(7):GetComponent(typeof(CS.UICity)).PopTrans.name .. ", progress: "
     .. pops:get_Item(8):GetComponent(typeof(CS.UICity)).PopTrans:GetComponent(typeof(CS.UICityRepairTitan)).numText.text)
+
+-- A challenge's blast at the city, then an NPC raid: its bombers fly from the port over the city and drop bombs.
+U.CreateNBattle(100030, CS.InvokeLua.Instance:GetLuaConst("SA_TroopPurpose.TROOP_PURPOSE_CHALLENGE"))
+print("challenge blast: " .. tostring(city.myCity.transform:Find("BoomChallenge(Clone)") ~= nil))
+U.CreateNBattle(100030, 0)
+local raid = city.myCity:GetComponent(typeof(CS.NpcAttackCityControl))
+local bombers = raid.effectPos.transform:GetChild(0)
+print("bombers at " .. vec(bombers.position))
+frames(30)
+print("bombers after 1 s at " .. vec(bombers.position) .. ", bombs: " .. CS.ContainerMgr.Instance.FightFX:GetComponentsInChildren(typeof(CS.ThrowNpcAttackBomb)).Length)
+frames(90)
+print("raid over: " .. tostring(not bombers.gameObject.activeInHierarchy))
 
 -- The tutorial: the centre tower's icon on the area minimap blinks, then the own city.
 require("areaminimap").Show(330033, 70007)
