@@ -1,6 +1,7 @@
 // What the world map's purpose prefabs and clips carry (the project ships no art): the tutorial's blink clip, the
 // FTE point's disappear effect, the repair titan by the own city's harbour with its repair works and pops, and an NPC
-// raid's bombers and bombs, as the host registers them with the engine stand-in's PrefabContents.
+// raid's bombers and bombs, and the world boss's show stage with its boss models, as the host registers them with the
+// engine stand-in's PrefabContents.
 using UnityEngine;
 
 namespace Example
@@ -21,6 +22,70 @@ namespace Example
             PrefabContents.Register("NpcAttackGroup", FillNpcAttackGroup);
             PrefabContents.Register("MonsterPlane", FillMonsterPlane);
             PrefabContents.Register("ThrowNpcAttackBomb", FillNpcAttackBomb);
+            PrefabContents.Register("WorldBossShowStage", root => root.AddComponent<WorldBossShowStage>());
+            PrefabContents.Register("WorldBossStagePoint", FillWorldBossStagePoint);
+            foreach (int type in k_worldBossTypes)
+            {
+                PrefabContents.Register(k_worldBossModel + type, FillWorldBossModel);
+                PrefabContents.Register(k_worldBossBattle + type, FillWorldBossBattle);
+            }
+        }
+
+        // The world boss types the stage shows, the names Lua gives their models (LuaGetWorldBossPrefabName,
+        // LuaGetWorldBossBattlePrefabName: the name and the type), and the length of the stage's show clip (seconds),
+        // which covers the longest show.
+        public static readonly int[] k_worldBossTypes = { 2, 3 };
+        public const string k_worldBossModel = "WorldBossShow";
+        public const string k_worldBossBattle = "WorldBossShowBattle";
+        public const float k_worldBossShowLength = 30f;
+
+        /// <summary>
+        /// The world boss's show stage point: the root the boss models stand under, its energize burst, and its show
+        /// clip, which plays as the stage shows and ends with WorldBossStageControl.EndShow.
+        /// </summary>
+        static void FillWorldBossStagePoint(GameObject root)
+        {
+            WorldBossStageControl stage = root.AddComponent<WorldBossStageControl>();
+            stage.worldBossRoot = PrefabContents.AddChild(root, "BossRoot").transform;
+            stage.energizeEffectPrefab = Resources.Load("FVShellMuzzle") as GameObject;
+            AnimationClip show = new AnimationClip { name = "WorldBossShow", length = k_worldBossShowLength, wrapMode = WrapMode.Once };
+            show.AddEvent(new UnityEngine.AnimationEvent { time = k_worldBossShowLength, functionName = "EndShow" });
+            Animation anim = root.AddComponent<Animation>();
+            anim.AddClip(show, show.name);
+            anim.clip = show;
+        }
+
+        /// <summary>
+        /// A world boss's model on the stage: its Animator (the state Lua's show sets) and the points its shots and
+        /// skills leave from.
+        /// </summary>
+        static void FillWorldBossModel(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            GameObject model = OverlayPrefabs.Art(root, "Model");
+            model.AddComponent<Animator>();
+            WorldBossBase boss = root.AddComponent<WorldBossBase>();
+            boss.rotateRoot = model.transform;
+            boss.shootPoints = new GameObject[] { PrefabContents.AddChild(model, "Shoot0") };
+            boss.skillPoints = new WorldBossBase.SkillPoints[0];
+            WorldBossAnimaterController anim = root.AddComponent<WorldBossAnimaterController>();
+            anim.m_callBack = root.AddComponent<WorldBossPointAnimCallBack>();
+            anim.particlePrefabs = new System.Collections.Generic.List<GameObject>();
+        }
+
+        /// <summary>
+        /// A world boss's battle model: its main-ship handle with the boss's handle.
+        /// </summary>
+        static void FillWorldBossBattle(GameObject root)
+        {
+            FVMotherShipHandle handle = root.AddComponent<FVMotherShipHandle>();
+            handle.m_pool = root.AddComponent<PoolObject>();
+            handle.showBuffs = new GameObject[32];
+            handle.curBuffs = new int[32];
+            FVWorldBossDefendHandle boss = root.AddComponent<FVWorldBossDefendHandle>();
+            boss.m_pool = handle.m_pool;
+            boss.m_handle = handle;
+            handle.m_worldBossHandle = boss;
         }
 
         // Height the raid's bombers fly at and the seconds their run takes.

@@ -1,7 +1,8 @@
 -- The world map's purposes that the tutorial and the events start from Lua, run by the example after the start: the
 -- player's own city comes onto the map and its pet hall unlocks (its level-up burst plays there); the repair titan
 -- stands by the city's harbour with its repair works playing and its mission and progress pops; a challenge's blast
--- and an NPC raid's bombers come over the city, dropping bombs until their run ends; the tutorial blinks
+-- and an NPC raid's bombers come over the city, dropping bombs until their run ends; the world boss's show stage shows
+-- boss types 2 and 3 (their models named here) until its show clip ends the show; the tutorial blinks
 -- the centre tower's minimap icon and the own city, each telling Lua CSFTESetStepOK when its clip has played, and
 -- places its NPC point, whose disappear state ends in NPCFTEPointDisappearEnd.
 CS.Loading.IsMap = true
@@ -49,6 +50,25 @@ frames(30)
 print("bombers after 1 s at " .. vec(bombers.position) .. ", bombs: " .. CS.ContainerMgr.Instance.FightFX:GetComponentsInChildren(typeof(CS.ThrowNpcAttackBomb)).Length)
 frames(90)
 print("raid over: " .. tostring(not bombers.gameObject.activeInHierarchy))
+
+-- The world boss's show stage: boss type 2, then type 3, each until the stage's show clip ends.
+function LuaGetWorldBossPrefabName(bossType) return "WorldBossShow" .. bossType end
+function LuaGetWorldBossBattlePrefabName(bossType) return "WorldBossShowBattle" .. bossType end
+local mgr = CS.WorldMapMgr.getInstance()
+mgr:InitWorldBossStage()
+local stage = mgr.m_worldBossStage
+for _, bossType in ipairs({ 2, 3 }) do
+    stage:SetParentActive(true)
+    stage:ShowWorldBoss(bossType, false)
+    frames(1)
+    local boss = stage.worldBossRoot:GetChild(0)
+    local anim = boss:GetComponentInChildren(typeof(CS.UnityEngine.Animator))
+    print("world boss " .. bossType .. " (" .. boss.name .. ") in state " .. anim:GetInteger("state"))
+    frames(300)
+    print("  after 10 s in state " .. anim:GetInteger("state"))
+    frames(620)
+    print("  show ended: " .. tostring(not stage.transform.parent.gameObject.activeSelf))
+end
 
 -- The tutorial: the centre tower's icon on the area minimap blinks, then the own city.
 require("areaminimap").Show(330033, 70007)
