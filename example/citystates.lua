@@ -1,6 +1,6 @@
 -- A rival's city in its states, from Lua: burning (needBurnState 2, the big fire), scouted (scoutState 1), under a
 -- shield (status key 3 ends in an hour), on the snow island (skinIndex 7), with its main ship docked (mainShipID 1)
--- and, once the city changes, its level number over the headquarters.
+-- and, once the city changes, its level number over the headquarters; then a fort beside it burning under its shield.
 CS.Loading.IsMap = true
 CS.Loading.IsLoading = false
 CS.WorldMapMgr.getInstance().hasEnterGame = true
@@ -56,3 +56,21 @@ U.ParseCityPointInfo(city(6), 'OnOceanPointChanged')
 frames(1)
 local anchor = hq.mesh.transform:Find("Resource_Lv_Point")
 print("level: " .. anchor:GetChild(0):GetComponent(typeof(CS.MapElementLevelNumber)).m_text.text)
+
+-- A fort at cell (18, 25), added and then changed with a small fire (needBurnState 1); Lua tells the map that its
+-- shield ends in an hour: the fort's shield stands over it.
+local fortPos = 180025
+local fortTile = CS.WorldMapConfig.PosToViewTile(fortPos)
+local function fort(burn)
+    return CS.LuaWorldMapUtils.PointFort('Fort', fortTile, fortPos, 0, 'Fort', 0, '', 3, 0, 1, 1, 0, 0, 0, burn, 0)
+end
+U.ParseFortPointInfo(fort(0), 'OnOceanPointAdded')
+U.ParseFortPointInfo(fort(1), 'OnOceanPointChanged')
+mgr:OnFortShieldEndTimeChanged({ tostring(fortPos), tostring(fortTile), tostring(math.floor(CS.GameUtils.ServerTimeSec) + 3600) })
+frames(2)
+local fortObj = mgr:FindPointObject(mgr.mapInfo:get_Item(fortTile):get_Item(fortPos).gameObjectName)
+local function fortShows(name)
+    local t = fortObj.transform:Find(name)
+    return t ~= nil and t.gameObject.activeInHierarchy
+end
+print("fort: fire " .. tostring(fortShows("CityFireSmall")) .. ", shield " .. tostring(fortShows("FortShield")))

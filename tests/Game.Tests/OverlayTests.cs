@@ -339,7 +339,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RivalCityFromLuaShowsItsFireScoutShieldSnowIslandDockedShipAndLevel()
+        public void RivalCityAndFortFromLuaShowTheirFireScoutShieldSnowIslandDockedShipAndLevel()
         {
             InMap(lua =>
             {
@@ -389,6 +389,22 @@ namespace Game.Tests
                 // The level number over the headquarters.
                 Transform level = hq.mesh.transform.Find("Resource_Lv_Point").GetChild(0);
                 Assert.Equal("6", level.GetComponent<MapElementLevelNumber>().m_text.text);
+
+                // A fort at cell (18, 25), changed to burn (needBurnState 1); Lua tells the map its shield ends in an
+                // hour: the small fire stands on its model, the fort's shield over it.
+                lua.DoString(@"
+                    local pos = 180025
+                    local tile = CS.WorldMapConfig.PosToViewTile(pos)
+                    local function fort(burn) return CS.LuaWorldMapUtils.PointFort('Fort', tile, pos, 0, 'Fort', 0, '', 3, 0, 1, 1, 0, 0, 0, burn, 0) end
+                    CS.LuaWorldMapUtils.WorldMapUtils.ParseFortPointInfo(fort(0), 'OnOceanPointAdded')
+                    CS.LuaWorldMapUtils.WorldMapUtils.ParseFortPointInfo(fort(1), 'OnOceanPointChanged')
+                    CS.WorldMapMgr.getInstance():OnFortShieldEndTimeChanged({ tostring(pos), tostring(tile), tostring(math.floor(CS.GameUtils.ServerTimeSec) + 3600) })");
+                Frames(2);
+                FortPoint fort = mgr.FindPointObject(mgr.mapInfo[10001][180025].gameObjectName).GetComponent<FortPoint>();
+                Near(fort.fortMesh.transform.position, fort.transform.Find("CityFireSmall").position);
+                Transform fortShield = fort.transform.Find("FortShield");
+                Near(CellPos(18, 25), fortShield.position);
+                Assert.True(fortShield.gameObject.activeInHierarchy);
             });
         }
 
