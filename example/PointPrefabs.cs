@@ -11,6 +11,19 @@ namespace Example
         {
             PrefabContents.Register("Res", FillRes);
             PrefabContents.Register("NPCDepotB", FillNPCDepotB);
+            PrefabContents.Register("NPCDepotM", root => Point<NPCDepotMPoint>(root).gameObject.AddComponent<LodNPCDepotMPoint>());
+            PrefabContents.Register("EmptyCity", root => Point<MonsterPoint>(root));
+            PrefabContents.Register("MTower", FillMTower);
+            PrefabContents.Register("AllianceFortress", FillAllianceFortress);
+            PrefabContents.Register("AllianceDepot", root => FillAllianceBuilding<AllianceDepotPoint, LodAllianceDepotPoint>(root));
+            PrefabContents.Register("AllianceDock", FillAllianceDock);
+            PrefabContents.Register("AllianceRes", FillAllianceRes);
+            PrefabContents.Register("AllianceTurret", FillAllianceTurret);
+            PrefabContents.Register("Fort", FillFort);
+            PrefabContents.Register("repair_alliance_building_01", FillBuildingEffect);
+            PrefabContents.Register("repair_alliance_building_02", FillBuildingEffect);
+            PrefabContents.Register("UIMapAllyMinePop", FillAllyMinePop);
+            PrefabContents.Register("BirdBlack", FillBird);
             PrefabContents.Register("MapFlag", FillMapFlag);
             PrefabContents.Register("MapHpInfo", FillMapHpInfo);
         }
@@ -38,6 +51,170 @@ namespace Example
             point.mesh.AddComponent<NewNPCDepotBBase>();
             point.baseTrans = root.transform;
             root.AddComponent<LodNPCDepotBPoint>();
+        }
+
+        /// <summary>
+        /// A point of the given class with its mesh, the base its bars and effects hang under.
+        /// </summary>
+        static T Point<T>(GameObject root) where T : ForDemoFakeBase
+        {
+            T point = root.AddComponent<T>();
+            point.mesh = OverlayPrefabs.Art(root, "Mesh");
+            point.baseTrans = root.transform;
+            return point;
+        }
+
+        /// <summary>
+        /// An alliance building (fortress, depot, dock): its point class and LOD.
+        /// </summary>
+        static T FillAllianceBuilding<T, TLod>(GameObject root) where T : ForDemoFakeBase where TLod : LodControlBase
+        {
+            T point = Point<T>(root);
+            point.m_canBattle = false;
+            root.AddComponent<TLod>();
+            return point;
+        }
+
+        /// <summary>
+        /// An alliance fortress: the building with its name and time text.
+        /// </summary>
+        static void FillAllianceFortress(GameObject root)
+        {
+            AllianceFortressPoint fortress = FillAllianceBuilding<AllianceFortressPoint, LodAllianceFortressPoint>(root);
+            fortress.txt = NameText(root);
+            fortress.timeTex = TimeText(root);
+        }
+
+        /// <summary>
+        /// An alliance dock: the building, whose animator plays the dock's state as its support changes.
+        /// </summary>
+        static void FillAllianceDock(GameObject root)
+        {
+            AllianceDockPoint dock = FillAllianceBuilding<AllianceDockPoint, LodAllianceDockPoint>(root);
+            dock.mesh.AddComponent<Animator>();
+            dock.mesh.AddComponent<BasePointAnim>().particlePrefabs = new System.Collections.Generic.List<GameObject>();
+        }
+
+        /// <summary>
+        /// A tower: its base (the tower's building layout, whose birds circle it) with the mesh, its name and
+        /// alliance icon (facing the camera), its info bar and recovery time, its LOD.
+        /// </summary>
+        static void FillMTower(GameObject root)
+        {
+            ForDemoFakeMTower tower = root.AddComponent<ForDemoFakeMTower>();
+            GameObject baseObj = PrefabContents.AddChild(root, "Base");
+            tower.mesh = OverlayPrefabs.Art(baseObj, "Mesh");
+            tower.baseTrans = root.transform;
+            tower.m_infoBar = PrefabContents.AddChild(root, "InfoBar");
+            tower.txt = NameText(PrefabContents.AddChild(tower.m_infoBar, "TxtRoot"));
+            tower.txtFace = tower.txt.AddComponent<CameraFacingBillboard>();
+            tower.icon = MiniMapPrefabs.Emblem(tower.m_infoBar);
+            tower.iconFace = tower.icon.gameObject.AddComponent<CameraFacingBillboard>();
+            tower.recoveryTimeTex = TimeText(tower.m_infoBar);
+            MapCityBuilding layout = baseObj.AddComponent<MapCityBuilding>();
+            layout.m_headquater = tower;
+            root.AddComponent<LodMTower>();
+        }
+
+        /// <summary>
+        /// An alliance resource site: the building with its name and icon (facing the camera) and time text.
+        /// </summary>
+        static void FillAllianceRes(GameObject root)
+        {
+            AllianceResPoint res = FillAllianceBuilding<AllianceResPoint, LodAllianceResPoint>(root);
+            res.txt = NameText(root);
+            res.txtFace = res.txt.AddComponent<CameraFacingBillboard>();
+            res.icon = MiniMapPrefabs.Emblem(root);
+            res.iconFace = res.icon.gameObject.AddComponent<CameraFacingBillboard>();
+            res.timeTex = TimeText(root);
+        }
+
+        /// <summary>
+        /// An alliance turret: the building with its name and icon (facing the camera), time text and the tile it
+        /// covers (its material shows whether the tile is valid).
+        /// </summary>
+        static void FillAllianceTurret(GameObject root)
+        {
+            AllianceTurretPoint turret = FillAllianceBuilding<AllianceTurretPoint, LodAllianceTurretPoint>(root);
+            turret.txt = NameText(PrefabContents.AddChild(root, "TxtRoot"));
+            turret.txtFace = turret.txt.AddComponent<CameraFacingBillboard>();
+            turret.icon = MiniMapPrefabs.Emblem(root);
+            turret.iconFace = turret.icon.gameObject.AddComponent<CameraFacingBillboard>();
+            turret.timeTex = TimeText(root);
+            turret.tileSelect = PrefabContents.AddChild(root, "TileSelect");
+            AllianceTurretTileSelected tile = turret.tileSelect.AddComponent<AllianceTurretTileSelected>();
+            tile.m_tile = OverlayPrefabs.Art(turret.tileSelect, "Tile").transform;
+            tile.m_tile.GetComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "TurretTile" };
+        }
+
+        /// <summary>
+        /// A fort on a city's island: its mesh holder with the fort model in it (whole and broken), its name plate,
+        /// the battle fought at it, its LOD.
+        /// </summary>
+        static void FillFort(GameObject root)
+        {
+            FortPoint fort = root.AddComponent<FortPoint>();
+            GameObject offset = PrefabContents.AddChild(root, "Offset");
+            fort.fortMesh = PrefabContents.AddChild(offset, "FortMesh");
+            GameObject model = PrefabContents.AddChild(fort.fortMesh, "Fort");
+            OverlayPrefabs.Art(model, "Whole");
+            OverlayPrefabs.Art(model, "Broken");
+            fort.mesh = fort.fortMesh;
+            fort.baseTrans = root.transform;
+            fort.txt = NameText(PrefabContents.AddChild(root, "TxtRoot"));
+            PrefabContents.AddChild(root, "Base").AddComponent<BattleObjCreatorMap>();
+            root.AddComponent<LodFort>();
+        }
+
+        /// <summary>
+        /// The scaffolding round an alliance building being built: its railings, cranes and their animations.
+        /// </summary>
+        static void FillBuildingEffect(GameObject root)
+        {
+            BuildingEffectAnim anim = root.AddComponent<BuildingEffectAnim>();
+            anim.railings = new[] { OverlayPrefabs.Art(root, "Railing") };
+            anim.cranes = new[] { OverlayPrefabs.Art(root, "Crane1"), OverlayPrefabs.Art(root, "Crane2") };
+            anim.anims = new[] { anim.cranes[0].AddComponent<Animation>(), anim.cranes[1].AddComponent<Animation>() };
+        }
+
+        /// <summary>
+        /// A bird circling a tower: its model (the flapping clip) under its flight.
+        /// </summary>
+        static void FillBird(GameObject root)
+        {
+            OverlayPrefabs.Art(root, "Bird").AddComponent<Animation>();
+            root.AddComponent<TowerBirdMove>();
+        }
+
+        /// <summary>
+        /// The gatherers' pop over an alliance resource site: an icon and count for mine, a friend's and an enemy's,
+        /// and the empty icon.
+        /// </summary>
+        static void FillAllyMinePop(GameObject root)
+        {
+            UIMapAllyMinePop pop = root.AddComponent<UIMapAllyMinePop>();
+            pop.selfIcon = PrefabContents.AddChild(root, "Self");
+            pop.selfAmount = PrefabContents.AddChild(pop.selfIcon, "Amount").AddComponent<UnityEngine.UI.Text>();
+            pop.friendIcon = PrefabContents.AddChild(root, "Friend");
+            pop.friendAmount = PrefabContents.AddChild(pop.friendIcon, "Amount").AddComponent<UnityEngine.UI.Text>();
+            pop.enemyIcon = PrefabContents.AddChild(root, "Enemy");
+            pop.enemyAmount = PrefabContents.AddChild(pop.enemyIcon, "Amount").AddComponent<UnityEngine.UI.Text>();
+            pop.emptyIcon = PrefabContents.AddChild(root, "Empty");
+        }
+
+        // A point's name text (its plate sets the name and colour).
+        static GameObject NameText(GameObject parent)
+        {
+            GameObject txt = PrefabContents.AddChild(parent, "Txt");
+            txt.AddComponent<TextMesh>();
+            txt.AddComponent<MeshRenderer>();
+            txt.AddComponent<TxtBtn>().m_txt = txt;
+            return txt;
+        }
+
+        static TextMesh TimeText(GameObject parent)
+        {
+            return PrefabContents.AddChild(parent, "Time").AddComponent<TextMesh>();
         }
 
         /// <summary>
@@ -85,10 +262,7 @@ namespace Example
             bar.m_lowHPBar = OverlayPrefabs.Art(barObj, "Low");
             info.HPBar = barObj.transform;
             info.nameBg = PrefabContents.AddChild(root, "NameBg").transform;
-            info.playerTxt = PrefabContents.AddChild(root, "Txt");
-            info.playerTxt.AddComponent<TextMesh>();
-            info.playerTxt.AddComponent<MeshRenderer>();
-            info.playerTxt.AddComponent<TxtBtn>().m_txt = info.playerTxt;
+            info.playerTxt = NameText(root);
             info.Txt = info.playerTxt.transform;
         }
 

@@ -33,6 +33,30 @@ local function HpState(obj)
     return "hp " .. bar:getHp() .. "/" .. bar:getMaxHp()
 end
 
+-- An alliance building's state: being built until a minute from now, or done once changed.
+function Build(done) return done and SA_UnionBuild.BuildState_Done or SA_UnionBuild.BuildState_Building end
+function BuildEnd() return CS.GameUtils.ServerTimeMSec + 60000 end
+
+local function BuildState(obj)
+    local effect = obj.transform:Find("allianceBuilding_effect")
+    return (effect ~= nil and effect.gameObject.activeSelf) and "being built" or "built"
+end
+
+-- How many children of a transform bear the name.
+function Count(trans, name)
+    local n = 0
+    for i = 0, trans.childCount - 1 do
+        if trans:GetChild(i).name == name and trans:GetChild(i).gameObject.activeSelf then n = n + 1 end
+    end
+    return n
+end
+
+local function GatherState(obj)
+    local pop = obj:GetComponent(typeof(CS.AllianceResPoint)).gatherIcon
+    if pop == nil or not pop.activeSelf then return "no gatherers" end
+    return "gatherers " .. pop:GetComponent(typeof(CS.UIMapAllyMinePop)).selfAmount.text
+end
+
 -- A resource site's record (its owner is the point's; a change moves it to another strategy side).
 local function ResRecord(p, changed)
     return P.PointRes('Res', p.tile, p.pos, 0, 'Res', 0, '', p.owner, 0, 3, 1, changed and 2 or 1, '', 0, 0, 0, 0, '', '', 0, 0)
@@ -49,6 +73,42 @@ Points = {
     { kind = 'NPCDepotB', x = 30, y = 20, parse = 'ParseNPCDepotBPointInfo', record = function(p, changed)
         return P.PointNPCDepotB('NPCDepotB', p.tile, p.pos, 0, 'Depot', 0, '', Owner.Enemy, changed and 7 or 0, '', '', 3, 90, { 1000, 400 })
     end, state = function(obj) return HpState(obj) .. ", " .. obj:GetComponent(typeof(CS.NPCDepotBPoint)).curState:ToString() end },
+    -- A small NPC depot.
+    { kind = 'NPCDepotM', x = 32, y = 20, parse = 'ParseNPCDepotMPointInfo', record = function(p, changed)
+        return P.PointNPCDepotM('NPCDepotM', p.tile, p.pos, 0, 'Supply', 0, '', Owner.Enemy, 0, '', '', changed and 'Open %1' or '', { BuildEnd(), 0 })
+    end },
+    -- An empty city: the monster point that holds its battle.
+    { kind = 'EmptyCity', x = 34, y = 20, parse = 'ParseEmptyCityPointInfo', record = function(p, changed)
+        return P.PointEmptyCity('EmptyCity', p.tile, p.pos, 0, 'Ruins', 0, '', Owner.Enemy, 0, changed and 1 or 0, '', '', 1, 0, 0)
+    end },
+    -- A tower held by a friend's alliance; seen from the map's height its birds circle it.
+    { kind = 'MTower', x = 20, y = 24, parse = 'ParseMTowerPointInfo', record = function(p, changed)
+        return P.PointMTower('MTower', p.tile, p.pos, 0, 'Tower', 0, '', Owner.Friendly, 0, '', '', changed and '2' or '0', 1, 0, 'North', 0, 0, 0, 0, { 0 })
+    end, state = function(obj) return "birds " .. Count(obj:GetComponentInChildren(typeof(CS.MapCityBuilding)).transform, "BirdBlack") end },
+    -- Alliance buildings: a fortress, a depot and a resource site being built (their scaffolding shows; the
+    -- site's gatherers' pop counts three), a dock and a turret; changed, they are done.
+    { kind = 'AllianceFortress', x = 24, y = 24, parse = 'ParseAllianceFortressPointInfo', record = function(p, changed)
+        return P.PointAllianceFortress('AllianceFortress', p.tile, p.pos, 0, 'Fort', 0, '', Owner.Mine, 0, '', '', 1, 'Keep', '2', Build(changed), BuildEnd(), 0, 0, 1, false)
+    end, state = BuildState },
+    { kind = 'AllianceDepot', x = 28, y = 24, parse = 'ParseAllianceDepotPointInfo', record = function(p, changed)
+        return P.PointAllianceDepot('AllianceDepot', p.tile, p.pos, 0, 'Depot', 0, '', Owner.Mine, 0, '', '', 1, 'Store', '2', Build(changed), BuildEnd(), 0)
+    end, state = BuildState },
+    { kind = 'AllianceRes', x = 32, y = 24, parse = 'ParseAllianceResPointInfo', record = function(p, changed)
+        return P.PointAllianceRes('AllianceRes', p.tile, p.pos, 0, 'Mine', 0, '', Owner.Mine, 0, '', '', 1, 'Mine', '2', Build(changed), BuildEnd(), 0, 1, 0, changed and 0 or 3)
+    end, state = function(obj) return BuildState(obj) .. ", " .. GatherState(obj) end },
+    { kind = 'AllianceDock', x = 28, y = 28, parse = 'ParseAllianceDockPointInfo', record = function(p, changed)
+        return P.PointAllianceDock('AllianceDock', p.tile, p.pos, 0, 'Dock', 0, '', Owner.Mine, 0, '', '', 1, 'Dock', '2', Build(true), 0, 0, 0, 1, false, changed and 2 or 0, { 0 })
+    end, state = function(obj) return "anim state " .. obj:GetComponent(typeof(CS.AllianceDockPoint)).meshCom.m_animator:GetInteger("state") end },
+    { kind = 'AllianceTurret', x = 20, y = 28, parse = 'ParseAllianceTurretPointInfo', record = function(p, changed)
+        return P.PointAllianceTurret('AllianceTurret', p.tile, p.pos, 0, 'Turret', 0, '', Owner.Mine, 0, '', '', 1, 'Gun', '2', Build(true), 0, 0, 0)
+    end },
+    -- A fort on a city's island; changed, it shows its state: broken.
+    { kind = 'Fort', x = 24, y = 28, parse = 'ParseFortPointInfo', record = function(p, changed)
+        return P.PointFort('Fort', p.tile, p.pos, 0, 'Fort', 0, '', Owner.Enemy, 0, 1, changed and 2 or 1, 0, 0, 0, 0, 0)
+    end, state = function(obj)
+        local model = obj:GetComponent(typeof(CS.FortPoint)).fortMesh.transform:GetChild(0)
+        return model:GetChild(1).gameObject.activeSelf and "broken" or "whole"
+    end },
     -- An NPC and a treasure-map dig site (its reward shows when it goes).
     { kind = 'NPC', x = 14, y = 16, parse = 'ParseNPCPointInfo', record = function(p, changed)
         return P.PointNPC('NPC', p.tile, p.pos, 0, 'Pirate', 0, '', Owner.Enemy, 0, '', '', changed and 1 or 0, '', '', 0, 0, '', '', '')
