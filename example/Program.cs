@@ -93,6 +93,7 @@ namespace Example
             MiniMapPrefabs.Register();
             BattlePrefabs.Register();
             OverlayPrefabs.Register();
+            PurposePrefabs.Register();
             CityStatePrefabs.Register();
             PointPrefabs.Register();
             WorldPointPrefabs.Register();
