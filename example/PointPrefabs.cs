@@ -20,8 +20,7 @@ namespace Example
             PrefabContents.Register("AllianceRes", FillAllianceRes);
             PrefabContents.Register("AllianceTurret", FillAllianceTurret);
             PrefabContents.Register("Fort", FillFort);
-            PrefabContents.Register("repair_alliance_building_01", FillBuildingEffect);
-            PrefabContents.Register("repair_alliance_building_02", FillBuildingEffect);
+            PrefabContents.Register("repair_alliance_building_02", PurposePrefabs.FillRepairWorks);
             PrefabContents.Register("UIMapAllyMinePop", FillAllyMinePop);
             PrefabContents.Register("BirdBlack", FillBird);
             PrefabContents.Register("MapFlag", FillMapFlag);
@@ -164,17 +163,6 @@ namespace Example
             fort.txt = NameText(PrefabContents.AddChild(root, "TxtRoot"));
             PrefabContents.AddChild(root, "Base").AddComponent<BattleObjCreatorMap>();
             root.AddComponent<LodFort>();
-        }
-
-        /// <summary>
-        /// The scaffolding round an alliance building being built: its railings, cranes and their animations.
-        /// </summary>
-        static void FillBuildingEffect(GameObject root)
-        {
-            BuildingEffectAnim anim = root.AddComponent<BuildingEffectAnim>();
-            anim.railings = new[] { OverlayPrefabs.Art(root, "Railing") };
-            anim.cranes = new[] { OverlayPrefabs.Art(root, "Crane1"), OverlayPrefabs.Art(root, "Crane2") };
-            anim.anims = new[] { anim.cranes[0].AddComponent<Animation>(), anim.cranes[1].AddComponent<Animation>() };
         }
 
         /// <summary>

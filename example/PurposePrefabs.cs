@@ -41,7 +41,7 @@ namespace Example
         /// The repair works round a building being built or repaired: two railings and two cranes, whose clip
         /// BuildingEffectAnim plays.
         /// </summary>
-        static void FillRepairWorks(GameObject root)
+        internal static void FillRepairWorks(GameObject root)
         {
             BuildingEffectAnim works = root.AddComponent<BuildingEffectAnim>();
             works.railings = new GameObject[] { OverlayPrefabs.Art(root, "Railing0"), OverlayPrefabs.Art(root, "Railing1") };
