@@ -27,8 +27,11 @@ namespace Example
             foreach (int type in k_worldBossTypes)
             {
                 PrefabContents.Register(k_worldBossModel + type, FillWorldBossModel);
-                PrefabContents.Register(k_worldBossBattle + type, FillWorldBossBattle);
+                int bossType = type;
+                PrefabContents.Register(k_worldBossBattle + type, root => FillWorldBossBattle(root, bossType));
             }
+            PrefabContents.Register("WorldBossShowMissile", FillWorldBossMissile);
+            PrefabContents.Register("WorldBossLaser", FillWorldBossLaser);
         }
 
         // The world boss types the stage shows, the names Lua gives their models (LuaGetWorldBossPrefabName,
@@ -56,27 +59,61 @@ namespace Example
         }
 
         /// <summary>
-        /// A world boss's model on the stage: its Animator (the state Lua's show sets) and the points its shots and
-        /// skills leave from.
+        /// A world boss's model on the stage: its Animator (idling; the state Lua's show sets; a shot's and a skill's
+        /// triggers enter the clips whose events fire the shot and release the skill) and the points its shots
+        /// and each skill's shots and effects leave from.
         /// </summary>
         static void FillWorldBossModel(GameObject root)
         {
             root.AddComponent<PoolObject>();
             GameObject model = OverlayPrefabs.Art(root, "Model");
-            model.AddComponent<Animator>();
+            RuntimeAnimatorController controller = new RuntimeAnimatorController();
+            AnimationClip shoot = new AnimationClip { name = "shoot", length = k_worldBossCastLength, wrapMode = WrapMode.Once };
+            shoot.AddEvent(new UnityEngine.AnimationEvent { time = k_worldBossCastLength, functionName = "PlayShoot" });
+            controller.anyStateTriggers["playShoot"] = shoot.name;
+            AnimationClip[] clips = new AnimationClip[k_worldBossSkills + 2];
+            clips[0] = new AnimationClip { name = "idle", length = 1f, wrapMode = WrapMode.Loop };
+            clips[1] = shoot;
+            for (int i = 0; i < k_worldBossSkills; i++)
+            {
+                AnimationClip skill = new AnimationClip { name = "skill" + i, length = k_worldBossCastLength, wrapMode = WrapMode.Once };
+                skill.AddEvent(new UnityEngine.AnimationEvent { time = k_worldBossCastLength, functionName = "ReleaseSkill", intParameter = i });
+                controller.anyStateTriggers["releaseSkill" + i] = skill.name;
+                clips[i + 2] = skill;
+            }
+            controller.animationClips = clips;
+            root.AddComponent<Animator>().runtimeAnimatorController = controller;
             WorldBossBase boss = root.AddComponent<WorldBossBase>();
             boss.rotateRoot = model.transform;
             boss.shootPoints = new GameObject[] { PrefabContents.AddChild(model, "Shoot0") };
-            boss.skillPoints = new WorldBossBase.SkillPoints[0];
+            boss.skillPoints = new WorldBossBase.SkillPoints[k_worldBossSkills];
+            for (int i = 0; i < k_worldBossSkills; i++)
+            {
+                boss.skillPoints[i] = new WorldBossBase.SkillPoints
+                {
+                    points = new GameObject[] { PrefabContents.AddChild(model, "Skill" + i + "_0"), PrefabContents.AddChild(model, "Skill" + i + "_1") }
+                };
+            }
             WorldBossAnimaterController anim = root.AddComponent<WorldBossAnimaterController>();
             anim.m_callBack = root.AddComponent<WorldBossPointAnimCallBack>();
             anim.particlePrefabs = new System.Collections.Generic.List<GameObject>();
         }
 
+        // The skills a world boss casts (0 to 3), the seconds of its cast clips, and where its simulated shots
+        // aim (from the boss).
+        public const int k_worldBossSkills = 4;
+        public const float k_worldBossCastLength = 0.5f;
+        static readonly Vector3 k_worldBossTarget = new Vector3(0, 0, 4);
+        // When a volley's shots leave (seconds into the volley).
+        static readonly float[] k_worldBossShots = { 0.05f, 0.15f };
+
         /// <summary>
-        /// A world boss's battle model: its main-ship handle with the boss's handle.
+        /// A world boss's battle model: its main-ship handle with the boss's handle, and the skills and shot the
+        /// show simulates: boss type 2's first skill (lasers) hands skills 1 to 3 (missiles, missiles, the
+        /// protective cover) to its others; type 3's first skill (missiles) hands on to its blast, its burst and
+        /// missiles, and its rage effects, and its shot fires bullets that splash at the target.
         /// </summary>
-        static void FillWorldBossBattle(GameObject root)
+        static void FillWorldBossBattle(GameObject root, int type)
         {
             FVMotherShipHandle handle = root.AddComponent<FVMotherShipHandle>();
             handle.m_pool = root.AddComponent<PoolObject>();
@@ -86,6 +123,93 @@ namespace Example
             boss.m_pool = handle.m_pool;
             boss.m_handle = handle;
             handle.m_worldBossHandle = boss;
+            if (type == 2)
+            {
+                FVWorldBossBigDefendSkill1 lasers = AddBossSkill<FVWorldBossBigDefendSkill1>(root, handle, "Laser");
+                lasers.m_sonIntervals = k_worldBossShots;
+                lasers.debugShootObjPrefab = Resources.Load("WorldBossLaser") as GameObject;
+                lasers.laserKeepTime = 1f;
+                lasers.m_allShootObj = new FVMotherShipShootObjBase[0];
+                lasers.m_skill2 = AddBossSkill<FVWorldBossBigDefendSkill2>(root, handle, "Missiles");
+                lasers.m_skill2.m_sonIntervals = k_worldBossShots;
+                lasers.m_skill3 = AddBossSkill<FVWorldBossBigDefendSkill3>(root, handle, "Volley");
+                lasers.m_skill3.m_sonIntervals = k_worldBossShots;
+                lasers.m_skill3.m_shootPoint = new Transform[] { lasers.m_skill3.transform };
+                lasers.m_skill3.m_shootParticlePrefab = Resources.Load("FVShellMuzzle") as GameObject;
+                lasers.m_skill4 = AddBossSkill<FVWorldBossBigDefendSkill4>(root, handle, "Cover");
+                lasers.m_skill4.proCover_WorldBoss = Resources.Load("FVProCoverIdle") as GameObject;
+                handle.m_skill = lasers;
+            }
+            else
+            {
+                FVWorldBossBig2DefendSkill1 missiles = AddBossSkill<FVWorldBossBig2DefendSkill1>(root, handle, "Missiles");
+                missiles.m_sonIntervals = k_worldBossShots;
+                missiles.m_skill2 = AddBossSkill<FVWorldBossBig2DefendSkill2>(root, handle, "Blast");
+                missiles.m_skill2.m_attackBoomPrefab = Resources.Load("FVShellHit") as GameObject;
+                missiles.m_skill3 = AddBossSkill<FVWorldBossBig2DefendSkill3>(root, handle, "Volley");
+                missiles.m_skill3.m_sonIntervals = k_worldBossShots;
+                missiles.m_skill3.m_effectPrefab = Resources.Load("FVShellMuzzle") as GameObject;
+                missiles.m_skill4 = AddBossSkill<FVWorldBossBig2DefendSkill4>(root, handle, "Rage");
+                missiles.m_skill4.m_effect2Prefab = Resources.Load("FVProCoverIdle") as GameObject;
+                missiles.m_skill4.m_effect3Prefab = Resources.Load("FVProCoverShow") as GameObject;
+                handle.m_skill = missiles;
+                boss.m_skill = missiles;
+                FVWorldBossBig2DefendShoot shoot = AddBossSkill<FVWorldBossBig2DefendShoot>(root, handle, "Shoot");
+                shoot.m_sonIntervals = k_worldBossShots;
+                shoot.m_shootPoint = new Transform[] { shoot.transform };
+                shoot.m_shootObjPrefab = Resources.Load("FVShellMuzzle") as GameObject;
+                shoot.m_waterObjPrefab = Resources.Load("FVShellMiss") as GameObject;
+                shoot.m_waterNum = 2;
+                shoot.m_waterShowTimes = 2;
+                shoot.EXPLODE_TIME = 1f;
+                handle.m_shoot = shoot;
+                boss.m_shoot = shoot;
+            }
+        }
+
+        /// <summary>
+        /// One of a world boss's skills (or its shot) on its own child: two volleys (of two shots, k_worldBossShots) at the
+        /// show's target, its simulated missiles (WorldBossShowMissile), and no muzzle particles of its own.
+        /// </summary>
+        static T AddBossSkill<T>(GameObject root, FVMotherShipHandle handle, string name) where T : FVMotherShipShootBase
+        {
+            T skill = PrefabContents.AddChild(root, name).AddComponent<T>();
+            skill.m_handle = handle;
+            skill.m_attackTimes = 2;
+            skill.m_interval = 0.3f;
+            skill.debugTargets = new System.Collections.Generic.List<Vector3> { k_worldBossTarget };
+            skill.debugShootObjPrefab = Resources.Load("WorldBossShowMissile") as GameObject;
+            skill.m_shootParticle = new GameObject[0];
+            return skill;
+        }
+
+        /// <summary>
+        /// A boss's simulated missile: its mesh and its hit burst.
+        /// </summary>
+        static void FillWorldBossMissile(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            OverlayPrefabs.Art(root, "Missile");
+            FVMotherShipShootObjBase missile = root.AddComponent<FVMotherShipShootObjBase>();
+            missile.m_explodeObjPrefab = Resources.Load("FVShellHit") as GameObject;
+            missile.tCount = 0.5f;
+            missile.tails = new TrailRenderer[0];
+            missile.pTails = new ParticleSystem[0];
+        }
+
+        /// <summary>
+        /// Boss type 2's laser: its charge, beam and blast, each for its part of the laser's second.
+        /// </summary>
+        static void FillWorldBossLaser(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            FVWorldBossLaserControl laser = root.AddComponent<FVWorldBossLaserControl>();
+            laser.showTime = 0.2f;
+            laser.keepTime = 0.7f;
+            laser.hideTime = 1f;
+            laser.m_laserShowObjPrefab = Resources.Load("FVShellMuzzle") as GameObject;
+            laser.m_laserObjPrefab = Resources.Load("FVShellTrail") as GameObject;
+            laser.m_LaserExplodeObjPrefab = Resources.Load("FVShellHit") as GameObject;
         }
 
         // Height the raid's bombers fly at and the seconds their run takes.

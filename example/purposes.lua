@@ -51,9 +51,14 @@ print("bombers after 1 s at " .. vec(bombers.position) .. ", bombs: " .. CS.Cont
 frames(90)
 print("raid over: " .. tostring(not bombers.gameObject.activeInHierarchy))
 
--- The world boss's show stage: boss type 2, then type 3, each until the stage's show clip ends.
+-- The world boss's show stage: boss type 2 (its lasers, missiles and cover), then type 3 (its shots, missiles, blast
+-- and rage), each until the stage's show clip ends.
 function LuaGetWorldBossPrefabName(bossType) return "WorldBossShow" .. bossType end
 function LuaGetWorldBossBattlePrefabName(bossType) return "WorldBossShowBattle" .. bossType end
+-- The tracks the bosses' simulated missiles and bullets fly (TrackMgr takes them from outside).
+for _, track in ipairs({ "BossBattle_skill2_01", "BossBattle_skill2_02", "FVMotherShip6_C_Skill" }) do
+    CS.TrackMgr.TrackInfoMap:set_Item(track, CS.UnityEngine.ScriptableObject.CreateInstance(typeof(CS.TrackInfo)))
+end
 local mgr = CS.WorldMapMgr.getInstance()
 mgr:InitWorldBossStage()
 local stage = mgr.m_worldBossStage
@@ -64,7 +69,10 @@ for _, bossType in ipairs({ 2, 3 }) do
     local boss = stage.worldBossRoot:GetChild(0)
     local anim = boss:GetComponentInChildren(typeof(CS.UnityEngine.Animator))
     print("world boss " .. bossType .. " (" .. boss.name .. ") in state " .. anim:GetInteger("state"))
-    frames(300)
+    frames(225)
+    print("  after 7.5 s (" .. stage.worldBossRoot:GetChild(1).name .. "): skill lasers " .. boss:GetComponentsInChildren(typeof(CS.FVWorldBossLaserControl)).Length
+        .. ", shots in flight " .. CS.ContainerMgr.Instance.FightFX:GetComponentsInChildren(typeof(CS.FVMotherShipShootObjBase)).Length)
+    frames(75)
     print("  after 10 s in state " .. anim:GetInteger("state"))
     frames(620)
     print("  show ended: " .. tostring(not stage.transform.parent.gameObject.activeSelf))

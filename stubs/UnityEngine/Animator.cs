@@ -67,6 +67,9 @@ namespace UnityEngine
     public class RuntimeAnimatorController : Object
     {
         public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+
+        /// <summary>Transitions from any state: the trigger that fires each, and the state (clip) it enters.</summary>
+        public Dictionary<string, string> anyStateTriggers { get; set; } = new Dictionary<string, string>();
     }
 
     public class Animator : Behaviour, IFrameAdvanced
@@ -147,7 +150,7 @@ namespace UnityEngine
         public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
         public int GetInteger(int id) { object v; return m_params.TryGetValue(id, out v) && v is int ? (int)v : 0; }
 
-        /// <summary>A trigger stays set until reset (no state machine here consumes it).</summary>
+        /// <summary>A trigger stays set until reset or until a transition of the controller's anyStateTriggers takes it.</summary>
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
         public void SetTrigger(int id) { m_params[id] = true; }
         public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
@@ -310,12 +313,24 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Moves every layer's state on by deltaTime times speed; the events its clip passes (a clip
-        /// that does not loop passes its end once) are then called on this object's scripts.
+        /// A trigger set enters its any-state transition's state from its start; then moves every layer's
+        /// state on by deltaTime times speed; the events its clip passes (a clip that does not loop passes
+        /// its end once) are then called on this object's scripts.
         /// </summary>
         public void Update(float deltaTime)
         {
             EnterDefaultState(0);
+            if (runtimeAnimatorController != null)
+            {
+                foreach (KeyValuePair<string, string> t in runtimeAnimatorController.anyStateTriggers)
+                {
+                    if (GetBool(t.Key))
+                    {
+                        ResetTrigger(t.Key);
+                        Play(t.Value, 0, 0f);
+                    }
+                }
+            }
             List<AnimationEvent> passed = new List<AnimationEvent>();
             foreach (LayerState state in m_layers.Values)
             {
