@@ -132,7 +132,8 @@ namespace Example
 
         /// <summary>
         /// The world map scene's settings the minimap reads: SeaMapConfig (the map's meshes and UI) and the minimap's
-        /// colour settings (owner colours of the point icons, area and hydra colours), one entry per owner index.
+        /// colour settings (owner colours of the point icons, area and hydra colours), one entry per owner index; and
+        /// the relic guardians' materials the world map holds.
         /// </summary>
         public static GameObject BuildMapSettings()
         {
@@ -150,6 +151,12 @@ namespace Example
             colours.areaHighlight = colours.glowHighlight = colours.hydraHighlight = colours.hydraGowHighlight =
                 colours.selectServerHighlight = colours.selectServerGlowHighlight = new float[] { 1f, 1.2f, 1.4f, 1.6f, 1.8f };
             colours.borderColor = Color.white;
+            // The relic guardians' materials, one per place round the relic centre.
+            WorldMapMgr.getInstance().relicNpcMaterials = new Material[]
+            {
+                new Material((Shader)null) { name = "RelicNPC_1" }, new Material((Shader)null) { name = "RelicNPC_2" },
+                new Material((Shader)null) { name = "RelicNPC_3" }, new Material((Shader)null) { name = "RelicNPC_4" }
+            };
             settings.SetActive(true);
             return settings;
         }

@@ -23,6 +23,12 @@ namespace Example
             PrefabContents.Register("repair_alliance_building_02", PurposePrefabs.FillRepairWorks);
             PrefabContents.Register("UIMapAllyMinePop", FillAllyMinePop);
             PrefabContents.Register("BirdBlack", FillBird);
+            PrefabContents.Register("RelicCenter", FillRelicCenter);
+            PrefabContents.Register("RelicNPC", FillRelicNPC);
+            PrefabContents.Register("RelicBaseElement", FillRelicBaseElement);
+            PrefabContents.Register("RelicNPCLaser", root => OverlayPrefabs.Art(root, "Beam"));
+            PrefabContents.Register("RelicCenterEffectBlue", root => root.AddComponent<RelicCenterLightEffect>());
+            PrefabContents.Register("RelicCenterEffectRed", root => root.AddComponent<RelicCenterLightEffect>());
             PrefabContents.Register("MapFlag", FillMapFlag);
             PrefabContents.Register("MapHpInfo", FillMapHpInfo);
         }
@@ -163,6 +169,81 @@ namespace Example
             fort.txt = NameText(PrefabContents.AddChild(root, "TxtRoot"));
             PrefabContents.AddChild(root, "Base").AddComponent<BattleObjCreatorMap>();
             root.AddComponent<LodFort>();
+        }
+
+        /// <summary>
+        /// A relic centre: its model (locked and open meshes) under the node its light column stands in, its LOD.
+        /// </summary>
+        static void FillRelicCenter(GameObject root)
+        {
+            RelicCenterPoint center = root.AddComponent<RelicCenterPoint>();
+            center.mesh = OverlayPrefabs.Art(PrefabContents.AddChild(root, "Model"), "Mesh");
+            center.baseTrans = root.transform;
+            RelicCenterBase model = center.mesh.AddComponent<RelicCenterBase>();
+            model.m_lockMesh = OverlayPrefabs.Art(center.mesh, "Locked");
+            model.m_openMesh = OverlayPrefabs.Art(center.mesh, "Open");
+            root.AddComponent<LodRelicCenterPoint>();
+        }
+
+        // The guardian's clips, by the names RelicNPCBase plays.
+        static readonly string[] k_relicNpcClips =
+        {
+            "relic_npc_sleeping", "relic_npc_awake", "relic_npc_awake_idle", "relic_npc_awake_idle_to_attack", "relic_npc_attack",
+            "relic_npc_attack_to_awake_idle", "relic_npc_dead"
+        };
+
+        /// <summary>
+        /// A relic guardian: its model (its clips, its four balls with their lights, its shadow, the meshes that take
+        /// the guardian's material, its effects), its LOD.
+        /// </summary>
+        static void FillRelicNPC(GameObject root)
+        {
+            RelicNPCPoint guardian = root.AddComponent<RelicNPCPoint>();
+            guardian.mesh = OverlayPrefabs.Art(root, "Mesh");
+            guardian.baseTrans = root.transform;
+            Animation anim = guardian.mesh.AddComponent<Animation>();
+            foreach (string clip in k_relicNpcClips)
+            {
+                anim.AddClip(new AnimationClip { name = clip, length = 1f }, clip);
+            }
+            RelicNPCBase model = guardian.mesh.AddComponent<RelicNPCBase>();
+            model.m_balls = new GameObject[4];
+            for (int i = 0; i < model.m_balls.Length; i++)
+            {
+                model.m_balls[i] = PrefabContents.AddChild(guardian.mesh, "Ball" + (i + 1));
+            }
+            model.m_shadow = OverlayPrefabs.Art(guardian.mesh, "Shadow");
+            model.m_allMesh = new[] { guardian.mesh.GetComponent<MeshRenderer>() };
+            model.guangqiuEffect_prefab = Effect(root, "BallLight");
+            model.deadBoomEffect_prefab = Effect(root, "DeadBoom");
+            root.AddComponent<LodRelicNPCPoint>();
+        }
+
+        // A particle effect template of its own (not a child of the point).
+        static GameObject Effect(GameObject root, string name)
+        {
+            GameObject fx = PrefabContents.AddChild(root, name);
+            fx.transform.SetParent(null, false);
+            fx.AddComponent<ParticleSystem>();
+            return fx;
+        }
+
+        /// <summary>
+        /// The relic's ground round its centre: the four guardians' laser anchors (their beams shine while a guardian
+        /// is awake) and the rock anchors.
+        /// </summary>
+        static void FillRelicBaseElement(GameObject root)
+        {
+            RelicBaseElement element = root.AddComponent<RelicBaseElement>();
+            element.m_effectScale = 2f;
+            element.m_lasersPos = new GameObject[4];
+            element.m_rockPos = new GameObject[4];
+            for (int i = 0; i < 4; i++)
+            {
+                element.m_lasersPos[i] = PrefabContents.AddChild(root, "Laser" + (i + 1));
+                element.m_lasersPos[i].transform.localRotation = Quaternion.Euler(0, 90 * i, 0);
+                element.m_rockPos[i] = PrefabContents.AddChild(root, "Rock" + (i + 1));
+            }
         }
 
         /// <summary>

@@ -42,6 +42,17 @@ local function BuildState(obj)
     return (effect ~= nil and effect.gameObject.activeSelf) and "being built" or "built"
 end
 
+-- Which of the relic's guardian lasers shine (the relic's ground stands at its centre, 300028).
+function Lasers(obj)
+    local ok, element = CS.WorldMapMgr.getInstance().m_relicBaseElement:TryGetValue(300028)
+    if not ok then return 0 end
+    local shining = {}
+    for i = 0, 3 do
+        if Count(element.m_lasersPos[i].transform, "RelicNPCLaser") > 0 then shining[#shining + 1] = i + 1 end
+    end
+    return table.concat(shining, " ")
+end
+
 -- How many children of a transform bear the name.
 function Count(trans, name)
     local n = 0
@@ -102,12 +113,25 @@ Points = {
     { kind = 'AllianceTurret', x = 20, y = 28, parse = 'ParseAllianceTurretPointInfo', record = function(p, changed)
         return P.PointAllianceTurret('AllianceTurret', p.tile, p.pos, 0, 'Turret', 0, '', Owner.Mine, 0, '', '', 1, 'Gun', '2', Build(true), 0, 0, 0)
     end },
+    -- A relic centre, damaged (its HP bar shows), with its first guardian awake (that guardian's laser shines);
+    -- changed, the second wakes too. Its third guardian is awake beside it (its laser shines); changed, it is
+    -- sealed for good and dies (its laser goes out).
+    { kind = 'RelicCenter', x = 30, y = 28, parse = 'ParseRelicCenterPointInfo', record = function(p, changed)
+        local wake, seal = SA_RelicBPosState.RELIC_BPOS_WAKE, SA_RelicBPosState.RELIC_BPOS_SEAL
+        return P.PointRelicCenter('RelicCenter', p.tile, p.pos, 0, 'Relic', 0, '', Owner.Enemy, 0, '', '', '', 1, '0',
+            { wake, changed and wake or seal, seal, seal }, 0, 0, '', { 800, 1000, 1000, 0, CS.GameUtils.ServerTimeMSec })
+    end, state = function(obj) return HpState(obj) .. ", lasers " .. Lasers(obj) end },
+    { kind = 'RelicNPC', x = 30, y = 26, parse = 'ParseRelicNPCPointInfo', record = function(p, changed)
+        return P.PointRelicNPC('RelicNPC', p.tile, p.pos, 0, 'Guardian', 0, '', Owner.Enemy, 0, '', '', 300028, 1, 3,
+            changed and SA_RelicBPosState.RELIC_BPOS_PERMANENT_SEAL or SA_RelicBPosState.RELIC_BPOS_WAKE, 0, '', { 300, 1000 })
+    end, state = function(obj) return HpState(obj) .. ", " .. obj:GetComponent(typeof(CS.RelicNPCPoint)).curState:ToString() end },
     -- A fort on a city's island; changed, it shows its state: broken.
     { kind = 'Fort', x = 24, y = 28, parse = 'ParseFortPointInfo', record = function(p, changed)
         return P.PointFort('Fort', p.tile, p.pos, 0, 'Fort', 0, '', Owner.Enemy, 0, 1, changed and 2 or 1, 0, 0, 0, 0, 0)
     end, state = function(obj)
         local model = obj:GetComponent(typeof(CS.FortPoint)).fortMesh.transform:GetChild(0)
-        return model:GetChild(1).gameObject.activeSelf and "broken" or "whole"
+        local whole, broken = model:GetChild(0).gameObject.activeSelf, model:GetChild(1).gameObject.activeSelf
+        return whole == broken and "as built" or (whole and "whole" or "broken")
     end },
     -- An NPC and a treasure-map dig site (its reward shows when it goes).
     { kind = 'NPC', x = 14, y = 16, parse = 'ParseNPCPointInfo', record = function(p, changed)

@@ -773,10 +773,12 @@ public partial class WorldMapMgr {
                 else if (pointType == "RelicCenter")
                 {
 					GameObject obj = GetOceanPointByInfo(info, false);
+                    PointRelicCenter.UpdatePoint(info, obj);
                 }
                 else if (pointType == "RelicNPC")
                 {
                     GameObject obj = GetOceanPointByInfo(info, false);
+                    PointRelicNPC.UpdatePoint(info, obj);
                 }
                 else if (pointType == "NPCDepotB")
                 {
