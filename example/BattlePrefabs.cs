@@ -115,9 +115,15 @@ namespace Example
             GameObject model = Child(Child(Child(root, "Mesh", Vector3.zero), "Model", Vector3.zero), "Octopus", Vector3.zero);
             model.AddComponent<OctopusBase>();
             root.AddComponent<AllianceBossPoint>().mesh = model;
-            GameObject baseObj = Child(root, "Base", Vector3.zero);
+            BattleBase<T>(root);
+        }
+
+        // The "Base" child of a map point, on which what stages the point's battle sits.
+        internal static T BattleBase<T>(GameObject point) where T : Component
+        {
+            GameObject baseObj = Child(point, "Base", Vector3.zero);
             baseObj.AddComponent<Base>();
-            baseObj.AddComponent<T>();
+            return baseObj.AddComponent<T>();
         }
 
         // The point's layout: seven slots around the point (the fifth is the main-ship centre, the

@@ -179,6 +179,7 @@ namespace Example
             RelicCenterPoint center = root.AddComponent<RelicCenterPoint>();
             center.mesh = OverlayPrefabs.Art(PrefabContents.AddChild(root, "Model"), "Mesh");
             center.baseTrans = root.transform;
+            BattlePrefabs.BattleBase<FVMapBattleField>(root);
             RelicCenterBase model = center.mesh.AddComponent<RelicCenterBase>();
             model.m_lockMesh = OverlayPrefabs.Art(center.mesh, "Locked");
             model.m_openMesh = OverlayPrefabs.Art(center.mesh, "Open");
@@ -201,6 +202,7 @@ namespace Example
             RelicNPCPoint guardian = root.AddComponent<RelicNPCPoint>();
             guardian.mesh = OverlayPrefabs.Art(root, "Mesh");
             guardian.baseTrans = root.transform;
+            BattlePrefabs.BattleBase<FVMapBattleField>(root);
             Animation anim = guardian.mesh.AddComponent<Animation>();
             foreach (string clip in k_relicNpcClips)
             {

@@ -1,8 +1,9 @@
 -- Map battles at the special points, run by the example after the start: a rival city whose two
--- magnetic towers rise on its island's foundations and beam the raiders. Each battle takes two
--- rounds: the first lays the raiding gunboats out on the point's own ring (a carrier stands in
--- for each raiding troop beside the defender) at full HP, the second brings both sides' HP down;
--- Lua reads the HP the battle shows as it eases, and counts the beams and planes in the air.
+-- magnetic towers rise on its island's foundations and beam the raiders, and a relic centre and
+-- one of its guardians whose relic defences fight them off. Each battle takes two rounds: the first lays the raiding gunboats out on the
+-- point's own ring (a carrier stands in for each raiding troop beside the defender) at full HP,
+-- the second brings both sides' HP down; Lua reads the HP the battle shows as it eases, and
+-- counts the beams and planes in the air.
 local W = CS.LuaWorldMapUtils.WorldMapUtils
 local B = CS.LuaBattleDispatcherUtils.BattleDispatcherUtils
 local D = CS.LuaBattleDispatcherUtils
@@ -75,7 +76,39 @@ end
 round(city, 1000, 1000, true, cityTowers)
 round(city, 600, 400, false, cityTowers)
 
-for _, b in ipairs({ city }) do
+local function special(b)
+    B.SetDefTroopInfo(D.LuaDefTroppInfo(b.id, b.name, 0, b.owner, true))
+end
+-- A relic centre at cell (25, 25) with its four guardians sealed, and one of its guardians (the
+-- second, at cell (27, 25)), each in battle: their relic defence beams the raiders. While the
+-- centre's battle goes on, the second guardian wakes (RELIC_BPOS_WAKE): the centre shows its label.
+function LuaGetRelicNpcWakeContent(index) return "Guardian " .. (index + 1) .. " wakes" end
+local Seal, Wake = SA_RelicBPosState.RELIC_BPOS_SEAL, SA_RelicBPosState.RELIC_BPOS_WAKE
+relic = { id = 23, name = 'Relic', pos = 250025, attacker = 103, owner = 1 }
+guardian = { id = 24, name = 'Guardian', pos = 270025, attacker = 104, owner = 1 }
+local function relicCentre(states, funType)
+    W.ParseRelicCenterPointInfo(CS.LuaWorldMapUtils.PointRelicCenter('RelicCenter', relic.tile, relic.pos, 0, 'Relic', 0, '', relic.owner,
+        relic.id, '', '', '', 1, '1', states, 0, 0, '', { 1000, 1000, 0, 0, 0 }), funType)
+end
+relic.tile = CS.WorldMapConfig.PosToViewTile(relic.pos)
+guardian.tile = CS.WorldMapConfig.PosToViewTile(guardian.pos)
+CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(relic.pos), true)
+relicCentre({ Seal, Seal, Seal, Seal }, 'UpdateOceanPoint')
+W.ParseRelicNPCPointInfo(CS.LuaWorldMapUtils.PointRelicNPC('RelicNPC', guardian.tile, guardian.pos, 0, 'Guardian', 0, '', guardian.owner,
+    guardian.id, '', '', relic.pos, 1, 2, Wake, 0, '', { 1000, 1000, 0, 0, 0 }), 'UpdateOceanPoint')
+W.UpdateOceanPointsEnd(relic.tile)
+W.UpdateOceanPointsEnd(guardian.tile)
+round(relic, 1000, 1000, true, special)
+relicCentre({ Seal, Wake, Seal, Seal }, 'OnOceanPointChanged')
+local labels = CS.UnityEngine.Object.FindObjectsOfType(typeof(CS.MapUIShipSkillActive))
+for i = 0, labels.Length - 1 do
+    if labels[i].name == "RelicUINpcWakeActive(Clone)" then relic.woke = labels[i].nameText:GetComponent(typeof(CS.UnityEngine.UI.Text)).text end
+end
+round(relic, 600, 400, false, special)
+round(guardian, 1000, 1000, true, special)
+round(guardian, 600, 400, false, special)
+
+for _, b in ipairs({ city, relic, guardian }) do
     local last = b.hp[#b.hp]
     print(string.format("battle %d: attacker %d hp, defender %d hp; %d beams, %d planes", b.id, last.atk, last.def,
         b.shots.MSLaser or 0, b.shots.FVAirPlane or 0))

@@ -278,6 +278,8 @@ namespace Game.Tests
                 Example.Program.SetPaths(root);
                 Example.Program.BuildScene();
                 Assert.True(Example.Program.RunUntil(() => Loading.isLoadingDataDone, Example.Program.k_maxStartFrames));
+                // The map's settings, as the program sets them up after the start.
+                Example.MiniMapPrefabs.BuildMapSettings();
                 Assert.Equal(0, Example.LuaRunner.RunLua(swf2D.xLuaEnv, Path.Combine(root, "example", luaFile)));
                 check();
                 // What the frames ran threw nothing (the engine loop logs it and goes on).
@@ -563,9 +565,20 @@ namespace Game.Tests
                 Assert.True(shots.Get<int>("MSLaser") >= 4);
                 Assert.True(shots.Get<int>("FVAirPlane") >= 2);
 
+                // At the relic centre and its guardian the relic defence, the guardian's firing from
+                // its own gun, beamed the raiders; the guardian that woke was told at the centre.
+                XLua.LuaTable relic = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("relic");
+                XLua.LuaTable guardian = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("guardian");
+                Assert.False(relic.Get<FVMapBattleField>("field").DefendTroop.relicDefend.m_relicsShoot.m_isNpc);
+                FVRelicsDefendShoot guard = guardian.Get<FVMapBattleField>("field").DefendTroop.relicDefend.m_relicsShoot;
+                Assert.Equal(1, guard.m_NpcIndex);
+                Assert.True(relic.Get<XLua.LuaTable>("shots").Get<int>("MSLaser") >= 2);
+                Assert.True(guardian.Get<XLua.LuaTable>("shots").Get<int>("MSLaser") >= 2);
+                Assert.Equal("Guardian 2 wakes", relic.Get<string>("woke"));
+
                 // Lua read both sides' HP each second: full after the first round, easing down to
                 // the second round's values.
-                foreach (XLua.LuaTable b in new[] { city })
+                foreach (XLua.LuaTable b in new[] { city, relic, guardian })
                 {
                     System.Collections.Generic.List<XLua.LuaTable> hp = b.Get<System.Collections.Generic.List<XLua.LuaTable>>("hp");
                     Assert.Equal(1000, hp[2].Get<long>("def"));
