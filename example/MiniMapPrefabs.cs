@@ -428,7 +428,7 @@ namespace Example
             pop.unionIconBase.AddComponent<UIUnionIcon>();
         }
 
-        static RectTransform RectChild(GameObject parent, string name)
+        internal static RectTransform RectChild(GameObject parent, string name)
         {
             return PrefabContents.AddChild(parent, name).AddComponent<RectTransform>();
         }

@@ -18,6 +18,15 @@ namespace Example
             PrefabContents.Register("SwirlMonster", FillSwirlMonster);
             PrefabContents.Register("Unknow", FillUnknow);
             PrefabContents.Register("PumpkinMonster", FillPumpkinMonster);
+            PrefabContents.Register("WorldBoss", root => FillBoss<WorldBossPoint, LodWorldBossPoint>(root));
+            PrefabContents.Register("BossDare", root => FillBoss<BossDarePoint, LodWorldBossPoint>(root));
+            PrefabContents.Register("UIMapCountdown", FillCountdown);
+            PrefabContents.Register("Invader", FillInvader);
+            PrefabContents.Register("ThanksGivingMonster", FillThanksGivingMonster);
+            PrefabContents.Register("ResourceMonster", FillResourceMonster);
+            PrefabContents.Register("PumpkinClown", FillPumpkinClown);
+            PrefabContents.Register("UIMapChatContent", FillChatContent);
+            PrefabContents.Register("UIMapSpecialHeathBar", FillSpecialHealthBar);
         }
 
         /// <summary>
@@ -98,6 +107,147 @@ namespace Example
             GameObject model = OverlayPrefabs.Art(point.mesh, "Model");
             monster.m_anims = model.AddComponent<Animation>();
             Clips(monster.m_anims, "idle", "attach");
+        }
+
+        /// <summary>
+        /// A world boss (or a boss of the dare): its model with the animation controller its states play on, the
+        /// level anchor, the base its HP bar hangs under, and the charge effects of a type-2 boss (one a quarter
+        /// of the charge, the burst when it ends, the flash at each quarter).
+        /// </summary>
+        static void FillBoss<P, L>(GameObject root) where P : ForDemoFakeBase where L : LodControlBase
+        {
+            P point = Point<P, L>(root);
+            point.baseTrans = root.transform;
+            WorldBossAnimaterController controller = point.mesh.AddComponent<WorldBossAnimaterController>();
+            controller.particlePrefabs = new System.Collections.Generic.List<GameObject>();
+            OverlayPrefabs.Art(point.mesh, "Model").AddComponent<Animator>();
+            GameObject level = PrefabContents.AddChild(PrefabContents.AddChild(root, "LevelNumber"), "Resource_Lv_Point");
+            WorldBossPoint boss = point as WorldBossPoint;
+            if (boss != null)
+            {
+                boss.m_ObjLevelNumber = level;
+                boss.energizeEffectPrefab = new GameObject[4];
+                for (int i = 0; i < boss.energizeEffectPrefab.Length; i++)
+                {
+                    boss.energizeEffectPrefab[i] = Effect(root, "Energize" + (i + 1));
+                }
+                boss.energizeBoomEffectPrefab = Effect(root, "EnergizeBoom");
+                boss.energizeChangeEffectPrefab = Effect(root, "EnergizeChange");
+            }
+            else
+            {
+                (point as BossDarePoint).m_ObjLevelNumber = level;
+            }
+        }
+
+        // A particle effect's template of its own (not a child of the point).
+        static GameObject Effect(GameObject root, string name)
+        {
+            GameObject effect = PrefabContents.AddChild(root, name);
+            effect.transform.SetParent(null, false);
+            effect.AddComponent<ParticleSystem>();
+            return effect;
+        }
+
+        /// <summary>
+        /// The countdown over a charging boss: the seconds left (its text and the text of its effect) on its base;
+        /// its clip shows a second, and the clip's end plays it again for the next.
+        /// </summary>
+        static void FillCountdown(GameObject root)
+        {
+            UIMapCountdown countdown = root.AddComponent<UIMapCountdown>();
+            countdown.m_baseObj = PrefabContents.AddChild(root, "Base");
+            countdown.m_baseText = PrefabContents.AddChild(countdown.m_baseObj, "Text").AddComponent<UnityEngine.UI.Text>();
+            countdown.m_effectText = PrefabContents.AddChild(countdown.m_baseObj, "EffectText").AddComponent<UnityEngine.UI.Text>();
+            // The last 10 s before the charge ends (server times are in ms).
+            countdown.keepTime = 10000;
+            AnimationClip clip = new AnimationClip { name = "UIMapCountdown", length = 1f, wrapMode = WrapMode.Once };
+            clip.AddEvent(new UnityEngine.AnimationEvent { time = clip.length, functionName = "PlayEnd" });
+            Animation animation = root.AddComponent<Animation>();
+            animation.AddClip(clip, clip.name);
+            animation.clip = clip;
+        }
+
+        /// <summary>
+        /// An invaders' camp: its model, the level anchor and the base its HP bar hangs under.
+        /// </summary>
+        static void FillInvader(GameObject root)
+        {
+            InvaderPoint point = Point<InvaderPoint, LodInvaderPoint>(root);
+            point.baseTrans = root.transform;
+            OverlayPrefabs.Art(point.mesh, "Model");
+            point.m_ObjLevelNumber = PrefabContents.AddChild(PrefabContents.AddChild(root, "LevelNumber"), "Resource_Lv_Point");
+        }
+
+        /// <summary>
+        /// The holiday monster: its model with the idle and fire clips it plays while a battle is on.
+        /// </summary>
+        static void FillThanksGivingMonster(GameObject root)
+        {
+            ThanksGivingMonsterPoint point = Point<ThanksGivingMonsterPoint, LodThanksGivingMonster>(root);
+            point.txt = PrefabContents.AddChild(root, "Txt");
+            ThanksGivingMonster monster = point.mesh.AddComponent<ThanksGivingMonster>();
+            monster.m_anims = OverlayPrefabs.Art(point.mesh, "Model").AddComponent<Animation>();
+            Clips(monster.m_anims, "idle", "fire");
+        }
+
+        /// <summary>
+        /// A resource monster: its model three levels below the point (the model's parent turns it) playing the
+        /// depot's clips (idle, fire, death), its level anchor in the model, the base its HP bar hangs under.
+        /// </summary>
+        static void FillResourceMonster(GameObject root)
+        {
+            ResourceMonsterPoint point = root.AddComponent<ResourceMonsterPoint>();
+            GameObject turn = PrefabContents.AddChild(PrefabContents.AddChild(root, "Model"), "Rotate");
+            point.mesh = OverlayPrefabs.Art(turn, "Mesh");
+            point.mesh.AddComponent<NPCDepotBBase>();
+            // Each idle clip ends and picks the next; the death clip's end takes the point off the map.
+            Animation clips = point.mesh.AddComponent<Animation>();
+            foreach (string name in new[] { "idle", "idle1", "idle2", "idle_to_fire" })
+            {
+                clips.AddClip(new AnimationClip { name = name, length = 1f, wrapMode = WrapMode.Once }, name);
+            }
+            Clips(clips, "fire");
+            clips.AddClip(new AnimationClip { name = "dead", length = 0.05f, wrapMode = WrapMode.Once }, "dead");
+            PrefabContents.AddChild(point.mesh, "Resource_Lv_Point");
+            point.baseTrans = root.transform;
+            root.AddComponent<LodResourceMonsterPoint>();
+        }
+
+        /// <summary>
+        /// The jack-in-the-box: its model (its animator takes the rebirth and attack), the range tile scaled to
+        /// its reach, the attack effect it fires in battle, the base its countdown hangs under.
+        /// </summary>
+        static void FillPumpkinClown(GameObject root)
+        {
+            PumpkinClownPoint point = Point<PumpkinClownPoint, LodPumpkinClown>(root);
+            point.m_lodPumpkinClown = root.GetComponent<LodPumpkinClown>();
+            point.baseTrans = root.transform;
+            PumpkinClown clown = point.mesh.AddComponent<PumpkinClown>();
+            clown.m_jokerBoxType = PumpkinClown.JokerBoxType.ReduceSoldier;
+            clown.m_pumpkinClownAnimator = OverlayPrefabs.Art(point.mesh, "Model").AddComponent<Animator>();
+            clown.m_rangeTile = OverlayPrefabs.Art(point.mesh, "RangeTile");
+            clown.m_attackEffect = Effect(root, "AttackEffect");
+        }
+
+        /// <summary>
+        /// The chat bubble over a point: its text and the background fitted round it.
+        /// </summary>
+        static void FillChatContent(GameObject root)
+        {
+            UIMapChatContent chat = root.AddComponent<UIMapChatContent>();
+            chat.m_base = PrefabContents.AddChild(root, "Base");
+            chat.m_popBg = MiniMapPrefabs.RectChild(chat.m_base, "PopBg");
+            chat.m_TextRect = MiniMapPrefabs.RectChild(chat.m_base, "Text");
+            chat.m_text = chat.m_TextRect.gameObject.AddComponent<UnityEngine.UI.Text>();
+        }
+
+        /// <summary>
+        /// The bar under a jack-in-the-box: the image filled by its HP.
+        /// </summary>
+        static void FillSpecialHealthBar(GameObject root)
+        {
+            root.AddComponent<UIMapSpecialHeathBar>().m_heathBar = PrefabContents.AddChild(root, "Bar").AddComponent<UnityEngine.UI.Image>();
         }
 
         // Looping clips of 1 s, under their names.

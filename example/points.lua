@@ -33,6 +33,14 @@ local function HpState(obj)
     return "hp " .. bar:getHp() .. "/" .. bar:getMaxHp()
 end
 
+-- The owner's flag a monster shows over its resource icons.
+local function ResourceFlagState(obj)
+    local point = obj:GetComponent(typeof(CS.ForDemoFakeBase))
+    local icons = point.mapFlagBaseResource
+    if icons == nil or not icons.activeSelf then return "no flag" end
+    return "flag " .. point:GetFlagMaterial().mainTexture.name .. " with resource icons"
+end
+
 -- A resource site's record (its owner is the point's; a change moves it to another strategy side).
 local function ResRecord(p, changed)
     return P.PointRes('Res', p.tile, p.pos, 0, 'Res', 0, '', p.owner, 0, 3, 1, changed and 2 or 1, '', 0, 0, 0, 0, '', '', 0, 0)
@@ -86,6 +94,48 @@ Points = {
     end, state = function(obj)
         local anims = obj:GetComponent(typeof(CS.PumpkinMonsterPoint)).mesh:GetComponent(typeof(CS.PumpkinMonster)).m_anims
         return anims:IsPlaying('attach') and "attacks" or (anims:IsPlaying('idle') and "idles" or "still")
+    end },
+    -- A type-2 world boss charging (its effect grows, its countdown shows the last seconds), damaged (its HP
+    -- bar shows); changed, it is in battle.
+    { kind = 'WorldBoss', x = 14, y = 14, parse = 'ParseWorldBossPointInfo', record = function(p, changed)
+        local now = CS.GameUtils.ServerTimeMSec
+        return P.PointWorldBoss('WorldBoss', p.tile, p.pos, 0, 'Kraken', 0, '', Owner.Enemy, changed and 8 or 0, '', '', 10, 0,
+            { 1000, 600, now + 60000, 0, now + 5000, 0, 20000 }, SA_WorldBossState.BOSS_IN_NORMAL, 2)
+    end, state = function(obj)
+        local countdown = CS.UnityEngine.Object.FindObjectOfType(typeof(CS.UIMapCountdown))
+        return HpState(obj) .. ", countdown " .. (countdown.m_baseObj.activeSelf and countdown.m_baseText.text or "hidden")
+    end },
+    -- A boss of the dare in its normal state.
+    { kind = 'BossDare', x = 16, y = 14, parse = 'ParseBossDarePointInfo', record = function(p, changed)
+        return P.PointBossDare('BossDare', p.tile, p.pos, 0, 'Dare', 0, '', Owner.Enemy, changed and 8 or 0, '', '', 5, SA_WorldBossState.BOSS_IN_NORMAL, 0)
+    end, state = function(obj)
+        return "state " .. obj:GetComponent(typeof(CS.BossDarePoint)).meshCom.m_animator:GetInteger("state")
+    end },
+    -- An invaders' camp of size 3, damaged.
+    { kind = 'Invader', x = 18, y = 14, parse = 'ParseInvaderPointInfo', record = function(p, changed)
+        return P.PointInvader('Invader', p.tile, p.pos, 0, 'Raiders', 0, '', Owner.Enemy, 0, '', '', 3, { 800, 300, 0, 3, 0 })
+    end, state = HpState },
+    -- The holiday monster under its owner's flag with its resource icons.
+    { kind = 'ThanksGivingMonster', x = 20, y = 18, parse = 'ParseThanksGivingMonsterPointInfo', record = function(p, changed)
+        return P.PointThanksGivingMonster('ThanksGivingMonster', p.tile, p.pos, 0, 'Turkey', 0, '', Owner.Enemy, changed and 9 or 0, {}, '', '', { 0, 1 })
+    end, state = ResourceFlagState },
+    -- A resource monster; changed, damaged, it shows its HP bar and its owner's flag with its resource icons.
+    { kind = 'ResourceMonster', x = 24, y = 18, parse = 'ParseResourceMonsterPointInfo', record = function(p, changed)
+        return P.PointResourceMonster('ResourceMonster', p.tile, p.pos, 0, 'Crab', 0, '', Owner.Enemy, 0, '', '', 4, 45, { 1000, 500, 1 })
+    end, state = function(obj)
+        return HpState(obj) .. ", " .. ResourceFlagState(obj) .. ", " .. obj:GetComponent(typeof(CS.ResourceMonsterPoint)).curState:ToString()
+    end },
+    -- A jack-in-the-box that goes off in 90 s: its countdown, chat bubble and HP bar (a quarter left) show;
+    -- changed, it is in battle and fires.
+    { kind = 'PumpkinClown', x = 22, y = 18, parse = 'ParsePumpkinClownPointInfo', record = function(p, changed)
+        return P.PointPumpkinClown('PumpkinClown', p.tile, p.pos, 0, 'Jack', 0, '', Owner.Enemy, changed and 9 or 0, { 'Boo!', 'Trick or treat?' }, '', '',
+            { 1200, 300, CS.GameUtils.ServerTimeMSec + 90000 })
+    end, state = function(obj)
+        local c = obj:GetComponent(typeof(CS.PumpkinClownPoint)).c_pos
+        local pos = math.floor(c.x) * 10000 + math.floor(c.y)
+        local ui = CS.UIManager.GetInstance()
+        return "chat " .. ui.MapChatContents:get_Item(pos):GetComponent(typeof(CS.UIMapChatContent)).m_text.text
+            .. ", hp bar " .. ui.MapSpecialHeathBarContents:get_Item(pos):GetComponent(typeof(CS.UIMapSpecialHeathBar)).m_heathBar.fillAmount
     end },
 }
 

@@ -446,12 +446,13 @@ public class WorldBossPoint : ForDemoFakeBase
         {
             return;
         }
-        int type = GetBossType();
-        if(type == 2 || type == 3)
+        // Type 2 and 3 bosses are removed from the map once dead or vanished. Type 1 stays and
+        // shows its dead pose. The state is asked first: a point spawned afresh (state -1) is
+        // enabled before its record is set, and the type is read from the record.
+        if(m_state == deadState || m_state == disapperState)
         {
-            // Type 2 and 3 bosses are removed from the map once dead or vanished. Type 1 stays and
-            // shows its dead pose.
-            if(m_state == deadState || m_state == disapperState)
+            int type = GetBossType();
+            if(type == 2 || type == 3)
             {
                 GameObject tmpPoint = gameObject;
                 WorldMapMgr.getInstance().DestroyPoint(tmpPoint);

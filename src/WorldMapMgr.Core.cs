@@ -482,10 +482,11 @@ public partial class WorldMapMgr
             case "PumpkinMonster": PointPumpkinMonster.UpdatePoint(info, obj); break;
             case "PumpkinClown": PointPumpkinClown.UpdatePoint(info, obj); break;
             case "ThanksGivingMonster": PointThanksGivingMonster.UpdatePoint(info, obj); break;
-            // Kinds without a point helper: the record's kind, size or turn goes to the point's own setter.
+            // Kinds without a point helper: the record (or its kind, size or turn) goes to the point's own setter.
             case "Swirl": obj.GetComponent<SwirlPoint>().SetSwirlType(((CPointSwirl)info).type); break;
             case "SwirlMonster": obj.GetComponent<SwirlMonsterPoint>().SetRotateY(((CPointSwirlMonster)info).rotateY); break;
             case "Unknow": obj.GetComponent<UnknowPoint>().SetSize(((CPointUnknow)info).size, info.pos); break;
+            case "Invader": obj.GetComponent<InvaderPoint>().SetPointData((CPointInvader)info); break;
             default:
                 ForDemoFakeBase fdfb = obj.GetComponent<ForDemoFakeBase>();
                 if (fdfb != null)
