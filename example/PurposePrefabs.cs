@@ -1,0 +1,84 @@
+// What the world map's purpose prefabs and clips carry (the project ships no art): the tutorial's blink clip, the
+// FTE point's disappear effect, and the repair titan by the own city's harbour with its repair works and pops, as
+// the host registers them with the engine stand-in's PrefabContents.
+using UnityEngine;
+
+namespace Example
+{
+    public static class PurposePrefabs
+    {
+        // Length of the tutorial's blink clip (WorldMapUI/FTEZooming) and of the FTE point's disappear state (seconds).
+        public const float k_fteZoomingLength = 1f;
+        public const float k_disappearLength = 0.5f;
+
+        public static void Register()
+        {
+            PrefabContents.RegisterAsset("FTEZooming", () => new AnimationClip { length = k_fteZoomingLength, wrapMode = WrapMode.Once });
+            PrefabContents.Register("RepairTitan", FillRepairTitan);
+            PrefabContents.Register("repair_alliance_building_01", FillRepairWorks);
+            PrefabContents.Register("UICityRepairTitanPop", root => root.AddComponent<UICityPopBase>());
+            PrefabContents.Register("UICityRepairTitanProgressPop", FillRepairProgressPop);
+        }
+
+        /// <summary>
+        /// The repair titan by the own city's harbour: the node its ship model and repair works hang under
+        /// (Base/Mesh), its LOD, and its two tips (0: the mission, 1: the repair progress).
+        /// </summary>
+        static void FillRepairTitan(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            PrefabContents.AddChild(PrefabContents.AddChild(root, "Base"), "Mesh");
+            root.AddComponent<RepairTitan>();
+            root.AddComponent<LodRepairTitan>();
+            root.AddComponent<TipPos>();
+            root.AddComponent<TipPos>();
+        }
+
+        // Length of the repair works' clip (seconds).
+        public const float k_repairLength = 2f;
+
+        /// <summary>
+        /// The repair works round a building being built or repaired: two railings and two cranes, whose clip
+        /// BuildingEffectAnim plays.
+        /// </summary>
+        static void FillRepairWorks(GameObject root)
+        {
+            BuildingEffectAnim works = root.AddComponent<BuildingEffectAnim>();
+            works.railings = new GameObject[] { OverlayPrefabs.Art(root, "Railing0"), OverlayPrefabs.Art(root, "Railing1") };
+            works.cranes = new GameObject[] { OverlayPrefabs.Art(root, "Crane0"), OverlayPrefabs.Art(root, "Crane1") };
+            Animation anim = root.AddComponent<Animation>();
+            AnimationClip clip = new AnimationClip { name = "repair", length = k_repairLength };
+            anim.AddClip(clip, clip.name);
+            anim.clip = clip;
+            works.anims = new Animation[] { anim };
+        }
+
+        /// <summary>
+        /// The repair progress pop: its fill bar and its number.
+        /// </summary>
+        static void FillRepairProgressPop(GameObject root)
+        {
+            UICityRepairTitan pop = root.AddComponent<UICityRepairTitan>();
+            pop.bg = PrefabContents.AddChild(root, "Bg").AddComponent<UnityEngine.UI.Image>();
+            pop.numText = PrefabContents.AddChild(root, "Num").AddComponent<UnityEngine.UI.Text>();
+        }
+
+        /// <summary>
+        /// The effect a map NPC's mesh carries first: its Animator idles, and its "disappear" state ends with
+        /// NPCEvent.OnFTEAnimEnd, which resets the effect's alpha on its material.
+        /// </summary>
+        public static void FillNPCEffect(GameObject mesh)
+        {
+            GameObject effect = PrefabContents.AddChild(mesh, "Effect");
+            effect.AddComponent<MeshFilter>();
+            effect.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
+            effect.AddComponent<NPCEvent>();
+            AnimationClip idle = new AnimationClip { name = "idle", length = 1f, wrapMode = WrapMode.Loop };
+            AnimationClip disappear = new AnimationClip { name = "disappear", length = k_disappearLength, wrapMode = WrapMode.Once };
+            disappear.AddEvent(new UnityEngine.AnimationEvent { time = k_disappearLength, functionName = "OnFTEAnimEnd" });
+            RuntimeAnimatorController controller = new RuntimeAnimatorController();
+            controller.animationClips = new AnimationClip[] { idle, disappear };
+            effect.AddComponent<Animator>().runtimeAnimatorController = controller;
+        }
+    }
+}
