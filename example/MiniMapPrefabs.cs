@@ -3,11 +3,11 @@
 // - the server-selection map with its camera, its block meshes, each block style's server areas and the servers'
 //   labels;
 // - the ocean minimap's point icons (base, logo, level text), the city's info bar, the player's head over the own
-//   city and the gather flag;
-// - the area/tower minimap's areas, borders, city and tower icons, the alliance pop on a tower, and the
-//   select-area phase's names and lock/chest icons;
-// - an alliance's map mark (its pop, its mask with the light, its real-minimap mark) and an alliance territory's
-//   border (strip mesh, materials, line widths).
+//   city, the gather flag, an own alliance building's state badge and the swirl;
+// - the area/tower minimap's areas, borders, city and tower icons, the alliance pop on a tower, a fortress's
+//   warning, the select-area phase's names and lock/chest icons and the picked area's blink clip;
+// - an alliance's map mark (its pop, its mask with the light, its real-minimap mark), a member's city on the real
+//   minimap and an alliance territory's border (strip mesh, materials, line widths).
 // Also the world map scene's parts the minimap reads: SeaMapConfig, the minimap's colour settings, the minimap
 // holder (NewMiniMapInit) and the map/minimap switch (LodMiniMap).
 using UnityEngine;
@@ -55,6 +55,16 @@ namespace Example
             PrefabContents.Register("MiniMapTxtCenter", root => FillAreaName(root, new Vector3(0f, 2f, 0f)));
             PrefabContents.Register("Lock", root => QuadChild(root, "icon", "MiniMapLock"));
             PrefabContents.Register("Chest", root => QuadChild(root, "icon", "MiniMapChest"));
+            PrefabContents.Register("MiniMapIconAFlag", root => FillPointIcon<MiniMapIconAFlag>(root));
+            PrefabContents.Register("MiniMapIconADepot", root => FillPointIcon<MiniMapIconADepot>(root));
+            PrefabContents.Register("MiniMapIconATurret", root => FillPointIcon<MiniMapIconATurret>(root));
+            PrefabContents.Register("MiniMapIconADock", root => FillPointIcon<MiniMapIconADock>(root));
+            PrefabContents.Register("MiniMapABuildStateIcon", FillABuildStateIcon);
+            PrefabContents.Register("MiniMapIconSwirl", FillSwirlIcon);
+            PrefabContents.Register("Swirl", FillSwirl);
+            PrefabContents.Register("MiniMapAFortressIcon", FillAFortressIcon);
+            PrefabContents.Register("MiniRealMapCityIcon", FillRealMapCityIcon);
+            PrefabContents.RegisterAsset("areaAnim", () => new AnimationClip { length = 1f, wrapMode = WrapMode.Loop });
         }
 
         // The mask an alliance's attack mark carries (the mask prefab Lua names).
@@ -480,6 +490,50 @@ namespace Example
             }
             head.playerIcon = head.allHeadIcon[0];
             head.playerIconTrans = head.playerIcon.transform;
+        }
+
+        /// <summary>The state badge over an own alliance building: its background and the state's icon.</summary>
+        static void FillABuildStateIcon(GameObject root)
+        {
+            MiniMapABuildStateIcon badge = root.AddComponent<MiniMapABuildStateIcon>();
+            badge.stateBGMaterial = QuadChild(root, "bg", "MiniMapABuildStateBg").GetComponent<MeshRenderer>();
+            badge.stateIconMaterial = QuadChild(root, "icon", "MiniMapABuildStateIcon").GetComponent<MeshRenderer>();
+        }
+
+        /// <summary>A swirl's icon, and its LOD part that shows the swirl itself above the icon's height.</summary>
+        static void FillSwirlIcon(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            FillPointIcon<MiniMapIconSwirl>(root);
+            root.AddComponent<LodMiniMapIconSwirl>();
+        }
+
+        /// <summary>The swirl: one particle effect per swirl type (1, and the other).</summary>
+        static void FillSwirl(GameObject root)
+        {
+            SwirlControl swirl = root.AddComponent<SwirlControl>();
+            swirl.m_ObjSwirl1 = PrefabContents.AddChild(root, "swirl1");
+            swirl.m_ObjSwirl1.AddComponent<ParticleSystem>();
+            swirl.m_ObjSwirl2 = PrefabContents.AddChild(root, "swirl2");
+            swirl.m_ObjSwirl2.AddComponent<ParticleSystem>();
+        }
+
+        /// <summary>The warning over an alliance fortress: its logo and its mark.</summary>
+        static void FillAFortressIcon(GameObject root)
+        {
+            MiniMapAFortressIcon fortress = root.AddComponent<MiniMapAFortressIcon>();
+            fortress.objBase = PrefabContents.AddChild(root, "base");
+            fortress.logo = QuadChild(fortress.objBase, "logo", "MiniMapAFortress");
+            fortress.mIcon = QuadChild(fortress.objBase, "mIcon", "MiniMapAFortressMark");
+            fortress.mIconBG = QuadChild(fortress.objBase, "mIconBG", "MiniMapAFortressMarkBg");
+        }
+
+        /// <summary>An alliance member's city on the real minimap: a point icon whose logo also carries the city icon it colours.</summary>
+        static void FillRealMapCityIcon(GameObject root)
+        {
+            MiniRealMapCityIcon city = FillPointIcon<MiniRealMapCityIcon>(root);
+            city.m_mapIcon = city.logo.AddComponent<MiniMapIconCity>();
+            city.m_mapIcon.logo = city.logo;
         }
 
         /// <summary>An area's big name in the select-area phase, at its prefab's height.</summary>

@@ -1,8 +1,9 @@
 -- The minimap part's jobs from Lua: the server-selection map (blocks, the server-info request, a selection),
 -- the view requests the ocean and the minimap send when the camera moves, and the minimap's answer: the points
--- round the view, whose icons the C# side places; the area/tower minimap (the map's areas, their border and the
--- towers' icons, example/areaminimap.lua); an alliance's territory outline (example/territory.lua) and
--- an alliance's map mark.
+-- round the view, whose icons the C# side places (with the alliance's buildings, their states, and a swirl); the
+-- area/tower minimap (the map's areas, their border and the towers' icons, example/areaminimap.lua); an alliance's
+-- territory outline (example/territory.lua), an alliance's map mark, a fortress's warning, a member's city, and an
+-- area picked in the select-area phase.
 
 function LuaSendServerInfoReq(ids)
     local t = {}
@@ -13,6 +14,7 @@ function LuaUpdateWorldMapView(x, y) print("world map view: " .. x .. "," .. y) 
 function LuaUpdateMiniMapView(x, y, flod)
     print("minimap view: " .. x .. "," .. y .. " lod " .. flod)
     require("minimappoints").Answer(x, y)
+    require("minimappoints").AllianceAnswer(x, y)
 end
 function LuaOnMapPointAddOK(pos) print("minimap icon placed for point " .. pos) end
 
@@ -50,3 +52,17 @@ end
 CS.WorldMapMgr.getInstance():UpdateMapMarkUI({ "1", "180022", "MapAllyMaskAttack", "-1", "-1", "0", "Attack here",
     tostring(SA_FavoritesType.STOW_U_ATTACK) })
 print("ally mark at " .. tostring(CS.UIManager.GetInstance().MapMarksUITrans:get_Item(180022).position))
+
+-- The alliance's fortress under attack at (12, 12) (its warning on the area minimap) and a member's city at (14, 12) on
+-- the real minimap.
+CS.MiniMapUtils.SetMiniMapAFortressIcons({ { pos = 120012, subType = SA_WorldPointOwner.Friendly } })
+CS.MiniMapUtils.SetMapMembersIcons({ { pos = 140012, subType = SA_WorldPointOwner.Friendly } })
+print("fortress warning shown: " .. tostring(CS.NewMiniMapMgr.Instance.m_towersIconParent.transform:Find("MiniMapAFortressIcon").gameObject.activeSelf))
+print("member city at " .. tostring(CS.MiniMapMgr.Instance.realMapCityParent.transform:Find("MiniRealMapCityIcon").position))
+
+-- The select-area phase: the player picks area 1, which blinks.
+CS.WorldMapMgr.bIsInSelectAreaPhaseFlag = true
+CS.NewMiniMapMgr.Instance:SelectArea(1)
+local area = CS.NewMiniMapMgr.Instance.m_holder.transform:Find("Area/dist1")
+print("picked area blinks: " .. tostring(area:GetComponent(typeof(CS.UnityEngine.Animation)):IsPlaying("areaAnim")))
+CS.WorldMapMgr.bIsInSelectAreaPhaseFlag = false

@@ -21,4 +21,22 @@ function M.Answer(x, y)
     return tile
 end
 
+-- The player's alliance's buildings round the view, each with its state (a flag being built, a burning depot, a
+-- turret whose builder is away, a dock being built), and a swirl of type 1; then the end of the list.
+function M.AllianceAnswer(x, y)
+    local tile = CS.WorldMapConfig.PosToViewTile(x * 10000 + y)
+    local S, F = SA_MiniMapABuildShowState, SA_WorldPointOwner.Friendly
+    local function building(pos, pointType, state)
+        CS.MiniMapUtils.UpdateMiniMapPointInfo({ tileKey = tile, pos = pos, pointType = pointType, owner = F, state = state,
+            level = 1, icon = 506304005, name = "" }, "UpdateOceanPoint")
+    end
+    building((x + 1) * 10000 + y - 2, SA_PositionState.AllianceFlag, S.Build)
+    building((x - 1) * 10000 + y - 3, SA_PositionState.AllianceDepot, S.Burn)
+    building((x + 3) * 10000 + y + 3, SA_PositionState.AllianceTurret, S.Noactive)
+    building((x - 2) * 10000 + y - 1, SA_PositionState.AllianceDock, S.Build)
+    point(tile, (x + 4) * 10000 + y - 4, SA_PositionState.Swirl, SA_WorldPointOwner.Unoccupied, 1, "")
+    CS.MiniMapUtils.UpdateOceanPointsEnd(tile)
+    return tile
+end
+
 return M

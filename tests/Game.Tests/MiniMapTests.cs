@@ -143,6 +143,52 @@ namespace Game.Tests
             });
         }
 
+        /// <summary>
+        /// Lua adds its alliance's buildings and a swirl round the minimap's view (example/minimappoints.lua), an
+        /// alliance fortress's warning and a member's city, then picks an area in the select-area phase.
+        /// </summary>
+        [Fact]
+        public void AllianceBuildingsShowTheirStateSwirlsFortressWarningsAndMembersShowAndAPickedAreaBlinks()
+        {
+            WithStartedGame(() =>
+            {
+                int view = ZoomIntoTheMinimapWithLuasPoints();
+                int x = view / 10000;
+                int y = view % 10000;
+                swf2D.xLuaEnv.DoString("require('minimappoints').AllianceAnswer(" + x + ", " + y + ")");
+                EngineLoop.Run(10);
+                MiniMapMgr mgr = Singleton<MiniMapMgr>.Instance;
+                // The burning depot and the flag being built carry their state's badge; the swirl of type 1 has its
+                // first effect and its icon (at this height the icon shows, not the effect).
+                MiniMapIconADepot depot = Icon<MiniMapIconADepot>(mgr, "AllianceDepot", (x - 1) * 10000 + y - 3);
+                MiniMapIconAFlag flag = Icon<MiniMapIconAFlag>(mgr, "AllianceFlag", (x + 1) * 10000 + y - 2);
+                Assert.Equal("MiniMapABuildStateIconFire", depot.GetComponentInChildren<MiniMapABuildStateIcon>().stateIconMaterial.sharedMaterial.name);
+                Assert.Equal("MiniMapABuildStateIconBuild", flag.GetComponentInChildren<MiniMapABuildStateIcon>().stateIconMaterial.sharedMaterial.name);
+                MiniMapIconSwirl swirl = Icon<MiniMapIconSwirl>(mgr, "Swirl", (x + 4) * 10000 + y - 4);
+                Assert.True(swirl.ObjSwirl.m_ObjSwirl1.activeSelf && !swirl.ObjSwirl.m_ObjSwirl2.activeSelf);
+                Assert.True(swirl.objBase.activeSelf && !swirl.ObjSwirl.gameObject.activeSelf);
+                Assert.Equal("MiniMapSwirlIcon2", swirl.logo.GetComponent<Renderer>().sharedMaterial.name);
+
+                swf2D.xLuaEnv.DoString(@"
+                    CS.MiniMapUtils.SetMiniMapAFortressIcons({ { pos = 120012, subType = SA_WorldPointOwner.Friendly } })
+                    CS.MiniMapUtils.SetMapMembersIcons({ { pos = 140012, subType = SA_WorldPointOwner.Friendly } })");
+                MiniMapAFortressIcon fortress = NewMiniMapMgr.Instance.m_towersIconParent.GetComponentInChildren<MiniMapAFortressIcon>();
+                Assert.True(fortress.logo.activeSelf);
+                MiniRealMapCityIcon member = mgr.realMapCityParent.GetComponentInChildren<MiniRealMapCityIcon>();
+                Assert.Equal(MiniMapMgr.GetIconColorByOwner(3, true, 0), member.logo.GetComponent<MeshFilter>().mesh.colors[0]);
+
+                // In the select-area phase the picked area plays its blink.
+                swf2D.xLuaEnv.DoString(@"
+                    require('areaminimap').SelectArea(330033, 70007)
+                    CS.WorldMapMgr.bIsInSelectAreaPhaseFlag = true
+                    CS.NewMiniMapMgr.Instance:SelectArea(1)");
+                WorldMapMgr.bIsInSelectAreaPhaseFlag = false;
+                EngineLoop.Run(5);
+                Animation blink = NewMiniMapMgr.Instance.m_holder.transform.Find("Area/dist1").GetComponent<Animation>();
+                Assert.True(blink.IsPlaying("areaAnim"));
+            });
+        }
+
         [Fact]
         public void OwnCityHangsOutsideTheKindNodesWithItsHeadAndADeletedPointLeaves()
         {
