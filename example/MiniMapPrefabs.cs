@@ -3,7 +3,8 @@
 // - the server-selection map with its camera, its block meshes, each block style's server areas and the servers'
 //   labels;
 // - the ocean minimap's point icons (base, logo, level text), the city's info bar, the player's head over the own
-//   city, the gather flag, an own alliance building's state badge and the swirl;
+//   city, the gather flag, an own alliance building's state badge and the swirl's icon (its swirl is the map's
+//   Swirl prefab, example/WorldPointPrefabs.cs);
 // - the area/tower minimap's areas, borders, city and tower icons, the alliance pop on a tower, a fortress's
 //   warning, the select-area phase's names and lock/chest icons and the picked area's blink clip;
 // - an alliance's map mark (its pop, its mask with the light, its real-minimap mark), a member's city on the real
@@ -61,7 +62,6 @@ namespace Example
             PrefabContents.Register("MiniMapIconADock", root => FillPointIcon<MiniMapIconADock>(root));
             PrefabContents.Register("MiniMapABuildStateIcon", FillABuildStateIcon);
             PrefabContents.Register("MiniMapIconSwirl", FillSwirlIcon);
-            PrefabContents.Register("Swirl", FillSwirl);
             PrefabContents.Register("MiniMapAFortressIcon", FillAFortressIcon);
             PrefabContents.Register("MiniRealMapCityIcon", FillRealMapCityIcon);
             PrefabContents.RegisterAsset("areaAnim", () => new AnimationClip { length = 1f, wrapMode = WrapMode.Loop });
@@ -500,22 +500,12 @@ namespace Example
             badge.stateIconMaterial = QuadChild(root, "icon", "MiniMapABuildStateIcon").GetComponent<MeshRenderer>();
         }
 
-        /// <summary>A swirl's icon, and its LOD part that shows the swirl itself above the icon's height.</summary>
+        /// <summary>A swirl's icon, and its LOD part that shows the swirl itself (the map's Swirl) above the icon's height.</summary>
         static void FillSwirlIcon(GameObject root)
         {
             root.AddComponent<PoolObject>();
             FillPointIcon<MiniMapIconSwirl>(root);
             root.AddComponent<LodMiniMapIconSwirl>();
-        }
-
-        /// <summary>The swirl: one particle effect per swirl type (1, and the other).</summary>
-        static void FillSwirl(GameObject root)
-        {
-            SwirlControl swirl = root.AddComponent<SwirlControl>();
-            swirl.m_ObjSwirl1 = PrefabContents.AddChild(root, "swirl1");
-            swirl.m_ObjSwirl1.AddComponent<ParticleSystem>();
-            swirl.m_ObjSwirl2 = PrefabContents.AddChild(root, "swirl2");
-            swirl.m_ObjSwirl2.AddComponent<ParticleSystem>();
         }
 
         /// <summary>The warning over an alliance fortress: its logo and its mark.</summary>

@@ -56,13 +56,17 @@ namespace Example
         }
 
         /// <summary>
-        /// A swirl: its two kinds (the mesh's first and second child), each a particle system.
+        /// A swirl: its two kinds (the mesh's first and second child), each a particle system. The minimap's swirl
+        /// icon spawns it too and shows its kinds through its SwirlControl.
         /// </summary>
         static void FillSwirl(GameObject root)
         {
             SwirlPoint point = Point<SwirlPoint, LodSwirlPoint>(root);
-            PrefabContents.AddChild(point.mesh, "Swirl1").AddComponent<ParticleSystem>();
-            PrefabContents.AddChild(point.mesh, "Swirl2").AddComponent<ParticleSystem>();
+            SwirlControl control = root.AddComponent<SwirlControl>();
+            control.m_ObjSwirl1 = PrefabContents.AddChild(point.mesh, "Swirl1");
+            control.m_ObjSwirl1.AddComponent<ParticleSystem>();
+            control.m_ObjSwirl2 = PrefabContents.AddChild(point.mesh, "Swirl2");
+            control.m_ObjSwirl2.AddComponent<ParticleSystem>();
         }
 
         /// <summary>
