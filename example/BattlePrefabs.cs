@@ -423,7 +423,8 @@ namespace Example
         static void FillMiniMapIconTroop(GameObject root)
         {
             MiniMapIconTroop icon = root.AddComponent<MiniMapIconTroop>();
-            icon.logo = Art(root, "Logo", Vector3.zero);
+            // The minimap icons' quad, as every point icon's logo is (the icons' mesh pool takes the first one it meets).
+            icon.logo = MiniMapPrefabs.QuadChild(root, "Logo", "Logo");
             icon.m_needSetAlphaObjects = new Renderer[] { icon.logo.GetComponent<MeshRenderer>() };
         }
 

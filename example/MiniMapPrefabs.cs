@@ -263,7 +263,7 @@ namespace Example
             return mesh;
         }
 
-        static GameObject QuadChild(GameObject parent, string name, string material)
+        internal static GameObject QuadChild(GameObject parent, string name, string material)
         {
             GameObject child = PrefabContents.AddChild(parent, name);
             child.AddComponent<MeshFilter>().sharedMesh = Quad(name);
