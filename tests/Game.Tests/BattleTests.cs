@@ -298,8 +298,8 @@ namespace Game.Tests
         {
             InStartedGame("battle.lua", () =>
             {
-                // The point Lua placed carries the battle: both sides' gunboats stand on slot 2, the
-                // first round's HP shown at once.
+                // The point Lua placed carries the battle: both sides' gunboats stand on slot 2 (the
+                // attackers' carriers on slot 3), the first round's HP shown at once.
                 FVMapBattleField field = WorldMapMgr.getInstance().FindeMapFVBattleByBattleID(7);
                 FVTroopGroupHandle attacker = field.AttackTroopList[101];
                 FVShipGroupDisplay atk = attacker.GetShipGroupByPos(2).m_display;
@@ -331,6 +331,7 @@ namespace Game.Tests
                 System.Collections.Generic.HashSet<GameObject> lit = new System.Collections.Generic.HashSet<GameObject>();
                 Vector3 defCenter = def.m_centerObj.position;
                 bool turretFired = false;
+                System.Collections.Generic.HashSet<GameObject> planes = new System.Collections.Generic.HashSet<GameObject>();
                 long atkMidway = -1;
                 long defMidway = -1;
                 for (int frame = 1; frame <= 300; frame++)
@@ -355,9 +356,13 @@ namespace Game.Tests
                             Assert.True(toGroup.magnitude < 0.1f || toTroop.magnitude < 0.1f);
                             turretFired |= shell.GetComponent<FVMotherShipLaserControl>().m_mother is FVWeaponMechanicsControl;
                         }
-                        if (shell != null && shell.name == "FVShell" && shell.activeSelf && shell.GetComponent<FVGunboatShell>().m_isDead && !landed.ContainsKey(shell))
+                        if (shell != null && (shell.name == "FVShell" || shell.name == "FVPlaneShell") && shell.activeSelf && shell.GetComponent<FVGunboatShell>().m_isDead && !landed.ContainsKey(shell))
                         {
                             landed[shell] = shell.transform.position;
+                        }
+                        if (shell != null && shell.name == "FVAirPlane" && shell.activeSelf)
+                        {
+                            planes.Add(shell);
                         }
                     }
                     lit = litNow;
@@ -370,8 +375,8 @@ namespace Game.Tests
                 Assert.Equal(12, atk.m_countNow);
                 Assert.Equal(400, def.m_handle.m_combat.m_hpDisplay);
                 Assert.Equal(8, def.m_countNow);
-                // The troop counts its gunboats and its main ship: 1200 of 2000.
-                Assert.Equal(1200, attacker.combat.m_hpDisplay);
+                // The troop counts its gunboats, its carriers and its main ship: 1800 of 3000.
+                Assert.Equal(1800, attacker.combat.m_hpDisplay);
                 Assert.Equal(0.6f, attacker.troopInfoBar.curHpBar.fillAmount, 3);
 
                 // The attackers sailed to their slot; both sides' shells landed where they aimed and
@@ -382,6 +387,11 @@ namespace Game.Tests
                 Assert.Contains(landed.Keys, shell => !shell.activeSelf);
                 Assert.True(beams >= 4);
                 Assert.True(turretFired);
+
+                // The troop's carriers launched their planes, whose shells came down on the
+                // defenders' group.
+                Assert.NotEmpty(planes);
+                Assert.Contains(landed, p => p.Key.name == "FVPlaneShell" && GameUtils.GetVector3NoHeight(p.Value - atkAim).magnitude < 0.1f);
             });
         }
 
@@ -459,6 +469,43 @@ namespace Game.Tests
                 Assert.True(creator.BattlePostion == null);
                 Assert.Empty(creator.AttackList);
                 Assert.Empty(creator.DefendList);
+            });
+        }
+
+        [Fact]
+        public void OlderCreatorFleetsOfEveryBoatTypeFireTheirShotsAndItsSkillsBombersFlyOut()
+        {
+            InStartedGame("fleetskill.lua", () =>
+            {
+                XLua.LuaTable skill = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("skill");
+                BattleObjCreatorMap creator = skill.Get<BattleObjCreatorMap>("creator");
+
+                // Each attacking fleet is of its soldier type's boats at the tier of its level; the
+                // defenders' flagship is the octopus.
+                Assert.Equal("spine_destroyerT1", creator.AttackPosObj[0].GetComponent<ShipGroupZoom>().m_ships[0].name);
+                Assert.Equal("spine_submarineT3", creator.AttackPosObj[1].GetComponent<ShipGroupZoom>().m_ships[0].name);
+                Assert.Equal("spine_aircraftT5", creator.AttackPosObj[3].GetComponent<ShipGroupZoom>().m_ships[0].name);
+                Assert.IsType<UVShootOctopusBullets>(creator.DefBoatPrimaryFake.GetComponent<BattleCreateBoatPrimary>().m_MonsterBig.GetComponent<UVShootBase>());
+
+                // Each type's shooter fired its own shots, which came down on the other side: the
+                // destroyers' missiles, the submarines' torpedoes, the shells of the carriers'
+                // planes and of the gunboats.
+                XLua.LuaTable fired = skill.Get<XLua.LuaTable>("fired");
+                XLua.LuaTable landed = skill.Get<XLua.LuaTable>("landed");
+                foreach (string shot in new[] { "missile", "torpedo", "planeshell", "shell" })
+                {
+                    Assert.True(landed.Get<int>(shot) > 0, shot);
+                }
+                Assert.True(fired.Get<int>("spine_aircraftplane_battle") > 0);
+
+                // The skill's bombers (one a slot) flew from the casting halo over the defenders'
+                // flagship and on past it.
+                BomberGroup bombers = creator.AtkHalos[0].GetComponentInChildren<BomberGroup>();
+                Assert.Equal(bombers.m_slot.Length, bombers.GetComponentsInChildren<BomberDirComponent>().Length);
+                System.Collections.Generic.List<float> far = skill.Get<System.Collections.Generic.List<float>>("bombers");
+                Assert.True(far[0] > 2f);
+                Assert.True(far.Min() < 0.3f);
+                Assert.True(far[far.Count - 1] > 1.5f);
             });
         }
 
