@@ -122,6 +122,7 @@ namespace Example
         {
             P point = Point<P, L>(root);
             point.baseTrans = root.transform;
+            BattlePrefabs.BattleBase<FVMapBattleField>(root);
             WorldBossAnimaterController controller = point.mesh.AddComponent<WorldBossAnimaterController>();
             controller.particlePrefabs = new System.Collections.Generic.List<GameObject>();
             OverlayPrefabs.Art(point.mesh, "Model").AddComponent<Animator>();

@@ -1,6 +1,6 @@
 -- Map battles at the special points, run by the example after the start: a rival city whose two
 -- magnetic towers rise on its island's foundations and beam the raiders, and a relic centre and
--- one of its guardians whose relic defences fight them off. Each battle takes two rounds: the first lays the raiding gunboats out on the
+-- one of its guardians whose relic defences fight them off, and a world boss. Each battle takes two rounds: the first lays the raiding gunboats out on the
 -- point's own ring (a carrier stands in for each raiding troop beside the defender) at full HP,
 -- the second brings both sides' HP down; Lua reads the HP the battle shows as it eases, and
 -- counts the beams and planes in the air.
@@ -58,6 +58,25 @@ local function round(b, atkHp, defHp, isStart, defend)
     frames(b, 90)
 end
 
+local function bossDefend(b)
+    B.SetDefTroopInfo(D.LuaDefTroppInfo(b.id, b.name, 0, b.owner, true))
+end
+-- A type-1 world boss at cell (20, 25), in battle: the raiders stand on the small boss's ring, and
+-- the boss model Lua names stands in for the defenders.
+function LuaGetWorldBossBattlePrefabName(bossType) return "FVMotherShip_1" end
+boss = { id = 22, name = 'Kraken', pos = 200025, attacker = 102, owner = 1 }
+boss.tile = CS.WorldMapConfig.PosToViewTile(boss.pos)
+CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(boss.pos), true)
+local now = CS.GameUtils.ServerTimeMSec
+W.ParseWorldBossPointInfo(CS.LuaWorldMapUtils.PointWorldBoss('WorldBoss', boss.tile, boss.pos, 0, 'Kraken', 0, '', boss.owner, boss.id,
+    '', '', 10, 0, { 1000, 1000, now, 0, now, 0, 20000 }, SA_WorldBossState.BOSS_IN_NORMAL, 1), 'UpdateOceanPoint')
+W.UpdateOceanPointsEnd(boss.tile)
+round(boss, 1000, 1000, true, bossDefend)
+round(boss, 600, 400, false, bossDefend)
+-- What the boss's battle stood on and who defended it, read before the camera moves on.
+boss.layout = boss.field.battlePoint.name
+boss.bossDefends = boss.field.DefendTroop == boss.field.DefendTroop.worldBossDefend.m_troopHandle
+
 -- The rival city at cell (15, 25), in battle: its headquarters and island, and the towers on
 -- the island's two foundations.
 city.tile = CS.WorldMapConfig.PosToViewTile(city.pos)
@@ -108,7 +127,7 @@ round(relic, 600, 400, false, special)
 round(guardian, 1000, 1000, true, special)
 round(guardian, 600, 400, false, special)
 
-for _, b in ipairs({ city, relic, guardian }) do
+for _, b in ipairs({ city, relic, guardian, boss }) do
     local last = b.hp[#b.hp]
     print(string.format("battle %d: attacker %d hp, defender %d hp; %d beams, %d planes", b.id, last.atk, last.def,
         b.shots.MSLaser or 0, b.shots.FVAirPlane or 0))

@@ -576,9 +576,15 @@ namespace Game.Tests
                 Assert.True(guardian.Get<XLua.LuaTable>("shots").Get<int>("MSLaser") >= 2);
                 Assert.Equal("Guardian 2 wakes", relic.Get<string>("woke"));
 
+                // The world boss's battle stands on the small boss's ring, the model Lua named
+                // defending it.
+                XLua.LuaTable boss = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("boss");
+                Assert.Equal("BattlePoint_WorldbossSmall", boss.Get<string>("layout"));
+                Assert.True(boss.Get<bool>("bossDefends"));
+
                 // Lua read both sides' HP each second: full after the first round, easing down to
                 // the second round's values.
-                foreach (XLua.LuaTable b in new[] { city, relic, guardian })
+                foreach (XLua.LuaTable b in new[] { city, relic, guardian, boss })
                 {
                     System.Collections.Generic.List<XLua.LuaTable> hp = b.Get<System.Collections.Generic.List<XLua.LuaTable>>("hp");
                     Assert.Equal(1000, hp[2].Get<long>("def"));
