@@ -222,7 +222,7 @@ namespace Example
         }
 
         // A particle effect template of its own (not a child of the point).
-        static GameObject Effect(GameObject root, string name)
+        internal static GameObject Effect(GameObject root, string name)
         {
             GameObject fx = PrefabContents.AddChild(root, name);
             fx.transform.SetParent(null, false);

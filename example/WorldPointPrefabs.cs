@@ -134,24 +134,15 @@ namespace Example
                 boss.energizeEffectPrefab = new GameObject[4];
                 for (int i = 0; i < boss.energizeEffectPrefab.Length; i++)
                 {
-                    boss.energizeEffectPrefab[i] = Effect(root, "Energize" + (i + 1));
+                    boss.energizeEffectPrefab[i] = PointPrefabs.Effect(root, "Energize" + (i + 1));
                 }
-                boss.energizeBoomEffectPrefab = Effect(root, "EnergizeBoom");
-                boss.energizeChangeEffectPrefab = Effect(root, "EnergizeChange");
+                boss.energizeBoomEffectPrefab = PointPrefabs.Effect(root, "EnergizeBoom");
+                boss.energizeChangeEffectPrefab = PointPrefabs.Effect(root, "EnergizeChange");
             }
             else
             {
                 (point as BossDarePoint).m_ObjLevelNumber = level;
             }
-        }
-
-        // A particle effect's template of its own (not a child of the point).
-        static GameObject Effect(GameObject root, string name)
-        {
-            GameObject effect = PrefabContents.AddChild(root, name);
-            effect.transform.SetParent(null, false);
-            effect.AddComponent<ParticleSystem>();
-            return effect;
         }
 
         /// <summary>
@@ -232,7 +223,7 @@ namespace Example
             clown.m_jokerBoxType = PumpkinClown.JokerBoxType.ReduceSoldier;
             clown.m_pumpkinClownAnimator = OverlayPrefabs.Art(point.mesh, "Model").AddComponent<Animator>();
             clown.m_rangeTile = OverlayPrefabs.Art(point.mesh, "RangeTile");
-            clown.m_attackEffect = Effect(root, "AttackEffect");
+            clown.m_attackEffect = PointPrefabs.Effect(root, "AttackEffect");
         }
 
         /// <summary>
