@@ -19,6 +19,7 @@ namespace Example
             PrefabContents.Register("AllianceDock", FillAllianceDock);
             PrefabContents.Register("AllianceRes", FillAllianceRes);
             PrefabContents.Register("AllianceTurret", FillAllianceTurret);
+            PrefabContents.Register("AllianceCSAirDrop", FillAllianceCSAirDrop);
             PrefabContents.Register("Fort", FillFort);
             PrefabContents.Register("repair_alliance_building_02", PurposePrefabs.FillRepairWorks);
             PrefabContents.Register("UIMapAllyMinePop", FillAllyMinePop);
@@ -150,6 +151,39 @@ namespace Example
             AllianceTurretTileSelected tile = turret.tileSelect.AddComponent<AllianceTurretTileSelected>();
             tile.m_tile = OverlayPrefabs.Art(turret.tileSelect, "Tile").transform;
             tile.m_tile.GetComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "TurretTile" };
+        }
+
+        // The war airdrop's clips, one per state it is set to (SA_AllianceCSWarAirDropPosState: 1 closed, 2 open, 3 sinking).
+        static readonly string[] k_airDropClips = { "closed", "open", "sinking" };
+
+        /// <summary>
+        /// A war airdrop: its model three levels below the point, whose animator enters the clip of the state the
+        /// point sets (the sinking clip's end hands the point back), its LOD.
+        /// </summary>
+        static void FillAllianceCSAirDrop(GameObject root)
+        {
+            AllianceCSAirDropPoint drop = root.AddComponent<AllianceCSAirDropPoint>();
+            GameObject turn = PrefabContents.AddChild(PrefabContents.AddChild(root, "Model"), "Rotate");
+            drop.mesh = OverlayPrefabs.Art(turn, "Mesh");
+            drop.baseTrans = root.transform;
+            RuntimeAnimatorController controller = new RuntimeAnimatorController();
+            controller.animationClips = new AnimationClip[k_airDropClips.Length];
+            System.Collections.Generic.Dictionary<int, string> states = new System.Collections.Generic.Dictionary<int, string>();
+            for (int i = 0; i < k_airDropClips.Length; i++)
+            {
+                bool sinking = i == k_airDropClips.Length - 1;
+                AnimationClip clip = new AnimationClip { name = k_airDropClips[i], length = 1f, wrapMode = sinking ? WrapMode.Once : WrapMode.Loop };
+                if (sinking)
+                {
+                    clip.AddEvent(new UnityEngine.AnimationEvent { time = clip.length, functionName = "AnimCallBack" });
+                }
+                controller.animationClips[i] = clip;
+                states[i + 1] = clip.name;
+            }
+            controller.anyStateIntegers["state"] = states;
+            drop.mesh.AddComponent<Animator>().runtimeAnimatorController = controller;
+            drop.mesh.AddComponent<AllianceCSWarPointAnimCallBack>().anim = drop.mesh.AddComponent<AllianceCSWarPointAnim>();
+            root.AddComponent<LodAllianceCSWarPoint>();
         }
 
         /// <summary>

@@ -81,6 +81,17 @@ local function ResRecord(p, changed)
     return P.PointRes('Res', p.tile, p.pos, 0, 'Res', 0, '', p.owner, 0, 3, 1, changed and 2 or 1, '', 0, 0, 0, 0, '', '', 0, 0)
 end
 
+-- A war airdrop's record (its owner is its camp) and the clip its animator plays with its flag.
+local function AirDropRecord(p, changed)
+    local state = p.open and SA_AllianceCSWarAirDropPosState.Open or SA_AllianceCSWarAirDropPosState.Close
+    return P.PointAllianceCSAirDrop('AllianceCSAirDrop', p.tile, p.pos, 0, 'Airdrop', 0, '', p.camp, changed and 5 or 0, '', '', '', state, {})
+end
+
+local function AirDropState(obj)
+    local animator = obj:GetComponent(typeof(CS.AllianceCSAirDropPoint)).meshCom.m_animator
+    return "plays " .. animator:GetCurrentAnimationClipState(0)[0].clip.name .. ", " .. FlagState(obj)
+end
+
 -- Each point: its kind, its cell, its Parse function and its record (changed or not).
 Points = {
     -- Resource sites owned by me, a friend and an enemy: each shows its owner's flag (an enemy's once its
@@ -118,6 +129,12 @@ Points = {
     { kind = 'AllianceDock', x = 28, y = 28, parse = 'ParseAllianceDockPointInfo', record = function(p, changed)
         return P.PointAllianceDock('AllianceDock', p.tile, p.pos, 0, 'Dock', 0, '', Owner.Mine, 0, '', '', 1, 'Dock', '2', Build(true), 0, 0, 0, 1, false, changed and 2 or 0, { 0 })
     end, state = function(obj) return "anim state " .. obj:GetComponent(typeof(CS.AllianceDockPoint)).meshCom.m_animator:GetInteger("state") end },
+    -- War airdrops: the blue camp's closed, the red camp's open under its camp's flag (a change only tells them of
+    -- a battle). Deleted, each plays its sinking clip and goes at its end.
+    { kind = 'AllianceCSAirDrop', x = 26, y = 28, parse = 'ParseAllianceCSAirDropPointInfo', record = AirDropRecord,
+        camp = SA_AllianceCSWarCamp.Blue, open = false, state = AirDropState },
+    { kind = 'AllianceCSAirDrop', x = 26, y = 30, parse = 'ParseAllianceCSAirDropPointInfo', record = AirDropRecord,
+        camp = SA_AllianceCSWarCamp.Red, open = true, state = AirDropState },
     { kind = 'AllianceTurret', x = 20, y = 28, parse = 'ParseAllianceTurretPointInfo', record = function(p, changed)
         return P.PointAllianceTurret('AllianceTurret', p.tile, p.pos, 0, 'Turret', 0, '', Owner.Mine, 0, '', '', 1, 'Gun', '2', Build(true), 0, 0, 0)
     end },

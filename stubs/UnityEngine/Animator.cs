@@ -70,6 +70,9 @@ namespace UnityEngine
 
         /// <summary>Transitions from any state: the trigger that fires each, and the state (clip) it enters.</summary>
         public Dictionary<string, string> anyStateTriggers { get; set; } = new Dictionary<string, string>();
+
+        /// <summary>Transitions from any state on an integer parameter: the parameter, and per value it equals the state (clip) entered.</summary>
+        public Dictionary<string, Dictionary<int, string>> anyStateIntegers { get; set; } = new Dictionary<string, Dictionary<int, string>>();
     }
 
     public class Animator : Behaviour, IFrameAdvanced
@@ -313,7 +316,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A trigger set enters its any-state transition's state from its start; then moves every layer's
+        /// A trigger set, or an integer equal to a transition's value (unless its state plays already), enters its
+        /// any-state transition's state from its start; then moves every layer's
         /// state on by deltaTime times speed; the events its clip passes (a clip that does not loop passes
         /// its end once) are then called on this object's scripts.
         /// </summary>
@@ -328,6 +332,14 @@ namespace UnityEngine
                     {
                         ResetTrigger(t.Key);
                         Play(t.Value, 0, 0f);
+                    }
+                }
+                foreach (KeyValuePair<string, Dictionary<int, string>> t in runtimeAnimatorController.anyStateIntegers)
+                {
+                    string next;
+                    if (t.Value.TryGetValue(GetInteger(t.Key), out next) && !GetCurrentAnimatorStateInfo(0).IsName(next))
+                    {
+                        Play(next, 0, 0f);
                     }
                 }
             }
