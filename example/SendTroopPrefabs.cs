@@ -94,9 +94,9 @@ namespace Example
             yard.merchantBoardPoint = PrefabContents.AddChild(root, "MerchantBoard").transform;
         }
 
-        // A group of boats of one type (shipyard matrix group, or the group a new ship sails in):
-        // its slots in a row, one scale band for every zoom, its boats shown in slot order.
-        static void FillYardGroup(GameObject root, UVAnimBoatType type, int ships)
+        // A group of boats of one type (shipyard matrix group, the group a new ship sails in, an elite
+        // boss's fleet): its slots in a row, one scale band for every zoom, its boats shown in slot order.
+        internal static void FillYardGroup(GameObject root, UVAnimBoatType type, int ships)
         {
             ShipGroupZoom group = root.AddComponent<ShipGroupZoom>();
             group.m_boatType = type;

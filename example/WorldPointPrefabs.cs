@@ -27,6 +27,7 @@ namespace Example
             PrefabContents.Register("PumpkinClown", FillPumpkinClown);
             PrefabContents.Register("UIMapChatContent", FillChatContent);
             PrefabContents.Register("UIMapSpecialHeathBar", FillSpecialHealthBar);
+            PrefabContents.Register("AllianceEliteBoss", FillAllianceEliteBoss);
         }
 
         /// <summary>
@@ -244,6 +245,31 @@ namespace Example
         static void FillSpecialHealthBar(GameObject root)
         {
             root.AddComponent<UIMapSpecialHeathBar>().m_heathBar = PrefabContents.AddChild(root, "Bar").AddComponent<UnityEngine.UI.Image>();
+        }
+
+        /// <summary>
+        /// An alliance's elite boss: the point is its own mesh, whose boat creator lays out its four fleets (one per
+        /// boat type, round the point, shown as the record's display numbers say) and its two mother ship slots, and
+        /// scales the level number's holder; its LOD, the base its flag and HP bar hang under.
+        /// </summary>
+        static void FillAllianceEliteBoss(GameObject root)
+        {
+            AllianceEliteBossPoint point = root.AddComponent<AllianceEliteBossPoint>();
+            point.mesh = root;
+            point.baseTrans = root.transform;
+            MonsterCreateBoats creator = root.AddComponent<MonsterCreateBoats>();
+            creator.m_ships = new ShipGroupZoom[4];
+            for (int i = 0; i < creator.m_ships.Length; i++)
+            {
+                GameObject fleet = PrefabContents.AddChild(root, ((UVAnimBoatType)i).ToString());
+                fleet.transform.localPosition = Quaternion.Euler(0, 90 * i, 0) * new Vector3(0, 0, 0.5f);
+                SendTroopPrefabs.FillYardGroup(fleet, (UVAnimBoatType)i, 5);
+                creator.m_ships[i] = fleet.GetComponent<ShipGroupZoom>();
+            }
+            creator.m_motherShipOffSet = new[] { new Vector3(-0.3f, 0, 0), new Vector3(0.3f, 0, 0) };
+            creator.m_LevelMesh = PrefabContents.AddChild(root, "LevelNumber").transform;
+            PrefabContents.AddChild(creator.m_LevelMesh.gameObject, "Resource_Lv_Point");
+            root.AddComponent<LodAllianceEliteBoss>();
         }
 
         // Looping clips of 1 s, under their names.

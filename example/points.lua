@@ -70,6 +70,21 @@ function Count(trans, name)
     return n
 end
 
+-- How many boats each of a monster's fleets shows.
+function Fleets(obj)
+    local fleets = obj:GetComponent(typeof(CS.MonsterCreateBoats)).m_ships
+    local shown = {}
+    for i = 0, fleets.Length - 1 do
+        local n = 0
+        for j = 0, fleets[i].m_ships.Length - 1 do
+            local boat = fleets[i].m_ships[j]
+            if boat ~= nil and boat.activeSelf then n = n + 1 end
+        end
+        shown[#shown + 1] = n
+    end
+    return table.concat(shown, " ")
+end
+
 local function GatherState(obj)
     local pop = obj:GetComponent(typeof(CS.AllianceResPoint)).gatherIcon
     if pop == nil or not pop.activeSelf then return "no gatherers" end
@@ -133,6 +148,15 @@ Points = {
         return P.PointRelicNPC('RelicNPC', p.tile, p.pos, 0, 'Guardian', 0, '', Owner.Enemy, 0, '', '', 300028, 1, 3,
             changed and SA_RelicBPosState.RELIC_BPOS_PERMANENT_SEAL or SA_RelicBPosState.RELIC_BPOS_WAKE, 0, '', { 300, 1000 })
     end, state = function(obj) return HpState(obj) .. ", " .. obj:GetComponent(typeof(CS.RelicNPCPoint)).curState:ToString() end },
+    -- An alliance's elite boss of mine, damaged: its owner's flag, its HP bar and its level show, and its four
+    -- fleets a boat for each 100 of their display numbers; changed, it is a level higher and its fleets grow.
+    { kind = 'AllianceEliteBoss', x = 26, y = 30, parse = 'ParseAllianceEliteBossPointInfo', record = function(p, changed)
+        return P.PointAllianceEliteBoss('AllianceEliteBoss', p.tile, p.pos, 0, 'Elite', 0, '', Owner.Mine, 0, changed and 6 or 5, 0, 1, 0,
+            '', '', 0, changed and { 300, 200, 100, 400, 0 } or { 100, 100, 100, 100, 0 }, 0, '', { 1000, 700 })
+    end, state = function(obj)
+        local level = obj.transform:Find("LevelNumber/Resource_Lv_Point"):GetChild(0):GetComponent(typeof(CS.MapElementLevelNumber))
+        return FlagState(obj) .. ", " .. HpState(obj) .. ", level " .. level.m_text.text .. ", fleets " .. Fleets(obj)
+    end },
     -- A fort on a city's island; changed, it shows its state: broken.
     { kind = 'Fort', x = 24, y = 28, parse = 'ParseFortPointInfo', record = function(p, changed)
         return P.PointFort('Fort', p.tile, p.pos, 0, 'Fort', 0, '', Owner.Enemy, 0, 1, changed and 2 or 1, 0, 0, 0, 0, 0)
