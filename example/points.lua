@@ -148,7 +148,7 @@ Points = {
     -- a battle). Deleted, each plays its sinking clip and goes at its end.
     { kind = 'AllianceCSAirDrop', x = 26, y = 28, parse = 'ParseAllianceCSAirDropPointInfo', record = AirDropRecord,
         camp = SA_AllianceCSWarCamp.Blue, open = false, state = AirDropState },
-    { kind = 'AllianceCSAirDrop', x = 26, y = 30, parse = 'ParseAllianceCSAirDropPointInfo', record = AirDropRecord,
+    { kind = 'AllianceCSAirDrop', x = 26, y = 32, parse = 'ParseAllianceCSAirDropPointInfo', record = AirDropRecord,
         camp = SA_AllianceCSWarCamp.Red, open = true, state = AirDropState },
     { kind = 'AllianceTurret', x = 20, y = 28, parse = 'ParseAllianceTurretPointInfo', record = function(p, changed)
         return P.PointAllianceTurret('AllianceTurret', p.tile, p.pos, 0, 'Turret', 0, '', Owner.Mine, 0, '', '', 1, 'Gun', '2', Build(true), 0, 0, 0)
