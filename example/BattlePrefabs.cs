@@ -15,6 +15,11 @@ namespace Example
         // The city tower the example's rival city has (SA_AssetNoLevel.MagnTower).
         public const int k_magnTower = 1017;
 
+        // The other city tower kinds (SA_AssetNoLevel.EnergyTower, MachineGunTower, ThumpTower).
+        public const int k_energyTower = 1006;
+        public const int k_machineGunTower = 1016;
+        public const int k_thumpTower = 1039;
+
         public static void Register()
         {
             PrefabContents.Register("AllianceBoss", FillAllianceBossPoint<FVMapBattleField>);
@@ -53,6 +58,18 @@ namespace Example
             PrefabContents.Register("Building" + k_magnTower + "_new", FillTowerBuilding);
             PrefabContents.Register("Foundation3D", FillFoundation);
             PrefabContents.Register("FVDefendBuilding" + k_magnTower, FillTowerDefend);
+            // The other tower kinds (SA_AssetNoLevel): the energy tower's missiles, the machine-gun
+            // tower's salvo and the thump tower's bombard, each on its building's clips.
+            foreach (int kind in new[] { k_energyTower, k_machineGunTower, k_thumpTower })
+            {
+                PrefabContents.Register("Building" + kind + "_new", FillTowerBuilding);
+            }
+            PrefabContents.Register("FVDefendBuilding" + k_energyTower, FillMissileTowerDefend);
+            PrefabContents.Register("FVDefendBuilding" + k_machineGunTower, FillSalvoTowerDefend);
+            PrefabContents.Register("FVDefendBuilding" + k_thumpTower, FillBombardTowerDefend);
+            PrefabContents.Register("FVCityTowerDefendShoot2Missile", FillTrackShot<FVCityTowerDefendShoot2Missile>);
+            PrefabContents.Register("FVCityTowerBullet", FillTrackShot<FVMotherShipShootObjBase>);
+            PrefabContents.Register("FVCityTowerShell", FillTrackShot<FVMotherShipShootObjBase>);
             // A relic centre's and a relic guardian's (NPC's) defence, and the label shown when a
             // guardian wakes.
             PrefabContents.Register("FVRelicsDefend", root => FillRelicsDefend(root, false));
@@ -361,15 +378,64 @@ namespace Example
         /// </summary>
         static void FillTowerDefend(GameObject root)
         {
+            TowerTurret<FVCityTowerDefendShoot1>(root, "MSLaser", 1f, 1).m_sonIntervals = new float[] { 0f, 0.25f };
+        }
+
+        // A city tower's turret: a main-ship handle whose shooter T fires from the top of the tower.
+        static T TowerTurret<T>(GameObject root, string shotName, float interval, int times) where T : FVMotherShipShootBase
+        {
             FVMotherShipHandle handle = root.AddComponent<FVMotherShipHandle>();
             handle.m_pool = root.AddComponent<PoolObject>();
             handle.cacheTrans = root.transform;
             handle.showBuffs = new GameObject[32];
             handle.curBuffs = new int[32];
             Transform[] top = { Child(root, "Top", new Vector3(0, 0.4f, 0)).transform };
-            FVCityTowerDefendShoot1 turret = Beams<FVCityTowerDefendShoot1>(root, handle, top, 1f, 1);
-            turret.m_sonIntervals = new float[] { 0f, 0.25f };
+            T turret = Beams<T>(root, handle, top, interval, times);
+            turret.m_shootObjName = shotName;
             handle.m_shoot = turret;
+            return turret;
+        }
+
+        // The energy tower: a missile for each target a round, the second a quarter second after the
+        // first, on the tower's track.
+        static void FillMissileTowerDefend(GameObject root)
+        {
+            TowerTurret<FVCityTowerDefendShoot2>(root, "FVCityTowerDefendShoot2Missile", 1f, 1).m_sonIntervals = new float[] { 0f, 0.25f };
+        }
+
+        // The machine-gun tower: a salvo from its two barrels at every target, a fifth of a second
+        // after the muzzles flash, three times a round.
+        static void FillSalvoTowerDefend(GameObject root)
+        {
+            FVCityTowerDefendShoot3 turret = TowerTurret<FVCityTowerDefendShoot3>(root, "FVCityTowerBullet", 0.5f, 3);
+            turret.m_shootPoint = new[] { turret.m_shootPoint[0], Child(root, "Top2", new Vector3(0.05f, 0.4f, 0)).transform };
+            turret.m_delayShoot = 0.2f;
+            turret.m_track_name = "Foundation03_01";
+        }
+
+        // The thump tower: its barrels glow through the attack while it lobs four shells a round on
+        // the bombard track, and water splashes round its first target twice a round.
+        static void FillBombardTowerDefend(GameObject root)
+        {
+            FVCityTowerDefendShoot4 turret = TowerTurret<FVCityTowerDefendShoot4>(root, "FVCityTowerShell", 1f, 2);
+            turret.m_shootPoint = new[] { turret.m_shootPoint[0], Child(root, "Top2", new Vector3(0.05f, 0.4f, 0)).transform };
+            turret.m_sonIntervals = new float[] { 0f, 0.2f, 0.4f, 0.6f };
+            turret.m_shootObjPrefab = Prefab("FVShellMuzzle");
+            turret.m_waterObjPrefab = Prefab("FVShellMiss");
+            turret.m_waterShowTimes = 4;
+            turret.m_waterNum = 2;
+        }
+
+        // A shot of class T flying its track to the target, where it bursts.
+        static void FillTrackShot<T>(GameObject root) where T : FVMotherShipShootObjBase
+        {
+            root.AddComponent<PoolObject>();
+            Art(root, "UVShell", Vector3.zero);
+            T shot = root.AddComponent<T>();
+            shot.m_explodeObjPrefab = Prefab("FVShellHit");
+            shot.tCount = 0.5f;
+            shot.tails = new TrailRenderer[0];
+            shot.pTails = new ParticleSystem[0];
         }
 
         /// <summary>

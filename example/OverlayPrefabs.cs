@@ -146,7 +146,7 @@ namespace Example
 
         /// <summary>
         /// A city's island: its parking with the sliding door, the portal (with its shadow), the cross-server battle
-        /// entry and the two tower foundations.
+        /// entry and the four tower foundations (a battle holds a tower on each).
         /// </summary>
         internal static void FillIsland(GameObject root)
         {
@@ -159,7 +159,7 @@ namespace Example
             portal.m_shadow = island.portalShadow.transform;
             island.csBattleEntry = PrefabContents.AddChild(root, "CSBattleEntry");
             island.csBattleEntry.AddComponent<CSBattleEntry>();
-            island.foundations = new GameObject[2];
+            island.foundations = new GameObject[4];
             for (int i = 0; i < island.foundations.Length; i++)
             {
                 island.foundations[i] = PrefabContents.AddChild(root, "Foundation" + (i + 1));

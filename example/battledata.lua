@@ -1,5 +1,7 @@
--- The battle records both battle scripts send (battle.lua, chapterbattle.lua).
+-- The battle records the battle scripts send (battle.lua, chapterbattle.lua, battlepoints.lua,
+-- citytowers.lua), and the rounds at a special point.
 local D = CS.LuaBattleDispatcherUtils
+local B = CS.LuaBattleDispatcherUtils.BattleDispatcherUtils
 local M = {}
 
 -- A buff table: 33 slots, none set.
@@ -33,6 +35,46 @@ end
 function M.mainShip(troopID, msID, hp, isStart, name, srcPos, owner, equipment)
     return D.LuaMainShipDisplayData(troopID, msID, false, 4, hp, 1000, true, false, isStart, M.zeros(33), M.zeros(33),
         name, 0, srcPos, owner, 0, 0, false, false, 0, equipment, CS.MainShipEquData(0, 0, 0, 0))
+end
+
+-- Runs n frames of the map battle b: what comes out of the pool (beams, planes, shots) is counted
+-- by name as it appears, and both sides' HP (attacker and defender) is read each second.
+function M.frames(b, n)
+    local seen = {}
+    for f = 1, n do
+        CS.UnityEngine.EngineLoop.Step()
+        local out = CS.PoolManager.GetObjects()
+        for i = 0, out.Count - 1 do
+            local o = out[i]
+            if o.activeSelf then
+                local id = o:GetInstanceID()
+                if not b.flying[id] then b.shots[o.name] = (b.shots[o.name] or 0) + 1 end
+                seen[id] = true
+            end
+        end
+        b.flying = seen
+        if f % 30 == 0 then
+            b.hp[#b.hp + 1] = { atk = b.field.AttackTroopList:get_Item(b.attacker).combat.m_hpDisplay,
+                def = b.field.DefendTroop.combat.m_hpDisplay }
+        end
+    end
+end
+
+-- One round at a special point: the raiders' gunboats and both sides' HP; the defender's name
+-- (which brings in the point's own defender); then what the point adds (its towers); each side
+-- aims at the other; then three seconds of the battle.
+function M.round(b, atkHp, defHp, isStart, defend)
+    B.StartRefreshMapBattle(b.id)
+    B.SetMapBattleBoatsRefresh(M.gunboats(b.attacker, atkHp, true, isStart, "Raider", 130025, b.owner, true), b.id)
+    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(b.id, true, b.attacker, 1000, atkHp))
+    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(b.id, false, 0, 1000, defHp))
+    defend(b)
+    B.SetMapBattleAttackData(M.target(b.attacker, true, b.id, 0))
+    B.SetMapBattleAttackData(M.target(0, false, b.id, b.attacker))
+    B.EndRefreshMapBattle(b.id)
+    b.field = b.field or CS.WorldMapMgr.getInstance():FindeMapFVBattleByBattleID(b.id)
+    b.hp, b.shots, b.flying = b.hp or {}, b.shots or {}, b.flying or {}
+    M.frames(b, 90)
 end
 
 return M

@@ -14,49 +14,11 @@ CS.Loading.IsLoading = false
 CS.WorldMapMgr.getInstance().hasEnterGame = true
 
 local SEP1, SEP2 = "\1", "\2"
-local mgr = CS.WorldMapMgr.getInstance()
 
--- Each battle's troops, what Lua saw of its HP (attacker and defender, each second) and what
--- flew: beams (from towers and defenders) and carrier planes, counted as they come out of the pool.
+-- Each battle's troops; what Lua saw of its HP and what flew are kept on it (battledata.round).
 city = { id = 21, pos = 150025, attacker = 101, owner = 3, tower = 1017005 }
 
-local function frames(b, n)
-    local seen = {}
-    for f = 1, n do
-        CS.UnityEngine.EngineLoop.Step()
-        local out = CS.PoolManager.GetObjects()
-        for i = 0, out.Count - 1 do
-            local o = out[i]
-            if o.activeSelf and (o.name == "MSLaser" or o.name == "FVAirPlane") then
-                local id = o:GetInstanceID()
-                if not b.flying[id] then b.shots[o.name] = (b.shots[o.name] or 0) + 1 end
-                seen[id] = true
-            end
-        end
-        b.flying = seen
-        if f % 30 == 0 then
-            b.hp[#b.hp + 1] = { atk = b.field.AttackTroopList:get_Item(b.attacker).combat.m_hpDisplay,
-                def = b.field.DefendTroop.combat.m_hpDisplay }
-        end
-    end
-end
-
--- One round at the point: the raiders' gunboats and both sides' HP; the defender's name (which
--- brings in the point's own defender); then what the point adds (its towers); each side aims at
--- the other.
-local function round(b, atkHp, defHp, isStart, defend)
-    B.StartRefreshMapBattle(b.id)
-    B.SetMapBattleBoatsRefresh(data.gunboats(b.attacker, atkHp, true, isStart, "Raider", 130025, b.owner, true), b.id)
-    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(b.id, true, b.attacker, 1000, atkHp))
-    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(b.id, false, 0, 1000, defHp))
-    defend(b)
-    B.SetMapBattleAttackData(data.target(b.attacker, true, b.id, 0))
-    B.SetMapBattleAttackData(data.target(0, false, b.id, b.attacker))
-    B.EndRefreshMapBattle(b.id)
-    b.field = b.field or mgr:FindeMapFVBattleByBattleID(b.id)
-    b.hp, b.shots, b.flying = b.hp or {}, b.shots or {}, b.flying or {}
-    frames(b, 90)
-end
+local round = data.round
 
 local function bossDefend(b)
     B.SetDefTroopInfo(D.LuaDefTroppInfo(b.id, b.name, 0, b.owner, true))

@@ -596,6 +596,39 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CityTowersOfEveryKindDefendWithTheirOwnShootersOverTheRounds()
+        {
+            InStartedGame("citytowers.lua", () =>
+            {
+                XLua.LuaTable city = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("city");
+                FVMapBattleField field = city.Get<FVMapBattleField>("field");
+                Island_1P island = ((ForDemoFakeHeadQuaters)field.m_myBase).island.GetComponent<Island_1P>();
+
+                // Each foundation raised its kind's building, on its kind's attack clip, and its
+                // turret carries the kind's shooter.
+                System.Type[] shooters = { typeof(FVCityTowerDefendShoot1), typeof(FVCityTowerDefendShoot2), typeof(FVCityTowerDefendShoot3), typeof(FVCityTowerDefendShoot4) };
+                UVAnimStruct[] attacks = { UVAnimConfig.Building_CityTowerAttackTesla, UVAnimConfig.Building_CityTowerAttackEnergy,
+                    UVAnimConfig.Building_CityTowerAttackGun, UVAnimConfig.Building_CityTowerAttackCannon };
+                for (int i = 0; i < 4; i++)
+                {
+                    Assert.Equal(attacks[i], island.foundations[i].GetComponent<CityTowerInfo>().m_towerAttack);
+                    FVMotherShipHandle tower = field.DefendTroop.cityTowerDefends[i];
+                    Assert.IsType(shooters[i], tower.m_shoot);
+                    Assert.Same(field.DefendTroop, tower.m_troopHandle);
+                }
+
+                // Their shots flew: beams, missiles, salvoes of bullets from both barrels, shells.
+                XLua.LuaTable shots = city.Get<XLua.LuaTable>("shots");
+                Assert.True(shots.Get<int>("MSLaser") >= 2);
+                Assert.True(shots.Get<int>("FVCityTowerDefendShoot2Missile") >= 4);
+                Assert.True(shots.Get<int>("FVCityTowerBullet") >= 4);
+                Assert.True(shots.Get<int>("FVCityTowerShell") >= 2);
+                System.Collections.Generic.List<XLua.LuaTable> hp = city.Get<System.Collections.Generic.List<XLua.LuaTable>>("hp");
+                Assert.Equal(400, hp[hp.Count - 1].Get<long>("def"));
+            });
+        }
+
+        [Fact]
         public void RelicAndBossDefendersOpenFireIntoTheQuarterTheirTargetIsIn()
         {
             EngineLoop.Reset();
