@@ -30,8 +30,8 @@ namespace Example
                 PrefabContents.RegisterAsset("ServerMapData" + style, MakeServerMapData);
             }
             PrefabContents.Register("ServerView", FillServerView);
-            PrefabContents.Register("MiniMapIconRes", root => FillPointIcon<MiniMapIconRes>(root));
-            PrefabContents.Register("MiniMapIconMonster", root => FillPointIcon<MiniMapIconMonster>(root));
+            PrefabContents.Register("MiniMapIconRes", root => FillMapPointIcon<MiniMapIconRes>(root));
+            PrefabContents.Register("MiniMapIconMonster", root => FillMapPointIcon<MiniMapIconMonster>(root));
             PrefabContents.Register("MiniMapIconCity", FillCityIcon);
             PrefabContents.Register("MiniMapInfoBar", FillInfoBar);
             PrefabContents.Register("MiniMapGatherIcon", FillGatherIcon);
@@ -44,7 +44,7 @@ namespace Example
             PrefabContents.Register("MiniMapCity", FillMiniMapCity);
             PrefabContents.Register("MiniMapTower", FillTower);
             PrefabContents.Register("MiniMapCTowerIcon", FillTower);
-            PrefabContents.Register("MiniMapIconTower", root => FillPointIcon<MiniMapIconTower>(root));
+            PrefabContents.Register("MiniMapIconTower", root => FillMapPointIcon<MiniMapIconTower>(root));
             PrefabContents.Register("UIMapAllianceInfoPop", FillAllianceInfoPop);
             PrefabContents.Register("UIMapMark", FillAllyMarkPop);
             PrefabContents.Register("MapAllyMark", FillAllyMask);
@@ -56,15 +56,16 @@ namespace Example
             PrefabContents.Register("MiniMapTxtCenter", root => FillAreaName(root, new Vector3(0f, 2f, 0f)));
             PrefabContents.Register("Lock", root => QuadChild(root, "icon", "MiniMapLock"));
             PrefabContents.Register("Chest", root => QuadChild(root, "icon", "MiniMapChest"));
-            PrefabContents.Register("MiniMapIconAFlag", root => FillPointIcon<MiniMapIconAFlag>(root));
-            PrefabContents.Register("MiniMapIconADepot", root => FillPointIcon<MiniMapIconADepot>(root));
-            PrefabContents.Register("MiniMapIconATurret", root => FillPointIcon<MiniMapIconATurret>(root));
-            PrefabContents.Register("MiniMapIconADock", root => FillPointIcon<MiniMapIconADock>(root));
+            PrefabContents.Register("MiniMapIconAFlag", root => FillMapPointIcon<MiniMapIconAFlag>(root));
+            PrefabContents.Register("MiniMapIconADepot", root => FillMapPointIcon<MiniMapIconADepot>(root));
+            PrefabContents.Register("MiniMapIconATurret", root => FillMapPointIcon<MiniMapIconATurret>(root));
+            PrefabContents.Register("MiniMapIconADock", root => FillMapPointIcon<MiniMapIconADock>(root));
             PrefabContents.Register("MiniMapABuildStateIcon", FillABuildStateIcon);
             PrefabContents.Register("MiniMapIconSwirl", FillSwirlIcon);
             PrefabContents.Register("MiniMapAFortressIcon", FillAFortressIcon);
             PrefabContents.Register("MiniRealMapCityIcon", FillRealMapCityIcon);
             PrefabContents.RegisterAsset("areaAnim", () => new AnimationClip { length = 1f, wrapMode = WrapMode.Loop });
+            RegisterPointIcons();
         }
 
         // The mask an alliance's attack mark carries (the mask prefab Lua names).
@@ -306,7 +307,7 @@ namespace Example
 
         static void FillCityIcon(GameObject root)
         {
-            MiniMapIconCity city = FillPointIcon<MiniMapIconCity>(root);
+            MiniMapIconCity city = FillMapPointIcon<MiniMapIconCity>(root);
             city.DangerIcon = QuadChild(city.objBase, "danger", "MiniMapDanger");
         }
 
@@ -434,7 +435,7 @@ namespace Example
             tower.mIconBG = QuadChild(objBase, "mIconBG", "MiniMapTowerMarkBg");
         }
 
-        /// <summary>The alliance's name and emblem over a tower on the minimap.</summary>
+        /// <summary>The alliance's name and emblem over a tower or an alliance building on the minimap, and its LOD part.</summary>
         static void FillAllianceInfoPop(GameObject root)
         {
             UIMapAllianceInfoPop pop = root.AddComponent<UIMapAllianceInfoPop>();
@@ -442,7 +443,10 @@ namespace Example
             pop.m_basePos = PrefabContents.AddChild(pop.m_base, "pos");
             pop.text = PrefabContents.AddChild(pop.m_basePos, "name").AddComponent<UnityEngine.UI.Text>();
             pop.unionIconBase = PrefabContents.AddChild(pop.m_basePos, "unionIcon");
-            pop.unionIconBase.AddComponent<UIUnionIcon>();
+            UIUnionIcon union = pop.unionIconBase.AddComponent<UIUnionIcon>();
+            union.bg = PrefabContents.AddChild(pop.unionIconBase, "bg").AddComponent<UnityEngine.UI.Image>();
+            union.logo = PrefabContents.AddChild(pop.unionIconBase, "logo").AddComponent<UnityEngine.UI.Image>();
+            root.AddComponent<LodUIMapAllianceInfoPop>();
         }
 
         internal static RectTransform RectChild(GameObject parent, string name)
@@ -539,6 +543,40 @@ namespace Example
             root.transform.localPosition = localPos;
             root.AddComponent<TextMesh>().fontSize = 140;
             root.AddComponent<MeshRenderer>();
+        }
+
+        /// <summary>
+        /// The point icons MiniMapMgr spawns by the kind of point Lua gives (its iconList), each with its own class;
+        /// the relic centre's also has its lock mark.
+        /// </summary>
+        static void RegisterPointIcons()
+        {
+            PrefabContents.Register("MiniMapIconARes", root => FillMapPointIcon<MiniMapIconARes>(root));
+            PrefabContents.Register("MiniMapIconAFortress", root => FillMapPointIcon<MiniMapIconAFortress>(root));
+            PrefabContents.Register("MiniMapIconACSWar", root => FillMapPointIcon<MiniMapIconACSWar>(root));
+            PrefabContents.Register("MiniMapIconAEBoss", root => FillMapPointIcon<MiniMapIconAEBoss>(root));
+            PrefabContents.Register("MiniMapIconNPCDepotB", root => FillMapPointIcon<MiniMapIconNPCDepotB>(root));
+            PrefabContents.Register("MiniMapIconNPCDepotM", root => FillMapPointIcon<MiniMapIconNPCDepotM>(root));
+            PrefabContents.Register("MiniMapIconResMonster", root => FillMapPointIcon<MiniMapIconResMonster>(root));
+            PrefabContents.Register("MiniMapIconPumpkinMonster", root => FillMapPointIcon<MiniMapIconPumpkinMonster>(root));
+            PrefabContents.Register("MiniMapIconThanksGivingMonster", root => FillMapPointIcon<MiniMapIconThanksGivingMonster>(root));
+            PrefabContents.Register("MiniMapIconRelicNPC", root => FillMapPointIcon<MiniMapIconRelicNPC>(root));
+            PrefabContents.Register("MiniMapIconRelicCenter", FillRelicCenterIcon);
+        }
+
+        /// <summary>A point's icon on the minimap: the point icon and its LOD part, which hides its info bar, text and head by height.</summary>
+        static T FillMapPointIcon<T>(GameObject root) where T : MiniMapBaseIcon
+        {
+            root.AddComponent<PoolObject>();
+            T icon = FillPointIcon<T>(root);
+            root.AddComponent<LodMiniMapBaseIcon>();
+            return icon;
+        }
+
+        static void FillRelicCenterIcon(GameObject root)
+        {
+            MiniMapIconRelicCenter relic = FillMapPointIcon<MiniMapIconRelicCenter>(root);
+            relic.m_obj_lock = QuadChild(relic.objBase, "lock", "MiniMapRelicLock");
         }
     }
 }

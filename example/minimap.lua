@@ -1,6 +1,7 @@
 -- The minimap part's jobs from Lua: the server-selection map (blocks, the server-info request, a selection),
 -- the view requests the ocean and the minimap send when the camera moves, and the minimap's answer: the points
--- round the view, whose icons the C# side places (with the alliance's buildings, their states, and a swirl); the
+-- round the view, whose icons the C# side places (with the alliance's buildings, their states, a swirl, and the
+-- event and alliance-war points, whose icons show by the camera's height); the
 -- area/tower minimap (the map's areas, their border and the towers' icons, example/areaminimap.lua); an alliance's
 -- territory outline (example/territory.lua), an alliance's map mark, a fortress's warning, a member's city, and an
 -- area picked in the select-area phase.
@@ -15,6 +16,7 @@ function LuaUpdateMiniMapView(x, y, flod)
     print("minimap view: " .. x .. "," .. y .. " lod " .. flod)
     require("minimappoints").Answer(x, y)
     require("minimappoints").AllianceAnswer(x, y)
+    require("minimappoints").EventAnswer(x, y)
 end
 function LuaOnMapPointAddOK(pos) print("minimap icon placed for point " .. pos) end
 
@@ -66,3 +68,24 @@ CS.NewMiniMapMgr.Instance:SelectArea(1)
 local area = CS.NewMiniMapMgr.Instance.m_holder.transform:Find("Area/dist1")
 print("picked area blinks: " .. tostring(area:GetComponent(typeof(CS.UnityEngine.Animation)):IsPlaying("areaAnim")))
 CS.WorldMapMgr.bIsInSelectAreaPhaseFlag = false
+
+-- The event points' icons (minimappoints.lua's EventAnswer), each of its kind's class: far out only the big ones show
+-- (fortress, war point, hydra's big depot, resource monster, relic centre), and just under the minimap's height all
+-- of them with their level texts.
+local function showIcons()
+    for i = 1, 30 do CS.UnityEngine.EngineLoop.Step() end
+    local shown = {}
+    local it = CS.MiniMapMgr.Instance.pointsCom:GetEnumerator()
+    while it:MoveNext() do
+        local icon = it.Current.Value
+        if icon.gameObject.activeSelf then
+            local txt = (icon.txtObj.activeSelf and icon.txtMesh.text ~= "") and (" " .. icon.txtMesh.text) or ""
+            shown[#shown + 1] = icon:GetType().Name .. txt
+        end
+    end
+    table.sort(shown)
+    print("minimap lod " .. math.floor(CS.MainCameraController.Instance.curLodInfo.flod) .. ": " .. table.concat(shown, ", "))
+end
+showIcons()
+CS.CameraUtils.Instance:ZoomToDis(165, nil, 0.5, 0.5, 0)
+showIcons()

@@ -39,4 +39,32 @@ function M.AllianceAnswer(x, y)
     return tile
 end
 
+-- The event and alliance points round the view, each given its own icon: an alliance's resource point, its
+-- fortress, a war point of the alliance war and an air drop (of the blue camp), an elite boss, the hydra's small
+-- and big depots, a resource monster, the pumpkin and thanksgiving monsters, a relic guardian and a locked relic
+-- centre; then the end of the list.
+function M.EventAnswer(x, y)
+    local tile = CS.WorldMapConfig.PosToViewTile(x * 10000 + y)
+    local P, O = SA_PositionState, SA_WorldPointOwner
+    local function event(dx, dy, pointType, owner, t)
+        t.tileKey, t.pos, t.pointType, t.owner, t.name = tile, (x + dx) * 10000 + y + dy, pointType, owner, ""
+        t.level, t.unionName = t.level or 3, t.unionName or ""
+        CS.MiniMapUtils.UpdateMiniMapPointInfo(t, "UpdateOceanPoint")
+    end
+    event(1, 1, P.AllianceRes, O.Friendly, { type = SA_Asset.Oil, level = 4 })
+    event(2, 1, P.AllianceFortress, O.Friendly, { icon = 506304005, unionName = "Allies" })
+    event(3, 1, P.AllianceCSWar, SA_AllianceCSWarCamp.Red, { type = 5, icon = 506304005, unionName = "Raiders" })
+    event(4, 1, P.AirDrop, SA_AllianceCSWarCamp.Blue, { type = SA_ActNpcType.ANPC_AIR_DROP_STATION })
+    event(5, 1, P.AllianceEliteBoss, O.Unoccupied, { type = 2, level = 7 })
+    event(1, 2, P.NPCDepotB, O.Unoccupied, { state = 2 })
+    event(2, 2, P.NPCDepotM, O.Unoccupied, {})
+    event(3, 2, P.ResMonster, O.Unoccupied, { state = 1 })
+    event(4, 2, P.PumpkinMonster, O.Unoccupied, {})
+    event(5, 2, P.ThanksGivingMonster, O.Unoccupied, {})
+    event(1, 5, P.RelicNPC, O.Unoccupied, { level = 9 })
+    event(2, 5, P.RelicCenter, O.UnoccupiedLock, { state = SA_RelicMPosState.RELIC_MPOS_LOCK })
+    CS.MiniMapUtils.UpdateOceanPointsEnd(tile)
+    return tile
+end
+
 return M

@@ -189,6 +189,47 @@ namespace Game.Tests
             });
         }
 
+        /// <summary>
+        /// Lua's event and alliance-war points get their icons, each of its kind's class, and the icons' LOD parts
+        /// show them by the camera's height.
+        /// </summary>
+        [Fact]
+        public void MiniMapIconsPopsAndPartsRunFromLua()
+        {
+            WithStartedGame(() =>
+            {
+                int view = ZoomIntoTheMinimapWithLuasPoints();
+                int x = view / 10000;
+                int y = view % 10000;
+                swf2D.xLuaEnv.DoString("require('minimappoints').EventAnswer(" + x + ", " + y + ")");
+                EngineLoop.Run(10);
+                MiniMapMgr mgr = Singleton<MiniMapMgr>.Instance;
+                MiniMapIconARes res = Icon<MiniMapIconARes>(mgr, "AllianceRes", (x + 1) * 10000 + y + 1);
+                MiniMapIconACSWar war = Icon<MiniMapIconACSWar>(mgr, "AllianceCSWar", (x + 3) * 10000 + y + 1);
+                MiniMapIconNPCDepotB depotB = Icon<MiniMapIconNPCDepotB>(mgr, "NPCDepotB", (x + 1) * 10000 + y + 2);
+                MiniMapIconRelicCenter relic = Icon<MiniMapIconRelicCenter>(mgr, "RelicCenter", (x + 2) * 10000 + y + 5);
+                Icon<MiniMapIconAFortress>(mgr, "AllianceFortress", (x + 2) * 10000 + y + 1);
+                Icon<MiniMapIconACSWar>(mgr, "AirDrop", (x + 4) * 10000 + y + 1);
+                Icon<MiniMapIconAEBoss>(mgr, "AllianceEliteBoss", (x + 5) * 10000 + y + 1);
+                Icon<MiniMapIconNPCDepotM>(mgr, "NPCDepotM", (x + 2) * 10000 + y + 2);
+                Icon<MiniMapIconResMonster>(mgr, "ResMonster", (x + 3) * 10000 + y + 2);
+                Icon<MiniMapIconPumpkinMonster>(mgr, "PumpkinMonster", (x + 4) * 10000 + y + 2);
+                Icon<MiniMapIconThanksGivingMonster>(mgr, "ThanksGivingMonster", (x + 5) * 10000 + y + 2);
+                Icon<MiniMapIconRelicNPC>(mgr, "RelicNPC", (x + 1) * 10000 + y + 5);
+                // Far out only the big points' icons show, without texts; the locked relic centre shows its lock.
+                Assert.False(res.gameObject.activeSelf || depotB.gameObject.activeSelf);
+                Assert.True(war.gameObject.activeSelf && !war.txtObj.activeSelf);
+                Assert.True(relic.gameObject.activeSelf && relic.m_obj_lock.activeSelf);
+
+                // Just under the minimap's height all show, with their levels where their kind shows one.
+                CameraUtils.Instance.ZoomToDis(165f, null, 0.5f, 0.5f, 0);
+                EngineLoop.Run(10);
+                Assert.True(res.gameObject.activeSelf && res.txtObj.activeSelf);
+                Assert.Equal("4", res.txtMesh.text);
+                Assert.True(depotB.gameObject.activeSelf && !depotB.txtObj.activeSelf);
+            });
+        }
+
         [Fact]
         public void OwnCityHangsOutsideTheKindNodesWithItsHeadAndADeletedPointLeaves()
         {
