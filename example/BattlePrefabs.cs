@@ -39,15 +39,22 @@ namespace Example
             for (int tier = 1; tier <= k_tierCount; tier++)
             {
                 PrefabContents.Register("FV_gunboatT" + tier, root => FillShip(root, UVAnimBoatType.gunboat));
+                PrefabContents.Register("FV_destroyerT" + tier, root => FillSpineShip(root, UVAnimBoatType.destroyer));
+                PrefabContents.Register("FV_submarineT" + tier, root => FillSpineShip(root, UVAnimBoatType.submarine));
             }
             // The tutorial battle's scripted fleets: destroyers (levels 1, the monster's too),
             // submarines (3) and aircraft carriers (7) beside the gunboats (5).
             PrefabContents.Register("FVShipGroupDestroyer", root => FillShipGroup(root, UVAnimBoatType.destroyer));
             PrefabContents.Register("FVShipGroupSubmarine", root => FillShipGroup(root, UVAnimBoatType.submarine));
             PrefabContents.Register("FVShipGroupAircraft", root => FillShipGroup(root, UVAnimBoatType.aircraft));
-            PrefabContents.Register("FV_destroyerT1", root => FillSpineShip(root, UVAnimBoatType.destroyer));
             PrefabContents.Register("FV_E_destroyer", root => FillSpineShip(root, UVAnimBoatType.destroyer));
-            PrefabContents.Register("FV_submarineT2", root => FillSpineShip(root, UVAnimBoatType.submarine));
+            PrefabContents.Register("FV_E_submarine", root => FillSpineShip(root, UVAnimBoatType.submarine));
+            PrefabContents.Register("FVDestroyerMissile", root => FillShot<FVDestroyerMissile>(root, "UVShell").m_hAcc = 1f);
+            PrefabContents.Register("FVSubmarineTorpedo", root => FillShot<FVSubmarineTorpedo>(root, "UVtorpedo"));
+            // The octopus (soldier type 5xxx, always the monster's model) and the shells it throws.
+            PrefabContents.Register("FVShipGroupOctopus", FillOctopusGroup);
+            PrefabContents.Register("FV_E_octopus", FillOctopus);
+            PrefabContents.Register("FVOctopusShell", FillOctopusShell);
             PrefabContents.Register("FV_aircraftT4", FillCarrier<FVShootPlane>);
             PrefabContents.Register("FV_defend_aircraft", FillDefendCarrier);
             PrefabContents.Register("FVAirPlane", FillPlane);
@@ -181,6 +188,8 @@ namespace Example
             // The shield a skill raises over the troop, by CoverType: its show burst, idle cover
             // and break burst.
             handle.buffHandle.proCoverListNormal = new GameObject[] { Prefab("FVProCoverShow"), Prefab("FVProCoverIdle"), Prefab("FVProCoverBoom") };
+            // The troop's bars keep their size on the screen as the camera climbs or drops.
+            root.AddComponent<LodBattleTroop>().m_handle = handle;
         }
 
         static void FillEmptyTroopGroup(GameObject root)
@@ -282,13 +291,89 @@ namespace Example
             handle.m_shoot = deck;
         }
 
-        // A destroyer, submarine or carrier: an escort ship whose sheet also plays its spine
-        // animation (these types play it by name in every state).
+        // A destroyer or submarine: an escort ship whose sheet also plays its spine animation (these
+        // types play it by name in every state), firing from its bow what its type's shooter fires:
+        // a destroyer's missiles, a submarine's torpedoes.
         static void FillSpineShip(GameObject root, UVAnimBoatType type)
         {
-            FillShip(root, type);
-            GameObject sheet = root.transform.FindChild("Model/UV").gameObject;
-            SendTroopPrefabs.AddSpine(root, sheet, sheet.GetComponent<MapBattleBoatUVAnim>());
+            FVNormalShipHandle handle = FillHull(root, type);
+            SendTroopPrefabs.AddSpine(root, handle.m_anim.gameObject, handle.m_anim);
+            Transform bow = Child(root, "ShootPoint", new Vector3(0, 0.05f, 0.05f)).transform;
+            if (type == UVAnimBoatType.destroyer)
+            {
+                FVShootMissiles missiles = root.AddComponent<FVShootMissiles>();
+                missiles.shootPoint = bow;
+                missiles.Shootparticleprefab = Prefab("FVShellMuzzle");
+                missiles.m_shootObjName = "FVDestroyerMissile";
+                handle.m_shoot = missiles;
+            }
+            else
+            {
+                FVShootTorpedos torpedos = root.AddComponent<FVShootTorpedos>();
+                torpedos.shootPoint = bow;
+                torpedos.Shootparticleprefab = Prefab("FVShellMuzzle");
+                torpedos.m_shootObjName = "FVSubmarineTorpedo";
+                handle.m_shoot = torpedos;
+            }
+            handle.m_shoot.m_handle = handle;
+        }
+
+        // The octopus's group: a ship group whose ships are octopuses, set attacking by their targets.
+        static void FillOctopusGroup(GameObject root)
+        {
+            FillShipGroup(root, UVAnimBoatType.octopus);
+            root.GetComponent<FVShipGroupDisplay>().isOctopus = true;
+        }
+
+        /// <summary>
+        /// The octopus in a battle group: its model's clips (idle, its attack, whose event throws a
+        /// shell from each of its two tentacles) and the shooter the event reaches.
+        /// </summary>
+        static void FillOctopus(GameObject root)
+        {
+            FVNormalShipHandle handle = FillHull(root, UVAnimBoatType.octopus);
+            FVShootOctopusBullets tentacles = root.AddComponent<FVShootOctopusBullets>();
+            tentacles.m_handle = handle;
+            tentacles.shootPoints = new Transform[]
+            {
+                Child(root, "Tentacle1", new Vector3(-0.05f, 0.05f, 0.05f)).transform,
+                Child(root, "Tentacle2", new Vector3(0.05f, 0.05f, 0.05f)).transform,
+            };
+            tentacles.m_shootObjName = "FVOctopusShell";
+            tentacles.missileType = MissileType.Bullet;
+            handle.m_shoot = tentacles;
+            Animation clips = root.AddComponent<Animation>();
+            clips.AddClip(new AnimationClip { name = "Idle", length = 1f, wrapMode = WrapMode.Loop }, "Idle");
+            AnimationClip attack = new AnimationClip { name = "Attack", length = 1f, wrapMode = WrapMode.Once };
+            attack.AddEvent(new UnityEngine.AnimationEvent { time = 0.5f, functionName = "ShootTargetByAnim" });
+            clips.AddClip(attack, "Attack");
+            root.AddComponent<OctopusBase>();
+            root.AddComponent<OctopusControl>().mesh = root;
+        }
+
+        // A shot whose class T flies it by itself (a destroyer's missile, a submarine's torpedo):
+        // its quad, named as T finds it, and its miss, hit and trail bursts.
+        static T FillShot<T>(GameObject root, string quad) where T : FVNormalShipShootObjBase
+        {
+            root.AddComponent<PoolObject>();
+            Art(root, quad, Vector3.zero);
+            T shot = root.AddComponent<T>();
+            typeof(T).GetField("miss_p_prefab").SetValue(shot, Prefab("FVShellMiss"));
+            typeof(T).GetField("hit_p_prefab").SetValue(shot, Prefab("FVShellHit"));
+            typeof(T).GetField("follow_p_prefab").SetValue(shot, Prefab("FVShellTrail"));
+            return shot;
+        }
+
+        // An octopus shell: its quad, its trail and its big and small hit bursts.
+        static void FillOctopusShell(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            Art(root, "Shell", Vector3.zero);
+            FVOctopusShell shell = root.AddComponent<FVOctopusShell>();
+            shell.follow_particle = Child(root, "Trail", Vector3.zero);
+            shell.follow_particle.AddComponent<ParticleSystem>();
+            shell.hit_p_prefab = Prefab("FVShellHit");
+            shell.hit_p_prefab_small = Prefab("FVShellHit");
         }
 
         /// <summary>
@@ -521,16 +606,18 @@ namespace Example
             banner.nameText.gameObject.AddComponent<Text>();
             banner.skillIcon = Child(banner.skillInfo, "Icon", Vector3.zero).AddComponent<Image>();
             banner.iconBg = Child(banner.skillInfo, "IconBg", Vector3.zero).AddComponent<Image>();
+            // The banner's show clip plays each time it is shown and hides it at its end.
+            AnimationClip show = new AnimationClip { name = "MapUIShipSkillActive", length = 2f, wrapMode = WrapMode.Once };
+            show.AddEvent(new UnityEngine.AnimationEvent { time = show.length, functionName = "CloseAnim" });
+            Animation anim = banner.skillInfo.AddComponent<Animation>();
+            anim.AddClip(show, show.name);
+            anim.clip = show;
+            banner.skillInfo.AddComponent<MapUIShipSkillActiveAnim>();
         }
 
         static void FillShell(GameObject root)
         {
-            root.AddComponent<PoolObject>();
-            Art(root, "UVShell", Vector3.zero);
-            FVGunboatShell shell = root.AddComponent<FVGunboatShell>();
-            shell.miss_p_prefab = Prefab("FVShellMiss");
-            shell.hit_p_prefab = Prefab("FVShellHit");
-            shell.follow_p_prefab = Prefab("FVShellTrail");
+            FillShot<FVGunboatShell>(root, "UVShell");
         }
 
         static void FillParticle(GameObject root)

@@ -107,7 +107,7 @@ public class FVOctopusShell : FVNormalShipShootObjBase {
 		}
 		CheckTarget();
 		m_t += Time.deltaTime;
-		cacheTrans.Translate(transform.forward * m_speed * Time.deltaTime);
+		cacheTrans.Translate(transform.forward * m_speed * Time.deltaTime, Space.World);
 		// y = startY + v*t + a*t²/2. With a = -2v/lifetime, y is back at startY when t = lifetime.
 		// For example, v 0.09 and lifetime 1 give a = -0.18, with a peak of 0.045 at t 0.5.
 		float curY = startY + m_vSpeed * m_t + m_t * m_t * m_vAcc / 2;
@@ -130,7 +130,7 @@ public class FVOctopusShell : FVNormalShipShootObjBase {
 		}
 		CheckTarget();
 		m_t += Time.deltaTime;
-		cacheTrans.Translate(transform.forward * m_speed * Time.deltaTime);
+		cacheTrans.Translate(transform.forward * m_speed * Time.deltaTime, Space.World);
 		
 		float curY = startY + m_vSpeed * m_t + m_t * m_t * m_vAcc / 2;
 		cacheTrans.position = new Vector3(cacheTrans.position.x, curY, cacheTrans.position.z);

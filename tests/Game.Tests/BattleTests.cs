@@ -629,6 +629,47 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EachBoatTypeFiresItsOwnShotsAtItsTargetTheBarsScaleAndTheBannerHides()
+        {
+            InStartedGame("boattypes.lua", () =>
+            {
+                XLua.LuaTable battle = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("battle");
+                FVMapBattleField field = WorldMapMgr.getInstance().FindeMapFVBattleByBattleID(9);
+                FVTroopGroupHandle attacker = field.AttackTroopList[101];
+                FVShipGroupDisplay destroyers = attacker.GetShipGroupByPos(0).m_display;
+                FVShipGroupDisplay octopus = field.DefendTroop.GetShipGroupByPos(2).m_display;
+
+                // Each type's ships carry its shooter; its shots landed where it aimed (the other
+                // side's group as it stood when the round was read).
+                FVNormalShipShootBase[] shooters =
+                {
+                    destroyers.m_ships[8].GetComponent<FVNormalShipHandle>().m_shoot,
+                    attacker.GetShipGroupByPos(1).m_display.m_ships[8].GetComponent<FVNormalShipHandle>().m_shoot,
+                    octopus.m_ships[8].GetComponent<FVNormalShipHandle>().m_shoot,
+                };
+                Assert.IsType<FVShootMissiles>(shooters[0]);
+                Assert.IsType<FVShootTorpedos>(shooters[1]);
+                Assert.IsType<FVShootOctopusBullets>(shooters[2]);
+                Assert.Equal(octopus.m_centerObj.position, shooters[0].m_targetPosition);
+                XLua.LuaTable landed = battle.Get<XLua.LuaTable>("landed");
+                string[] shots = { "FVDestroyerMissile", "FVSubmarineTorpedo", "FVOctopusShell" };
+                for (int i = 0; i < shots.Length; i++)
+                {
+                    System.Collections.Generic.List<Vector3> spots = landed.Get<System.Collections.Generic.List<Vector3>>(shots[i]);
+                    Assert.NotEmpty(spots);
+                    Assert.All(spots, p => Assert.True(GameUtils.GetVector3NoHeight(p - shooters[i].m_targetPosition).magnitude < 0.1f, shots[i] + " landed at " + p));
+                }
+
+                // The troops' bars are scaled to the camera's height; the main ship's skill banner
+                // was shown and hid itself when its clip ended.
+                float scale = attacker.troopInfoBar.transform.localScale.x;
+                Assert.InRange(scale, 0.1f, 0.5f);
+                Assert.Equal(scale * 1.5f, attacker.hpInfoAnim.transform.localScale.x, 3);
+                Assert.True(battle.Get<bool>("bannerShown"));
+            });
+        }
+
+        [Fact]
         public void RelicAndBossDefendersOpenFireIntoTheQuarterTheirTargetIsIn()
         {
             EngineLoop.Reset();
