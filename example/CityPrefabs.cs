@@ -36,6 +36,7 @@ namespace Example
             PrefabContents.Register("Basetile_M", FillBuildingBase);
             PrefabContents.Register("Basetile_L", FillBuildingBase);
             PrefabContents.Register("Bird", root => root.AddComponent<CityBirdMove>());
+            PrefabContents.Register("CityDog", FillCityDog);
         }
 
         static GameObject Child(GameObject parent, string name, Vector3 localPos)
@@ -121,6 +122,7 @@ namespace Example
             {
                 socket.partNodes.Value[i] = Child(root, "Node_" + i, new Vector3(0, 0.1f, 0.2f * i - 0.8f)).transform;
             }
+            FillMainShipAnim(root);
         }
 
         /// <summary>
@@ -355,6 +357,7 @@ namespace Example
             stage.m_bg = Art(root, "bg", new Vector3(0, 0, 0.1f));
             stage.m_canvas = Child(root, "Canvas", Vector3.zero);
             stage.m_feedExcellentEFX = Child(stage.m_canvas, "FeedExcellent", Vector3.zero);
+            FillPetFeedEFX(stage.m_feedExcellentEFX);
             stage.m_feedExcellentEFX.SetActive(false);
             stage.m_feedLevelUpEFX = Child(stage.m_canvas, "FeedLevelUp", Vector3.zero);
             stage.m_feedLevelUpEFX.SetActive(false);
@@ -377,7 +380,7 @@ namespace Example
             pet.animsName = k_petHighAnims;
             pet.allParticles = new Transform[0];
             pet.allEatApple = new GameObject[3];
-            Clips(root, k_petHighAnims);
+            FillPetEvents(root, Clips(root, k_petHighAnims));
             GameObject voice = Child(root, "sound", Vector3.zero);
             PetSound sound = voice.AddComponent<PetSound>();
             sound.SFXSounds = new AudioSource[] { voice.AddComponent<AudioSource>() };
@@ -408,6 +411,7 @@ namespace Example
             GameObject text = Child(root, "Text", Vector3.zero);
             text.AddComponent<UnityEngine.UI.Text>();
             root.AddComponent<PetFeedEFX>().textObj = text;
+            FeedPopupClip(text);
         }
 
         /// <summary>
@@ -421,6 +425,80 @@ namespace Example
             eat.redApple = Art(root, "red", Vector3.zero);
             eat.redApple.SetActive(false);
             Clips(root, "EatApple2");
+        }
+
+        /// <summary>
+        /// A feed popup's text rises in its clip, whose end (PetFeedEFXText) takes the popup away.
+        /// </summary>
+        static void FeedPopupClip(GameObject text)
+        {
+            text.AddComponent<PetFeedEFXText>();
+            AnimationClip rise = new AnimationClip();
+            rise.name = "PetFeedEFXText";
+            rise.length = 1f;
+            rise.AddEvent(new UnityEngine.AnimationEvent { time = rise.length, functionName = "OnAnimationEnd" });
+            text.AddComponent<Animation>().clip = rise;
+        }
+
+        // The dog's clips and the EDogAnim each one ends with (OnAnimEnd).
+        static readonly string[] k_dogClips = { "Dog_idle", "Dog_idle1_start", "Dog_idle1_loop", "Dog_idle1_end", "Dog_idle2", "Dog_idle3", "Dog_idle4" };
+        static readonly DogControl.EDogAnim[] k_dogClipEnds = { DogControl.EDogAnim.Idle, DogControl.EDogAnim.Action1_1, DogControl.EDogAnim.Action1_2, DogControl.EDogAnim.Action1_3, DogControl.EDogAnim.Action2, DogControl.EDogAnim.Action3, DogControl.EDogAnim.Action4 };
+
+        /// <summary>
+        /// The dog of a dog nest (pooled): its clips, each telling DogControl at its end which it
+        /// was, so the next follows; the first action loops twice.
+        /// </summary>
+        static void FillCityDog(GameObject root)
+        {
+            Art(root, "dog", Vector3.zero);
+            Animation animation = Clips(root, k_dogClips);
+            for (int i = 0; i < k_dogClips.Length; i++)
+            {
+                AnimationClip clip = animation.GetClip(k_dogClips[i]);
+                clip.AddEvent(new UnityEngine.AnimationEvent { time = clip.length, functionName = "OnAnimEnd", intParameter = (int)k_dogClipEnds[i] });
+            }
+            root.AddComponent<DogControl>().timeAction1 = 2;
+        }
+
+        /// <summary>
+        /// The close-up pet's eating particles (fed as usual, fed while hungry), shown by the
+        /// event of its eating clips.
+        /// </summary>
+        static void FillPetEvents(GameObject root, Animation clips)
+        {
+            PetEvents events = root.AddComponent<PetEvents>();
+            events.EatingParticles = new Transform[2];
+            for (int i = 0; i < events.EatingParticles.Length; i++)
+            {
+                GameObject fx = Child(root, "EatingFX_" + i, new Vector3(0, 0.03f, -0.01f));
+                fx.AddComponent<ParticleSystem>();
+                fx.SetActive(false);
+                events.EatingParticles[i] = fx.transform;
+            }
+            foreach (string name in new[] { "eat_start", "idle_eat_start" })
+            {
+                clips.GetClip(name).AddEvent(new UnityEngine.AnimationEvent { time = 0.5f, functionName = "ShowFeedParticle" });
+            }
+        }
+
+        /// <summary>
+        /// The main ship's show model: its Animator (first state "idle") and the particles that
+        /// state turns on.
+        /// </summary>
+        static void FillMainShipAnim(GameObject root)
+        {
+            AnimationClip idle = new AnimationClip();
+            idle.name = "idle";
+            idle.wrapMode = WrapMode.Loop;
+            RuntimeAnimatorController controller = new RuntimeAnimatorController();
+            controller.animationClips = new AnimationClip[] { idle };
+            root.AddComponent<Animator>().runtimeAnimatorController = controller;
+            GameObject fx = Child(root, "fx_idle", Vector3.zero);
+            MainShipParticle particle = fx.AddComponent<MainShipParticle>();
+            particle.particles = new System.Collections.Generic.List<ParticleSystem> { fx.AddComponent<ParticleSystem>() };
+            MainShipAnim anim = root.AddComponent<MainShipAnim>();
+            anim.names = new System.Collections.Generic.List<string> { idle.name };
+            anim.particles = new System.Collections.Generic.List<MainShipParticle> { particle };
         }
     }
 }

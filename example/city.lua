@@ -42,15 +42,26 @@ M:CheckHoldBuilding(11 * side, 7 * side, false, true)
 print("building 11 now at tile x " .. M:GetBuildingComponent(11).m_tiles[0].coordX)
 
 -- A dog nest gets its dog; the online-rewards box drops, lands at its clip's end and Lua is told
--- (PopOnlineReward).
+-- (PopOnlineReward), and so again at a second drop.
 M:OnBuildingChanged(table.concat({ 21, 1019001, 15, 15, 0, 0, 22, 1021001, 20, 15, 0, 0 }, "\1"))
 print("dog nest has its dog: " .. tostring(M:GetBuildingComponent(21).transform:FindChild("CityDog") ~= nil))
 M:GetBuildingComponent(22):StartOnlineBox()
 for i = 1, 40 do CS.UnityEngine.EngineLoop.Step() end
 print("online box landed: " .. tostring(not M:GetBuildingComponent(22):IsOnlineBoxAnimPlay()))
+M:GetBuildingComponent(22):StartOnlineBox()
+for i = 1, 40 do CS.UnityEngine.EngineLoop.Step() end
+print("online box landed again: " .. tostring(not M:GetBuildingComponent(22):IsOnlineBoxAnimPlay()))
+-- The dog's clips follow each other: each one's end tells DogControl which comes next.
+local dog = M:GetBuildingComponent(21).transform:FindChild("CityDog"):GetComponent(typeof(CS.DogControl))
+local clips = { tostring(dog.nowAnim) }
+for i = 1, 300 do
+    CS.UnityEngine.EngineLoop.Step()
+    if clips[#clips] ~= tostring(dog.nowAnim) then clips[#clips + 1] = tostring(dog.nowAnim) end
+end
+print("dog's clips: " .. table.concat(clips, ", "))
 
 -- Pets: two pets in their home, one walks; the pet stage shows a hungry pet and an apple is thrown
--- to it, which it eats when the apple lands.
+-- to it, which it eats when the apple lands (its eating particles show); the feed popups go at their clip's end.
 local P = CS.LuaPetUtils.PetUtils
 P.RemoveAllPets()
 P.OnEnterCitySetPetHomePos(1001, 100030, 0, 1)
@@ -67,6 +78,10 @@ local pet = S.m_petStage.m_curPet:GetComponent(typeof(CS.PetHighBase))
 print("pet on the stage eating: " .. tostring(pet.self_animation:IsPlaying("eat_start") or pet.self_animation:IsPlaying("eat_idle")) .. ", still hungry: " .. tostring(pet.m_isHungry))
 S:ShowFeedNormalEFX("+25")
 print("feed popup: " .. S.m_petStage.m_canvas:GetComponentInChildren(typeof(CS.PetFeedEFX)).textObj:GetComponent(typeof(CS.UnityEngine.UI.Text)).text)
+S:ShowFeedExcellentEFX("+50")
+for i = 1, 40 do CS.UnityEngine.EngineLoop.Step() end
+print("eating particles shown: " .. tostring(S.m_petStage.m_curPet:GetComponent(typeof(CS.PetEvents)).EatingParticles[1].gameObject.activeSelf))
+print("feed popups gone: " .. tostring(not S.m_petStage.m_feedExcellentEFX.activeSelf and S.m_petStage.m_canvas:GetComponentsInChildren(typeof(CS.PetFeedEFX), true).Length == 1))
 
 -- Hero unlock: the hero show plays the hero's camera clip, whose events tell Lua each step.
 CS.NewHeroShowMgr.getInstance():SetHeroIDs({ 3001 })

@@ -100,11 +100,16 @@ namespace UnityEngine
             FrameComponents.Register(this);
         }
 
+        /// <summary>An Animator turned off (its object or itself) starts again from its default state when turned on.</summary>
         void IFrameAdvanced.AdvanceFrame(float deltaTime, bool activeAndEnabled)
         {
             if (activeAndEnabled)
             {
                 Update(deltaTime);
+            }
+            else
+            {
+                m_layers.Clear();
             }
         }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }

@@ -527,6 +527,52 @@ namespace Game.Tests
             });
         }
 
+        /// <summary>
+        /// The city's clips lead their flows on: the online box drops and lands a second time, the
+        /// nest's dog goes from clip to clip, the close-up pet's eating shows its particles and the
+        /// feed popups go when their clip ends; the main ship's show model turns on its state's
+        /// particles.
+        /// </summary>
+        [Fact]
+        public void CityClipsLandTheBoxTwiceMoveTheDogAndEndTheFeedPopups()
+        {
+            WithStartedGame(() =>
+            {
+                Lua(k_cityLayout);
+                Lua("CS.CityBuildingMgr.getInstance():OnBuildingChanged(table.concat({ 21, 1019001, 15, 15, 0, 0, 22, 1021001, 20, 15, 0, 0 }, '\\1'))");
+                for (int drop = 0; drop < 2; drop++)
+                {
+                    Lua("received.PopOnlineReward = nil\nCS.CityBuildingMgr.getInstance():GetBuildingComponent(22):StartOnlineBox()");
+                    Assert.True(Example.Program.RunUntil(() => LuaGlobal<string>("received.PopOnlineReward") != null, 60));
+                }
+
+                // The dog idles, acts, and idles again, each clip's end starting the next.
+                DogControl dog = CityBuildingMgr.getInstance().GetBuildingComponent(21).transform.FindChild("CityDog").GetComponent<DogControl>();
+                System.Collections.Generic.List<DogControl.EDogAnim> seen = new System.Collections.Generic.List<DogControl.EDogAnim> { dog.nowAnim };
+                Example.Program.RunUntil(() => { if (seen[seen.Count - 1] != dog.nowAnim) seen.Add(dog.nowAnim); return seen.Count >= 4; }, 600);
+                Assert.Equal(DogControl.EDogAnim.Idle, seen[0]);
+                Assert.True(seen.Count >= 4 && seen.IndexOf(DogControl.EDogAnim.Idle, 1) > 1, string.Join(" ", seen));
+
+                // A pet that is not hungry eats the thrown apple sitting up: its particles of a
+                // usual feeding show.
+                Lua("CS.PetStageShowMgr.getInstance():ShowPetStage(1000001, CS.InvokeLua.Instance:GetLuaConst('SA_PetState.PET_STATE_OUT'), false)\n" +
+                    "CS.PetStageShowMgr.getInstance():ThrowOut3DPetFood(1, true)");
+                PetShowStage stage = PetStageShowMgr.getInstance().m_petStage;
+                PetEvents events = stage.m_curPet.GetComponent<PetEvents>();
+                Assert.True(Example.Program.RunUntil(() => events.EatingParticles[0].gameObject.activeSelf, 90));
+                Lua("CS.PetStageShowMgr.getInstance():ShowFeedNormalEFX('+25')\nCS.PetStageShowMgr.getInstance():ShowFeedExcellentEFX('+50')");
+                Assert.Equal("+50", stage.m_feedExcellentEFX.GetComponent<PetFeedEFX>().textObj.GetComponent<UnityEngine.UI.Text>().text);
+                Example.Program.RunUntil(() => false, 40);
+                Assert.False(stage.m_feedExcellentEFX.activeSelf);
+                Assert.Single(stage.m_canvas.GetComponentsInChildren<PetFeedEFX>(true));
+                Lua("CS.PetStageShowMgr.getInstance():HidePetStage()");
+
+                Lua("CS.LuaMainShipUtils.MainShipUtils.StartLoadStage(1, 1)");
+                Assert.True(Example.Program.RunUntil(() => UnityEngine.Object.FindObjectOfType<MainShipAnim>() != null && UnityEngine.Object.FindObjectOfType<MainShipAnim>().particle != null, 30));
+                Assert.True(UnityEngine.Object.FindObjectOfType<MainShipAnim>().particle.particles[0].isPlaying);
+            });
+        }
+
         static bool InHome(PetManager pm, Vector3 p)
         {
             Vector3 d = p - pm.m_petHomePos;
