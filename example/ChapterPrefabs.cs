@@ -32,9 +32,9 @@ namespace Example
                 PrefabContents.Register("ChapterBoss" + color + "_2", FillChapterMonster);
             }
             PrefabContents.Register("ChapterBox", FillChapterBox);
-            foreach (string name in new[] { "ChapterAtkShip", "ChapterMysteriousStatue", "ChapterGoddessStatue", "ChapterRepair", "ChapterIntensify", "ChapterPortal", "ChapterPortal2", "ChapterBlock" })
+            foreach (string name in k_eventPoints.Keys)
             {
-                PrefabContents.Register(name, FillChapterPoint);
+                PrefabContents.Register(name, FillChapterEventPoint);
             }
             // The chapter's fog and the cover over its scene.
             PrefabContents.Register("MapCloud", root => root.AddComponent<MapCloud>());
@@ -46,6 +46,8 @@ namespace Example
             PrefabContents.Register("Alliance_Jammer", FillWarPoint);
             PrefabContents.Register("AllianceBuildInfo", FillBuildInfo);
             PrefabContents.Register("MTowerShield", FillShield);
+            PrefabContents.Register("BattleChapterStage", FillBattleChapterStage);
+            PrefabContents.Register(k_chapterItem, FillBattleChapterItem);
             SendTroopPrefabs.Register();
         }
 
@@ -281,6 +283,73 @@ namespace Example
             mapCover.render = cover.AddComponent<MeshRenderer>();
             mapCover.render.sharedMaterial = new Material((Shader)null) { name = "ChapterCover" };
             return mapCover;
+        }
+
+        // The event points by prefab name, each set to its type (a repair point's type gives its UV frames).
+        static readonly System.Collections.Generic.Dictionary<string, ChapterEvent> k_eventPoints = new System.Collections.Generic.Dictionary<string, ChapterEvent>
+        {
+            { "ChapterAtkShip", ChapterEvent.AtkShipTrade }, { "ChapterMysteriousStatue", ChapterEvent.Mysterious }, { "ChapterGoddessStatue", ChapterEvent.Goddess },
+            { "ChapterRepair", ChapterEvent.Repair }, { "ChapterIntensify", ChapterEvent.Intensify }, { "ChapterPortal", ChapterEvent.Portal },
+            { "ChapterPortal2", ChapterEvent.Portal }, { "ChapterBlock", ChapterEvent.Block },
+        };
+
+        // An event point: its model plays its UV frames when spawned (UVAnimStruct is not
+        // serialized, so m_struct is the repair point's frames or none).
+        static void FillChapterEventPoint(GameObject root)
+        {
+            ChapterEventPoint point = ChapterPoint<ChapterEventPoint>(root);
+            point.m_pointType = k_eventPoints[root.name];
+            point.m_meshRender.sharedMaterial = new Material((Shader)null) { name = root.name };
+            point.m_uvAnim = point.m_mesh.gameObject.AddComponent<MapBattleBoatUVAnim>();
+        }
+
+        // The chapter map's stage item (Lua names it in the chapter data).
+        public const string k_chapterItem = "BattleChapterItem";
+
+        // The chapter stage: the camera holder gliding along the map, the map with the roots its
+        // scenery, fleet and items go under and its water, and the selection mark.
+        static void FillBattleChapterStage(GameObject root)
+        {
+            BattleChapterStage stage = root.AddComponent<BattleChapterStage>();
+            GameObject cam = PrefabContents.AddChild(root, "Camera");
+            cam.transform.localPosition = new Vector3(0, 10f, -10f);
+            cam.transform.localEulerAngles = new Vector3(45f, 0, 0);
+            stage.cameraCtrl = root.AddComponent<BattleChapterCameraCtrl>();
+            stage.cameraCtrl.camera = cam.AddComponent<Camera>();
+            stage.cameraCtrl.trans = cam.transform;
+            stage.map = PrefabContents.AddChild(root, "Map").AddComponent<BattleChapterMap>();
+            stage.map.items = new BattleChapterItem[0];
+            stage.map.reefRoot = PrefabContents.AddChild(stage.map.gameObject, "Reefs").transform;
+            stage.map.itemRoot = PrefabContents.AddChild(stage.map.gameObject, "Items").transform;
+            stage.map.cloudRoot = PrefabContents.AddChild(stage.map.gameObject, "Clouds").transform;
+            stage.map.envRoot = PrefabContents.AddChild(stage.map.gameObject, "Env").transform;
+            stage.map.dotRoot = PrefabContents.AddChild(stage.map.gameObject, "Dots").transform;
+            stage.map.mainShipPos = PrefabContents.AddChild(stage.map.gameObject, "MainShipPos").transform;
+            stage.map.water = PrefabContents.AddChild(stage.map.gameObject, "Water").AddComponent<MeshRenderer>();
+            stage.map.water.sharedMaterial = new Material((Shader)null) { name = "ChapterWater" };
+            stage.select = PrefabContents.AddChild(root, "Select").transform;
+            stage.select.gameObject.SetActive(false);
+        }
+
+        // A stage item: its level (and shadow) text, its flag (open or locked material), where the
+        // fleet stops, and three stars, each shown locked or earned.
+        static void FillBattleChapterItem(GameObject root)
+        {
+            BattleChapterItem item = root.AddComponent<BattleChapterItem>();
+            item.txtLevel = PrefabContents.AddChild(root, "Level").AddComponent<TextMesh>();
+            item.txtLevelShadow = PrefabContents.AddChild(root, "LevelShadow").AddComponent<TextMesh>();
+            GameObject flag = PrefabContents.AddChild(root, "Flag");
+            flag.AddComponent<MeshRenderer>();
+            item.flag = flag.transform;
+            item.flagMats = new Material[] { new Material((Shader)null) { name = "ChapterFlag" }, new Material((Shader)null) { name = "ChapterFlagLocked" } };
+            item.mainShipPos = PrefabContents.AddChild(root, "MainShipPos").transform;
+            item.stars = new BattleChapterStar[3];
+            for (int i = 0; i < item.stars.Length; i++)
+            {
+                GameObject star = PrefabContents.AddChild(root, "Star_" + i);
+                item.stars[i] = star.AddComponent<BattleChapterStar>();
+                item.stars[i].stars = new GameObject[] { PrefabContents.AddChild(star, "Locked"), PrefabContents.AddChild(star, "Earned") };
+            }
         }
     }
 }

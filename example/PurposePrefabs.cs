@@ -22,6 +22,8 @@ namespace Example
             PrefabContents.Register("NpcAttackGroup", FillNpcAttackGroup);
             PrefabContents.Register("MonsterPlane", FillMonsterPlane);
             PrefabContents.Register("ThrowNpcAttackBomb", FillNpcAttackBomb);
+            // A challenge's blast at the city, gone after its 3 s.
+            PrefabContents.Register("BoomChallenge", root => root.AddComponent<BoomChallenge>());
             PrefabContents.Register("WorldBossShowStage", root => root.AddComponent<WorldBossShowStage>());
             PrefabContents.Register("WorldBossStagePoint", FillWorldBossStagePoint);
             foreach (int type in k_worldBossTypes)

@@ -6,9 +6,9 @@ local U = CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils
 function LuaOnCustomBundleLoadEnd(name, arg)
     print("bundle loaded: " .. name .. " " .. arg)
     if name == "BattleChapter" then
-        -- An island, a merchant ship, a monster, a box, a blue boss (model 2) and a portal.
-        U.SetChapterSceneInfo(100010, { 100012, 120012, 140012, 160012, 180012, 200012 }, { 9, 3, 1, 10, 11, 12 },
-            { false, false, false, false, false, false }, { 1, 1, 1, 1, 2, 1 }, { 1, 1, 1, 1, 2, 1 }, { false, false, false, false, false, false })
+        -- An island, a merchant ship, a monster, a box, a blue boss (model 2), a portal and a repair point.
+        U.SetChapterSceneInfo(100010, { 100012, 120012, 140012, 160012, 180012, 200012, 220012 }, { 9, 3, 1, 10, 11, 12, 7 },
+            { false, false, false, false, false, false, false }, { 1, 1, 1, 1, 2, 1, 1 }, { 1, 1, 1, 1, 2, 1, 1 }, { false, false, false, false, false, false, false })
         print("chapter points placed: " .. CS.BattleChapterSceneMgr.Instance.m_points.Count)
         -- The fog round the fleet (8 x 8 cells of a tile), the fleet's cell and the island's cleared;
         -- the cover over the scene, open at two cells; the box opens.
@@ -56,6 +56,22 @@ function LuaRefreshNebCloud(posKey) print("fleet enters cell " .. posKey) end
 function LuaBattleChapterMainShipMoveEnd()
     print("fleet arrived")
     U.FTE_GetMonsterPos(120012)
+    print("repair point's UV frame: " .. CS.BattleChapterSceneMgr.Instance.m_points:get_Item(220012):GetComponent(typeof(CS.ChapterEventPoint)).m_uvAnim.m_uvAnim)
+    -- The chapter map stage: three stage items (stars earned, the last locked) and the flagship sailing from the first
+    -- to the second.
+    local C = CS.LuaBattleChapterUtils.BattleChapterUtils
+    C.SetShowBattleChapter(true)
+    local items = {}
+    for i = 1, 3 do
+        items[i] = { index = i, id = 100 + i, starCnt = 3 - i, state = i == 3 and CS.InvokeLua.Instance:GetLuaConst("SA_BaseState.Locked") or 0,
+            level = i * 5, color = "ffffff", colorShadow = "000000",
+            env = { name = "BattleChapterItem", position = { 0, 0, i * 4 }, rotation = { 0, 0, 0 }, scale = { 1, 1, 1 } } }
+    end
+    C.SetChapterData({ mainShipModel = 100, current = 1, shipPrefix = "FVMotherShip_", items = items, reefs = {}, clouds = {}, env = {}, dots = {} })
+    C.MoveMainShipToStage(2)
+end
+function LuaOnChapterMainShipMoveEnd()
+    print("flagship at chapter stage " .. CS.UnityEngine.Object.FindObjectOfType(typeof(CS.BattleChapterMap)).currentIndex)
 end
 function LuaChapterBoxOpened() print("chapter box opened") end
 function LuaClickMSChapterItem(t, id, x, y) print("scroll item clicked: " .. t .. " " .. id) end

@@ -49,7 +49,7 @@ print("bombers at " .. vec(bombers.position))
 frames(30)
 print("bombers after 1 s at " .. vec(bombers.position) .. ", bombs: " .. CS.ContainerMgr.Instance.FightFX:GetComponentsInChildren(typeof(CS.ThrowNpcAttackBomb)).Length)
 frames(90)
-print("raid over: " .. tostring(not bombers.gameObject.activeInHierarchy))
+print("raid over: " .. tostring(not bombers.gameObject.activeInHierarchy) .. ", challenge blast gone: " .. tostring(city.myCity.transform:Find("BoomChallenge(Clone)") == nil))
 
 -- The world boss's show stage: boss type 2 (its lasers, missiles and cover), then type 3 (its shots, missiles, blast
 -- and rage), each until the stage's show clip ends.

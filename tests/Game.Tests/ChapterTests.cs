@@ -556,5 +556,58 @@ namespace Game.Tests
                 Assert.Equal(0, troop.GetMatrixTroop()[1].m_showCount);
             });
         }
+
+        /// <summary>
+        /// In the own city a challenge's blast goes after its 3 s. The chapter stage, shown once its
+        /// bundle is in, lays out the stage items Lua sends (stars, locked flag) with the fleet at
+        /// the current one, sails it on and tells Lua, and clears them when destroyed; the chapter
+        /// scene's repair point plays its UV frames.
+        /// </summary>
+        [Fact]
+        public void ChapterStageLaysOutItsItemsSailsTheFleetAndTheChallengeBlastGoes()
+        {
+            InHomeCity(() =>
+            {
+                swf2D.xLuaEnv.DoString(@"
+                    arrived = 0
+                    function LuaOnCustomBundleLoadEnd(name, arg) if name == 'BattleChapter' then chapterLoaded = true end end
+                    function LuaOnChapterMainShipMoveEnd() arrived = arrived + 1 end
+                    CS.LuaWorldMapUtils.WorldMapUtils.CreateNBattle(100030, CS.InvokeLua.Instance:GetLuaConst('SA_TroopPurpose.TROOP_PURPOSE_CHALLENGE'))
+                    CS.LuaBattleChapterUtils.BattleChapterUtils.StartLoadStage()", "chapters", null);
+                Transform city = WorldMapMgr.getInstance().utilsMyCity.myCity.transform;
+                Assert.NotNull(city.FindChild("BoomChallenge(Clone)"));
+                Example.Program.RunUntil(() => false, 100);
+                Assert.Null(city.FindChild("BoomChallenge(Clone)"));
+
+                Assert.True(swf2D.xLuaEnv.Global.Get<bool>("chapterLoaded"));
+                swf2D.xLuaEnv.DoString(@"
+                    local C = CS.LuaBattleChapterUtils.BattleChapterUtils
+                    C.SetShowBattleChapter(true)
+                    local items = {}
+                    for i = 1, 3 do
+                        items[i] = { index = i, id = 100 + i, starCnt = 3 - i, state = i == 3 and CS.InvokeLua.Instance:GetLuaConst('SA_BaseState.Locked') or 0, level = i * 5,
+                            color = 'ffffff', colorShadow = '000000', env = { name = 'BattleChapterItem', position = { 0, 0, i * 4 }, rotation = { 0, 0, 0 }, scale = { 1, 1, 1 } } }
+                    end
+                    C.SetChapterData({ mainShipModel = 100, current = 1, shipPrefix = 'FVMotherShip_', items = items, reefs = {}, clouds = {}, env = {}, dots = {} })
+                    C.MoveMainShipToStage(3)", "chapters", null);
+                BattleChapterMap map = UnityEngine.Object.FindObjectOfType<BattleChapterMap>();
+                Assert.Equal(3, map.items.Length);
+                Assert.True(map.items[0].stars[1].stars[1].activeSelf);
+                Assert.False(map.items[0].stars[2].stars[1].activeSelf);
+                Assert.Equal("ChapterFlagLocked", map.items[2].flag.GetComponent<Renderer>().sharedMaterial.name);
+                Assert.True(Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<int>("arrived") == 2, 150));
+                Assert.Equal(map.items[2].GetMainShipPos().position, map.mainShipPos.GetChild(0).position);
+                swf2D.xLuaEnv.DoString("CS.LuaBattleChapterUtils.BattleChapterUtils.DestroyStage()", "chapters", null);
+                Assert.Equal(0, map.itemRoot.childCount);
+
+                swf2D.xLuaEnv.DoString("CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils.SetChapterSceneInfo(100010, { 100012, 120012 }, { 7, 12 }, { false, false }, { 1, 1 }, { 1, 1 }, { false, false })", "chapters", null);
+                MapBattleBoatUVAnim repair = Singleton<BattleChapterSceneMgr>.Instance.m_points[100012].GetComponent<ChapterEventPoint>().m_uvAnim;
+                Assert.NotNull(Singleton<BattleChapterSceneMgr>.Instance.m_points[120012].GetComponent<ChapterEventPoint>().m_uvAnim);
+                Assert.Equal(UVAnimConfig.Chapter_Repair.UVend, repair.m_uvAnimEnd);
+                Example.Program.RunUntil(() => false, 30);
+                Assert.True(repair.m_uvAnim > 0);
+                ExitChapter();
+            });
+        }
     }
 }
