@@ -66,6 +66,7 @@ namespace Example
             PrefabContents.Register("MiniRealMapCityIcon", FillRealMapCityIcon);
             PrefabContents.RegisterAsset("areaAnim", () => new AnimationClip { length = 1f, wrapMode = WrapMode.Loop });
             RegisterPointIcons();
+            RegisterTopIcons();
         }
 
         // The mask an alliance's attack mark carries (the mask prefab Lua names).
@@ -577,6 +578,44 @@ namespace Example
         {
             MiniMapIconRelicCenter relic = FillMapPointIcon<MiniMapIconRelicCenter>(root);
             relic.m_obj_lock = QuadChild(relic.objBase, "lock", "MiniMapRelicLock");
+        }
+
+        // World boss types (the top icon's ball and the small icon per type) and the small icon's headings.
+        const int k_worldBossTypes = 4;
+        const int k_worldBossHeadings = 4;
+
+        /// <summary>The top icons of the real minimap (its topIconList): the hydra's hoard, a war point and a world boss.</summary>
+        static void RegisterTopIcons()
+        {
+            PrefabContents.Register("MiniRealMapHydraHoard", root => FillPointIcon<MiniRealMapHydraHoard>(root));
+            PrefabContents.Register("MiniRealMapACSWar", root => FillPointIcon<MiniRealMapACSWar>(root).isRealMiniMap = true);
+            PrefabContents.Register("MiniRealMapWorldBoss", FillRealMapWorldBoss);
+        }
+
+        /// <summary>
+        /// A world boss on the real minimap: its ball (a material per boss type) and, under the holder its heading
+        /// mirrors, the boss's small icon (a material per boss type, and one per heading while it moves).
+        /// </summary>
+        static void FillRealMapWorldBoss(GameObject root)
+        {
+            MiniRealMapWorldBoss boss = FillPointIcon<MiniRealMapWorldBoss>(root);
+            boss.m_materials = Materials("MiniRealMapWorldBoss", k_worldBossTypes);
+            boss.m_smallMats = Materials("MiniRealMapWorldBossDir", k_worldBossHeadings);
+            boss.m_mapIconParent = PrefabContents.AddChild(boss.objBase, "mapIcon").transform;
+            GameObject icon = QuadChild(boss.m_mapIconParent.gameObject, "icon", "MiniMapWorldBoss");
+            boss.m_mapIcon = icon.AddComponent<MiniMapIconWorldBoss>();
+            boss.m_mapIcon.logo = icon;
+            boss.m_mapIcon.m_materials = Materials("MiniMapWorldBoss", k_worldBossTypes);
+        }
+
+        static Material[] Materials(string name, int count)
+        {
+            Material[] materials = new Material[count];
+            for (int i = 0; i < count; i++)
+            {
+                materials[i] = new Material(Shader.Find("Unlit/Transparent")) { name = name + i };
+            }
+            return materials;
         }
     }
 }

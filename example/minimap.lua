@@ -89,3 +89,17 @@ end
 showIcons()
 CS.CameraUtils.Instance:ZoomToDis(165, nil, 0.5, 0.5, 0)
 showIcons()
+
+-- The real minimap's top icons: the hydra's hoard, a war point under attack with its name bar, and a moving world
+-- boss, whose small icon shows its heading; then the boss leaves.
+require("minimappoints").TopIcons(10, 10)
+for i = 1, 30 do CS.UnityEngine.EngineLoop.Step() end
+local top = CS.MiniMapMgr.Instance.pointRootAlwaysShow.transform
+local war = top:Find("AllianceCSWar"):GetComponentInChildren(typeof(CS.MiniRealMapACSWar))
+local boss = top:Find("WorldBoss"):GetComponentInChildren(typeof(CS.MiniRealMapWorldBoss))
+local function material(obj) return obj:GetComponent(typeof(CS.UnityEngine.Renderer)).sharedMaterial.name end
+print("hoard shown: " .. tostring(CS.MiniMapMgr.Instance.realMapAllyMarkParent:GetComponentInChildren(typeof(CS.MiniRealMapHydraHoard)) ~= nil)
+    .. ", war point's bar: " .. war.objBase.transform:Find("buildInfo"):GetComponent(typeof(CS.MiniMapInfoBar)).Txt:GetComponent(typeof(CS.UnityEngine.TextMesh)).text
+    .. ", world boss " .. material(boss.logo) .. " heading " .. material(boss.m_mapIcon.logo) .. " at " .. tostring(boss.transform.position))
+CS.MiniMapUtils.UpdateTopMiniMapIcons({ pos = 140010, pointType = SA_PositionState.WorldBoss }, true)
+print("world boss left: " .. tostring(not boss.gameObject.activeSelf))

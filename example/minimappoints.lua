@@ -67,4 +67,18 @@ function M.EventAnswer(x, y)
     return tile
 end
 
+-- The real minimap's top icons round (x, y): the hydra's hoard, a war point under attack (its name on its bar), and a
+-- world boss of type 2 moving north for a minute from (x + 4, y).
+function M.TopIcons(x, y)
+    local P, now = SA_PositionState, CS.GameUtils.ServerTimeMSec
+    CS.MiniMapUtils.SetTopMiniMapIcons({
+        { pos = x * 10000 + y, pointType = P.NPCDepotM, owner = SA_WorldPointOwner.Enemy },
+        { pos = (x + 2) * 10000 + y, pointType = P.AllianceCSWar, owner = SA_AllianceCSWarCamp.Red, type = 5,
+            state = SA_AllianceCSWarPosState.CS_BUILD_FIGHT, name = "Fort" } })
+    CS.NewMiniMapMgr.Instance:SetTopMiniMapIcons()
+    CS.MiniMapUtils.UpdateTopMiniMapIcons({ pos = (x + 4) * 10000 + y, pointType = P.WorldBoss, type = 2,
+        state = SA_WorldBossState.BOSS_IN_NORMAL, srcPos = (x + 4) * 10000 + y, dstPos = (x + 4) * 10000 + y + 20,
+        startTime = now, endTime = now + 60000 }, false)
+end
+
 return M

@@ -191,7 +191,7 @@ namespace Game.Tests
 
         /// <summary>
         /// Lua's event and alliance-war points get their icons, each of its kind's class, and the icons' LOD parts
-        /// show them by the camera's height.
+        /// show them by the camera's height; Lua's top icons show on the real minimap.
         /// </summary>
         [Fact]
         public void MiniMapIconsPopsAndPartsRunFromLua()
@@ -227,6 +227,20 @@ namespace Game.Tests
                 Assert.True(res.gameObject.activeSelf && res.txtObj.activeSelf);
                 Assert.Equal("4", res.txtMesh.text);
                 Assert.True(depotB.gameObject.activeSelf && !depotB.txtObj.activeSelf);
+
+                // The real minimap's top icons: the hydra's hoard, the war point with its name bar, and the moving
+                // world boss with its type's ball and its heading's small icon, until Lua deletes it.
+                swf2D.xLuaEnv.DoString("require('minimappoints').TopIcons(" + x + ", " + y + ")");
+                EngineLoop.Run(5);
+                Assert.NotNull(mgr.realMapAllyMarkParent.GetComponentInChildren<MiniRealMapHydraHoard>());
+                Transform top = mgr.pointRootAlwaysShow.transform;
+                MiniRealMapACSWar warTop = top.Find("AllianceCSWar").GetComponentInChildren<MiniRealMapACSWar>();
+                Assert.Equal("Fort", warTop.GetComponentInChildren<MiniMapInfoBar>(true).Txt.GetComponent<TextMesh>().text);
+                MiniRealMapWorldBoss boss = top.Find("WorldBoss").GetComponentInChildren<MiniRealMapWorldBoss>();
+                Assert.Equal("MiniRealMapWorldBoss2", boss.logo.GetComponent<Renderer>().sharedMaterial.name);
+                Assert.StartsWith("MiniRealMapWorldBossDir", boss.m_mapIcon.logo.GetComponent<Renderer>().sharedMaterial.name);
+                swf2D.xLuaEnv.DoString("CS.MiniMapUtils.UpdateTopMiniMapIcons({ pos = " + ((x + 4) * 10000 + y) + ", pointType = SA_PositionState.WorldBoss }, true)");
+                Assert.False(boss.gameObject.activeSelf);
             });
         }
 
