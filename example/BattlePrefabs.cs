@@ -432,6 +432,8 @@ namespace Example
             root.AddComponent<PoolObject>();
             Art(root, "UVShell", Vector3.zero);
             T shot = root.AddComponent<T>();
+            // No sounds (a prefab's unset sound names are empty, as the city's sound switch on makes them played).
+            shot.m_flySoundName = shot.m_explodeSoundName = "";
             shot.m_explodeObjPrefab = Prefab("FVShellHit");
             shot.tCount = 0.5f;
             shot.tails = new TrailRenderer[0];
