@@ -8,6 +8,7 @@ namespace Example
     {
         public static void Register()
         {
+            RegisterCityPops();
             PrefabContents.Register("GachaShowStage", FillGachaShowStage);
             PrefabContents.Register("shiyanshicell", FillGachaCell);
             PrefabContents.Register("MainShip_1", FillMainShip);
@@ -36,6 +37,84 @@ namespace Example
             PrefabContents.Register("Basetile_M", FillBuildingBase);
             PrefabContents.Register("Basetile_L", FillBuildingBase);
             PrefabContents.Register("Bird", root => root.AddComponent<CityBirdMove>());
+        }
+
+        /// <summary>
+        /// The pops over city buildings, pets, the pet hall and the chapter portal ("UICity" + the tip's key1 + "Pop"),
+        /// the collect pops, and a discarded tower's damage model and effect.
+        /// </summary>
+        static void RegisterCityPops()
+        {
+            foreach (string key in new[] { "Mission", "Building", "RepairEFX", "ScoutBuilding", "BattleChapter" })
+            {
+                PrefabContents.Register("UICity" + key + "Pop", root => root.AddComponent<UICityPopBase>());
+            }
+            PrefabContents.Register("UICityHelpPop", root => root.AddComponent<UICityAllianceHelp>().numText = PopText(root, "Num"));
+            PrefabContents.Register("UICityPetPop", root => FillPetInfoPop(root));
+            PrefabContents.Register("UICityPetBuildPop", FillPetBuildPop);
+            PrefabContents.Register("UICityCollectResPop", FillCollectResPop);
+            PrefabContents.Register("UICityCollectShipPop", FillCollectShipPop);
+            PrefabContents.Register("CityTowerDamage", FillBuildingBase);
+            PrefabContents.Register("CityTowerDamageEfx", root => root.AddComponent<ParticleSystem>());
+        }
+
+        static UnityEngine.UI.Text PopText(GameObject parent, string name)
+        {
+            return Child(parent, name, Vector3.zero).AddComponent<UnityEngine.UI.Text>();
+        }
+
+        static UnityEngine.UI.Image PopImage(GameObject parent, string name)
+        {
+            return Child(parent, name, Vector3.zero).AddComponent<UnityEngine.UI.Image>();
+        }
+
+        /// <summary>
+        /// A pet pop: the out pets' logo (cycled through the pets' ids) and their state's logo.
+        /// </summary>
+        static UICityPetInfoPop FillPetInfoPop(GameObject root)
+        {
+            UICityPetInfoPop pop = root.AddComponent<UICityPetInfoPop>();
+            pop.PetLogo = PopImage(root, "PetLogo");
+            pop.PetStateLogo = PopImage(root, "PetStateLogo");
+            pop.petIDs = new string[0];
+            return pop;
+        }
+
+        /// <summary>
+        /// The pet hall's pop: its pets-out part (a pet pop) and its pets-at-home part.
+        /// </summary>
+        static void FillPetBuildPop(GameObject root)
+        {
+            UICityPetBuildPop pop = root.AddComponent<UICityPetBuildPop>();
+            pop.petOut = FillPetInfoPop(Child(root, "PetOut", Vector3.zero));
+            pop.petHome = Child(root, "PetHome", Vector3.zero).AddComponent<UICityPopBase>();
+        }
+
+        /// <summary>
+        /// A collect pop's parts: the bubble (hidden until shown) with its background, logo and amount, the burst,
+        /// and the collider a tap hits.
+        /// </summary>
+        static void FillCollectParts(GameObject root, out GameObject pop, out UnityEngine.UI.Image logo, out UnityEngine.UI.Image bg, out UnityEngine.UI.Text num, out GameObject boom)
+        {
+            pop = Child(root, "Pop", Vector3.zero);
+            bg = PopImage(pop, "PopBg");
+            logo = PopImage(pop, "PopLogo");
+            num = PopText(pop, "NumText");
+            pop.SetActive(false);
+            boom = Child(root, "Boom", Vector3.zero);
+            root.AddComponent<BoxCollider>();
+        }
+
+        static void FillCollectResPop(GameObject root)
+        {
+            UICityPopCityRes pop = root.AddComponent<UICityPopCityRes>();
+            FillCollectParts(root, out pop.Pop, out pop.PopLogo, out pop.PopBg, out pop.NumText, out pop.Boom);
+        }
+
+        static void FillCollectShipPop(GameObject root)
+        {
+            UICityPopCollectShip pop = root.AddComponent<UICityPopCollectShip>();
+            FillCollectParts(root, out pop.Pop, out pop.PopLogo, out pop.PopBg, out pop.NumText, out pop.Boom);
         }
 
         static GameObject Child(GameObject parent, string name, Vector3 localPos)

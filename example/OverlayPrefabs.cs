@@ -30,7 +30,7 @@ namespace Example
         }
 
         /// <summary>
-        /// The floating map UI over a point (SeaMapConfig.uiMap): the pop bubble (mission, emoji and avatar logos),
+        /// The floating map UI over a point (SeaMapConfig.uiMap): the pop bubble (mission logo with its jump clip, emoji and avatar logos),
         /// the countdown bar (slider, time text, logos and backgrounds) and the land marker.
         /// </summary>
         static void FillUIMap(GameObject root)
@@ -38,7 +38,9 @@ namespace Example
             UIMap ui = root.AddComponent<UIMap>();
             ui.Pop = PrefabContents.AddChild(root, "Pop");
             ui.PopAnimation = ui.Pop.AddComponent<Animation>();
-            ui.PopMissionLogo = UIImage(ui.Pop, "MissionLogo");
+            ui.PopMissionLogo = MiniMapPrefabs.RectChild(ui.Pop, "MissionLogo").gameObject.AddComponent<UnityEngine.UI.Image>();
+            AnimationClip jump = new AnimationClip { name = "TaskBox_Animation", length = 1f, wrapMode = WrapMode.Loop };
+            ui.PopMissionLogo.gameObject.AddComponent<Animation>().AddClip(jump, jump.name);
             ui.PopBg = UIImage(ui.Pop, "Bg");
             ui.PopEmojiBoom = UIImage(ui.Pop, "EmojiBoom");
             ui.PopEmojiLogo = UIImage(ui.Pop, "EmojiLogo");
@@ -145,7 +147,7 @@ namespace Example
         }
 
         /// <summary>
-        /// A city's island: its parking with the sliding door, the portal (with its shadow), the cross-server battle
+        /// A city's island: its parking with the sliding door, the portal (with its shadow and its tip), the cross-server battle
         /// entry and the two tower foundations.
         /// </summary>
         internal static void FillIsland(GameObject root)
@@ -156,6 +158,7 @@ namespace Example
             island.portal = PrefabContents.AddChild(root, "Portal");
             island.portalShadow = PrefabContents.AddChild(root, "PortalShadow");
             PortalControl portal = island.portal.AddComponent<PortalControl>();
+            island.portal.AddComponent<TipPos>();
             portal.m_shadow = island.portalShadow.transform;
             island.csBattleEntry = PrefabContents.AddChild(root, "CSBattleEntry");
             island.csBattleEntry.AddComponent<CSBattleEntry>();

@@ -42,6 +42,8 @@ namespace Example
                 PrefabContents.Register("Shipyard" + k_shipMains[i], root => FillYardGroup(root, type, k_yardGroupShips));
                 PrefabContents.Register("ShipyardMove" + k_shipMains[i], root => FillYardGroup(root, type, 1));
             }
+            PrefabContents.Register("BusinessShip", FillMerchant);
+            PrefabContents.Register("MerchantBoard", FillMerchant);
         }
 
         // The main ship as it sails on the map (the name Lua gives for a main ship's march model).
@@ -234,6 +236,17 @@ namespace Example
             }
             skeleton.skeletonDataAsset = spine.m_anim[0];
             uvAnim.m_spineAnimControl = spine;
+        }
+
+        // The shipyard's merchant ship and its notice board: a map point (NPCPoint) with its mesh, each with a collider.
+        static void FillMerchant(GameObject root)
+        {
+            GameObject mesh = PrefabContents.AddChild(root, "Mesh");
+            mesh.AddComponent<MeshFilter>();
+            mesh.AddComponent<MeshRenderer>();
+            mesh.AddComponent<BoxCollider>();
+            root.AddComponent<BoxCollider>();
+            root.AddComponent<NPCPoint>().mesh = mesh;
         }
 
         // The splash a boat makes when it drops into the formation.

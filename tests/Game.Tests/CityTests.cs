@@ -416,6 +416,61 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CityTipsCollectsMerchantAndDiscardedTowerShowTheirPopsFromLua()
+        {
+            WithStartedGame(() =>
+            {
+                try
+                {
+                    // The own city's pops as example/citypops.lua brings them up (the merchant's marker is the map's UIMap).
+                    Example.MiniMapPrefabs.BuildMapSettings();
+                    Assert.Equal(0, Example.LuaRunner.RunLua(swf2D.xLuaEnv, Path.Combine(Example.Program.FindRepoRoot(), "example", "citypops.lua")));
+                    System.Collections.Generic.Dictionary<long, Transform> pops = UIManager.GetInstance().CityUITrans;
+                    Func<long, Transform> pop = dbID => pops[dbID].GetComponent<UICity>().PopTrans;
+                    string[] keys = { "Mission", "Building", "RepairEFX", "ScoutBuilding", "Help" };
+                    for (int i = 0; i < keys.Length; i++)
+                    {
+                        Assert.Equal("UICity" + keys[i] + "Pop(Clone)", pop(41 + i).name);
+                        Assert.NotNull(pop(41 + i).GetComponent<UICityPopBase>());
+                    }
+                    Assert.Equal("3", pop(45).GetComponent<UICityAllianceHelp>().numText.text);
+                    Assert.Equal(45L, LuaGlobal<long>("tapped.help"));
+
+                    Assert.Equal(new[] { "1000001", "1000002" }, pop(1000001).GetComponent<UICityPetInfoPop>().petIDs);
+                    UICityPetBuildPop hall = pop(-2902).GetComponent<UICityPetBuildPop>();
+                    Assert.True(hall.petOut.gameObject.activeSelf);
+                    Assert.False(hall.petHome.gameObject.activeSelf);
+                    Assert.Same(WorldMapMgr.getInstance().GetMyPortal().transform, pops[9001].GetComponent<UICity>().targetTransform);
+
+                    Assert.True(pop(46).GetComponent<UICityPopCityRes>().Pop.activeSelf);
+                    Assert.Equal("+7", pop(47).GetComponent<UICityPopCollectShip>().NumText.text);
+                    Assert.Equal(47L, LuaGlobal<long>("tapped.collect"));
+
+                    ShipyardControl yard = WorldMapMgr.getInstance().utilsMyCity.cityShipyard;
+                    Assert.Equal(1, yard.merchantShipMove.m_state);
+                    Assert.Equal(yard.merchantShipPoint.position, yard.merchantShipMove.transform.position);
+                    Assert.NotNull(yard.merchantShipMove.tipCom.ui_MapUI);
+                    Assert.NotNull(yard.merchantBoard.GetComponent<TipPos>().ui_MapUI);
+
+                    Transform tower = CityBuildingMgr.getInstance().GetBuildingComponent(51).m_buildingRes.transform;
+                    Assert.Equal("tower_damage", tower.FindChild("CityTowerDamage(Clone)").GetComponent<Renderer>().sharedMaterial.name);
+                    Assert.True(tower.FindChild("CityTowerDamageEfx(Clone)").gameObject.activeSelf);
+                    Assert.Equal("UICityMissionPop(Clone)", pop(51).name);
+                }
+                finally
+                {
+                    UIManager.GetInstance().CityUITrans.Clear();
+                    Loading.IsMap = false;
+                    WorldMapMgr.getInstance().hasEnterGame = false;
+                    // The own city's building grid and its tile origin on the map stay with the program: the next test starts afresh.
+                    typeof(CityBuildingMgr).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                    CityTileConfig.TileStartX = 0;
+                    CityTileConfig.TileStartY = 0;
+                }
+            });
+        }
+
+        [Fact]
         public void PetsAreCreatedInTheirHomeWanderApartAndReportToLua()
         {
             WithStartedGame(() =>
