@@ -148,7 +148,7 @@ namespace Example
 
         /// <summary>
         /// A city's island: its parking with the sliding door, the portal (with its shadow and its tip), the cross-server battle
-        /// entry and the two tower foundations.
+        /// entry and the four tower foundations (a battle holds a tower on each).
         /// </summary>
         internal static void FillIsland(GameObject root)
         {
@@ -162,7 +162,7 @@ namespace Example
             portal.m_shadow = island.portalShadow.transform;
             island.csBattleEntry = PrefabContents.AddChild(root, "CSBattleEntry");
             island.csBattleEntry.AddComponent<CSBattleEntry>();
-            island.foundations = new GameObject[2];
+            island.foundations = new GameObject[4];
             for (int i = 0; i < island.foundations.Length; i++)
             {
                 island.foundations[i] = PrefabContents.AddChild(root, "Foundation" + (i + 1));
