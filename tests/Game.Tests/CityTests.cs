@@ -416,6 +416,61 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CityTipsCollectsMerchantAndDiscardedTowerShowTheirPopsFromLua()
+        {
+            WithStartedGame(() =>
+            {
+                try
+                {
+                    // The own city's pops as example/citypops.lua brings them up (the merchant's marker is the map's UIMap).
+                    Example.MiniMapPrefabs.BuildMapSettings();
+                    Assert.Equal(0, Example.LuaRunner.RunLua(swf2D.xLuaEnv, Path.Combine(Example.Program.FindRepoRoot(), "example", "citypops.lua")));
+                    System.Collections.Generic.Dictionary<long, Transform> pops = UIManager.GetInstance().CityUITrans;
+                    Func<long, Transform> pop = dbID => pops[dbID].GetComponent<UICity>().PopTrans;
+                    string[] keys = { "Mission", "Building", "RepairEFX", "ScoutBuilding", "Help" };
+                    for (int i = 0; i < keys.Length; i++)
+                    {
+                        Assert.Equal("UICity" + keys[i] + "Pop(Clone)", pop(41 + i).name);
+                        Assert.NotNull(pop(41 + i).GetComponent<UICityPopBase>());
+                    }
+                    Assert.Equal("3", pop(45).GetComponent<UICityAllianceHelp>().numText.text);
+                    Assert.Equal(45L, LuaGlobal<long>("tapped.help"));
+
+                    Assert.Equal(new[] { "1000001", "1000002" }, pop(1000001).GetComponent<UICityPetInfoPop>().petIDs);
+                    UICityPetBuildPop hall = pop(-2902).GetComponent<UICityPetBuildPop>();
+                    Assert.True(hall.petOut.gameObject.activeSelf);
+                    Assert.False(hall.petHome.gameObject.activeSelf);
+                    Assert.Same(WorldMapMgr.getInstance().GetMyPortal().transform, pops[9001].GetComponent<UICity>().targetTransform);
+
+                    Assert.True(pop(46).GetComponent<UICityPopCityRes>().Pop.activeSelf);
+                    Assert.Equal("+7", pop(47).GetComponent<UICityPopCollectShip>().NumText.text);
+                    Assert.Equal(47L, LuaGlobal<long>("tapped.collect"));
+
+                    ShipyardControl yard = WorldMapMgr.getInstance().utilsMyCity.cityShipyard;
+                    Assert.Equal(1, yard.merchantShipMove.m_state);
+                    Assert.Equal(yard.merchantShipPoint.position, yard.merchantShipMove.transform.position);
+                    Assert.NotNull(yard.merchantShipMove.tipCom.ui_MapUI);
+                    Assert.NotNull(yard.merchantBoard.GetComponent<TipPos>().ui_MapUI);
+
+                    Transform tower = CityBuildingMgr.getInstance().GetBuildingComponent(51).m_buildingRes.transform;
+                    Assert.Equal("tower_damage", tower.FindChild("CityTowerDamage(Clone)").GetComponent<Renderer>().sharedMaterial.name);
+                    Assert.True(tower.FindChild("CityTowerDamageEfx(Clone)").gameObject.activeSelf);
+                    Assert.Equal("UICityMissionPop(Clone)", pop(51).name);
+                }
+                finally
+                {
+                    UIManager.GetInstance().CityUITrans.Clear();
+                    Loading.IsMap = false;
+                    WorldMapMgr.getInstance().hasEnterGame = false;
+                    // The own city's building grid and its tile origin on the map stay with the program: the next test starts afresh.
+                    typeof(CityBuildingMgr).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                    CityTileConfig.TileStartX = 0;
+                    CityTileConfig.TileStartY = 0;
+                }
+            });
+        }
+
+        [Fact]
         public void PetsAreCreatedInTheirHomeWanderApartAndReportToLua()
         {
             WithStartedGame(() =>
@@ -524,6 +579,52 @@ namespace Game.Tests
                 Assert.True((bool)Lua("return CS.LuaPetUtils.PetUtils.IsPetCollideOther(1000001)")[0]);
                 Assert.Equal(back, a.transform.position);
                 Assert.False((bool)Lua("return CS.LuaPetUtils.PetUtils.IsPetCollideOther(1000001)")[0]);
+            });
+        }
+
+        /// <summary>
+        /// The city's clips lead their flows on: the online box drops and lands a second time, the
+        /// nest's dog goes from clip to clip, the close-up pet's eating shows its particles and the
+        /// feed popups go when their clip ends; the main ship's show model turns on its state's
+        /// particles.
+        /// </summary>
+        [Fact]
+        public void CityClipsLandTheBoxTwiceMoveTheDogAndEndTheFeedPopups()
+        {
+            WithStartedGame(() =>
+            {
+                Lua(k_cityLayout);
+                Lua("CS.CityBuildingMgr.getInstance():OnBuildingChanged(table.concat({ 21, 1019001, 15, 15, 0, 0, 22, 1021001, 20, 15, 0, 0 }, '\\1'))");
+                for (int drop = 0; drop < 2; drop++)
+                {
+                    Lua("received.PopOnlineReward = nil\nCS.CityBuildingMgr.getInstance():GetBuildingComponent(22):StartOnlineBox()");
+                    Assert.True(Example.Program.RunUntil(() => LuaGlobal<string>("received.PopOnlineReward") != null, 60));
+                }
+
+                // The dog idles, acts, and idles again, each clip's end starting the next.
+                DogControl dog = CityBuildingMgr.getInstance().GetBuildingComponent(21).transform.FindChild("CityDog").GetComponent<DogControl>();
+                System.Collections.Generic.List<DogControl.EDogAnim> seen = new System.Collections.Generic.List<DogControl.EDogAnim> { dog.nowAnim };
+                Example.Program.RunUntil(() => { if (seen[seen.Count - 1] != dog.nowAnim) seen.Add(dog.nowAnim); return seen.Count >= 4; }, 600);
+                Assert.Equal(DogControl.EDogAnim.Idle, seen[0]);
+                Assert.True(seen.Count >= 4 && seen.IndexOf(DogControl.EDogAnim.Idle, 1) > 1, string.Join(" ", seen));
+
+                // A pet that is not hungry eats the thrown apple sitting up: its particles of a
+                // usual feeding show.
+                Lua("CS.PetStageShowMgr.getInstance():ShowPetStage(1000001, CS.InvokeLua.Instance:GetLuaConst('SA_PetState.PET_STATE_OUT'), false)\n" +
+                    "CS.PetStageShowMgr.getInstance():ThrowOut3DPetFood(1, true)");
+                PetShowStage stage = PetStageShowMgr.getInstance().m_petStage;
+                PetEvents events = stage.m_curPet.GetComponent<PetEvents>();
+                Assert.True(Example.Program.RunUntil(() => events.EatingParticles[0].gameObject.activeSelf, 90));
+                Lua("CS.PetStageShowMgr.getInstance():ShowFeedNormalEFX('+25')\nCS.PetStageShowMgr.getInstance():ShowFeedExcellentEFX('+50')");
+                Assert.Equal("+50", stage.m_feedExcellentEFX.GetComponent<PetFeedEFX>().textObj.GetComponent<UnityEngine.UI.Text>().text);
+                Example.Program.RunUntil(() => false, 40);
+                Assert.False(stage.m_feedExcellentEFX.activeSelf);
+                Assert.Single(stage.m_canvas.GetComponentsInChildren<PetFeedEFX>(true));
+                Lua("CS.PetStageShowMgr.getInstance():HidePetStage()");
+
+                Lua("CS.LuaMainShipUtils.MainShipUtils.StartLoadStage(1, 1)");
+                Assert.True(Example.Program.RunUntil(() => UnityEngine.Object.FindObjectOfType<MainShipAnim>() != null && UnityEngine.Object.FindObjectOfType<MainShipAnim>().particle != null, 30));
+                Assert.True(UnityEngine.Object.FindObjectOfType<MainShipAnim>().particle.particles[0].isPlaying);
             });
         }
 
