@@ -601,12 +601,13 @@ namespace Game.Tests
                     Assert.True(Example.Program.RunUntil(() => LuaGlobal<string>("received.PopOnlineReward") != null, 60));
                 }
 
-                // The dog idles, acts, and idles again, each clip's end starting the next.
+                // The dog idles, acts, and idles again, each clip's end starting the next (it may be
+                // in an action when the look starts).
                 DogControl dog = CityBuildingMgr.getInstance().GetBuildingComponent(21).transform.FindChild("CityDog").GetComponent<DogControl>();
                 System.Collections.Generic.List<DogControl.EDogAnim> seen = new System.Collections.Generic.List<DogControl.EDogAnim> { dog.nowAnim };
-                Example.Program.RunUntil(() => { if (seen[seen.Count - 1] != dog.nowAnim) seen.Add(dog.nowAnim); return seen.Count >= 4; }, 600);
-                Assert.Equal(DogControl.EDogAnim.Idle, seen[0]);
-                Assert.True(seen.Count >= 4 && seen.IndexOf(DogControl.EDogAnim.Idle, 1) > 1, string.Join(" ", seen));
+                System.Func<bool> idledTwice = () => seen.IndexOf(DogControl.EDogAnim.Idle) >= 0 && seen.LastIndexOf(DogControl.EDogAnim.Idle) > seen.IndexOf(DogControl.EDogAnim.Idle);
+                Example.Program.RunUntil(() => { if (seen[seen.Count - 1] != dog.nowAnim) seen.Add(dog.nowAnim); return idledTwice(); }, 600);
+                Assert.True(idledTwice(), string.Join(" ", seen));
 
                 // A pet that is not hungry eats the thrown apple sitting up: its particles of a
                 // usual feeding show.
