@@ -58,7 +58,7 @@ namespace Example
             PrefabContents.Register("FVRelicsDefend", root => FillRelicsDefend(root, false));
             PrefabContents.Register("FVRelicsNPCDefend", root => FillRelicsDefend(root, true));
             PrefabContents.Register("RelicUINpcWakeActive", FillSkillBanner);
-            PrefabContents.Register("MSLaser", FillLaser);
+            PrefabContents.Register("MSLaser", root => FillLaser<FVMotherShipLaserControl>(root));
             PrefabContents.Register("EQT_Emma_Att_P_1", FillEquipmentLaser);
             PrefabContents.Register("laser_effect_01hit01", FillParticle);
             PrefabContents.Register("MapUIShipSkillActive", FillSkillBanner);
@@ -79,22 +79,23 @@ namespace Example
             PrefabContents.Register("MapBattleMiss", FillMeastureSkill);
             PrefabContents.Register("MapBattleRepairing", FillMeastureSkill);
             FleetPrefabs.Register();
+            MainShipPrefabs.Register();
         }
 
-        static GameObject Child(GameObject parent, string name, Vector3 localPos)
+        internal static GameObject Child(GameObject parent, string name, Vector3 localPos)
         {
             GameObject child = PrefabContents.AddChild(parent, name);
             child.transform.localPosition = localPos;
             return child;
         }
 
-        static GameObject Prefab(string name)
+        internal static GameObject Prefab(string name)
         {
             return Resources.Load(name) as GameObject;
         }
 
         // A blank quad's art: the renderer the sprite sheets and shells draw with.
-        static GameObject Art(GameObject parent, string name, Vector3 localPos)
+        internal static GameObject Art(GameObject parent, string name, Vector3 localPos)
         {
             GameObject art = Child(parent, name, localPos);
             art.AddComponent<MeshFilter>().sharedMesh = new Mesh();
@@ -287,19 +288,12 @@ namespace Example
         }
 
         /// <summary>
-        /// A main ship (msID 1): its handle, a laser battery firing two beams a round from its two
-        /// guns, a laser skill from its bow, its HP, bobbing hull, mover, LOD and the mount for its
-        /// equipment.
+        /// A main ship (msID 1): its hull, a laser battery firing two beams a round from its two
+        /// guns and a laser skill from its bow.
         /// </summary>
         static void FillMainShip(GameObject root)
         {
-            FVMotherShipHandle handle = root.AddComponent<FVMotherShipHandle>();
-            handle.m_pool = root.AddComponent<PoolObject>();
-            handle.cacheTrans = root.transform;
-            handle.m_deadParticle = Prefab("FVShipDead");
-            handle.showBuffs = new GameObject[32];
-            handle.curBuffs = new int[32];
-            GameObject hull = Art(root, "Hull", new Vector3(0, 0.05f, 0));
+            FVMotherShipHandle handle = MainShipHull(root);
             Transform[] guns =
             {
                 Child(root, "Gun1", new Vector3(-0.1f, 0.1f, 0.2f)).transform,
@@ -312,6 +306,21 @@ namespace Example
             FVMSSkillNormalLaser skill = Beams<FVMSSkillNormalLaser>(root, handle, bow, 0.3f, 1);
             skill.m_delayShoot = 0.1f;
             handle.m_skill = skill;
+        }
+
+        /// <summary>
+        /// A main ship's hull: its handle, HP, bobbing hull, mover, LOD and the mount for its
+        /// equipment; its shot and skill are the type's.
+        /// </summary>
+        internal static FVMotherShipHandle MainShipHull(GameObject root)
+        {
+            FVMotherShipHandle handle = root.AddComponent<FVMotherShipHandle>();
+            handle.m_pool = root.AddComponent<PoolObject>();
+            handle.cacheTrans = root.transform;
+            handle.m_deadParticle = Prefab("FVShipDead");
+            handle.showBuffs = new GameObject[32];
+            handle.curBuffs = new int[32];
+            GameObject hull = Art(root, "Hull", new Vector3(0, 0.05f, 0));
             handle.m_combat = root.AddComponent<FVMotherShipCombatComponent>();
             handle.m_combat.m_handle = handle;
             // The hull bobs on a 2 s cycle over its shadow.
@@ -333,6 +342,7 @@ namespace Example
             handle.m_weapon.m_weaponCurPos = new Vector3[0];
             handle.m_weapon.m_targetBuffs = new int[0];
             handle.m_weapon.m_selfBuffs = new int[0];
+            return handle;
         }
 
         // A tower building: a city building that also carries its tower materials, one per exterior.
@@ -406,7 +416,7 @@ namespace Example
 
         // A beam battery: each round fires `times` beams, one every `interval` seconds, from its
         // shoot points in turn, each with a muzzle flash.
-        static T Beams<T>(GameObject root, FVMotherShipHandle handle, Transform[] points, float interval, int times) where T : FVMotherShipShootBase
+        internal static T Beams<T>(GameObject root, FVMotherShipHandle handle, Transform[] points, float interval, int times) where T : FVMotherShipShootBase
         {
             T battery = root.AddComponent<T>();
             battery.m_handle = handle;
@@ -434,16 +444,17 @@ namespace Example
             piece.m_attack = turret;
         }
 
-        // A beam: it stretches to its target, holds, then fades.
-        static void FillLaser(GameObject root)
+        // A beam (T): it stretches to its target, holds, then fades.
+        internal static T FillLaser<T>(GameObject root) where T : FVMotherShipLaserControl
         {
             root.AddComponent<PoolObject>();
-            FVMotherShipLaserControl laser = root.AddComponent<FVMotherShipLaserControl>();
+            T laser = root.AddComponent<T>();
             laser.m_tCount = 0.5f;
             laser.m_disapT = 0.3f;
             laser.m_laserExplodeObj = Child(root, "Hit", new Vector3(0, 0, 2));
             laser.tails = new TrailRenderer[0];
             laser.pTails = new ParticleSystem[0];
+            return laser;
         }
 
         // The banner naming the skill a main ship casts.

@@ -188,13 +188,7 @@ namespace Example
         /// </summary>
         static void FillWorldBossMissile(GameObject root)
         {
-            root.AddComponent<PoolObject>();
-            OverlayPrefabs.Art(root, "Missile");
-            FVMotherShipShootObjBase missile = root.AddComponent<FVMotherShipShootObjBase>();
-            missile.m_explodeObjPrefab = Resources.Load("FVShellHit") as GameObject;
-            missile.tCount = 0.5f;
-            missile.tails = new TrailRenderer[0];
-            missile.pTails = new ParticleSystem[0];
+            MainShipPrefabs.Missile<FVMotherShipShootObjBase>(root);
         }
 
         /// <summary>

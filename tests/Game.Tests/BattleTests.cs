@@ -596,6 +596,54 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MainShipsOfEveryTypeFireTheirShotAndCastTheirSkillsAtTheirTargets()
+        {
+            InStartedGame("mainships.lua", () =>
+            {
+                // Each id's ship carries its type's shot and skills: ids 2 to 22 the types of that
+                // number, the shared skills on 11, 15 and 18, the generic missiles on 20, type 1's
+                // own on 21; type 12's skills sit under the skills control, type 16 has no shot of
+                // its own.
+                System.Collections.Generic.Dictionary<int, string> special = new System.Collections.Generic.Dictionary<int, string>
+                {
+                    { 11, "FVMSShootNormalLaser FVMotherShipScylla3Skill" },
+                    { 12, "FVMotherShip12Shoot FVMotherShipSkillsControl FVMotherShip12Skill FVMotherShip12Skill_2" },
+                    { 15, "FVMSShootNormalLaser FVMotherShipScylla5Skill" },
+                    { 16, "FVMSShootNormalLaser FVMotherShip16Skill" },
+                    { 18, "FVMSShootNormalLaser FVMotherShipEmptySkill" },
+                    { 20, "FVMSShootNormalMissile FVMSSkillNormalMissile" },
+                    { 21, "FVMotherShip1Shoot FVMotherShip1Skill FVMotherShip1Skill_2" },
+                };
+                System.Collections.Generic.List<XLua.LuaTable> ships = swf2D.xLuaEnv.Global.Get<System.Collections.Generic.List<XLua.LuaTable>>("ships");
+                Assert.Equal(Enumerable.Range(2, 21), ships.Select(s => s.Get<int>("id")));
+                foreach (XLua.LuaTable ship in ships)
+                {
+                    int id = ship.Get<int>("id");
+                    string own = "FVMotherShip" + id + "Shoot FVMotherShip" + id + "Skill" + (ship.Get<bool>("second") ? " FVMotherShip" + id + "Skill_2" : "");
+                    System.Collections.Generic.List<string> classes = ship.Get<System.Collections.Generic.List<string>>("classes");
+                    Assert.Equal(special.ContainsKey(id) ? special[id] : own, string.Join(" ", classes));
+
+                    // Each weapon's shots (or its burst, trail or mark) reached its target; the
+                    // skills control casts through its skills, a ship without a skill casts
+                    // nothing, and type 5's skill does nothing on its cast.
+                    XLua.LuaTable hits = ship.Get<XLua.LuaTable>("hits");
+                    foreach (string weapon in classes.Except(new[] { "FVMotherShipSkillsControl", "FVMotherShipEmptySkill", "FVMotherShip5Skill" }))
+                    {
+                        Assert.True(hits.Get<int>(weapon) > 0, id + ": " + weapon);
+                    }
+                    // The missile salvos kicked their ships back.
+                    Assert.Equal(id == 2 || id == 5 || id == 20, ship.Get<bool>("recoiled"));
+
+                    // Lua read the troop's HP each second: eased from 1000 to the last round's.
+                    System.Collections.Generic.List<long> hp = ship.Get<System.Collections.Generic.List<long>>("hp");
+                    Assert.Equal(1000, hp[0]);
+                    Assert.Contains(hp, h => h > 600 && h < 1000);
+                    Assert.Equal(ship.Get<bool>("second") ? 500 : 600, hp[hp.Count - 1]);
+                }
+            });
+        }
+
+        [Fact]
         public void RelicAndBossDefendersOpenFireIntoTheQuarterTheirTargetIsIn()
         {
             EngineLoop.Reset();

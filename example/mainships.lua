@@ -1,0 +1,163 @@
+-- Main ships of every type in a map battle, run by the example after the start: at an alliance
+-- boss point each ship in turn leads a troop (its own troop id) against the point's gunboats. The
+-- first round lays it out and it fires its shot at the defenders; the second brings both sides' HP
+-- down and it casts its skill; a ship with a second skill casts that in a third round; then its
+-- troop leaves the battle. Each frame Lua sees where each weapon's shots and effects are and counts
+-- those at their target (a shot at its aim, a beam's far end, a wave or trail pointing at it, a
+-- burst or mark at it), whether a missile salvo kicked the ship back, and each second it reads the
+-- troop's HP.
+local B = CS.LuaBattleDispatcherUtils.BattleDispatcherUtils
+local D = CS.LuaBattleDispatcherUtils
+local V = CS.UnityEngine.Vector3
+local data = require "battledata"
+
+-- The ships by id (MainShipPrefabs): 2 to 22 the types of that number (11, 15, 18 and 20 carry
+-- the shared Scylla3 and Scylla5 skills, no skill, and the generic missiles; 21 type 1's own), and
+-- whether the ship has a second skill.
+ships = {}
+for id = 2, 22 do
+    ships[#ships + 1] = { id = id, second = id == 7 or id == 8 or id == 10 or id == 12 or id == 19 or id == 21 }
+end
+battle = { id = 31, tile = 10001, pos = 150025, owner = 3, skill = 1000300, skill2 = 1000201 }
+
+function LuaGetMainShipPrefabName(msID, isMonster, isDefend, isMaxStar) return "FVMotherShip_" .. msID end
+function LuaGetSkillNameBySkillID(skillID) return "Skill " .. skillID end
+-- The share of a healing beam's damage its ship gets back.
+function LuaGetBattleAddScale(skillID) return 0.1 end
+
+-- The tracks the ships' missiles fly (TrackMgr takes them from outside): straight to the target.
+local tracks = { "FVMotherShip1_C_Skill", "FVMotherShip3_C_Skill1", "FVMotherShip3_C_Skill2", "FVMothership4_Skill_Test",
+    "FVMotherShip6_C_Skill", "FVMotherShip7_C_Skill1", "FVMotherShip7_C_Skill2", "FVMothership12_C_Skill_1",
+    "FVMothership13_C_Skill_1", "FVShipWeaponManAttack_trajectory01", "FVMotherShipScylla3_skill01_effect", "MSMissileTrack" }
+for i = 1, 4 do
+    tracks[#tracks + 1] = "FVMotherShip4_C_Shoot" .. i
+    tracks[#tracks + 1] = "FVMotherShip7_C_Skill2_" .. (i - 1)
+    tracks[#tracks + 1] = "MotherShip14_0" .. i
+end
+for i = 1, 3 do tracks[#tracks + 1] = "mothership8_skill1_" .. i end
+for _, track in ipairs(tracks) do
+    CS.TrackMgr.TrackInfoMap:set_Item(track, CS.UnityEngine.ScriptableObject.CreateInstance(typeof(CS.TrackInfo)))
+end
+
+CS.Loading.IsMap = true
+CS.Loading.IsLoading = false
+CS.WorldMapMgr.getInstance().hasEnterGame = true
+local mgr = CS.WorldMapMgr.getInstance()
+local W = CS.LuaWorldMapUtils.WorldMapUtils
+W.ParseAllianceBossPointInfo(CS.LuaWorldMapUtils.PointAllianceBoss("AllianceBoss", battle.tile, battle.pos,
+    0, "Kraken", 0, "", battle.owner, battle.id, "", "AllianceBoss", 100, 5), "UpdateOceanPoint")
+W.UpdateOceanPointsEnd(battle.tile)
+
+local Laser, Wave = typeof(CS.FVMotherShipLaserControl), typeof(CS.FVMotherShipWaveControl)
+local ShotType = typeof(CS.FVMotherShipShootObjBase)
+
+local function ground(p) return V(p.x, 0, p.z) end
+local function near(p, q) return V.Distance(ground(p), ground(q)) < 0.3 end
+
+-- Whether the point p, or the point as far along the object's heading as the target is away, is
+-- at one of the weapon's targets.
+local function reaches(w, t, p, alongHeading)
+    local targets = w.m_targets
+    for i = 0, targets.Count - 1 do
+        local aim = targets[i]
+        if near(p, aim) then return true end
+        if alongHeading and near(t.position + t.forward * V.Distance(ground(t.position), ground(aim)), aim) then return true end
+    end
+    return false
+end
+
+-- The ship's weapons: its shot, its skill, and the skill's second skill or its skills.
+local function weaponsOf(h)
+    local list = { h.m_shoot, h.m_skill }
+    local t = h.m_skill:GetType()
+    local second = t:GetField("m_skill2")
+    if second then list[#list + 1] = second:GetValue(h.m_skill) end
+    local all = t:GetField("m_skills")
+    if all then
+        local skills = all:GetValue(h.m_skill)
+        for i = 0, skills.Length - 1 do list[#list + 1] = skills[i] end
+    end
+    return list
+end
+
+-- The effects a weapon shows itself (a burst at the target, a trail or a mark): each counts when
+-- it is out and at (or heading for) a target, a mark also round its own ship.
+local function effectReached(w, ship)
+    for _, field in ipairs({ "m_explodeObj", "m_bulletObj", "m_aimParticle" }) do
+        local f = w:GetType():GetField(field)
+        local o = f and f:GetValue(w)
+        if o and o.activeInHierarchy then
+            if reaches(w, o.transform, o.transform.position, field == "m_bulletObj") then return true end
+            if field == "m_aimParticle" and near(o.transform.position, ship.transform.position) then return true end
+        end
+    end
+    return false
+end
+
+-- One frame: each weapon of the ship whose shots or effects are at their target counts a hit.
+local function watch(s)
+    local byID = {}
+    for _, w in ipairs(s.weapons) do byID[w:GetInstanceID()] = w end
+    local shots = CS.UnityEngine.Object.FindObjectsOfType(ShotType)
+    for i = 0, shots.Length - 1 do
+        local o = shots[i]
+        local w = o.m_mother and byID[o.m_mother:GetInstanceID()]
+        if w and o.gameObject.activeInHierarchy then
+            local t = o.transform
+            local hit
+            if Laser:IsInstanceOfType(o) then
+                hit = reaches(w, t, t:TransformPoint(V(0, 0, 2)), false) or reaches(w, t, t.position, false)
+            else
+                hit = reaches(w, t, t.position, Wave:IsInstanceOfType(o))
+            end
+            if hit then s.hits[w:GetType().Name] = (s.hits[w:GetType().Name] or 0) + 1 end
+        end
+    end
+    for _, w in ipairs(s.weapons) do
+        if effectReached(w, s.handle) then s.hits[w:GetType().Name] = (s.hits[w:GetType().Name] or 0) + 1 end
+    end
+end
+
+local function frames(s, n)
+    for f = 1, n do
+        CS.UnityEngine.EngineLoop.Step()
+        watch(s)
+        -- A missile salvo kicks the ship back (types 2, 5 and the generic missiles).
+        if s.handle.m_recoil and s.handle.m_recoil.m_hasRecoil then s.recoiled = true end
+        if f % 30 == 0 then s.hp[#s.hp + 1] = s.troop.combat.m_hpDisplay end
+    end
+end
+
+-- One round of the ship's troop against the point's gunboats: the ship fires at their slot (2),
+-- and casts the skill given at it (skill 1000201 at their troop's centre).
+local function round(s, atkHp, defHp, isStart, skill)
+    B.StartRefreshMapBattle(battle.id)
+    B.SetMapBattleMainShipRefresh(data.mainShip(s.troopID, s.id, atkHp, isStart, "Fleet " .. s.id, 130025, battle.owner,
+        CS.MainShipEquData(0, 0, 0, 0)), battle.id)
+    B.SetMapBattleBoatsRefresh(data.gunboats(0, defHp, false, isStart, "Kraken", 130025, battle.owner, false), battle.id)
+    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, true, s.troopID, 1000, atkHp))
+    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, false, 0, 1000, defHp))
+    B.SetMapBattleAttackData(data.target(s.troopID, true, battle.id, 0, s.id, 120))
+    if skill then
+        B.SetMapBattleSkillData(D.LuaMapSkillData(s.troopID, skill, true, battle.id, 4, s.id, { 0 }, { 2 }, { 0 }, { 150 }, 0))
+    end
+    B.EndRefreshMapBattle(battle.id)
+    local field = mgr:FindeMapFVBattleByBattleID(battle.id)
+    s.troop = field.AttackTroopList:get_Item(s.troopID)
+    s.handle = s.troop:GetMSByMSID(s.id)
+    s.weapons = s.weapons or weaponsOf(s.handle)
+    frames(s, 150)
+end
+
+for _, s in ipairs(ships) do
+    s.troopID, s.hits, s.hp = 200 + s.id, {}, {}
+    round(s, 1000, 1000, true)
+    round(s, 600, 400, false, battle.skill)
+    if s.second then round(s, 500, 300, false, battle.skill2) end
+    s.classes = {}
+    for i, w in ipairs(s.weapons) do s.classes[i] = w:GetType().Name end
+    B.RemoveTroopInBattle(D.LuaTroopRemoveData(battle.id, s.troopID))
+    local seen = {}
+    for i, name in ipairs(s.classes) do seen[i] = name .. " " .. (s.hits[name] or 0) end
+    print(string.format("main ship %d: %s; hp %d", s.id, table.concat(seen, ", "), s.hp[#s.hp]))
+end
