@@ -49,7 +49,6 @@ W.ParseAllianceBossPointInfo(CS.LuaWorldMapUtils.PointAllianceBoss("AllianceBoss
 W.UpdateOceanPointsEnd(battle.tile)
 
 local Laser, Wave = typeof(CS.FVMotherShipLaserControl), typeof(CS.FVMotherShipWaveControl)
-local ShotType = typeof(CS.FVMotherShipShootObjBase)
 
 local function ground(p) return V(p.x, 0, p.z) end
 local function near(p, q) return V.Distance(ground(p), ground(q)) < 0.3 end
@@ -94,27 +93,24 @@ local function effectReached(w, ship)
     return false
 end
 
--- One frame: each weapon of the ship whose shots or effects are at their target counts a hit.
+-- One frame: each weapon of the ship whose shots (those it keeps in flight) or effects are at
+-- their target counts a hit.
 local function watch(s)
-    local byID = {}
-    for _, w in ipairs(s.weapons) do byID[w:GetInstanceID()] = w end
-    local shots = CS.UnityEngine.Object.FindObjectsOfType(ShotType)
-    for i = 0, shots.Length - 1 do
-        local o = shots[i]
-        local w = o.m_mother and byID[o.m_mother:GetInstanceID()]
-        if w and o.gameObject.activeInHierarchy then
-            local t = o.transform
-            local hit
-            if Laser:IsInstanceOfType(o) then
-                hit = reaches(w, t, t:TransformPoint(V(0, 0, 2)), false) or reaches(w, t, t.position, false)
-            else
-                hit = reaches(w, t, t.position, Wave:IsInstanceOfType(o))
-            end
-            if hit then s.hits[w:GetType().Name] = (s.hits[w:GetType().Name] or 0) + 1 end
-        end
-    end
     for _, w in ipairs(s.weapons) do
-        if effectReached(w, s.handle) then s.hits[w:GetType().Name] = (s.hits[w:GetType().Name] or 0) + 1 end
+        local name, hit = w:GetType().Name, effectReached(w, s.handle)
+        local shots = w.m_allShootObj
+        for i = 0, (shots and shots.Length or 0) - 1 do
+            local o = shots[i]
+            if o and o.gameObject.activeInHierarchy then
+                local t = o.transform
+                if Laser:IsInstanceOfType(o) then
+                    hit = hit or reaches(w, t, t:TransformPoint(V(0, 0, 2)), false) or reaches(w, t, t.position, false)
+                else
+                    hit = hit or reaches(w, t, t.position, Wave:IsInstanceOfType(o))
+                end
+            end
+        end
+        if hit then s.hits[name] = (s.hits[name] or 0) + 1 end
     end
 end
 

@@ -632,7 +632,7 @@ namespace Game.Tests
                         Assert.True(hits.Get<int>(weapon) > 0, id + ": " + weapon);
                     }
                     // The missile salvos kicked their ships back.
-                    Assert.Equal(id == 2 || id == 5 || id == 20, ship.Get<bool>("recoiled"));
+                    Assert.True((id == 2 || id == 5 || id == 20) == ship.Get<bool>("recoiled"), id + ": recoil");
 
                     // Lua read the troop's HP each second: eased from 1000 to the last round's.
                     System.Collections.Generic.List<long> hp = ship.Get<System.Collections.Generic.List<long>>("hp");
