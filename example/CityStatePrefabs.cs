@@ -17,6 +17,10 @@ namespace Example
             PrefabContents.Register("1P_land_snow", FillSnowIsland);
             PrefabContents.Register("StayShip", FillStayShip);
             PrefabContents.Register("MapElementLv2", FillLevelNumber);
+            // A city's Easter skin, and the effects of a city teleporting in and away.
+            PrefabContents.Register("Easter_Island", FillEasterIsland);
+            PrefabContents.Register("CityTransUp", root => root.AddComponent<CityTransUp>().cityUpParticle = TeleportEffect(root, "CityUpParticle"));
+            PrefabContents.Register("CityTransDown", root => root.AddComponent<CityTransDown>().cityDownParticle = TeleportEffect(root, "CityDownParticle"));
         }
 
         /// <summary>
@@ -84,6 +88,28 @@ namespace Example
             GameObject text = PrefabContents.AddChild(root, "Num");
             text.AddComponent<MeshRenderer>();
             root.AddComponent<MapElementLevelNumber>().m_text = text.AddComponent<TextMesh>();
+        }
+
+        /// <summary>
+        /// The Easter skin over a city's island: its rabbit (its sprite sheet's material), whose UV clip plays, hides
+        /// and plays again after a pause.
+        /// </summary>
+        static void FillEasterIsland(GameObject root)
+        {
+            Easter_EggRabControl rabbit = root.AddComponent<Easter_EggRabControl>();
+            GameObject sheet = OverlayPrefabs.Art(root, "Rabbit");
+            sheet.GetComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "Rabbit" };
+            rabbit.m_anim = sheet.AddComponent<MapBattleBoatUVAnim>();
+            rabbit.m_intervalMin = 1f;
+            rabbit.m_intervalMax = 2f;
+        }
+
+        // The particle effect a teleport plays at the city (its duration, and a second more, before it goes).
+        static GameObject TeleportEffect(GameObject root, string name)
+        {
+            GameObject fx = PointPrefabs.Effect(root, name);
+            fx.GetComponent<ParticleSystem>().duration = 1f;
+            return fx;
         }
     }
 }

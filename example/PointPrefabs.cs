@@ -32,6 +32,9 @@ namespace Example
             PrefabContents.Register("RelicCenterEffectRed", root => root.AddComponent<RelicCenterLightEffect>());
             PrefabContents.Register("MapFlag", FillMapFlag);
             PrefabContents.Register("MapHpInfo", FillMapHpInfo);
+            // A sleeping guardian's pop (shown while its guardian sleeps) and the NPC attack's city tower.
+            PrefabContents.Register("UIMapLeisurePop", root => root.AddComponent<LodUIMapLeisurePop>());
+            PrefabContents.Register("NPCAttackCityTower", FillNPCAttackCityTower);
         }
 
         /// <summary>
@@ -54,7 +57,7 @@ namespace Example
             NPCDepotBPoint point = root.AddComponent<NPCDepotBPoint>();
             GameObject turn = PrefabContents.AddChild(PrefabContents.AddChild(root, "Model"), "Rotate");
             point.mesh = OverlayPrefabs.Art(turn, "Mesh");
-            point.mesh.AddComponent<NewNPCDepotBBase>();
+            FillScyllaGuard(point.mesh.AddComponent<NewNPCDepotBBase>());
             point.baseTrans = root.transform;
             root.AddComponent<LodNPCDepotBPoint>();
         }
@@ -374,6 +377,42 @@ namespace Example
         static Texture2D FlagTexture(string name)
         {
             return new Texture2D(4, 4) { name = name };
+        }
+
+        /// <summary>
+        /// The tower of an NPC attack on a city: its point class with its mesh (scaled by its LOD) and the root its
+        /// flag hangs under.
+        /// </summary>
+        static void FillNPCAttackCityTower(GameObject root)
+        {
+            Point<NPCAttackCityTowerPoint>(root);
+            PrefabContents.AddChild(root, "MapFlagRoot");
+            root.AddComponent<LodNPCAttackCityTowerPoint>();
+        }
+
+        /// <summary>
+        /// The large NPC depot's guardian model under its mesh: its clips (each ends in OnAnimEnd with its state; the
+        /// fire clip fires the attack effect as it starts), passed on to the depot by its ScyllaGuardAnim, and the
+        /// depot's attack effect.
+        /// </summary>
+        static void FillScyllaGuard(NewNPCDepotBBase depot)
+        {
+            GameObject model = OverlayPrefabs.Art(depot.gameObject, "Guard");
+            model.AddComponent<ScyllaGuardAnim>().m_base = depot;
+            Animation anim = model.AddComponent<Animation>();
+            foreach (ENPCDepotBAnim state in new[] { ENPCDepotBAnim.Idle, ENPCDepotBAnim.Fire, ENPCDepotBAnim.Dead })
+            {
+                bool dead = state == ENPCDepotBAnim.Dead;
+                AnimationClip clip = new AnimationClip { name = state.ToString().ToLower(), length = dead ? 0.05f : 1f, wrapMode = dead ? WrapMode.Once : WrapMode.Loop };
+                if (state == ENPCDepotBAnim.Fire)
+                {
+                    clip.AddEvent(new UnityEngine.AnimationEvent { time = 0.05f, functionName = "PlayAttackEff" });
+                }
+                clip.AddEvent(new UnityEngine.AnimationEvent { time = clip.length, functionName = "OnAnimEnd", intParameter = (int)state });
+                anim.AddClip(clip, clip.name);
+            }
+            depot.m_attackEffect = PrefabContents.AddChild(depot.gameObject, "AttackEffect").AddComponent<ParticleSystem>();
+            depot.m_attackEffect.gameObject.SetActive(false);
         }
     }
 }

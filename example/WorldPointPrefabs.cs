@@ -28,6 +28,9 @@ namespace Example
             PrefabContents.Register("UIMapChatContent", FillChatContent);
             PrefabContents.Register("UIMapSpecialHeathBar", FillSpecialHealthBar);
             PrefabContents.Register("AllianceEliteBoss", FillAllianceEliteBoss);
+            // A treasure point opens its chest as a treasure map's does; the unknown area's tip pop.
+            PrefabContents.Register("Treasure", FillTreasureMap);
+            PrefabContents.Register("UICityUnknowMapPointPop", root => root.AddComponent<UICityPopBase>());
         }
 
         /// <summary>
@@ -42,13 +45,14 @@ namespace Example
         }
 
         /// <summary>
-        /// A treasure map's dig site: its reward shows from the mesh when the point goes.
+        /// A treasure map's dig site (or a treasure): its reward shows from the mesh when the point goes or its chest
+        /// has opened.
         /// </summary>
         static void FillTreasureMap(GameObject root)
         {
             TreasurePoint point = Point<TreasurePoint, LodNPCPoint>(root);
             point.mesh.AddComponent<MapGetReward>();
-            OverlayPrefabs.Art(point.mesh, "Box");
+            FillChest(point.mesh);
         }
 
         /// <summary>
@@ -279,6 +283,19 @@ namespace Example
             {
                 animation.AddClip(new AnimationClip { name = name, length = 1f, wrapMode = WrapMode.Loop }, name);
             }
+        }
+
+        /// <summary>
+        /// The chest under a treasure's mesh (mesh/baoxiang): its open clip, whose end (AnimEnd) shows the reward from the
+        /// treasure's mesh.
+        /// </summary>
+        static void FillChest(GameObject pointMesh)
+        {
+            GameObject chest = OverlayPrefabs.Art(PrefabContents.AddChild(pointMesh, "mesh"), "baoxiang");
+            AnimationClip open = new AnimationClip { name = "baoxiang_open", length = 1f, wrapMode = WrapMode.Once };
+            open.AddEvent(new UnityEngine.AnimationEvent { time = open.length, functionName = "AnimEnd" });
+            chest.AddComponent<Animation>().AddClip(open, open.name);
+            chest.AddComponent<RewardAnimEvent>();
         }
     }
 }

@@ -74,3 +74,23 @@ local function fortShows(name)
     return t ~= nil and t.gameObject.activeInHierarchy
 end
 print("fort: fire " .. tostring(fortShows("CityFireSmall")) .. ", shield " .. tostring(fortShows("FortShield")))
+
+-- An Easter city (skinIndex 1) teleports in at cell (12, 25): its island wears the Easter skin with its rabbit, and
+-- the teleport-up effect plays there and goes; then it teleports away: the teleport-down effect plays and goes.
+local easterPos = 120025
+local easterTile = CS.WorldMapConfig.PosToViewTile(easterPos)
+U.ParseCityPointInfo(CS.LuaWorldMapUtils.PointCity('City', easterTile, easterPos, 90002, 'Bunny', 0, '', '', 3, 0,
+    1001, 0, 5, 0, '', 1, 0, 0, table.concat({ easterTile, easterPos, 90002 }, "\2"), '1', 0, 0, 5, 0, 0, 0, 0, 1, '', '', 0,
+    CS.MainShipEquData(0, 0, 0, 0), false, 1, 0, -1, 0, {}), 'OnOceanPointAdded')
+frames(1)
+local easter = mgr:FindPointObject(mgr.mapInfo:get_Item(easterTile):get_Item(easterPos).gameObjectName)
+local skin = easter:GetComponent(typeof(CS.ForDemoFakeHeadQuaters)).island:GetComponentInChildren(typeof(CS.Easter_EggRabControl))
+local function teleports(name) return CS.UnityEngine.Object.FindObjectsOfType(typeof(CS[name])).Length end
+print("easter city: skin " .. skin.name .. ", rabbit plays " .. tostring(not skin.m_anim.m_isPlayEnd) .. ", teleporting up " .. teleports("CityTransUp"))
+frames(70)
+print("after 2 s: teleporting up " .. teleports("CityTransUp"))
+U.OnOceanPointDeleted('City', easterTile, easterPos, 0)
+frames(1)
+print("easter city gone: teleporting down " .. teleports("CityTransDown"))
+frames(70)
+print("after 2 s: teleporting down " .. teleports("CityTransDown"))

@@ -21,6 +21,9 @@ local function OnConfigLoaded()
         sfx_amb_base = { name = "sfx_amb_base", isBGM = false, isLoop = true, is2D = true, priority = 1, channel = 0 },
         bgm_map = { name = "bgm_map", isBGM = true, isLoop = true, is2D = true, priority = 2, channel = 1 },
         sfx_map_teleport = { name = "sfx_map_teleport", isBGM = false, isLoop = false, is2D = true, priority = 1, channel = 0 },
+        -- A city teleporting in and away (played as 2D sounds).
+        sfx_map_teleport_up = { name = "sfx_map_teleport_up", isBGM = false, isLoop = false, is2D = true, priority = 1, channel = 0 },
+        sfx_map_teleport_down = { name = "sfx_map_teleport_down", isBGM = false, isLoop = false, is2D = true, priority = 1, channel = 0 },
         -- The city/map theme (SoundManager's BGM channel is the one this sound is on) and the battle theme.
         Maintheme_BGM1 = { name = "Maintheme_BGM1", isBGM = true, isLoop = false, is2D = true, priority = 2, channel = 1 },
         m_battle_1 = { name = "m_battle_1", isBGM = true, isLoop = true, is2D = true, priority = 3, channel = 1 },

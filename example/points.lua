@@ -1,7 +1,7 @@
 -- Every point kind from Lua: each point in the list below is added (OnOceanPointAdded), changed
 -- (OnOceanPointChanged) and deleted (OnOceanPointDeleted) through its Parse<Kind>PointInfo, and shows
--- its states on the way (a resource site's owner flag, ...). A test may set POINTS_STEPWISE before
--- running the file, then call AddPoints, ChangePoints and DeletePoints itself.
+-- its states on the way (a resource site's owner flag, ...); between change and delete the chests open. A test may
+-- set POINTS_STEPWISE before running the file, then call AddPoints, ChangePoints, OpenChests and DeletePoints itself.
 
 CS.Loading.IsMap = true
 CS.Loading.IsLoading = false
@@ -91,9 +91,10 @@ local function GatherState(obj)
     return "gatherers " .. pop:GetComponent(typeof(CS.UIMapAllyMinePop)).selfAmount.text
 end
 
--- A resource site's record (its owner is the point's; a change moves it to another strategy side).
+-- A resource site's record (its owner is the point's, or its new owner once changed; a change moves it to another
+-- strategy side).
 local function ResRecord(p, changed)
-    return P.PointRes('Res', p.tile, p.pos, 0, 'Res', 0, '', p.owner, 0, 3, 1, changed and 2 or 1, '', 0, 0, 0, 0, '', '', 0, 0)
+    return P.PointRes('Res', p.tile, p.pos, 0, 'Res', 0, '', changed and p.newOwner or p.owner, 0, 3, 1, changed and 2 or 1, '', 0, 0, 0, 0, '', '', 0, 0)
 end
 
 -- A war airdrop's record (its owner is its camp) and the clip its animator plays with its flag.
@@ -107,6 +108,28 @@ local function AirDropState(obj)
     return "plays " .. animator:GetCurrentAnimationClipState(0)[0].clip.name .. ", " .. FlagState(obj)
 end
 
+-- A sleeping guardian's pop over it, shown or not.
+local function LeisurePopState(obj)
+    local pops = CS.UnityEngine.Object.FindObjectsOfType(typeof(CS.LodUIMapLeisurePop))
+    for i = 0, pops.Length - 1 do
+        if pops[i].targetPoint ~= nil and pops[i].targetPoint.gameObject == obj then return "its pop shows" end
+    end
+    return "no pop"
+end
+
+-- The tip pop over a point (the city pop kept under its cell).
+local function TipPopState(obj)
+    local c = obj:GetComponent(typeof(CS.ForDemoFakeBase)).c_pos
+    local ok, pop = CS.UIManager.GetInstance().CityUITrans:TryGetValue(math.floor(c.x) * 10000 + math.floor(c.y))
+    return ok and ("tip " .. pop:GetComponent(typeof(CS.UICity)).PopTrans.name) or "no tip"
+end
+
+-- Whether a large NPC depot's attack effect plays.
+local function AttackState(obj)
+    local effect = obj:GetComponent(typeof(CS.NPCDepotBPoint)).mesh:GetComponent(typeof(CS.NewNPCDepotBBase)).m_attackEffect
+    return effect.gameObject.activeSelf and effect.isPlaying and "attacking" or "not attacking"
+end
+
 -- Each point: its kind, its cell, its Parse function and its record (changed or not).
 Points = {
     -- Resource sites owned by me, a friend and an enemy: each shows its owner's flag (an enemy's once its
@@ -114,10 +137,11 @@ Points = {
     { kind = 'Res', x = 20, y = 20, parse = 'ParseResPointInfo', record = ResRecord, owner = Owner.Mine, state = FlagState },
     { kind = 'Res', x = 22, y = 20, parse = 'ParseResPointInfo', record = ResRecord, owner = Owner.Friendly, state = FlagState },
     { kind = 'Res', x = 24, y = 20, parse = 'ParseResPointInfo', record = ResRecord, owner = Owner.Enemy, state = FlagState },
-    -- A large NPC depot, damaged (its HP bar shows); changed, it is in battle and fires.
+    -- A large NPC depot, damaged (its HP bar shows); changed, it is in battle and fires (its guardian's fire clip plays
+    -- the attack effect).
     { kind = 'NPCDepotB', x = 30, y = 20, parse = 'ParseNPCDepotBPointInfo', record = function(p, changed)
         return P.PointNPCDepotB('NPCDepotB', p.tile, p.pos, 0, 'Depot', 0, '', Owner.Enemy, changed and 7 or 0, '', '', 3, 90, { 1000, 400 })
-    end, state = function(obj) return HpState(obj) .. ", " .. obj:GetComponent(typeof(CS.NPCDepotBPoint)).curState:ToString() end },
+    end, state = function(obj) return HpState(obj) .. ", " .. obj:GetComponent(typeof(CS.NPCDepotBPoint)).curState:ToString() .. ", " .. AttackState(obj) end },
     -- A small NPC depot.
     { kind = 'NPCDepotM', x = 32, y = 20, parse = 'ParseNPCDepotMPointInfo', record = function(p, changed)
         return P.PointNPCDepotM('NPCDepotM', p.tile, p.pos, 0, 'Supply', 0, '', Owner.Enemy, 0, '', '', changed and 'Open %1' or '', { BuildEnd(), 0 })
@@ -209,10 +233,10 @@ Points = {
         local point = obj:GetComponent(typeof(CS.SwirlMonsterPoint))
         return point.m_curState:ToString() .. ", turned " .. math.floor(point.mesh.transform:GetChild(0).localEulerAngles.y + 0.5)
     end },
-    -- An unknown area of size 3 (its middle footprint).
+    -- An unknown area of size 3 (its middle footprint) with its tip pop.
     { kind = 'Unknow', x = 16, y = 18, parse = 'ParseUnknowPointInfo', record = function(p, changed)
         return P.PointUnknow('Unknow', p.tile, p.pos, 0, '', 0, '', 0, 0, '', '', 3)
-    end, state = function(obj) return obj:GetComponent(typeof(CS.UnknowPoint)).size3.activeSelf and "size 3" or "not size 3" end },
+    end, state = function(obj) return (obj:GetComponent(typeof(CS.UnknowPoint)).size3.activeSelf and "size 3" or "not size 3") .. ", " .. TipPopState(obj) end },
     -- A pumpkin monster idling; changed, it is in battle and attacks.
     { kind = 'PumpkinMonster', x = 18, y = 18, parse = 'ParsePumpkinMonsterPointInfo', record = function(p, changed)
         return P.PointPumpkinMonster('PumpkinMonster', p.tile, p.pos, 0, 'Pumpkin', 0, '', Owner.Enemy, changed and 9 or 0, {}, '', '')
@@ -262,6 +286,22 @@ Points = {
         return "chat " .. ui.MapChatContents:get_Item(pos):GetComponent(typeof(CS.UIMapChatContent)).m_text.text
             .. ", hp bar " .. ui.MapSpecialHeathBarContents:get_Item(pos):GetComponent(typeof(CS.UIMapSpecialHeathBar)).m_heathBar.fillAmount
     end },
+    -- An enemy's resource site that becomes mine: once changed it shows my flag.
+    { kind = 'Res', x = 26, y = 20, parse = 'ParseResPointInfo', record = ResRecord, owner = Owner.Enemy, newOwner = Owner.Mine, state = FlagState },
+    -- The relic's fourth guardian, sealed: it sleeps under its pop.
+    { kind = 'RelicNPC', x = 26, y = 22, parse = 'ParseRelicNPCPointInfo', record = function(p, changed)
+        return P.PointRelicNPC('RelicNPC', p.tile, p.pos, 0, 'Guardian', 0, '', Owner.Enemy, 0, '', '', 300028, 1, 4, SA_RelicBPosState.RELIC_BPOS_SEAL, 0, '', { 1000, 1000 })
+    end, state = function(obj) return obj:GetComponent(typeof(CS.RelicNPCPoint)).curState:ToString() .. ", " .. LeisurePopState(obj) end },
+    -- The tower of an NPC attack on a city, its mesh scaled to the camera's height.
+    { kind = 'NPCAttackCityTower', x = 28, y = 20, parse = 'ParseNPCAttackCityTowerPointInfo', record = function(p, changed)
+        return P.PointNPCAttackCityTower('NPCAttackCityTower', p.tile, p.pos, 0, 'Tower', 0, '', Owner.Enemy, 0, '', '')
+    end, state = function(obj)
+        return string.format("mesh scaled %.2f", obj:GetComponent(typeof(CS.NPCAttackCityTowerPoint)).mesh.transform.localScale.x)
+    end },
+    -- A treasure whose chest opens (OpenChests) as a treasure map's does.
+    { kind = 'Treasure', x = 12, y = 16, parse = 'ParseTreasurePointInfo', record = function(p, changed)
+        return P.PointTreasure('Treasure', p.tile, p.pos, 0, 'Chest', 0, '', 0, 0, '', '')
+    end },
 }
 
 for _, p in ipairs(Points) do
@@ -306,6 +346,22 @@ function AddPoints() ParsePoints(false, 'OnOceanPointAdded') end
 
 function ChangePoints() ParsePoints(true, 'OnOceanPointChanged') end
 
+-- The chests of the treasure map's site and the treasure open (Lua's OnMapGetReward): each shows its reward to Lua
+-- (ShowMapGetReward) when its open clip ends; Rewards keeps what each sent, by kind.
+Rewards = {}
+function OpenChests()
+    local mgr = CS.WorldMapMgr.getInstance()
+    for _, p in ipairs(Points) do
+        if p.kind == 'TreasureMap' or p.kind == 'Treasure' then
+            received.ShowMapGetReward = nil
+            mgr:OnMapGetReward({ p.kind, tostring(p.tile), tostring(p.pos) })
+            frames(32)
+            Rewards[p.kind] = received.ShowMapGetReward
+            print("chest of the " .. p.kind .. " opened: reward at " .. tostring(Rewards[p.kind]):gsub("\1", " "))
+        end
+    end
+end
+
 function DeletePoints()
     for _, p in ipairs(Points) do
         U.OnOceanPointDeleted(p.kind, p.tile, p.pos, 0)
@@ -330,6 +386,7 @@ if not POINTS_STEPWISE then
     ShowPoints("added")
     ChangePoints()
     ShowPoints("changed")
+    OpenChests()
     DeletePoints()
     ShowPoints("deleted")
 end

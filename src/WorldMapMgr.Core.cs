@@ -487,6 +487,7 @@ public partial class WorldMapMgr
             case "SwirlMonster": obj.GetComponent<SwirlMonsterPoint>().SetRotateY(((CPointSwirlMonster)info).rotateY); break;
             case "Unknow": obj.GetComponent<UnknowPoint>().SetSize(((CPointUnknow)info).size, info.pos); break;
             case "Invader": obj.GetComponent<InvaderPoint>().SetPointData((CPointInvader)info); break;
+            case "Fort": UpdateFort(info, obj); break;
             default:
                 ForDemoFakeBase fdfb = obj.GetComponent<ForDemoFakeBase>();
                 if (fdfb != null)

@@ -669,20 +669,13 @@ public partial class WorldMapMgr {
                     int strategySide = 0;
                     info.TryGet<int>("strategySide", out strategySide);
                     fdfr.strategySide = strategySide;
+                    fdfr.owner = info.owner;
                     fdfr.ShowMapFlagByOnwer();
                 }
                 else if (pointType == "Fort")
                 {
-                    CPointFort cpfOrg = info as CPointFort;
                     GameObject obj = GetOceanPointByInfo(info, false);
-                    FortPoint fp = obj.GetComponent<FortPoint>();
-                    fp.strategySide = cpfOrg.strategySide;
-                    fp.fortState = cpfOrg.fortState;
-                    fp.owner = cpfOrg.owner;
-                    fp.name = cpfOrg.name;
-                    fp.scoutState = cpfOrg.scoutState;
-                    fp.needBurnState = cpfOrg.needBurnState;
-                    fp.OnFortChanged();
+                    UpdateFort(info, obj);
                 }
                 else if (pointType == "Monster")
                 {
@@ -851,6 +844,21 @@ public partial class WorldMapMgr {
                 }
             } // end if (Loading.IsMap && !Loading.IsLoading == true && IsNeedShow(pos))
         }
+    }
+
+    /// <summary>
+    /// Hands a fort's record on to its object, as it is added or changed.
+    /// </summary>
+    void UpdateFort(CPointBase info, GameObject obj) {
+        CPointFort cpfOrg = info as CPointFort;
+        FortPoint fp = obj.GetComponent<FortPoint>();
+        fp.strategySide = cpfOrg.strategySide;
+        fp.fortState = cpfOrg.fortState;
+        fp.owner = cpfOrg.owner;
+        fp.name = cpfOrg.name;
+        fp.scoutState = cpfOrg.scoutState;
+        fp.needBurnState = cpfOrg.needBurnState;
+        fp.OnFortChanged();
     }
 
 	public string GetMainShipPrefab(int mainShipID){
