@@ -85,7 +85,7 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        // Destroys every object (as unloading the scene does), drops pending work and restarts time.
+        // Destroys every object (as unloading the scene does), drops pending work and restarts time and the random sequence.
         public static void Reset()
         {
             foreach (GameObject go in s_Objects.ToArray())
@@ -101,6 +101,7 @@ namespace UnityEngine
             FrameComponents.Reset();
             InFixedUpdate = false;
             Time.Reset();
+            Random.InitState(0);
             Input.Reset();
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Random: a seeded generator (seed 0 at start, so runs repeat) with Unity's range rules.
+// Stand-in for Unity's Random: a seeded generator (seed 0 at start and again at the engine loop's reset, so runs repeat) with Unity's range rules.
 using System;
 
 namespace UnityEngine
