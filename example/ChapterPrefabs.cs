@@ -43,6 +43,8 @@ namespace Example
             PrefabContents.Register("OctBattleScene", FillOctBattleScene);
             PrefabContents.Register("OctCannon_1", FillOctCannon);
             PrefabContents.Register("OctShell", FillOctShell);
+            PrefabContents.Register("OctCannon_2", FillOctLaserCannon);
+            PrefabContents.Register("OctLaser", FillOctLaser);
             PrefabContents.Register("Alliance_Jammer", FillWarPoint);
             PrefabContents.Register("AllianceBuildInfo", FillBuildInfo);
             PrefabContents.Register("MTowerShield", FillShield);
@@ -195,6 +197,13 @@ namespace Example
             hitPoint.transform.localPosition = new Vector3(0, 3f, 0);
             monster.hitPoints = new GameObject[] { hitPoint };
             scene.monster = monster;
+            // The scene's camera, which jolts sideways and up as a volley goes off.
+            GameObject camera = PrefabContents.AddChild(root, "Camera");
+            camera.AddComponent<Camera>();
+            scene.cameraShake = camera.AddComponent<OctCameraShake>();
+            scene.cameraShake.XMoveCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1f), new Keyframe(1, 0));
+            scene.cameraShake.YMoveCurve = scene.cameraShake.XMoveCurve;
+            scene.cameraShake.strength = new Vector3(0.3f, 0.3f, 0);
         }
 
         // A cannon with two muzzles firing "OctShell".
@@ -211,6 +220,23 @@ namespace Example
                 muzzle.bulletName = "OctShell";
                 cannon.muzzles[i] = muzzle;
             }
+        }
+
+        // A laser cannon: one muzzle whose beam "OctLaser" stretches to the target.
+        static void FillOctLaserCannon(GameObject root)
+        {
+            OctCannon cannon = root.AddComponent<OctCannon>();
+            OctMuzzle muzzle = PrefabContents.AddChild(root, "Muzzle").AddComponent<OctMuzzle>();
+            muzzle.transform.localPosition = new Vector3(0, 1f, 0);
+            muzzle.bulletName = "OctLaser";
+            cannon.muzzles = new OctMuzzle[] { muzzle };
+        }
+
+        // A beam: its effect "OctLaserFly" (blank art) stretches from the muzzle to the target.
+        static void FillOctLaser(GameObject root)
+        {
+            OctHitLaser laser = root.AddComponent<OctHitLaser>();
+            laser.flyEffect = new AssetRef { assetPath = "Assets/BundleRes/WorldMap/OctBattle/OctLaserFly.prefab" };
         }
 
         // A shell flying its effect "OctShellFly" (blank art) to the target.

@@ -124,14 +124,25 @@ namespace Game.Tests
                 Assert.Equal(new Vector3(10000, 10000, 0), scene.transform.position);
                 Assert.Equal("OctSkybox", RenderSettings.skybox.name);
 
-                // Three volleys of two shells, half a second in flight each: only the last
-                // muzzle's shell tells Lua, once per volley.
+                // Two volleys of two shells, half a second in flight each: only the last muzzle's
+                // shell tells Lua, once per volley; each volley jolts the scene's camera, which is
+                // back at rest when the shells land.
                 swf2D.xLuaEnv.DoString("CS.OctBattleDelegate.SwitchWeapon('OctCannon_1')", "chapters", null);
-                for (int i = 0; i < 3; i++)
+                Transform camera = scene.cameraShake.transform;
+                Vector3 rest = camera.localPosition;
+                float jolt = 0f;
+                for (int i = 0; i < 2; i++)
                 {
                     swf2D.xLuaEnv.DoString("CS.OctBattleDelegate.Shot(0.5)", "chapters", null);
-                    Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<int>("hits") > i, 30);
+                    Example.Program.RunUntil(() => { jolt = Mathf.Max(jolt, (camera.localPosition - rest).magnitude); return swf2D.xLuaEnv.Global.Get<int>("hits") > i; }, 30);
                 }
+                Assert.True(jolt > 0.1f);
+                Assert.Equal(rest, camera.localPosition);
+
+                // Lua switches to the laser cannon: its beam stretches to the octopus and hits it.
+                swf2D.xLuaEnv.DoString("CS.OctBattleDelegate.SwitchWeapon('OctCannon_2')\nCS.OctBattleDelegate.Shot(0.5)", "chapters", null);
+                Assert.NotNull(UnityEngine.Object.FindObjectOfType<OctHitLaser>());
+                Assert.True(Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<int>("hits") > 2, 30));
                 Assert.Equal(0, swf2D.xLuaEnv.Global.Get<int>("octHp"));
                 Animator octopus = scene.monster.GetComponent<Animator>();
                 Assert.Equal((int)OctMonster.eAnimState.Flee, octopus.GetInteger("AnimState"));
