@@ -1,11 +1,13 @@
--- Main ships of every type in a map battle, run by the example after the start: at an alliance
--- boss point each ship in turn leads a troop (its own troop id) against the point's gunboats. The
--- first round lays it out and it fires its shot at the defenders; the second brings both sides' HP
--- down and it casts its skill; a ship with a second skill casts that in a third round; then its
--- troop leaves the battle. Each frame Lua sees where each weapon's shots and effects are and counts
--- those at their target (a shot at its aim, a beam's far end, a wave or trail pointing at it, a
--- burst or mark at it), whether a missile salvo kicked the ship back, and each second it reads the
--- troop's HP.
+-- Main ships of every type in a map battle and in a chapter battle, run by the example after the
+-- start. At an alliance boss point each ship in turn leads a troop (its own troop id) against the
+-- point's gunboats: the first round lays it out and it fires its shot at the defenders; the second
+-- brings both sides' HP down and it casts its skill; a ship with a second skill casts that in a third
+-- round; then its troop leaves the battle. Then the battle chapter's stage loads and each ship in
+-- turn leads the chapter's troop at an island the same way, the battle ending after it. Each frame
+-- Lua sees where each weapon's shots and effects are and counts those at their target (a shot at
+-- its aim, a beam's far end, a wave or trail pointing at it, a burst or mark at it) and whether a
+-- missile salvo kicked the ship back; it reads the map troop's HP each second and is told the
+-- chapter troop's as it eases.
 local B = CS.LuaBattleDispatcherUtils.BattleDispatcherUtils
 local D = CS.LuaBattleDispatcherUtils
 local V = CS.UnityEngine.Vector3
@@ -93,11 +95,11 @@ local function effectReached(w, ship)
     return false
 end
 
--- One frame: each weapon of the ship whose shots (those it keeps in flight) or effects are at
--- their target counts a hit.
-local function watch(s)
-    for _, w in ipairs(s.weapons) do
-        local name, hit = w:GetType().Name, effectReached(w, s.handle)
+-- One frame of the ship s in the battle r (its map or chapter record): each weapon whose shots
+-- (those it keeps in flight) or effects are at their target counts a hit.
+local function watch(s, r)
+    for _, w in ipairs(r.weapons) do
+        local name, hit = w:GetType().Name, effectReached(w, r.handle)
         local shots = w.m_allShootObj
         for i = 0, (shots and shots.Length or 0) - 1 do
             local o = shots[i]
@@ -110,50 +112,112 @@ local function watch(s)
                 end
             end
         end
-        if hit then s.hits[name] = (s.hits[name] or 0) + 1 end
+        if hit then r.hits[name] = (r.hits[name] or 0) + 1 end
     end
+    -- A missile salvo kicks the ship back (types 2, 5 and the generic missiles).
+    if r.handle.m_recoil and r.handle.m_recoil.m_hasRecoil then r.recoiled = true end
 end
 
-local function frames(s, n)
-    for f = 1, n do
+-- Five seconds of the battle r: the map battle's HP is read from the troop each second, the
+-- chapter's comes in by LuaOnChapterBattleHpInfoChange.
+local function frames(s, r)
+    for f = 1, 150 do
         CS.UnityEngine.EngineLoop.Step()
-        watch(s)
-        -- A missile salvo kicks the ship back (types 2, 5 and the generic missiles).
-        if s.handle.m_recoil and s.handle.m_recoil.m_hasRecoil then s.recoiled = true end
-        if f % 30 == 0 then s.hp[#s.hp + 1] = s.troop.combat.m_hpDisplay end
+        watch(s, r)
+        if r.troop and f % 30 == 0 then r.hp[#r.hp + 1] = r.troop.combat.m_hpDisplay end
     end
 end
 
--- One round of the ship's troop against the point's gunboats: the ship fires at their slot (2),
--- and casts the skill given at it (skill 1000201 at their troop's centre).
+-- What the round sends for both battles: the ship's troop fires at the defenders' slot (2) and
+-- casts the skill given at it (skill 1000201 at their troop's centre).
+local function orders(s, battleID, troopID, skill)
+    local target = data.target(troopID, true, battleID, 0, s.id, 120)
+    local cast = skill and D.LuaMapSkillData(troopID, skill, true, battleID, 4, s.id, { 0 }, { 2 }, { 0 }, { 150 }, 0)
+    return target, cast
+end
+
+-- The ship's record in a battle once it stands there: its handle and weapons.
+local function stands(r, handle)
+    r.handle = handle
+    r.weapons = r.weapons or weaponsOf(handle)
+    r.classes = {}
+    for i, w in ipairs(r.weapons) do r.classes[i] = w:GetType().Name end
+end
+
+-- One round of the ship's troop against the point's gunboats in the map battle.
 local function round(s, atkHp, defHp, isStart, skill)
+    local r = s.map
     B.StartRefreshMapBattle(battle.id)
     B.SetMapBattleMainShipRefresh(data.mainShip(s.troopID, s.id, atkHp, isStart, "Fleet " .. s.id, 130025, battle.owner,
         CS.MainShipEquData(0, 0, 0, 0)), battle.id)
     B.SetMapBattleBoatsRefresh(data.gunboats(0, defHp, false, isStart, "Kraken", 130025, battle.owner, false), battle.id)
     B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, true, s.troopID, 1000, atkHp))
     B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, false, 0, 1000, defHp))
-    B.SetMapBattleAttackData(data.target(s.troopID, true, battle.id, 0, s.id, 120))
-    if skill then
-        B.SetMapBattleSkillData(D.LuaMapSkillData(s.troopID, skill, true, battle.id, 4, s.id, { 0 }, { 2 }, { 0 }, { 150 }, 0))
-    end
+    local target, cast = orders(s, battle.id, s.troopID, skill)
+    B.SetMapBattleAttackData(target)
+    if cast then B.SetMapBattleSkillData(cast) end
     B.EndRefreshMapBattle(battle.id)
-    local field = mgr:FindeMapFVBattleByBattleID(battle.id)
-    s.troop = field.AttackTroopList:get_Item(s.troopID)
-    s.handle = s.troop:GetMSByMSID(s.id)
-    s.weapons = s.weapons or weaponsOf(s.handle)
-    frames(s, 150)
+    r.troop = mgr:FindeMapFVBattleByBattleID(battle.id).AttackTroopList:get_Item(s.troopID)
+    stands(r, r.troop:GetMSByMSID(s.id))
+    frames(s, r)
 end
 
-for _, s in ipairs(ships) do
-    s.troopID, s.hits, s.hp = 200 + s.id, {}, {}
-    round(s, 1000, 1000, true)
-    round(s, 600, 400, false, battle.skill)
-    if s.second then round(s, 500, 300, false, battle.skill2) end
-    s.classes = {}
-    for i, w in ipairs(s.weapons) do s.classes[i] = w:GetType().Name end
-    B.RemoveTroopInBattle(D.LuaTroopRemoveData(battle.id, s.troopID))
-    local seen = {}
-    for i, name in ipairs(s.classes) do seen[i] = name .. " " .. (s.hits[name] or 0) end
-    print(string.format("main ship %d: %s; hp %d", s.id, table.concat(seen, ", "), s.hp[#s.hp]))
+-- One round of the chapter's troop (100), led by the ship, against the island's gunboats.
+local function chapterRound(s, atkHp, defHp, isStart, skill)
+    local r = s.chapter
+    B.StartChapterBattleRefresh()
+    B.SetChapterBattleMainShipRefresh(data.mainShip(chapter.troop, s.id, atkHp, isStart, "Fleet", chapter.island, 2,
+        CS.MainShipEquData(0, 0, 0, 0)))
+    B.SetChapterBattleBoatsRefresh(data.gunboats(0, defHp, false, isStart, "Pirates", chapter.island, 2, false))
+    B.SetChapterBattleTroopHpInfo(D.LuaTroopHpData(0, true, chapter.troop, 1000, atkHp))
+    B.SetChapterBattleTroopHpInfo(D.LuaTroopHpData(0, false, 0, 1000, defHp))
+    local target, cast = orders(s, 0, chapter.troop, skill)
+    B.SetChapterTarget(target)
+    if cast then B.SetChapterSkillData(cast) end
+    B.EndChapterBattleRefresh()
+    local ships = CS.UnityEngine.Object.FindObjectsOfType(typeof(CS.FVMotherShipHandle))
+    for i = 0, ships.Length - 1 do
+        if ships[i].m_msID == s.id and ships[i].m_troopHandle then stands(r, ships[i]) end
+    end
+    frames(s, r)
 end
+
+-- Each ship's shot, skill and second skill, in three rounds (the last only for a second skill).
+local function fight(s, r, oneRound)
+    oneRound(s, 1000, 1000, true)
+    oneRound(s, 600, 400, false, battle.skill)
+    if s.second then oneRound(s, 500, 300, false, battle.skill2) end
+    local seen = {}
+    for i, name in ipairs(r.classes) do seen[i] = name .. " " .. (r.hits[name] or 0) end
+    print(string.format("main ship %d: %s; hp %d", s.id, table.concat(seen, ", "), r.hp[#r.hp]))
+end
+
+print("map battle")
+for _, s in ipairs(ships) do
+    s.troopID, s.map, s.chapter = 200 + s.id, { hits = {}, hp = {} }, { hits = {}, hp = {} }
+    fight(s, s.map, round)
+    B.RemoveTroopInBattle(D.LuaTroopRemoveData(battle.id, s.troopID))
+end
+
+-- Then the chapter battle: the battle chapter's stage loads and the fleet stands at an island;
+-- each ship in turn leads the chapter's troop there, and the battle ends after it.
+chapter = { island = 100012, troop = 100 }
+function LuaOnCustomBundleLoadEnd(name, arg)
+    if name == "BattleChapter" then chapter.loaded = true end
+end
+function LuaOnChapterBattleHpInfoChange(isAttack, hp, maxHp)
+    if isAttack and chapter.ship then chapter.ship.chapter.hp[#chapter.ship.chapter.hp + 1] = hp end
+end
+CS.LuaBattleChapterUtils.BattleChapterUtils.StartLoadStage()
+for f = 1, 300 do
+    if chapter.loaded then break end
+    CS.UnityEngine.EngineLoop.Step()
+end
+CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils.SetChapterSceneInfo(chapter.island, { chapter.island }, { 9 }, { false }, { 1 }, { 1 }, { false })
+print("chapter battle")
+for _, s in ipairs(ships) do
+    chapter.ship = s
+    fight(s, s.chapter, chapterRound)
+    B.SetChapterBattleEnd()
+end
+chapter.ship = nil

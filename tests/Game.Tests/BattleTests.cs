@@ -596,7 +596,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MainShipsOfEveryTypeFireTheirShotAndCastTheirSkillsAtTheirTargets()
+        public void MainShipsOfEveryTypeFireTheirShotAndCastTheirSkillsAtTheirTargetsInMapAndChapterBattles()
         {
             InStartedGame("mainships.lua", () =>
             {
@@ -620,25 +620,31 @@ namespace Game.Tests
                 {
                     int id = ship.Get<int>("id");
                     string own = "FVMotherShip" + id + "Shoot FVMotherShip" + id + "Skill" + (ship.Get<bool>("second") ? " FVMotherShip" + id + "Skill_2" : "");
-                    System.Collections.Generic.List<string> classes = ship.Get<System.Collections.Generic.List<string>>("classes");
-                    Assert.Equal(special.ContainsKey(id) ? special[id] : own, string.Join(" ", classes));
-
-                    // Each weapon's shots (or its burst, trail or mark) reached its target; the
-                    // skills control casts through its skills, a ship without a skill casts
-                    // nothing, and type 5's skill does nothing on its cast.
-                    XLua.LuaTable hits = ship.Get<XLua.LuaTable>("hits");
-                    foreach (string weapon in classes.Except(new[] { "FVMotherShipSkillsControl", "FVMotherShipEmptySkill", "FVMotherShip5Skill" }))
+                    foreach (string battle in new[] { "map", "chapter" })
                     {
-                        Assert.True(hits.Get<int>(weapon) > 0, id + ": " + weapon);
-                    }
-                    // The missile salvos kicked their ships back.
-                    Assert.True((id == 2 || id == 5 || id == 20) == ship.Get<bool>("recoiled"), id + ": recoil");
+                        XLua.LuaTable r = ship.Get<XLua.LuaTable>(battle);
+                        System.Collections.Generic.List<string> classes = r.Get<System.Collections.Generic.List<string>>("classes");
+                        Assert.Equal(special.ContainsKey(id) ? special[id] : own, string.Join(" ", classes));
 
-                    // Lua read the troop's HP each second: eased from 1000 to the last round's.
-                    System.Collections.Generic.List<long> hp = ship.Get<System.Collections.Generic.List<long>>("hp");
+                        // Each weapon's shots (or its burst, trail or mark) reached its target; the
+                        // skills control casts through its skills, a ship without a skill casts
+                        // nothing, and type 5's skill does nothing on its cast.
+                        XLua.LuaTable hits = r.Get<XLua.LuaTable>("hits");
+                        foreach (string weapon in classes.Except(new[] { "FVMotherShipSkillsControl", "FVMotherShipEmptySkill", "FVMotherShip5Skill" }))
+                        {
+                            Assert.True(hits.Get<int>(weapon) > 0, battle + " " + id + ": " + weapon);
+                        }
+                        // The missile salvos kicked their ships back.
+                        Assert.True((id == 2 || id == 5 || id == 20) == r.Get<bool>("recoiled"), battle + " " + id + ": recoil");
+                    }
+
+                    // Lua read the map troop's HP each second, eased from 1000 to the last round's,
+                    // and was told the chapter troop's as it eased from 1000.
+                    System.Collections.Generic.List<long> hp = ship.Get<XLua.LuaTable>("map").Get<System.Collections.Generic.List<long>>("hp");
                     Assert.Equal(1000, hp[0]);
                     Assert.Contains(hp, h => h > 600 && h < 1000);
                     Assert.Equal(ship.Get<bool>("second") ? 500 : 600, hp[hp.Count - 1]);
+                    Assert.InRange(ship.Get<XLua.LuaTable>("chapter").Get<System.Collections.Generic.List<long>>("hp")[0], 601, 999);
                 }
             });
         }
