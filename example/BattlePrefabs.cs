@@ -79,6 +79,7 @@ namespace Example
             PrefabContents.Register("MapBattleMiss", FillMeastureSkill);
             PrefabContents.Register("MapBattleRepairing", FillMeastureSkill);
             FleetPrefabs.Register();
+            MonsterShipPrefabs.Register();
         }
 
         static GameObject Child(GameObject parent, string name, Vector3 localPos)
@@ -406,7 +407,7 @@ namespace Example
 
         // A beam battery: each round fires `times` beams, one every `interval` seconds, from its
         // shoot points in turn, each with a muzzle flash.
-        static T Beams<T>(GameObject root, FVMotherShipHandle handle, Transform[] points, float interval, int times) where T : FVMotherShipShootBase
+        internal static T Beams<T>(GameObject root, FVMotherShipHandle handle, Transform[] points, float interval, int times) where T : FVMotherShipShootBase
         {
             T battery = root.AddComponent<T>();
             battery.m_handle = handle;

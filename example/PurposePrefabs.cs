@@ -83,6 +83,18 @@ namespace Example
             }
             controller.animationClips = clips;
             root.AddComponent<Animator>().runtimeAnimatorController = controller;
+            AddBossBase(root, model);
+            WorldBossAnimaterController anim = root.AddComponent<WorldBossAnimaterController>();
+            anim.m_callBack = root.AddComponent<WorldBossPointAnimCallBack>();
+            anim.particlePrefabs = new System.Collections.Generic.List<GameObject>();
+        }
+
+        /// <summary>
+        /// A world boss's model's base (on the stage or on its map point): the points its shots and each skill's
+        /// shots and effects leave from, which turn with its model.
+        /// </summary>
+        internal static void AddBossBase(GameObject root, GameObject model)
+        {
             WorldBossBase boss = root.AddComponent<WorldBossBase>();
             boss.rotateRoot = model.transform;
             boss.shootPoints = new GameObject[] { PrefabContents.AddChild(model, "Shoot0") };
@@ -94,9 +106,6 @@ namespace Example
                     points = new GameObject[] { PrefabContents.AddChild(model, "Skill" + i + "_0"), PrefabContents.AddChild(model, "Skill" + i + "_1") }
                 };
             }
-            WorldBossAnimaterController anim = root.AddComponent<WorldBossAnimaterController>();
-            anim.m_callBack = root.AddComponent<WorldBossPointAnimCallBack>();
-            anim.particlePrefabs = new System.Collections.Generic.List<GameObject>();
         }
 
         // The skills a world boss casts (0 to 3), the seconds of its cast clips, and where its simulated shots
@@ -115,20 +124,15 @@ namespace Example
         /// </summary>
         static void FillWorldBossBattle(GameObject root, int type)
         {
-            FVMotherShipHandle handle = root.AddComponent<FVMotherShipHandle>();
-            handle.m_pool = root.AddComponent<PoolObject>();
-            handle.showBuffs = new GameObject[32];
-            handle.curBuffs = new int[32];
-            FVWorldBossDefendHandle boss = root.AddComponent<FVWorldBossDefendHandle>();
-            boss.m_pool = handle.m_pool;
-            boss.m_handle = handle;
-            handle.m_worldBossHandle = boss;
+            FVWorldBossDefendHandle boss = BossHandle(root);
+            FVMotherShipHandle handle = boss.m_handle;
             if (type == 2)
             {
                 FVWorldBossBigDefendSkill1 lasers = AddBossSkill<FVWorldBossBigDefendSkill1>(root, handle, "Laser");
                 lasers.m_sonIntervals = k_worldBossShots;
                 lasers.debugShootObjPrefab = Resources.Load("WorldBossLaser") as GameObject;
                 lasers.laserKeepTime = 1f;
+                lasers.m_shootObjName = "WorldBossLaser";
                 lasers.m_allShootObj = new FVMotherShipShootObjBase[0];
                 lasers.m_skill2 = AddBossSkill<FVWorldBossBigDefendSkill2>(root, handle, "Missiles");
                 lasers.m_skill2.m_sonIntervals = k_worldBossShots;
@@ -139,6 +143,12 @@ namespace Example
                 lasers.m_skill4 = AddBossSkill<FVWorldBossBigDefendSkill4>(root, handle, "Cover");
                 lasers.m_skill4.proCover_WorldBoss = Resources.Load("FVProCoverIdle") as GameObject;
                 handle.m_skill = lasers;
+                // Its shot in a map battle: a volley of missiles from its two guns on the boss's skill tracks.
+                FVWorldBossBigDefendShoot shoot = AddBossSkill<FVWorldBossBigDefendShoot>(root, handle, "Shoot");
+                shoot.m_sonIntervals = k_worldBossShots;
+                shoot.m_shootPoint = new Transform[] { PrefabContents.AddChild(shoot.gameObject, "Gun0").transform, PrefabContents.AddChild(shoot.gameObject, "Gun1").transform };
+                handle.m_shoot = shoot;
+                boss.m_shoot = shoot;
             }
             else
             {
@@ -168,10 +178,28 @@ namespace Example
         }
 
         /// <summary>
-        /// One of a world boss's skills (or its shot) on its own child: two volleys (of two shots, k_worldBossShots) at the
-        /// show's target, its simulated missiles (WorldBossShowMissile), and no muzzle particles of its own.
+        /// A world boss's battle model's main-ship handle and the boss's handle beside it.
         /// </summary>
-        static T AddBossSkill<T>(GameObject root, FVMotherShipHandle handle, string name) where T : FVMotherShipShootBase
+        internal static FVWorldBossDefendHandle BossHandle(GameObject root)
+        {
+            FVMotherShipHandle handle = root.AddComponent<FVMotherShipHandle>();
+            handle.m_pool = root.AddComponent<PoolObject>();
+            handle.cacheTrans = root.transform;
+            handle.showBuffs = new GameObject[32];
+            handle.curBuffs = new int[32];
+            FVWorldBossDefendHandle boss = root.AddComponent<FVWorldBossDefendHandle>();
+            boss.m_pool = handle.m_pool;
+            boss.m_handle = handle;
+            handle.m_worldBossHandle = boss;
+            return boss;
+        }
+
+        /// <summary>
+        /// One of a world boss's skills (or its shot) on its own child: two volleys (of two shots, k_worldBossShots) at the
+        /// show's target, its missiles (WorldBossShowMissile, simulated on the stage, pooled in a map battle), and no muzzle
+        /// particles of its own.
+        /// </summary>
+        internal static T AddBossSkill<T>(GameObject root, FVMotherShipHandle handle, string name) where T : FVMotherShipShootBase
         {
             T skill = PrefabContents.AddChild(root, name).AddComponent<T>();
             skill.m_handle = handle;
@@ -179,6 +207,7 @@ namespace Example
             skill.m_interval = 0.3f;
             skill.debugTargets = new System.Collections.Generic.List<Vector3> { k_worldBossTarget };
             skill.debugShootObjPrefab = Resources.Load("WorldBossShowMissile") as GameObject;
+            skill.m_shootObjName = "WorldBossShowMissile";
             skill.m_shootParticle = new GameObject[0];
             return skill;
         }

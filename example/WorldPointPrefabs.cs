@@ -126,7 +126,10 @@ namespace Example
             BattlePrefabs.BattleBase<FVMapBattleField>(root);
             WorldBossAnimaterController controller = point.mesh.AddComponent<WorldBossAnimaterController>();
             controller.particlePrefabs = new System.Collections.Generic.List<GameObject>();
-            OverlayPrefabs.Art(point.mesh, "Model").AddComponent<Animator>();
+            GameObject model = OverlayPrefabs.Art(point.mesh, "Model");
+            model.AddComponent<Animator>();
+            // Where its shots and skills leave from in its map battle.
+            PurposePrefabs.AddBossBase(point.mesh, model);
             GameObject level = PrefabContents.AddChild(PrefabContents.AddChild(root, "LevelNumber"), "Resource_Lv_Point");
             WorldBossPoint boss = point as WorldBossPoint;
             if (boss != null)

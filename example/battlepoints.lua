@@ -1,6 +1,7 @@
 -- Map battles at the special points, run by the example after the start: a rival city whose two
 -- magnetic towers rise on its island's foundations and beam the raiders, and a relic centre and
--- one of its guardians whose relic defences fight them off, and a world boss. Each battle takes two rounds: the first lays the raiding gunboats out on the
+-- one of its guardians whose relic defences fight them off, and a small and a big world boss, each
+-- with its own shot and skills. Each battle takes two rounds: the first lays the raiding gunboats out on the
 -- point's own ring (a carrier stands in for each raiding troop beside the defender) at full HP,
 -- the second brings both sides' HP down; Lua reads the HP the battle shows as it eases, and
 -- counts the beams and planes in the air.
@@ -17,7 +18,8 @@ local SEP1, SEP2 = "\1", "\2"
 local mgr = CS.WorldMapMgr.getInstance()
 
 -- Each battle's troops, what Lua saw of its HP (attacker and defender, each second) and what
--- flew: beams (from towers and defenders) and carrier planes, counted as they come out of the pool.
+-- flew: beams (from towers and defenders), carrier planes and a boss's missiles and lasers, counted
+-- as they come out of the pool.
 city = { id = 21, pos = 150025, attacker = 101, owner = 3, tower = 1017005 }
 
 local function frames(b, n)
@@ -27,9 +29,15 @@ local function frames(b, n)
         local out = CS.PoolManager.GetObjects()
         for i = 0, out.Count - 1 do
             local o = out[i]
-            if o.activeSelf and (o.name == "MSLaser" or o.name == "FVAirPlane") then
+            if not o:Equals(nil) and o.activeSelf and (o.name == "MSLaser" or o.name == "FVAirPlane" or o.name == "WorldBossShowMissile" or o.name == "WorldBossLaser") then
                 local id = o:GetInstanceID()
-                if not b.flying[id] then b.shots[o.name] = (b.shots[o.name] or 0) + 1 end
+                if not b.flying[id] then
+                    b.shots[o.name] = (b.shots[o.name] or 0) + 1
+                    -- and by what fired them (a turret, a boss's shot or one of its skills)
+                    local shot = o:GetComponent(typeof(CS.FVMotherShipShootObjBase))
+                    local from = shot and shot.m_mother and shot.m_mother:GetType().Name
+                    if from then b.from[from] = (b.from[from] or 0) + 1 end
+                end
                 seen[id] = true
             end
         end
@@ -54,28 +62,48 @@ local function round(b, atkHp, defHp, isStart, defend)
     B.SetMapBattleAttackData(data.target(0, false, b.id, b.attacker))
     B.EndRefreshMapBattle(b.id)
     b.field = b.field or mgr:FindeMapFVBattleByBattleID(b.id)
-    b.hp, b.shots, b.flying = b.hp or {}, b.shots or {}, b.flying or {}
+    b.hp, b.shots, b.flying, b.from = b.hp or {}, b.shots or {}, b.flying or {}, b.from or {}
     frames(b, 90)
 end
 
+-- The boss defends: in the second round it casts each of its skills (skill 300T00S of boss type T,
+-- cast S - 1) at the raiders.
 local function bossDefend(b)
     B.SetDefTroopInfo(D.LuaDefTroppInfo(b.id, b.name, 0, b.owner, true))
+    for s = 1, b.skills or 0 do
+        B.SetMapBattleSkillData(D.LuaMapSkillData(0, 3000000 + b.type * 1000 + s, false, b.id, 4, 0, { b.attacker }, { 2 }, { 0 }, { 50 }, 0))
+    end
 end
--- A type-1 world boss at cell (20, 25), in battle: the raiders stand on the small boss's ring, and
--- the boss model Lua names stands in for the defenders.
-function LuaGetWorldBossBattlePrefabName(bossType) return "FVMotherShip_1" end
-boss = { id = 22, name = 'Kraken', pos = 200025, attacker = 102, owner = 1 }
-boss.tile = CS.WorldMapConfig.PosToViewTile(boss.pos)
-CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(boss.pos), true)
-local now = CS.GameUtils.ServerTimeMSec
-W.ParseWorldBossPointInfo(CS.LuaWorldMapUtils.PointWorldBoss('WorldBoss', boss.tile, boss.pos, 0, 'Kraken', 0, '', boss.owner, boss.id,
-    '', '', 10, 0, { 1000, 1000, now, 0, now, 0, 20000 }, SA_WorldBossState.BOSS_IN_NORMAL, 1), 'UpdateOceanPoint')
-W.UpdateOceanPointsEnd(boss.tile)
-round(boss, 1000, 1000, true, bossDefend)
-round(boss, 600, 400, false, bossDefend)
--- What the boss's battle stood on and who defended it, read before the camera moves on.
-boss.layout = boss.field.battlePoint.name
-boss.bossDefends = boss.field.DefendTroop == boss.field.DefendTroop.worldBossDefend.m_troopHandle
+-- World bosses in battle: the raiders stand on the small boss's ring (type 1, at cell (20, 25)) or
+-- the big boss's (type 2, at cell (20, 30)), and the boss's battle model Lua names defends with its
+-- own shot (the battle tells the small boss's lasers the quarter their target is in) and skills.
+function LuaGetWorldBossBattlePrefabName(bossType) return "WorldBossShowBattle" .. bossType end
+function LuaGetSkillNameBySkillID(skillID) return "Skill " .. skillID end
+-- The tracks the bosses' missiles fly (TrackMgr takes them from outside).
+for _, track in ipairs({ "WorldBossSmall_skill1_01", "WorldBossSmall_skill1_02", "BossBattle_skill2_01", "BossBattle_skill2_02" }) do
+    CS.TrackMgr.TrackInfoMap:set_Item(track, CS.UnityEngine.ScriptableObject.CreateInstance(typeof(CS.TrackInfo)))
+end
+boss = { id = 22, name = 'Kraken', pos = 200025, attacker = 102, owner = 1, type = 1 }
+bigBoss = { id = 25, name = 'Leviathan', pos = 200030, attacker = 105, owner = 1, type = 2 }
+for _, b in ipairs({ boss, bigBoss }) do
+    b.tile = CS.WorldMapConfig.PosToViewTile(b.pos)
+    CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(b.pos), true)
+    local now = CS.GameUtils.ServerTimeMSec
+    W.ParseWorldBossPointInfo(CS.LuaWorldMapUtils.PointWorldBoss('WorldBoss', b.tile, b.pos, 0, b.name, 0, '', b.owner, b.id,
+        '', '', 10, 0, { 1000, 1000, now, 0, now, 0, 20000 }, SA_WorldBossState.BOSS_IN_NORMAL, b.type), 'UpdateOceanPoint')
+    W.UpdateOceanPointsEnd(b.tile)
+    round(b, 1000, 1000, true, bossDefend)
+    b.skills = b.type == 1 and 2 or 4
+    round(b, 600, 400, false, bossDefend)
+    frames(b, 60) -- its last volleys land
+    -- What the boss's battle stood on and who defended it, read before the camera moves on.
+    b.layout = b.field.battlePoint.name
+    b.defend = b.field.DefendTroop.worldBossDefend
+    b.bossDefends = b.field.DefendTroop == b.defend.m_troopHandle
+    -- Where the raiders' gunboats (the boss's target) stand from the boss.
+    local raiders, at = b.field.AttackTroopList:get_Item(b.attacker):GetShipGroupByPos(2).m_display.m_centerObj.position, b.field.transform.position
+    b.raidersX, b.raidersZ = raiders.x - at.x, raiders.z - at.z
+end
 
 -- The rival city at cell (15, 25), in battle: its headquarters and island, and the towers on
 -- the island's two foundations.
@@ -127,8 +155,8 @@ round(relic, 600, 400, false, special)
 round(guardian, 1000, 1000, true, special)
 round(guardian, 600, 400, false, special)
 
-for _, b in ipairs({ city, relic, guardian, boss }) do
+for _, b in ipairs({ city, relic, guardian, boss, bigBoss }) do
     local last = b.hp[#b.hp]
-    print(string.format("battle %d: attacker %d hp, defender %d hp; %d beams, %d planes", b.id, last.atk, last.def,
-        b.shots.MSLaser or 0, b.shots.FVAirPlane or 0))
+    print(string.format("battle %d: attacker %d hp, defender %d hp; %d beams, %d planes, %d boss missiles, %d boss lasers", b.id,
+        last.atk, last.def, b.shots.MSLaser or 0, b.shots.FVAirPlane or 0, b.shots.WorldBossShowMissile or 0, b.shots.WorldBossLaser or 0))
 end

@@ -596,6 +596,45 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WorldBossesDefendTheirMapBattlesWithTheirOwnShotAndSkills()
+        {
+            InStartedGame("battlepoints.lua", () =>
+            {
+                // The small boss's battle model (type 1) fired its volleys of lasers, told the quarter
+                // its target (the raiders' ship group) is in, and cast its two skills' missiles.
+                XLua.LuaTable small = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("boss");
+                FVMotherShipHandle smallBoss = small.Get<FVMotherShipHandle>("defend");
+                FVWorldBossDefendShoot lasers = Assert.IsType<FVWorldBossDefendShoot>(smallBoss.m_shoot);
+                Assert.Same(lasers, smallBoss.m_worldBossShoot);
+                Assert.Equal(BossType.Small, smallBoss.m_worldBossHandle.m_BossModleType);
+                FVMapBattleField field = small.Get<FVMapBattleField>("field");
+                Assert.Equal(field.GetOpenFireAreaID(small.Get<float>("raidersX"), small.Get<float>("raidersZ")), lasers.m_atkArea);
+                XLua.LuaTable from = small.Get<XLua.LuaTable>("from");
+                Assert.True(from.Get<int>("FVWorldBossDefendShoot") >= 6);
+                Assert.True(from.Get<int>("FVWorldBossDefendSkill1") >= 2);
+                Assert.True(from.Get<int>("FVWorldBossDefendSkill2") >= 1);
+
+                // The big boss (type 2) fired its missiles and cast its lasers and its second and
+                // third skills' missiles from the points on its model.
+                XLua.LuaTable big = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("bigBoss");
+                Assert.Equal("BattlePoint_WorldbossBig", big.Get<string>("layout"));
+                Assert.True(big.Get<bool>("bossDefends"));
+                Assert.IsType<FVWorldBossBigDefendShoot>(big.Get<FVMotherShipHandle>("defend").m_shoot);
+                from = big.Get<XLua.LuaTable>("from");
+                Assert.True(from.Get<int>("FVWorldBossBigDefendShoot") >= 2);
+                Assert.True(from.Get<int>("FVWorldBossBigDefendSkill2") >= 1);
+                Assert.True(from.Get<int>("FVWorldBossBigDefendSkill3") >= 1);
+                Assert.True(big.Get<XLua.LuaTable>("shots").Get<int>("WorldBossLaser") >= 2);
+
+                // Lua read the big boss's battle's HP easing down to the second round's values.
+                System.Collections.Generic.List<XLua.LuaTable> hp = big.Get<System.Collections.Generic.List<XLua.LuaTable>>("hp");
+                Assert.Contains(hp, r => r.Get<long>("def") > 400 && r.Get<long>("def") < 1000);
+                Assert.Equal(600, hp[hp.Count - 1].Get<long>("atk"));
+                Assert.Equal(400, hp[hp.Count - 1].Get<long>("def"));
+            });
+        }
+
+        [Fact]
         public void RelicAndBossDefendersOpenFireIntoTheQuarterTheirTargetIsIn()
         {
             EngineLoop.Reset();
