@@ -4,7 +4,7 @@
 -- with its own shot and skills. Each battle takes two rounds: the first lays the raiding gunboats out on the
 -- point's own ring (a carrier stands in for each raiding troop beside the defender) at full HP,
 -- the second brings both sides' HP down; Lua reads the HP the battle shows as it eases, and
--- counts the beams and planes in the air.
+-- counts the beams, planes and a boss's missiles and lasers in the air.
 local W = CS.LuaWorldMapUtils.WorldMapUtils
 local B = CS.LuaBattleDispatcherUtils.BattleDispatcherUtils
 local D = CS.LuaBattleDispatcherUtils
@@ -15,56 +15,11 @@ CS.Loading.IsLoading = false
 CS.WorldMapMgr.getInstance().hasEnterGame = true
 
 local SEP1, SEP2 = "\1", "\2"
-local mgr = CS.WorldMapMgr.getInstance()
 
--- Each battle's troops, what Lua saw of its HP (attacker and defender, each second) and what
--- flew: beams (from towers and defenders), carrier planes and a boss's missiles and lasers, counted
--- as they come out of the pool.
+-- Each battle's troops; what Lua saw of its HP and what flew are kept on it (battledata.round).
 city = { id = 21, pos = 150025, attacker = 101, owner = 3, tower = 1017005 }
 
-local function frames(b, n)
-    local seen = {}
-    for f = 1, n do
-        CS.UnityEngine.EngineLoop.Step()
-        local out = CS.PoolManager.GetObjects()
-        for i = 0, out.Count - 1 do
-            local o = out[i]
-            if not o:Equals(nil) and o.activeSelf and (o.name == "MSLaser" or o.name == "FVAirPlane" or o.name == "WorldBossShowMissile" or o.name == "WorldBossLaser") then
-                local id = o:GetInstanceID()
-                if not b.flying[id] then
-                    b.shots[o.name] = (b.shots[o.name] or 0) + 1
-                    -- and by what fired them (a turret, a boss's shot or one of its skills)
-                    local shot = o:GetComponent(typeof(CS.FVMotherShipShootObjBase))
-                    local from = shot and shot.m_mother and shot.m_mother:GetType().Name
-                    if from then b.from[from] = (b.from[from] or 0) + 1 end
-                end
-                seen[id] = true
-            end
-        end
-        b.flying = seen
-        if f % 30 == 0 then
-            b.hp[#b.hp + 1] = { atk = b.field.AttackTroopList:get_Item(b.attacker).combat.m_hpDisplay,
-                def = b.field.DefendTroop.combat.m_hpDisplay }
-        end
-    end
-end
-
--- One round at the point: the raiders' gunboats and both sides' HP; the defender's name (which
--- brings in the point's own defender); then what the point adds (its towers); each side aims at
--- the other.
-local function round(b, atkHp, defHp, isStart, defend)
-    B.StartRefreshMapBattle(b.id)
-    B.SetMapBattleBoatsRefresh(data.gunboats(b.attacker, atkHp, true, isStart, "Raider", 130025, b.owner, true), b.id)
-    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(b.id, true, b.attacker, 1000, atkHp))
-    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(b.id, false, 0, 1000, defHp))
-    defend(b)
-    B.SetMapBattleAttackData(data.target(b.attacker, true, b.id, 0))
-    B.SetMapBattleAttackData(data.target(0, false, b.id, b.attacker))
-    B.EndRefreshMapBattle(b.id)
-    b.field = b.field or mgr:FindeMapFVBattleByBattleID(b.id)
-    b.hp, b.shots, b.flying, b.from = b.hp or {}, b.shots or {}, b.flying or {}, b.from or {}
-    frames(b, 90)
-end
+local round = data.round
 
 -- The boss defends: in the second round it casts each of its skills (skill 300T00S of boss type T,
 -- cast S - 1) at the raiders.
@@ -95,7 +50,7 @@ for _, b in ipairs({ boss, bigBoss }) do
     round(b, 1000, 1000, true, bossDefend)
     b.skills = b.type == 1 and 2 or 4
     round(b, 600, 400, false, bossDefend)
-    frames(b, 60) -- its last volleys land
+    data.frames(b, 60) -- its last volleys land
     -- What the boss's battle stood on and who defended it, read before the camera moves on.
     b.layout = b.field.battlePoint.name
     b.defend = b.field.DefendTroop.worldBossDefend
