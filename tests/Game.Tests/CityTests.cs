@@ -549,9 +549,9 @@ namespace Game.Tests
                 // The dog idles, acts, and idles again, each clip's end starting the next.
                 DogControl dog = CityBuildingMgr.getInstance().GetBuildingComponent(21).transform.FindChild("CityDog").GetComponent<DogControl>();
                 System.Collections.Generic.List<DogControl.EDogAnim> seen = new System.Collections.Generic.List<DogControl.EDogAnim> { dog.nowAnim };
-                Example.Program.RunUntil(() => { if (seen[seen.Count - 1] != dog.nowAnim) seen.Add(dog.nowAnim); return seen.Count >= 4; }, 600);
+                Example.Program.RunUntil(() => { if (seen[seen.Count - 1] != dog.nowAnim) seen.Add(dog.nowAnim); return seen.IndexOf(DogControl.EDogAnim.Idle, 1) > 1; }, 600);
                 Assert.Equal(DogControl.EDogAnim.Idle, seen[0]);
-                Assert.True(seen.Count >= 4 && seen.IndexOf(DogControl.EDogAnim.Idle, 1) > 1, string.Join(" ", seen));
+                Assert.True(seen.IndexOf(DogControl.EDogAnim.Idle, 1) > 1, string.Join(" ", seen));
 
                 // A pet that is not hungry eats the thrown apple sitting up: its particles of a
                 // usual feeding show.
