@@ -210,6 +210,8 @@ namespace Example
             skill.debugTargets = new System.Collections.Generic.List<Vector3> { k_worldBossTarget };
             skill.debugShootObjPrefab = Resources.Load("WorldBossShowMissile") as GameObject;
             skill.m_shootObjName = "WorldBossShowMissile";
+            // No shoot sound: the serialized name stands empty, as Unity keeps an unset string.
+            skill.m_shootSoundName = "";
             skill.m_shootParticle = new GameObject[0];
             return skill;
         }
@@ -222,6 +224,8 @@ namespace Example
             root.AddComponent<PoolObject>();
             OverlayPrefabs.Art(root, "Missile");
             FVMotherShipShootObjBase missile = root.AddComponent<FVMotherShipShootObjBase>();
+            // No sounds: the serialized names stand empty, as Unity keeps unset strings.
+            missile.m_flySoundName = missile.m_explodeSoundName = "";
             missile.m_explodeObjPrefab = Resources.Load("FVShellHit") as GameObject;
             missile.tCount = 0.5f;
             missile.tails = new TrailRenderer[0];
