@@ -1,5 +1,5 @@
 // What the chapter part's prefabs carry (the project ships no art): the chapter's points, fog and
-// cover, the MS chapter area and its scrolls, as the host registers them with the engine
+// cover, its minimap, the MS chapter area and its scrolls, as the host registers them with the engine
 // stand-in's PrefabContents.
 using UnityEngine;
 
@@ -46,6 +46,7 @@ namespace Example
             PrefabContents.Register("Alliance_Jammer", FillWarPoint);
             PrefabContents.Register("AllianceBuildInfo", FillBuildInfo);
             PrefabContents.Register("MTowerShield", FillShield);
+            PrefabContents.Register("BattleChapterMiniMap", FillChapterMiniMap);
             SendTroopPrefabs.Register();
         }
 
@@ -281,6 +282,21 @@ namespace Example
             mapCover.render = cover.AddComponent<MeshRenderer>();
             mapCover.render.sharedMaterial = new Material((Shader)null) { name = "ChapterCover" };
             return mapCover;
+        }
+
+        // The chapter's minimap: its camera, the quad its grid spans (whose material takes the cells' mask) and
+        // the events' icon material with the colours of active and done events.
+        static void FillChapterMiniMap(GameObject root)
+        {
+            GameObject cam = PrefabContents.AddChild(root, "Camera");
+            cam.transform.localPosition = new Vector3(0f, 0f, -10f);
+            BattleChapterMiniMap map = root.AddComponent<BattleChapterMiniMap>();
+            map.camera = cam.AddComponent<Camera>();
+            map.camera.orthographic = true;
+            map.rangeQuad = MiniMapPrefabs.QuadChild(root, "rangeQuad", "BattleChapterMiniMapRange");
+            map.iconMaterial = new Material((Shader)null) { name = "BattleChapterMiniMapIcon" };
+            map.iconColorActive = Color.white;
+            map.iconColorInactive = Color.grey;
         }
     }
 }

@@ -6,11 +6,12 @@
 //   city, the gather flag, an own alliance building's state badge and the swirl's icon (its swirl is the map's
 //   Swirl prefab, example/WorldPointPrefabs.cs);
 // - the area/tower minimap's areas, borders, city and tower icons, the alliance pop on a tower, a fortress's
-//   warning, the select-area phase's names and lock/chest icons and the picked area's blink clip;
+//   warning, the select-area phase's names and lock/chest icons and the picked area's blink clip; the own troops'
+//   markers and the fortress warnings of the map and the high minimap;
 // - an alliance's map mark (its pop, its mask with the light, its real-minimap mark), a member's city on the real
 //   minimap and an alliance territory's border (strip mesh, materials, line widths).
 // Also the world map scene's parts the minimap reads: SeaMapConfig, the minimap's colour settings, the minimap
-// holder (NewMiniMapInit) and the map/minimap switch (LodMiniMap).
+// holder (NewMiniMapInit, with its arrow button) and the map/minimap switch (LodMiniMap).
 using UnityEngine;
 
 namespace Example
@@ -65,6 +66,10 @@ namespace Example
             PrefabContents.Register("MiniMapAFortressIcon", FillAFortressIcon);
             PrefabContents.Register("MiniRealMapCityIcon", FillRealMapCityIcon);
             PrefabContents.RegisterAsset("areaAnim", () => new AnimationClip { length = 1f, wrapMode = WrapMode.Loop });
+            // The own troops' markers, the fortress warnings of the map and the high minimap.
+            PrefabContents.Register("UIMapIconTroopInfo", FillTroopInfo);
+            PrefabContents.Register("mapFortress", root => FillFortressIcon(root));
+            PrefabContents.Register("MiniMapFortress", root => FillFortressIcon(root));
         }
 
         // The mask an alliance's attack mark carries (the mask prefab Lua names).
@@ -107,6 +112,10 @@ namespace Example
             GameObject arrowBase = new GameObject("Base");
             arrowBase.transform.SetParent(arrow.transform, false);
             arrowBase.AddComponent<RectTransform>();
+            // The arrow whose click opens or closes the real minimap.
+            GameObject arrowIcon = new GameObject("ArrowIcon");
+            arrowIcon.transform.SetParent(arrowBase.transform, false);
+            arrowIcon.AddComponent<MiniMapArrowButton>().button = arrowIcon.AddComponent<UnityEngine.UI.Button>();
 
             holder.AddComponent<NewMiniMapInit>();
             holder.SetActive(true);
@@ -442,7 +451,9 @@ namespace Example
             pop.m_basePos = PrefabContents.AddChild(pop.m_base, "pos");
             pop.text = PrefabContents.AddChild(pop.m_basePos, "name").AddComponent<UnityEngine.UI.Text>();
             pop.unionIconBase = PrefabContents.AddChild(pop.m_basePos, "unionIcon");
-            pop.unionIconBase.AddComponent<UIUnionIcon>();
+            UIUnionIcon union = pop.unionIconBase.AddComponent<UIUnionIcon>();
+            union.bg = OverlayPrefabs.UIImage(pop.unionIconBase, "bg");
+            union.logo = OverlayPrefabs.UIImage(pop.unionIconBase, "logo");
         }
 
         internal static RectTransform RectChild(GameObject parent, string name)
@@ -539,6 +550,35 @@ namespace Example
             root.transform.localPosition = localPos;
             root.AddComponent<TextMesh>().fontSize = 140;
             root.AddComponent<MeshRenderer>();
+        }
+
+        /// <summary>
+        /// An own troop's marker on the minimap: the troop, pet and soldier logos on their background, the state's
+        /// icon, and its LOD part.
+        /// </summary>
+        static void FillTroopInfo(GameObject root)
+        {
+            GameObject icon = PrefabContents.AddChild(root, "icon");
+            UIMapIconTroopInfo info = root.AddComponent<UIMapIconTroopInfo>();
+            info.TroopBG = OverlayPrefabs.UIImage(icon, "TroopBG");
+            info.TroopLogo = OverlayPrefabs.UIImage(icon, "TroopLogo");
+            info.PetLogo = OverlayPrefabs.UIImage(icon, "PetLogo");
+            info.NormalLogo = OverlayPrefabs.UIImage(icon, "NormalLogo");
+            info.TroopStateLogo = OverlayPrefabs.UIImage(icon, "TroopStateLogo");
+            root.AddComponent<LodUIMapIconTroopInfo>();
+        }
+
+        /// <summary>A fortress's warning: its logo (a cell of the owners' sheet), emblem, name and mark.</summary>
+        static MiniMapFortressIcon FillFortressIcon(GameObject root)
+        {
+            MiniMapFortressIcon fortress = root.AddComponent<MiniMapFortressIcon>();
+            fortress.objBase = PrefabContents.AddChild(root, "base");
+            fortress.logo = QuadChild(fortress.objBase, "logo", "MiniMapFortress");
+            fortress.objIcon = Emblem(fortress.objBase);
+            fortress.txtMesh = TextChild(fortress.objBase, "name").GetComponent<TextMesh>();
+            fortress.mIcon = QuadChild(fortress.objBase, "mIcon", "MiniMapFortressMark");
+            fortress.mIconBG = QuadChild(fortress.objBase, "mIconBG", "MiniMapFortressMarkBg");
+            return fortress;
         }
     }
 }

@@ -71,7 +71,7 @@ namespace Example
             root.AddComponent<ForDemoFakeBTower>().mesh = Art(root, "Mesh");
         }
 
-        static UnityEngine.UI.Image UIImage(GameObject parent, string name)
+        internal static UnityEngine.UI.Image UIImage(GameObject parent, string name)
         {
             return PrefabContents.AddChild(parent, name).AddComponent<UnityEngine.UI.Image>();
         }

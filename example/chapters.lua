@@ -19,6 +19,18 @@ function LuaOnCustomBundleLoadEnd(name, arg)
         print("cover open at cell (0, 0): " .. tostring(cover.render.sharedMaterial:GetTexture("_MaskTex"):GetPixel(13, 14).r == 0))
         U.OpenBox(160012)
         U.MoveToTargetPos({ 100010, 100011, 100012 }, { 100010, 100012 }, false)
+        -- The chapter's minimap, 4 x 3 cells: an active event (type 5) in the first cell and a done one (type 14)
+        -- in the seventh; the others stay hidden under the mask.
+        U.OpenMiniMap()
+        U.SetMiniMapSize(4, 3)
+        U.SetMiniMapData(0, 5, 1, true)
+        U.SetMiniMapData(6, 14, 0, true)
+        U.RefreshMiniMap()
+        local miniMap = CS.BattleChapterMiniMapMgr.Instance.MiniMap
+        local mask = miniMap.rangeQuad:GetComponent(typeof(CS.UnityEngine.Renderer)).sharedMaterial:GetTexture("_MaskTex")
+        print("chapter minimap " .. miniMap.width .. " x " .. miniMap.height .. ": first cell shown " .. tostring(mask:GetPixel(0, 2).r == 1)
+            .. ", second hidden " .. tostring(mask:GetPixel(1, 2).r == 0) .. ", icon vertices "
+            .. miniMap.transform:Find("icon"):GetComponent(typeof(CS.UnityEngine.MeshFilter)).sharedMesh.vertexCount)
         CS.LuaMSChapterUtils.MSChapterUtils.StartLoadScroll(1)
     elseif name == "MSChapterScroll" then
         CS.LuaMSChapterUtils.MSChapterUtils.SetScrollData(1, 100020, { id = 1, unlock = 2, items = {

@@ -3,7 +3,8 @@
 -- round the view, whose icons the C# side places (with the alliance's buildings, their states, and a swirl); the
 -- area/tower minimap (the map's areas, their border and the towers' icons, example/areaminimap.lua); an alliance's
 -- territory outline (example/territory.lua), an alliance's map mark, a fortress's warning, a member's city, and an
--- area picked in the select-area phase.
+-- area picked in the select-area phase; then, on the minimap, a second area picked, the own troops' markers, a tower
+-- held by an alliance, fortress warnings of the map and the high minimap, dark seas and the arrow's click.
 
 function LuaSendServerInfoReq(ids)
     local t = {}
@@ -66,3 +67,66 @@ CS.NewMiniMapMgr.Instance:SelectArea(1)
 local area = CS.NewMiniMapMgr.Instance.m_holder.transform:Find("Area/dist1")
 print("picked area blinks: " .. tostring(area:GetComponent(typeof(CS.UnityEngine.Animation)):IsPlaying("areaAnim")))
 CS.WorldMapMgr.bIsInSelectAreaPhaseFlag = false
+
+-- The camera reaches the minimap's height over the next frames.
+local function frames(n) for i = 1, n do CS.UnityEngine.EngineLoop.Step() end end
+frames(5)
+local mgr = CS.NewMiniMapMgr.Instance
+local function at(t) return string.format("(%g, %g)", t.position.x, t.position.z) end
+
+-- The select-area phase again: picking area 2 stops area 1's blink, and clearing the pick stops area 2's.
+local function blinks(id)
+    local anim = mgr.m_holder.transform:Find("Area/dist" .. id):GetComponent(typeof(CS.UnityEngine.Animation))
+    return anim ~= nil and anim:IsPlaying("areaAnim")
+end
+CS.WorldMapMgr.bIsInSelectAreaPhaseFlag = true
+mgr:SelectArea(2)
+frames(1)
+print("area 2 picked: area 1 blinks " .. tostring(blinks(1)) .. ", area 2 blinks " .. tostring(blinks(2)))
+mgr:ClearSelectArea()
+frames(1)
+print("pick cleared: area 2 blinks " .. tostring(blinks(2)))
+CS.WorldMapMgr.bIsInSelectAreaPhaseFlag = false
+
+-- The player's own troops (march, hero, static, tile, state, icon, square icon, point type): a hero's fleet
+-- standing at (12, 15) and a pet's at (15, 12), each marked on the minimap by the own city.
+mgr:UpdateSelfTroopInfo({ "11", "3001", "1", "120015", "1", "2013001", "0", "1", "12", "3002", "1", "150012", "2", "pet7", "1", "2" })
+local city = mgr.heroIcon:GetComponent(typeof(CS.MiniMapCity))
+for i = 0, 1 do
+    local info = city.allHeroIcon[i]:GetComponent(typeof(CS.UIMapIconTroopInfo))
+    print("own troop " .. (i + 1) .. " marked at " .. at(info.transform) .. ", shown " .. tostring(info.needShow)
+        .. ", pet logo " .. tostring(info.PetLogo.gameObject.activeSelf))
+end
+
+-- The centre tower held by alliance "ABC": its alliance pop over the tower, with the alliance's emblem.
+CS.MiniMapUtils.SetMiniMapTowerIcons({ { pos = 330033, type = 4, owner = SA_WorldPointOwner.Friendly, icon = 506304005, unionName = "ABC" } })
+mgr:SetMiniMapTowerIcons()
+local pop = CS.UIManager.GetInstance().MiniMapAFUITrans:get_Item(330033):GetComponent(typeof(CS.UIMapAllianceInfoPop))
+print("tower held by " .. pop.text.text .. ", emblem shown " .. tostring(pop.unionIconBase.activeSelf))
+
+-- Fortresses under attack: one on the map at (12, 12) (owner 2) and one on the high minimap at (16, 16) (owner 4).
+CS.MiniMapUtils.SetMapLowFortressIcons({ { pos = 120012, subType = 2 } })
+CS.MiniMapUtils.SetMapHighFortressIcons({ { pos = 160016, subType = 4 } })
+for _, name in ipairs({ "mapFortress", "MiniMapFortress" }) do
+    local f = mgr.m_towersIconParent.transform:Find(name):GetComponent(typeof(CS.MiniMapFortressIcon))
+    print(name .. " warning at " .. at(f.transform) .. " for owner " .. f.owner .. ", logo shown " .. tostring(f.logo.activeSelf))
+end
+
+-- Dark seas on the minimap: a plain rounded one and one with an edge band.
+mgr:CreateDarkSeaMiniMapIcon(CS.UnityEngine.Vector3(10, 0, 10), 20, 10, 2, 4)
+mgr:CreateDarkSeaMiniMapIcon(CS.UnityEngine.Vector3(-10, 0, 10), 20, 10, 1, 1, 2, 4)
+local stage = mgr.m_holder.transform:Find("MiniMapBGStage")
+for i = 0, stage.childCount - 1 do
+    local sea = stage:GetChild(i)
+    if sea.name == "BlackSea_Icon" then
+        print("dark sea at " .. at(sea) .. ", " .. sea:GetComponent(typeof(CS.UnityEngine.MeshFilter)).sharedMesh.vertexCount
+            .. " vertices, material " .. sea:GetComponent(typeof(CS.UnityEngine.Renderer)).sharedMaterial.name)
+    end
+end
+
+-- The minimap's arrow, clicked: the real minimap opens larger.
+local arrow = mgr.m_holder.transform:Find("MiniMapUI/MiniMapGUI/CanvasArrow/Base/ArrowIcon"):GetComponent(typeof(CS.UnityEngine.UI.Button))
+local width = mgr.MiniMapCamera.rect.width
+arrow:OnPointerClick(CS.UnityEngine.EventSystems.PointerEventData())
+print(string.format("arrow clicked: real minimap open %s, its width %.2f -> %.2f of the screen", tostring(mgr.IsOpenRealMiniMap), width,
+    mgr.MiniMapCamera.rect.width))

@@ -1866,7 +1866,7 @@ public class NewMiniMapMgr
                 m_areaScript[areaId].SetSelect(true);
             }
 
-            if (m_shareScript.ContainsKey(areaId) && !m_shareScript[areaId].m_isLock)
+            if (m_areaScript.ContainsKey(areaId) && !m_areaScript[areaId].m_isLock)
             {
                 m_curSelectAreaId = areaId;
             }

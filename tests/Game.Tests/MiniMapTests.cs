@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -496,6 +497,116 @@ namespace Game.Tests
             Vector3 d = v[3] + pivot;
             Assert.True(Mathf.Abs(Mathf.Abs(c.x - 10f) - 1f) < 1e-3f && Mathf.Abs(Mathf.Abs(c.z) - 1f) < 1e-3f);
             Assert.True(Mathf.Abs(Mathf.Abs(d.x - 10f) - 1f) < 1e-3f && Mathf.Abs(Mathf.Abs(d.z) - 1f) < 1e-3f);
+        }
+
+        /// <summary>
+        /// On the minimap with the area minimap of example/areaminimap.lua, Lua's calls each reach their icons, pops
+        /// and parts: the own troops' markers, a second area picked, a tower held by an alliance, the fortress
+        /// warnings, the dark seas and the arrow; then the chapter's minimap.
+        /// </summary>
+        [Fact]
+        public void MiniMapIconsPopsAndPartsRunFromLua()
+        {
+            WithStartedGame(() =>
+            {
+                ZoomIntoTheMinimapWithLuasPoints();
+                swf2D.xLuaEnv.DoString("require('areaminimap').Show(330033, 70007)");
+                NewMiniMapMgr mgr = NewMiniMapMgr.Instance;
+
+                // Own troops: a hero's standing at (12, 15) and a pet's at (15, 12), each marked with its logo and its
+                // troop icon on the minimap.
+                swf2D.xLuaEnv.DoString(@"CS.NewMiniMapMgr.Instance:UpdateSelfTroopInfo({ '11', '3001', '1', '120015', '1', '2013001',
+                    '0', '1', '12', '3002', '1', '150012', '2', 'pet7', '1', '2' })");
+                MiniMapCity city = mgr.heroIcon.GetComponent<MiniMapCity>();
+                UIMapIconTroopInfo hero = city.allHeroIcon[0].GetComponent<UIMapIconTroopInfo>();
+                UIMapIconTroopInfo pet = city.allHeroIcon[1].GetComponent<UIMapIconTroopInfo>();
+                Vector2 heroAt = WorldMapConfig.CoordinateToPos(120015);
+                Assert.Equal(new Vector3(heroAt.x, 0f, heroAt.y), hero.transform.position);
+                Assert.True(hero.needShow && hero.TroopLogo.gameObject.activeSelf && pet.PetLogo.gameObject.activeSelf);
+                Assert.Equal(2, Singleton<MiniMapMgr>.Instance.miniMapIconTroopParent.GetComponentsInChildren<MiniMapIconTroop>().Length);
+
+                // In the select-area phase, area 2 picked after area 1 blinks alone; cleared, neither blinks.
+                swf2D.xLuaEnv.DoString(@"
+                    CS.WorldMapMgr.bIsInSelectAreaPhaseFlag = true
+                    CS.NewMiniMapMgr.Instance:SelectArea(1)
+                    CS.NewMiniMapMgr.Instance:SelectArea(2)");
+                EngineLoop.Step();
+                Transform areas = mgr.m_holder.transform.Find("Area");
+                Assert.True(areas.Find("dist1").GetComponent<Animation>() == null);
+                Assert.True(areas.Find("dist2").GetComponent<Animation>().IsPlaying("areaAnim"));
+                swf2D.xLuaEnv.DoString("CS.NewMiniMapMgr.Instance:ClearSelectArea()");
+                WorldMapMgr.bIsInSelectAreaPhaseFlag = false;
+                EngineLoop.Step();
+                Assert.True(areas.Find("dist2").GetComponent<Animation>() == null);
+
+                // The centre tower held by alliance ABC: its pop shows the alliance's name and emblem (the last run's
+                // pops went with its scene).
+                UIManager.GetInstance().MiniMapAFUITrans.Clear();
+                swf2D.xLuaEnv.DoString(@"
+                    CS.MiniMapUtils.SetMiniMapTowerIcons({ { pos = 330033, type = 4, owner = SA_WorldPointOwner.Friendly, icon = 506304005,
+                        unionName = 'ABC' } })
+                    CS.NewMiniMapMgr.Instance:SetMiniMapTowerIcons()");
+                UIMapAllianceInfoPop pop = UIManager.GetInstance().MiniMapAFUITrans[330033].GetComponent<UIMapAllianceInfoPop>();
+                Assert.Equal("ABC", pop.text.text);
+                UIUnionIcon emblem = pop.unionIconBase.GetComponent<UIUnionIcon>();
+                Assert.True(emblem.gameObject.activeSelf && emblem.logo.gameObject.activeSelf && emblem.bg.gameObject.activeSelf);
+
+                // Fortresses under attack, on the map (owner 2) and on the high minimap (owner 4), at their tiles.
+                swf2D.xLuaEnv.DoString(@"
+                    CS.MiniMapUtils.SetMapLowFortressIcons({ { pos = 120012, subType = 2 } })
+                    CS.MiniMapUtils.SetMapHighFortressIcons({ { pos = 160016, subType = 4 } })");
+                foreach (var (name, pos, owner) in new[] { ("mapFortress", 120012, 2), ("MiniMapFortress", 160016, 4) })
+                {
+                    MiniMapFortressIcon fortress = mgr.m_towersIconParent.transform.Find(name).GetComponent<MiniMapFortressIcon>();
+                    Vector2 at = WorldMapConfig.CoordinateToPos(pos);
+                    Assert.Equal(new Vector3(at.x, 0f, at.y), fortress.transform.position);
+                    Assert.Equal(owner, fortress.owner);
+                    Assert.True(fortress.logo.activeSelf);
+                }
+
+                // Dark seas of both forms lie on the minimap's background stage in the black sea's material.
+                swf2D.xLuaEnv.DoString(@"
+                    CS.NewMiniMapMgr.Instance:CreateDarkSeaMiniMapIcon(CS.UnityEngine.Vector3(10, 0, 10), 20, 10, 2, 4)
+                    CS.NewMiniMapMgr.Instance:CreateDarkSeaMiniMapIcon(CS.UnityEngine.Vector3(-10, 0, 10), 20, 10, 1, 1, 2, 4)");
+                List<Renderer> seas = new List<Renderer>();
+                foreach (Transform t in mgr.m_holder.transform.Find("MiniMapBGStage"))
+                {
+                    if (t.name == "BlackSea_Icon")
+                    {
+                        seas.Add(t.GetComponent<Renderer>());
+                    }
+                }
+                Assert.Equal(2, seas.Count);
+                Assert.All(seas, r => Assert.Equal("MatMiniMapBlackSea", r.sharedMaterial.name));
+
+                // The arrow clicked opens the real minimap larger; clicked again, it closes to its size.
+                Button arrow = mgr.m_holder.transform.Find("MiniMapUI/MiniMapGUI/CanvasArrow/Base/ArrowIcon").GetComponent<Button>();
+                Rect closed = mgr.MiniMapCamera.rect;
+                arrow.OnPointerClick(new UnityEngine.EventSystems.PointerEventData());
+                Assert.True(mgr.IsOpenRealMiniMap);
+                Assert.True(mgr.MiniMapCamera.rect.width > closed.width);
+                arrow.OnPointerClick(new UnityEngine.EventSystems.PointerEventData());
+                Assert.Equal(closed, mgr.MiniMapCamera.rect);
+
+                // The chapter's minimap, 4 x 3 cells, with an event in the first cell of Lua's rows (the bottom row
+                // of the grid's mask).
+                swf2D.xLuaEnv.DoString(@"
+                    function LuaOnCustomBundleLoadEnd(name, arg) if name == 'BattleChapter' then chapterLoaded = true end end
+                    CS.LuaBattleChapterUtils.BattleChapterUtils.StartLoadStage()");
+                Assert.True(Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<bool>("chapterLoaded"), 60));
+                swf2D.xLuaEnv.DoString(@"
+                    local U = CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils
+                    U.OpenMiniMap()
+                    U.SetMiniMapSize(4, 3)
+                    U.SetMiniMapData(0, 5, 1, true)
+                    U.RefreshMiniMap()");
+                BattleChapterMiniMap chapterMap = Singleton<BattleChapterMiniMapMgr>.Instance.MiniMap;
+                Texture2D mask = chapterMap.rangeQuad.GetComponent<Renderer>().sharedMaterial.GetTexture("_MaskTex") as Texture2D;
+                Assert.Equal(Color.white, mask.GetPixel(0, 2));
+                Assert.Equal(Color.black, mask.GetPixel(0, 0));
+                Assert.Equal(4 * 12, chapterMap.transform.Find("icon").GetComponent<MeshFilter>().sharedMesh.vertexCount);
+                swf2D.xLuaEnv.DoString("CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils.CloseMiniMap()");
+            });
         }
     }
 }
