@@ -1,5 +1,5 @@
 // What the chapter part's prefabs carry (the project ships no art): the chapter's points, fog and
-// cover, the MS chapter area and its scrolls, as the host registers them with the engine
+// cover, its minimap, the MS chapter area and its scrolls, as the host registers them with the engine
 // stand-in's PrefabContents.
 using UnityEngine;
 
@@ -48,6 +48,7 @@ namespace Example
             PrefabContents.Register("MTowerShield", FillShield);
             PrefabContents.Register("BattleChapterStage", FillBattleChapterStage);
             PrefabContents.Register(k_chapterItem, FillBattleChapterItem);
+            PrefabContents.Register("BattleChapterMiniMap", FillChapterMiniMap);
             SendTroopPrefabs.Register();
         }
 
@@ -350,6 +351,21 @@ namespace Example
                 item.stars[i] = star.AddComponent<BattleChapterStar>();
                 item.stars[i].stars = new GameObject[] { PrefabContents.AddChild(star, "Locked"), PrefabContents.AddChild(star, "Earned") };
             }
+        }
+
+        // The chapter's minimap: its camera, the quad its grid spans (whose material takes the cells' mask) and
+        // the events' icon material with the colours of active and done events.
+        static void FillChapterMiniMap(GameObject root)
+        {
+            GameObject cam = PrefabContents.AddChild(root, "Camera");
+            cam.transform.localPosition = new Vector3(0f, 0f, -10f);
+            BattleChapterMiniMap map = root.AddComponent<BattleChapterMiniMap>();
+            map.camera = cam.AddComponent<Camera>();
+            map.camera.orthographic = true;
+            map.rangeQuad = MiniMapPrefabs.QuadChild(root, "rangeQuad", "BattleChapterMiniMapRange");
+            map.iconMaterial = new Material((Shader)null) { name = "BattleChapterMiniMapIcon" };
+            map.iconColorActive = Color.white;
+            map.iconColorInactive = Color.grey;
         }
     }
 }

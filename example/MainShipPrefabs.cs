@@ -383,6 +383,8 @@ namespace Example
             root.AddComponent<PoolObject>();
             BattlePrefabs.Art(root, "Missile", Vector3.zero);
             T missile = root.AddComponent<T>();
+            // No sounds: the serialized names stand empty, as Unity keeps unset strings.
+            missile.m_flySoundName = missile.m_explodeSoundName = "";
             missile.m_explodeObjPrefab = Prefab("FVShellHit");
             missile.tCount = 0.5f;
             missile.tails = new TrailRenderer[0];
