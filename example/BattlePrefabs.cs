@@ -103,6 +103,7 @@ namespace Example
             PrefabContents.Register("MapBattleMiss", FillMeastureSkill);
             PrefabContents.Register("MapBattleRepairing", FillMeastureSkill);
             FleetPrefabs.Register();
+            MonsterShipPrefabs.Register();
             MainShipPrefabs.Register();
         }
 
