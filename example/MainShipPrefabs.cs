@@ -85,7 +85,7 @@ namespace Example
         /// A weapon of type T on the ship (on its own child when part is given, as a second skill
         /// is): count shoot points, a round every interval seconds, times rounds, its shots shot.
         /// </summary>
-        static T Weapon<T>(GameObject root, FVMotherShipHandle handle, string part, int count, float interval, int times, string shot) where T : FVMotherShipShootBase
+        internal static T Weapon<T>(GameObject root, FVMotherShipHandle handle, string part, int count, float interval, int times, string shot) where T : FVMotherShipShootBase
         {
             GameObject holder = part == null ? root : Child(root, part, Vector3.zero);
             T weapon = BattlePrefabs.Beams<T>(holder, handle, Points(holder, "Point", count), interval, times);
@@ -96,13 +96,13 @@ namespace Example
         }
 
         // A volley's sub-shots, this many seconds into the round (each type's own field).
-        static T Son<T>(T weapon, params float[] intervals)
+        internal static T Son<T>(T weapon, params float[] intervals)
         {
             typeof(T).GetField("m_sonIntervals").SetValue(weapon, intervals);
             return weapon;
         }
 
-        static float[] Sons(int count)
+        internal static float[] Sons(int count)
         {
             float[] sons = new float[count];
             for (int i = 0; i < count; i++)

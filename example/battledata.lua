@@ -1,5 +1,6 @@
 -- The battle records the battle scripts send (battle.lua, chapterbattle.lua, battlepoints.lua,
--- citytowers.lua), and the rounds at a special point.
+-- citytowers.lua, mainships.lua, monsterships.lua), the rounds at a special point and a main
+-- ship's rounds at an alliance boss point.
 local D = CS.LuaBattleDispatcherUtils
 local B = CS.LuaBattleDispatcherUtils.BattleDispatcherUtils
 local M = {}
@@ -30,10 +31,10 @@ function M.target(troopID, isAttacker, battleID, targetTroopID, msID, delHp)
     return D.LuaMapTargetData(troopID, isAttacker, battleID, selfPos, msID or 0, targetTroopID, { 2 }, { 0 }, { 1.0 }, { delHp or 0 })
 end
 
--- The main ship msID on slot 4 of an attacking troop, out of 1000 HP, with the given equipment
--- (MainShipEquData) on its front and no transformed (temporary) equipment.
-function M.mainShip(troopID, msID, hp, isStart, name, srcPos, owner, equipment)
-    return D.LuaMainShipDisplayData(troopID, msID, false, 4, hp, 1000, true, false, isStart, M.zeros(33), M.zeros(33),
+-- The main ship msID on slot 4 of an attacking troop (a monster's when isMonster), out of 1000 HP,
+-- with the given equipment (MainShipEquData) on its front and no transformed (temporary) equipment.
+function M.mainShip(troopID, msID, hp, isStart, name, srcPos, owner, equipment, isMonster)
+    return D.LuaMainShipDisplayData(troopID, msID, false, 4, hp, 1000, true, isMonster or false, isStart, M.zeros(33), M.zeros(33),
         name, 0, srcPos, owner, 0, 0, false, false, 0, equipment, CS.MainShipEquData(0, 0, 0, 0))
 end
 
@@ -82,6 +83,35 @@ function M.round(b, atkHp, defHp, isStart, defend)
     b.field = b.field or CS.WorldMapMgr.getInstance():FindeMapFVBattleByBattleID(b.id)
     b.hp, b.shots, b.flying, b.from = b.hp or {}, b.shots or {}, b.flying or {}, b.from or {}
     M.frames(b, 90)
+end
+
+-- The alliance boss point of battle b (its tile, pos, owner and id) on the map, in battle.
+function M.bossPoint(b)
+    CS.Loading.IsMap = true
+    CS.Loading.IsLoading = false
+    CS.WorldMapMgr.getInstance().hasEnterGame = true
+    local W = CS.LuaWorldMapUtils.WorldMapUtils
+    W.ParseAllianceBossPointInfo(CS.LuaWorldMapUtils.PointAllianceBoss("AllianceBoss", b.tile, b.pos,
+        0, "Kraken", 0, "", b.owner, b.id, "", "AllianceBoss", 100, 5), "UpdateOceanPoint")
+    W.UpdateOceanPointsEnd(b.tile)
+end
+
+-- One round of ship s's troop (s.troopID, its main ship s.id, a monster's when s.isMonster)
+-- against the gunboats of battle b's alliance boss point: the ship fires at their slot (2), and
+-- casts the skill given at it. Returns the troop.
+function M.shipRound(b, s, atkHp, defHp, isStart, skill)
+    B.StartRefreshMapBattle(b.id)
+    B.SetMapBattleMainShipRefresh(M.mainShip(s.troopID, s.id, atkHp, isStart, "Fleet " .. s.id, 130025, b.owner,
+        CS.MainShipEquData(0, 0, 0, 0), s.isMonster), b.id)
+    B.SetMapBattleBoatsRefresh(M.gunboats(0, defHp, false, isStart, "Kraken", 130025, b.owner, false), b.id)
+    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(b.id, true, s.troopID, 1000, atkHp))
+    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(b.id, false, 0, 1000, defHp))
+    B.SetMapBattleAttackData(M.target(s.troopID, true, b.id, 0, s.id, 120))
+    if skill then
+        B.SetMapBattleSkillData(D.LuaMapSkillData(s.troopID, skill, true, b.id, 4, s.id, { 0 }, { 2 }, { 0 }, { 150 }, 0))
+    end
+    B.EndRefreshMapBattle(b.id)
+    return CS.WorldMapMgr.getInstance():FindeMapFVBattleByBattleID(b.id).AttackTroopList:get_Item(s.troopID)
 end
 
 return M

@@ -39,14 +39,7 @@ for _, track in ipairs(tracks) do
     CS.TrackMgr.TrackInfoMap:set_Item(track, CS.UnityEngine.ScriptableObject.CreateInstance(typeof(CS.TrackInfo)))
 end
 
-CS.Loading.IsMap = true
-CS.Loading.IsLoading = false
-CS.WorldMapMgr.getInstance().hasEnterGame = true
-local mgr = CS.WorldMapMgr.getInstance()
-local W = CS.LuaWorldMapUtils.WorldMapUtils
-W.ParseAllianceBossPointInfo(CS.LuaWorldMapUtils.PointAllianceBoss("AllianceBoss", battle.tile, battle.pos,
-    0, "Kraken", 0, "", battle.owner, battle.id, "", "AllianceBoss", 100, 5), "UpdateOceanPoint")
-W.UpdateOceanPointsEnd(battle.tile)
+data.bossPoint(battle)
 
 local Laser, Wave = typeof(CS.FVMotherShipLaserControl), typeof(CS.FVMotherShipWaveControl)
 
@@ -127,19 +120,7 @@ end
 -- One round of the ship's troop against the point's gunboats: the ship fires at their slot (2),
 -- and casts the skill given at it (skill 1000201 at their troop's centre).
 local function round(s, atkHp, defHp, isStart, skill)
-    B.StartRefreshMapBattle(battle.id)
-    B.SetMapBattleMainShipRefresh(data.mainShip(s.troopID, s.id, atkHp, isStart, "Fleet " .. s.id, 130025, battle.owner,
-        CS.MainShipEquData(0, 0, 0, 0)), battle.id)
-    B.SetMapBattleBoatsRefresh(data.gunboats(0, defHp, false, isStart, "Kraken", 130025, battle.owner, false), battle.id)
-    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, true, s.troopID, 1000, atkHp))
-    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, false, 0, 1000, defHp))
-    B.SetMapBattleAttackData(data.target(s.troopID, true, battle.id, 0, s.id, 120))
-    if skill then
-        B.SetMapBattleSkillData(D.LuaMapSkillData(s.troopID, skill, true, battle.id, 4, s.id, { 0 }, { 2 }, { 0 }, { 150 }, 0))
-    end
-    B.EndRefreshMapBattle(battle.id)
-    local field = mgr:FindeMapFVBattleByBattleID(battle.id)
-    s.troop = field.AttackTroopList:get_Item(s.troopID)
+    s.troop = data.shipRound(battle, s, atkHp, defHp, isStart, skill)
     s.handle = s.troop:GetMSByMSID(s.id)
     s.weapons = s.weapons or weaponsOf(s.handle)
     frames(s, 150)

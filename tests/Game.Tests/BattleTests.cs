@@ -635,6 +635,47 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MonsterShipsOfEveryKindFireTheirShotAndCastTheirSkillFromLua()
+        {
+            InStartedGame("monsterships.lua", () =>
+            {
+                // Each monster ship (kinds 1 to 3: attack, control, defence) carries the monster's
+                // control, its kind's shot, and its skill under its skills' control at cast 1 (its
+                // skill id's); its shot and skill fired their shots, or showed their burst or glow
+                // (*), a second skill taking kind 3's cast on.
+                string[] rows =
+                {
+                    "4 1AtkSkill 1Shoot 1AtkSkill", "5 1CotSkill 1Shoot 1CotSkill", "6 1DefSkill 1Shoot *1DefSkill",
+                    "10 2AtkSkill *2Shoot 2AtkSkill", "11 2CotSkill *2Shoot 2CotSkill", "12 2DefSkill *2Shoot",
+                    "16 3AtkSkill1 3Shoot 3AtkSkill2", "17 3CotSkill1 3Shoot 3CotSkill1 3CotSkill2", "18 3DefSkill1 3Shoot *3DefSkill1",
+                };
+                System.Collections.Generic.List<XLua.LuaTable> ships = swf2D.xLuaEnv.Global.Get<System.Collections.Generic.List<XLua.LuaTable>>("ships");
+                Assert.Equal(rows.Length, ships.Count);
+                for (int i = 0; i < rows.Length; i++)
+                {
+                    string[] row = rows[i].Split(' ');
+                    XLua.LuaTable ship = ships[i];
+                    Assert.Equal(int.Parse(row[0]), ship.Get<int>("id"));
+                    FVMotherShipHandle handle = ship.Get<FVMotherShipHandle>("handle");
+                    Assert.Same(handle.m_pool, handle.GetComponent<FVMonsterMotherShipControl>().m_pool);
+                    Assert.Equal("FVMonsterMotherShip" + row[1][0] + "Shoot", handle.m_shoot.GetType().Name);
+                    Assert.Equal("FVMonsterMotherShip" + row[1], Assert.IsType<FVMotherShipSkillsControl>(handle.m_skill).m_skills[1].GetType().Name);
+                    foreach (string weapon in row.Skip(2))
+                    {
+                        string name = "FVMonsterMotherShip" + weapon.TrimStart('*');
+                        Assert.True(weapon[0] == '*' ? ship.Get<XLua.LuaTable>("shown").Get<bool>(name) : ship.Get<XLua.LuaTable>("from").Get<int>(name) > 0, row[0] + ": " + name);
+                    }
+
+                    // Lua read both sides' HP each second, easing to the second round's.
+                    System.Collections.Generic.List<XLua.LuaTable> hp = ship.Get<System.Collections.Generic.List<XLua.LuaTable>>("hp");
+                    Assert.Contains(hp, r => r.Get<long>("atk") > 600 && r.Get<long>("atk") < 1000);
+                    Assert.Equal(600, hp[hp.Count - 1].Get<long>("atk"));
+                    Assert.Equal(400, hp[hp.Count - 1].Get<long>("def"));
+                }
+            });
+        }
+
+        [Fact]
         public void MainShipsOfEveryTypeFireTheirShotAndCastTheirSkillsAtTheirTargets()
         {
             InStartedGame("mainships.lua", () =>
