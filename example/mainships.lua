@@ -41,14 +41,8 @@ for _, track in ipairs(tracks) do
     CS.TrackMgr.TrackInfoMap:set_Item(track, CS.UnityEngine.ScriptableObject.CreateInstance(typeof(CS.TrackInfo)))
 end
 
-CS.Loading.IsMap = true
-CS.Loading.IsLoading = false
-CS.WorldMapMgr.getInstance().hasEnterGame = true
+data.bossPoint(battle)
 local mgr = CS.WorldMapMgr.getInstance()
-local W = CS.LuaWorldMapUtils.WorldMapUtils
-W.ParseAllianceBossPointInfo(CS.LuaWorldMapUtils.PointAllianceBoss("AllianceBoss", battle.tile, battle.pos,
-    0, "Kraken", 0, "", battle.owner, battle.id, "", "AllianceBoss", 100, 5), "UpdateOceanPoint")
-W.UpdateOceanPointsEnd(battle.tile)
 
 local Laser, Wave = typeof(CS.FVMotherShipLaserControl), typeof(CS.FVMotherShipWaveControl)
 
