@@ -69,6 +69,19 @@ namespace Example
         {
             root.AddComponent<PoolObject>();
             GameObject model = OverlayPrefabs.Art(root, "Model");
+            AddBossBase(root, model);
+            WorldBossPointAnimCallBack callBack = AddBossAnimator(root);
+            WorldBossAnimaterController anim = root.AddComponent<WorldBossAnimaterController>();
+            anim.m_callBack = callBack;
+            anim.particlePrefabs = new System.Collections.Generic.List<GameObject>();
+        }
+
+        /// <summary>
+        /// A world boss's Animator (idling; a shot's and a skill's triggers enter the clips whose events fire the shot
+        /// and release the skill) and, beside it, the callback those events reach.
+        /// </summary>
+        internal static WorldBossPointAnimCallBack AddBossAnimator(GameObject root)
+        {
             RuntimeAnimatorController controller = new RuntimeAnimatorController();
             AnimationClip shoot = new AnimationClip { name = "shoot", length = k_worldBossCastLength, wrapMode = WrapMode.Once };
             shoot.AddEvent(new UnityEngine.AnimationEvent { time = k_worldBossCastLength, functionName = "PlayShoot" });
@@ -85,10 +98,7 @@ namespace Example
             }
             controller.animationClips = clips;
             root.AddComponent<Animator>().runtimeAnimatorController = controller;
-            AddBossBase(root, model);
-            WorldBossAnimaterController anim = root.AddComponent<WorldBossAnimaterController>();
-            anim.m_callBack = root.AddComponent<WorldBossPointAnimCallBack>();
-            anim.particlePrefabs = new System.Collections.Generic.List<GameObject>();
+            return root.AddComponent<WorldBossPointAnimCallBack>();
         }
 
         /// <summary>

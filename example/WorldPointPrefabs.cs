@@ -131,8 +131,8 @@ namespace Example
             WorldBossAnimaterController controller = point.mesh.AddComponent<WorldBossAnimaterController>();
             controller.particlePrefabs = new System.Collections.Generic.List<GameObject>();
             GameObject model = OverlayPrefabs.Art(point.mesh, "Model");
-            model.AddComponent<Animator>();
-            // Where its shots and skills leave from in its map battle.
+            // Its shot's and skills' clips and where its shots and skills leave from in its map battle.
+            controller.m_callBack = PurposePrefabs.AddBossAnimator(model);
             PurposePrefabs.AddBossBase(point.mesh, model);
             GameObject level = PrefabContents.AddChild(PrefabContents.AddChild(root, "LevelNumber"), "Resource_Lv_Point");
             WorldBossPoint boss = point as WorldBossPoint;

@@ -1,8 +1,8 @@
 -- Map battles at the special points, run by the example after the start: a rival city whose two
 -- magnetic towers rise on its island's foundations and beam the raiders, and a relic centre and
--- one of its guardians whose relic defences fight them off, and a small and a big world boss, each
--- with its own shot and skills. Each battle takes two rounds: the first lays the raiding gunboats out on the
--- point's own ring (a carrier stands in for each raiding troop beside the defender) at full HP,
+-- one of its guardians whose relic defences fight them off, and the small and both big world
+-- bosses, each with its own shot and skills. Each battle takes two rounds (a boss's more, one for
+-- each of its skills): the first lays the raiding gunboats out on the point's own ring (a carrier stands in for each raiding troop beside the defender) at full HP,
 -- the second brings both sides' HP down; Lua reads the HP the battle shows as it eases, and
 -- counts the beams, planes and a boss's missiles and lasers in the air.
 local W = CS.LuaWorldMapUtils.WorldMapUtils
@@ -21,26 +21,29 @@ city = { id = 21, pos = 150025, attacker = 101, owner = 3, tower = 1017005 }
 
 local round = data.round
 
--- The boss defends: in the second round it casts each of its skills (skill 300T00S of boss type T,
--- cast S - 1) at the raiders.
+-- The boss defends, casting the skills S of b.casts (skill 300T00S of boss type T, cast S - 1) at
+-- the raiders.
 local function bossDefend(b)
     B.SetDefTroopInfo(D.LuaDefTroppInfo(b.id, b.name, 0, b.owner, true))
-    for s = 1, b.skills or 0 do
+    for _, s in ipairs(b.casts or {}) do
         B.SetMapBattleSkillData(D.LuaMapSkillData(0, 3000000 + b.type * 1000 + s, false, b.id, 4, 0, { b.attacker }, { 2 }, { 0 }, { 50 }, 0))
     end
 end
 -- World bosses in battle: the raiders stand on the small boss's ring (type 1, at cell (20, 25)) or
--- the big boss's (type 2, at cell (20, 30)), and the boss's battle model Lua names defends with its
--- own shot (the battle tells the small boss's lasers the quarter their target is in) and skills.
+-- a big boss's (types 2 and 3, at cells (20, 30) and (25, 30)), and the boss's battle model Lua names
+-- defends with its own shot (the battle tells the small boss's lasers the quarter their target is
+-- in) and skills (type 3's on its model's clips).
 function LuaGetWorldBossBattlePrefabName(bossType) return "WorldBossShowBattle" .. bossType end
 function LuaGetSkillNameBySkillID(skillID) return "Skill " .. skillID end
 -- The tracks the bosses' missiles fly (TrackMgr takes them from outside).
-for _, track in ipairs({ "WorldBossSmall_skill1_01", "WorldBossSmall_skill1_02", "BossBattle_skill2_01", "BossBattle_skill2_02" }) do
+for _, track in ipairs({ "WorldBossSmall_skill1_01", "WorldBossSmall_skill1_02", "BossBattle_skill2_01", "BossBattle_skill2_02",
+    "FVMotherShip6_C_Skill" }) do
     CS.TrackMgr.TrackInfoMap:set_Item(track, CS.UnityEngine.ScriptableObject.CreateInstance(typeof(CS.TrackInfo)))
 end
 boss = { id = 22, name = 'Kraken', pos = 200025, attacker = 102, owner = 1, type = 1 }
 bigBoss = { id = 25, name = 'Leviathan', pos = 200030, attacker = 105, owner = 1, type = 2 }
-for _, b in ipairs({ boss, bigBoss }) do
+spiderBoss = { id = 26, name = 'Spider', pos = 250030, attacker = 106, owner = 1, type = 3 }
+for _, b in ipairs({ boss, bigBoss, spiderBoss }) do
     b.tile = CS.WorldMapConfig.PosToViewTile(b.pos)
     CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(b.pos), true)
     local now = CS.GameUtils.ServerTimeMSec
@@ -48,8 +51,13 @@ for _, b in ipairs({ boss, bigBoss }) do
         '', '', 10, 0, { 1000, 1000, now, 0, now, 0, 20000 }, SA_WorldBossState.BOSS_IN_NORMAL, b.type), 'UpdateOceanPoint')
     W.UpdateOceanPointsEnd(b.tile)
     round(b, 1000, 1000, true, bossDefend)
-    b.skills = b.type == 1 and 2 or 4
-    round(b, 600, 400, false, bossDefend)
+    -- The second round casts all its skills; type 3's each wait on their clip, which a later trigger
+    -- of the same frame would replace, so it casts one a round.
+    local casts = b.type == 1 and { 1, 2 } or { 1, 2, 3, 4 }
+    for i = 1, b.type == 3 and #casts or 1 do
+        b.casts = b.type == 3 and { casts[i] } or casts
+        round(b, 600, 400, false, bossDefend)
+    end
     data.frames(b, 60) -- its last volleys land
     -- What the boss's battle stood on and who defended it, read before the camera moves on.
     b.layout = b.field.battlePoint.name
@@ -110,7 +118,7 @@ round(relic, 600, 400, false, special)
 round(guardian, 1000, 1000, true, special)
 round(guardian, 600, 400, false, special)
 
-for _, b in ipairs({ city, relic, guardian, boss, bigBoss }) do
+for _, b in ipairs({ city, relic, guardian, boss, bigBoss, spiderBoss }) do
     local last = b.hp[#b.hp]
     print(string.format("battle %d: attacker %d hp, defender %d hp; %d beams, %d planes, %d boss missiles, %d boss lasers", b.id,
         last.atk, last.def, b.shots.MSLaser or 0, b.shots.FVAirPlane or 0, b.shots.WorldBossShowMissile or 0, b.shots.WorldBossLaser or 0))

@@ -626,11 +626,23 @@ namespace Game.Tests
                 Assert.True(from.Get<int>("FVWorldBossBigDefendSkill3") >= 1);
                 Assert.True(big.Get<XLua.LuaTable>("shots").Get<int>("WorldBossLaser") >= 2);
 
-                // Lua read the big boss's battle's HP easing down to the second round's values.
-                System.Collections.Generic.List<XLua.LuaTable> hp = big.Get<System.Collections.Generic.List<XLua.LuaTable>>("hp");
-                Assert.Contains(hp, r => r.Get<long>("def") > 400 && r.Get<long>("def") < 1000);
-                Assert.Equal(600, hp[hp.Count - 1].Get<long>("atk"));
-                Assert.Equal(400, hp[hp.Count - 1].Get<long>("def"));
+                // The other big boss (type 3) fired its bullets and cast its first and third skills'
+                // missiles when its model's clips reached their events.
+                XLua.LuaTable spider = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("spiderBoss");
+                Assert.IsType<FVWorldBossBig2DefendShoot>(spider.Get<FVMotherShipHandle>("defend").m_shoot);
+                from = spider.Get<XLua.LuaTable>("from");
+                Assert.True(from.Get<int>("FVWorldBossBig2DefendShoot") >= 2);
+                Assert.True(from.Get<int>("FVWorldBossBig2DefendSkill1") >= 1);
+                Assert.True(from.Get<int>("FVWorldBossBig2DefendSkill3") >= 1);
+
+                // Lua read the big bosses' battles' HP easing down to the second round's values.
+                foreach (XLua.LuaTable b in new[] { big, spider })
+                {
+                    System.Collections.Generic.List<XLua.LuaTable> hp = b.Get<System.Collections.Generic.List<XLua.LuaTable>>("hp");
+                    Assert.Contains(hp, r => r.Get<long>("def") > 400 && r.Get<long>("def") < 1000);
+                    Assert.Equal(600, hp[hp.Count - 1].Get<long>("atk"));
+                    Assert.Equal(400, hp[hp.Count - 1].Get<long>("def"));
+                }
             });
         }
 
