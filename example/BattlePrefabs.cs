@@ -22,7 +22,7 @@ namespace Example
 
         public static void Register()
         {
-            PrefabContents.Register("AllianceBoss", FillAllianceBossPoint<FVMapBattleField>);
+            PrefabContents.Register("AllianceBoss", FillAllianceBoss);
             PrefabContents.Register("Base_FVPosition_Map", FillBasePosition);
             PrefabContents.Register("Base_FVPosition_Chapter", FillBasePosition);
             PrefabContents.Register("BattlePoint", FillBattlePoint);
@@ -542,10 +542,14 @@ namespace Example
 
         static void FillMiniMapIconTroop(GameObject root)
         {
+            root.AddComponent<PoolObject>();
             MiniMapIconTroop icon = root.AddComponent<MiniMapIconTroop>();
-            // The minimap icons' quad, as every point icon's logo is (the icons' mesh pool takes the first one it meets).
-            icon.logo = MiniMapPrefabs.QuadChild(root, "Logo", "Logo");
+            // The base its LOD part scales, holding the minimap icons' quad, as every point icon's logo is (the icons'
+            // mesh pool takes the first one it meets).
+            icon.objBase = Child(root, "Base", Vector3.zero);
+            icon.logo = MiniMapPrefabs.QuadChild(icon.objBase, "Logo", "Logo");
             icon.m_needSetAlphaObjects = new Renderer[] { icon.logo.GetComponent<MeshRenderer>() };
+            root.AddComponent<LodMiniMapTroop>();
         }
 
         // No buff effect is drawn in the example: every buff slot is empty.
@@ -598,6 +602,18 @@ namespace Example
             m.curHp = m.skillHp;
             m.animName = "MapUIBattleMeasurement";
             root.AddComponent<Animation>();
+        }
+
+        /// <summary>
+        /// The map's alliance boss point: the point with its battle field, its alliance emblem and its LOD part (shown
+        /// on the map, the emblem over the octopus scaled with the camera).
+        /// </summary>
+        static void FillAllianceBoss(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            FillAllianceBossPoint<FVMapBattleField>(root);
+            root.GetComponent<AllianceBossPoint>().icon = MiniMapPrefabs.Emblem(root);
+            root.AddComponent<LodAllianceBossPoint>();
         }
     }
 }

@@ -18,7 +18,9 @@ namespace Example
             PrefabContents.Register("UIMap", FillUIMap);
             PrefabContents.Register("BTower", FillBTower);
             PrefabContents.Register("Monster", root => root.AddComponent<ForDemoFakeBase>());
-            PrefabContents.Register("AllianceFlag", root => root.AddComponent<AllianceFlagPoint>());
+            PrefabContents.Register("AllianceFlag", FillAllianceFlag);
+            PrefabContents.Register("ScoutPlane", FillScoutPlane);
+            PrefabContents.Register("Island_1", FillMapIsland);
             PrefabContents.Register("City", FillCity);
             PrefabContents.Register("PlayerInfo", FillPlayerInfo);
             PrefabContents.Register("NewIsland1P_3", FillIsland);
@@ -71,6 +73,9 @@ namespace Example
         static void FillBTower(GameObject root)
         {
             root.AddComponent<ForDemoFakeBTower>().mesh = Art(root, "Mesh");
+            PrefabContents.AddChild(root, "Base");
+            root.AddComponent<PoolObject>();
+            root.AddComponent<LodBTower>();
         }
 
         static UnityEngine.UI.Image UIImage(GameObject parent, string name)
@@ -144,6 +149,8 @@ namespace Example
             root.AddComponent<Rigidbody>();
             NPCPoint point = root.AddComponent<NPCPoint>();
             point.mesh = mesh;
+            root.AddComponent<PoolObject>();
+            root.AddComponent<LodNPC>();
         }
 
         /// <summary>
@@ -205,6 +212,8 @@ namespace Example
             GameObject parent = PrefabContents.AddChild(root, "BuildingParent");
             Art(parent, resName);
             CityTileComponent tile = root.AddComponent<CityTileComponent>();
+            root.AddComponent<PoolObject>();
+            root.AddComponent<LodHeadQuarter>();
             if (resName == "Building" + k_headquarters + "_res")
             {
                 // The headquarters shows one of its level stages (a UV-animated model each) and has a festival model.
@@ -236,6 +245,44 @@ namespace Example
             child.AddComponent<MeshFilter>();
             child.AddComponent<MeshRenderer>();
             return child;
+        }
+
+        /// <summary>
+        /// An alliance flag: its mesh, whose AllianceFlagPos holds the flag's point and emblem, the root its map flag
+        /// hangs under, and its LOD part (shown on the map, the flag on its point).
+        /// </summary>
+        static void FillAllianceFlag(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            AllianceFlagPoint point = root.AddComponent<AllianceFlagPoint>();
+            point.mesh = Art(root, "Mesh");
+            AllianceFlagPos flag = point.mesh.AddComponent<AllianceFlagPos>();
+            flag.flagPoint = PrefabContents.AddChild(point.mesh, "FlagPoint");
+            flag.icon = MiniMapPrefabs.Emblem(flag.flagPoint);
+            PrefabContents.AddChild(root, "MapFlagRoot");
+            root.AddComponent<LodAllianceFlagPoint>();
+        }
+
+        /// <summary>A scout's march: its plane and its LOD part (shown on the map, scaled with the camera).</summary>
+        static void FillScoutPlane(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            Art(root, "Plane");
+            root.AddComponent<LodScoutTroop>();
+        }
+
+        /// <summary>
+        /// A map island (the map data's island prefab): its port slots and its pets' habitat slots (each gets the
+        /// locked habitat while shown), which its LOD part shows above the city-port height.
+        /// </summary>
+        static void FillMapIsland(GameObject root)
+        {
+            Art(root, "Mesh");
+            PrefabContents.AddChild(root, "SlotsPort");
+            GameObject habitat = PrefabContents.AddChild(root, "SlotsPetHabitat");
+            PrefabContents.AddChild(habitat, "Slot1");
+            PrefabContents.AddChild(habitat, "Slot2");
+            root.AddComponent<LodIsland>();
         }
     }
 }

@@ -270,6 +270,8 @@ namespace Example
         /// </summary>
         static void FillRelicBaseElement(GameObject root)
         {
+            root.AddComponent<PoolObject>();
+            root.AddComponent<LodRelicBaseElement>();
             RelicBaseElement element = root.AddComponent<RelicBaseElement>();
             element.m_effectScale = 2f;
             element.m_lasersPos = new GameObject[4];

@@ -246,6 +246,7 @@ namespace Example
                 planes[i].transform.localPosition = new Vector3((i - 1) * 0.2f, 0, 0);
             }
             root.AddComponent<MonsterPlaneControl>().m_planes = planes;
+            root.AddComponent<LodMonsterPlane>();
         }
 
         // A falling bomb: its mesh and its hit and miss bursts.

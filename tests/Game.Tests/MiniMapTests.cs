@@ -191,7 +191,8 @@ namespace Game.Tests
 
         /// <summary>
         /// Lua's event and alliance-war points get their icons, each of its kind's class, and the icons' LOD parts
-        /// show them by the camera's height; Lua's top icons show on the real minimap.
+        /// show them by the camera's height; Lua's top icons show on the real minimap; the map objects' LOD parts
+        /// show and hide them as the camera zooms out.
         /// </summary>
         [Fact]
         public void MiniMapIconsPopsAndPartsRunFromLua()
@@ -241,6 +242,18 @@ namespace Game.Tests
                 Assert.StartsWith("MiniRealMapWorldBossDir", boss.m_mapIcon.logo.GetComponent<Renderer>().sharedMaterial.name);
                 swf2D.xLuaEnv.DoString("CS.MiniMapUtils.UpdateTopMiniMapIcons({ pos = " + ((x + 4) * 10000 + y) + ", pointType = SA_PositionState.WorldBoss }, true)");
                 Assert.False(boss.gameObject.activeSelf);
+
+                // The world map's objects round the own city (example/lodparts.lua) show on the map and their LOD parts
+                // hide them as the camera zooms out: the ships, planes and the battle's troop icon just under the
+                // minimap's height, all farther out; the island's port and habitats go below the city-port height.
+                Example.MiniMapPrefabs.BuildOcean();
+                Assert.Equal(0, Example.LuaRunner.RunLua(swf2D.xLuaEnv, Path.Combine(Example.Program.FindRepoRoot(), "example", "lodparts.lua")));
+                XLua.LuaTable seen = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("seen");
+                Assert.Equal("AllianceBoss, AllianceFlag, BTower, Bombers, Headquarters, NPCShip, RelicBaseElement, Scout, Unknown", seen.Get<string>("on the map"));
+                Assert.Equal("Bombers, NPCShip, Scout, troop icon shown true at scale 0.34", seen.Get<string>("in the minimap"));
+                Assert.Equal("none, troop icon shown false", seen.Get<string>("farther out"));
+                Assert.Equal("port true, habitats 2", seen.Get<string>("at the island"));
+                Assert.Equal("port false, habitats 0", seen.Get<string>("zoomed out"));
             });
         }
 

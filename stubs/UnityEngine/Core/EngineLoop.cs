@@ -397,6 +397,9 @@ namespace UnityEngine
                 if (go.transform.m_Parent != null)
                     go.transform.m_Parent.m_Children.Remove(go.transform);
                 MarkDestroyed(go);
+                // What stood in the hierarchy goes with it, even if its OnDisable moved it out (a pool taking it back).
+                foreach (MonoBehaviour b in behaviours)
+                    MarkDestroyed(b.m_GameObject);
             }
             else if (comp is Transform)
             {
