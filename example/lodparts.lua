@@ -65,14 +65,14 @@ local B, data = CS.LuaBattleDispatcherUtils.BattleDispatcherUtils, require("batt
 B.StartRefreshMapBattle(7)
 B.SetMapBattleBoatsRefresh(data.gunboats(101, 1000, true, true, "Raider", 80029, Owner.Enemy, true), 7)
 B.EndRefreshMapBattle(7)
-troopIcon = CS.MiniMapMgr.Instance.miniMapIconTroopParent.transform:GetChild(0):GetComponent(typeof(CS.MiniMapIconTroop))
+troopIcon = parts.AllianceBoss.transform:Find("Base"):GetComponent(typeof(CS.FVMapBattleField)).troopIcon:get_Item(101)
 
 -- A merchant ship sailing from (8, 28) to (12, 28) in a minute, an NPC raid's bombers over the city and a scout flying
 -- from the city to (14, 32).
 local npc = CS.NPCMgr.getInstance()
-npc:AddNPC(5, 1, 80028, 120028, CS.GameUtils.ServerTimeMSec, "NPCShip", 60000)
+npc:AddNPC(50, 50, 80028, 120028, CS.GameUtils.ServerTimeMSec, "NPCShip", 60000)
 npc:OnAddNPCEnd()
-parts.NPCShip = npc:GetNPCObject(5, 1)
+parts.NPCShip = npc:GetNPCObject(50, 50)
 U.CreateNBattle(100030, 0)
 parts.Bombers = city.myCity:GetComponentInChildren(typeof(CS.MonsterPlaneControl)).gameObject
 CS.LuaMarchUtils.MarchUtils.ParseUpdateMarch(CS.LuaMarchUtils.MarchLuaData(9, 90, 10, 30, 14, 32, 60000, 0, 2,
@@ -127,3 +127,6 @@ island = CS.UnityEngine.Object.FindObjectOfType(typeof(CS.LodIsland)).transform
 see("at the island", IslandShown())
 zoom(140)
 see("zoomed out", IslandShown())
+
+-- The raid flies on until its run ends (its bombers back in their pool).
+frames(150)

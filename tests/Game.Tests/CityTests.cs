@@ -603,10 +603,12 @@ namespace Game.Tests
 
                 // The dog idles, acts, and idles again, each clip's end starting the next.
                 DogControl dog = CityBuildingMgr.getInstance().GetBuildingComponent(21).transform.FindChild("CityDog").GetComponent<DogControl>();
+                // (Its idle time is random: a dog already acting is watched from its next idle.)
+                Example.Program.RunUntil(() => dog.nowAnim == DogControl.EDogAnim.Idle, 600);
                 System.Collections.Generic.List<DogControl.EDogAnim> seen = new System.Collections.Generic.List<DogControl.EDogAnim> { dog.nowAnim };
-                Example.Program.RunUntil(() => { if (seen[seen.Count - 1] != dog.nowAnim) seen.Add(dog.nowAnim); return seen.Count >= 4; }, 600);
+                Example.Program.RunUntil(() => { if (seen[seen.Count - 1] != dog.nowAnim) seen.Add(dog.nowAnim); return seen.IndexOf(DogControl.EDogAnim.Idle, 1) > 0; }, 600);
                 Assert.Equal(DogControl.EDogAnim.Idle, seen[0]);
-                Assert.True(seen.Count >= 4 && seen.IndexOf(DogControl.EDogAnim.Idle, 1) > 1, string.Join(" ", seen));
+                Assert.True(seen.IndexOf(DogControl.EDogAnim.Idle, 1) > 1, string.Join(" ", seen));
 
                 // A pet that is not hungry eats the thrown apple sitting up: its particles of a
                 // usual feeding show.
