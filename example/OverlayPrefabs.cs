@@ -78,7 +78,7 @@ namespace Example
             root.AddComponent<LodBTower>();
         }
 
-        static UnityEngine.UI.Image UIImage(GameObject parent, string name)
+        internal static UnityEngine.UI.Image UIImage(GameObject parent, string name)
         {
             return PrefabContents.AddChild(parent, name).AddComponent<UnityEngine.UI.Image>();
         }

@@ -2,8 +2,8 @@
 -- an alliance boss with a battle (its raiders' troop icon on the minimap), a bombard tower, a relic's ground, a moving
 -- NPC ship, the own and a rival city's buildings (the rival's unknown one too), an NPC raid's bombers and a scout's
 -- march. On the map each shows; just under the minimap's height the ships and planes still show and the troop's icon
--- with them, scaled; farther out all go. Then the map's island at (12, 12) shows its port and its pets' habitat slots,
--- which go below the city-port height.
+-- with them, scaled; farther out all go; the fortress warnings show by height. Then the map's island at (12, 12)
+-- shows its port and its pets' habitat slots, which go below the city-port height.
 CS.Loading.IsMap = true
 CS.Loading.IsLoading = false
 CS.WorldMapMgr.getInstance().hasEnterGame = true
@@ -119,6 +119,20 @@ see("in the minimap", string.format("%s, troop icon shown %s at scale %.2f", Sho
 zoom(230)
 see("farther out", Shown() .. ", troop icon shown " .. tostring(troopIcon.gameObject.activeSelf))
 
+-- The fortress warnings under attack: the map's shows from the towers' height up to the minimap's, the high minimap's
+-- below the towers' height.
+CS.MiniMapUtils.SetMapLowFortressIcons({ { pos = 120030, subType = 2 } })
+CS.MiniMapUtils.SetMapHighFortressIcons({ { pos = 80030, subType = 4 } })
+local warnings = CS.NewMiniMapMgr.Instance.m_towersIconParent.transform
+local function warned()
+    return "map's " .. tostring(warnings:Find("mapFortress").gameObject.activeSelf) .. ", high minimap's "
+        .. tostring(warnings:Find("MiniMapFortress").gameObject.activeSelf)
+end
+frames(1)
+see("warnings in the minimap", warned())
+zoom(400)
+see("warnings far out", warned())
+
 -- The map's island at (12, 12) with its port and habitats, then zoomed out, still above the minimap.
 zoom(CS.CameraLODConst.m_defaultMapDis)
 CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(120012), true)
@@ -128,5 +142,10 @@ see("at the island", IslandShown())
 zoom(140)
 see("zoomed out", IslandShown())
 
--- The raid flies on until its run ends (its bombers back in their pool).
-frames(150)
+-- The raid flies on until its run ends (its bombers back in their pool and its bombs burst).
+local raid = city.myCity:GetComponent(typeof(CS.NpcAttackCityControl))
+for i = 1, 300 do
+    if not raid.enabled then break end
+    frames(1)
+end
+print("raid over: " .. tostring(not raid.enabled))
