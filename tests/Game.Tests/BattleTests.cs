@@ -596,7 +596,87 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MainShipsOfEveryTypeFireTheirShotAndCastTheirSkillsAtTheirTargets()
+        public void WorldBossesDefendTheirMapBattlesWithTheirOwnShotAndSkills()
+        {
+            InStartedGame("battlepoints.lua", () =>
+            {
+                // The small boss's battle model (type 1) fired its volleys of lasers, told the quarter
+                // its target (the raiders' ship group) is in, and cast its two skills' missiles.
+                XLua.LuaTable small = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("boss");
+                FVMotherShipHandle smallBoss = small.Get<FVMotherShipHandle>("defend");
+                FVWorldBossDefendShoot lasers = Assert.IsType<FVWorldBossDefendShoot>(smallBoss.m_shoot);
+                Assert.Same(lasers, smallBoss.m_worldBossShoot);
+                Assert.Equal(BossType.Small, smallBoss.m_worldBossHandle.m_BossModleType);
+                FVMapBattleField field = small.Get<FVMapBattleField>("field");
+                Assert.Equal(field.GetOpenFireAreaID(small.Get<float>("raidersX"), small.Get<float>("raidersZ")), lasers.m_atkArea);
+                XLua.LuaTable from = small.Get<XLua.LuaTable>("from");
+                Assert.True(from.Get<int>("FVWorldBossDefendShoot") >= 6);
+                Assert.True(from.Get<int>("FVWorldBossDefendSkill1") >= 2);
+                Assert.True(from.Get<int>("FVWorldBossDefendSkill2") >= 1);
+
+                // The big boss (type 2) fired its missiles and cast its lasers and its second and
+                // third skills' missiles from the points on its model.
+                XLua.LuaTable big = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("bigBoss");
+                Assert.Equal("BattlePoint_WorldbossBig", big.Get<string>("layout"));
+                Assert.True(big.Get<bool>("bossDefends"));
+                Assert.IsType<FVWorldBossBigDefendShoot>(big.Get<FVMotherShipHandle>("defend").m_shoot);
+                from = big.Get<XLua.LuaTable>("from");
+                Assert.True(from.Get<int>("FVWorldBossBigDefendShoot") >= 2);
+                Assert.True(from.Get<int>("FVWorldBossBigDefendSkill2") >= 1);
+                Assert.True(from.Get<int>("FVWorldBossBigDefendSkill3") >= 1);
+                Assert.True(big.Get<XLua.LuaTable>("shots").Get<int>("WorldBossLaser") >= 2);
+
+                // Lua read the big boss's battle's HP easing down to the second round's values.
+                System.Collections.Generic.List<XLua.LuaTable> hp = big.Get<System.Collections.Generic.List<XLua.LuaTable>>("hp");
+                Assert.Contains(hp, r => r.Get<long>("def") > 400 && r.Get<long>("def") < 1000);
+                Assert.Equal(600, hp[hp.Count - 1].Get<long>("atk"));
+                Assert.Equal(400, hp[hp.Count - 1].Get<long>("def"));
+            });
+        }
+
+        [Fact]
+        public void MonsterShipsOfEveryKindFireTheirShotAndCastTheirSkillFromLua()
+        {
+            InStartedGame("monsterships.lua", () =>
+            {
+                // Each monster ship (kinds 1 to 3: attack, control, defence) carries the monster's
+                // control, its kind's shot, and its skill under its skills' control at cast 1 (its
+                // skill id's); its shot and skill fired their shots, or showed their burst or glow
+                // (*), a second skill taking kind 3's cast on.
+                string[] rows =
+                {
+                    "4 1AtkSkill 1Shoot 1AtkSkill", "5 1CotSkill 1Shoot 1CotSkill", "6 1DefSkill 1Shoot *1DefSkill",
+                    "10 2AtkSkill *2Shoot 2AtkSkill", "11 2CotSkill *2Shoot 2CotSkill", "12 2DefSkill *2Shoot",
+                    "16 3AtkSkill1 3Shoot 3AtkSkill2", "17 3CotSkill1 3Shoot 3CotSkill1 3CotSkill2", "18 3DefSkill1 3Shoot *3DefSkill1",
+                };
+                System.Collections.Generic.List<XLua.LuaTable> ships = swf2D.xLuaEnv.Global.Get<System.Collections.Generic.List<XLua.LuaTable>>("ships");
+                Assert.Equal(rows.Length, ships.Count);
+                for (int i = 0; i < rows.Length; i++)
+                {
+                    string[] row = rows[i].Split(' ');
+                    XLua.LuaTable ship = ships[i];
+                    Assert.Equal(int.Parse(row[0]), ship.Get<int>("id"));
+                    FVMotherShipHandle handle = ship.Get<FVMotherShipHandle>("handle");
+                    Assert.Same(handle.m_pool, handle.GetComponent<FVMonsterMotherShipControl>().m_pool);
+                    Assert.Equal("FVMonsterMotherShip" + row[1][0] + "Shoot", handle.m_shoot.GetType().Name);
+                    Assert.Equal("FVMonsterMotherShip" + row[1], Assert.IsType<FVMotherShipSkillsControl>(handle.m_skill).m_skills[1].GetType().Name);
+                    foreach (string weapon in row.Skip(2))
+                    {
+                        string name = "FVMonsterMotherShip" + weapon.TrimStart('*');
+                        Assert.True(weapon[0] == '*' ? ship.Get<XLua.LuaTable>("shown").Get<bool>(name) : ship.Get<XLua.LuaTable>("from").Get<int>(name) > 0, row[0] + ": " + name);
+                    }
+
+                    // Lua read both sides' HP each second, easing to the second round's.
+                    System.Collections.Generic.List<XLua.LuaTable> hp = ship.Get<System.Collections.Generic.List<XLua.LuaTable>>("hp");
+                    Assert.Contains(hp, r => r.Get<long>("atk") > 600 && r.Get<long>("atk") < 1000);
+                    Assert.Equal(600, hp[hp.Count - 1].Get<long>("atk"));
+                    Assert.Equal(400, hp[hp.Count - 1].Get<long>("def"));
+                }
+            });
+        }
+
+        [Fact]
+        public void MainShipsOfEveryTypeFireTheirShotAndCastTheirSkillsAtTheirTargetsInMapAndChapterBattles()
         {
             InStartedGame("mainships.lua", () =>
             {
@@ -620,25 +700,31 @@ namespace Game.Tests
                 {
                     int id = ship.Get<int>("id");
                     string own = "FVMotherShip" + id + "Shoot FVMotherShip" + id + "Skill" + (ship.Get<bool>("second") ? " FVMotherShip" + id + "Skill_2" : "");
-                    System.Collections.Generic.List<string> classes = ship.Get<System.Collections.Generic.List<string>>("classes");
-                    Assert.Equal(special.ContainsKey(id) ? special[id] : own, string.Join(" ", classes));
-
-                    // Each weapon's shots (or its burst, trail or mark) reached its target; the
-                    // skills control casts through its skills, a ship without a skill casts
-                    // nothing, and type 5's skill does nothing on its cast.
-                    XLua.LuaTable hits = ship.Get<XLua.LuaTable>("hits");
-                    foreach (string weapon in classes.Except(new[] { "FVMotherShipSkillsControl", "FVMotherShipEmptySkill", "FVMotherShip5Skill" }))
+                    foreach (string battle in new[] { "map", "chapter" })
                     {
-                        Assert.True(hits.Get<int>(weapon) > 0, id + ": " + weapon);
-                    }
-                    // The missile salvos kicked their ships back.
-                    Assert.True((id == 2 || id == 5 || id == 20) == ship.Get<bool>("recoiled"), id + ": recoil");
+                        XLua.LuaTable r = ship.Get<XLua.LuaTable>(battle);
+                        System.Collections.Generic.List<string> classes = r.Get<System.Collections.Generic.List<string>>("classes");
+                        Assert.Equal(special.ContainsKey(id) ? special[id] : own, string.Join(" ", classes));
 
-                    // Lua read the troop's HP each second: eased from 1000 to the last round's.
-                    System.Collections.Generic.List<long> hp = ship.Get<System.Collections.Generic.List<long>>("hp");
+                        // Each weapon's shots (or its burst, trail or mark) reached its target; the
+                        // skills control casts through its skills, a ship without a skill casts
+                        // nothing, and type 5's skill does nothing on its cast.
+                        XLua.LuaTable hits = r.Get<XLua.LuaTable>("hits");
+                        foreach (string weapon in classes.Except(new[] { "FVMotherShipSkillsControl", "FVMotherShipEmptySkill", "FVMotherShip5Skill" }))
+                        {
+                            Assert.True(hits.Get<int>(weapon) > 0, battle + " " + id + ": " + weapon);
+                        }
+                        // The missile salvos kicked their ships back.
+                        Assert.True((id == 2 || id == 5 || id == 20) == r.Get<bool>("recoiled"), battle + " " + id + ": recoil");
+                    }
+
+                    // Lua read the map troop's HP each second, eased from 1000 to the last round's,
+                    // and was told the chapter troop's as it eased from 1000.
+                    System.Collections.Generic.List<long> hp = ship.Get<XLua.LuaTable>("map").Get<System.Collections.Generic.List<long>>("hp");
                     Assert.Equal(1000, hp[0]);
                     Assert.Contains(hp, h => h > 600 && h < 1000);
                     Assert.Equal(ship.Get<bool>("second") ? 500 : 600, hp[hp.Count - 1]);
+                    Assert.InRange(ship.Get<XLua.LuaTable>("chapter").Get<System.Collections.Generic.List<long>>("hp")[0], 601, 999);
                 }
             });
         }

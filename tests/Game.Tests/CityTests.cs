@@ -606,7 +606,7 @@ namespace Game.Tests
                 // (Its idle time is random: a dog already acting is watched from its next idle.)
                 Example.Program.RunUntil(() => dog.nowAnim == DogControl.EDogAnim.Idle, 600);
                 System.Collections.Generic.List<DogControl.EDogAnim> seen = new System.Collections.Generic.List<DogControl.EDogAnim> { dog.nowAnim };
-                Example.Program.RunUntil(() => { if (seen[seen.Count - 1] != dog.nowAnim) seen.Add(dog.nowAnim); return seen.IndexOf(DogControl.EDogAnim.Idle, 1) > 0; }, 600);
+                Example.Program.RunUntil(() => { if (seen[seen.Count - 1] != dog.nowAnim) seen.Add(dog.nowAnim); return seen.IndexOf(DogControl.EDogAnim.Idle, 1) > 1; }, 600);
                 Assert.Equal(DogControl.EDogAnim.Idle, seen[0]);
                 Assert.True(seen.IndexOf(DogControl.EDogAnim.Idle, 1) > 1, string.Join(" ", seen));
 
