@@ -68,8 +68,8 @@ namespace Example
             PrefabContents.RegisterAsset("areaAnim", () => new AnimationClip { length = 1f, wrapMode = WrapMode.Loop });
             // The own troops' markers, the fortress warnings of the map and the high minimap.
             PrefabContents.Register("UIMapIconTroopInfo", FillTroopInfo);
-            PrefabContents.Register("mapFortress", root => FillFortressIcon(root));
-            PrefabContents.Register("MiniMapFortress", root => FillFortressIcon(root));
+            PrefabContents.Register("mapFortress", FillFortressWarning<LodMapFortress>);
+            PrefabContents.Register("MiniMapFortress", FillFortressWarning<LodMiniMapFortress>);
             RegisterPointIcons();
             RegisterTopIcons();
         }
@@ -654,6 +654,17 @@ namespace Example
                 materials[i] = new Material(Shader.Find("Unlit/Transparent")) { name = name + i };
             }
             return materials;
+        }
+
+        /// <summary>
+        /// A fortress's warning with its LOD part L: the map's shows between the tower and the minimap heights, the
+        /// high minimap's below the tower height.
+        /// </summary>
+        static void FillFortressWarning<L>(GameObject root) where L : LodControlBase
+        {
+            root.AddComponent<PoolObject>();
+            FillFortressIcon(root);
+            root.AddComponent<L>();
         }
     }
 }

@@ -604,6 +604,8 @@ namespace Game.Tests
                 // The dog idles, acts, and idles again, each clip's end starting the next (it may be
                 // in an action when the look starts).
                 DogControl dog = CityBuildingMgr.getInstance().GetBuildingComponent(21).transform.FindChild("CityDog").GetComponent<DogControl>();
+                // (Its idle time is random: a dog already acting is watched from its next idle.)
+                Example.Program.RunUntil(() => dog.nowAnim == DogControl.EDogAnim.Idle, 600);
                 System.Collections.Generic.List<DogControl.EDogAnim> seen = new System.Collections.Generic.List<DogControl.EDogAnim> { dog.nowAnim };
                 System.Func<bool> idledTwice = () => seen.IndexOf(DogControl.EDogAnim.Idle) >= 0 && seen.LastIndexOf(DogControl.EDogAnim.Idle) > seen.IndexOf(DogControl.EDogAnim.Idle);
                 Example.Program.RunUntil(() => { if (seen[seen.Count - 1] != dog.nowAnim) seen.Add(dog.nowAnim); return idledTwice(); }, 600);
