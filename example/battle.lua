@@ -12,6 +12,8 @@ local data = require "battledata"
 battle = { id = 7, tile = 10001, pos = 150025, attacker = 101, owner = 3, ms = 1, skill = 1000200 }
 
 function LuaGetMainShipPrefabName(msID, isMonster, isDefend, isMaxStar) return "FVMotherShip_" .. msID end
+-- Any main ship id (MainShipPrefabs) fights here: the tracks its missiles fly.
+data.mainShipTracks()
 function LuaGetSkillNameBySkillID(skillID) return "Laser Barrage" end
 function LuaGet2DEquipNameDir(group, attr, index) return "EQT_Emma_Att_P_1" end
 

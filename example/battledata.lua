@@ -1,5 +1,5 @@
 -- The battle records the battle scripts send (battle.lua, chapterbattle.lua, battlepoints.lua,
--- citytowers.lua), and the rounds at a special point.
+-- citytowers.lua, mainships.lua), the rounds at a special point, and the main ships' tracks.
 local D = CS.LuaBattleDispatcherUtils
 local B = CS.LuaBattleDispatcherUtils.BattleDispatcherUtils
 local M = {}
@@ -82,6 +82,23 @@ function M.round(b, atkHp, defHp, isStart, defend)
     b.field = b.field or CS.WorldMapMgr.getInstance():FindeMapFVBattleByBattleID(b.id)
     b.hp, b.shots, b.flying, b.from = b.hp or {}, b.shots or {}, b.flying or {}, b.from or {}
     M.frames(b, 90)
+end
+
+-- The tracks the main ships' missiles fly (TrackMgr takes them from outside, by the names the
+-- ships' classes ask for): each straight to its target.
+function M.mainShipTracks()
+    local tracks = { "FVMotherShip1_C_Skill", "FVMotherShip3_C_Skill1", "FVMotherShip3_C_Skill2", "FVMothership4_Skill_Test",
+        "FVMotherShip6_C_Skill", "FVMotherShip7_C_Skill1", "FVMotherShip7_C_Skill2", "FVMothership12_C_Skill_1",
+        "FVMothership13_C_Skill_1", "FVShipWeaponManAttack_trajectory01", "FVMotherShipScylla3_skill01_effect", "MSMissileTrack" }
+    for i = 1, 4 do
+        tracks[#tracks + 1] = "FVMotherShip4_C_Shoot" .. i
+        tracks[#tracks + 1] = "FVMotherShip7_C_Skill2_" .. (i - 1)
+        tracks[#tracks + 1] = "MotherShip14_0" .. i
+    end
+    for i = 1, 3 do tracks[#tracks + 1] = "mothership8_skill1_" .. i end
+    for _, track in ipairs(tracks) do
+        CS.TrackMgr.TrackInfoMap:set_Item(track, CS.UnityEngine.ScriptableObject.CreateInstance(typeof(CS.TrackInfo)))
+    end
 end
 
 return M

@@ -27,19 +27,8 @@ function LuaGetSkillNameBySkillID(skillID) return "Skill " .. skillID end
 -- The share of a healing beam's damage its ship gets back.
 function LuaGetBattleAddScale(skillID) return 0.1 end
 
--- The tracks the ships' missiles fly (TrackMgr takes them from outside): straight to the target.
-local tracks = { "FVMotherShip1_C_Skill", "FVMotherShip3_C_Skill1", "FVMotherShip3_C_Skill2", "FVMothership4_Skill_Test",
-    "FVMotherShip6_C_Skill", "FVMotherShip7_C_Skill1", "FVMotherShip7_C_Skill2", "FVMothership12_C_Skill_1",
-    "FVMothership13_C_Skill_1", "FVShipWeaponManAttack_trajectory01", "FVMotherShipScylla3_skill01_effect", "MSMissileTrack" }
-for i = 1, 4 do
-    tracks[#tracks + 1] = "FVMotherShip4_C_Shoot" .. i
-    tracks[#tracks + 1] = "FVMotherShip7_C_Skill2_" .. (i - 1)
-    tracks[#tracks + 1] = "MotherShip14_0" .. i
-end
-for i = 1, 3 do tracks[#tracks + 1] = "mothership8_skill1_" .. i end
-for _, track in ipairs(tracks) do
-    CS.TrackMgr.TrackInfoMap:set_Item(track, CS.UnityEngine.ScriptableObject.CreateInstance(typeof(CS.TrackInfo)))
-end
+-- The tracks the ships' missiles fly.
+data.mainShipTracks()
 
 CS.Loading.IsMap = true
 CS.Loading.IsLoading = false
