@@ -112,6 +112,8 @@ namespace Example
             camera.AddComponent<MainCameraController>();
             // The cloud layer's camera follows the main one (the map's entry switches it on).
             camera.AddComponent<CameraCloud>();
+            // The sea's depth and colour masks; its pre-cull pass lets the dark sea count what the camera sees of it.
+            camera.AddComponent<BGFXSea>();
 
             GameObject loader = new GameObject("BundleLoader");
             loader.AddComponent<BundleLoaderComponent>();

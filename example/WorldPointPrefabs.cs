@@ -28,9 +28,10 @@ namespace Example
             PrefabContents.Register("UIMapChatContent", FillChatContent);
             PrefabContents.Register("UIMapSpecialHeathBar", FillSpecialHealthBar);
             PrefabContents.Register("AllianceEliteBoss", FillAllianceEliteBoss);
-            // A treasure point opens its chest as a treasure map's does; the unknown area's tip pop.
+            // A treasure point opens its chest as a treasure map's does; the unknown area's tip pop; the dark sea.
             PrefabContents.Register("Treasure", FillTreasureMap);
             PrefabContents.Register("UICityUnknowMapPointPop", root => root.AddComponent<UICityPopBase>());
+            PrefabContents.Register("DarkSea", FillDarkSea);
         }
 
         /// <summary>
@@ -296,6 +297,17 @@ namespace Example
             open.AddEvent(new UnityEngine.AnimationEvent { time = open.length, functionName = "AnimEnd" });
             chest.AddComponent<Animation>().AddClip(open, open.name);
             chest.AddComponent<RewardAnimEvent>();
+        }
+
+        /// <summary>
+        /// A piece of dark sea: its mesh, whose mask turns the sea's dark-sea keyword on while the camera sees it.
+        /// </summary>
+        static void FillDarkSea(GameObject root)
+        {
+            root.AddComponent<PoolObject>();
+            root.AddComponent<MeshFilter>();
+            root.AddComponent<MeshRenderer>();
+            root.AddComponent<DarkSeaMask>();
         }
     }
 }

@@ -1,8 +1,8 @@
 -- The overlay, moving-NPC and city jobs from Lua: a merchant route round the map's reef (its tile list comes back
 -- through LuaSetMovingTileList), an NPC ship sailing it on server time, the ship's tip reporting its screen
 -- position (LuaUpdateTipPosView) each frame as the ship and the camera move, a rival's city whose buildings
--- are placed from the lists Lua sends (the short one with the point, the full one when the city asks), and the
--- player's own city, which takes the home city's buildings onto the map.
+-- are placed from the lists Lua sends (the short one with the point, the full one when the city asks), the
+-- player's own city, which takes the home city's buildings onto the map, and a dark sea round it.
 
 CS.Loading.IsMap = true
 CS.Loading.IsLoading = false
@@ -131,3 +131,9 @@ frames(2)
 city = mgr.utilsMyCity.myCity
 print("own city at " .. vec(city.transform.position) .. ", Lua told: " .. tostring(received.MapCityLoadEnd ~= nil))
 printBuildings("the own city")
+
+-- A dark sea round the own city (corner cells two steps off each way): the camera sees it, and it turns the sea's
+-- DARKSEA keyword on.
+U.AddDarkSea(myPos, { 80028, 120028, 120032, 80032 }, 1, 1)
+frames(1)
+print("dark sea: keyword DARKSEA " .. tostring(CS.UnityEngine.Shader.IsKeywordEnabled("DARKSEA")))

@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop: lifecycle messages, frames, coroutines, invokes and end-of-frame destroys.
+// Stand-in for Unity's player loop: lifecycle messages, frames (the cameras' OnPreCull before the frame is drawn), coroutines, invokes and end-of-frame destroys.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -79,6 +79,8 @@ namespace UnityEngine
                 if (b.m_Messages.LateUpdate != null && Runs(b))
                     Call(b, b.m_Messages.LateUpdate);
             }
+            foreach (Camera cam in Camera.allCameras)
+                SendCameraMessage(cam.gameObject, "OnPreCull");
             FrameComponents.Render();
             ResumeCoroutines(Coroutine.Wait.EndOfFrame);
             RunDestroys();
@@ -176,6 +178,20 @@ namespace UnityEngine
             if (routine != null && m.Name == "Start")
                 StartCoroutine(b, routine, null);
             return result;
+        }
+
+        // A camera's message before it draws (OnPreCull) reaches the enabled scripts on the camera's object.
+        private static void SendCameraMessage(GameObject go, string methodName)
+        {
+            foreach (Component c in go.m_Components.ToArray())
+            {
+                MonoBehaviour b = c as MonoBehaviour;
+                if (b == null || !Runs(b))
+                    continue;
+                MethodInfo m = FindMethod(b.GetType(), methodName, 0);
+                if (m != null)
+                    Call(b, m);
+            }
         }
 
         // Messages reach every MonoBehaviour (enabled or not) of an object active in the hierarchy.
