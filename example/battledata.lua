@@ -37,8 +37,9 @@ function M.mainShip(troopID, msID, hp, isStart, name, srcPos, owner, equipment)
         name, 0, srcPos, owner, 0, 0, false, false, 0, equipment, CS.MainShipEquData(0, 0, 0, 0))
 end
 
--- Runs n frames of the map battle b: what comes out of the pool (beams, planes, shots) is counted
--- by name as it appears, and both sides' HP (attacker and defender) is read each second.
+-- Runs n frames of the map battle b: what comes out of the pool (beams, planes, shots; a destroyed
+-- one no longer) is counted by name as it appears, and both sides' HP (attacker and defender) is
+-- read each second.
 function M.frames(b, n)
     local seen = {}
     for f = 1, n do
@@ -46,9 +47,15 @@ function M.frames(b, n)
         local out = CS.PoolManager.GetObjects()
         for i = 0, out.Count - 1 do
             local o = out[i]
-            if o.activeSelf then
+            if not o:Equals(nil) and o.activeSelf then
                 local id = o:GetInstanceID()
-                if not b.flying[id] then b.shots[o.name] = (b.shots[o.name] or 0) + 1 end
+                if not b.flying[id] then
+                    b.shots[o.name] = (b.shots[o.name] or 0) + 1
+                    -- and by what fired it (a turret, a boss's shot or one of its skills)
+                    local shot = o:GetComponent(typeof(CS.FVMotherShipShootObjBase))
+                    local from = shot and shot.m_mother and shot.m_mother:GetType().Name
+                    if from then b.from[from] = (b.from[from] or 0) + 1 end
+                end
                 seen[id] = true
             end
         end
@@ -73,7 +80,7 @@ function M.round(b, atkHp, defHp, isStart, defend)
     B.SetMapBattleAttackData(M.target(0, false, b.id, b.attacker))
     B.EndRefreshMapBattle(b.id)
     b.field = b.field or CS.WorldMapMgr.getInstance():FindeMapFVBattleByBattleID(b.id)
-    b.hp, b.shots, b.flying = b.hp or {}, b.shots or {}, b.flying or {}
+    b.hp, b.shots, b.flying, b.from = b.hp or {}, b.shots or {}, b.flying or {}, b.from or {}
     M.frames(b, 90)
 end
 
