@@ -194,7 +194,7 @@ namespace Game.Tests
         /// Lua's event and alliance-war points get their icons, each of its kind's class, and the icons' LOD parts
         /// show them by the camera's height; Lua's top icons show on the real minimap; the own troops' markers, a
         /// second area picked, a tower held by an alliance, the fortress warnings, the dark seas and the arrow run
-        /// from Lua; then the chapter's minimap.
+        /// from Lua; then the chapter's minimap; the map objects' LOD parts show and hide them as the camera zooms out.
         /// </summary>
         [Fact]
         public void MiniMapIconsPopsAndPartsRunFromLua()
@@ -260,6 +260,8 @@ namespace Game.Tests
                 Assert.Equal(new Vector3(heroAt.x, 0f, heroAt.y), hero.transform.position);
                 Assert.True(hero.needShow && hero.TroopLogo.gameObject.activeSelf && pet.PetLogo.gameObject.activeSelf);
                 Assert.Equal(2, mgr.miniMapIconTroopParent.GetComponentsInChildren<MiniMapIconTroop>().Length);
+                // Lua's list emptied again (the manager outlives the scene, and the map tests' points would meet it).
+                swf2D.xLuaEnv.DoString("CS.NewMiniMapMgr.Instance:UpdateSelfTroopInfo({})");
 
                 // In the select-area phase, area 2 picked after area 1 blinks alone; cleared, neither blinks.
                 swf2D.xLuaEnv.DoString(@"
@@ -342,6 +344,21 @@ namespace Game.Tests
                 Assert.Equal(Color.black, mask.GetPixel(0, 0));
                 Assert.Equal(4 * 12, chapterMap.transform.Find("icon").GetComponent<MeshFilter>().sharedMesh.vertexCount);
                 swf2D.xLuaEnv.DoString("CS.LuaBattleChapterSceneUtils.BattleChapterSceneUtils.CloseMiniMap()");
+
+                // The world map's objects round the own city (example/lodparts.lua) show on the map and their LOD parts
+                // hide them as the camera zooms out: the ships, planes and the battle's troop icon just under the
+                // minimap's height, all farther out; the fortress warnings by height; the island's port and habitats
+                // go below the city-port height.
+                Example.MiniMapPrefabs.BuildOcean();
+                Assert.Equal(0, Example.LuaRunner.RunLua(swf2D.xLuaEnv, Path.Combine(Example.Program.FindRepoRoot(), "example", "lodparts.lua")));
+                XLua.LuaTable seen = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("seen");
+                Assert.Equal("AllianceBoss, AllianceFlag, BTower, Bombers, Headquarters, NPCShip, RelicBaseElement, Scout, Unknown", seen.Get<string>("on the map"));
+                Assert.Equal("Bombers, NPCShip, Scout, troop icon shown true at scale 0.34", seen.Get<string>("in the minimap"));
+                Assert.Equal("none, troop icon shown false", seen.Get<string>("farther out"));
+                Assert.Equal("map's true, high minimap's false", seen.Get<string>("warnings in the minimap"));
+                Assert.Equal("map's false, high minimap's true", seen.Get<string>("warnings far out"));
+                Assert.Equal("port true, habitats 2", seen.Get<string>("at the island"));
+                Assert.Equal("port false, habitats 0", seen.Get<string>("zoomed out"));
             });
         }
 
