@@ -74,9 +74,9 @@ namespace Example
             PrefabContents.Register("FVDefendBuilding" + k_energyTower, FillMissileTowerDefend);
             PrefabContents.Register("FVDefendBuilding" + k_machineGunTower, FillSalvoTowerDefend);
             PrefabContents.Register("FVDefendBuilding" + k_thumpTower, FillBombardTowerDefend);
-            PrefabContents.Register("FVCityTowerDefendShoot2Missile", FillTrackShot<FVCityTowerDefendShoot2Missile>);
-            PrefabContents.Register("FVCityTowerBullet", FillTrackShot<FVMotherShipShootObjBase>);
-            PrefabContents.Register("FVCityTowerShell", FillTrackShot<FVMotherShipShootObjBase>);
+            PrefabContents.Register("FVCityTowerDefendShoot2Missile", root => MainShipPrefabs.Missile<FVCityTowerDefendShoot2Missile>(root));
+            PrefabContents.Register("FVCityTowerBullet", root => MainShipPrefabs.Missile<FVMotherShipShootObjBase>(root));
+            PrefabContents.Register("FVCityTowerShell", root => MainShipPrefabs.Missile<FVMotherShipShootObjBase>(root));
             // A relic centre's and a relic guardian's (NPC's) defence, and the label shown when a
             // guardian wakes.
             PrefabContents.Register("FVRelicsDefend", root => FillRelicsDefend(root, false));
@@ -520,20 +520,6 @@ namespace Example
             turret.m_waterObjPrefab = Prefab("FVShellMiss");
             turret.m_waterShowTimes = 4;
             turret.m_waterNum = 2;
-        }
-
-        // A shot of class T flying its track to the target, where it bursts.
-        static void FillTrackShot<T>(GameObject root) where T : FVMotherShipShootObjBase
-        {
-            root.AddComponent<PoolObject>();
-            Art(root, "UVShell", Vector3.zero);
-            T shot = root.AddComponent<T>();
-            // No sounds (a prefab's unset sound names are empty, as the city's sound switch on makes them played).
-            shot.m_flySoundName = shot.m_explodeSoundName = "";
-            shot.m_explodeObjPrefab = Prefab("FVShellHit");
-            shot.tCount = 0.5f;
-            shot.tails = new TrailRenderer[0];
-            shot.pTails = new ParticleSystem[0];
         }
 
         /// <summary>
