@@ -81,20 +81,20 @@ namespace Example
             FleetPrefabs.Register();
         }
 
-        static GameObject Child(GameObject parent, string name, Vector3 localPos)
+        internal static GameObject Child(GameObject parent, string name, Vector3 localPos)
         {
             GameObject child = PrefabContents.AddChild(parent, name);
             child.transform.localPosition = localPos;
             return child;
         }
 
-        static GameObject Prefab(string name)
+        internal static GameObject Prefab(string name)
         {
             return Resources.Load(name) as GameObject;
         }
 
         // A blank quad's art: the renderer the sprite sheets and shells draw with.
-        static GameObject Art(GameObject parent, string name, Vector3 localPos)
+        internal static GameObject Art(GameObject parent, string name, Vector3 localPos)
         {
             GameObject art = Child(parent, name, localPos);
             art.AddComponent<MeshFilter>().sharedMesh = new Mesh();
@@ -333,6 +333,7 @@ namespace Example
             handle.m_weapon.m_weaponCurPos = new Vector3[0];
             handle.m_weapon.m_targetBuffs = new int[0];
             handle.m_weapon.m_selfBuffs = new int[0];
+            EquipmentPrefabs.FillMounts(root, handle);
         }
 
         // A tower building: a city building that also carries its tower materials, one per exterior.
@@ -406,7 +407,7 @@ namespace Example
 
         // A beam battery: each round fires `times` beams, one every `interval` seconds, from its
         // shoot points in turn, each with a muzzle flash.
-        static T Beams<T>(GameObject root, FVMotherShipHandle handle, Transform[] points, float interval, int times) where T : FVMotherShipShootBase
+        internal static T Beams<T>(GameObject root, FVMotherShipHandle handle, Transform[] points, float interval, int times) where T : FVMotherShipShootBase
         {
             T battery = root.AddComponent<T>();
             battery.m_handle = handle;

@@ -92,6 +92,7 @@ namespace Example
             ChapterPrefabs.Register();
             MiniMapPrefabs.Register();
             BattlePrefabs.Register();
+            EquipmentPrefabs.Register();
             OverlayPrefabs.Register();
             PurposePrefabs.Register();
             CityStatePrefabs.Register();

@@ -613,5 +613,33 @@ namespace Game.Tests
             Assert.Equal(3, field.GetOpenFireAreaID(2, 2));
             EngineLoop.Reset();
         }
+
+        [Fact]
+        public void EveryEquipmentPieceFromLuaFiresAndItsShotsReachTheirTarget()
+        {
+            InStartedGame("equipment.lua", () =>
+            {
+                // Each piece Lua named stands as a pair (left and right) on its main ship's middle
+                // part, carrying the class its model is for; its shots (or the piece diving, or
+                // its shield) reached the target the round gave it, as Lua watched the battles.
+                System.Collections.Generic.List<XLua.LuaTable> pieces = swf2D.xLuaEnv.Global.Get<System.Collections.Generic.List<XLua.LuaTable>>("pieces");
+                XLua.LuaTable temp = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("chapter").Get<XLua.LuaTable>("piece");
+                Assert.Equal(22, pieces.Count);
+                foreach (XLua.LuaTable p in pieces.Append(temp))
+                {
+                    string name = p.Get<int, string>(4);
+                    FVMothershipWeaponBase[] pair = p.Get<FVMothershipWeaponBase[]>("weapons");
+                    Assert.Equal(2, pair.Length);
+                    Assert.All(pair, w => Assert.Equal("FV" + name, w.GetType().Name));
+                    Assert.NotEmpty(p.Get<System.Collections.Generic.List<Vector3>>("targets"));
+                    Assert.True(p.Get<bool>("hit"), name + " did not reach its target");
+                }
+
+                // The chapter ship's temporary pieces are its transformed mount's, reporting to its own mount.
+                FVMotherShipHandle ship = temp.Get<FVMotherShipHandle>("ms");
+                Assert.Same(ship.m_weaponTemp.m_weapon, temp.Get<FVMothershipWeaponBase[]>("weapons"));
+                Assert.All(ship.m_weaponTemp.m_weapon, w => Assert.True(w.m_isTemp && w.m_shipWeapon == ship.m_weapon));
+            });
+        }
     }
 }
