@@ -8,6 +8,7 @@ namespace Example
     {
         public static void Register()
         {
+            RegisterCityPops();
             PrefabContents.Register("GachaShowStage", FillGachaShowStage);
             PrefabContents.Register("shiyanshicell", FillGachaCell);
             PrefabContents.Register("MainShip_1", FillMainShip);
@@ -36,6 +37,85 @@ namespace Example
             PrefabContents.Register("Basetile_M", FillBuildingBase);
             PrefabContents.Register("Basetile_L", FillBuildingBase);
             PrefabContents.Register("Bird", root => root.AddComponent<CityBirdMove>());
+            PrefabContents.Register("CityDog", FillCityDog);
+        }
+
+        /// <summary>
+        /// The pops over city buildings, pets, the pet hall and the chapter portal ("UICity" + the tip's key1 + "Pop"),
+        /// the collect pops, and a discarded tower's damage model and effect.
+        /// </summary>
+        static void RegisterCityPops()
+        {
+            foreach (string key in new[] { "Mission", "Building", "RepairEFX", "ScoutBuilding", "BattleChapter" })
+            {
+                PrefabContents.Register("UICity" + key + "Pop", root => root.AddComponent<UICityPopBase>());
+            }
+            PrefabContents.Register("UICityHelpPop", root => root.AddComponent<UICityAllianceHelp>().numText = PopText(root, "Num"));
+            PrefabContents.Register("UICityPetPop", root => FillPetInfoPop(root));
+            PrefabContents.Register("UICityPetBuildPop", FillPetBuildPop);
+            PrefabContents.Register("UICityCollectResPop", FillCollectResPop);
+            PrefabContents.Register("UICityCollectShipPop", FillCollectShipPop);
+            PrefabContents.Register("CityTowerDamage", FillBuildingBase);
+            PrefabContents.Register("CityTowerDamageEfx", root => root.AddComponent<ParticleSystem>());
+        }
+
+        static UnityEngine.UI.Text PopText(GameObject parent, string name)
+        {
+            return Child(parent, name, Vector3.zero).AddComponent<UnityEngine.UI.Text>();
+        }
+
+        static UnityEngine.UI.Image PopImage(GameObject parent, string name)
+        {
+            return Child(parent, name, Vector3.zero).AddComponent<UnityEngine.UI.Image>();
+        }
+
+        /// <summary>
+        /// A pet pop: the out pets' logo (cycled through the pets' ids) and their state's logo.
+        /// </summary>
+        static UICityPetInfoPop FillPetInfoPop(GameObject root)
+        {
+            UICityPetInfoPop pop = root.AddComponent<UICityPetInfoPop>();
+            pop.PetLogo = PopImage(root, "PetLogo");
+            pop.PetStateLogo = PopImage(root, "PetStateLogo");
+            pop.petIDs = new string[0];
+            return pop;
+        }
+
+        /// <summary>
+        /// The pet hall's pop: its pets-out part (a pet pop) and its pets-at-home part.
+        /// </summary>
+        static void FillPetBuildPop(GameObject root)
+        {
+            UICityPetBuildPop pop = root.AddComponent<UICityPetBuildPop>();
+            pop.petOut = FillPetInfoPop(Child(root, "PetOut", Vector3.zero));
+            pop.petHome = Child(root, "PetHome", Vector3.zero).AddComponent<UICityPopBase>();
+        }
+
+        /// <summary>
+        /// A collect pop's parts: the bubble (hidden until shown) with its background, logo and amount, the burst,
+        /// and the collider a tap hits.
+        /// </summary>
+        static void FillCollectParts(GameObject root, out GameObject pop, out UnityEngine.UI.Image logo, out UnityEngine.UI.Image bg, out UnityEngine.UI.Text num, out GameObject boom)
+        {
+            pop = Child(root, "Pop", Vector3.zero);
+            bg = PopImage(pop, "PopBg");
+            logo = PopImage(pop, "PopLogo");
+            num = PopText(pop, "NumText");
+            pop.SetActive(false);
+            boom = Child(root, "Boom", Vector3.zero);
+            root.AddComponent<BoxCollider>();
+        }
+
+        static void FillCollectResPop(GameObject root)
+        {
+            UICityPopCityRes pop = root.AddComponent<UICityPopCityRes>();
+            FillCollectParts(root, out pop.Pop, out pop.PopLogo, out pop.PopBg, out pop.NumText, out pop.Boom);
+        }
+
+        static void FillCollectShipPop(GameObject root)
+        {
+            UICityPopCollectShip pop = root.AddComponent<UICityPopCollectShip>();
+            FillCollectParts(root, out pop.Pop, out pop.PopLogo, out pop.PopBg, out pop.NumText, out pop.Boom);
         }
 
         static GameObject Child(GameObject parent, string name, Vector3 localPos)
@@ -121,6 +201,7 @@ namespace Example
             {
                 socket.partNodes.Value[i] = Child(root, "Node_" + i, new Vector3(0, 0.1f, 0.2f * i - 0.8f)).transform;
             }
+            FillMainShipAnim(root);
         }
 
         /// <summary>
@@ -355,6 +436,7 @@ namespace Example
             stage.m_bg = Art(root, "bg", new Vector3(0, 0, 0.1f));
             stage.m_canvas = Child(root, "Canvas", Vector3.zero);
             stage.m_feedExcellentEFX = Child(stage.m_canvas, "FeedExcellent", Vector3.zero);
+            FillPetFeedEFX(stage.m_feedExcellentEFX);
             stage.m_feedExcellentEFX.SetActive(false);
             stage.m_feedLevelUpEFX = Child(stage.m_canvas, "FeedLevelUp", Vector3.zero);
             stage.m_feedLevelUpEFX.SetActive(false);
@@ -377,7 +459,7 @@ namespace Example
             pet.animsName = k_petHighAnims;
             pet.allParticles = new Transform[0];
             pet.allEatApple = new GameObject[3];
-            Clips(root, k_petHighAnims);
+            FillPetEvents(root, Clips(root, k_petHighAnims));
             GameObject voice = Child(root, "sound", Vector3.zero);
             PetSound sound = voice.AddComponent<PetSound>();
             sound.SFXSounds = new AudioSource[] { voice.AddComponent<AudioSource>() };
@@ -408,6 +490,7 @@ namespace Example
             GameObject text = Child(root, "Text", Vector3.zero);
             text.AddComponent<UnityEngine.UI.Text>();
             root.AddComponent<PetFeedEFX>().textObj = text;
+            FeedPopupClip(text);
         }
 
         /// <summary>
@@ -421,6 +504,80 @@ namespace Example
             eat.redApple = Art(root, "red", Vector3.zero);
             eat.redApple.SetActive(false);
             Clips(root, "EatApple2");
+        }
+
+        /// <summary>
+        /// A feed popup's text rises in its clip, whose end (PetFeedEFXText) takes the popup away.
+        /// </summary>
+        static void FeedPopupClip(GameObject text)
+        {
+            text.AddComponent<PetFeedEFXText>();
+            AnimationClip rise = new AnimationClip();
+            rise.name = "PetFeedEFXText";
+            rise.length = 1f;
+            rise.AddEvent(new UnityEngine.AnimationEvent { time = rise.length, functionName = "OnAnimationEnd" });
+            text.AddComponent<Animation>().clip = rise;
+        }
+
+        // The dog's clips and the EDogAnim each one ends with (OnAnimEnd).
+        static readonly string[] k_dogClips = { "Dog_idle", "Dog_idle1_start", "Dog_idle1_loop", "Dog_idle1_end", "Dog_idle2", "Dog_idle3", "Dog_idle4" };
+        static readonly DogControl.EDogAnim[] k_dogClipEnds = { DogControl.EDogAnim.Idle, DogControl.EDogAnim.Action1_1, DogControl.EDogAnim.Action1_2, DogControl.EDogAnim.Action1_3, DogControl.EDogAnim.Action2, DogControl.EDogAnim.Action3, DogControl.EDogAnim.Action4 };
+
+        /// <summary>
+        /// The dog of a dog nest (pooled): its clips, each telling DogControl at its end which it
+        /// was, so the next follows; the first action loops twice.
+        /// </summary>
+        static void FillCityDog(GameObject root)
+        {
+            Art(root, "dog", Vector3.zero);
+            Animation animation = Clips(root, k_dogClips);
+            for (int i = 0; i < k_dogClips.Length; i++)
+            {
+                AnimationClip clip = animation.GetClip(k_dogClips[i]);
+                clip.AddEvent(new UnityEngine.AnimationEvent { time = clip.length, functionName = "OnAnimEnd", intParameter = (int)k_dogClipEnds[i] });
+            }
+            root.AddComponent<DogControl>().timeAction1 = 2;
+        }
+
+        /// <summary>
+        /// The close-up pet's eating particles (fed as usual, fed while hungry), shown by the
+        /// event of its eating clips.
+        /// </summary>
+        static void FillPetEvents(GameObject root, Animation clips)
+        {
+            PetEvents events = root.AddComponent<PetEvents>();
+            events.EatingParticles = new Transform[2];
+            for (int i = 0; i < events.EatingParticles.Length; i++)
+            {
+                GameObject fx = Child(root, "EatingFX_" + i, new Vector3(0, 0.03f, -0.01f));
+                fx.AddComponent<ParticleSystem>();
+                fx.SetActive(false);
+                events.EatingParticles[i] = fx.transform;
+            }
+            foreach (string name in new[] { "eat_start", "idle_eat_start" })
+            {
+                clips.GetClip(name).AddEvent(new UnityEngine.AnimationEvent { time = 0.5f, functionName = "ShowFeedParticle" });
+            }
+        }
+
+        /// <summary>
+        /// The main ship's show model: its Animator (first state "idle") and the particles that
+        /// state turns on.
+        /// </summary>
+        static void FillMainShipAnim(GameObject root)
+        {
+            AnimationClip idle = new AnimationClip();
+            idle.name = "idle";
+            idle.wrapMode = WrapMode.Loop;
+            RuntimeAnimatorController controller = new RuntimeAnimatorController();
+            controller.animationClips = new AnimationClip[] { idle };
+            root.AddComponent<Animator>().runtimeAnimatorController = controller;
+            GameObject fx = Child(root, "fx_idle", Vector3.zero);
+            MainShipParticle particle = fx.AddComponent<MainShipParticle>();
+            particle.particles = new System.Collections.Generic.List<ParticleSystem> { fx.AddComponent<ParticleSystem>() };
+            MainShipAnim anim = root.AddComponent<MainShipAnim>();
+            anim.names = new System.Collections.Generic.List<string> { idle.name };
+            anim.particles = new System.Collections.Generic.List<MainShipParticle> { particle };
         }
     }
 }
