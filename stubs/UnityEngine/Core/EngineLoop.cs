@@ -102,6 +102,8 @@ namespace UnityEngine
             InFixedUpdate = false;
             Time.Reset();
             Input.Reset();
+            // A new run draws the same random numbers again, whatever ran before.
+            Random.InitState(0);
         }
 
         private static bool Runs(MonoBehaviour b)
