@@ -103,8 +103,6 @@ namespace UnityEngine
             Time.Reset();
             Random.InitState(0);
             Input.Reset();
-            // A new run draws the same random numbers again, whatever ran before.
-            Random.InitState(0);
         }
 
         private static bool Runs(MonoBehaviour b)
