@@ -27,22 +27,10 @@ function LuaGetSkillNameBySkillID(skillID) return "Skill " .. skillID end
 -- The share of a healing beam's damage its ship gets back.
 function LuaGetBattleAddScale(skillID) return 0.1 end
 
--- The tracks the ships' missiles fly (TrackMgr takes them from outside): straight to the target.
-local tracks = { "FVMotherShip1_C_Skill", "FVMotherShip3_C_Skill1", "FVMotherShip3_C_Skill2", "FVMothership4_Skill_Test",
-    "FVMotherShip6_C_Skill", "FVMotherShip7_C_Skill1", "FVMotherShip7_C_Skill2", "FVMothership12_C_Skill_1",
-    "FVMothership13_C_Skill_1", "FVShipWeaponManAttack_trajectory01", "FVMotherShipScylla3_skill01_effect", "MSMissileTrack" }
-for i = 1, 4 do
-    tracks[#tracks + 1] = "FVMotherShip4_C_Shoot" .. i
-    tracks[#tracks + 1] = "FVMotherShip7_C_Skill2_" .. (i - 1)
-    tracks[#tracks + 1] = "MotherShip14_0" .. i
-end
-for i = 1, 3 do tracks[#tracks + 1] = "mothership8_skill1_" .. i end
-for _, track in ipairs(tracks) do
-    CS.TrackMgr.TrackInfoMap:set_Item(track, CS.UnityEngine.ScriptableObject.CreateInstance(typeof(CS.TrackInfo)))
-end
+-- The tracks the ships' missiles fly.
+data.mainShipTracks()
 
 data.bossPoint(battle)
-local mgr = CS.WorldMapMgr.getInstance()
 
 local Laser, Wave = typeof(CS.FVMotherShipLaserControl), typeof(CS.FVMotherShipWaveControl)
 
@@ -122,14 +110,6 @@ local function frames(s, r)
     end
 end
 
--- What the round sends for both battles: the ship's troop fires at the defenders' slot (2) and
--- casts the skill given at it (skill 1000201 at their troop's centre).
-local function orders(s, battleID, troopID, skill)
-    local target = data.target(troopID, true, battleID, 0, s.id, 120)
-    local cast = skill and D.LuaMapSkillData(troopID, skill, true, battleID, 4, s.id, { 0 }, { 2 }, { 0 }, { 150 }, 0)
-    return target, cast
-end
-
 -- The ship's record in a battle once it stands there: its handle and weapons.
 local function stands(r, handle)
     r.handle = handle
@@ -138,20 +118,12 @@ local function stands(r, handle)
     for i, w in ipairs(r.weapons) do r.classes[i] = w:GetType().Name end
 end
 
--- One round of the ship's troop against the point's gunboats in the map battle.
+-- One round of the ship's troop against the point's gunboats in the map battle (battledata's
+-- shipRound): the ship fires at their slot (2) and casts the skill given at it (skill 1000201 at
+-- their troop's centre).
 local function round(s, atkHp, defHp, isStart, skill)
     local r = s.map
-    B.StartRefreshMapBattle(battle.id)
-    B.SetMapBattleMainShipRefresh(data.mainShip(s.troopID, s.id, atkHp, isStart, "Fleet " .. s.id, 130025, battle.owner,
-        CS.MainShipEquData(0, 0, 0, 0)), battle.id)
-    B.SetMapBattleBoatsRefresh(data.gunboats(0, defHp, false, isStart, "Kraken", 130025, battle.owner, false), battle.id)
-    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, true, s.troopID, 1000, atkHp))
-    B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(battle.id, false, 0, 1000, defHp))
-    local target, cast = orders(s, battle.id, s.troopID, skill)
-    B.SetMapBattleAttackData(target)
-    if cast then B.SetMapBattleSkillData(cast) end
-    B.EndRefreshMapBattle(battle.id)
-    r.troop = mgr:FindeMapFVBattleByBattleID(battle.id).AttackTroopList:get_Item(s.troopID)
+    r.troop = data.shipRound(battle, s, atkHp, defHp, isStart, skill)
     stands(r, r.troop:GetMSByMSID(s.id))
     frames(s, r)
 end
@@ -165,9 +137,10 @@ local function chapterRound(s, atkHp, defHp, isStart, skill)
     B.SetChapterBattleBoatsRefresh(data.gunboats(0, defHp, false, isStart, "Pirates", chapter.island, 2, false))
     B.SetChapterBattleTroopHpInfo(D.LuaTroopHpData(0, true, chapter.troop, 1000, atkHp))
     B.SetChapterBattleTroopHpInfo(D.LuaTroopHpData(0, false, 0, 1000, defHp))
-    local target, cast = orders(s, 0, chapter.troop, skill)
-    B.SetChapterTarget(target)
-    if cast then B.SetChapterSkillData(cast) end
+    B.SetChapterTarget(data.target(chapter.troop, true, 0, 0, s.id, 120))
+    if skill then
+        B.SetChapterSkillData(D.LuaMapSkillData(chapter.troop, skill, true, 0, 4, s.id, { 0 }, { 2 }, { 0 }, { 150 }, 0))
+    end
     B.EndChapterBattleRefresh()
     local ships = CS.UnityEngine.Object.FindObjectsOfType(typeof(CS.FVMotherShipHandle))
     for i = 0, ships.Length - 1 do
