@@ -445,6 +445,7 @@ namespace Example
             handle.m_weapon.m_weaponCurPos = new Vector3[0];
             handle.m_weapon.m_targetBuffs = new int[0];
             handle.m_weapon.m_selfBuffs = new int[0];
+            EquipmentPrefabs.FillMounts(root, handle);
             return handle;
         }
 
