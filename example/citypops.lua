@@ -76,7 +76,9 @@ print("merchant ship docked: " .. tostring(yard.merchantShipMove.m_state == 1) .
     .. ", board marker: " .. yard.merchantBoard:GetComponent(typeof(CS.TipPos)).ui_MapUI.name)
 
 -- A tower on the island's first foundation that Lua says is discarded: its damage model and effect, and its repair tip.
-function LuaGetCityTowerState(dbID) return CS.InvokeLua.Instance:GetLuaConst("SA_CityTowerState.Discard") end
+-- (C# keeps the Lua function it got first: the state is read from towerState, so a later script can repair the tower.)
+towerState = "Discard"
+function LuaGetCityTowerState(dbID) return CS.InvokeLua.Instance:GetLuaConst("SA_CityTowerState." .. towerState) end
 B:OnBuildingChanged(table.concat({ 51, 1017001, 1, 1, 0, 0 }, "\1"))
 frames(1)
 local tower = B:GetBuildingComponent(51).m_buildingRes.transform

@@ -252,6 +252,7 @@ public class UIManager
             CityUITrans[dbID] = trans;
         }
 
+        tip.ui_MapUI = trans;
         UICity uiCity = trans.GetComponent<UICity>();
         uiCity.targetTransform = tip.transform;
         uiCity.InitPop(data.m_args);

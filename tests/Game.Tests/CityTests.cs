@@ -56,6 +56,20 @@ namespace Game.Tests
             return swf2D.xLuaEnv.Global.GetInPath<T>(path);
         }
 
+        /// <summary>
+        /// After the own city's pops (example/citypops.lua): the pops, the map flags and the own city's building grid and
+        /// its tile origin on the map stay with the program, so the next test starts afresh.
+        /// </summary>
+        static void LeaveOwnCityPops()
+        {
+            UIManager.GetInstance().CityUITrans.Clear();
+            Loading.IsMap = false;
+            WorldMapMgr.getInstance().hasEnterGame = false;
+            typeof(CityBuildingMgr).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            CityTileConfig.TileStartX = 0;
+            CityTileConfig.TileStartY = 0;
+        }
+
         [Fact]
         public void GachaDrawPlaysAndReturnsToIdleWithLuaToldOfTheEnd()
         {
@@ -459,13 +473,29 @@ namespace Game.Tests
                 }
                 finally
                 {
-                    UIManager.GetInstance().CityUITrans.Clear();
-                    Loading.IsMap = false;
-                    WorldMapMgr.getInstance().hasEnterGame = false;
-                    // The own city's building grid and its tile origin on the map stay with the program: the next test starts afresh.
-                    typeof(CityBuildingMgr).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-                    CityTileConfig.TileStartX = 0;
-                    CityTileConfig.TileStartY = 0;
+                    LeaveOwnCityPops();
+                }
+            });
+        }
+
+        [Fact]
+        public void TipPopsGoWhenClearedAndAnEasterHeadquartersShowsItsFestivalMaterial()
+        {
+            WithStartedGame(() =>
+            {
+                try
+                {
+                    // example/tippops.lua: after citypops.lua, the pet hall's list refreshed, the tower repaired, the portal's tip off.
+                    Example.MiniMapPrefabs.BuildMapSettings();
+                    Assert.Equal(0, Example.LuaRunner.RunLua(swf2D.xLuaEnv, Path.Combine(Example.Program.FindRepoRoot(), "example", "tippops.lua")));
+                    Assert.Equal(new[] { "1000001", "1000002", "1000003" },
+                        UIManager.GetInstance().CityUITrans[-2902].GetComponent<UICity>().PopTrans.GetComponent<UICityPetBuildPop>().petOut.petIDs);
+                    Assert.DoesNotContain(UIManager.GetInstance().GetCanvasRoot().GetComponentsInChildren<UICity>(true), c => c.buildingDbid == 51 || c.buildingDbid == 9001);
+                    Assert.False(UIManager.GetInstance().CityUITrans.ContainsKey(51) || UIManager.GetInstance().CityUITrans.ContainsKey(9001));
+                }
+                finally
+                {
+                    LeaveOwnCityPops();
                 }
             });
         }
