@@ -17,7 +17,7 @@ namespace Example
             PrefabContents.Register(k_npcShip, FillNPCShip);
             PrefabContents.Register("UIMap", FillUIMap);
             PrefabContents.Register("BTower", FillBTower);
-            PrefabContents.Register("Monster", root => root.AddComponent<ForDemoFakeBase>());
+            PrefabContents.Register("Monster", root => root.AddComponent<ForDemoFakeBase>().mapFlagPoint = PointPrefabs.FlagPoint(root));
             PrefabContents.Register("AllianceFlag", FillAllianceFlag);
             PrefabContents.Register("ScoutPlane", FillScoutPlane);
             PrefabContents.Register("Island_1", FillMapIsland);
@@ -68,11 +68,13 @@ namespace Example
         }
 
         /// <summary>
-        /// A bombard tower point: its mesh.
+        /// A bombard tower point: its mesh and the point its war icon stands at.
         /// </summary>
         static void FillBTower(GameObject root)
         {
-            root.AddComponent<ForDemoFakeBTower>().mesh = Art(root, "Mesh");
+            ForDemoFakeBTower tower = root.AddComponent<ForDemoFakeBTower>();
+            tower.mesh = Art(root, "Mesh");
+            tower.mapFlagPoint = PointPrefabs.FlagPoint(root);
             PrefabContents.AddChild(root, "Base");
             root.AddComponent<PoolObject>();
             root.AddComponent<LodBTower>();
@@ -85,7 +87,7 @@ namespace Example
 
         /// <summary>
         /// A player's city on the world map: the headquarters point with its LOD, its base (the building layout and
-        /// the city's battle field) and the node the buildings hang under.
+        /// the city's battle field), the node the buildings hang under and the point its war icon stands at.
         /// </summary>
         static void FillCity(GameObject root)
         {
@@ -104,6 +106,7 @@ namespace Example
             layout.m_cityBuildings = buildings;
             hq.m_mapCityBuild = layout;
             hq.npcAttackCityControl = PurposePrefabs.AddNpcAttack(root);
+            hq.mapFlagPoint = PointPrefabs.FlagPoint(root);
             root.AddComponent<LodCity>();
         }
 
@@ -249,7 +252,7 @@ namespace Example
 
         /// <summary>
         /// An alliance flag: its mesh, whose AllianceFlagPos holds the flag's point and emblem, the root its map flag
-        /// hangs under, and its LOD part (shown on the map, the flag on its point).
+        /// hangs under, its war icon's point, and its LOD part (shown on the map, the flag on its point).
         /// </summary>
         static void FillAllianceFlag(GameObject root)
         {
@@ -260,6 +263,7 @@ namespace Example
             flag.flagPoint = PrefabContents.AddChild(point.mesh, "FlagPoint");
             flag.icon = MiniMapPrefabs.Emblem(flag.flagPoint);
             PrefabContents.AddChild(root, "MapFlagRoot");
+            point.mapFlagPoint = PointPrefabs.FlagPoint(root);
             root.AddComponent<LodAllianceFlagPoint>();
         }
 

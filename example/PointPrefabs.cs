@@ -1,6 +1,6 @@
 // What the world map's point prefabs carry (the project ships no art), as the host registers them with the
 // engine stand-in's PrefabContents: each point kind's point class with the children and fields its
-// Point<Kind>.UpdatePoint and LOD code read, and the states the points show (owner flag, HP bar).
+// Point<Kind>.UpdatePoint and LOD code read, and the states the points show (owner flag, HP bar, war icon).
 using UnityEngine;
 
 namespace Example
@@ -85,13 +85,14 @@ namespace Example
         }
 
         /// <summary>
-        /// An alliance fortress: the building with its name and time text.
+        /// An alliance fortress: the building with its name and time text and the point its war icon stands at.
         /// </summary>
         static void FillAllianceFortress(GameObject root)
         {
             AllianceFortressPoint fortress = FillAllianceBuilding<AllianceFortressPoint, LodAllianceFortressPoint>(root);
             fortress.txt = NameText(root);
             fortress.timeTex = TimeText(root);
+            fortress.mapFlagPoint = FlagPoint(root);
         }
 
         /// <summary>
@@ -126,7 +127,7 @@ namespace Example
         }
 
         /// <summary>
-        /// An alliance resource site: the building with its name and icon (facing the camera) and time text.
+        /// An alliance resource site: the building with its name and icon (facing the camera), time text and war icon's point.
         /// </summary>
         static void FillAllianceRes(GameObject root)
         {
@@ -136,11 +137,12 @@ namespace Example
             res.icon = MiniMapPrefabs.Emblem(root);
             res.iconFace = res.icon.gameObject.AddComponent<CameraFacingBillboard>();
             res.timeTex = TimeText(root);
+            res.mapFlagPoint = FlagPoint(root);
         }
 
         /// <summary>
         /// An alliance turret: the building with its name and icon (facing the camera), time text and the tile it
-        /// covers (its material shows whether the tile is valid).
+        /// covers (its material shows whether the tile is valid), its war icon's point.
         /// </summary>
         static void FillAllianceTurret(GameObject root)
         {
@@ -150,6 +152,7 @@ namespace Example
             turret.icon = MiniMapPrefabs.Emblem(root);
             turret.iconFace = turret.icon.gameObject.AddComponent<CameraFacingBillboard>();
             turret.timeTex = TimeText(root);
+            turret.mapFlagPoint = FlagPoint(root);
             turret.tileSelect = PrefabContents.AddChild(root, "TileSelect");
             AllianceTurretTileSelected tile = turret.tileSelect.AddComponent<AllianceTurretTileSelected>();
             tile.m_tile = OverlayPrefabs.Art(turret.tileSelect, "Tile").transform;
@@ -191,7 +194,7 @@ namespace Example
 
         /// <summary>
         /// A fort on a city's island: its mesh holder with the fort model in it (whole and broken), its name plate,
-        /// the battle fought at it, its LOD.
+        /// the battle fought at it, the point its war icon stands at, its LOD.
         /// </summary>
         static void FillFort(GameObject root)
         {
@@ -205,6 +208,7 @@ namespace Example
             fort.baseTrans = root.transform;
             fort.txt = NameText(PrefabContents.AddChild(root, "TxtRoot"));
             PrefabContents.AddChild(root, "Base").AddComponent<BattleObjCreatorMap>();
+            fort.mapFlagPoint = FlagPoint(root);
             root.AddComponent<LodFort>();
         }
 
@@ -320,6 +324,12 @@ namespace Example
             txt.AddComponent<MeshRenderer>();
             txt.AddComponent<TxtBtn>().m_txt = txt;
             return txt;
+        }
+
+        // The point a war icon stands at over a point in a strategy war (its height follows the camera's).
+        internal static Transform FlagPoint(GameObject root)
+        {
+            return PrefabContents.AddChild(root, "MapFlagPoint").transform;
         }
 
         static TextMesh TimeText(GameObject parent)

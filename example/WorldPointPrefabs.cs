@@ -11,7 +11,7 @@ namespace Example
         {
             PrefabContents.Register("NPC", root => Point<NPCPoint, LodNPCPoint>(root));
             PrefabContents.Register("TreasureMap", FillTreasureMap);
-            PrefabContents.Register("GveBoss", root => Point<GveBossPoint, LodGveBossPoint>(root));
+            PrefabContents.Register("GveBoss", root => Point<GveBossPoint, LodGveBossPoint>(root).mapFlagPoint = PointPrefabs.FlagPoint(root));
             PrefabContents.Register("IslandRes", root => OverlayPrefabs.Art(root, "Mesh"));
             PrefabContents.Register("PetTrade", FillPetTrade);
             PrefabContents.Register("Swirl", FillSwirl);
@@ -258,7 +258,7 @@ namespace Example
         /// <summary>
         /// An alliance's elite boss: the point is its own mesh, whose boat creator lays out its four fleets (one per
         /// boat type, round the point, shown as the record's display numbers say) and its two mother ship slots, and
-        /// scales the level number's holder; its LOD, the base its flag and HP bar hang under.
+        /// scales the level number's holder; its LOD, the base its flag and HP bar hang under, its war icon's point.
         /// </summary>
         static void FillAllianceEliteBoss(GameObject root)
         {
@@ -277,6 +277,7 @@ namespace Example
             creator.m_motherShipOffSet = new[] { new Vector3(-0.3f, 0, 0), new Vector3(0.3f, 0, 0) };
             creator.m_LevelMesh = PrefabContents.AddChild(root, "LevelNumber").transform;
             PrefabContents.AddChild(creator.m_LevelMesh.gameObject, "Resource_Lv_Point");
+            point.mapFlagPoint = PointPrefabs.FlagPoint(root);
             root.AddComponent<LodAllianceEliteBoss>();
         }
 
