@@ -226,6 +226,12 @@ namespace Example
                     tile.m_buildingResList.Add(model);
                 }
                 tile.m_buildingRes_SkinNoZoom = Art(parent, "SkinNoZoom");
+                // The skins shown on the stage model (Easter 1, WorldBoss 2) add their material at skin - 1.
+                tile.m_FestivalMats = new Material[]
+                {
+                    new Material(Shader.Find("Unlit/Texture")) { name = "Building1015_Easter" },
+                    new Material(Shader.Find("Unlit/Texture")) { name = "Building1015_WorldBoss" }
+                };
             }
         }
 

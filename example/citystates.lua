@@ -75,18 +75,22 @@ local function fortShows(name)
 end
 print("fort: fire " .. tostring(fortShows("CityFireSmall")) .. ", shield " .. tostring(fortShows("FortShield")))
 
--- An Easter city (skinIndex 1) teleports in at cell (12, 25): its island wears the Easter skin with its rabbit, and
+-- An Easter city (skinIndex 1) with its headquarters (building 1015, 5 x 5 tiles) teleports in at cell (12, 25): its
+-- island wears the Easter skin with its rabbit, its headquarters' model its festival material beside its own, and
 -- the teleport-up effect plays there and goes; then it teleports away: the teleport-down effect plays and goes.
+CS.CityBuildingMgr.getInstance():InitBuildingInfo(table.concat({ 1015, 5, 5, 1 }, "\1"), false)
 local easterPos = 120025
 local easterTile = CS.WorldMapConfig.PosToViewTile(easterPos)
 U.ParseCityPointInfo(CS.LuaWorldMapUtils.PointCity('City', easterTile, easterPos, 90002, 'Bunny', 0, '', '', 3, 0,
-    1001, 0, 5, 0, '', 1, 0, 0, table.concat({ easterTile, easterPos, 90002 }, "\2"), '1', 0, 0, 5, 0, 0, 0, 0, 1, '', '', 0,
+    1001, 0, 5, 0, '', 1, 0, 0, table.concat({ easterTile, easterPos, 90002, 1015, 10, 10 }, "\2"), '1', 0, 0, 5, 0, 0, 0, 0, 1, '', '', 0,
     CS.MainShipEquData(0, 0, 0, 0), false, 1, 0, -1, 0, {}), 'OnOceanPointAdded')
 frames(1)
 local easter = mgr:FindPointObject(mgr.mapInfo:get_Item(easterTile):get_Item(easterPos).gameObjectName)
 local skin = easter:GetComponent(typeof(CS.ForDemoFakeHeadQuaters)).island:GetComponentInChildren(typeof(CS.Easter_EggRabControl))
 local function teleports(name) return CS.UnityEngine.Object.FindObjectsOfType(typeof(CS[name])).Length end
 print("easter city: skin " .. skin.name .. ", rabbit plays " .. tostring(not skin.m_anim.m_isPlayEnd) .. ", teleporting up " .. teleports("CityTransUp"))
+local easterHQ = easter.transform:Find("CityBuildings"):GetChild(0):GetComponent(typeof(CS.CityTileComponent))
+print("easter headquarters: " .. easterHQ.m_buildingRes.name .. " wears " .. easterHQ.m_buildingRes.renderer.sharedMaterials[1].name)
 frames(70)
 print("after 2 s: teleporting up " .. teleports("CityTransUp"))
 U.OnOceanPointDeleted('City', easterTile, easterPos, 0)

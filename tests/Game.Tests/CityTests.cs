@@ -471,6 +471,42 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TipPopsGoWhenClearedAndAnEasterHeadquartersShowsItsFestivalMaterial()
+        {
+            WithStartedGame(() =>
+            {
+                try
+                {
+                    // An Easter city (skinIndex 1) with its headquarters, in view, as example/citystates.lua brings it in:
+                    // the headquarters' stage model wears the Easter material beside its own.
+                    Lua(@"CS.Loading.IsMap = true
+                        CS.Loading.IsLoading = false
+                        CS.WorldMapMgr.getInstance().hasEnterGame = true
+                        CS.CityBuildingMgr.getInstance():InitBuildingInfo(table.concat({ 1015, 5, 5, 1 }, '\1'), false)
+                        tile = CS.WorldMapConfig.PosToViewTile(120025)
+                        CS.CameraUtils.Instance:MoveToPosition(CS.WorldMapConfig.CoordinateToPos(120025), true)
+                        CS.UnityEngine.EngineLoop.Step()
+                        CS.LuaWorldMapUtils.WorldMapUtils.ParseCityPointInfo(CS.LuaWorldMapUtils.PointCity('City', tile, 120025, 90002, 'Bunny', 0, '', '', 3, 0,
+                            1001, 0, 5, 0, '', 1, 0, 0, table.concat({ tile, 120025, 90002, 1015, 10, 10 }, '\2'), '1', 0, 0, 5, 0, 0, 0, 0, 1, '', '', 0,
+                            CS.MainShipEquData(0, 0, 0, 0), false, 1, 0, -1, 0, {}), 'OnOceanPointAdded')");
+                    EngineLoop.Step();
+                    WorldMapMgr mgr = WorldMapMgr.getInstance();
+                    GameObject easter = mgr.FindPointObject(mgr.mapInfo[WorldMapConfig.PosToViewTile(120025)][120025].gameObjectName);
+                    CityTileComponent hq = easter.transform.Find("CityBuildings").GetComponentInChildren<CityTileComponent>();
+                    Material[] mats = hq.m_buildingRes.GetComponent<Renderer>().sharedMaterials;
+                    Assert.Equal(2, mats.Length);
+                    Assert.Equal("Building1015_Easter", mats[1].name);
+                }
+                finally
+                {
+                    Loading.IsMap = false;
+                    WorldMapMgr.getInstance().hasEnterGame = false;
+                    typeof(CityBuildingMgr).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                }
+            });
+        }
+
+        [Fact]
         public void PetsAreCreatedInTheirHomeWanderApartAndReportToLua()
         {
             WithStartedGame(() =>
