@@ -492,21 +492,7 @@ namespace Game.Tests
                         UIManager.GetInstance().CityUITrans[-2902].GetComponent<UICity>().PopTrans.GetComponent<UICityPetBuildPop>().petOut.petIDs);
                     Assert.DoesNotContain(UIManager.GetInstance().GetCanvasRoot().GetComponentsInChildren<UICity>(true), c => c.buildingDbid == 51 || c.buildingDbid == 9001);
                     Assert.False(UIManager.GetInstance().CityUITrans.ContainsKey(51) || UIManager.GetInstance().CityUITrans.ContainsKey(9001));
-                }
-                finally
-                {
-                    LeaveOwnCityPops();
-                }
-            });
-        }
 
-        [Fact]
-        public void TipPopsGoWhenClearedAndAnEasterHeadquartersShowsItsFestivalMaterial()
-        {
-            WithStartedGame(() =>
-            {
-                try
-                {
                     // An Easter city (skinIndex 1) with its headquarters, in view, as example/citystates.lua brings it in:
                     // the headquarters' stage model wears the Easter material beside its own.
                     Lua(@"CS.Loading.IsMap = true
@@ -529,9 +515,7 @@ namespace Game.Tests
                 }
                 finally
                 {
-                    Loading.IsMap = false;
-                    WorldMapMgr.getInstance().hasEnterGame = false;
-                    typeof(CityBuildingMgr).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                    LeaveOwnCityPops();
                 }
             });
         }
