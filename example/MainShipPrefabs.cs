@@ -40,9 +40,10 @@ namespace Example
             PrefabContents.Register("MSMissile", root => Missile<FVMotherShipShootObjBase>(root));
             PrefabContents.Register("MSMissile1", root => Missile<FVMotherShip1_SkillMissile>(root).rotateSpeed = 360f);
             PrefabContents.Register("MSMissile4", root => Missile<FVMotherShip4_SkillMissile>(root));
+            // Type 22's skill names no track: its missile carries its own, straight to the target.
+            PrefabContents.Register("MSMissile22", root => Missile<FVMotherShipShootObjBase>(root).m_track = ScriptableObject.CreateInstance<TrackInfo>());
             PrefabContents.Register("MSBomber", FillBomber);
             PrefabContents.Register("ThrowBomb", FillBomb);
-            PrefabContents.Register("MSWave", FillWave);
             PrefabContents.Register("MSMoreLaser", FillMoreLaser);
             PrefabContents.Register("MSBullet", FillBullet);
             PrefabContents.Register("MSWake", root => root.AddComponent<ParticleSystem>());
@@ -369,12 +370,12 @@ namespace Example
             Recoil(root, handle);
         }
 
-        // Type 22: a beam from each gun in turn, and three waves sent at the target.
+        // Type 22: a beam from each gun in turn, and three missiles sent at the target.
         static void FillShip22(GameObject root)
         {
             FVMotherShipHandle handle = Hull(root);
             handle.m_shoot = Lasers<FVMotherShip22Shoot>(root, handle);
-            handle.m_skill = Son(Weapon<FVMotherShip22Skill>(root, handle, "Skill", 3, 1f, 1, "MSWave"), Sons(3));
+            handle.m_skill = Son(Weapon<FVMotherShip22Skill>(root, handle, "Skill", 3, 1f, 1, "MSMissile22"), Sons(3));
         }
 
         // A missile (T): its mesh and its hit burst; it flies a track in half a second per two units.
@@ -424,17 +425,6 @@ namespace Example
             bomb.tails = new TrailRenderer[0];
             bomb.pTails = new ParticleSystem[0];
             bomb.m_buffIDs = new int[0];
-        }
-
-        // Type 22's wave: it runs a second, then fades.
-        static void FillWave(GameObject root)
-        {
-            root.AddComponent<PoolObject>();
-            FVMotherShipWaveControl wave = root.AddComponent<FVMotherShipWaveControl>();
-            wave.m_tCount = 1f;
-            wave.m_disapT = 0.3f;
-            wave.tails = new TrailRenderer[0];
-            wave.pTails = new ParticleSystem[0];
         }
 
         // Type 16's beams: a beam of each of three kinds, one shown at a time.

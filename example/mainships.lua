@@ -5,9 +5,10 @@
 -- round; then its troop leaves the battle. Then the battle chapter's stage loads and each ship in
 -- turn leads the chapter's troop at an island the same way, the battle ending after it. Each frame
 -- Lua sees where each weapon's shots and effects are and counts those at their target (a shot at
--- its aim, a beam's far end, a wave or trail pointing at it, a burst or mark at it) and whether a
--- missile salvo kicked the ship back; it reads the map troop's HP each second and is told the
--- chapter troop's as it eases.
+-- its aim, a beam's far end, a trail pointing at it, a burst or mark at it) and whether a missile
+-- salvo kicked the ship back, and the damage numbers that pop up over the troops in the rounds the
+-- ship casts a skill; it reads the map troop's HP each second and is told the chapter troop's as it
+-- eases.
 local B = CS.LuaBattleDispatcherUtils.BattleDispatcherUtils
 local D = CS.LuaBattleDispatcherUtils
 local V = CS.UnityEngine.Vector3
@@ -32,7 +33,7 @@ data.mainShipTracks()
 
 data.bossPoint(battle)
 
-local Laser, Wave = typeof(CS.FVMotherShipLaserControl), typeof(CS.FVMotherShipWaveControl)
+local Laser, Number = typeof(CS.FVMotherShipLaserControl), typeof(CS.MapBattleMeastureSkill)
 
 local function ground(p) return V(p.x, 0, p.z) end
 local function near(p, q) return V.Distance(ground(p), ground(q)) < 0.3 end
@@ -90,7 +91,7 @@ local function watch(s, r)
                 if Laser:IsInstanceOfType(o) then
                     hit = hit or reaches(w, t, t:TransformPoint(V(0, 0, 2)), false) or reaches(w, t, t.position, false)
                 else
-                    hit = hit or reaches(w, t, t.position, Wave:IsInstanceOfType(o))
+                    hit = hit or reaches(w, t, t.position, false)
                 end
             end
         end
@@ -100,12 +101,25 @@ local function watch(s, r)
     if r.handle.m_recoil and r.handle.m_recoil.m_hasRecoil then r.recoiled = true end
 end
 
+-- The damage numbers pop up on the battle canvas: those that came up since the last frame.
+local canvas, numbersSeen
+local function newNumbers(list)
+    canvas = canvas or CS.FVHandleBase.GetCanvasRoot().transform
+    for i = numbersSeen or canvas.childCount, canvas.childCount - 1 do
+        local number = canvas:GetChild(i):GetComponent(Number)
+        if number and list then list[#list + 1] = number.curHp:GetComponent(typeof(CS.UnityEngine.UI.Text)).text end
+    end
+    numbersSeen = canvas.childCount
+end
+
 -- Five seconds of the battle r: the map battle's HP is read from the troop each second, the
--- chapter's comes in by LuaOnChapterBattleHpInfoChange.
-local function frames(s, r)
+-- chapter's comes in by LuaOnChapterBattleHpInfoChange; in a round with a skill cast the damage
+-- numbers shown are kept.
+local function frames(s, r, skill)
     for f = 1, 150 do
         CS.UnityEngine.EngineLoop.Step()
         watch(s, r)
+        newNumbers(skill and r.numbers)
         if r.troop and f % 30 == 0 then r.hp[#r.hp + 1] = r.troop.combat.m_hpDisplay end
     end
 end
@@ -125,7 +139,7 @@ local function round(s, atkHp, defHp, isStart, skill)
     local r = s.map
     r.troop = data.shipRound(battle, s, atkHp, defHp, isStart, skill)
     stands(r, r.troop:GetMSByMSID(s.id))
-    frames(s, r)
+    frames(s, r, skill)
 end
 
 -- One round of the chapter's troop (100), led by the ship, against the island's gunboats.
@@ -146,7 +160,7 @@ local function chapterRound(s, atkHp, defHp, isStart, skill)
     for i = 0, ships.Length - 1 do
         if ships[i].m_msID == s.id and ships[i].m_troopHandle then stands(r, ships[i]) end
     end
-    frames(s, r)
+    frames(s, r, skill)
 end
 
 -- Each ship's shot, skill and second skill, in three rounds (the last only for a second skill).
@@ -156,12 +170,13 @@ local function fight(s, r, oneRound)
     if s.second then oneRound(s, 500, 300, false, battle.skill2) end
     local seen = {}
     for i, name in ipairs(r.classes) do seen[i] = name .. " " .. (r.hits[name] or 0) end
-    print(string.format("main ship %d: %s; hp %d", s.id, table.concat(seen, ", "), r.hp[#r.hp]))
+    print(string.format("main ship %d: %s; hp %d; skill rounds' numbers %s", s.id, table.concat(seen, ", "), r.hp[#r.hp],
+        table.concat(r.numbers, " ")))
 end
 
 print("map battle")
 for _, s in ipairs(ships) do
-    s.troopID, s.map, s.chapter = 200 + s.id, { hits = {}, hp = {} }, { hits = {}, hp = {} }
+    s.troopID, s.map, s.chapter = 200 + s.id, { hits = {}, hp = {}, numbers = {} }, { hits = {}, hp = {}, numbers = {} }
     fight(s, s.map, round)
     B.RemoveTroopInBattle(D.LuaTroopRemoveData(battle.id, s.troopID))
 end

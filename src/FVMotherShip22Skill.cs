@@ -100,7 +100,7 @@ public class FVMotherShip22Skill : FVMotherShipSkillBase
 		}
 		handle.m_beIntercepted = die;
 
-		go.transform.LookAt(GetPosRandomBias(targetPos, 0.1f));
+		handle.SetTargetPos(go.transform.position, GetPosRandomBias(targetPos, 0.1f));
 		handle.m_delHp = m_delHp[targetIndex];
 		handle.m_groupIndex = m_groupIndex[targetIndex];
 		handle.m_tTroop = m_tTroop[targetIndex];

@@ -728,6 +728,12 @@ namespace Game.Tests
                         }
                         // The missile salvos kicked their ships back.
                         Assert.True((id == 2 || id == 5 || id == 20) == r.Get<bool>("recoiled"), battle + " " + id + ": recoil");
+                        // Type 22's skill missiles showed the skill's damage (150; the beams deal 120)
+                        // where they landed.
+                        if (id == 22)
+                        {
+                            Assert.Contains("-150", r.Get<System.Collections.Generic.List<string>>("numbers"));
+                        }
                     }
 
                     // Lua read the map troop's HP each second, eased from 1000 to the last round's,
