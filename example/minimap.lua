@@ -4,8 +4,9 @@
 -- event and alliance-war points, whose icons show by the camera's height); the
 -- area/tower minimap (the map's areas, their border and the towers' icons, example/areaminimap.lua); an alliance's
 -- territory outline (example/territory.lua), an alliance's map mark, a fortress's warning, a member's city, and an
--- area picked in the select-area phase; then, on the minimap, a second area picked, the own troops' markers, a tower
--- held by an alliance, fortress warnings of the map and the high minimap, dark seas and the arrow's click.
+-- area picked in the select-area phase; the icons' alpha materials; then, on the minimap, a second area picked (cleared
+-- and picked again), the own troops' markers, a tower held by an alliance, fortress warnings of the map and the high
+-- minimap, dark seas and the arrow's click.
 
 function LuaSendServerInfoReq(ids)
     local t = {}
@@ -91,6 +92,11 @@ showIcons()
 CS.CameraUtils.Instance:ZoomToDis(165, nil, 0.5, 0.5, 0)
 showIcons()
 
+-- The icons' shared materials (gather, member city, troop state, tower, swirl and building-state ones) fade together
+-- with the camera's height: the alpha list is rebuilt from them.
+CS.MiniMapMgr.Instance:ResetAlphaMaterials()
+print("minimap alpha materials: " .. CS.MiniMapMgr.Instance.m_alphaMaterials.Count)
+
 -- The real minimap's top icons: the hydra's hoard, a war point under attack with its name bar, and a moving world
 -- boss, whose small icon shows its heading; then the boss leaves.
 require("minimappoints").TopIcons(10, 10)
@@ -121,6 +127,9 @@ print("area 2 picked: area 1 blinks " .. tostring(blinks(1)) .. ", area 2 blinks
 mgr:ClearSelectArea()
 frames(1)
 print("pick cleared: area 2 blinks " .. tostring(blinks(2)))
+mgr:SelectArea(2)
+frames(1)
+print("area 2 picked again: blinks " .. tostring(blinks(2)))
 CS.WorldMapMgr.bIsInSelectAreaPhaseFlag = false
 
 -- The player's own troops (march, hero, static, tile, state, icon, square icon, point type): a hero's fleet

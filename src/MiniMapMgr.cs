@@ -207,8 +207,8 @@ public class MiniMapMgr : Singleton<MiniMapMgr>
 			if(m_realMiniMapMemberMaterials == null)
 			{
 				m_realMiniMapMemberMaterials = new Material[4];
-				m_realMiniMapMemberMaterials[InvokeLua.Instance.GetLuaConst("SA_WorldPointOwner.Mine")] = BundleManager.Instance.GetObject("MiniRealMapCityIconMine") as Material;
-				m_realMiniMapMemberMaterials[InvokeLua.Instance.GetLuaConst("SA_WorldPointOwner.Friendly")] = BundleManager.Instance.GetObject("MiniRealMapCityIconFriend") as Material;
+				m_realMiniMapMemberMaterials[PointOwnerMine] = BundleManager.Instance.GetObject("MiniRealMapCityIconMine") as Material;
+				m_realMiniMapMemberMaterials[PointOwnerFriendly] = BundleManager.Instance.GetObject("MiniRealMapCityIconFriend") as Material;
 			}
 			return m_realMiniMapMemberMaterials;
 		}

@@ -1884,6 +1884,7 @@ public class NewMiniMapMgr
                 {
                     m_areaScript[m_curSelectAreaId].SetSelect(false);
                 }
+                m_curSelectAreaId = 0;
             }
         }
     }

@@ -492,6 +492,41 @@ namespace Game.Tests
             });
         }
 
+        /// <summary>
+        /// The minimap's alpha list is rebuilt from its shared materials, the member cities' and troop states' among
+        /// them; and in the select-area phase an area picked, cleared and picked again blinks again.
+        /// </summary>
+        [Fact]
+        public void AlphaMaterialsLoadFromTheMinimapBundleAndAClearedAreaCanBePickedAgain()
+        {
+            WithStartedGame(() =>
+            {
+                Example.MiniMapPrefabs.BuildMapSettings();
+                GameObject holder = Example.MiniMapPrefabs.BuildMiniMap();
+                EngineLoop.Step();
+                swf2D.xLuaEnv.DoString(@"
+                    CS.MiniMapMgr.Instance:ResetAlphaMaterials()
+                    require('areaminimap').SelectArea(330033, 70007)");
+                EngineLoop.Step();
+                // Each pick and the clearing a frame apart, as the taps come (a cleared area's blink goes at the frame's end).
+                swf2D.xLuaEnv.DoString(@"
+                    CS.WorldMapMgr.bIsInSelectAreaPhaseFlag = true
+                    CS.NewMiniMapMgr.Instance:SelectArea(1)
+                    CS.UnityEngine.EngineLoop.Step()
+                    CS.NewMiniMapMgr.Instance:ClearSelectArea()
+                    CS.UnityEngine.EngineLoop.Step()
+                    CS.NewMiniMapMgr.Instance:SelectArea(1)");
+                WorldMapMgr.bIsInSelectAreaPhaseFlag = false;
+                EngineLoop.Run(5);
+                List<string> names = Singleton<MiniMapMgr>.Instance.m_alphaMaterials.ConvertAll(m => m.name);
+                foreach (string name in new[] { "MiniRealMapCityIconMine", "MiniRealMapCityIconFriend", "MapElementTroopStatus0", "MapElementTroopStatus3" })
+                {
+                    Assert.Contains(name, names);
+                }
+                Assert.True(holder.transform.Find("Area/dist1").GetComponent<Animation>().IsPlaying("areaAnim"));
+            });
+        }
+
         static string TowerMaterial(Transform tower)
         {
             return tower.GetComponent<MiniMapTowerIcon>().minimapIcon.logo.GetComponent<Renderer>().sharedMaterial.name;
