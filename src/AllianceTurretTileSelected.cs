@@ -44,11 +44,11 @@ public class AllianceTurretTileSelected : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reports m_start, not m_startBlink; nothing shown sets m_start.
+	/// Reports m_startBlink, whether the tile is currently blinking.
 	/// </summary>
 	public bool isBlink ()
 	{
-		return m_start;
+		return m_startBlink;
 	}
 
 	public void SetMat(float mt)
