@@ -11,5 +11,5 @@ public sealed class AssetInfo : DatabaseEntry
 	/// Read from a child element named after the property, Path.
 	/// </summary>
 	[XmlElement]
-	public string Path { get; private set; }
+	public string Path { get; set; }
 }
