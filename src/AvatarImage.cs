@@ -53,11 +53,11 @@ public class AvatarImage : MonoBehaviour {
 			// Fit to whichever screen axis the image is relatively shorter in, so the scaled image
 			// covers the screen on both axes.
 			if (screenWidth > screenHeight) {
-				temp = Screen.width / (leftBottom.x - rightUp.x);
+				temp = Screen.width / (rightUp.x - leftBottom.x);
 				testObject.transform.localScale = new Vector3 (testObject.sharedMaterial.mainTexture.width / (float)testObject.sharedMaterial.mainTexture.height, 1, 1) * temp;
 
 			} else {
-				temp = Screen.height / (leftBottom.y - rightUp.y);
+				temp = Screen.height / (rightUp.y - leftBottom.y);
 				testObject.transform.localScale = new Vector3 (testObject.sharedMaterial.mainTexture.width / (float)testObject.sharedMaterial.mainTexture.height, 1, 1) * temp;
 			}
 
