@@ -47,6 +47,7 @@ public class BGFXSea : MonoBehaviour
         // The size is fixed when the component is enabled. For example, 1920x1080 with
         // colorDownSample 2 gives a 480x270 mask.
         colorRtt = RenderTexture.GetTemporary(Screen.width >> colorDownSample, Screen.height >> colorDownSample, 0);
+        CreateDepthRtt();
         _camTrans = _cam.transform;
         _mainCamTrans = _MainCamera.transform;
     }
@@ -128,11 +129,13 @@ public class BGFXSea : MonoBehaviour
         if (depthRtt)
         {
             RenderTexture.ReleaseTemporary(depthRtt);
+            depthRtt = null;
         }
         
         if (colorRtt)
         {
             RenderTexture.ReleaseTemporary(colorRtt);   
+            colorRtt = null;
         }
     }    
     
@@ -244,6 +247,8 @@ public class BGFXSea : MonoBehaviour
                 _screenFxPlaying = false;
             }
         }
+        
+        UpdateScreenFxPos();
     }
     
     public void UpdateScreenFxPos()
