@@ -316,12 +316,14 @@ public class BattleChapterCameraCtrl : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only restarts the zoom interpolation with the last startFov, destFov and current frame; it
-    /// does not swap the direction.
+    /// Zooms from the current fov back to the fov saved in Awake.
     /// </summary>
     public void StartZoomOut()
     {
         m_isZooming = true;
+        startFov = camera.fov;
+        destFov = markFov;
+        m_curFrame = 1;
     }
 
     public void StartAutoMove()
@@ -345,7 +347,7 @@ public class BattleChapterCameraCtrl : MonoBehaviour {
         x = euler.x;
         // Mathf.Tan takes radians but localEulerAngles are degrees. The result is the z offset at
         // which the camera, at height y, looks at the item.
-        y = trans.position.y / Mathf.Tan(x);
+        y = trans.position.y / Mathf.Tan(x * Mathf.Deg2Rad);
 
         return itemPos.z - y;
     }
