@@ -39,9 +39,10 @@ public static class BattleChapterMgr
 
     static public void OnStageLoadEnd()
     {
-        // A destroy requested during loading is carried out here, and the state is left as it was.
+        // A destroy requested during loading is carried out here, once the bundle is marked loaded.
         if (m_loadState == LoadState.NeedDestroy)
         {
+            m_loadState = LoadState.Loaded;
             DestroyStageInternal();
             return;
         }
