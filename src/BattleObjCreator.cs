@@ -928,6 +928,9 @@ public class BattleObjCreator : MonoBehaviour
                 break;
             case CameraState.Near:
                 m_cameraState = CameraState.NearToNormal;
+                CameraPara swapPara = m_CameraFrom;
+                m_CameraFrom = m_CameraTo;
+                m_CameraTo = swapPara;
                 WorldMapMgr.getInstance().ShowAllTroops();
                 WorldMapMgr.getInstance().ShowAllText();
                 WorldMapMgr.getInstance().HideObjForBattle(false, transform.parent.gameObject);
@@ -1251,7 +1254,7 @@ public class BattleObjCreator : MonoBehaviour
             for (int i = 0; i < DefendList.Count; i++)
             {
                 CombatComponent com = DefendList[i].GetComponent<CombatComponent>();
-                if (com.m_boatType == 3 && com.m_troopID == troop_id)
+                if (com.m_boatType == 4 && com.m_troopID == troop_id)
                 {
                     int index = com.m_posIndex;
                     int pos = SkillTargetIndexs.IndexOf(index);
@@ -1274,7 +1277,7 @@ public class BattleObjCreator : MonoBehaviour
             for (int i = 0; i < AttackList.Count; i++)
             {
                 CombatComponent com = AttackList[i].GetComponent<CombatComponent>();
-                if (com.m_boatType == 1 && com.m_troopID == troop_id)
+                if (com.m_boatType == 2 && com.m_troopID == troop_id)
                 {
                     int index = com.m_posIndex;
                     int pos = SkillTargetIndexs.IndexOf(index);
