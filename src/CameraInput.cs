@@ -28,6 +28,8 @@ public class CameraInput
     private Vector2 m_posLast0 = Vector2.zero;
     private Vector2 m_posCur1 = Vector2.zero;
     private Vector2 m_posLast1 = Vector2.zero;
+    private Vector2 m_pinchCur0 = Vector2.zero;
+    private Vector2 m_pinchLast0 = Vector2.zero;
 
     private Vector2 m_dtPosCur = Vector2.zero;
     private Vector2 m_dtPosLast = Vector2.zero;
@@ -103,12 +105,12 @@ public class CameraInput
         if (IsMoving() == true)
         {
             // 移动摄像头要移动两次的差距，这样touch的点才是正确的点
-            m_posLast0 = m_posCur0;
+            m_posLast0 = m_posCur0 == Vector2.zero ? GetPos(0) : m_posCur0;
             m_posCur0 = GetPos(0);
         }
         else
         {
-            // Clearing when not moving means a new drag starts from zero rather than jumping from
+            // Clearing when not moving means a new drag starts with a zero delta rather than jumping from
             // a stale position.
             m_posLast0 = Vector2.zero;
             m_posCur0 = Vector2.zero;
@@ -121,6 +123,8 @@ public class CameraInput
         {
             m_posLast1 = m_posCur1;
             m_posCur1 = GetPos(1);
+            m_pinchLast0 = m_pinchCur0;
+            m_pinchCur0 = GetPos(0);
         }
 
         // Needs two fingers in both this frame and the last one; otherwise the previous positions
@@ -128,7 +132,7 @@ public class CameraInput
         if (m_lastTouchCount == 2 && m_curTouchCount == 2)
         {
             // 两个 Touch 的距离的变化
-            m_scale = Vector2.Distance(m_posCur0, m_posCur1) - Vector2.Distance(m_posLast0, m_posLast1);
+            m_scale = Vector2.Distance(m_pinchCur0, m_posCur1) - Vector2.Distance(m_pinchLast0, m_posLast1);
         }
         else
         {
