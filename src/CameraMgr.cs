@@ -169,10 +169,10 @@ public class CameraMgr {
         int defaultAttachPointIdx = UnityEngine.Random.Range(0, 2);
         DebugLog.getInstance().Print("Random cam is " + defaultAttachPointIdx);
 
-        // Walks the other carriers as a ring after the current one. With 4 carriers and current
-        // index 2 it checks 3, 0, 1. The current one is never retried, and a single carrier finds
-        // nothing.
-        for (int i = m_idxCarrierCameraOn + 1; i < m_idxCarrierCameraOn + m_allCarrier.Length; ++i)
+        // Walks the carriers as a ring after the current one. With 4 carriers and current
+        // index 2 it checks 3, 0, 1, 2. The current one is tried last, so a single carrier is
+        // found.
+        for (int i = m_idxCarrierCameraOn + 1; i <= m_idxCarrierCameraOn + m_allCarrier.Length; ++i)
         {
             int idx = i % m_allCarrier.Length;
             GameObject aircarrier = m_allCarrier[idx];
