@@ -52,7 +52,8 @@ public class ChapterMonsterBase : MonoBehaviour {
 			{
 				// normalizedTime reaches 1 when the die clip has played once; m_isDestory keeps
 				// DestoryPoint from being called twice.
-				if (m_anim.GetCurrentAnimatorStateInfo (0).normalizedTime >= 1.0f)
+				AnimatorStateInfo info = m_anim.GetCurrentAnimatorStateInfo (0);
+				if (info.IsName ("die") && info.normalizedTime >= 1.0f)
 				{
 					m_isDestory = true;
 					Singleton<BattleChapterSceneMgr>.Instance.DestoryPoint(m_point.m_pointPos);
