@@ -301,9 +301,16 @@ public class CityBuildingMgr
 	            }
 	            else if (judgeReselect == false)
 	            {
+	                if (isLongTouch && !ctc.m_canMove)
+	                    return false;
 	                if (!isLongTouch)
 	                    m_needCloseMenu = false;
 	                CheckCancelHolding();
+	                if (m_buildingHold != null)
+	                {
+	                    m_needCloseMenu = true;
+	                    return false;
+	                }
 	                m_buildingHold = m_allBuilding[i];
 	                m_buildingHold.SetMoveArrowActive(true);
 	                m_buildingHold.SetIsHold(true);
