@@ -29,12 +29,13 @@ public class CombatComponent_out : MonoBehaviour {
     }
     void Update()
     {
-        // preDestroy is reached every frame while hp is 0, but does its work only once.
-        if (m_hp <= 0)
+        // preDestroy is retried every frame while hp is 0 until it does its work once.
+        if (m_hp <= 0 && !m_isDestroyed)
         {
             preDestroy();
             
-            SoundManager.PlayRandom2DSound("sfx_bat_ship_sink", false, 3, transform.position);
+            if (m_isDestroyed)
+                SoundManager.PlayRandom2DSound("sfx_bat_ship_sink", false, 3, transform.position);
         }
         if (m_isDestroyed)
         {
