@@ -56,35 +56,50 @@ public class ContainerMgr
 		}
 	}
 	/// <summary>
-	/// Object.Destroy takes effect at frame end, but the getters test with Unity's null check,
-	/// which reports true right after Destroy, so a getter called later in the same frame creates a
-	/// fresh root.
+	/// Object.Destroy takes effect at frame end, so the fields are cleared here as well; a getter
+	/// called later in the same frame then creates a fresh root.
 	/// </summary>
 	public void OnRestart ()
 	{
 		TryDestroy (m_miniMapResRoot);
+		m_miniMapResRoot = null;
 		TryDestroy (m_territory);
 		// The Territory getter tests this array rather than the GameObject, so it must be cleared
 		// or the getter would keep returning child transforms of the destroyed root.
 		m_territoryList = null;
 		
 		TryDestroy (m_resRoot);
+		m_resRoot = null;
 		TryDestroy (m_troopLine);
+		m_troopLine = null;
 		TryDestroy (m_troop);
+		m_troop = null;
 		TryDestroy (m_Island);
+		m_Island = null;
 		TryDestroy (m_Reef);
+		m_Reef = null;
 		TryDestroy (m_IslandPool);
+		m_IslandPool = null;
 		TryDestroy (m_Ornament);
+		m_Ornament = null;
 		TryDestroy (m_Border);
+		m_Border = null;
 		TryDestroy (m_myBuilding);
+		m_myBuilding = null;
 		TryDestroy (m_fightFXRoot);
+		m_fightFXRoot = null;
+		m_fightFX = null;
 		TryDestroy (m_Cloud);
+		m_Cloud = null;
 		// m_territory was already destroyed above; the second call is harmless because TryDestroy
 		// skips objects that are already gone.
 		TryDestroy (m_territory);
+		m_territory = null;
 		
 		TryDestroy (m_darkSeaRoot);
+		m_darkSeaRoot = null;
 		TryDestroy (m_rectAreaRoot);
+		m_rectAreaRoot = null;
 		
 	}
 	/// <summary>
