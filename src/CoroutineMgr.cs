@@ -175,9 +175,12 @@ public class CoroutineMgr
     {
         int frame = Time.frameCount;
         WorldMapMgr.getInstance().tmpMapInfo = arg2;
-        // The pending points are cleared once the snapshot is handed over, so points gathered from
-        // here on belong to the next batch.
-        m_next_ocean_point_info.Clear();
+        // The snapshot's tiles are removed from the pending points once it is handed over, so points
+        // gathered from here on, or on new tiles after the snapshot, belong to the next batch.
+        foreach (int key in arg2.Keys)
+        {
+            m_next_ocean_point_info.Remove(key);
+        }
         yield return delegateScript.StartCoroutine(WorldMapMgr.getInstance().UpdateOceanPointsEnd(arg));
 
         // If calls queued during the update, run again with the latest one; otherwise release the
@@ -202,7 +205,10 @@ public class CoroutineMgr
     {
         int frame = Time.frameCount;
         Singleton<MiniMapMgr>.getInstance().tmpMapInfo = arg2;
-        m_next_ocean_mini_map_point_info.Clear();
+        foreach (int key in arg2.Keys)
+        {
+            m_next_ocean_mini_map_point_info.Remove(key);
+        }
         yield return delegateScript.StartCoroutine(Singleton<MiniMapMgr>.getInstance().UpdateOceanPointsEnd(arg));
 
         // Chains to the latest queued mini-map batch, or releases the flag when none arrived
