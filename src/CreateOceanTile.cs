@@ -500,6 +500,7 @@ public class CreateOceanTile : MonoBehaviour
                     {
                         oceanBuffer[m, n].position = tilePos;
                         MeshFilter meshFilter = oceanBuffer[m, n].GetComponent<MeshFilter>();
+                        Destroy(meshFilter.sharedMesh);
                         meshFilter.mesh = tmpMesh;
                     }
                 }
@@ -574,7 +575,7 @@ public class CreateOceanTile : MonoBehaviour
         int yOffset = (y - mask.offY);
         // Each mask int packs 32 cells along x, most significant bit first: xOffset 33 reads word
         // 1, bit 30.
-        int maskX = xOffset / 32;
+        int maskX = Mathf.FloorToInt(xOffset / 32f);
         int maskY = yOffset;
         // Cells outside the mask count as water, so open sea needs no mask data.
         if (maskX < 0 || maskX >= maskLength1 || maskY < 0 || maskY >= maskLength0)
