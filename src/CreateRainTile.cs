@@ -201,12 +201,12 @@ public class CreateRainTile : MonoBehaviour
                 {//海洋模块实例化
                     oceanBuffer[m, n] = (Instantiate(raintTile, tilePos, Quaternion.identity) as GameObject).transform;
                     oceanBuffer[m, n].parent = transform;//海洋模块 创建
-                    // Particles sit on the tile's first child and are indexed n*height + m, which
-                    // covers every slot only while width equals height.
-                    allDimples[n * height + m] = oceanBuffer[m, n].GetChild(0).particleSystem;
+                    // Particles sit on the tile's first child and are indexed n*width + m, which
+                    // covers every slot.
+                    allDimples[n * width + m] = oceanBuffer[m, n].GetChild(0).particleSystem;
                     oceanBuffer[m, n].gameObject.SetActive(true);
                     // Ripples start stopped; SetDimplesNum decides when they play.
-                    allDimples[n*height + m].Stop();
+                    allDimples[n * width + m].Stop();
                 }
                 else
                 {
@@ -237,9 +237,9 @@ public class CreateRainTile : MonoBehaviour
         {
             for (int i = 0; i < sum; ++i)
             {
-                // Play is only called when leaving the stopped state; the starting value -1 never
-                // triggers it, so the first non-zero count sets the rate without playing.
-                if (0 == m_dimplesNum)
+                // Play is only called when leaving the stopped state, including the starting
+                // value -1.
+                if (m_dimplesNum <= 0)
                 {
                     allDimples[i].Play();
                 }
