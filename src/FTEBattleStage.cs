@@ -105,6 +105,7 @@ public class FTEBattleStage : MonoBehaviour {
 		isUpdate = isShow;
 		if(isShow){
 			paodanIndex = 0;
+			m_time = 0;
 			isUpdate = true;
 			GameUtils.TrySetAcitve(paodans[paodanIndex],true);
 		}
