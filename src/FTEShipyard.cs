@@ -31,8 +31,11 @@ public class FTEShipyard : MonoBehaviour {
 
 	public void ShowMainShip(int model, int index)
 	{
-		GameObject nshipObj = BundleManager.Instance.GetObject(MainShipMgr.GetModelGroupName(model), MainShipMgr.GetModelName(model), true) as GameObject;
+		GameObject nshipObj = GameObject.Instantiate(BundleManager.Instance.GetObject(MainShipMgr.GetModelGroupName(model), MainShipMgr.GetModelName(model), true)) as GameObject;
 		nshipObj.name = "FTEShip";
+		nshipObj.transform.SetParent(Stage, false);
+		ships[index] = nshipObj;
+		m_ship = nshipObj;
 	}
 
 	public void StageMove(){
