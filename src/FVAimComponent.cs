@@ -87,6 +87,7 @@ public class FVAimComponent : MonoBehaviour
 
     public void StartAimTargetPos(Vector3 targetPos)
     {
+        m_aimTarget = null;
         m_aimPosition = GameUtils.GetVector3AssinHeight(targetPos, m_aimPart.position.y);
         m_isAiming = true;
     }
