@@ -478,9 +478,9 @@ public class FVBattleField : MonoBehaviour
 		AttackMFrontPos = new Vector3[pointPosition.GetAtkLength()];
 		Vector3[] atkPoints = pointPosition.GetAtkPos();
 		DefendPos = new Vector3[pointPosition.GetDefLength()];
-		// This array is sized from the attacker point count, and the defender loop below indexes
+		// This array is sized from the defender point count, and the defender loop below indexes
 		// it by DefendPos.Length.
-		DefendMFrontPos = new Vector3[pointPosition.GetAtkLength()];
+		DefendMFrontPos = new Vector3[pointPosition.GetDefLength()];
 		Vector3[] defPoints = pointPosition.GetDefPos();
 		AtkRotation = BattlePostion.transform.rotation * pointPosition.GetAtkRotation();
 		DefRotation = BattlePostion.transform.rotation * pointPosition.GetDefRotation();
