@@ -987,6 +987,7 @@ public class FVChapterBattleField : MonoBehaviour
 		// cast every 1.25 s. With an empty queue the division gives +Infinity, so no cast is
 		// triggered.
 		m_interval = m_refreshTime / (float)battleSkillBoats.Count;
+		m_t = 0f;
 		// From here on, MapBattleCreate* calls take the refresh path unless isStart is passed.
 		m_hasCreateBoats = true;
 	}
@@ -994,8 +995,8 @@ public class FVChapterBattleField : MonoBehaviour
 	public void UpdateMainShipSkill()
 	{
 		// Casts at most one queued flagship skill each time the interval runs out, and only while
-		// m_t is within m_refreshTime. m_t is never reset here, so after 5 s in total nothing more
-		// is cast.
+		// m_t is within m_refreshTime. m_t is reset by EndBattleRefresh, so each round gets its own
+		// window.
 		if (!(m_t > m_refreshTime))
 		{
 			m_t += Time.deltaTime;
