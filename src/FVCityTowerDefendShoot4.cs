@@ -141,7 +141,7 @@ public class FVCityTowerDefendShoot4 : FVMotherShipShootBase
 
 	public override void PlayAttack()
 	{
-		if (m_targets.Count <= 0 || m_sonIntIndex >= m_targets.Count)
+		if (m_targets.Count <= 0)
 		{
 			return;
 		}
