@@ -59,6 +59,10 @@ public class FVEQT_Emma_Ctl_B_1 : FVMothershipWeaponBase {
     
     public override void  EndAttack (){
         DestroyShieldObj();
+        if(m_weaponCom == null)
+        {
+            return;
+        }
         // The protection is cleared before the broken effect spawns; a null weapon is passed here,
         // unlike the immediate teardown, which passes this.
         m_weaponCom.m_handle.m_troopHandle.SetWeaponBaseProtect(false, m_equRace, null, m_id, ShieldType.None);
