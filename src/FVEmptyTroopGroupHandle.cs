@@ -207,7 +207,11 @@ public class FVEmptyTroopGroupHandle : FVHandleBase
     //通过母舰Id获取母舰对象
     public FVMotherShipHandle GetMSByMSID(int msID)
     {
-        int pos = GetMSPosByMSID(msID);
+        int pos;
+        if (!msPosInfo.TryGetValue(msID, out pos))
+        {
+            return null;
+        }
 
         // Ids beyond the two stored ones return null rather than indexing out of range.
         if (pos > 1)
@@ -221,7 +225,11 @@ public class FVEmptyTroopGroupHandle : FVHandleBase
     //通过母舰Id删除母舰对象
     public void RemoveMSByMSID(int msID)
     {
-        int pos = GetMSPosByMSID(msID);
+        int pos;
+        if (!msPosInfo.TryGetValue(msID, out pos))
+        {
+            return;
+        }
 
         if (pos > 1)
         {
