@@ -482,7 +482,7 @@ public class FVMapBattleField : MonoBehaviour
                 if (isShowInBattleAnim)
                 {
                     Vector2 inBattlePos = GetInBattlePos(srcPos, srcPosType, dstPosType);
-                    JudgeBoatGroupMove(troopID, coldShip, targetTran, tempsType, isattacker, ismonster, isStart, inBattlePos,indexPos);
+                    JudgeBoatGroupMove(troopID, coldShip, targetTran, tempPos, isattacker, ismonster, isStart, inBattlePos,indexPos);
                     troopGroup.SetTroopInfoBarMove(posOff, curRotate[indexPos], posCenterOff);
                 }
 
@@ -1757,6 +1757,7 @@ public class FVMapBattleField : MonoBehaviour
         // The skill round is spread evenly over the ships. For example, 5 s over 4 ships casts one
         // every 1.25 s.
         m_interval = m_refreshTime / battleSkillBoats.Count;
+        m_t = 0;
         //攻击和被攻击都刷新需要时间
         m_hasCreateBoats = true;
     }
