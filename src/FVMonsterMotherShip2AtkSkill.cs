@@ -57,9 +57,9 @@ public class FVMonsterMotherShip2AtkSkill : FVMotherShipSkillBase {
 			index = m_atkNum * 2 + m_sonIntIndex;
 			int targetIndex = 0;
 			if(m_targets.Count > 1) {
-				// With several targets the remaining count chooses the target, so m_targets needs
-				// more entries than m_attackTimes - 1.
-				targetIndex = m_atkNum;
+				// With several targets the remaining count chooses the target, wrapping around the
+				// target list.
+				targetIndex = m_atkNum % m_targets.Count;
 			}
 			SoundManager.PlayRandom2DSound(m_shootSoundName, false, 3, cacheTrans.position);
 			PlayShootParticle(index);
@@ -74,9 +74,8 @@ public class FVMonsterMotherShip2AtkSkill : FVMotherShipSkillBase {
 			Vector3 targetPos = m_targets[targetIndex];
 			bool isBeIntercepted = false;
 			if(m_tTroop[targetIndex] != null) {
-				// Interception is always tested against troop 0, even when a different target is
-				// chosen.
-				isBeIntercepted = m_tTroop[0].GetPoint(m_shootPoint[index].position, m_targets[targetIndex], out targetPos, missileType);
+				// Interception is tested against the troop of the chosen target.
+				isBeIntercepted = m_tTroop[targetIndex].GetPoint(m_shootPoint[index].position, m_targets[targetIndex], out targetPos, missileType);
 				if(!isBeIntercepted)
 				{
 					targetPos = m_targets[targetIndex];
