@@ -61,8 +61,8 @@ public class FVMonsterMotherShip2CotSkill : FVMotherShipSkillBase {
 			int targetIndex = 0;
 			if(m_targets.Count > 1) {
 				// With one target every salvo aims at index 0; with more, salvo k aims at target k
-				// counting down.
-				targetIndex = m_atkNum;
+				// counting down, wrapping around the target list.
+				targetIndex = m_atkNum % m_targets.Count;
 			}
 			GameObject obj = PoolManager.Spawn(m_shootObjName, false);
 			obj.transform.parent = FVMotherShipShootObj;
@@ -73,9 +73,9 @@ public class FVMonsterMotherShip2CotSkill : FVMotherShipSkillBase {
 			shootObj.m_track = TrackMgr.GetTrack("monster_jj_03_0"+(m_sonIntIndex+1));
 			Vector3 targetPos = m_targets[targetIndex];
 			bool isBeIntercepted = false;
-			// The null check uses the chosen troop, while GetPoint is called on troop 0.
+			// The null check and GetPoint both use the chosen troop.
 			if(m_tTroop[targetIndex] != null) {
-				isBeIntercepted = m_tTroop[0].GetPoint(m_shootPoint[index].position, m_targets[targetIndex], out targetPos, missileType);
+				isBeIntercepted = m_tTroop[targetIndex].GetPoint(m_shootPoint[index].position, m_targets[targetIndex], out targetPos, missileType);
 				if(!isBeIntercepted)
 				{
 					targetPos = m_targets[targetIndex];
