@@ -148,6 +148,10 @@ public class FVMonsterMotherShip3DefSkill1 : FVMotherShipSkillBase
         StopAllShootParticle();
         StopAllCoroutines();
         m_skillShowTims = -1;
+        if (m_skillShowObj != null)
+        {
+            m_skillShowObj.SetActive(false);
+        }
         SetMonsterMat(m_mat);
         m_skill2.OnDespawn(sender, e);
     }
