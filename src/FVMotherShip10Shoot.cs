@@ -87,8 +87,9 @@ public class FVMotherShip10Shoot : FVMotherShipShootBase
         _c.m_beIntercepted = beIntercepted;
         _c.Init(pos, m_shootPoint[m_atkNum].position, this);
         if (beIntercepted)
-            m_delHp[0] = 0;
-        _c.m_delHp = m_delHp[0];
+            _c.m_delHp = 0;
+        else
+            _c.m_delHp = m_delHp[0];
         _c.m_groupIndex = m_groupIndex[0];
         _c.m_tTroop = m_tTroop[0];
         _c.m_showNum = 1;
