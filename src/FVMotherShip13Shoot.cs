@@ -77,11 +77,8 @@ public class FVMotherShip13Shoot : FVMotherShipShootBase
         }
         _c.m_beIntercepted = beIntercepted;
         _c.Init(pos, m_shootPoint[m_atkNum].position, this);
-        // An intercepted shot deals no damage, and this also clears the stored value for the rest
-        // of the volley.
-        if (beIntercepted)
-            m_delHp[0] = 0;
-        _c.m_delHp = m_delHp[0];
+        // An intercepted shot deals no damage; the stored value is kept for the rest of the volley.
+        _c.m_delHp = beIntercepted ? 0 : m_delHp[0];
         _c.m_groupIndex = m_groupIndex[0];
         _c.m_tTroop = m_tTroop[0];
         _c.m_showNum = 1;
