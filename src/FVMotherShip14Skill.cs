@@ -76,12 +76,11 @@ public class FVMotherShip14Skill : FVMotherShipSkillBase
         if (m_targets.Count <= 0) return;
 
         int index = 0;
-        // After the second sub-shot the target index equals the sub-shot index, so m_targets,
-        // m_tTroop, m_delHp and m_groupIndex must hold at least as many entries as m_sonIntervals
-        // when more than one target exists.
+        // After the second sub-shot the target index follows the sub-shot index, capped at the
+        // last target, when more than one target exists.
         if (m_sonIntIndex>1 && m_targets.Count>1)
         {
-            index = m_sonIntIndex;
+            index = Mathf.Min(m_sonIntIndex, m_targets.Count - 1);
         }
 
         PlayShootParticle(index);
