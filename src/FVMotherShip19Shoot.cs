@@ -142,7 +142,7 @@ public class FVMotherShip19Shoot : FVMotherShipShootBase
         SetShootObjsShow(true);
 
         int index = 0;
-        if (m_sonIntIndex>1 && m_targets.Count>1)
+        if (m_sonIntIndex>0 && m_targets.Count>1)
         {
             index = 1;
         }
