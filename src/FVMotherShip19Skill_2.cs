@@ -83,12 +83,11 @@ public class FVMotherShip19Skill_2 : FVMotherShipSkillBase
 			return;
 		}
 		int targetIndex = 0;
-		// From the third shell on, m_sonIntIndex is used as the target index, so m_targets,
-		// m_tTroop, m_delHp and m_groupIndex must each hold at least as many entries as there are
-		// sub-intervals.
+		// From the third shell on, m_sonIntIndex is used as the target index, capped at the last
+		// target; m_tTroop, m_delHp and m_groupIndex must each hold as many entries as m_targets.
 		if(m_sonIntIndex > 1 && m_targets.Count > 1)
 		{
-			targetIndex = m_sonIntIndex;
+			targetIndex = Mathf.Min(m_sonIntIndex, m_targets.Count - 1);
 		}
 		SoundManager.PlayBattle2DSound(m_shootSoundName, false, cacheTrans.position);
 		GameObject go = PoolManager.Spawn(m_shootObjName,false);
