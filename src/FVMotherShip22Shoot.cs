@@ -100,13 +100,13 @@ public class FVMotherShip22Shoot : FVMotherShipShootBase
 		}
 		handle.m_beIntercepted = die;
 		handle.Init(targetPos, m_shootPoint[m_atkNum].position, this);
+		handle.m_delHp = m_delHp[0];
 		if(die)
 		{
-			// An intercepted beam deals zero damage. This writes into the shared m_delHp list, so
-			// the zero stays there for later shots.
-			m_delHp[0] = 0;
+			// An intercepted beam deals zero damage. Only this beam's value is changed, so the
+			// shared m_delHp list keeps its value for later shots.
+			handle.m_delHp = 0;
 		}
-		handle.m_delHp = m_delHp[0];
 		handle.m_groupIndex = m_groupIndex[0];
 		handle.m_tTroop = m_tTroop[0];
 		handle.m_showNum = 1;
