@@ -94,11 +94,8 @@ public class FVMotherShip8Shoot : FVMotherShipShootBase {
         }
         shootObjCtl.m_beIntercepted = bhere;
         shootObjCtl.Init(iPos, m_shootPoint[index].position, this);
-        // An intercepted shot deals no damage; this also writes 0 into m_delHp[0] for all later
-        // shots at this target.
-        if (bhere)
-            m_delHp[0] = 0;
-        shootObjCtl.m_delHp = m_delHp[0];
+        // An intercepted shot deals no damage; the stored damage for later shots is kept.
+        shootObjCtl.m_delHp = bhere ? 0 : m_delHp[0];
         shootObjCtl.m_groupIndex = m_groupIndex[0];
         shootObjCtl.m_tTroop = m_tTroop[0];
         shootObjCtl.m_showNum = 1;
