@@ -88,10 +88,10 @@ public class FVMotherShip9Shoot : FVMotherShipShootBase {
         }
         shootObjCtl.m_beIntercepted = bhere;
         shootObjCtl.Init(iPos, m_shootPoint[index].position, this);
-        // An intercepted shot deals no damage and leaves m_delHp[0] at 0 for later shots.
-        if (bhere)
-            m_delHp[0] = 0;
+        // An intercepted shot deals no damage.
         shootObjCtl.m_delHp = m_delHp[0];
+        if (bhere)
+            shootObjCtl.m_delHp = 0;
         shootObjCtl.m_groupIndex = m_groupIndex[0];
         shootObjCtl.m_tTroop = m_tTroop[0];
         shootObjCtl.m_showNum = 1;
