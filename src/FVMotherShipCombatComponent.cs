@@ -83,6 +83,7 @@ public class FVMotherShipCombatComponent : MonoBehaviour {
 			m_hpDisplay = m_hp;
 			m_hpLast = m_hp;
 		}else{
+			m_hpLast = m_hpDisplay;
 			//重新设置时间及间隔
 			m_t = 0f;
 			// Critical hits hold the bar longer before its first step.
