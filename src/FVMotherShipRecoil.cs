@@ -55,7 +55,7 @@ public class FVMotherShipRecoil : MonoBehaviour
         Vector3 lastPos = cacheTrans.position;
         m_t += Time.deltaTime;
 
-        // The offset is added onto the current position each frame, so offsets build up until the
+        // The offset is applied around selfPos each frame, and the
         // end snaps the ship back to selfPos.
         Vector3 target = m_track.Evaluate(m_t / tCount);
 
@@ -67,7 +67,7 @@ public class FVMotherShipRecoil : MonoBehaviour
         }
         else
         {
-            cacheTrans.position = cacheTrans.position + ang*target;
+            cacheTrans.position = selfPos + ang*target;
         }
     }
 }
