@@ -119,13 +119,14 @@ public class FVMotherShipScylla5Skill : FVMotherShipSkillBase
         LuaGetBattleAddScale luaFunc = LuaMessageWrapper.Instance.GetLuaFunction<LuaGetBattleAddScale>(LuaMessageID.GetBattleAddScale); 
         if (luaFunc != null) add = luaFunc(m_skillID);
 
-        // An intercepted beam deals no damage, and the zero stays in m_delHp[0] afterwards.
+        // An intercepted beam deals no damage.
+        var delHp = m_delHp[0];
         if (beIntercepted)
         {
-            m_delHp[0] = 0;
+            delHp = 0;
         }
 
-        control.InitSkillInfo(m_tTroop[0], m_delHp[0], m_groupIndex[0], m_handle, add);
+        control.InitSkillInfo(m_tTroop[0], delHp, m_groupIndex[0], m_handle, add);
         
         AddToShootObjBuff(control);
     }
