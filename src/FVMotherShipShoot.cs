@@ -111,11 +111,12 @@ public class FVMSShootNormalLaser : FVMotherShipShootBase
 
 		if(beIntercepted)
 		{
-			// A blocked shot deals no damage, and m_delHp[0] stays zeroed for any later shots in
-			// the same attack.
-			m_delHp[0] = 0;
+			// A blocked shot deals no damage; m_delHp[0] is kept for any later shots in the
+			// same attack.
+			sc.m_delHp = 0;
 		}
-		sc.m_delHp = m_delHp[0];
+		else
+			sc.m_delHp = m_delHp[0];
 		sc.m_groupIndex = m_groupIndex[0];
 		sc.m_tTroop = m_tTroop[0];		
 		sc.m_showNum = 1;
