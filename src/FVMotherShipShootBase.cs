@@ -381,7 +381,7 @@ public class FVMotherShipShootBase : MonoBehaviour {
         GameObject go = PoolManager.Spawn(m_shootObjName, false);
         go.transform.parent = FVMotherShipShootObj;
         go.transform.position = shootPointPos;
-        Vector3 targetPos = m_targets[index];
+        Vector3 targetPos = m_targets[index] + targetPointOff;
 		bool realy =  GetRealTargetAndBeIntercepted(index, shootPointPos, ref targetPos);
 
         FVMotherShipLaserControl laserControl = go.GetComponent<FVMotherShipLaserControl>();
