@@ -13,6 +13,7 @@ public class FVMotherShipShootObjBase : MonoBehaviour {
     public float tCountReal;
     public float m_t;
     public float m_deadDelay;
+    protected bool m_arrivalPending;
     public Vector3 startPos;
     public Vector3 targetPos;
 
@@ -106,10 +107,13 @@ public class FVMotherShipShootObjBase : MonoBehaviour {
     public virtual void UpdateFly() {
         // Once m_t passes tCountReal the flight is over, so arrival, explosion and sound happen
         // only once.
-        if (m_t > tCountReal) {
+        if (m_t > tCountReal && !m_arrivalPending) {
             return;
         }
-        UpdatePos();
+        if (!m_arrivalPending) {
+            UpdatePos();
+        }
+        m_arrivalPending = false;
 
         if (m_t > tCountReal) {
             Common.SetObjectVisible(cacheTrans, false);
@@ -155,6 +159,7 @@ public class FVMotherShipShootObjBase : MonoBehaviour {
         // = 2.5 seconds. A zero-length flight gives 0, and the shot arrives on the first update.
         this.tCountReal = tCount * ((target - start).magnitude / 2) / speedRatio;
         UpdatePos();
+        m_arrivalPending = m_t > tCountReal;
         SoundManager.PlayBattle2DSound(m_flySoundName, false, cacheTrans.position);
         if (m_mother != null) {
             Common.SetObjectLayer(gameObject, LayerMask.LayerToName(m_mother.gameObject.layer));
