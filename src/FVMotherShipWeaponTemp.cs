@@ -212,22 +212,22 @@ public class FVMotherShipWeaponTemp : MainShipWeaponBase
 	public void SetWeaponTarget(){
 		int count = m_targets.Count;
 
-		// The lists are shared by reference, not copied, so a later ClearTarget on this mount or
-		// on a weapon empties all of them together.
+		// The lists are copied, so a later ClearTarget on this mount or on a weapon does not
+		// empty the others.
 		if(m_weapon[0] != null){
-			m_weapon[0].m_targets = m_targets;		// 注意   temp是在外面不断变化的，此时如果直接的等号赋值，那可能后面temp会因为清掉记录而引起错误
-			m_weapon[0].m_tTroop = m_tTroop;
-			m_weapon[0].m_delHp = m_delHp;
-			m_weapon[0].m_groupIndex = m_groupIndex;
+			m_weapon[0].m_targets = new List<Vector3>(m_targets);		// 注意   temp是在外面不断变化的，此时如果直接的等号赋值，那可能后面temp会因为清掉记录而引起错误
+			m_weapon[0].m_tTroop = new List<FVTroopGroupHandle>(m_tTroop);
+			m_weapon[0].m_delHp = new List<long>(m_delHp);
+			m_weapon[0].m_groupIndex = new List<int>(m_groupIndex);
 			m_weapon[0].m_targetBuffs = m_targetBuffs;
 			m_weapon[0].m_selfBuffs = m_selfBuffs;
 		}
 		
 		if(m_weapon.Length > 1 && m_weapon[1] != null){
-			m_weapon[1].m_targets = m_targets;		// 注意   temp是在外面不断变化的，此时如果直接的等号赋值，那可能后面temp会因为清掉记录而引起错误
-			m_weapon[1].m_tTroop = m_tTroop;
-			m_weapon[1].m_delHp = m_delHp;
-			m_weapon[1].m_groupIndex = m_groupIndex;
+			m_weapon[1].m_targets = new List<Vector3>(m_targets);		// 注意   temp是在外面不断变化的，此时如果直接的等号赋值，那可能后面temp会因为清掉记录而引起错误
+			m_weapon[1].m_tTroop = new List<FVTroopGroupHandle>(m_tTroop);
+			m_weapon[1].m_delHp = new List<long>(m_delHp);
+			m_weapon[1].m_groupIndex = new List<int>(m_groupIndex);
 			m_weapon[1].m_targetBuffs = m_targetBuffs;
 			m_weapon[1].m_selfBuffs = m_selfBuffs;
 		}
