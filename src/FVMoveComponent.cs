@@ -102,7 +102,8 @@ public class FVMoveComponent : MonoBehaviour
         hasShoot = false;
         m_mat = this.GetComponent<P_MapMonsterChangeMat>();
         m_anim = this.GetComponentInChildren<MapBattleBoatUVAnim>();
-        // Each Register here or in Init is paired with the single DecreaseRef in OnDestroy.
+        // Init releases the earlier registration before it registers again, so the single
+        // DecreaseRef in OnDestroy pairs with the latest Register.
         transDelegate = TransformCtrl.Register(cachedTrans);
         myTransform = this.transform;
         rotate = new Vector3(0, 1, 0);
@@ -119,6 +120,10 @@ public class FVMoveComponent : MonoBehaviour
         hasShoot = false;
         m_mat = this.GetComponent<P_MapMonsterChangeMat>();
         m_anim = this.GetComponentInChildren<MapBattleBoatUVAnim>();
+        if (transDelegate != null)
+        {
+            transDelegate.DecreaseRef();
+        }
         transDelegate = TransformCtrl.Register(cachedTrans);
         myTransform = this.transform;
         m_handle = null;
@@ -346,8 +351,8 @@ public class FVMoveComponent : MonoBehaviour
         }
         if (localMove)
         {
-            // Divides by disBetween. A target at the current position gives 0/0 here.
-            cachedTrans.localPosition = GameUtils.Lerp(startPos, endPos, m_move / disBetween);
+            // Divides by disBetween. A target at the current position takes the end point.
+            cachedTrans.localPosition = GameUtils.Lerp(startPos, endPos, disBetween > 0 ? m_move / disBetween : 1f);
         }
         else
         {
@@ -489,8 +494,8 @@ public class FVMoveComponent : MonoBehaviour
     {
 
         // Chosen so the z offset returns to 0 at the end of part one, when p1_acc = -2·v0/T1. Part
-        // two then covers all of zDis linearly. xDis of 0 divides by zero.
-        p1_startSpeed = -xSpeed * zDis / (xDis * (1 - circleratio));
+        // two then covers all of zDis linearly.
+        p1_startSpeed = -zDis / (time * (1 - circleratio));
         p1_acc = -2 * p1_startSpeed / (time * circleratio);
     }
 
