@@ -195,7 +195,7 @@ public class FVShipGroupDisplay : MonoBehaviour {
 
             // tempLv stays shared across slots, so levels used up by one slot are not reused by
             // the next; disData is modified in place.
-            for (; num > disData[tempLv] && tempLv >=0 ; num -= disData[tempLv], tempLv--) {
+            for (; tempLv > 0 && num > disData[tempLv]; num -= disData[tempLv], tempLv--) {
                 if (disData[tempLv] > temp) {
                     lv = tempLv;
                     temp = disData[tempLv];
@@ -268,7 +268,7 @@ public class FVShipGroupDisplay : MonoBehaviour {
         }
         // Moves one slot down per m_lvPer ships but never below slot 0, and never rebuilds models;
         // it only kills slots that fall out of the alive range.
-        int arIndex = k_maxCount - 1;
+        int arIndex = k_maxCount;
         long localRemain = m_countNow;
         while (localRemain > 0 && arIndex > 0 ) {
             localRemain -= m_lvPer;
@@ -335,7 +335,7 @@ public class FVShipGroupDisplay : MonoBehaviour {
         for (int i = 0; i < m_ships.Length; i++) {
             if (m_ships[i] != null) {
                 //以一个船的位置为参照来偏移
-                return m_ships[i].transform.position + m_ships[i].transform.rotation * ( m_shipLocalPos[4] - m_shipLocalPos[i]);
+                return m_ships[i].transform.position + transform.rotation * ( m_shipLocalPos[4] - m_shipLocalPos[i]);
             }
         }
         return m_centerObj.position;
@@ -542,8 +542,8 @@ public class FVShipGroupDisplay : MonoBehaviour {
         }
 
         // Ships not covered after rounding go to the first target.
-        if (rounded < alive - 1 && shootTarget.Count > 0 ) {
-            for (int i = rounded; i < alive - 1; i++) {
+        if (rounded < alive && shootTarget.Count > 0 ) {
+            for (int i = m_aliveStart + rounded; i < k_maxCount; i++) {
                 if (m_ships[i] != null) {
                     m_ships[i].GetComponent<FVNormalShipHandle>().m_shoot.m_targetPosition = shootTarget[0].targetPos;
                     m_ships[i].GetComponent<FVNormalShipHandle>().m_shoot.m_targetTroop = shootTarget[0].targetTroop;
