@@ -657,7 +657,7 @@ public class FVTroopGroupHandle : FVHandleBase
 	}
 
 	/// <summary>
-	/// Slots are handed out in first-seen order, capped at two. A third new msID is not stored and
+	/// Slots are handed out lowest free first, capped at two. A third new msID is not stored and
 	/// returns 2, and callers treat any index above 1 as "not found". With isCreat false, an
 	/// unknown msID returns 0 (TryGetValue's default), so callers must also check m_msID.
 	/// </summary>
@@ -666,7 +666,7 @@ public class FVTroopGroupHandle : FVHandleBase
 		int index = 0;
 		if (!this.msPosInfo.TryGetValue(msID, out index) && isCreat)
 		{
-			index = this.msPosInfo.Count;
+			index = (!this.msPosInfo.ContainsValue(0)) ? 0 : ((!this.msPosInfo.ContainsValue(1)) ? 1 : 2);
 			if (index < 2)
 			{
 				this.msPosInfo.Add(msID, index);
@@ -1324,8 +1324,8 @@ public class FVTroopGroupHandle : FVHandleBase
 
 	public void SetMSDead(int msID)
 	{
-		// Removing the msPosInfo entry frees the slot index. The next new msID then gets index
-		// Count, which can be the slot that is still occupied.
+		// Removing the msPosInfo entry frees the slot index. The next new msID then gets the
+		// lowest free slot index.
 		int msIndex = this.GetMSIndexByMSID(msID, false);
 		if (this.mShip[msIndex] != null && this.mShip[msIndex].m_msID == msID)
 		{
@@ -1635,9 +1635,8 @@ public class FVTroopGroupHandle : FVHandleBase
 		if (this.troopInfoBar != null && this.hpInfoAnim != null)
 		{
 			this.m_isShow = isShow;
-			// m_isNeedHide takes the same value as m_isShow, so a visible bar sets the hide flag
-			// to true.
-			this.m_isNeedHide = isShow;
+			// m_isNeedHide is the inverse of m_isShow, so a visible bar clears the hide flag.
+			this.m_isNeedHide = !isShow;
 			this.troopInfoBar.gameObject.SetActive(isShow);
 			this.hpInfoAnim.gameObject.SetActive(isShow);
 			this.hpInfoAnim.CloseHpAnim();
@@ -1764,7 +1763,7 @@ public class FVTroopGroupHandle : FVHandleBase
 	/// <summary>
 	/// Assumes the segments do cross; call only after isLineHasIntersection returns true. The split
 	/// ratio comes from the areas that b1 and b2 span against a1-&gt;a2. Example: areas 1 and 3
-	/// give d = 0.25, a quarter of the way from a1 to a2.
+	/// give d = 0.25, a quarter of the way from b1 to b2.
 	/// </summary>
 	public Vector3 GetIntersection(Vector3 a1, Vector3 a2, Vector3 b1, Vector3 b2)
 	{
@@ -1782,7 +1781,7 @@ public class FVTroopGroupHandle : FVHandleBase
 			return b2;
 		}
 		float d = magnitude / (magnitude + magnitude2);
-		return a1 + (a2 - a1) * d;
+		return b1 + (b2 - b1) * d;
 	}
 
 	public void SetWeaponBaseProtectRotation(FVMothershipWeaponBase com)
