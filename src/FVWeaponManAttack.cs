@@ -61,7 +61,7 @@ public class FVWeaponManAttack : FVMotherShipShootBase
         // m_showTimes walks the targets from Count-1 to 0.
         if (m_atkNum <= 0)
         {
-            if (m_showTimes > 0)
+            if (m_showTimes > 0 && m_delayT < 0)
             {
                 StartNewAttack();
             }
@@ -79,6 +79,10 @@ public class FVWeaponManAttack : FVMotherShipShootBase
         {
             m_delayT = -1;
             PlayDelayShoot();
+            if (m_atkNum <= 0 && m_showTimes > 0)
+            {
+                StartNewAttack();
+            }
         }
     }
 
