@@ -55,7 +55,7 @@ public class FVWeaponManAttack01 : FVMotherShipShootBase
             m_delayT = m_delayShoot;
             PlayAttack();
         }
-        if (m_atkNum <= 0)
+        if (m_atkNum <= 0 && m_delayT < 0)
         {
             if (m_showTimes > 0)
             {
@@ -75,6 +75,10 @@ public class FVWeaponManAttack01 : FVMotherShipShootBase
         {
             m_delayT = -1;
             PlayDelayShoot();
+            if (m_atkNum <= 0 && m_showTimes > 0)
+            {
+                StartNewAttack();
+            }
         }
     }
 
