@@ -53,7 +53,7 @@ public class FVWeaponManControl : FVMotherShipShootBase
         }
         if (m_atkNum <= 0)
         {
-            if (m_showTimes > 0)
+            if (m_showTimes > 0 && m_delayT < 0)
             {
                 StartNewAttack();
             }
@@ -71,6 +71,10 @@ public class FVWeaponManControl : FVMotherShipShootBase
         {
             m_delayT = -1;
             PlayDelayShoot();
+            if (m_atkNum <= 0 && m_showTimes > 0)
+            {
+                StartNewAttack();
+            }
         }
     }
 
