@@ -44,7 +44,7 @@ public class FVWeaponMechanicsControl : FVMotherShipShootBase {
 		}
         if (m_atkNum <= 0)
         {
-            if (m_showTimes > 0)
+            if (m_showTimes > 0 && m_delayT < 0)
             {
                 StartNewAttack();
             }
@@ -59,6 +59,9 @@ public class FVWeaponMechanicsControl : FVMotherShipShootBase {
 		if (m_delayT < 0) {
 			m_delayT = -1;
 			PlayDelayShoot();
+			if (m_atkNum <= 0 && m_showTimes > 0) {
+				StartNewAttack();
+			}
 		}
 	}
 	
@@ -104,13 +107,12 @@ public class FVWeaponMechanicsControl : FVMotherShipShootBase {
         }
         objCom.m_beIntercepted = hasIntercepted;
         objCom.Init(hitPoint, m_shootPoint[0].position, this);
-        // An intercepted laser writes 0 back into m_delHp, so the stored damage for this target
-        // stays zero for the rest of the attack.
+        // An intercepted laser carries zero damage.
+        objCom.m_delHp = m_delHp[m_showTimes];
         if(hasIntercepted)
         {
-            m_delHp[m_showTimes] = 0;
+            objCom.m_delHp = 0;
         }
-        objCom.m_delHp = m_delHp[m_showTimes];
         objCom.m_groupIndex = m_groupIndex[m_showTimes];
         objCom.m_tTroop = m_tTroop[m_showTimes];
         objCom.m_buffIDs = m_targetBuffs;
