@@ -100,9 +100,10 @@ public class FVWeaponMechanicsMoreTargets : FVMotherShipShootBase
         if (m_atkNum == 0)
         {
             // A chain needs at least two points. With one target or none, nothing is drawn and
-            // EndAttack is not called.
+            // the attack ends at once.
             if (m_targets.Count<2)
             {
+                m_weaponCom.EndAttack();
                 return;
             }
             // N targets give N-1 links. For example, 4 targets draw lasers 0→1, 1→2 and 2→3.
@@ -127,7 +128,7 @@ public class FVWeaponMechanicsMoreTargets : FVMotherShipShootBase
             }
 
             Debug.Log("PlayDelayShoot m_targets pos ===>index:" + count + "  x:" + m_targets[count].x + "   y:" + m_targets[count].y + "   z:" + m_targets[count].z);
-            // EndAttack is reached only after a chain has been drawn.
+            // After the chain has been drawn, the attack ends.
             m_weaponCom.EndAttack();
         }
         else
@@ -159,7 +160,7 @@ public class FVWeaponMechanicsMoreTargets : FVMotherShipShootBase
             bullet.m_beIntercepted = beIntercepted;
             bullet.Init(rp, m_shootPoint[0].position, this);
             // An intercepted shot never reaches the target, so no hp loss is shown.
-            if (!beIntercepted)
+            if (!beIntercepted && m_tTroop[0] != null)
             {
                 m_tTroop[0].ShowSkillHpInfo(m_groupIndex[0], m_delHp[0]);
             }
