@@ -59,7 +59,9 @@ public class FVWeaponTempControl : FVMotherShipShootBase
         // show times to 1, one extra round follows.
         if (m_atkNum <= 0 && m_showTimes > 0)
         {
+            float pendingDelay = m_delayT;
             StartNewAttack();
+            m_delayT = pendingDelay;
         }
     }
 
@@ -90,8 +92,8 @@ public class FVWeaponTempControl : FVMotherShipShootBase
 
     public void PlayDelayShoot()
     {
-        // If fakeTarget is set, this guard passes even with no targets, and m_targets[0] then
-        // throws.
+        // If fakeTarget is set, this guard passes even with no targets, and the shot then
+        // aims at fakeTarget.
         if (fakeTarget == null && m_targets.Count == 0)
         {
             return;
@@ -105,7 +107,7 @@ public class FVWeaponTempControl : FVMotherShipShootBase
         // The owner is set here as well as being passed to Init.
         bullet.m_mother = this;
 
-        Vector3 rp = m_targets[0];
+        Vector3 rp = m_targets.Count > 0 ? m_targets[0] : fakeTarget.transform.position;
 
         bullet.Init(rp, m_shootPoint[0].position, this);
         AddToShootObjBuff(bullet);
