@@ -165,6 +165,10 @@ public class FVWorldBossBig2DefendSkill1 : FVMotherShipSkillBase
         // With a single debug target, every preview bullet aims at target 0.
         if (m_sonIntIndex > 0 && debugTargets.Count > 1)
         {
+            if (m_sonIntIndex > debugTargets.Count - 1)
+            {
+                return;
+            }
             targetIndex = m_sonIntIndex;
         }
         Vector3 realTargetP = debugTargets[targetIndex];
