@@ -134,11 +134,11 @@ public class FVWorldBossDefendShoot : FVMotherShipShootBase
 
         shootScript.Init(target, m_shootPoint[m_sonIntIndex].position, this);
         // An intercepted laser carries zero damage.
+        shootScript.m_delHp = m_delHp[0];
         if(isPot)
         {
-            m_delHp[0] = 0;
+            shootScript.m_delHp = 0;
         }
-        shootScript.m_delHp = m_delHp[0];
         shootScript.m_groupIndex = m_groupIndex[0];
         shootScript.m_tTroop = m_tTroop[0];
         shootScript.m_showNum = 1;
