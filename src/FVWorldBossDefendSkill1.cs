@@ -86,11 +86,11 @@ public class FVWorldBossDefendSkill1 : FVMotherShipSkillBase
         SoundManager.PlayBattle2DSound(m_shootSoundName, false, cacheTrans.position);
 
         // With a single target, every sub-shot hits it. With more than one, sub-shot n aims at
-        // target n.
+        // target n, wrapping round when there are more sub-shots than targets.
         int atkIndex = 0;
         if(m_sonIntIndex > 0 && m_targets.Count > 1)
         {
-            atkIndex = m_sonIntIndex;
+            atkIndex = m_sonIntIndex % m_targets.Count;
         }
 
         GameObject shootObj = PoolManager.Spawn(m_shootObjNameList[m_sonIntIndex], false); 
