@@ -401,7 +401,7 @@ public class ForDemoFakeHeadQuaters : ForDemoFakeBase
         }
         if (needBurnState == 0)
         {
-            if (cityfireSmall != null)
+            if (cityfireSmall != null && !hasSmallFire)
             {
                 PoolManager.Despawn(cityfireSmall);
                 cityfireSmall = null;
