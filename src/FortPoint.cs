@@ -229,6 +229,7 @@ public class FortPoint : ForDemoFakeBase {
         needBurnState = 0;
         shieldEndTime = 0.0f;
         SetCityFireByState();
+        SetShield(false);
     }
 
     /// <summary>
