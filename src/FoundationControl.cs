@@ -19,6 +19,7 @@ public class FoundationControl : MonoBehaviour {
 	public int curExterior = 0;
 	private bool isNeedShowTower = false;
 	private bool isNeedCloseTower = false;
+	private bool deferredCloseIsSelf = true;
 	private int preShowUVIndex = 0;
 	private bool isEnbale = true;
 	private bool isSetBattleInfo = false;
@@ -46,7 +47,7 @@ public class FoundationControl : MonoBehaviour {
 		if(isNeedCloseTower && cityTowerState == CityTowerState.showed)
 		{
 			isNeedCloseTower = false;
-			CloseCityTower(true);
+			CloseCityTower(deferredCloseIsSelf);
 		}
 		else if(isNeedShowTower && cityTowerState == CityTowerState.closed)
 		{
@@ -433,6 +434,7 @@ public class FoundationControl : MonoBehaviour {
 		}
 
 		if (cityTowerState == CityTowerState.showing || cityTowerState == CityTowerState.attacking) {
+			deferredCloseIsSelf = isSelf && (!isNeedCloseTower || deferredCloseIsSelf);
 			isNeedCloseTower = true;
 			return ;
 		}
