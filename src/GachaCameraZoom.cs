@@ -382,10 +382,10 @@ public class GachaCameraZoom : MonoBehaviour {
                 if (isAction_Hallo == true)
                 {
                     PlayAnim("lottery_idle");
-                    accumTime = 0f;
                     isAction_Hallo = false;
                 }
-                break;
+                accumTime = 0f;
+                return;
 
             //回归原位
             case HalloweenAnimState.StayEnd:
