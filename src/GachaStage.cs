@@ -36,6 +36,8 @@ public class GachaStage : MonoBehaviour {
   private Vector3 embryoOriginalScale;
   private Vector3 embryoOriginalPos;
   private Vector3 adjutantOriginalPos;
+  private Vector3 halloweenOriginalPos;
+  private bool halloweenPosSaved = false;
   private Transform embryoTrans;
   private Transform adjutantTrans;
   private GachaEventListener _eventListener;
@@ -135,7 +137,11 @@ public class GachaStage : MonoBehaviour {
     // officerTran and hide the box.
     if (m_StageType == GachaStageType.Halloween) {
       cameraZoom.SetIsHalloween(true);
-      newPos = halloweenTran.position;
+      if (!halloweenPosSaved) {
+        halloweenOriginalPos = halloweenTran.position;
+        halloweenPosSaved = true;
+      }
+      newPos = halloweenOriginalPos;
       halloweenBox.gameObject.SetActive(true);
     } else {
       cameraZoom.SetIsHalloween(false);
