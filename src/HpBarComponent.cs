@@ -28,6 +28,7 @@ public class HpBarComponent : MonoBehaviour {
 	void Awake () {
 		m_refreshTime = Random.Range(3.0f, 4.0f);
 		m_hp = -1;
+		m_hpLast = -1;
 		m_hpDisplay = -1;
 		// Starts above m_refreshTime so no animation runs until setHP.
 		m_t = 5.0f;
@@ -81,7 +82,7 @@ public class HpBarComponent : MonoBehaviour {
 		m_hp = hp;
 		m_maxHp = maxhp;
 		// The first value, or a forced one, is shown at once; any other value starts the animation
-		// from the last value.
+		// from the shown value.
 		if(m_hpLast == -1 || isforce)
 		{
 			m_hpDisplay = m_hp;
@@ -90,6 +91,7 @@ public class HpBarComponent : MonoBehaviour {
 		}
 		else
 		{
+			m_hpLast = m_hpDisplay;
 			m_t = 0.0f;
 			m_interval = Random.Range(0.2f, 0.6f);
 		}
