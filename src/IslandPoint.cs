@@ -34,6 +34,7 @@ public class IslandPoint : MonoBehaviour
         GameObject shipyard = null;
         GameObject point = null;
         GameObject res = null;
+        Transform placed = null;
 
         if (this.att.type == MapEditor.IslandSlotType.City)
         {
@@ -60,7 +61,7 @@ public class IslandPoint : MonoBehaviour
             var index = ((int)this.att.type - 30 + 1).ToString("D3");
             building = PrefabManager.Instance.GetPefab("islandres", "IslandRes" + index) as GameObject;
             // The same prefab is loaded into both building and res. Only res is instantiated;
-            // building is used only for the rotation at the end.
+            // the res instance is what the rotation at the end turns.
             res = PrefabManager.Instance.GetPefab("islandres", "IslandRes" + index) as GameObject;
         }
         else
@@ -207,20 +208,21 @@ public class IslandPoint : MonoBehaviour
             pointObj.transform.parent = gameObject.transform;
             pointObj.name = buildingName;
             pointObj.transform.localPosition = this.att.showPoint;
+            placed = pointObj.transform;
         }
-        // Rotates the loaded building prefab asset itself, not an instance, using the same
+        // Rotates the placed instance, not the loaded prefab asset, using the same
         // direction-to-angle mapping as the port.
-        if (this.att.dir == MapEditor.IslandSlotDir.D180)
+        if (placed != null && this.att.dir == MapEditor.IslandSlotDir.D180)
         {
-            building.transform.localEulerAngles = new Vector3(0, -90, 0);
+            placed.localEulerAngles = new Vector3(0, -90, 0);
         }
-        else if (this.att.dir == MapEditor.IslandSlotDir.D270)
+        else if (placed != null && this.att.dir == MapEditor.IslandSlotDir.D270)
         {
-            building.transform.localEulerAngles = new Vector3(0, -180, 0);
+            placed.localEulerAngles = new Vector3(0, -180, 0);
         }
-        else if (this.att.dir == MapEditor.IslandSlotDir.D360)
+        else if (placed != null && this.att.dir == MapEditor.IslandSlotDir.D360)
         {
-            building.transform.localEulerAngles = new Vector3(0, -270, 0);
+            placed.localEulerAngles = new Vector3(0, -270, 0);
         }
     }
 
