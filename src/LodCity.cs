@@ -359,12 +359,12 @@ public class LodCity: LodControlBase
 				// From 198 up the portal is shown and the Hallowmas expression is hidden, even
 				// though the 176 block above showed it.
 				headQuater.HideHallowmasExpression();
-				for(int i = 0 ; i < foundations.Length ; i ++ )
+				for(int i = 0 ; foundations != null && i < foundations.Length ; i ++ )
 				{
 					FoundationControl tmpFound = foundations[i];
 					tmpFound.EnableCityTower();
 				}
-				PortalControl pc = portal.GetComponent<PortalControl>();
+				PortalControl pc = portal != null ? portal.GetComponent<PortalControl>() : null;
 				if(pc != null && pc.particleObj != null){
                     // Runs the particles one second ahead so the portal effect does not start from
                     // an empty state when it appears.
@@ -382,7 +382,7 @@ public class LodCity: LodControlBase
 				{
 					headQuater.ShowHallowmasExpression();
                 }
-				for(int i = 0 ; i < foundations.Length ; i ++ )
+				for(int i = 0 ; foundations != null && i < foundations.Length ; i ++ )
 				{
 					FoundationControl tmpFound = foundations[i];
 					tmpFound.DisableCityTower();
