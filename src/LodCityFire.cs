@@ -25,8 +25,8 @@ public class LodCityFire: LodControlBase {
 	
 	public void OnSpawn(object sender, System.EventArgs e) {
 		AddLodUpdateCallback();
-        // The close sound starts on spawn, before the first update decides which band applies.
-        SoundManager.Play2DSound("sfx_amb_burning_close", true, false, 1.0f);
+        // No sound starts on spawn; the first update decides which band applies and starts its loop.
+        isNeedUpdateOnce = true;
 
     }
 	
