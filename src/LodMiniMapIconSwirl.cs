@@ -36,14 +36,13 @@ public class LodMiniMapIconSwirl : LodControlBase {
         || CameraUtils.Instance.IsLodChanged(oldLod, newLod, k_ShowMiniMapBaseLodMinLevel2)
         || CameraUtils.Instance.IsLodChanged(oldLod, newLod, k_ShowMiniMapBaseLodMinLevel3);
         if (isNeedUpdateOnce || needUpdate) {
-            // This false is always overwritten by the branch below, which sets the icon visible at
-            // every level of detail.
+            // Above 176 the icon is out of view.
             if (newLod.flod > k_ShowMiniMapBaseLodMin) {
                 m_isInLodView = false;
             }
             // Above 160 the swirl is drawn; at 160 or below it is hidden while the icon stays in
             // view.
-            if (newLod.flod > k_ShowMiniMapBaseLodMinLevel3) {
+            else if (newLod.flod > k_ShowMiniMapBaseLodMinLevel3) {
                 iconCom.SetSwirlShow(true);
                 m_isInLodView = true;
             }
