@@ -134,11 +134,17 @@ public class LodMonsterCorpsPoint : LodControlBase
         scale = Mathf.Clamp(scale, 1f, 8f);
         scale /= k_HQfactor_NPC;
 
-        pointMesh.transform.localScale = new Vector3(scale, scale, scale);
-        unionIcon.transform.localScale = new Vector3(scale, scale, scale);
-        // Keeps the alliance icon 2 units above the mesh at scale 1, and that gap grows and
-        // shrinks with the mesh scale.
-        unionIcon.transform.localPosition = pointMesh.transform.localPosition + new Vector3(0f, 2f, 0f) * scale;
+        if (pointMesh != null)
+        {
+            pointMesh.transform.localScale = new Vector3(scale, scale, scale);
+        }
+        if (unionIcon != null && pointMesh != null)
+        {
+            unionIcon.transform.localScale = new Vector3(scale, scale, scale);
+            // Keeps the alliance icon 2 units above the mesh at scale 1, and that gap grows and
+            // shrinks with the mesh scale.
+            unionIcon.transform.localPosition = pointMesh.transform.localPosition + new Vector3(0f, 2f, 0f) * scale;
+        }
         if (m_battleCreatorMap != null)
         {
             m_battleCreatorMap.TryToSetPrimaryBoatScale(scale);
