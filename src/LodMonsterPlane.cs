@@ -22,6 +22,7 @@ public class LodMonsterPlane : LodControlBase {
     }
 
     public void OnSpawn(object sender, System.EventArgs e) {
+        this.enabled = true;
         AddLodUpdateCallback();
         isNeedUpdateOnce = true;
     }
