@@ -15,6 +15,7 @@ public class LodNPC : LodControlBase {
     }
 
     public void OnSpawn(object sender, System.EventArgs e) {
+        this.enabled = true;
         AddLodUpdateCallback();
         isNeedUpdateOnce = true;
     }
