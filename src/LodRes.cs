@@ -84,6 +84,7 @@ public class LodRes : LodControlBase
 	
 	public void OnSpawn(System.Object sender, System.EventArgs e)
 	{
+		enabled = true;
 		AddLodUpdateCallback();
 		
 		isNeedUpdateOnce = true;
