@@ -27,13 +27,14 @@ public class LodResShip : LodControlBase
     {
         AddLodUpdateCallback();
 
+        enabled = true;
         isNeedUpdateOnce = true;
     }
 
     public void OnDespawn(System.Object sender, System.EventArgs e)
     {
         RemoveLodUpdateCallback();
-        // Only disabled on despawn; OnSpawn does not re-enable.
+        // Disabled on despawn; OnSpawn re-enables.
         enabled = false;
     }
 
