@@ -23,6 +23,7 @@ public class LodScoutTroop : LodControlBase
     public void OnSpawn(System.Object sender, System.EventArgs e)
     {
         AddLodUpdateCallback();
+        enabled = true;
 
         isNeedUpdateOnce = true;
     }
@@ -30,7 +31,7 @@ public class LodScoutTroop : LodControlBase
     public void OnDespawn(System.Object sender, System.EventArgs e)
     {
         RemoveLodUpdateCallback();
-        // Disabled on despawn and never re-enabled on spawn.
+        // Disabled on despawn and re-enabled on spawn.
         enabled = false;
     }
 
