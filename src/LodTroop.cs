@@ -158,11 +158,10 @@ public class LodTroop : LodControlBase {
             }
         }
       
-        // The change is checked against the 195 threshold, but the branch below tests 220. Heights
-        // from 195 to 220 therefore take the else path.
+        // The change is checked against the 195 threshold, the same one the branch below tests.
         isLodChange = isNeedUpdateOnce || CameraUtils.Instance.IsLodChanged( oldLod, newLod, k_TroopFarLod );
         if (isLodChange) {
-            if (newLod.flod > k_TroopNormalLod) {
+            if (newLod.flod > k_TroopFarLod) {
                 if (rallyPos != null) {
                     rallyPos.SetRallyStateChange( true, RallyState.Normal_Far, isNeedUpdateOnce );
                   
