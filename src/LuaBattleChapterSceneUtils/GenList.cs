@@ -954,7 +954,10 @@ public class CameraCloud : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		_instance = null;
+		if (_instance == this)
+		{
+			_instance = null;
+		}
 	}
 
 	/// <summary>
