@@ -119,6 +119,7 @@ namespace LuaMarchUtils
 
                 Vector3 gpos = addition.start[addition.start.Count - 1];
                 srcPos = new Vector2(gpos.x, gpos.z);
+                tempSrc = srcPos;
 
             }
 
@@ -155,6 +156,7 @@ namespace LuaMarchUtils
 
                 addition.end.Add(new Vector3(temp1.x, 0, temp1.y));
                 addition.end.Add(new Vector3(temp0.x, 0, temp0.y));
+                tempDst = dstPos;
             }
 
 
