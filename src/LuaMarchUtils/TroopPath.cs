@@ -357,13 +357,13 @@ public partial class TroopPath
 		{
 			TroopPathSeg firstSeg = new TroopPathSeg();
 			firstSeg.Pos = start;
-			firstSeg.Pos3D = start;
+			firstSeg.Pos3D = new Vector3(start.x, 0, start.y);
 			firstSeg.Length = (end - start).magnitude;
 			Path.Add(firstSeg);
 
 			TroopPathSeg secondSeg = new TroopPathSeg();
 			secondSeg.Pos = end;
-			secondSeg.Pos3D = end;
+			secondSeg.Pos3D = new Vector3(end.x, 0, end.y);
 			secondSeg.Length = 0;
 			Path.Add(secondSeg);
 		}
@@ -489,13 +489,13 @@ public partial class TroopPath
 		{
 			TroopPathSeg firstSeg = new TroopPathSeg();
 			firstSeg.Pos = start;
-			firstSeg.Pos3D = start;
+			firstSeg.Pos3D = new Vector3(start.x, 0, start.y);
 			firstSeg.Length = (end - start).magnitude;
 			Path.Add(firstSeg);
 
 			TroopPathSeg secondSeg = new TroopPathSeg();
 			secondSeg.Pos = end;
-			secondSeg.Pos3D = end;
+			secondSeg.Pos3D = new Vector3(end.x, 0, end.y);
 			secondSeg.Length = 0;
 			Path.Add(secondSeg);
 		}
