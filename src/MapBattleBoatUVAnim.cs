@@ -660,11 +660,11 @@ public class MapBattleBoatUVAnim : MonoBehaviour
 		{
 			case UVAnimBoatType.gunboat:
 				SetPlayUVAnim(UVAnimConfig.gunboat_special_stop, false, true);
-				m_spineAnimControl.SetPlayAnim("alertness", true, true);
+				if (m_spineAnimControl != null) m_spineAnimControl.SetPlayAnim("alertness", true, true);
 				break;
 			case UVAnimBoatType.destroyer:
 				SetPlayUVAnim(UVAnimConfig.destroye_special_stop, false, true);
-				m_spineAnimControl.SetPlayAnim("alertness", true, true);
+				if (m_spineAnimControl != null) m_spineAnimControl.SetPlayAnim("alertness", true, true);
 				break;
 		}
 	}
@@ -707,15 +707,15 @@ public class MapBattleBoatUVAnim : MonoBehaviour
 				break;
 			case UVAnimBoatType.submarine:
 				SetPlayUVAnim(UVAnimConfig.submarine_stop, false, true);
-				m_spineAnimControl.SetPlayAnim("Idle", true, true);
+				if (m_spineAnimControl != null) m_spineAnimControl.SetPlayAnim("Idle", true, true);
 				break;
 			case UVAnimBoatType.destroyer:
 				SetPlayUVAnim(UVAnimConfig.destroyer_stop, false, true);
-				m_spineAnimControl.SetPlayAnim("Idle", true, true);
+				if (m_spineAnimControl != null) m_spineAnimControl.SetPlayAnim("Idle", true, true);
 				break;
 			case UVAnimBoatType.aircraft:
 				SetPlayUVAnim(UVAnimConfig.aircraft_stop, false, true);
-				m_spineAnimControl.SetPlayAnim("Idle", true, true);
+				if (m_spineAnimControl != null) m_spineAnimControl.SetPlayAnim("Idle", true, true);
 				break;
 			case UVAnimBoatType.octopus:
 				break;
