@@ -74,10 +74,10 @@ public class MapBattleHPContract : MonoBehaviour
 		// twice a second.
 		if (m_interval == 0.0f)
 		{
-			// m_t is not clamped, so after m_refreshTime the lerp keeps going past the target; at
+			// The lerp factor is clamped to 1, so after m_refreshTime the display holds at the target; at
 			// t/refresh = 0.5 from 100 to 60 this shows 80.
-			int my = (int)(m_atkHPLast + (m_atkHP - m_atkHPLast) * (m_t / m_refreshTime));
-			int enemy = (int)(m_defHPLast + (m_defHP - m_defHPLast) * (m_t / m_refreshTime));
+			int my = (int)(m_atkHPLast + (m_atkHP - m_atkHPLast) * Mathf.Clamp01(m_t / m_refreshTime));
+			int enemy = (int)(m_defHPLast + (m_defHP - m_defHPLast) * Mathf.Clamp01(m_t / m_refreshTime));
 	
 			if (my != m_atkDisplay || enemy != m_defDisplay)
 			{
