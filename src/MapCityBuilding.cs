@@ -346,7 +346,7 @@ public class MapCityBuilding : MonoBehaviour {
             case 3:
                 finalX += (40 - tileY) * tileSide * 1f;
                 finalZ += (tileX - 1) * tileSide * 1f;
-                finalX += (-offsetX + m_cityBuildingOffSet.x) * 1f;
+                finalX += (-offsetZ + m_cityBuildingOffSet.x) * 1f;
                 finalZ += (offsetX + m_cityBuildingOffSet.z) * 1f;
                 break;
         }
