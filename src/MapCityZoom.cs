@@ -149,6 +149,11 @@ public class MapCityZoom : MonoBehaviour
 
                 m_cameraState = CameraState.NormalToNear;
 
+                defaultPos = NormalCamera.position;
+                defaultRot = NormalCamera.rotation;
+                m_CameraFrom.Set(defaultPos, defaultRot, defaultFov);
+                m_CameraTo.Set(cityNearCamera.position, cityNearCamera.rotation, defaultFov);
+
                 WorldMapMgr.getInstance().SetSlotsShow(false);
 
                 if (isNeedHideOther)
@@ -167,6 +172,9 @@ public class MapCityZoom : MonoBehaviour
             case CameraState.Near:
 
                 m_cameraState = CameraState.NearToNormal;
+
+                m_CameraFrom.Set(NormalCamera.position, NormalCamera.rotation, defaultFov);
+                m_CameraTo.Set(defaultPos, defaultRot, defaultFov);
 
                 WorldMapMgr.getInstance().SetSlotsShow(true);
 
