@@ -961,20 +961,20 @@ namespace MapEditor
         }
 
         /// <summary>
-        /// Returns 1, not -1, when no area has this tower, so a missing tower looks like area 1.
-        /// Any area without a tower throws NullReferenceException before the search ends.
+        /// Returns -1 when no area has this tower.
+        /// Areas saved without a tower are skipped.
         /// </summary>
         public int GetTowerAreaID(int towerID)
         {
             Dictionary<int, SArea> area = areaMap.area;
             foreach (KeyValuePair<int, SArea> i in area)
             {
-                if (towerID == i.Value.tower.id)
+                if (i.Value.tower != null && towerID == i.Value.tower.id)
                 {
                     return i.Value.shapeID;
                 }
             }
-            return 1;
+            return -1;
         }
 
         /// <summary>
