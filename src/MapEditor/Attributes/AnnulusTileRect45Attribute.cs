@@ -85,19 +85,19 @@ namespace MapEditor.Attributes
 			int maxW = int.Parse(data.values[4].ToString());
 			int maxH = int.Parse(data.values[5].ToString());
 
-			int n1 = Mathf.CeilToInt((float)(maxW * 2 / maxBlockSize));
-			int n2 = Mathf.CeilToInt((float)(minW * 2 / maxBlockSize));
+			int n1 = Mathf.CeilToInt((float)(maxW * 2) / maxBlockSize);
+			int n2 = Mathf.CeilToInt((float)(minW * 2) / maxBlockSize);
 			n1 = Math.Max(1, n1);
 			n2 = Math.Max(1, n2);
 			int w1 = Mathf.FloorToInt((float)(maxW * 2 / n1));
-			int w2 = Mathf.FloorToInt((float)(minW * 2 / n2));
+			int w2 = Math.Max(1, Mathf.FloorToInt((float)(minW * 2 / n2)));
 
-			int m1 = Mathf.CeilToInt((float)(maxH * 2 / maxBlockSize));
-			int m2 = Mathf.CeilToInt((float)(minH * 2 / maxBlockSize));
+			int m1 = Mathf.CeilToInt((float)(maxH * 2) / maxBlockSize);
+			int m2 = Mathf.CeilToInt((float)(minH * 2) / maxBlockSize);
 			m1 = Math.Max(1, m1);
 			m2 = Math.Max(1, m2);
 			int h1 = Mathf.FloorToInt((float)(maxH * 2 / m1));
-			int h2 = Mathf.FloorToInt((float)(minH * 2 / m2));
+			int h2 = Math.Max(1, Mathf.FloorToInt((float)(minH * 2 / m2)));
 
 			int sy = -maxH;
 			int sx;
@@ -173,7 +173,7 @@ namespace MapEditor.Attributes
 
 			int dx = Math.Abs(x - x0);
 			int dy = Math.Abs(y - y0);
-			if ((dx > minW && dx <= maxW) || (dy > minH && dy <= maxH))
+			if (dx <= maxW && dy <= maxH && ((dx > minW && dx <= maxW) || (dy > minH && dy <= maxH)))
 			{
 				return true;
 			}
