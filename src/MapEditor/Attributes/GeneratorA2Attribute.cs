@@ -103,7 +103,7 @@ namespace MapEditor.Attributes
 				
 				Vector3 tempV3 = new Vector3(offsetX, 0, offsetZ);
 				float angle = UnityEngine.Random.Range(0, 4) * 90;
-				GameObject go = ObjectManager.Instance.CreateObjectFromTemplate(csObj.gameObject, m_genTemplate, UnityEngine.Random.Range(0, m_prefabNameList.Length - 1));
+				GameObject go = ObjectManager.Instance.CreateObjectFromTemplate(csObj.gameObject, m_genTemplate, UnityEngine.Random.Range(0, m_prefabNameList.Length));
 				go.transform.position = tempV3 * 4 * m_scale + offset;
 				go.transform.localScale = new Vector3(scale * m_scale, scale * m_scale, scale * m_scale);
 				go.transform.Rotate(new Vector3(0, angle, 0));
