@@ -248,8 +248,8 @@ namespace MapEditor.Attributes
 			}
 			
 			/// <summary>
-			/// Keeps only tiles with none of their four edge neighbours in the set; diagonals are
-			/// not checked. An empty set gives an empty list.
+			/// Keeps only tiles with at least one of their four edge neighbours missing from the set;
+			/// diagonals are not checked. An empty set gives an empty list.
 			/// </summary>
 			public static List<STilePos> GetMeshBorderTile(GeneratorA3Attribute.IslandTilePos tpos)
 			{
@@ -263,14 +263,14 @@ namespace MapEditor.Attributes
                 };
 				foreach (STilePos current in tpos.tiles)
 				{
-					bool flag = true;
+					bool flag = false;
 					STilePos[] array2 = array;
 					for (int i = 0; i < array2.Length; i++)
 					{
 						STilePos b = array2[i];
-						if (tpos.HasPoint(current + b))
+						if (!tpos.HasPoint(current + b))
 						{
-							flag = false;
+							flag = true;
 							break;
 						}
 					}
