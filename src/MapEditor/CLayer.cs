@@ -161,9 +161,9 @@ namespace MapEditor
 
             foreach (var pos in poses)
             {
-                // Positions at 0 or below are skipped. x must be below nRows and y below nCols.
-                // For example, with nRows = 10 only x from 1 to 9 is written.
-                if (0 < pos.x && 0 < pos.y && pos.x < nRows && pos.y < nCols)
+                // Positions at 0 or below are skipped. x must not exceed nRows and y must not exceed nCols,
+                // as InitTiles allocates. For example, with nRows = 10 x from 1 to 10 is written.
+                if (0 < pos.x && 0 < pos.y && pos.x <= nRows && pos.y <= nCols)
                 {
                     CreateTile(pos.x, pos.y, type);
                 }
