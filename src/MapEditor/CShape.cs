@@ -282,9 +282,12 @@ namespace MapEditor
             // Adding Count before the modulo keeps the index non-negative when direction is -1.
             nearIndex = (nearIndex + direction + Points.Count) % Points.Count;
             int forIndex = nearIndex;
-            while (forIndex == indexOfMinDistance)
+            // Collects the points from beyond the line's end up to and including the nearest one.
+            while (direction != 0)
             {
                 pointsPassBy.Add(Points[(Points.Count + forIndex) % Points.Count]);
+                if ((Points.Count + forIndex) % Points.Count == indexOfMinDistance)
+                    break;
                 forIndex += direction;
             }
 
