@@ -34,19 +34,19 @@ namespace MapEditor
 			// One bounding rect per layer, in world coordinates; a layer with no tiles keeps its
 			// inverted bounds (xMin greater than xMax).
 			foreach(STilePos[] ps in layers){
-				UnityEngine.Rect rect = new UnityEngine.Rect();
 				// Starts inverted so that the first tile sets all four edges.
-				rect.xMax = float.MinValue;
-				rect.xMin = float.MaxValue;
-				rect.yMax = float.MinValue   ;
-				rect.yMin = float.MaxValue;
+				float xMax = float.MinValue;
+				float xMin = float.MaxValue;
+				float yMax = float.MinValue   ;
+				float yMin = float.MaxValue;
 				foreach(STilePos pos in ps){
 					UnityEngine.Vector2 worldPos = TilePostion.TPostoWPos(pos.ToVector2());
-					if(rect.xMax < worldPos.x) rect.xMax = worldPos.x;
-					if(rect.xMin > worldPos.x) rect.xMin = worldPos.x;
-					if(rect.yMax < worldPos.y) rect.yMax = worldPos.y;
-					if(rect.yMin > worldPos.y) rect.yMin = worldPos.y;
+					if(xMax < worldPos.x) xMax = worldPos.x;
+					if(xMin > worldPos.x) xMin = worldPos.x;
+					if(yMax < worldPos.y) yMax = worldPos.y;
+					if(yMin > worldPos.y) yMin = worldPos.y;
 				}
+				UnityEngine.Rect rect = UnityEngine.Rect.MinMaxRect(xMin, yMin, xMax, yMax);
 				this.layerRect.Add(rect);
 			}
 		}
