@@ -315,6 +315,10 @@ namespace MapEditor
             // Throws away every earlier path, including hand-made ones, but leaves islandsPath
             // with its old keys.
             islandPath = new Dictionary<long, IslandPortPath>();
+            if (pairIDIslands == null)
+            {
+                RandomPairIslandPort();
+            }
             foreach (var r in pairIDIslands)
             {
                 for (int i = 0 ; i < r.Value.Count; i ++ )
