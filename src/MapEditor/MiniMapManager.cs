@@ -49,7 +49,7 @@ namespace MapEditor
             MapUtils.Assert(curTran != null);
             return new SMiniMapIconConfig(){
                 name = prefab.name,
-                matName = curTran.renderer.material.name,
+                matName = curTran.renderer.sharedMaterial.name,
                 pos = curTran.localPosition,
                 scale = curTran.localScale
             };
