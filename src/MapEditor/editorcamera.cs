@@ -60,7 +60,7 @@ namespace MapEditor
         Vector2 GetRaycastPointWPos(Vector3 pos)
         {
             float distance = 0;
-            Ray ray = new Ray(Camera.main.transform.position, pos);
+            Ray ray = new Ray(Camera.main.transform.position, pos - Camera.main.transform.position);
             if (m_plane.Raycast(ray, out distance))
             {
                 var posxz = ray.GetPoint(distance);
