@@ -18,8 +18,8 @@ public class MapInfoBar : MonoBehaviour
         switch(index)
         {
             case 1: return textMesh1;
-            case 2: return textMesh1;
-            case 3: return textMesh1;
+            case 2: return textMesh2;
+            case 3: return textMesh3;
         }
 
         return textMesh1;
