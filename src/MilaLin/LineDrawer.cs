@@ -91,10 +91,16 @@ namespace MilaLin {
              // coordinates via LoadOrtho.
              if (currentType != line.lineType)
              {
+                 GL.End();
                  if (line.lineType == LineType.LINE_2D)
                      GL.LoadOrtho();
                  else
+                 {
+                    GL.PopMatrix();
+                    GL.PushMatrix();
                     GL.LoadIdentity();
+                 }
+                 GL.Begin(GL.LINES);
 
                  currentType = line.lineType;
              }
