@@ -205,6 +205,7 @@ public class MiniMapBaseIcon : MonoBehaviour
             m_mesh = Singleton<IconMeshPoolMgr>.Instance.GetMesh(owner, c, k_rectCount, k_rectCount);
             // The mesh comes from IconMeshPoolMgr, chosen by owner and colour.
             m_meshFilter.sharedMesh = m_mesh;
+            logo.SetActive(true);
         }
         else
         {
@@ -387,7 +388,7 @@ public class MiniMapBaseIcon : MonoBehaviour
 
         UnionIcon uIcon = m_InfoBar.unionIconBase.GetComponent<UnionIcon>();
         uIcon.SetShowIcon(true);
-        m_InfoBar.unionIconBase.SetActive(false);
+        m_InfoBar.unionIconBase.SetActive(true);
         
         if (unionIcon == -1)
         {
