@@ -51,6 +51,12 @@ public class MiniMapTowerIcon : MonoBehaviour
         Init();
     }
 
+    void OnDestroy()
+    {
+        if (m_mesh != null)
+            Destroy(m_mesh);
+    }
+
     void InitMeshPool()
     {
         if (m_meshPool == null)
@@ -95,9 +101,10 @@ public class MiniMapTowerIcon : MonoBehaviour
             int x = checkPoint % k_rectCount;
             int y = owner % k_rectCount;
             int index = y * k_rectCount + x;
-            // Icons with the same owner share one pooled mesh, so UVs and colours set here change
-            // every icon with that owner.
-            m_mesh = m_meshPool[this.owner];
+            // Each icon gets its own copy of a pooled mesh, so UVs and colours set here affect
+            // only this icon.
+            if (m_mesh == null)
+                m_mesh = (Mesh)GameObject.Instantiate(m_meshPool[this.owner]);
             m_meshFilter.sharedMesh = m_mesh;
             logo.SetActive(true);
             Vector2[] uvs = new Vector2[uv.Length];
