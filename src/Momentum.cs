@@ -104,8 +104,8 @@ public class Momentum {
 	public void Start(Vector2 start, Vector2 current, float deltaTime) {
 		Vector2 disp = current-start;
 		float dist = disp.magnitude;
-		// If start equals current, dist is 0 and norm is NaN.
-		Vector2 norm = disp/dist;
+		// If start equals current, dist is 0 and norm is zero.
+		Vector2 norm = dist > 0f ? disp/dist : Vector2.zero;
 		// Example: a 1 unit drag over 0.1 s gives v = 20 and a throw of 20/0.3, about 66.7 units
 		// past current.
 		float v = 2.0f*dist/deltaTime;
