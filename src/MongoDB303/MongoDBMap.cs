@@ -103,7 +103,7 @@ namespace MongoDB303
 		 * Key : mapID
 		 * Value : server map data
 		 * */
-		Dictionary<int,ServerMapData> serverMapDatas;
+		Dictionary<int,ServerMapData> serverMapDatas = new Dictionary<int,ServerMapData>();
 			
 		public MongoDBMap(string ip){
 			this.ip = ip;
