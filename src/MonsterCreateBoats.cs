@@ -125,7 +125,7 @@ public class MonsterCreateBoats : MonoBehaviour
             // main ship changed does not keep the old model.
             for (int i = 0; i < m_motherShips.Length; i++)
             {
-                int mainShip = monsterDisplay.GetMainShipID(i);   //根据主船的等级 决定生成哪个母船
+                int mainShip = monsterDisplay == null ? 0 : monsterDisplay.GetMainShipID(i);   //根据主船的等级 决定生成哪个母船
 
                 int oldID = -1;
                 if(m_motherShips[i] != null)
