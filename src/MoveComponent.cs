@@ -427,9 +427,9 @@ public class MoveComponent : MonoBehaviour
             }
             else
             {
-                m_angle += delta;
-                delta = -angleBetween + m_angle;
-                m_angle = -angleBetween;
+                m_angle -= delta;
+                delta = angleBetween - m_angle;
+                m_angle = angleBetween;
             }
 
             m_isRotate = false;
