@@ -209,9 +209,8 @@ public class NPCBattle : MonoBehaviour
         //初始化对战双方血条
         if (m_attackerInfo == null)
         {
-            // A health bar is created only when none is held. OnDespawn destroys the bar objects,
-            // and a destroyed Unity object compares equal to null, so the next Init builds new
-            // bars.
+            // A health bar is created only when none is held. OnDespawn destroys the bar objects
+            // and clears these references, so the next Init builds new bars.
             m_attackerInfo = GetBattlePlayerInfo(m_attacker, attackerHead, attacker, true);
         }
         if (m_defenderInfo == null)
@@ -308,10 +307,12 @@ public class NPCBattle : MonoBehaviour
         {
             GameObject.Destroy(m_defenderInfo.gameObject);
         }
+        m_defenderInfo = null;
         if (m_attackerInfo)
         {
             GameObject.Destroy(m_attackerInfo.gameObject);
         }
+        m_attackerInfo = null;
 
         m_attacker.SetActive(false);
         m_defender.SetActive(false);
@@ -468,6 +469,7 @@ public class NPCBattle : MonoBehaviour
                 {
                     if (immediate)
                     {
+                        m_attackerShips[i].transform.localScale = Vector3.one;
                         m_t = 1.0f;
                         m_dt = 0.0f;
                         UpdateGroupGather();
@@ -508,6 +510,7 @@ public class NPCBattle : MonoBehaviour
                 {
                     if (immediate)
                     {
+                        m_defenderShips[i].transform.localScale = Vector3.one;
                         m_t = 1.0f;
                         m_dt = 0.0f;
                         UpdateGroupGather();
