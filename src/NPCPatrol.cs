@@ -22,9 +22,18 @@ public class NPCPatrol : MonoBehaviour
 
     public int m_state; //0 暂停状态  1 策划时间状态 2 战役状态
 
+    private bool m_inited;
+
     void Start()
 	{
+        bool inited = m_inited;
+        int r = m_radius;
+        double startTime = m_startTimeMS, patrolTime = m_patrolTimeMS, sStart = m_straightStartTimeMS, sEnd = m_straightEndTimeMS;
         Reset();
+        if (inited)
+        {
+            Init(enabled, r, startTime, patrolTime, sStart, sEnd);
+        }
 	}
 
     bool IsInCircle(double timeMS)
@@ -135,6 +144,7 @@ public class NPCPatrol : MonoBehaviour
     {
         m_midObj.SetActive(true);
         this.enabled = isAble;
+        m_inited = true;
 
         m_radius = r;
         m_startTimeMS = startTime;
