@@ -10,7 +10,7 @@ public class NewHeroShow : MonoBehaviour
 {
 	/// <summary>
 	/// This is a one-shot continuation that runs after an asynchronous hero load finishes.
-	/// OnHeroLoad never clears it, so it fires again on the next load unless it is reassigned.
+	/// OnHeroLoad runs it once the selected hero exists and clears it first, so it fires only once.
 	/// </summary>
 	private HeroDelegate heroModeDelegate = null;
 	
@@ -251,20 +251,29 @@ public class NewHeroShow : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Called when a hero bundle finishes loading. The pending continuation runs first. If the
-    /// stage was hidden in the meantime, every hero is unloaded again, and after that the animator
-    /// of the selected hero is enabled.
+    /// Called when a hero bundle finishes loading. The pending continuation runs first, if the
+    /// selected hero exists; otherwise it waits for a later load. If the
+    /// stage was hidden in the meantime, every hero is unloaded again; otherwise the animator
+    /// of the selected hero, if present, is enabled.
     /// </summary>
     public void OnHeroLoad()
 	{
-		if (null != heroModeDelegate)
+		if (null != heroModeDelegate && m_selectHeroIndex != -1 && null != m_heroes[m_selectHeroIndex])
 		{
-			heroModeDelegate();
+			HeroDelegate pending = heroModeDelegate;
+			heroModeDelegate = null;
+			pending();
 		}
 		
 		if (!gameObject.activeSelf)
 		{
 			UnloadAllHeroes();
+			return;
+		}
+
+		if (m_selectHeroIndex == -1 || null == m_heroes[m_selectHeroIndex] || null == m_animators[m_selectHeroIndex])
+		{
+			return;
 		}
 
 		SetCurHeroAnimShow();
@@ -279,13 +288,14 @@ public class NewHeroShow : MonoBehaviour
 			return;
 		}
 		
-		// isInit is never set to true, so the animation show step here never runs. Enabling
-		// happens through OnHeroLoad instead.
-		bool isInit = false;
-		heroModeDelegate = OnHeroInitEnd;
+		// isInit is true when the hero is already loaded. No load follows then, so the end step
+		// and enabling run here. Otherwise they happen through OnHeroLoad.
+		bool isInit = null != m_heroes[m_selectHeroIndex];
+		heroModeDelegate = isInit ? null : (HeroDelegate)OnHeroInitEnd;
 		GetHeroByIndex(m_selectHeroIndex);
 		if (isInit)
 		{
+			OnHeroInitEnd();
 			SetCurHeroAnimShow();
 		}
 	}
@@ -322,14 +332,15 @@ public class NewHeroShow : MonoBehaviour
 		}
 		
 		// The continuation is set before the load request because GetHeroByIndex may start an
-		// asynchronous load. An already loaded hero is only reactivated, so this continuation
-		// waits for a later OnHeroLoad.
-		heroModeDelegate = SwitchHeroInAnim;
+		// asynchronous load. An already loaded hero is only reactivated, so it enters at once.
+		bool isLoaded = null != m_heroes[m_selectHeroIndex];
+		heroModeDelegate = isLoaded ? null : (HeroDelegate)SwitchHeroInAnim;
 		GetHeroByIndex(m_selectHeroIndex);
 		
-		if (debugHeroShow)
+		if (debugHeroShow || isLoaded)
 		{
 			SwitchHeroInAnim();
+			SetCurHeroAnimShow();
 		}
 	}
 	
@@ -545,6 +556,10 @@ public class NewHeroShow : MonoBehaviour
 			return;
 
 		Animator animator = m_animators[m_selectHeroIndex];
+		if (null == animator)
+		{
+			return;
+		}
 
 		animator.enabled = true;
 
@@ -575,14 +590,18 @@ public class NewHeroShow : MonoBehaviour
 		NewHeroShowMgr.getInstance().EndLoadHero(heroIndex);
 		
 		// After the load, the prefab is fetched by hero name. If it is missing, the hero is
-		// requested again and fetched a second time, and Instantiate runs on the result of that
-		// second fetch even if it is still null.
+		// requested again and fetched a second time. If it is still null, creation waits for
+		// that load.
 		m_heroPrefab = BundleManager.Instance.GetObject(NewHeroShowMgr.getInstance().GetHeroNameByIndex(heroIndex)) as GameObject;
 		
 		if (m_heroPrefab == null)
 		{
 			GetHeroByIndex(heroIndex);
 			m_heroPrefab = BundleManager.Instance.GetObject(NewHeroShowMgr.getInstance().GetHeroNameByIndex(heroIndex)) as GameObject;
+			if (m_heroPrefab == null)
+			{
+				return;
+			}
 		}
 		
 		m_heroes[heroIndex] = GameObject.Instantiate(m_heroPrefab) as GameObject;
