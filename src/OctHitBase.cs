@@ -274,7 +274,7 @@ public class OctHitBase : MonoBehaviour
         ParticleSystem[] particles = obj.GetComponentsInChildren<ParticleSystem>();
         for (int i = 0, imax = particles.Length; i < imax; ++i)
         {
-            longestTime = Mathf.Max(longestTime, particles[i].time);
+            longestTime = Mathf.Max(longestTime, particles[i].duration);
         }
 
         return longestTime;
