@@ -34,6 +34,7 @@ public class OctHitLaser : OctHitBase
         }
         else
         {
+            mAccumComplete = true;
             Shot();
         }
     }
