@@ -44,12 +44,9 @@ public class OctMuzzle : MonoBehaviour
             return null;
         }
 
-        // A shot that does not release itself is tracked in hitBase; a new one first removes the
+        // A shot that does not release itself is tracked in hitBase; any new shot first removes the
         // previous one, which would otherwise never leave the scene.
-        if (!autoRelease)
-        {
-            Stop();
-        }
+        Stop();
 
         mTarget = target.transform;
         // Expects the pool to return an object; a missing bulletName entry fails at the next line.
@@ -70,7 +67,12 @@ public class OctMuzzle : MonoBehaviour
             hitBase.Launch(transform, mTarget, targetOffset, hitTime, accumTime, autoRelease);
         }
 
-        return hitBase;
+        OctHitBase shot = hitBase;
+        if (autoRelease)
+        {
+            hitBase = null;
+        }
+        return shot;
     }
 
     /// <summary>
