@@ -213,7 +213,7 @@ public class P_MapMonsterChangeMat : MonoBehaviour {
                             // i is reassigned to the mirrored index inside the loop; the break
                             // that follows keeps the loop from continuing from the new value.
                             i = Get8FlipIndex(i, out isFlip);
-                            if (needPlayShipAnim)
+                            if (needPlayShipAnim || !DebugUI.IsMeshUVAnim())
                             {
                                 if (DebugUI.IsMeshUVAnim())
                                 {
@@ -246,7 +246,7 @@ public class P_MapMonsterChangeMat : MonoBehaviour {
 
                             newAngle = s_8dirRotAngle[i];
                             i = Get8FlipIndex(i, out isFlip);
-                            if (needPlayShipAnim)
+                            if (needPlayShipAnim || !DebugUI.IsMeshUVAnim())
                             {
                                 if (DebugUI.IsMeshUVAnim())
                                 {
