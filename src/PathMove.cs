@@ -161,9 +161,9 @@ public class PathMove : MonoBehaviour {
             // 转个方向先
             Vector3 offset = nextPt - cachedTrans.position;
             float distance = offset.magnitude;
-            // Division by a zero distance cannot happen here because AddPoint rejects repeated
-            // points, although the first point may still match the current position.
-            Vector3 dir = offset / distance;
+            // AddPoint rejects repeated points, but the first point may still match the current
+            // position, so a zero distance keeps the current facing.
+            Vector3 dir = distance > 0F ? offset / distance : cachedTrans.forward;
             float angle = GameUtils.CalcRotateAngleBetween(cachedTrans.forward, dir);
             cachedTrans.Rotate(new Vector3(0, angle, 0));
             // 再往目标点移动
