@@ -77,6 +77,7 @@ public class PetHighTortoise : PetHighBase
         if (isSwap)
         {
             m_isSwapMat = true;
+            m_matSwapTime = 0;
             // A fresh copy per swap keeps _LerpFactor changes off the m_blackMat asset.
             m_blackMatInstance = new Material(m_blackMat);
             m_blackMatInstance.SetFloat("_LerpFactor", 1);
