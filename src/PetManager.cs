@@ -268,7 +268,7 @@ public class PetManager :   Singleton<PetManager>
             //unityGUIPos的单位是ScreenCoordinate的大小
             Ray rayInfo = Camera.main.ScreenPointToRay(unityGUIPos);
             RaycastHit hitInfo;
-            int curLayerMask = LayerMask.NameToLayer("BigObject");
+            int curLayerMask = LayerMask.NameToLayer("CityBigObject");
             // NameToLayer returns a layer index, and the raycast needs a bit mask, so the index is
             // shifted into one bit.
             int layerMask = 1 << curLayerMask;
@@ -906,8 +906,8 @@ public class PetManager :   Singleton<PetManager>
             }
             else
             {
-                // The lock collider is matched here as "petHabitatLockCol", while clicks match
-                // "PetHabitatLockCol". String comparison is case sensitive.
+                // The lock collider is matched here as "PetHabitatLockCol", the same name clicks
+                // match. String comparison is case sensitive.
                 if (self.name == "PetHallCol")
                 {
                     LuaMessageMgr.SendMessage("OnSelectPetHall", string.Empty);
@@ -920,7 +920,7 @@ public class PetManager :   Singleton<PetManager>
                 {
                     LuaMessageMgr.SendMessage("OnSelectPetEggNest", string.Empty);
                 }
-                else if (self.name == "petHabitatLockCol")
+                else if (self.name == "PetHabitatLockCol")
                 {
                     LuaMessageMgr.SendMessage("OnSelectPetHabitatLockCol", string.Empty);
                 }
