@@ -99,7 +99,7 @@ public class PetSound : MonoBehaviour
         }
 
         //选中括号内的一个然后随机播放括号内的一个
-        if (ff[curLanguageInGame] != null)
+        if (curLanguageInGame < ff.Length && ff[curLanguageInGame] != null)
         {
             string[] strTemp = ff[curLanguageInGame].Split('|');
             int ran = UnityEngine.Random.Range(0, strTemp.Length);
