@@ -62,9 +62,9 @@ public class PetStageShowMgr
         {
             m_petStage.PlayThrowOutAnimation(foodNum, isSelf);
 
-            // Assumes a pet is loaded; m_curPet is not null-checked here, unlike the feed effect
+            // The eating sound is skipped when no pet is loaded, as in the feed effect
             // methods.
-            PetSound s = m_petStage.m_curPet.GetComponent<PetSound>();
+            PetSound s = m_petStage.m_curPet != null ? m_petStage.m_curPet.GetComponent<PetSound>() : null;
             if (s != null)
             {
                 s.PlaySound("turtle_eating_feed");
@@ -74,7 +74,7 @@ public class PetStageShowMgr
 
     public void StageFeedPet()
     {
-        if (m_petStage != null)
+        if (m_petStage != null && m_petStage.m_curPet != null)
         {
             //播放喂养动画
             PetHighBase p = m_petStage.m_curPet.GetComponent<PetHighBase>();
