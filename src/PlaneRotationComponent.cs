@@ -105,9 +105,9 @@ public class PlaneRotationComponent : MonoBehaviour {
 		
 		Vector3 deltaDis = m_target.transform.position - myTransform.position;
 		float angle = 0;
-		// Turns to match the target's heading, not to face its position.
-		if(m_target.transform.forward != myTransform.forward) {
-			angle = GameUtils.CalcRotateAngleBetween(m_target.transform.forward, myTransform.forward);
+		// Turns to face the target's position.
+		if(deltaDis.normalized != myTransform.forward) {
+			angle = GameUtils.CalcRotateAngleBetween(myTransform.forward, deltaDis);
 		}
 		
 		if(m_t >= m_tCount)
