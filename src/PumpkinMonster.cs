@@ -28,6 +28,7 @@ public class PumpkinMonster : MonoBehaviour
 			m_timer += Time.deltaTime;
 			// After m_attackCD seconds (2 s) it returns to idle.
 			if (m_timer > m_attackCD) {
+				m_timer = 0f;
 				m_pmState = PMState.Idle;
 				OnAttackEnd();
 			}
