@@ -142,7 +142,10 @@ public class PveDisplayControl : MonoBehaviour {
 		float alphaValue = 1 - (m_t*m_t)/m_showTime;
 		for(int i=0;i<m_allMeshParts.Count;i++)
 		{
-			m_allMeshParts[i].renderer.material = m_hideMat;
+			if(m_t == 0)
+			{
+				m_allMeshParts[i].renderer.material = m_hideMat;
+			}
 			m_allMeshParts[i].renderer.material.SetFloat(PropertyToId.Property_ID_ALPHA, alphaValue);
 		}
 		m_t += Time.deltaTime;
@@ -159,7 +162,10 @@ public class PveDisplayControl : MonoBehaviour {
 		float alphaValue = m_t/m_showTime;
 		for(int i=0;i<m_allMeshParts.Count;i++)
 		{
-			m_allMeshParts[i].renderer.material = m_hideMat;
+			if(m_t == 0)
+			{
+				m_allMeshParts[i].renderer.material = m_hideMat;
+			}
 			m_allMeshParts[i].renderer.material.SetFloat(PropertyToId.Property_ID_ALPHA, alphaValue);
 		}
 		m_t += Time.deltaTime;
