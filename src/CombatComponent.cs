@@ -60,7 +60,7 @@ public class CombatComponent : MonoBehaviour {
 		// Shield state is copied from the skill component every frame, and bullets read it when
 		// they land.
 		m_isShield=m_skill.needUpdateShield;
-		if (m_hp <= 0) {
+		if (m_hp <= 0 && !m_isDestroyed) {
 			preDestroy();
 			SoundManager.PlayRandom2DSound("sfx_bat_ship_sink", false, 3, this.transform.position);
 		}
