@@ -197,6 +197,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BattleChapterLeftWhileItsBundleLoadsLoadsAgainLater()
+        {
+            InStartedGame(@"
+                function LuaOnCustomBundleLoadEnd(name, arg) if name == 'BattleChapter' then chapterLoaded = true end end
+                CS.LuaBattleChapterUtils.BattleChapterUtils.StartLoadStage()
+                CS.LuaBattleChapterUtils.BattleChapterUtils.DestroyStage()", () =>
+            {
+                // The bundle ends loading; the destroy asked for meanwhile is done and Lua isn't told.
+                Example.Program.RunUntil(() => false, 60);
+                Assert.False(swf2D.xLuaEnv.Global.Get<bool>("chapterLoaded"));
+                // Lua opens the chapter again: it loads and Lua is told.
+                swf2D.xLuaEnv.DoString("CS.LuaBattleChapterUtils.BattleChapterUtils.StartLoadStage()", "chapters", null);
+                Assert.True(Example.Program.RunUntil(() => swf2D.xLuaEnv.Global.Get<bool>("chapterLoaded"), 60));
+            });
+        }
+
+        [Fact]
         public void AreaMarkerSitsOffsetOnLaterIslandsAndHidesOutOfRange()
         {
             EngineLoop.Reset();
