@@ -775,6 +775,8 @@ namespace Game.Tests
                 Assert.True(shots.Get<int>("FVCityTowerDefendShoot2Missile") >= 4);
                 Assert.True(shots.Get<int>("FVCityTowerBullet") >= 4);
                 Assert.True(shots.Get<int>("FVCityTowerShell") >= 2);
+                // The bombard fires a shell at each of its four sub-intervals, not only one per target.
+                Assert.True(shots.Get<int>("FVCityTowerShell") >= 4);
                 System.Collections.Generic.List<XLua.LuaTable> hp = city.Get<System.Collections.Generic.List<XLua.LuaTable>>("hp");
                 Assert.Equal(400, hp[hp.Count - 1].Get<long>("def"));
             });
