@@ -86,10 +86,8 @@ public class FVMotherShip8Skill_2 : FVMotherShipSkillBase {
         if (battleInfo != null) {
             bScale = battleInfo(m_skillID);
         }
-        // An intercepted shot deals no damage; the zero stays in m_delHp[0] for later shots.
-        if (bhere)
-            m_delHp[0] = 0;
-        shootObjCtl.InitSkillInfo(m_tTroop[0], m_delHp[0], m_groupIndex[0], m_handle, bScale);
+        // An intercepted shot deals no damage.
+        shootObjCtl.InitSkillInfo(m_tTroop[0], bhere ? 0 : m_delHp[0], m_groupIndex[0], m_handle, bScale);
 
         AddToShootObjBuff(shootObjCtl);
     }
