@@ -101,12 +101,8 @@ public class FVRelicsDefendShoot : FVMotherShipShootBase {
         }
         mso.m_beIntercepted = isTroopIntercept;
         mso.Init(pos, m_shootPoint[index].position, this);
-        if (isTroopIntercept) {
-            // This zeroes the shared m_delHp[0], so later shots in this attack also carry zero
-            // damage.
-            m_delHp[0] = 0;
-        }
-        mso.m_delHp = m_delHp[0];
+        // An intercepted shot deals no damage; the stored damage for later shots is kept.
+        mso.m_delHp = isTroopIntercept ? 0 : m_delHp[0];
         mso.m_groupIndex = m_groupIndex[0];
         mso.m_tTroop = m_tTroop[0];
         mso.m_showNum = 1;
@@ -135,11 +131,7 @@ public class FVRelicsDefendShoot : FVMotherShipShootBase {
             }
             mso1.m_beIntercepted = isTroopIntercept1;
             mso1.Init(pos1, m_shootPoint[index + 1].position, this);
-            if (isTroopIntercept1)
-            {
-                m_delHp[0] = 0;
-            }
-            mso1.m_delHp = m_delHp[0];
+            mso1.m_delHp = isTroopIntercept1 ? 0 : m_delHp[0];
             mso1.m_groupIndex = m_groupIndex[0];
             mso1.m_tTroop = m_tTroop[0];
             mso1.m_showNum = 1;
