@@ -99,12 +99,8 @@ public class FVCityTowerDefendShoot1 : FVMotherShipShootBase
 		}
 		component.m_beIntercepted = beIntercepted;
 		component.Init(vector, m_shootPoint[num2].position, this);
-		if (beIntercepted)
-		{
-			// This writes m_delHp[0] itself, so later shots in the round also deal zero damage.
-			m_delHp[0] = 0L;
-		}
-		component.m_delHp = m_delHp[0];
+		// An intercepted shot deals no damage; the stored damage for later shots is kept.
+		component.m_delHp = (beIntercepted ? 0L : m_delHp[0]);
 		component.m_groupIndex = m_groupIndex[0];
 		component.m_tTroop = m_tTroop[0];
 		component.m_showNum = 1;
