@@ -100,6 +100,9 @@ public class FVMonsterMotherShip1DefSkill : FVMotherShipSkillBase {
 		StopAllShootParticle();
 		StopAllCoroutines();
 		m_skillShowTims = -1;
+		if(m_skillShowObj != null) {
+			m_skillShowObj.SetActive(false);
+		}
 		// Despawn puts the original material back, so a pooled monster is reused untinted.
 		SetMonsterMat(m_mat);
 	}
