@@ -59,7 +59,7 @@ public class FVShipGroupCombatComponent : MonoBehaviour {
 
     /// <summary>
     /// The first call shows the values at once and records m_cntMax; later calls start a 2.5 s roll
-    /// from the last value, delaying the first step longer on a critical hit.
+    /// from the shown value, delaying the first step longer on a critical hit.
     /// </summary>
     public void setHPAndCnt(long hp, long maxhp, int isCritical,long cnt) {
         m_hp = hp;
@@ -77,6 +77,7 @@ public class FVShipGroupCombatComponent : MonoBehaviour {
             m_cntMax = m_cnt;
         }
         else {
+            m_hpLast = m_hpDisplay;
             m_t = 0;
             if (m_isCritical == 1) {
                 m_interval = Random.Range(1.2f, 1.4f);
