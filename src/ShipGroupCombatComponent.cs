@@ -44,13 +44,14 @@ public class ShipGroupCombatComponent : MonoBehaviour {
 		m_hp = hp;
 		m_maxHp = maxhp;
 		m_isCritical = isCritical;
-		// The first call only seeds the display. Later calls restart the easing from m_hpLast,
+		// The first call only seeds the display. Later calls restart the easing from the shown HP,
 		// with longer pauses before critical hits.
 		if(m_hpLast == -1)
 		{	
 			m_hpDisplay = m_hp;
 			m_hpLast = m_hp; 
 		}else{
+			m_hpLast = m_hpDisplay;
 			m_t = 0;
 			if(m_isCritical==1){
 				m_interval = UnityEngine.Random.Range(1.2f,1.4f);
