@@ -38,9 +38,10 @@ public class FVMotherShip4_SkillMissile : FVMotherShipShootObjBase {
 
     public override void UpdateFly() {
         // Once the missile has arrived it never moves again; only UpdateDead keeps running.
-        if (m_t > tCountReal) return;
+        if (m_t > tCountReal && !m_arrivalPending) return;
 
-        UpdatePos();
+        if (!m_arrivalPending) UpdatePos();
+        m_arrivalPending = false;
 
         if (m_t > tCountReal) {
 
