@@ -80,10 +80,11 @@ public class FVWeaponGodAttackMissile : FVMotherShipShootObjBase {
     public override void UpdateFly() {
         // This guard stops the explosion from repeating after arrival. UpdateFly then resets m_t
         // through SetTargetPos to start the return leg.
-        if (m_t > tCountReal) {
+        if (m_t > tCountReal && !m_arrivalPending) {
             return;
         }
-        UpdatePos();
+        if (!m_arrivalPending) UpdatePos();
+        m_arrivalPending = false;
         if (m_t > tCountReal && m_flyTime == 0)
         {
             cacheTrans.eulerAngles = Vector3.zero;
