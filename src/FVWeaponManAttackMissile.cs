@@ -31,11 +31,12 @@ public class FVWeaponManAttackMissile : FVMotherShipShootObjBase {
 
     public override void UpdateFly()
     {
-        if (m_t > tCountReal)
+        if (m_t > tCountReal && !m_arrivalPending)
         {
             return;
         }
-        UpdatePos();
+        if (!m_arrivalPending) UpdatePos();
+        m_arrivalPending = false;
         
         // If DoSecendTarget returns true, the missile carries on to another target, and the
         // explosion and hiding are skipped.
