@@ -49,9 +49,10 @@ public class FVCityTowerDefendShoot2Missile : FVMotherShipShootObjBase
 
 	public override void UpdateFly()
 	{
-		if (!(m_t > tCountReal))
+		if (!(m_t > tCountReal) || m_arrivalPending)
 		{
-			UpdatePos();
+			if (!m_arrivalPending) UpdatePos();
+			m_arrivalPending = false;
 			if (m_t > tCountReal)
 			{
 				// A second target keeps the missile in flight and skips this explosion.
