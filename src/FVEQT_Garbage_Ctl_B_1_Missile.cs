@@ -28,11 +28,12 @@ public class FVEQT_Garbage_Ctl_B_1_Missile : FVMotherShipShootObjBase {
     public override void UpdateFly()
     {
         // After landing, flight updates stop; UpdateDead handles cleanup.
-        if(m_t > tCountReal)
+        if(m_t > tCountReal && !m_arrivalPending)
         {
             return ;
         }
-        UpdatePos();
+        if(!m_arrivalPending) UpdatePos();
+        m_arrivalPending = false;
         if(m_t > tCountReal)
         {
             Common.SetObjectVisible(cacheTrans, false);
