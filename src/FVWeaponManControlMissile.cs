@@ -29,11 +29,12 @@ public class FVWeaponManControlMissile : FVMotherShipShootObjBase {
 
     public override void UpdateFly()
     {
-        if (m_t > tCountReal)
+        if (m_t > tCountReal && !m_arrivalPending)
         {
             return;
         }
-        UpdatePos();
+        if (!m_arrivalPending) UpdatePos();
+        m_arrivalPending = false;
         if (m_t > tCountReal)
         {
             //发射后隐藏导弹
