@@ -50,11 +50,12 @@ public class FVMotherShip1_SkillMissile : FVMotherShipShootObjBase
 	{
 		// Once the flight time has passed, later calls do nothing, so the arrival steps below run
 		// only once.
-		if(m_t > tCountReal)
+		if(m_t > tCountReal && !m_arrivalPending)
 		{
 			return;
 		}
-		this.UpdatePos();
+		if(!m_arrivalPending) this.UpdatePos();
+		m_arrivalPending = false;
 		
 		if(m_t > tCountReal)
 		{
