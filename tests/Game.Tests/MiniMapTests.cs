@@ -462,6 +462,15 @@ namespace Game.Tests
                 Assert.Equal(new Vector3(-13f, 0f, 0f), centre.position);
                 Assert.Equal("MiniMapCenterTowerIcon", TowerMaterial(centre));
                 Assert.Equal("MiniMapTowerIcon", TowerMaterial(normal));
+                // Two more towers of the same owner at other checkpoints: each tower's logo shows its own
+                // checkpoint's cell of the tower sheet.
+                swf2D.xLuaEnv.DoString("local icons = { { pos = 50005, type = 1, owner = SA_WorldPointOwner.Enemy }, { pos = 90009, type = 3, owner = SA_WorldPointOwner.Enemy } }\n" +
+                    "CS.MiniMapUtils.CreateAllTowerIcons(icons)\nCS.NewMiniMapMgr.Instance:CreateAllTowerIcons()\n" +
+                    "CS.MiniMapUtils.SetMiniMapTowerIcons(icons)\nCS.NewMiniMapMgr.Instance:SetMiniMapTowerIcons()");
+                Func<string, float> cell = name => holder.transform.Find("TowerIcons/" + name).GetComponent<MiniMapTowerIcon>().logo.GetComponent<MeshFilter>().sharedMesh.uv[0].x;
+                Assert.Equal(0f, cell("Tower0_50005"), 3);
+                Assert.Equal(1f / 3f, cell("Tower1_70007"), 3);
+                Assert.Equal(2f / 3f, cell("Tower2_90009"), 3);
             });
         }
 
