@@ -13,15 +13,15 @@ public sealed class AssetBundleInfo : DatabaseEntry
 	/// </summary>
 	[XmlArray("Require")]
    	[XmlArrayItem("AssetBundleInfo")]
-	public DatabaseEntryRef<AssetBundleInfo>[] Require {get; private set;}
+	public DatabaseEntryRef<AssetBundleInfo>[] Require {get; set;}
    	
    	[XmlArrayItem("AssetBundleInfo")]
    	[XmlArray("Support")]
-   	public DatabaseEntryRef<AssetBundleInfo>[] Support {get; private set;}
+   	public DatabaseEntryRef<AssetBundleInfo>[] Support {get; set;}
 
 	[XmlArray("Assets")]
 	[XmlArrayItem("AssetInfo")]
-	public AssetInfo[] Assets {get; private set;}
+	public AssetInfo[] Assets {get; set;}
 
     /// <summary>
     /// Linear scan comparing each entry's ID string with name. Returns the first match, or null
