@@ -233,6 +233,11 @@ namespace Game.Tests
                 Assert.True(hero.gameObject.activeInHierarchy);
                 Assert.False(NewHeroShowMgr.getInstance().IsLoadingHero(0));
 
+                // Showing the hero again once it is loaded tells Lua at once, its animator on.
+                Lua("received.HeroInitEnd = nil\nCS.NewHeroShowMgr.getInstance().HeroShow:ShowHero(0)");
+                Assert.Equal("", LuaGlobal<string>("received.HeroInitEnd"));
+                Assert.True(hero.enabled);
+
                 // Each frame feeds a new "random" (the idle variant) and the idle time grows.
                 EngineLoop.Step();
                 float r1 = hero.GetFloat("random");
