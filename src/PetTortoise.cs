@@ -59,6 +59,7 @@ public class PetTortoise : PetBase
         if (isSwap)
         {
             m_isSwapMat = true;
+            m_matSwapTime = 0.0f;
             // Each swap makes a new copy, so a swap started before the previous one ends leaves
             // the older copy unfreed.
             m_blackMatInstance = new Material(m_blackMat);
