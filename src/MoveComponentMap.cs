@@ -214,11 +214,9 @@ public class MoveComponentMap : MonoBehaviour
             }
             else
             {
-                // In the counterclockwise branch m_angle and deltaAngle are negative, so adding
-                // deltaAngle again undoes this frame's step.
-                m_angle += deltaAngle;
-                deltaAngle = -angleBetween + m_angle;
-                m_angle = -angleBetween;
+                m_angle -= deltaAngle;
+                deltaAngle = angleBetween - m_angle;
+                m_angle = angleBetween;
             }
             m_isRotate = false;
         }
