@@ -390,9 +390,9 @@ public class MoveComponent_out : MonoBehaviour
             }
             else
             {
-                m_angle += deltaAngle;
-                deltaAngle = -angleBetween + m_angle;
-                m_angle = -angleBetween;
+                m_angle -= deltaAngle;
+                deltaAngle = angleBetween - m_angle;
+                m_angle = angleBetween;
             }
             m_isRotate = false;
             // Finishing any turn sets state 1 here, including turns started by the reinforcement
