@@ -407,6 +407,13 @@ namespace Game.Tests
                 shower.FetchMapData();
                 Assert.Equal("", show(MapDataShower.EShowType.EnemyLevel));
             }
+
+            // With the map server gone, the fetch finds no map and nothing is shown.
+            MapDataShower.Instance.SetMapID(1);
+            MapDataShower.Instance.FetchMapData();
+            MapDataShower.Instance.showType = MapDataShower.EShowType.EnemyLevel;
+            MapDataShower.Instance.ShowInScene();
+            Assert.Equal(0, GameObject.Find("MapDataShower").transform.childCount);
         }
     }
 }
