@@ -127,6 +127,10 @@ namespace Game.Tests
             paths = NewIslandPathMgr();
             Assert.Equal(path.path, paths.islandBakePath[100002L].path);
             Assert.Equal(path.tPos2, paths.islandBakePath[100002L].tPos2);
+            // Reopened, the paths can be worked out again at once; the same draw pairs the same islands.
+            UnityEngine.Random.InitState(1);
+            paths.CalAllPath();
+            Assert.Equal(path.path, paths.islandBakePath.Values.Single().path);
 
             // A new island makes the saved paths too old: they are dropped.
             MakeMapWithIslands("map6", new Vector3(4, 0, 0), new Vector3(0, 0, 4), new Vector3(-4, 0, 0), new Vector3(0, 0, -4));
