@@ -805,6 +805,8 @@ namespace Game.Tests
                 Assert.IsType<FVShootTorpedos>(shooters[1]);
                 Assert.IsType<FVShootOctopusBullets>(shooters[2]);
                 Assert.Equal(octopus.m_centerObj.position, shooters[0].m_targetPosition);
+                // The octopus's 8 boats left (2 a slot, 20 at the start) fill the last four slots.
+                Assert.Equal(5, octopus.m_aliveStart);
                 XLua.LuaTable landed = battle.Get<XLua.LuaTable>("landed");
                 string[] shots = { "FVDestroyerMissile", "FVSubmarineTorpedo", "FVOctopusShell" };
                 for (int i = 0; i < shots.Length; i++)
