@@ -98,7 +98,12 @@ local function watch(s, r)
         if hit then r.hits[name] = (r.hits[name] or 0) + 1 end
     end
     -- A missile salvo kicks the ship back (types 2, 5 and the generic missiles).
-    if r.handle.m_recoil and r.handle.m_recoil.m_hasRecoil then r.recoiled = true end
+    -- and how far the kick took it from where it stood (the track's shove astern is 0.004).
+    local recoil = r.handle.m_recoil
+    if recoil and recoil.m_hasRecoil then
+        r.recoiled = true
+        r.recoilDrift = math.max(r.recoilDrift or 0, V.Distance(r.handle.transform.position, recoil.selfPos))
+    end
 end
 
 -- The damage numbers pop up on the battle canvas: those that came up since the last frame.
@@ -170,8 +175,8 @@ local function fight(s, r, oneRound)
     if s.second then oneRound(s, 500, 300, false, battle.skill2) end
     local seen = {}
     for i, name in ipairs(r.classes) do seen[i] = name .. " " .. (r.hits[name] or 0) end
-    print(string.format("main ship %d: %s; hp %d; skill rounds' numbers %s", s.id, table.concat(seen, ", "), r.hp[#r.hp],
-        table.concat(r.numbers, " ")))
+    print(string.format("main ship %d: %s; hp %d; skill rounds' numbers %s; recoil drift %s", s.id, table.concat(seen, ", "), r.hp[#r.hp],
+        table.concat(r.numbers, " "), tostring(r.recoilDrift)))
 end
 
 print("map battle")

@@ -728,6 +728,12 @@ namespace Game.Tests
                         }
                         // The missile salvos kicked their ships back.
                         Assert.True((id == 2 || id == 5 || id == 20) == r.Get<bool>("recoiled"), battle + " " + id + ": recoil");
+                        // The kick follows its track round where the ship stood (a 0.004 shove
+                        // astern), not drifting further each frame.
+                        if (r.Get<bool>("recoiled"))
+                        {
+                            Assert.InRange(r.Get<float>("recoilDrift"), 0.001f, 0.0045f);
+                        }
                         // Type 22's skill missiles showed the skill's damage (150; the beams deal 120)
                         // where they landed.
                         if (id == 22)
