@@ -97,8 +97,8 @@ function M.bossPoint(b)
 end
 
 -- One round of ship s's troop (s.troopID, its main ship s.id, a monster's when s.isMonster)
--- against the gunboats of battle b's alliance boss point: the ship fires at their slot (2), and
--- casts the skill given at it. Returns the troop.
+-- against the gunboats of battle b's alliance boss point: the ship fires at their slot (2), or at
+-- each of the slots s.slots names, and casts the skill given at it. Returns the troop.
 function M.shipRound(b, s, atkHp, defHp, isStart, skill)
     B.StartRefreshMapBattle(b.id)
     B.SetMapBattleMainShipRefresh(M.mainShip(s.troopID, s.id, atkHp, isStart, "Fleet " .. s.id, 130025, b.owner,
@@ -106,7 +106,15 @@ function M.shipRound(b, s, atkHp, defHp, isStart, skill)
     B.SetMapBattleBoatsRefresh(M.gunboats(0, defHp, false, isStart, "Kraken", 130025, b.owner, false), b.id)
     B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(b.id, true, s.troopID, 1000, atkHp))
     B.SetMapBattleTroopHpInfo(D.LuaTroopHpData(b.id, false, 0, 1000, defHp))
-    B.SetMapBattleAttackData(M.target(s.troopID, true, b.id, 0, s.id, 120))
+    if s.slots then
+        -- a ship aiming at more than one of their slots (carriers stand on slot 3)
+        B.SetMapBattleBoatsRefresh(M.carriers(0, defHp, false, isStart, "Kraken", 130025, b.owner, false), b.id)
+        local n, ms, per, hurt = #s.slots, {}, {}, {}
+        for i = 1, n do ms[i], per[i], hurt[i] = 0, 1.0 / n, 120 end
+        B.SetMapBattleAttackData(D.LuaMapTargetData(s.troopID, true, b.id, 4, s.id, 0, s.slots, ms, per, hurt))
+    else
+        B.SetMapBattleAttackData(M.target(s.troopID, true, b.id, 0, s.id, 120))
+    end
     if skill then
         B.SetMapBattleSkillData(D.LuaMapSkillData(s.troopID, skill, true, b.id, 4, s.id, { 0 }, { 2 }, { 0 }, { 150 }, 0))
     end

@@ -21,6 +21,8 @@ ships = {}
 for id = 2, 22 do
     ships[#ships + 1] = { id = id, second = id == 7 or id == 8 or id == 10 or id == 12 or id == 19 or id == 21 }
 end
+-- In the map battle type 19 fires its shot at two of the point's groups (its gunboats and carriers).
+ships[19 - 1].slots = { 2, 3 }
 battle = { id = 31, tile = 10001, pos = 150025, owner = 3, skill = 1000300, skill2 = 1000201 }
 
 function LuaGetMainShipPrefabName(msID, isMonster, isDefend, isMaxStar) return "FVMotherShip_" .. msID end
@@ -96,6 +98,17 @@ local function watch(s, r)
             end
         end
         if hit then r.hits[name] = (r.hits[name] or 0) + 1 end
+    end
+    -- Which of its targets (by their index) the ship's shots reached, each at the target it aimed at.
+    local shots, targets = r.handle.m_shoot.m_allShootObj, r.handle.m_shoot.m_targets
+    r.shotAt = r.shotAt or {}
+    for i = 0, (shots and shots.Length or 0) - 1 do
+        local o = shots[i]
+        if o and o.gameObject.activeInHierarchy and near(o.transform.position, o.targetPos) then
+            for j = 0, targets.Count - 1 do
+                if near(o.targetPos, targets[j]) then r.shotAt[j + 1] = true end
+            end
+        end
     end
     -- A missile salvo kicks the ship back (types 2, 5 and the generic missiles).
     -- and how far the kick took it from where it stood (the track's shove astern is 0.004).
@@ -175,6 +188,7 @@ local function fight(s, r, oneRound)
     if s.second then oneRound(s, 500, 300, false, battle.skill2) end
     local seen = {}
     for i, name in ipairs(r.classes) do seen[i] = name .. " " .. (r.hits[name] or 0) end
+    if s.slots and r == s.map then seen[#seen + 1] = "shot at targets " .. tostring(r.shotAt[1]) .. " " .. tostring(r.shotAt[2]) end
     print(string.format("main ship %d: %s; hp %d; skill rounds' numbers %s; recoil drift %s", s.id, table.concat(seen, ", "), r.hp[#r.hp],
         table.concat(r.numbers, " "), tostring(r.recoilDrift)))
 end

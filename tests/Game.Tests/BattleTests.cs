@@ -740,6 +740,11 @@ namespace Game.Tests
                         {
                             Assert.Contains("-150", r.Get<System.Collections.Generic.List<string>>("numbers"));
                         }
+                        // Type 19's shot, given two groups in the map battle, reached each of them.
+                        if (id == 19 && battle == "map")
+                        {
+                            Assert.True(r.Get<XLua.LuaTable>("shotAt").Get<int, bool>(1) && r.Get<XLua.LuaTable>("shotAt").Get<int, bool>(2), "19: both targets");
+                        }
                     }
 
                     // Lua read the map troop's HP each second, eased from 1000 to the last round's,
