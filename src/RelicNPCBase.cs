@@ -181,6 +181,9 @@ public class RelicNPCBase : MonoBehaviour
             case ERelicNPCEffect.DeadBoom:
                 effectList.Add(deadBoomEffect);
                 break;
+            case ERelicNPCEffect.BallLight:
+                effectList.AddRange(guangqiuEffects);
+                break;
 
 
             // lua特效
