@@ -10,7 +10,7 @@ public class RoleMgr
 	public int pos = 2560512; //玩家坐标
 	//WorldLogonAck
 	public int mapID;//mapId  用于区分玩家注册在哪个地图服上  单机类型为0
-	public int mapType; // 地图类型 0 单机 ；1 联服；-1未初始化
+	public int mapType = -1; // 地图类型 0 单机 ；1 联服；-1未初始化
 	public long unionID; //行会ID
 	public int mapIslandID; //联服地图ID(服务器ID)
 	public int islandType; //联服类型  0单机；1联服
