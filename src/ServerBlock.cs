@@ -194,7 +194,7 @@ public class ServerBlock : MonoBehaviour
 
 		MeshRenderer mr = areaObj.AddComponent<MeshRenderer>();
 		mr.sharedMaterial = m;
-		// Each overlay gets its own mesh, and UnselectArea destroys only the GameObject.
+		// Each overlay gets its own mesh, which is destroyed along with its GameObject.
 		Mesh mesh = new Mesh();
 		mesh.vertices = area.vertices;
 		mesh.triangles = area.triangles;
@@ -236,7 +236,7 @@ public class ServerBlock : MonoBehaviour
 		int id = SMArea.Combine(groupID, areaID);
 		GameObject o;
 		if (mAreaObjs.TryGetValue(id, out o)) {
-			Destroy(o);
+			DestroyAreaObj(o);
 			mAreaObjs.Remove(id);
 		}
 	}
@@ -245,9 +245,17 @@ public class ServerBlock : MonoBehaviour
 		var e = mAreaObjs.GetEnumerator();
 		while (e.MoveNext()) {
 			var o = e.Current.Value;
-			Destroy(o);
+			DestroyAreaObj(o);
 		}
 		mAreaObjs.Clear();
+	}
+
+	private void DestroyAreaObj(GameObject o) {
+		MeshFilter mf = o ? o.GetComponent<MeshFilter>() : null;
+		if (mf && mf.sharedMesh) {
+			Destroy(mf.sharedMesh);
+		}
+		Destroy(o);
 	}
 
 	/// <summary>
