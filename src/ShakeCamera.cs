@@ -44,8 +44,8 @@ public class ShakeCamera : MonoBehaviour {
 		if(!needShake)	//不抖动返回
 			return;
 		
-		// The offset per frame grows with the accumulated shakeNow, so the camera drifts instead
-		// of returning to its start.
+		// The offset per frame is the accumulated shakeNow, so every four swings take the camera
+		// out and back to its start.
 		shakeNow += m_shakeangle / sideframes;
 
 		transform.position = transform.position + transform.right * shakeNow;	//根据当前时间段偏移，记录总偏移
@@ -59,8 +59,8 @@ public class ShakeCamera : MonoBehaviour {
 			}
 		}
 
-		// Ends after one extra swing beyond m_shaketimesCount.
-		if(m_shaketimesNow == (m_shaketimesCount + 1)){	//抖动结束
+		// Ends after m_shaketimesCount swings.
+		if(m_shaketimesNow == m_shaketimesCount){	//抖动结束
 			needShake = false;
 			return;
 		}
