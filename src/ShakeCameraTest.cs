@@ -45,6 +45,11 @@ public class ShakeCameraTest : MonoBehaviour {
 			// Alternates the sign each frame so the camera jitters around mCurPos.
 			aa = -aa;
 			shakeTimeTest -= Time.deltaTime;
+			if(shakeTimeTest <= 0)
+			{
+				shakeTimeTest = 0;
+				transform.position = mCurPos;
+			}
 		}
 		else
 		{
