@@ -142,7 +142,7 @@ public class ShipGroupZoom : MonoBehaviour
 			// A reused boat may have been moved or rotated during battle, so it is put back into
 			// its slot on every call.
 			boat.transform.parent		   = transform;
-			boat.transform.localPosition   = m_shipPosCache[i];
+			boat.transform.localPosition   = m_shipPosCache != null ? m_shipPosCache[i] : m_shipLocalPos[i];
 			boat.transform.localRotation   = Quaternion.identity;
 			
 			m_ships[i].GetComponent<P_MapMonsterChangeMat>().m_anim.PlayStop(false);
@@ -217,9 +217,8 @@ public class ShipGroupZoom : MonoBehaviour
 
 	public void DestroyBoats()
 	{
-		// Only slots below m_shipCreateCount are returned to the pool, so any boat above that
-		// count stays in m_ships.
-		for (int i = 0 ; i < m_shipCreateCount ; i ++)
+		// Every slot is returned to the pool, including boats above the current create count.
+		for (int i = 0 ; i < m_ships.Length ; i ++)
 		{
 			if (m_ships[i] != null)
 			{
