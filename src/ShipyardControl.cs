@@ -278,7 +278,7 @@ public class ShipyardControl : MonoBehaviour
             fake.c_pos.Set(-1, -1);
         }
         
-        Destroy(merchantBoard);
+        Destroy(merchantBoard.gameObject);
         merchantBoard = null;
     }
     
