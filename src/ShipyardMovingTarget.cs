@@ -42,9 +42,9 @@ public class ShipyardMovingTarget : MonoBehaviour {
 
             Vector3 newPos = transform.position;
             Vector2 newPos2D = new Vector2(newPos.x, transform.position.z);
-            // Heading on the XZ plane from the last position; the minus 90 turns the model so it
+            // Heading on the XZ plane from the last position; subtracting it from 90 turns the model so it
             // faces along the path.
-            float angle = Mathf.Atan2(newPos2D.y - playerPos2D.y, newPos2D.x - playerPos2D.x) * Mathf.Rad2Deg - 90;
+            float angle = 90 - Mathf.Atan2(newPos2D.y - playerPos2D.y, newPos2D.x - playerPos2D.x) * Mathf.Rad2Deg;
             transform.localEulerAngles = new Vector3(0, angle, 0);
         }             
     }
