@@ -62,6 +62,7 @@ public class ShootTorpedos : ShootBase {
         if (m_target == null)
         {
             GetComponent<CombatComponent>().playIdle();
+            return;
         }
 
        // shootindex is ignored; the single shootPoint is used for every launch.
