@@ -81,7 +81,7 @@ public class SkeletonDataControl : MonoBehaviour {
 				// special idle.
 				if(m_animDataIndex >= UVAnimConfig.SKAnimDataCount)
 				{
-					SetAnimDataIndex(m_animDataIndex-UVAnimConfig.SKAnimDataCount,m_needFlip);
+					SetAnimDataIndex(m_animDataIndex%UVAnimConfig.SKAnimDataCount,m_needFlip);
 				}
 			}
 			
