@@ -62,7 +62,7 @@ public class SkillComponent: MonoBehaviour {
 		}
 		
 		m_shieldTime = time;
-		// m_animTime is set here but never read by the code shown.
+		// A positive m_animTime marks the animated shield as the one driving the shared timer.
 		m_animTime=1.5f;
 		m_shieldAnimObj1.GetComponent<Animator>().Play("BattleAppear");
 		needUpdateShield=true;
@@ -91,7 +91,7 @@ public class SkillComponent: MonoBehaviour {
 	
 	public void UpdateNewShield()
 	{
-		if(!needUpdateShield)
+		if(!needUpdateShield || m_animTime<0)
 		{
 			return;
 		}
@@ -129,9 +129,10 @@ public class SkillComponent: MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Only the animated shield is ticked here; UpdateShield and UpdateSkill must be called
+		// The animated shield and the skill timer are ticked here; UpdateShield must be called
 		// from elsewhere to run.
 		UpdateNewShield();
+		UpdateSkill();
 	}
 	
 	public void InitShield(GameObject shield,GameObject shieldattacker,GameObject shielddamage)
@@ -198,6 +199,7 @@ public class SkillComponent: MonoBehaviour {
 	/// Needs InitShield first, since the three transforms are used without null checks.
 	/// </summary>
 	public void OpenShield(float time){
+		m_animTime = -1;
 		needUpdateShield = true;
 		m_shieldTime = time;
 		m_Shield.GetComponent<ParticleSystem>().Play();
