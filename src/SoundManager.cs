@@ -633,6 +633,21 @@ public class SoundManager
         Database.Instance.isSoundCached = false;
         BundleConfigManager.Instance.isSoundCached = false;
         m_isSoundConfigLoaded = false;
+        if (m_allChannel != null)
+        {
+            for (int channel = 0; channel < m_allChannel.Length; channel++)
+            {
+                for (int i = 0; i < m_allChannel[channel].Count; i++)
+                {
+                    AudioSource player = m_allChannel[channel][i] as AudioSource;
+                    if (player != null)
+                    {
+                        player.Stop();
+                        StopPlayer(player);
+                    }
+                }
+            }
+        }
         m_init = false;
     }
 
