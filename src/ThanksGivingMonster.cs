@@ -99,8 +99,8 @@ public class ThanksGivingMonster : MonoBehaviour
     {
         if (m_pmState == PMState.Attack)
         {
-            // The timer only advances in the Attack state. Shown code never sets that state or
-            // resets m_timer, so this branch depends on callers elsewhere.
+            // The timer only advances in the Attack state. BeginAttack sets that state and
+            // resets m_timer.
             m_timer += Time.deltaTime;
             if (m_timer > m_attackCD)
             {
@@ -128,6 +128,8 @@ public class ThanksGivingMonster : MonoBehaviour
     /// </summary>
     private void BeginAttack()
     {
+        m_pmState = PMState.Attack;
+        m_timer = 0;
         m_anims.Play("fire");
     }
     /// <summary>
