@@ -419,7 +419,7 @@ public class TutorialMapBattle : MonoBehaviour
             isInBattle = false;
 
             m_shipCreator.startTransCamera();
-            Base monsterHeadQuaters = m_MonsterNormal.transform.Find("Base").GetComponent<Base>();
+            Base monsterHeadQuaters = m_MonsterElite.transform.Find("Base").GetComponent<Base>();
             monsterHeadQuaters.setState(Base.State.BEENOCCUPIED);
             LuaMessageMgr.SendMessage("EndTutorialBattle", string.Empty);
             return true;
