@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -61,9 +62,9 @@ public class UICityPetInfoPop : UICityPopBase
     {
         string[] arr = popArg.Split('\x02');
 
-        // The list is only replaced when the count changes, so a different set of the same size is
+        // The list is only replaced when the IDs differ, so an identical set is
         // ignored. Index 0 is shown now, which is why cycling resumes at 1.
-        if (petIDs.Length != arr.Length)
+        if (!petIDs.SequenceEqual(arr))
         {
             petIDs = arr;
             PetLogo.sprite = UIManager.GetInstance().GetSprite(petIDs[0]);
