@@ -77,8 +77,8 @@ public class UnionIcon : MonoBehaviour
 
 	public void SetLOGOColor(Color LOGOColor)
 	{
-		// m_ColorLOGO keeps its default of white in this class, so white is never applied and
-		// every other colour is rewritten on each call.
+		// m_ColorLOGO starts as white in this class, so white is not applied until another
+		// colour has been set.
 		if (!(m_ColorLOGO == LOGOColor))
 		{
 			if (m_meshLOGO == null)
@@ -98,6 +98,7 @@ public class UnionIcon : MonoBehaviour
 				array[i] = LOGOColor;
 			}
 			m_meshLOGO.colors = array;
+			m_ColorLOGO = LOGOColor;
 		}
 	}
 
@@ -120,6 +121,7 @@ public class UnionIcon : MonoBehaviour
 				array[i] = BGColor;
 			}
 			m_meshBG.colors = array;
+			m_ColorBG = BGColor;
 		}
 	}
 
@@ -147,6 +149,7 @@ public class UnionIcon : MonoBehaviour
 		else
 		{
 			logo.SetActive(false);
+			curLogoIndex = logoIndex;
 		}
 		if (bgIndex >= 0)
 		{
@@ -172,6 +175,7 @@ public class UnionIcon : MonoBehaviour
 		else
 		{
 			bg.SetActive(false);
+			curLogoBGIndex = bgIndex;
 		}
 	}
 }
