@@ -142,8 +142,8 @@ public class WorldBossPoint : ForDemoFakeBase
 
     public bool IsPercentChanged(float oldPer, float newPer)
     {
-        // Returns true only when oldPer and newPer lie on opposite sides of every threshold. For
-        // example, 0.25 to 0.35 crosses 0.3 but not 0.6, so the result is false. Equal values are
+        // Returns true when oldPer and newPer lie on opposite sides of any threshold. For
+        // example, 0.25 to 0.35 crosses 0.3, so the result is true. Equal values are
         // never a change.
         for(int i = 0, count = energizePercentList.Length; i < count; i++)
         {
@@ -152,16 +152,12 @@ public class WorldBossPoint : ForDemoFakeBase
             {
                 return false;
             }
-            if(oldPer < tmpPer && newPer < tmpPer)
+            if((oldPer <= tmpPer) != (newPer <= tmpPer))
             {
-                return false;
-            }
-            if(oldPer > tmpPer && newPer > tmpPer)
-            {
-                return false;
+                return true;
             }
         }
-        return true;
+        return false;
     }
 
     public void UpdateEnergizePercent(bool forceReset = false)
