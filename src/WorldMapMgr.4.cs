@@ -113,6 +113,7 @@ public partial class WorldMapMgr
         while (enumerator.MoveNext())
         {
             Transform ui_trans = enumerator.Current;
+            if (ui_trans == null) continue;
             UIMapAllyMarkDescriptionPop uiMapAllyMarkDescriptionPop = ui_trans.GetComponent<UIMapAllyMarkDescriptionPop>();
             uiMapAllyMarkDescriptionPop.Destroy();
             UnityEngine.Object.Destroy(ui_trans.gameObject);
@@ -269,7 +270,7 @@ public partial class WorldMapMgr
         Vector3 viewPoint = Camera.main.WorldToViewportPoint(new Vector3(orignPos.x, 0f, orignPos.y));
         // Fields are joined with 0x01. The y value is flipped to 1 - y, which turns a bottom-left
         // viewport origin into a top-left one for Lua.
-        string result = (viewPoint.x).ToString() + '\x1' + (1 - viewPoint.y).ToString();
+        string result = (viewPoint.x).ToString(System.Globalization.CultureInfo.InvariantCulture) + '\x1' + (1 - viewPoint.y).ToString(System.Globalization.CultureInfo.InvariantCulture);
         LuaMessageMgr.SendMessage("FocusPointView", result);
     }
 
@@ -282,7 +283,7 @@ public partial class WorldMapMgr
 
         Vector2 orignPos = WorldMapConfig.CoordinateToPos(serverID, maptile);
         Vector3 viewPoint = Camera.main.WorldToViewportPoint(new Vector3(orignPos.x, 0f, orignPos.y));
-        string result = (viewPoint.x).ToString() + '\x1' + (1 - viewPoint.y).ToString();
+        string result = (viewPoint.x).ToString(System.Globalization.CultureInfo.InvariantCulture) + '\x1' + (1 - viewPoint.y).ToString(System.Globalization.CultureInfo.InvariantCulture);
         LuaMessageMgr.SendMessage("FocusTowerPointView", result);
     }
 
