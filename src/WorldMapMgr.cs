@@ -561,13 +561,22 @@ public partial class WorldMapMgr {
                             || pointType == "AllianceFortress"
                             || pointType == "AllianceDepot"
                             || pointType == "AllianceTurret"
-                            || pointType == "AllianceFlag") {
+                            || pointType == "AllianceFlag"
+                            || pointType == "RelicNPC") {
                             DestroyPoint(obj, false);
                             TerrainManager.getInstance().RemoveCoverPos(p.pos, 5);
                             CustomResManager.UpdateSeaDepth();
                         } else if (pointType == "Swirl") {
                             DestroyPoint(obj, false);
                             TerrainManager.getInstance().RemoveCoverPos(p.pos, 9);
+                            CustomResManager.UpdateSeaDepth();
+                        } else if (pointType == "RelicCenter") {
+                            DestroyPoint(obj, false);
+                            TerrainManager.getInstance().RemoveCoverPos(p.pos, 19);
+                            CustomResManager.UpdateSeaDepth();
+                        } else if (pointType == "NPCDepotM") {
+                            DestroyPoint(obj, false);
+                            TerrainManager.getInstance().RemoveCoverPos(p.pos, InvokeLua.Instance.GetLuaConst("SA_NPCDepot.NPCDepotMSize"));
                             CustomResManager.UpdateSeaDepth();
                         } else if (pointType == "NPCDepotB") {
                             NPCDepotBPoint npcdBp = obj.GetComponent<NPCDepotBPoint>();
