@@ -326,7 +326,7 @@ public class PathFinding
 				// In direction-mask mode, bit i of the current tile's masked value allows
 				// direction i. In this mode the tile-blocking checks below are skipped.
 				if (useDirectionMask && 
-					(m_pPhysMap[GetNodeIndex(dir_x, dir_y)] & m_nPhysMapMask & (1 << i)) == 0) 
+					(m_pPhysMap[GetNodeIndex(dir_x + search_x, dir_y + search_y)] & m_nPhysMapMask & (1 << i)) == 0) 
 				{
 					continue;
 				}
@@ -442,7 +442,7 @@ public class PathFinding
 					else
 						start_node_dir = 2;
 				} else if (current_node / search_w != parent_node / search_w) {
-					start_node_dir = 1;
+					start_node_dir = current_node / search_w > parent_node / search_w ? 1 : 0;
 				} else
 					start_node_dir = 0;
 			}
