@@ -5,10 +5,11 @@ local SEP = "\1"
 
 -- The login answer: who the player is and where (id, name, pos, mapID, mapType, unionID,
 -- mapIslandID, islandType, slotId).
+-- A test may set loginRole (the same fields) to log in another player.
 local ROLE = table.concat({ "1001", "Captain", "100030", "1", "1", "0", "30001", "0", "1" }, SEP)
 
 local function OnConfigLoaded()
-    CS.LuaWorldMapUtils.WorldMapUtils.UpdateRoleInfo(ROLE)
+    CS.LuaWorldMapUtils.WorldMapUtils.UpdateRoleInfo(loginRole or ROLE)
     -- The map limits: the whole 40 x 40 map (cells 1..40 on both axes), no border margin.
     CS.WorldMapConfig.SetMapLimit(10001, 400040, 0)
 

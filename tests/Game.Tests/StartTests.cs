@@ -100,6 +100,28 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void StandalonePlayerStartLoadsTheMapData()
+        {
+            Example.Program.SetPaths(Example.Program.FindRepoRoot());
+            Example.Program.BuildScene();
+            // A fresh game process, and the login answer gives map type 0 (standalone).
+            RoleMgr.CurrentRole = new RoleMgr();
+            BundleConfigManager.Instance.isRoleDone = false;
+            swf2D.xLuaEnv.DoString("loginRole = table.concat({ '1001', 'Captain', '100030', '1', '0', '0', '30001', '0', '1' }, '\\1')", "test", null);
+            try
+            {
+                Assert.True(Example.Program.RunUntil(() => Loading.isLoadingDataDone, 600));
+                Assert.Equal(0, RoleMgr.CurrentRole.mapType);
+                Assert.Equal(BundleManager.k_StateDoEnd, BundleManager.Instance.GetBundleState(BundleManager.k_MapData));
+            }
+            finally
+            {
+                swf2D.xLuaEnv.DoString("loginRole = nil", "test", null);
+                Example.Program.Stop();
+            }
+        }
+
         static void CopyDir(string from, string to)
         {
             Directory.CreateDirectory(to);
