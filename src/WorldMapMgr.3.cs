@@ -127,7 +127,7 @@ public partial class WorldMapMgr {
 			forDemoFakeBase.UpdateMapFlagPos();
 			Vector3 screenPos = forDemoFakeBase.mapFlagPoint.position;
 			Vector3 viewportPos = Camera.main.WorldToViewportPoint(screenPos);
-			pointStr += (char)1 + pos.ToString() + (char)1 + viewportPos.x.ToString() + (char)1 + viewportPos.y.ToString();
+			pointStr += (char)1 + pos.ToString() + (char)1 + viewportPos.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + (char)1 + viewportPos.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		}
 		for (int n = 0, max = m_allIconWarPointEnemy.Count; n < max; n++) 
 		{
@@ -137,7 +137,7 @@ public partial class WorldMapMgr {
 			forDemoFakeBase.UpdateMapFlagPos();
 			Vector3 screenPos = forDemoFakeBase.mapFlagPoint.position;
 			Vector3 viewportPos = Camera.main.WorldToViewportPoint(screenPos);
-			pointStr += (char)1 + pos.ToString() + (char)1 + viewportPos.x.ToString() + (char)1 + viewportPos.y.ToString();
+			pointStr += (char)1 + pos.ToString() + (char)1 + viewportPos.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + (char)1 + viewportPos.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		}
 		for (int n = 0, max = m_allIconWarThird.Count; n < max; n++) 
 		{
@@ -147,7 +147,7 @@ public partial class WorldMapMgr {
 			forDemoFakeBase.UpdateMapFlagPos();
 			Vector3 screenPos = forDemoFakeBase.mapFlagPoint.position;
 			Vector3 viewportPos = Camera.main.WorldToViewportPoint(screenPos);
-			pointStr += (char)1 + pos.ToString() + (char)1 + viewportPos.x.ToString() + (char)1 + viewportPos.y.ToString();
+			pointStr += (char)1 + pos.ToString() + (char)1 + viewportPos.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + (char)1 + viewportPos.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 	
