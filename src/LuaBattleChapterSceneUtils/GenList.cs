@@ -168,17 +168,17 @@ namespace LuaBattleChapterSceneUtils
 							float viewPosY = viewPos.y;
 							if (isClick)
 							{
-								LuaMessageMgr.SendMessage("SetChapterAreaClickPos", viewPosX.ToString() + '\x01' + viewPosY.ToString());
+								LuaMessageMgr.SendMessage("SetChapterAreaClickPos", viewPosX.ToString(System.Globalization.CultureInfo.InvariantCulture) + '\x01' + viewPosY.ToString(System.Globalization.CultureInfo.InvariantCulture));
 							}
 							else
 							{
 								if (isFTE)
 								{
-									LuaMessageMgr.SendMessage("SetChapterAreaViewPos", viewPosX.ToString() + '\x01' + viewPosY.ToString());
+									LuaMessageMgr.SendMessage("SetChapterAreaViewPos", viewPosX.ToString(System.Globalization.CultureInfo.InvariantCulture) + '\x01' + viewPosY.ToString(System.Globalization.CultureInfo.InvariantCulture));
 								}
 								else
 								{
-									LuaMessageMgr.SendMessage("SetChapterAreaViewPos", viewPosX.ToString() + '\x01' + viewPosY.ToString() + '\x01' + "1");
+									LuaMessageMgr.SendMessage("SetChapterAreaViewPos", viewPosX.ToString(System.Globalization.CultureInfo.InvariantCulture) + '\x01' + viewPosY.ToString(System.Globalization.CultureInfo.InvariantCulture) + '\x01' + "1");
 								}
 							}
 							break;
@@ -231,7 +231,7 @@ namespace LuaBattleChapterSceneUtils
 						Vector3 viewPos = GameUtils.ScreenTo2DFlashViewportPoint(screenPos);
 						float viewPosX = viewPos.x;
 						float viewPosY = viewPos.y;
-						LuaMessageMgr.SendMessage("SetChapterScrollViewPos", viewPosX.ToString() + '\x01' + viewPosY.ToString());
+						LuaMessageMgr.SendMessage("SetChapterScrollViewPos", viewPosX.ToString(System.Globalization.CultureInfo.InvariantCulture) + '\x01' + viewPosY.ToString(System.Globalization.CultureInfo.InvariantCulture));
 					}
 				}
 			}
@@ -268,7 +268,7 @@ namespace LuaBattleChapterSceneUtils
 				Vector3 viewPos = GameUtils.ScreenTo2DFlashViewportPoint(screenPos);
 				float viewPosX = viewPos.x;
 				float viewPosY = viewPos.y;
-				LuaMessageMgr.SendMessage("SetChapterMonsterViewPos", viewPosX.ToString() + '\x01' + viewPosY.ToString());
+				LuaMessageMgr.SendMessage("SetChapterMonsterViewPos", viewPosX.ToString(System.Globalization.CultureInfo.InvariantCulture) + '\x01' + viewPosY.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			}
 		}
 
@@ -705,7 +705,7 @@ public class BattleChapterStage : MonoBehaviour
 		Vector3 viewPos = GameUtils.ScreenTo2DFlashViewportPoint(screenPos);
 		float viewPosX = viewPos.x;
 		float viewPosY = viewPos.y;
-		LuaMessageMgr.SendMessage("SetChapterItemViewPos", viewPosX.ToString() + '\x01' + viewPosY.ToString());
+		LuaMessageMgr.SendMessage("SetChapterItemViewPos", viewPosX.ToString(System.Globalization.CultureInfo.InvariantCulture) + '\x01' + viewPosY.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	}
 
 	public void ClickChapterItem(int index)
