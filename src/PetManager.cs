@@ -963,7 +963,7 @@ public class PetManager :   Singleton<PetManager>
             var tmp_pos_x = pos2.x;
             var tmp_pos_y = pos2.y;
             // Coordinates go to script as "x\x01y".
-            LuaMessageMgr.SendMessage("SetBuildingViewPos", tmp_pos_x.ToString() + '\x01' + tmp_pos_y.ToString());
+            LuaMessageMgr.SendMessage("SetBuildingViewPos", tmp_pos_x.ToString(System.Globalization.CultureInfo.InvariantCulture) + '\x01' + tmp_pos_y.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
     }
 
@@ -1363,7 +1363,7 @@ public class PetManager :   Singleton<PetManager>
             Vector3 pos2 = GameUtils.ScreenTo2DFlashViewportPoint(pos1);
             var tmp_pos_x = pos2.x;
             var tmp_pos_y = pos2.y;
-            LuaMessageMgr.SendMessage("SetPetViewPos", tmp_pos_x.ToString() + '\x01' + tmp_pos_y.ToString());
+            LuaMessageMgr.SendMessage("SetPetViewPos", tmp_pos_x.ToString(System.Globalization.CultureInfo.InvariantCulture) + '\x01' + tmp_pos_y.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
     }
 
