@@ -3131,7 +3131,7 @@ public class BattleObjCreatorMap : MonoBehaviour
         float x = a.x;
         float y = a.y;
         // Lua receives x and y separated by the \x01 character.
-        LuaMessageMgr.SendMessage("SetRadarPos", x.ToString() + '\x01' + y.ToString());
+        LuaMessageMgr.SendMessage("SetRadarPos", x.ToString(System.Globalization.CultureInfo.InvariantCulture) + '\x01' + y.ToString(System.Globalization.CultureInfo.InvariantCulture));
     }
 
     public void FakeAttackNpc()
