@@ -63,11 +63,11 @@ public class ShootShells : ShootBase {
 
     public override void ShootTargetByAnim(int shootindex)
     {
-        // With no target the ship returns to idle, but the shell and effects below are still
-        // spawned.
+        // With no target the ship returns to idle and nothing is fired.
         if (m_target == null)
         {
             GetComponent<CombatComponent>().playIdle();
+            return;
         }
 
         // shootindex must be within shootPoints and shootparticles, which have the same length.
