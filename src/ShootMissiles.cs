@@ -67,6 +67,7 @@ public class ShootMissiles : ShootBase {
 		if(m_target == null)
 		{
 			GetComponent<CombatComponent>().playIdle();
+			return;
 		}
 		Transform OffsetNode = shootPoints[shootindex];
 		
