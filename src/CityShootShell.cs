@@ -54,6 +54,7 @@ public class CityShootShell : ShootBase
         if (m_target == null)
         {
             GetComponent<CombatComponent>().playIdle();
+            return;
         }
         Transform shootPoint = m_shootPoint;
         if (shootPoint == null)
