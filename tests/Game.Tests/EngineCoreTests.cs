@@ -57,5 +57,27 @@ namespace Game.Tests
             Assert.Equal(0, control.fire[2].transform.childCount);
             Assert.True(flash == null);
         }
+
+        [Fact]
+        public void ShakeCameraLeavesTheCameraWhereItWasAfterEachShake()
+        {
+            EngineLoop.Reset();
+            GameObject camera = new GameObject("camera");
+            camera.transform.position = new Vector3(100f, 50f, -20f);
+            ShakeCamera shake = camera.AddComponent<ShakeCamera>();
+            EngineLoop.Step();
+            Vector3 rest = camera.transform.position;
+
+            // Two shakes with the default settings: 12 swings each, back at rest in between.
+            for (int i = 0; i < 2; i++)
+            {
+                shake.StartShake();
+                EngineLoop.Step();
+                Assert.NotEqual(rest, camera.transform.position);
+                EngineLoop.Run(20);
+                Assert.False(shake.needShake);
+                Assert.True((camera.transform.position - rest).magnitude < 1e-4f);
+            }
+        }
     }
 }
