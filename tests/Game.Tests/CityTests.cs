@@ -470,6 +470,11 @@ namespace Game.Tests
                     Assert.Equal(yard.merchantShipPoint.position, yard.merchantShipMove.transform.position);
                     Assert.NotNull(yard.merchantShipMove.tipCom.ui_MapUI);
                     Assert.NotNull(yard.merchantBoard.GetComponent<TipPos>().ui_MapUI);
+                    // Taken down, the board leaves the scene.
+                    GameObject board = yard.merchantBoard.gameObject;
+                    yard.CheckDestroyMerchantBoard();
+                    EngineLoop.Step();
+                    Assert.True(board == null);
 
                     Transform tower = CityBuildingMgr.getInstance().GetBuildingComponent(51).m_buildingRes.transform;
                     Assert.Equal("tower_damage", tower.FindChild("CityTowerDamage(Clone)").GetComponent<Renderer>().sharedMaterial.name);
