@@ -498,8 +498,11 @@ namespace Game.Tests
                     // example/tippops.lua: after citypops.lua, the pet hall's list refreshed, the tower repaired, the portal's tip off.
                     Example.MiniMapPrefabs.BuildMapSettings();
                     Assert.Equal(0, Example.LuaRunner.RunLua(swf2D.xLuaEnv, Path.Combine(Example.Program.FindRepoRoot(), "example", "tippops.lua")));
-                    Assert.Equal(new[] { "1000001", "1000002", "1000003" },
-                        UIManager.GetInstance().CityUITrans[-2902].GetComponent<UICity>().PopTrans.GetComponent<UICityPetBuildPop>().petOut.petIDs);
+                    UICityPetInfoPop petOut = UIManager.GetInstance().CityUITrans[-2902].GetComponent<UICity>().PopTrans.GetComponent<UICityPetBuildPop>().petOut;
+                    Assert.Equal(new[] { "1000001", "1000002", "1000003" }, petOut.petIDs);
+                    // Another three pets out replace the list too.
+                    LuaPetUtils.PetUtils.SetPetBuildingTipInfo("-2902\u0001" + "1000004\u00021000005\u00021000006");
+                    Assert.Equal(new[] { "1000004", "1000005", "1000006" }, petOut.petIDs);
                     Assert.DoesNotContain(UIManager.GetInstance().GetCanvasRoot().GetComponentsInChildren<UICity>(true), c => c.buildingDbid == 51 || c.buildingDbid == 9001);
                     Assert.False(UIManager.GetInstance().CityUITrans.ContainsKey(51) || UIManager.GetInstance().CityUITrans.ContainsKey(9001));
 
