@@ -633,9 +633,8 @@ namespace LuaWorldMapUtils
         public static string GetWorldView(int pos, string pointType, int iType, int slotID)
         {
             var v2 = WorldMapMgr.getInstance().GetWorldView(pos, pointType, iType, slotID);
-            // Returns "x\x01y". float.ToString uses the current culture, so the Lua side must
-            // parse with the same separator.
-            return v2.x.ToString() + '\x01' + v2.y.ToString();
+            // Returns "x\x01y", with a decimal point whatever the device locale, as Lua reads it.
+            return v2.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + '\x01' + v2.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public static void SetMycityPetHabitatState(bool isLocked)
