@@ -3,7 +3,7 @@ using System;
 namespace XLua
 {
     /// <summary>
-    /// The push/update pairs of the game's records that ObjectTranslator.4.cs registers and the
+    /// The push/update pairs of the game's records that ObjectTranslator.TypeRegistrations.cs registers and the
     /// wraps call: a boxed copy per push, so Lua holds a value, and Update replaces that copy.
     /// </summary>
     public partial class ObjectTranslator

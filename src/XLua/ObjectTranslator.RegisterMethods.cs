@@ -3,7 +3,7 @@ using System;
 namespace XLua
 {
     /// <summary>
-    /// The register methods ObjectTranslator.4.cs's initer calls, beside the GetFunc they take.
+    /// The register methods ObjectTranslator.TypeRegistrations.cs's initer calls, beside the GetFunc they take.
     /// </summary>
     public partial class ObjectTranslator
     {
