@@ -214,16 +214,16 @@ public partial class TroopPath
             // The flat array holds groups of four: time fraction, length fraction, speed, and a
             // flag where 1 means normal speed. Leftover values that do not fill a group are
             // ignored.
-            int num = pathLenAndTimePer.Length / 4;
-            lentimePer = new moveLenAndTimePer[num];
-            for (int i = 0; i < num; i++)
+            int phaseCount = pathLenAndTimePer.Length / 4;
+            lentimePer = new moveLenAndTimePer[phaseCount];
+            for (int i = 0; i < phaseCount; i++)
             {
-                moveLenAndTimePer lentimePer1 = new moveLenAndTimePer();
-                lentimePer1.timePer = pathLenAndTimePer[i * 4];
-                lentimePer1.lenPer = pathLenAndTimePer[i * 4 + 1];
-                lentimePer1.speed = pathLenAndTimePer[i * 4 + 2];
-                lentimePer1.isNormalSpeed = pathLenAndTimePer[i * 4 + 3] == 1;
-                lentimePer[i] = lentimePer1;
+                moveLenAndTimePer phase = new moveLenAndTimePer();
+                phase.timePer = pathLenAndTimePer[i * 4];
+                phase.lenPer = pathLenAndTimePer[i * 4 + 1];
+                phase.speed = pathLenAndTimePer[i * 4 + 2];
+                phase.isNormalSpeed = pathLenAndTimePer[i * 4 + 3] == 1;
+                lentimePer[i] = phase;
             }
         }
     }
