@@ -179,8 +179,7 @@ public partial class TroopPath
 		i = Mathf.Clamp(i, 0, Path.Count - 2);
 		float segLen = h;
 		Vector2 dir = (Path[i + 1].Pos - Path[i].Pos).normalized;
-		Vector3 res = (Vector3)(Path[i].Pos + dir * segLen);
-		return res;
+		return (Vector3)(Path[i].Pos + dir * segLen);
 	}
 
 	public Vector2 GetPosition(float cornerLen, out Vector2 dir)
@@ -378,7 +377,6 @@ public partial class TroopPath
 	public static List<TroopPathSeg> GetCalcPath(Vector2 start, Vector2 end, out float _maxHeight, WorldMapMgr.WayPointInfo wpInfo = null, WorldMapMgr.WayPointAddition wpa = null, bool isDirect = false, int[] gates = null, float stopDis = 0, float startDis = 0)
 	{
 		List<TroopPathSeg> Path = new List<TroopPathSeg>();
-		bool IsDirect = isDirect;
 		Vector3 from = new Vector3(start.x, 0, start.y);
 		Vector3 to = new Vector3(end.x, 0, end.y);
 
@@ -551,8 +549,7 @@ public partial class TroopPath
         {
             var leftlength = GetLeftLength();
             var leftTime = (1f - timePer) * TotalTime;
-            var speed = leftlength / leftTime;
-            return speed;
+            return leftlength / leftTime;
         }
     }
 
@@ -663,8 +660,7 @@ public partial class TroopPath
 		}
 		else
 		{
-			bool detour = SmartAdvanceTo(toTime);
-			return detour;
+			return SmartAdvanceTo(toTime);
 		}
 	}
 	
@@ -678,7 +674,6 @@ public partial class TroopPath
 			toTime = TotalTime;
 		}
 		float deltaTime = toTime - CurrentTime;
-		float curTime = CurrentTime;
 		CurrentTime = toTime;
 		float leftTime = TotalTime - CurrentTime;
 		// Within 1 ms of the end the unit snaps to the end point.
