@@ -844,9 +844,7 @@ public partial class TroopPath
 			}
 
 			//要测试的点
-			float tlen = flen;
-			float tdot = dot;
-			float tdst = (tlen * tdot);
+			float tdst = flen * dot;
 			if (tdst > retLen)
 			{
 				continue;
@@ -888,24 +886,24 @@ public partial class TroopPath
 		if (retLen < testLen)
 		{
 			//禁止相同的点被走走走
-			TroopPathSeg f1 = Path[testSeg];
-			TroopPathSeg t1 = Path[testSeg + 1];
-			TroopPathSeg n1 = new TroopPathSeg();
-			n1.Pos = retDetour;
-			n1.Pos3D = retDetour;
-			n1.Length = (t1.Pos - n1.Pos).magnitude;
+			TroopPathSeg fromSeg = Path[testSeg];
+			TroopPathSeg toSeg = Path[testSeg + 1];
+			TroopPathSeg detourSeg = new TroopPathSeg();
+			detourSeg.Pos = retDetour;
+			detourSeg.Pos3D = retDetour;
+			detourSeg.Length = (toSeg.Pos - detourSeg.Pos).magnitude;
 
 			// Rejects a detour point that is already on the route, or one that would make a sharp
 			// turn; testLen is returned unchanged, so the caller sees no detour.
-			if (ifSegRepeat(n1) || ifNewPathUgly(n1, testSeg))
+			if (ifSegRepeat(detourSeg) || ifNewPathUgly(detourSeg, testSeg))
 			{
 				return testLen;
 			}
 
 			// Shortens the segment to end at the new point; the new point's Length reaches the old
 			// next point, and CalcLength refreshes the total.
-			f1.Length = (n1.Pos - f1.Pos).magnitude;
-			Path.Insert(testSeg + 1, n1);
+			fromSeg.Length = (detourSeg.Pos - fromSeg.Pos).magnitude;
+			Path.Insert(testSeg + 1, detourSeg);
 			CalcLength();
 			TestedCity.Add(retName);
 			return retLen;
