@@ -15,9 +15,9 @@ public class LodControl : MonoBehaviour {
         // order, so children must not be added or reordered after Start.
         lodPos = new Vector3[gameObject.transform.childCount];
         int i = 0;
-        foreach (Transform j in gameObject.transform)
+        foreach (Transform child in gameObject.transform)
         {
-            lodPos[i] = j.position;
+            lodPos[i] = child.position;
             i++;
         }
     }
@@ -81,8 +81,7 @@ public class LodControl : MonoBehaviour {
         int i = 0;
         foreach(Transform t in gameObject.transform)
         {
-            bool b = t.name.EndsWith(endName);
-            if (b)
+            if (t.name.EndsWith(endName))
             {
                 t.transform.position = lodPos[i];
             }
