@@ -197,9 +197,7 @@ namespace MapEditor
 
                 #region 二进制文件读取
 
-                string mapFilePath = fileFullName;
-
-                FileStream fs = new FileStream(mapFilePath, FileMode.Open);
+                FileStream fs = new FileStream(fileFullName, FileMode.Open);
                 BinaryReader reader = new BinaryReader(fs);
 
                 m_intance.m_id = reader.ReadString();
@@ -303,8 +301,8 @@ namespace MapEditor
 
             objects.Clear();
             {
-                GameObject[] objs1 = GameObject.FindGameObjectsWithTag(typeof(CGameObject).FullName);
-                foreach (GameObject obj in objs1)
+                GameObject[] cGameObjs = GameObject.FindGameObjectsWithTag(typeof(CGameObject).FullName);
+                foreach (GameObject obj in cGameObjs)
                 {
                     TemplateObject element = obj.GetComponent<TemplateObject>();
                     string id = element.info.id;
