@@ -215,10 +215,10 @@ namespace MapEditor.Attributes
 			
 			public void Add(STilePos pos)
 			{
-				int num = pos.ToInt();
+				int key = pos.ToInt();
 				// A duplicate is silently ignored, so tiles keeps its first occurrence. Appending
 				// straight to tiles skips index, and HasPoint would then miss that tile.
-				if (!this.index.ContainsKey(num))
+				if (!this.index.ContainsKey(key))
 				{
 					this.tiles.Add(pos);
 					// After the Add, Count - 1 is the new tile's position in tiles.
@@ -254,7 +254,7 @@ namespace MapEditor.Attributes
 			public static List<STilePos> GetMeshBorderTile(GeneratorA3Attribute.IslandTilePos tpos)
 			{
 				List<STilePos> list = new List<STilePos>();
-				STilePos[] array = new STilePos[]
+				STilePos[] neighbourOffsets = new STilePos[]
                 {
                     new STilePos(0, 1),
                     new STilePos(1, 0),
@@ -263,18 +263,17 @@ namespace MapEditor.Attributes
                 };
 				foreach (STilePos current in tpos.tiles)
 				{
-					bool flag = false;
-					STilePos[] array2 = array;
-					for (int i = 0; i < array2.Length; i++)
+					bool onBorder = false;
+					for (int i = 0; i < neighbourOffsets.Length; i++)
 					{
-						STilePos b = array2[i];
-						if (!tpos.HasPoint(current + b))
+						STilePos offset = neighbourOffsets[i];
+						if (!tpos.HasPoint(current + offset))
 						{
-							flag = true;
+							onBorder = true;
 							break;
 						}
 					}
-					if (flag)
+					if (onBorder)
 					{
 						list.Add(current);
 					}
@@ -290,19 +289,19 @@ namespace MapEditor.Attributes
 			{
 				this.meshTiles = tiles;
 				this.borderCache = new Dictionary<int, GeneratorA3Attribute.IslandTiles>();
-				int a = 2147483647;
-				int a2 = 2147483647;
-				int b = -2147483648;
-				int b2 = -2147483648;
+				int minX = int.MaxValue;
+				int minY = int.MaxValue;
+				int maxX = int.MinValue;
+				int maxY = int.MinValue;
 				foreach (STilePos current in this.meshTiles.tiles)
 				{
-					a = Mathf.Min(a, current.x);
-					a2 = Mathf.Min(a2, current.y);
-					b = Mathf.Max(b, current.x);
-					b2 = Mathf.Max(b2, current.y);
+					minX = Mathf.Min(minX, current.x);
+					minY = Mathf.Min(minY, current.y);
+					maxX = Mathf.Max(maxX, current.x);
+					maxY = Mathf.Max(maxY, current.y);
 				}
-				this.min = new STilePos(a, a2);
-				this.max = new STilePos(b, b2);
+				this.min = new STilePos(minX, minY);
+				this.max = new STilePos(maxX, maxY);
 			}
 		}
 		
