@@ -142,8 +142,7 @@ namespace MapEditor
 
         public bool ContainPoint(Vector3 point)
         {
-            bool ret = Points.Contains(point);
-            return ret;
+            return Points.Contains(point);
         }
 
         public Vector3 GetHeadPoint()
