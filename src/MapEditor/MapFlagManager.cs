@@ -138,9 +138,7 @@ namespace MapEditor
                 c3 = -c3;
                 c4 = -c4;
             }
-            bool flag = (c2 >= 0 && c3 >= 0 && c4 >= 0);
-
-            return flag;
+            return (c2 >= 0 && c3 >= 0 && c4 >= 0);
         }
 
         #endregion
