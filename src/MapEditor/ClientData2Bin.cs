@@ -606,9 +606,9 @@ namespace MapEditor
         /// </summary>
         void _GenTowerBattlePointData(CGameObject obj)
         {
-            var id = (TemplateData)obj.GetAttributeByName("TowerID");
-            var cur_index = (TemplateData)obj.GetAttributeByName("index");
-            var pos = (TemplateData)obj.GetAttributeByName("tilePos");
+            var id = obj.GetAttributeByName("TowerID");
+            var cur_index = obj.GetAttributeByName("index");
+            var pos = obj.GetAttributeByName("tilePos");
             int tower_id = (int)id.values[0];
             int index = (int)cur_index.values[0];
             STilePos _pos = new STilePos(pos.values[0], pos.values[1]);
@@ -642,11 +642,11 @@ namespace MapEditor
 
         void _GenTowerSovereigntyData(CGameObject obj)
         {
-            var id = (TemplateData)obj.GetAttributeByName("ID");
-            var pos = (TemplateData)obj.GetAttributeByName("tilePos");
-            var level = (TemplateData)obj.GetAttributeByName("level");
-            var show_type = (TemplateData)obj.GetAttributeByName("ShowType");
-            var show_index = (TemplateData)obj.GetAttributeByName("ShowIndex");
+            var id = obj.GetAttributeByName("ID");
+            var pos = obj.GetAttributeByName("tilePos");
+            var level = obj.GetAttributeByName("level");
+            var show_type = obj.GetAttributeByName("ShowType");
+            var show_index = obj.GetAttributeByName("ShowIndex");
             int tower_id = (int)id.values[0];
             int lv = (int)level.values[0];
             STilePos _pos = new STilePos(pos.values[0], pos.values[1]);
