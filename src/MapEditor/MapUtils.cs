@@ -114,7 +114,7 @@ namespace MapEditor
 			List<UnityEngine.Vector3> lines = new List<UnityEngine.Vector3>();
 			UnityEngine.Vector3 last = UnityEngine.Vector3.zero;
 			UnityEngine.Vector3 firstV = UnityEngine.Vector3.zero;
-			for (float a = 0f; a < 3.14159274f * 2f; a += 0.1f)
+			for (float a = 0f; a < UnityEngine.Mathf.PI * 2f; a += 0.1f)
 			{
 				float x2 = x + r * UnityEngine.Mathf.Cos(a);
 				float y2 = y + r * UnityEngine.Mathf.Sin(a);
@@ -141,7 +141,7 @@ namespace MapEditor
 			List<UnityEngine.Vector3> lines = new List<UnityEngine.Vector3>();
 			UnityEngine.Vector3 last = UnityEngine.Vector3.zero;
 			UnityEngine.Vector3 firstV = UnityEngine.Vector3.zero;
-			for (float a = 0f; a < 3.14159274f * 2f; a += 0.1f)
+			for (float a = 0f; a < UnityEngine.Mathf.PI * 2f; a += 0.1f)
 			{
 				float x2 = x + r * UnityEngine.Mathf.Cos(a);
 				float y2 = y + r * UnityEngine.Mathf.Sin(a);
@@ -225,8 +225,7 @@ namespace MapEditor
 		public static UnityEngine.Color GetColor(int c)
 		{
 			// The implicit Color32-to-Color conversion divides each channel by 255.
-			UnityEngine.Color32 c2 = MapUtils.GetColor32(c);
-			return c2;
+			return MapUtils.GetColor32(c);
 		}
 		
 		/// <summary>
