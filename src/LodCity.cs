@@ -216,8 +216,7 @@ public class LodCity: LodControlBase
     {
         get
         {
-            Vector4 _lodcircle = CalculateLODInDir();
-            return _lodcircle;
+            return CalculateLODInDir();
         }
     }
  public override bool skipLODIntersect
