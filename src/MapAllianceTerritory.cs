@@ -278,8 +278,7 @@ public class MapAllianceTerritory : MonoBehaviour
 
     Transform GetTranByType(CornerType type)
     {
-        Transform pTrans = m_corner;
-        return pTrans;
+        return m_corner;
     }
 
     MeshFilter GetMeshByType(CornerType type)
