@@ -733,10 +733,9 @@ public class MiniMapMgr : Singleton<MiniMapMgr>
 				Dictionary<int,MiniMapIconData>.Enumerator infoIter = infos.GetEnumerator();
 				while (infoIter.MoveNext())
 				{
-					KeyValuePair<int,MiniMapIconData> current1 = infoIter.Current;
-					var posKey = current1.Key;
-					KeyValuePair<int,MiniMapIconData> kvp1 = infoIter.Current;
-					MiniMapIconData info = kvp1.Value;
+					KeyValuePair<int,MiniMapIconData> entry = infoIter.Current;
+					var posKey = entry.Key;
+					MiniMapIconData info = entry.Value;
 					var objName = info.gameObjectName;
 					if (objName == null || objName == string.Empty)
 						continue;
@@ -773,10 +772,9 @@ public class MiniMapMgr : Singleton<MiniMapMgr>
 				Dictionary<int,MiniMapIconData>.Enumerator infoIter = infoVal.GetEnumerator();
 				while (infoIter.MoveNext())
 				{
-					KeyValuePair<int,MiniMapIconData> current1 = infoIter.Current;
-					var posKey = current1.Key;
-					KeyValuePair<int,MiniMapIconData> kvp = infoIter.Current;
-					MiniMapIconData info = kvp.Value;
+					KeyValuePair<int,MiniMapIconData> entry = infoIter.Current;
+					var posKey = entry.Key;
+					MiniMapIconData info = entry.Value;
 					if (!infos.ContainsKey(posKey))
 					{
 						var objName = info.gameObjectName;
