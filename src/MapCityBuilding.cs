@@ -70,7 +70,7 @@ public class MapCityBuilding : MonoBehaviour {
         // Asset IDs are the main ID times 1000. For example, main ID 12 becomes 12000.
         // HasbuildingBase and m_assetID both take this form, and callers recover the main ID with
         // "/ 1000".
-        id *= 1000;
+        id *= CityTileConfig.BUILDING_ID_RADIX;
         GameObject objPrefab = null;
         
         if (playerID == k_CityNPC && main_id==InvokeLua.Instance.GetLuaConst("SA_AssetNoLevel.Headquarters")) { //NPC主城
@@ -157,7 +157,7 @@ public class MapCityBuilding : MonoBehaviour {
                             if(cityObject!=null) {
                                 ForDemoFakeHeadQuaters m_forDemoFakeHeadQuaters = cityObject.GetComponent<ForDemoFakeHeadQuaters>();
                                 if(m_forDemoFakeHeadQuaters!=null) {
-                                    objCityTileComp.m_assetID = main_id*1000 + m_forDemoFakeHeadQuaters.cityLevel;
+                                    objCityTileComp.m_assetID = main_id*CityTileConfig.BUILDING_ID_RADIX + m_forDemoFakeHeadQuaters.cityLevel;
                                 }
                             }
                         }
@@ -204,13 +204,13 @@ public class MapCityBuilding : MonoBehaviour {
     /// <param name="tileY"></param>
     public void SetSpecialBuildingPosXY(CityTileComponent building ,int tileX ,int tileY) {
         CityBuildingMgr cityObj = CityBuildingMgr.getInstance();
-        int building_id = building.m_assetID / 1000;
+        int building_id = building.m_assetID / CityTileConfig.BUILDING_ID_RADIX;
         Vector3 offsetPos = Vector3.zero;
         Vector3 nearTilePos = Vector3.zero;
         // This is the centre tile of the 40x40 grid. FloorToInt(19.5) gives 19, so the index is 19
         // + 19 * 40 = 779. The tile's world offset from this object is then added to the local
         // tile positions below.
-        GameObject beginTile = cityObj.m_allTile[Mathf.FloorToInt((float)40 / 2 - 0.5f) + Mathf.FloorToInt((float)40 / 2 - 0.5f) * 40];
+        GameObject beginTile = cityObj.m_allTile[Mathf.FloorToInt((float)CityTileConfig.CityTileAmountPerRow / 2 - 0.5f) + Mathf.FloorToInt((float)CityTileConfig.CityTileAmountPerLine / 2 - 0.5f) * CityTileConfig.CityTileAmountPerRow];
         Vector3 bTile_pos = beginTile.transform.position;
         Vector3 detal_pos = this.transform.position - bTile_pos;
 
@@ -302,7 +302,7 @@ public class MapCityBuilding : MonoBehaviour {
                     break;
             }
         }
-        int oneDimensionIndex = rt * 40 + ct;
+        int oneDimensionIndex = rt * CityTileConfig.CityTileAmountPerRow + ct;
         return oneDimensionIndex;
     }
      /// <summary>
@@ -437,7 +437,7 @@ public class MapCityBuilding : MonoBehaviour {
         for (int i = 0; i < buildingList.Count; i++) {
             SMapBuildingInfo citybuildingInfo = buildingList [i];
             int assetID = citybuildingInfo.id;
-            int mainID = assetID / 1000;
+            int mainID = assetID / CityTileConfig.BUILDING_ID_RADIX;
             if (!isInLodView) {
                 //LOD未显示前，不显示建筑，只显示主基地，以提高效率
                 if(mainID != hq_id) {
@@ -471,7 +471,7 @@ public class MapCityBuilding : MonoBehaviour {
         for (int i = 0; i < buildingList.Count; i++) {
             SMapBuildingInfo citybuildingInfo = buildingList [i];
             int assetID = citybuildingInfo.id;
-            int mainID = assetID / 1000;
+            int mainID = assetID / CityTileConfig.BUILDING_ID_RADIX;
             if (!isInLodView) {
                 //LOD未显示前，不显示建筑，只显示主基地，以提高效率
                 if(mainID != hq_id) {
@@ -750,7 +750,7 @@ public class MapCityBuilding : MonoBehaviour {
                 string str = playerID + "|" + m_ctc.m_assetID;
                 LuaMessageMgr.SendMessage("ScoutBuilding", str);
             } else if(m_shipyardControl != null){
-                int wall_id = InvokeLua.Instance.GetLuaConst("SA_AssetNoLevel.DefenceWall") * 1000;
+                int wall_id = InvokeLua.Instance.GetLuaConst("SA_AssetNoLevel.DefenceWall") * CityTileConfig.BUILDING_ID_RADIX;
                 string str = playerID + "|" + wall_id;
                 LuaMessageMgr.SendMessage("ScoutBuilding", str);
             }
@@ -770,7 +770,7 @@ public class MapCityBuilding : MonoBehaviour {
             CityTileComponent ctc = go.GetComponent<CityTileComponent>();
             // This returns the first building whose main ID matches, ignoring any level part of
             // the asset ID.
-            int mainID = ctc.m_assetID / 1000;
+            int mainID = ctc.m_assetID / CityTileConfig.BUILDING_ID_RADIX;
             if (mainID == buildingMainID) {
                 return go;
             }
