@@ -34,15 +34,15 @@ namespace MapEditor.Attributes
 			TemplateData attri = dic[type];
 			string[] nameList = PrefabManager.Instance.GetNameList((string)attri.debugValues[0]);
 			
-			float num = 0;
+			float totalWeight = 0;
 			int i;
 			for (i = k_startArg; i < data.values.Length; i += k_paramNum)
 			{
 				float n = Mathf.Abs((float)data.values[i]);
-				num += n;				
+				totalWeight += n;				
 			}
 
-			if (num == 0)
+			if (totalWeight == 0)
 			{
 				//数据有异
 				return;
@@ -53,11 +53,11 @@ namespace MapEditor.Attributes
 			{
 				if (i == 0)
 				{
-					rates[i] += (Mathf.Abs((float)data.values[k_startArg + i * k_paramNum]) / num);
+					rates[i] += (Mathf.Abs((float)data.values[k_startArg + i * k_paramNum]) / totalWeight);
 				}
 				else
 				{
-					rates[i] += (Mathf.Abs((float)data.values[k_startArg + i * k_paramNum]) / num) + rates[i - 1];
+					rates[i] += (Mathf.Abs((float)data.values[k_startArg + i * k_paramNum]) / totalWeight) + rates[i - 1];
 				}
 			}
 
