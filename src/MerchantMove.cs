@@ -132,12 +132,12 @@ public class MerchantMove : MonoBehaviour
 	{
 		// Runs on every destroy, so tipCom must be set by Init first.
 		tipCom.DestroyMapUI();
-		ForDemoFakeBase component = base.gameObject.GetComponent<ForDemoFakeBase>();
-		if (component != null)
+		ForDemoFakeBase fakeBase = base.gameObject.GetComponent<ForDemoFakeBase>();
+		if (fakeBase != null)
 		{
-			component.battleID = 0L;
-			component.OnDespawn();
-			component.c_pos.Set(-1f, -1f);
+			fakeBase.battleID = 0L;
+			fakeBase.OnDespawn();
+			fakeBase.c_pos.Set(-1f, -1f);
 		}
 	}
 }
