@@ -221,7 +221,7 @@ namespace Example
             {
                 // The headquarters shows one of its level stages (a UV-animated model each) and has a festival model.
                 tile.m_buildingResList = new System.Collections.Generic.List<GameObject>();
-                for (int stage = 0; stage <= (int)UVAnimConfig.Building_Headquarters.UVend; stage++)
+                for (int stage = 0; stage <= UVAnimConfig.Building_Headquarters.UVend; stage++)
                 {
                     GameObject model = Art(parent, "Stage" + stage);
                     model.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
