@@ -421,8 +421,8 @@ namespace Example
             handle.m_pool = root.AddComponent<PoolObject>();
             handle.cacheTrans = root.transform;
             handle.m_deadParticle = Prefab("FVShipDead");
-            handle.showBuffs = new GameObject[32];
-            handle.curBuffs = new int[32];
+            handle.showBuffs = new GameObject[FVBattleConfig.groupBuffMax];
+            handle.curBuffs = new int[FVBattleConfig.groupBuffMax];
             GameObject hull = Art(root, "Hull", new Vector3(0, 0.05f, 0));
             handle.m_combat = root.AddComponent<FVMotherShipCombatComponent>();
             handle.m_combat.m_handle = handle;
@@ -484,8 +484,8 @@ namespace Example
             FVMotherShipHandle handle = root.AddComponent<FVMotherShipHandle>();
             handle.m_pool = root.AddComponent<PoolObject>();
             handle.cacheTrans = root.transform;
-            handle.showBuffs = new GameObject[32];
-            handle.curBuffs = new int[32];
+            handle.showBuffs = new GameObject[FVBattleConfig.groupBuffMax];
+            handle.curBuffs = new int[FVBattleConfig.groupBuffMax];
             Transform[] top = { Child(root, "Top", new Vector3(0, 0.4f, 0)).transform };
             T turret = Beams<T>(root, handle, top, interval, times);
             turret.m_shootObjName = shotName;
@@ -534,8 +534,8 @@ namespace Example
             FVMotherShipHandle handle = root.AddComponent<FVMotherShipHandle>();
             handle.m_pool = root.AddComponent<PoolObject>();
             handle.cacheTrans = root.transform;
-            handle.showBuffs = new GameObject[32];
-            handle.curBuffs = new int[32];
+            handle.showBuffs = new GameObject[FVBattleConfig.groupBuffMax];
+            handle.curBuffs = new int[FVBattleConfig.groupBuffMax];
             Transform[] guns = new Transform[isNpc ? 5 : 8];
             for (int i = 0; i < guns.Length; i++)
             {
@@ -641,7 +641,7 @@ namespace Example
         // No buff effect is drawn in the example: every buff slot is empty.
         static void FillBattleBuffs(GameObject root)
         {
-            root.AddComponent<FVMapBattleBuffs>().buffs = new GameObject[32];
+            root.AddComponent<FVMapBattleBuffs>().buffs = new GameObject[FVBattleConfig.groupBuffMax];
         }
 
         /// <summary>

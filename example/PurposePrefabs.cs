@@ -197,8 +197,8 @@ namespace Example
             FVMotherShipHandle handle = root.AddComponent<FVMotherShipHandle>();
             handle.m_pool = root.AddComponent<PoolObject>();
             handle.cacheTrans = root.transform;
-            handle.showBuffs = new GameObject[32];
-            handle.curBuffs = new int[32];
+            handle.showBuffs = new GameObject[FVBattleConfig.groupBuffMax];
+            handle.curBuffs = new int[FVBattleConfig.groupBuffMax];
             FVWorldBossDefendHandle boss = root.AddComponent<FVWorldBossDefendHandle>();
             boss.m_pool = handle.m_pool;
             boss.m_handle = handle;
