@@ -864,9 +864,9 @@ namespace Game.Tests
                 // part, carrying the class its model is for; its shots (or the piece diving, or
                 // its shield) reached the target the round gave it, as Lua watched the battles.
                 System.Collections.Generic.List<XLua.LuaTable> pieces = swf2D.xLuaEnv.Global.Get<System.Collections.Generic.List<XLua.LuaTable>>("pieces");
-                XLua.LuaTable temp = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("chapter").Get<XLua.LuaTable>("piece");
+                XLua.LuaTable tempPiece = swf2D.xLuaEnv.Global.Get<XLua.LuaTable>("chapter").Get<XLua.LuaTable>("piece");
                 Assert.Equal(22, pieces.Count);
-                foreach (XLua.LuaTable p in pieces.Append(temp))
+                foreach (XLua.LuaTable p in pieces.Append(tempPiece))
                 {
                     string name = p.Get<int, string>(4);
                     FVMothershipWeaponBase[] pair = p.Get<FVMothershipWeaponBase[]>("weapons");
@@ -877,8 +877,8 @@ namespace Game.Tests
                 }
 
                 // The chapter ship's temporary pieces are its transformed mount's, reporting to its own mount.
-                FVMotherShipHandle ship = temp.Get<FVMotherShipHandle>("ms");
-                Assert.Same(ship.m_weaponTemp.m_weapon, temp.Get<FVMothershipWeaponBase[]>("weapons"));
+                FVMotherShipHandle ship = tempPiece.Get<FVMotherShipHandle>("ms");
+                Assert.Same(ship.m_weaponTemp.m_weapon, tempPiece.Get<FVMothershipWeaponBase[]>("weapons"));
                 Assert.All(ship.m_weaponTemp.m_weapon, w => Assert.True(w.m_isTemp && w.m_shipWeapon == ship.m_weapon));
             });
         }
