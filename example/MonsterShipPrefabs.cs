@@ -20,7 +20,7 @@ namespace Example
             PrefabContents.Register(k_monsterPrefix + 6, root => FillMonster1(root, Glow<FVMonsterMotherShip1DefSkill>));
             PrefabContents.Register(k_monsterPrefix + 10, root => FillMonster2(root, Skill2<FVMonsterMotherShip2AtkSkill>));
             PrefabContents.Register(k_monsterPrefix + 11, root => FillMonster2(root, Skill2<FVMonsterMotherShip2CotSkill>));
-            PrefabContents.Register(k_monsterPrefix + 12, root => FillMonster2(root, Skill0<FVMonsterMotherShip2DefSkill>));
+            PrefabContents.Register(k_monsterPrefix + 12, root => FillMonster2(root, PlainSkill<FVMonsterMotherShip2DefSkill>));
             PrefabContents.Register(k_monsterPrefix + 16, root => FillMonster3(root, Skill3Atk));
             PrefabContents.Register(k_monsterPrefix + 17, root => FillMonster3(root, Skill3Cot));
             PrefabContents.Register(k_monsterPrefix + 18, root => FillMonster3(root, Skill3Def));
@@ -96,7 +96,7 @@ namespace Example
         }
 
         // A skill with nothing of its own to show (kind 2's defence skill).
-        static FVMotherShipSkillBase Skill0<T>(GameObject root, FVMotherShipHandle handle) where T : FVMotherShipSkillBase
+        static FVMotherShipSkillBase PlainSkill<T>(GameObject root, FVMotherShipHandle handle) where T : FVMotherShipSkillBase
         {
             return MainShipPrefabs.Weapon<T>(root, handle, "Skill", 0, 1f, 1, "");
         }
