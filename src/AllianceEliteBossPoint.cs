@@ -158,8 +158,8 @@ public class AllianceEliteBossPoint : ForDemoFakeBase
     public override void InitMapHPInfo()
     {
         // extraArgs[0] is taken as the maximum and extraArgs[1] as the current value.
-        long num1 = (long)m_data.extraArgs[0];
-        long num2 = (long)m_data.extraArgs[1];
+        long maxHp = (long)m_data.extraArgs[0];
+        long curHp = (long)m_data.extraArgs[1];
         base.InitMapHPInfo();
         Vector3 offsetPos = new Vector3(0.0f, 1.2f, 0.0f);
         Vector3 initScale = new Vector3(3.0f, 3.0f, 1.0f);
@@ -169,8 +169,8 @@ public class AllianceEliteBossPoint : ForDemoFakeBase
         SetMapHPInfoPos(offsetPos);
         // The bar shows only while the boss is damaged but alive and not in battle, e.g. 40 of 100
         // shows, while 100 of 100 or 0 does not.
-        bool show = (num2 < num1) && (num2 != 0) && battleID == 0;
+        bool show = (curHp < maxHp) && (curHp != 0) && battleID == 0;
         SetMapHPInfoShow(show); 
-        SetMapHPInfo(num2, num1, false);
+        SetMapHPInfo(curHp, maxHp, false);
     }
 }
