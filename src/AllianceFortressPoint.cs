@@ -154,21 +154,21 @@ public class AllianceFortressPoint : ForDemoFakeBase
 			HideAllIconWar();
 			return;
 		}
-		bool flag = false;
-		bool flag2 = false;
+		bool showEnemyIcon = false;
+		bool showThirdIcon = false;
 		if (strategySide == InvokeLua.Instance.GetLuaConst("SA_Proto.STRATEGY_SIDE_ATTACKER"))
 		{
-			flag = true;
+			showEnemyIcon = true;
 		}
 		else if (strategySide == InvokeLua.Instance.GetLuaConst("SA_Proto.STRATEGY_SIDE_THRID"))
 		{
-			flag2 = true;
+			showThirdIcon = true;
 		}
-		if (flag)
+		if (showEnemyIcon)
 		{
 			ShowIconWarEnemy("Monster");
 		}
-		else if (flag2)
+		else if (showThirdIcon)
 		{
 			ShowIconWarThird();
 		}
