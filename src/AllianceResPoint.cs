@@ -132,21 +132,21 @@ public class AllianceResPoint : ForDemoFakeBase
 			HideAllIconWar();
 			return;
 		}
-		bool flag = false;
-		bool flag2 = false;
+		bool showEnemyIcon = false;
+		bool showThirdIcon = false;
 		if (strategySide == InvokeLua.Instance.GetLuaConst("SA_Proto.STRATEGY_SIDE_ATTACKER"))
 		{
-			flag = true;
+			showEnemyIcon = true;
 		}
 		else if (strategySide == InvokeLua.Instance.GetLuaConst("SA_Proto.STRATEGY_SIDE_THRID"))
 		{
-			flag2 = true;
+			showThirdIcon = true;
 		}
-		if (flag)
+		if (showEnemyIcon)
 		{
 			ShowIconWarEnemy("Monster");
 		}
-		else if (flag2)
+		else if (showThirdIcon)
 		{
 			ShowIconWarThird();
 		}
@@ -408,15 +408,15 @@ public class AllianceResPoint : ForDemoFakeBase
 		if (gatherIcon == null)
 		{
 			UnityEngine.Object original = BundleManager.Instance.GetObject("WorldMapUI", "UIMapAllyMinePop", true);
-			GameObject gameObject2 = gatherIcon = (UnityEngine.Object.Instantiate(original) as GameObject);
-			gameObject2.transform.SetParent(UIManager.GetInstance().GetCanvasRoot().transform);
+			gatherIcon = (UnityEngine.Object.Instantiate(original) as GameObject);
+			gatherIcon.transform.SetParent(UIManager.GetInstance().GetCanvasRoot().transform);
 			// Placed 1.6 units above the point once, at creation; it does not follow the point
 			// afterwards.
 			gatherIcon.transform.position = base.gameObject.transform.position + new Vector3(0f, 1.6f, 0f);
 		}
 		double serverTimeMSec = GameUtils.ServerTimeMSec;
 		bool isRefreshing = refreshTime > serverTimeMSec;
-		bool flag = owner == InvokeLua.Instance.GetLuaConst("SA_WorldPointOwner.Mine");
+		bool isMine = owner == InvokeLua.Instance.GetLuaConst("SA_WorldPointOwner.Mine");
 		GameUtils.TrySetAcitve(gatherIcon, gatherCnt > 0 || isRefreshing);
 		gatherIconShow = (gatherCnt > 0 || isRefreshing);
 		if (gatherCnt > 0 || isRefreshing)
