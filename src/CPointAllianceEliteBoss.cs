@@ -43,8 +43,7 @@ public class CPointAllianceEliteBoss : CPointBase
 	{
 		base.Copy(point);
 		CPointAllianceEliteBoss cPointAllianceEliteBoss = point as CPointAllianceEliteBoss;
-		bool flag = cPointAllianceEliteBoss != null;
-		if (flag)
+		if (cPointAllianceEliteBoss != null)
 		{
 			this.level = cPointAllianceEliteBoss.level;
 			this.strategySide = cPointAllianceEliteBoss.strategySide;
