@@ -46,8 +46,7 @@ public class CPointAllianceFlag : CPointBase
 	{
 		base.Copy(point);
 		CPointAllianceFlag cPointAllianceFlag = point as CPointAllianceFlag;
-		bool flag = cPointAllianceFlag != null;
-		if (flag)
+		if (cPointAllianceFlag != null)
 		{
 			this.point = cPointAllianceFlag.point;
 			this.prefab = cPointAllianceFlag.prefab;
