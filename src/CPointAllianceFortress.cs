@@ -43,8 +43,7 @@ public class CPointAllianceFortress : CPointBase
 	{
 		base.Copy(point);
 		CPointAllianceFortress cPointAllianceFortress = point as CPointAllianceFortress;
-		bool flag = cPointAllianceFortress != null;
-		if (flag)
+		if (cPointAllianceFortress != null)
 		{
 			this.point = cPointAllianceFortress.point;
 			this.prefab = cPointAllianceFortress.prefab;
