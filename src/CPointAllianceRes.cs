@@ -42,8 +42,7 @@ public class CPointAllianceRes : CPointBase
 	{
 		base.Copy(point);
 		CPointAllianceRes cPointAllianceRes = point as CPointAllianceRes;
-		bool flag = cPointAllianceRes != null;
-		if (flag)
+		if (cPointAllianceRes != null)
 		{
 			this.point = cPointAllianceRes.point;
 			this.prefab = cPointAllianceRes.prefab;
