@@ -37,8 +37,7 @@ public class CPointAllianceTurret : CPointBase
 	{
 		base.Copy(point);
 		CPointAllianceTurret cPointAllianceTurret = point as CPointAllianceTurret;
-		bool flag = cPointAllianceTurret != null;
-		if (flag)
+		if (cPointAllianceTurret != null)
 		{
 			this.point = cPointAllianceTurret.point;
 			this.prefab = cPointAllianceTurret.prefab;
