@@ -38,8 +38,7 @@ public class CPointBTower : CPointBase
 	{
 		base.Copy(point);
 		CPointBTower cPointBTower = point as CPointBTower;
-		bool flag = cPointBTower != null;
-		if (flag)
+		if (cPointBTower != null)
 		{
 			this.point = cPointBTower.point;
 			this.prefab = cPointBTower.prefab;
