@@ -47,8 +47,7 @@ public class CPointBase
 	/// </summary>
 	public virtual void Copy(CPointBase point)
 	{
-		bool flag = point == null;
-		if (!flag)
+		if (point != null)
 		{
 			this.pointType = point.pointType;
 			this.tileKey = point.tileKey;
