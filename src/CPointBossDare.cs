@@ -29,8 +29,7 @@ public class CPointBossDare : CPointBase
 	{
 		base.Copy(point);
 		CPointBossDare cPointBossDare = point as CPointBossDare;
-		bool flag = cPointBossDare != null;
-		if (flag)
+		if (cPointBossDare != null)
 		{
 			this.point = cPointBossDare.point;
 			this.prefab = cPointBossDare.prefab;
