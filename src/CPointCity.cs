@@ -79,8 +79,7 @@ public class CPointCity : CPointBase
 	{
 		base.Copy(point);
 		CPointCity cPointCity = point as CPointCity;
-		bool flag = cPointCity != null;
-		if (flag)
+		if (cPointCity != null)
 		{
 			this.unionSubName = cPointCity.unionSubName;
 			this.islandType = cPointCity.islandType;
