@@ -31,8 +31,7 @@ public class CPointEmptyCity : CPointBase
 	{
 		base.Copy(point);
 		CPointEmptyCity cPointEmptyCity = point as CPointEmptyCity;
-		bool flag = cPointEmptyCity != null;
-		if (flag)
+		if (cPointEmptyCity != null)
 		{
 			this.state = cPointEmptyCity.state;
 			this.point = cPointEmptyCity.point;
