@@ -33,8 +33,7 @@ public class CPointFort : CPointBase
 	{
 		base.Copy(point);
 		CPointFort cPointFort = point as CPointFort;
-		bool flag = cPointFort != null;
-		if (flag)
+		if (cPointFort != null)
 		{
 			this.strategySide = cPointFort.strategySide;
 			this.fortState = cPointFort.fortState;
