@@ -25,8 +25,7 @@ public class CPointGveBoss : CPointBase
 	{
 		base.Copy(point);
 		CPointGveBoss cPointGveBoss = point as CPointGveBoss;
-		bool flag = cPointGveBoss != null;
-		if (flag)
+		if (cPointGveBoss != null)
 		{
 			this.point = cPointGveBoss.point;
 			this.prefab = cPointGveBoss.prefab;
