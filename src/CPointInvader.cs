@@ -27,8 +27,7 @@ public class CPointInvader : CPointBase
 	{
 		base.Copy(point);
 		CPointInvader cPointInvader = point as CPointInvader;
-		bool flag = cPointInvader != null;
-		if (flag)
+		if (cPointInvader != null)
 		{
 			this.point = cPointInvader.point;
 			this.prefab = cPointInvader.prefab;
