@@ -36,8 +36,7 @@ public class CPointIslandRes : CPointBase
 	{
 		base.Copy(point);
 		CPointIslandRes cPointIslandRes = point as CPointIslandRes;
-		bool flag = cPointIslandRes != null;
-		if (flag)
+		if (cPointIslandRes != null)
 		{
 			this.stype = cPointIslandRes.stype;
 			this.si = cPointIslandRes.si;
