@@ -44,8 +44,7 @@ public class CPointMTower : CPointBase
 	{
 		base.Copy(point);
 		CPointMTower cPointMTower = point as CPointMTower;
-		bool flag = cPointMTower != null;
-		if (flag)
+		if (cPointMTower != null)
 		{
 			this.point = cPointMTower.point;
 			this.prefab = cPointMTower.prefab;
