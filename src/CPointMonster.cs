@@ -38,8 +38,7 @@ public class CPointMonster : CPointBase
 	{
 		base.Copy(point);
 		CPointMonster cPointMonster = point as CPointMonster;
-		bool flag = cPointMonster != null;
-		if (flag)
+		if (cPointMonster != null)
 		{
 			this.level = cPointMonster.level;
 			this.strategySide = cPointMonster.strategySide;
