@@ -42,8 +42,7 @@ public class CPointNPC : CPointBase
 	{
 		base.Copy(point);
 		CPointNPC cPointNPC = point as CPointNPC;
-		bool flag = cPointNPC != null;
-		if (flag)
+		if (cPointNPC != null)
 		{
 			this.point = cPointNPC.point;
 			this.prefab = cPointNPC.prefab;
