@@ -23,8 +23,7 @@ public class CPointNPCAttackCityTower : CPointBase
 	{
 		base.Copy(point);
 		CPointNPCAttackCityTower cPointNPCAttackCityTower = point as CPointNPCAttackCityTower;
-		bool flag = cPointNPCAttackCityTower != null;
-		if (flag)
+		if (cPointNPCAttackCityTower != null)
 		{
 			this.point = cPointNPCAttackCityTower.point;
 			this.prefab = cPointNPCAttackCityTower.prefab;
