@@ -29,8 +29,7 @@ public class CPointNPCDepotB : CPointBase
 	{
 		base.Copy(point);
 		CPointNPCDepotB cPointNPCDepotB = point as CPointNPCDepotB;
-		bool flag = cPointNPCDepotB != null;
-		if (flag)
+		if (cPointNPCDepotB != null)
 		{
 			this.point = cPointNPCDepotB.point;
 			this.prefab = cPointNPCDepotB.prefab;
