@@ -27,8 +27,7 @@ public class CPointNPCDepotM : CPointBase
 	{
 		base.Copy(point);
 		CPointNPCDepotM cPointNPCDepotM = point as CPointNPCDepotM;
-		bool flag = cPointNPCDepotM != null;
-		if (flag)
+		if (cPointNPCDepotM != null)
 		{
 			this.point = cPointNPCDepotM.point;
 			this.prefab = cPointNPCDepotM.prefab;
