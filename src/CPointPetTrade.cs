@@ -23,8 +23,7 @@ public class CPointPetTrade : CPointBase
 	{
 		base.Copy(point);
 		CPointPetTrade cPointPetTrade = point as CPointPetTrade;
-		bool flag = cPointPetTrade != null;
-		if (flag)
+		if (cPointPetTrade != null)
 		{
 			this.point = cPointPetTrade.point;
 			this.prefab = cPointPetTrade.prefab;
