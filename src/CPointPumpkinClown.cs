@@ -27,8 +27,7 @@ public class CPointPumpkinClown : CPointBase
 	{
 		base.Copy(point);
 		CPointPumpkinClown cPointPumpkinClown = point as CPointPumpkinClown;
-		bool flag = cPointPumpkinClown != null;
-		if (flag)
+		if (cPointPumpkinClown != null)
 		{
 			// The chat array is shared with the source, so edits to its elements affect both
 			// records.
