@@ -25,8 +25,7 @@ public class CPointPumpkinMonster : CPointBase
 	{
 		base.Copy(point);
 		CPointPumpkinMonster cPointPumpkinMonster = point as CPointPumpkinMonster;
-		bool flag = cPointPumpkinMonster != null;
-		if (flag)
+		if (cPointPumpkinMonster != null)
 		{
 			// The chat array reference is shared, not copied.
 			this.allChatContents = cPointPumpkinMonster.allChatContents;
