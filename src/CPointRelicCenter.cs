@@ -41,8 +41,7 @@ public class CPointRelicCenter : CPointBase
 	{
 		base.Copy(point);
 		CPointRelicCenter cPointRelicCenter = point as CPointRelicCenter;
-		bool flag = cPointRelicCenter != null;
-		if (flag)
+		if (cPointRelicCenter != null)
 		{
 			this.unionSubName = cPointRelicCenter.unionSubName;
 			this.point = cPointRelicCenter.point;
