@@ -37,8 +37,7 @@ public class CPointRelicNPC : CPointBase
 	{
 		base.Copy(point);
 		CPointRelicNPC cPointRelicNPC = point as CPointRelicNPC;
-		bool flag = cPointRelicNPC != null;
-		if (flag)
+		if (cPointRelicNPC != null)
 		{
 			this.point = cPointRelicNPC.point;
 			this.prefab = cPointRelicNPC.prefab;
