@@ -44,8 +44,7 @@ public class CPointRes : CPointBase
 	{
 		base.Copy(point);
 		CPointRes cPointRes = point as CPointRes;
-		bool flag = cPointRes != null;
-		if (flag)
+		if (cPointRes != null)
 		{
 			this.level = cPointRes.level;
 			this.resType = cPointRes.resType;
