@@ -29,8 +29,7 @@ public class CPointResourceMonster : CPointBase
 	{
 		base.Copy(point);
 		CPointResourceMonster cPointResourceMonster = point as CPointResourceMonster;
-		bool flag = cPointResourceMonster != null;
-		if (flag)
+		if (cPointResourceMonster != null)
 		{
 			this.point = cPointResourceMonster.point;
 			this.prefab = cPointResourceMonster.prefab;
