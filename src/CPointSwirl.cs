@@ -25,8 +25,7 @@ public class CPointSwirl : CPointBase
 	{
 		base.Copy(point);
 		CPointSwirl cPointSwirl = point as CPointSwirl;
-		bool flag = cPointSwirl != null;
-		if (flag)
+		if (cPointSwirl != null)
 		{
 			this.point = cPointSwirl.point;
 			this.prefab = cPointSwirl.prefab;
