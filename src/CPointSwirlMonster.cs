@@ -28,8 +28,7 @@ public class CPointSwirlMonster : CPointBase
 	{
 		base.Copy(point);
 		CPointSwirlMonster cPointSwirlMonster = point as CPointSwirlMonster;
-		bool flag = cPointSwirlMonster != null;
-		if (flag)
+		if (cPointSwirlMonster != null)
 		{
 			this.point = cPointSwirlMonster.point;
 			this.prefab = cPointSwirlMonster.prefab;
