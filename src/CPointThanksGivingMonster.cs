@@ -27,8 +27,7 @@ public class CPointThanksGivingMonster : CPointBase
 	{
 		base.Copy(point);
 		CPointThanksGivingMonster cPointThanksGivingMonster = point as CPointThanksGivingMonster;
-		bool flag = cPointThanksGivingMonster != null;
-		if (flag)
+		if (cPointThanksGivingMonster != null)
 		{
 			// The chat array is shared, not duplicated, so edits to its elements show in both
 			// records.
