@@ -26,8 +26,7 @@ public class CPointTreasure : CPointBase
 	{
 		base.Copy(point);
 		CPointTreasure cPointTreasure = point as CPointTreasure;
-		bool flag = cPointTreasure != null;
-		if (flag)
+		if (cPointTreasure != null)
 		{
 			this.point = cPointTreasure.point;
 			this.prefab = cPointTreasure.prefab;
