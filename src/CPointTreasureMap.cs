@@ -34,8 +34,7 @@ public class CPointTreasureMap : CPointBase
 	{
 		base.Copy(point);
 		CPointTreasureMap cPointTreasureMap = point as CPointTreasureMap;
-		bool flag = cPointTreasureMap != null;
-		if (flag)
+		if (cPointTreasureMap != null)
 		{
 			this.point = cPointTreasureMap.point;
 			this.prefab = cPointTreasureMap.prefab;
