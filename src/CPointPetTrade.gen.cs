@@ -36,7 +36,7 @@ public static class CPointPetTradeWrapper
 	/// </summary>
 	public static bool _TryGet<T> (this CPointPetTrade cls, string key, out T val)
 	{
-		bool flag = false;
+		bool ok = false;
 		MixedValue mv;
 
 		System.Type type = typeof(T);
@@ -45,46 +45,46 @@ public static class CPointPetTradeWrapper
 		switch (GameUtils.GetTypeStr(type.Name))
 		{
 			case "Int":
-				flag = cls.TryGetInt(key, out mv);
+				ok = cls.TryGetInt(key, out mv);
 				break;
 			case "Long":
-				flag = cls.TryGetLong(key, out mv);
+				ok = cls.TryGetLong(key, out mv);
 				break;
 			case "Float":
-				flag = cls.TryGetFloat(key, out mv);
+				ok = cls.TryGetFloat(key, out mv);
 				break;
 			case "Bool":
-				flag = cls.TryGetBool(key, out mv);
+				ok = cls.TryGetBool(key, out mv);
 				break;
 			case "Byte":
-				flag = cls.TryGetByte(key, out mv);
+				ok = cls.TryGetByte(key, out mv);
 				break;
 			case "String":
-				flag = cls.TryGetString(key, out mv);
+				ok = cls.TryGetString(key, out mv);
 				break;
 			case "Double":
-				flag = cls.TryGetDouble(key, out mv);
+				ok = cls.TryGetDouble(key, out mv);
 				break;
 			case "Int[]":
-				flag = cls.TryGetIntArray(key, out mv);
+				ok = cls.TryGetIntArray(key, out mv);
 				break;
 			case "Long[]":
-				flag = cls.TryGetLongArray(key, out mv);
+				ok = cls.TryGetLongArray(key, out mv);
 				break;
 			case "Float[]":
-				flag = cls.TryGetFloatArray(key, out mv);
+				ok = cls.TryGetFloatArray(key, out mv);
 				break;
 			case "Bool[]":
-				flag = cls.TryGetBoolArray(key, out mv);
+				ok = cls.TryGetBoolArray(key, out mv);
 				break;
 			case "Byte[]":
-				flag = cls.TryGetByteArray(key, out mv);
+				ok = cls.TryGetByteArray(key, out mv);
 				break;
 			case "String[]":
-				flag = cls.TryGetStringArray(key, out mv);
+				ok = cls.TryGetStringArray(key, out mv);
 				break;
 			case "Double[]":
-				flag = cls.TryGetDoubleArray(key, out mv);
+				ok = cls.TryGetDoubleArray(key, out mv);
 				break;
 			// For an unsupported T, val still gets that type's default and the result is false.
 			default:
@@ -94,7 +94,7 @@ public static class CPointPetTradeWrapper
 		// val is always assigned. On a miss it holds the default of T, so callers must check the
 		// returned flag rather than the value.
 		val = mv.GetValue<T>();
-		return flag;
+		return ok;
 	}
 
 	/// <summary>
@@ -104,26 +104,26 @@ public static class CPointPetTradeWrapper
 	{
 		// Preset to the int default so the out value is defined when the key is not an int field.
 		val = MixValuePool.Default<int>();
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			case "tileKey":
 				val = MixValuePool.TempValue(cls.tileKey);
-				flag = true;
+				ok = true;
 				break;
 			case "pos":
 				val = MixValuePool.TempValue(cls.pos);
-				flag = true;
+				ok = true;
 				break;
 			case "owner":
 				val = MixValuePool.TempValue(cls.owner);
-				flag = true;
+				ok = true;
 				break;
 			
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	/// <summary>
 	/// This point has no float fields, so this always returns false with the float default. The
@@ -132,7 +132,7 @@ public static class CPointPetTradeWrapper
 	static bool TryGetFloat(this CPointPetTrade cls, string key, out MixedValue val)
 	{
 		val = MixValuePool.Default<float>();
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -140,7 +140,7 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	/// <summary>
 	/// Long-typed fields are the player, union and battle IDs.
@@ -148,31 +148,31 @@ public static class CPointPetTradeWrapper
 	static bool TryGetLong(this CPointPetTrade cls, string key, out MixedValue val)
 	{
 		val = MixValuePool.Default<long>();
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			case "playerID":
 				val = MixValuePool.TempValue(cls.playerID);
-				flag = true;
+				ok = true;
 				break;
 			case "unionID":
 				val = MixValuePool.TempValue(cls.unionID);
-				flag = true;
+				ok = true;
 				break;
 			case "battleID":
 				val = MixValuePool.TempValue(cls.battleID);
-				flag = true;
+				ok = true;
 				break;
 			
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TryGetByte(this CPointPetTrade cls, string key, out MixedValue val)
 	{
 		val = MixValuePool.Default<byte>();
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -180,7 +180,7 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	/// <summary>
 	/// String-typed fields include the two scene object names, which Copy resets to empty.
@@ -188,47 +188,47 @@ public static class CPointPetTradeWrapper
 	static bool TryGetString(this CPointPetTrade cls, string key, out MixedValue val)
 	{
 		val = MixValuePool.Default<string>();
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			case "point":
 				val = MixValuePool.TempValue(cls.point);
-				flag = true;
+				ok = true;
 				break;
 			case "prefab":
 				val = MixValuePool.TempValue(cls.prefab);
-				flag = true;
+				ok = true;
 				break;
 			case "pointType":
 				val = MixValuePool.TempValue(cls.pointType);
-				flag = true;
+				ok = true;
 				break;
 			case "name":
 				val = MixValuePool.TempValue(cls.name);
-				flag = true;
+				ok = true;
 				break;
 			case "unionFlag":
 				val = MixValuePool.TempValue(cls.unionFlag);
-				flag = true;
+				ok = true;
 				break;
 			case "gameObjectName":
 				val = MixValuePool.TempValue(cls.gameObjectName);
-				flag = true;
+				ok = true;
 				break;
 			case "gameObjectPrefName":
 				val = MixValuePool.TempValue(cls.gameObjectPrefName);
-				flag = true;
+				ok = true;
 				break;
 			
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TryGetBool(this CPointPetTrade cls, string key, out MixedValue val)
 	{
 		val = MixValuePool.Default<bool>();
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -236,12 +236,12 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TryGetDouble(this CPointPetTrade cls, string key, out MixedValue val)
 	{
 		val = MixValuePool.Default<double>();
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -249,7 +249,7 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	/// <summary>
 	/// No array fields exist on this point, so every array getter returns false.
@@ -257,7 +257,7 @@ public static class CPointPetTradeWrapper
 	static bool TryGetIntArray(this CPointPetTrade cls, string key, out MixedValue val)
 	{
 		val = MixValuePool.Default<int[]>();
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -265,12 +265,12 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TryGetFloatArray(this CPointPetTrade cls, string key, out MixedValue val)
 	{
 		val = MixValuePool.Default<float[]>();
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -278,12 +278,12 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TryGetLongArray(this CPointPetTrade cls, string key, out MixedValue val)
 	{
 		val = MixValuePool.Default<long[]>();
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -291,12 +291,12 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TryGetByteArray(this CPointPetTrade cls, string key, out MixedValue val)
 	{
 		val = MixValuePool.Default<byte[]>();
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -304,12 +304,12 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TryGetStringArray(this CPointPetTrade cls, string key, out MixedValue val)
 	{
 		val = MixValuePool.Default<string[]>();
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -317,12 +317,12 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TryGetBoolArray(this CPointPetTrade cls, string key, out MixedValue val)
 	{
 		val = MixValuePool.Default<bool[]>();
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -330,12 +330,12 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TryGetDoubleArray(this CPointPetTrade cls, string key, out MixedValue val)
 	{
 		val = MixValuePool.Default<double[]>();
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -343,14 +343,14 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	/// <summary>
 	/// Writes a field by name from a value of type T. Returns false and logs an error when the key
 	/// is not a field of that type.
 	/// </summary>
 	public static bool _TrySet<T>(this CPointPetTrade cls, string key, T val) {
-		bool flag = false;
+		bool ok = false;
 		// The value is wrapped once here, and every typed setter reads it back as its own type.
 		MixedValue mv = MixValuePool.TempValue(val);
 		System.Type type = typeof(T);
@@ -360,59 +360,59 @@ public static class CPointPetTradeWrapper
 		switch (GameUtils.GetTypeStr(type.Name))
 		{
 			case "Int":
-				flag = cls.TrySetInt(key, mv);
+				ok = cls.TrySetInt(key, mv);
 				break;
 			case "Long":
-				flag = cls.TrySetLong(key, mv);
+				ok = cls.TrySetLong(key, mv);
 				break;
 			case "Float":
-				flag = cls.TrySetFloat(key, mv);
+				ok = cls.TrySetFloat(key, mv);
 				break;
 			case "Bool":
-				flag = cls.TrySetBool(key, mv);
+				ok = cls.TrySetBool(key, mv);
 				break;
 			case "Byte":
-				flag = cls.TrySetByte(key, mv);
+				ok = cls.TrySetByte(key, mv);
 				break;
 			case "String":
-				flag = cls.TrySetString(key, mv);
+				ok = cls.TrySetString(key, mv);
 				break;
 			case "Double":
-				flag = cls.TrySetDouble(key, mv);
+				ok = cls.TrySetDouble(key, mv);
 				break;
 			case "Int[]":
-				flag = cls.TrySetIntArray(key, mv);
+				ok = cls.TrySetIntArray(key, mv);
 				break;
 			case "Long[]":
-				flag = cls.TrySetLongArray(key, mv);
+				ok = cls.TrySetLongArray(key, mv);
 				break;
 			case "Float[]":
-				flag = cls.TrySetFloatArray(key, mv);
+				ok = cls.TrySetFloatArray(key, mv);
 				break;
 			case "Bool[]":
-				flag = cls.TrySetBoolArray(key, mv);
+				ok = cls.TrySetBoolArray(key, mv);
 				break;
 			case "Byte[]":
-				flag = cls.TrySetByteArray(key, mv);
+				ok = cls.TrySetByteArray(key, mv);
 				break;
 			case "String[]":
-				flag = cls.TrySetStringArray(key, mv);
+				ok = cls.TrySetStringArray(key, mv);
 				break;
 			case "Double[]":
-				flag = cls.TrySetDoubleArray(key, mv);
+				ok = cls.TrySetDoubleArray(key, mv);
 				break;
 			// Any other type, such as short or uint, matches no setter, so the write fails and is
 			// logged.
 			default:
 				break;
 		}
-		if(!flag)
+		if(!ok)
 		{
 			// Failures are logged only on writes. A failed read just returns false with a default
 			// value.
 			Debug.LogError(string.Format("TrySet failed, key = {0}", key));
 		}
-		return flag;
+		return ok;
 	}
 
 	/// <summary>
@@ -420,33 +420,33 @@ public static class CPointPetTradeWrapper
 	/// returns false.
 	/// </summary>
 	static bool TrySetInt(this CPointPetTrade cls, string key, MixedValue val) {
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			case "tileKey":
 				cls.tileKey = val.GetValue<int>();
-				flag = true;
+				ok = true;
 				break;
 			case "pos":
 				cls.pos = val.GetValue<int>();
-				flag = true;
+				ok = true;
 				break;
 			case "owner":
 				cls.owner = val.GetValue<int>();
-				flag = true;
+				ok = true;
 				break;
 			
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	/// <summary>
 	/// No float field exists, so this always returns false. The other empty setters below behave
 	/// the same way for their types.
 	/// </summary>
 	static bool TrySetFloat(this CPointPetTrade cls, string key, MixedValue val) {
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -454,35 +454,35 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	/// <summary>
 	/// The IDs are stored as long, so they must be written through _TrySet&lt;long&gt;.
 	/// </summary>
 	static bool TrySetLong(this CPointPetTrade cls, string key, MixedValue val) {
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			case "playerID":
 				cls.playerID = val.GetValue<long>();
-				flag = true;
+				ok = true;
 				break;
 			case "unionID":
 				cls.unionID = val.GetValue<long>();
-				flag = true;
+				ok = true;
 				break;
 			case "battleID":
 				cls.battleID = val.GetValue<long>();
-				flag = true;
+				ok = true;
 				break;
 			
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TrySetByte(this CPointPetTrade cls, string key, MixedValue val) {
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -490,51 +490,51 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	/// <summary>
 	/// Strings are assigned as given. A null value is stored as is and is not replaced with empty.
 	/// </summary>
 	static bool TrySetString(this CPointPetTrade cls, string key, MixedValue val) {
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			case "point":
 				cls.point = val.GetValue<string>();
-				flag = true;
+				ok = true;
 				break;
 			case "prefab":
 				cls.prefab = val.GetValue<string>();
-				flag = true;
+				ok = true;
 				break;
 			case "pointType":
 				cls.pointType = val.GetValue<string>();
-				flag = true;
+				ok = true;
 				break;
 			case "name":
 				cls.name = val.GetValue<string>();
-				flag = true;
+				ok = true;
 				break;
 			case "unionFlag":
 				cls.unionFlag = val.GetValue<string>();
-				flag = true;
+				ok = true;
 				break;
 			case "gameObjectName":
 				cls.gameObjectName = val.GetValue<string>();
-				flag = true;
+				ok = true;
 				break;
 			case "gameObjectPrefName":
 				cls.gameObjectPrefName = val.GetValue<string>();
-				flag = true;
+				ok = true;
 				break;
 			
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TrySetBool(this CPointPetTrade cls, string key, MixedValue val) {
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -542,10 +542,10 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TrySetDouble(this CPointPetTrade cls, string key, MixedValue val) {
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -553,10 +553,10 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TrySetIntArray(this CPointPetTrade cls, string key, MixedValue val) {
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -564,10 +564,10 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TrySetFloatArray(this CPointPetTrade cls, string key, MixedValue val) {
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -575,10 +575,10 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TrySetLongArray(this CPointPetTrade cls, string key, MixedValue val) {
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -586,10 +586,10 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TrySetByteArray(this CPointPetTrade cls, string key, MixedValue val) {
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -597,10 +597,10 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TrySetStringArray(this CPointPetTrade cls, string key, MixedValue val) {
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -608,10 +608,10 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TrySetBoolArray(this CPointPetTrade cls, string key, MixedValue val) {
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -619,10 +619,10 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 	static bool TrySetDoubleArray(this CPointPetTrade cls, string key, MixedValue val) {
-		bool flag = false;
+		bool ok = false;
 		switch (key)
 		{
 			
@@ -630,6 +630,6 @@ public static class CPointPetTradeWrapper
 			default:
 				break;
 		}
-		return flag;
+		return ok;
 	}
 }
