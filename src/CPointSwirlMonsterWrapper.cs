@@ -32,53 +32,53 @@ public static class CPointSwirlMonsterWrapper{
     /// not logged, unlike _TrySet.
     /// </summary>
     public static bool _TryGet<T>(this CPointSwirlMonster cls, string key, out T val){
-        bool flag = false;
+        bool ok = false;
         MixedValue mval;
         // The case labels below must match the strings GetTypeStr returns exactly. A T whose name
         // maps to none of them takes the default branch.
         var type = GameUtils.GetTypeStr(typeof(T).Name);
         switch (type){
             case "Int":
-                flag = cls.TryGetInt(key, out mval);
+                ok = cls.TryGetInt(key, out mval);
                 break;
             case "Long":
-                flag = cls.TryGetLong(key, out mval);
+                ok = cls.TryGetLong(key, out mval);
                 break;
             case "Float":
-                flag = cls.TryGetFloat(key, out mval);
+                ok = cls.TryGetFloat(key, out mval);
                 break;
             case "Bool":
-                flag = cls.TryGetBool(key, out mval);
+                ok = cls.TryGetBool(key, out mval);
                 break;
             case "Byte":
-                flag = cls.TryGetByte(key, out mval);
+                ok = cls.TryGetByte(key, out mval);
                 break;
             case "String":
-                flag = cls.TryGetString(key, out mval);
+                ok = cls.TryGetString(key, out mval);
                 break;
             case "Double":
-                flag = cls.TryGetDouble(key, out mval);
+                ok = cls.TryGetDouble(key, out mval);
                 break;
             case "Int[]":
-                flag = cls.TryGetIntArray(key, out mval);
+                ok = cls.TryGetIntArray(key, out mval);
                 break;
             case "Long[]":
-                flag = cls.TryGetLongArray(key, out mval);
+                ok = cls.TryGetLongArray(key, out mval);
                 break;
             case "Float[]":
-                flag = cls.TryGetFloatArray(key, out mval);
+                ok = cls.TryGetFloatArray(key, out mval);
                 break;
             case "Bool[]":
-                flag = cls.TryGetBoolArray(key, out mval);
+                ok = cls.TryGetBoolArray(key, out mval);
                 break;
             case "Byte[]":
-                flag = cls.TryGetByteArray(key, out mval);
+                ok = cls.TryGetByteArray(key, out mval);
                 break;
             case "String[]":
-                flag = cls.TryGetStringArray(key, out mval);
+                ok = cls.TryGetStringArray(key, out mval);
                 break;
             case "Double[]":
-                flag = cls.TryGetDoubleArray(key, out mval);
+                ok = cls.TryGetDoubleArray(key, out mval);
                 break;
             // An unsupported T still yields a default value for T, so val is always assigned, and
             // the method returns false.
@@ -89,7 +89,7 @@ public static class CPointSwirlMonsterWrapper{
         // On a miss, mval holds the lookup's preset default, so val gets that default rather than
         // a stale value.
         val = mval.GetValue<T>();
-        return flag;
+        return ok;
     }
     
     /// <summary>
@@ -98,32 +98,32 @@ public static class CPointSwirlMonsterWrapper{
     /// </summary>
     private static bool TryGetInt(this CPointSwirlMonster cls, string key, out MixedValue val){
         val = MixValuePool.Default<int>();
-        bool flag = false;
+        bool ok = false;
         // These key lists must stay in step with TrySetInt, so a field readable as int can also be
         // written as int.
         switch (key){
             case "level":
                 val = MixValuePool.TempValue(cls.level);
-                flag = true;
+                ok = true;
                 break;
             case "rotateY":
                 val = MixValuePool.TempValue(cls.rotateY);
-                flag = true;
+                ok = true;
                 break;
             case "tileKey":
                 val = MixValuePool.TempValue(cls.tileKey);
-                flag = true;
+                ok = true;
                 break;
             case "pos":
                 val = MixValuePool.TempValue(cls.pos);
-                flag = true;
+                ok = true;
                 break;
             case "owner":
                 val = MixValuePool.TempValue(cls.owner);
-                flag = true;
+                ok = true;
                 break;
         }
-        return flag;
+        return ok;
     }
     
     /// <summary>
@@ -132,10 +132,10 @@ public static class CPointSwirlMonsterWrapper{
     /// </summary>
     private static bool TryGetFloat(this CPointSwirlMonster cls, string key, out MixedValue val){
         val = MixValuePool.Default<float>();
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     /// <summary>
@@ -143,30 +143,30 @@ public static class CPointSwirlMonsterWrapper{
     /// </summary>
     private static bool TryGetLong(this CPointSwirlMonster cls, string key, out MixedValue val){
         val = MixValuePool.Default<long>();
-        bool flag = false;
+        bool ok = false;
         switch (key){
             case "playerID":
                 val = MixValuePool.TempValue(cls.playerID);
-                flag = true;
+                ok = true;
                 break;
             case "unionID":
                 val = MixValuePool.TempValue(cls.unionID);
-                flag = true;
+                ok = true;
                 break;
             case "battleID":
                 val = MixValuePool.TempValue(cls.battleID);
-                flag = true;
+                ok = true;
                 break;
         }
-        return flag;
+        return ok;
     }
     
     private static bool TryGetByte(this CPointSwirlMonster cls, string key, out MixedValue val){
         val = MixValuePool.Default<byte>();
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     /// <summary>
@@ -175,169 +175,169 @@ public static class CPointSwirlMonsterWrapper{
     /// </summary>
     private static bool TryGetString(this CPointSwirlMonster cls, string key, out MixedValue val){
         val = MixValuePool.Default<string>();
-        bool flag = false;
+        bool ok = false;
         switch (key){
             case "point":
                 val = MixValuePool.TempValue(cls.point);
-                flag = true;
+                ok = true;
                 break;
             case "prefab":
                 val = MixValuePool.TempValue(cls.prefab);
-                flag = true;
+                ok = true;
                 break;
             case "pointType":
                 val = MixValuePool.TempValue(cls.pointType);
-                flag = true;
+                ok = true;
                 break;
             case "name":
                 val = MixValuePool.TempValue(cls.name);
-                flag = true;
+                ok = true;
                 break;
             case "unionFlag":
                 val = MixValuePool.TempValue(cls.unionFlag);
-                flag = true;
+                ok = true;
                 break;
             case "gameObjectName":
                 val = MixValuePool.TempValue(cls.gameObjectName);
-                flag = true;
+                ok = true;
                 break;
             case "gameObjectPrefName":
                 val = MixValuePool.TempValue(cls.gameObjectPrefName);
-                flag = true;
+                ok = true;
                 break;
         }
-        return flag;
+        return ok;
     }
     
     private static bool TryGetBool(this CPointSwirlMonster cls, string key, out MixedValue val){
         val = MixValuePool.Default<bool>();
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     private static bool TryGetDouble(this CPointSwirlMonster cls, string key, out MixedValue val){
         val = MixValuePool.Default<double>();
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     private static bool TryGetIntArray(this CPointSwirlMonster cls, string key, out MixedValue val){
         val = MixValuePool.Default<int[]>();
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     private static bool TryGetFloatArray(this CPointSwirlMonster cls, string key, out MixedValue val){
         val = MixValuePool.Default<float[]>();
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     private static bool TryGetLongArray(this CPointSwirlMonster cls, string key, out MixedValue val){
         val = MixValuePool.Default<long[]>();
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     private static bool TryGetByteArray(this CPointSwirlMonster cls, string key, out MixedValue val){
         val = MixValuePool.Default<byte[]>();
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     private static bool TryGetStringArray(this CPointSwirlMonster cls, string key, out MixedValue val){
         val = MixValuePool.Default<string[]>();
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     private static bool TryGetBoolArray(this CPointSwirlMonster cls, string key, out MixedValue val){
         val = MixValuePool.Default<bool[]>();
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     private static bool TryGetDoubleArray(this CPointSwirlMonster cls, string key, out MixedValue val){
         val = MixValuePool.Default<double[]>();
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
 
     //_TrySet
     public static bool _TrySet<T>(this CPointSwirlMonster cls, string key, T val){
-        bool flag = false;
+        bool ok = false;
         // The value is wrapped once here and handed to whichever setter matches, so each setter
         // only unwraps it with its own type.
         MixedValue mval = MixValuePool.TempValue(val);
         var type = GameUtils.GetTypeStr(typeof(T).Name);
         switch (type){
             case "Int":
-                flag = cls.TrySetInt(key, mval);
+                ok = cls.TrySetInt(key, mval);
                 break;
             case "Long":
-                flag = cls.TrySetLong(key, mval);
+                ok = cls.TrySetLong(key, mval);
                 break;
             case "Float":
-                flag = cls.TrySetFloat(key, mval);
+                ok = cls.TrySetFloat(key, mval);
                 break;
             case "Bool":
-                flag = cls.TrySetBool(key, mval);
+                ok = cls.TrySetBool(key, mval);
                 break;
             case "Byte":
-                flag = cls.TrySetByte(key, mval);
+                ok = cls.TrySetByte(key, mval);
                 break;
             case "String":
-                flag = cls.TrySetString(key, mval);
+                ok = cls.TrySetString(key, mval);
                 break;
             case "Double":
-                flag = cls.TrySetDouble(key, mval);
+                ok = cls.TrySetDouble(key, mval);
                 break;
             case "Int[]":
-                flag = cls.TrySetIntArray(key, mval);
+                ok = cls.TrySetIntArray(key, mval);
                 break;
             case "Long[]":
-                flag = cls.TrySetLongArray(key, mval);
+                ok = cls.TrySetLongArray(key, mval);
                 break;
             case "Float[]":
-                flag = cls.TrySetFloatArray(key, mval);
+                ok = cls.TrySetFloatArray(key, mval);
                 break;
             case "Bool[]":
-                flag = cls.TrySetBoolArray(key, mval);
+                ok = cls.TrySetBoolArray(key, mval);
                 break;
             case "Byte[]":
-                flag = cls.TrySetByteArray(key, mval);
+                ok = cls.TrySetByteArray(key, mval);
                 break;
             case "String[]":
-                flag = cls.TrySetStringArray(key, mval);
+                ok = cls.TrySetStringArray(key, mval);
                 break;
             case "Double[]":
-                flag = cls.TrySetDoubleArray(key, mval);
+                ok = cls.TrySetDoubleArray(key, mval);
                 break;
         }
         // This is the only place a failure is reported. The per-type setters return false
         // silently.
-        if (!flag){
+        if (!ok){
             UnityEngine.Debug.LogError(string.Format("TrySet failed, key = {0}", key));
         }
-        return flag;
+        return ok;
     }
     
     /// <summary>
@@ -345,30 +345,30 @@ public static class CPointSwirlMonsterWrapper{
     /// never write.
     /// </summary>
     private static bool TrySetInt(this CPointSwirlMonster cls, string key, MixedValue val){
-        bool flag = false;
+        bool ok = false;
         switch (key){
             case "level":
                 cls.level = val.GetValue<int>();
-                flag = true;
+                ok = true;
                 break;
             case "rotateY":
                 cls.rotateY = val.GetValue<int>();
-                flag = true;
+                ok = true;
                 break;
             case "tileKey":
                 cls.tileKey = val.GetValue<int>();
-                flag = true;
+                ok = true;
                 break;
             case "pos":
                 cls.pos = val.GetValue<int>();
-                flag = true;
+                ok = true;
                 break;
             case "owner":
                 cls.owner = val.GetValue<int>();
-                flag = true;
+                ok = true;
                 break;
         }
-        return flag;
+        return ok;
     }
     
     /// <summary>
@@ -376,10 +376,10 @@ public static class CPointSwirlMonsterWrapper{
     /// setters with empty switches.
     /// </summary>
     private static bool TrySetFloat(this CPointSwirlMonster cls, string key, MixedValue val){
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     /// <summary>
@@ -387,29 +387,29 @@ public static class CPointSwirlMonsterWrapper{
     /// fails.
     /// </summary>
     private static bool TrySetLong(this CPointSwirlMonster cls, string key, MixedValue val){
-        bool flag = false;
+        bool ok = false;
         switch (key){
             case "playerID":
                 cls.playerID = val.GetValue<long>();
-                flag = true;
+                ok = true;
                 break;
             case "unionID":
                 cls.unionID = val.GetValue<long>();
-                flag = true;
+                ok = true;
                 break;
             case "battleID":
                 cls.battleID = val.GetValue<long>();
-                flag = true;
+                ok = true;
                 break;
         }
-        return flag;
+        return ok;
     }
     
     private static bool TrySetByte(this CPointSwirlMonster cls, string key, MixedValue val){
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     /// <summary>
@@ -417,100 +417,100 @@ public static class CPointSwirlMonsterWrapper{
     /// the value contains.
     /// </summary>
     private static bool TrySetString(this CPointSwirlMonster cls, string key, MixedValue val){
-        bool flag = false;
+        bool ok = false;
         switch (key){
             case "point":
                 cls.point = val.GetValue<string>();
-                flag = true;
+                ok = true;
                 break;
             case "prefab":
                 cls.prefab = val.GetValue<string>();
-                flag = true;
+                ok = true;
                 break;
             case "pointType":
                 cls.pointType = val.GetValue<string>();
-                flag = true;
+                ok = true;
                 break;
             case "name":
                 cls.name = val.GetValue<string>();
-                flag = true;
+                ok = true;
                 break;
             case "unionFlag":
                 cls.unionFlag = val.GetValue<string>();
-                flag = true;
+                ok = true;
                 break;
             case "gameObjectName":
                 cls.gameObjectName = val.GetValue<string>();
-                flag = true;
+                ok = true;
                 break;
             case "gameObjectPrefName":
                 cls.gameObjectPrefName = val.GetValue<string>();
-                flag = true;
+                ok = true;
                 break;
         }
-        return flag;
+        return ok;
     }
     
     private static bool TrySetBool(this CPointSwirlMonster cls, string key, MixedValue val){
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     private static bool TrySetDouble(this CPointSwirlMonster cls, string key, MixedValue val){
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     private static bool TrySetIntArray(this CPointSwirlMonster cls, string key, MixedValue val){
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     private static bool TrySetFloatArray(this CPointSwirlMonster cls, string key, MixedValue val){
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     private static bool TrySetLongArray(this CPointSwirlMonster cls, string key, MixedValue val){
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     private static bool TrySetByteArray(this CPointSwirlMonster cls, string key, MixedValue val){
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     private static bool TrySetStringArray(this CPointSwirlMonster cls, string key, MixedValue val){
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     private static bool TrySetBoolArray(this CPointSwirlMonster cls, string key, MixedValue val){
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
     
     private static bool TrySetDoubleArray(this CPointSwirlMonster cls, string key, MixedValue val){
-        bool flag = false;
+        bool ok = false;
         switch (key){
         }
-        return flag;
+        return ok;
     }
 }
