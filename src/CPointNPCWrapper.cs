@@ -341,63 +341,63 @@ public static class CPointNPCWrapper
 	/// </summary>
 	public static bool _TrySet<T>(this CPointNPC cls, string key, T val)
 	{
-		bool flag = false;
-		MixedValue val2 = MixValuePool.TempValue<T>(val);
-		// If T's type string matches no case, flag stays false and the write is logged as a
+		bool ok = false;
+		MixedValue mixedVal = MixValuePool.TempValue<T>(val);
+		// If T's type string matches no case, ok stays false and the write is logged as a
 		// failure like an unknown key.
 		switch (GameUtils.GetTypeStr(typeof(T).Name))
 		{
 		case "Int":
-			flag = TrySetInt(cls, key, val2);
+			ok = TrySetInt(cls, key, mixedVal);
 			break;
 		case "Long":
-			flag = TrySetLong(cls, key, val2);
+			ok = TrySetLong(cls, key, mixedVal);
 			break;
 		case "Float":
-			flag = TrySetFloat(cls, key, val2);
+			ok = TrySetFloat(cls, key, mixedVal);
 			break;
 		case "Bool":
-			flag = TrySetBool(cls, key, val2);
+			ok = TrySetBool(cls, key, mixedVal);
 			break;
 		case "Byte":
-			flag = TrySetByte(cls, key, val2);
+			ok = TrySetByte(cls, key, mixedVal);
 			break;
 		case "String":
-			flag = TrySetString(cls, key, val2);
+			ok = TrySetString(cls, key, mixedVal);
 			break;
 		case "Double":
-			flag = TrySetDouble(cls, key, val2);
+			ok = TrySetDouble(cls, key, mixedVal);
 			break;
 		case "Int[]":
-			flag = TrySetIntArray(cls, key, val2);
+			ok = TrySetIntArray(cls, key, mixedVal);
 			break;
 		case "Long[]":
-			flag = TrySetLongArray(cls, key, val2);
+			ok = TrySetLongArray(cls, key, mixedVal);
 			break;
 		case "Float[]":
-			flag = TrySetFloatArray(cls, key, val2);
+			ok = TrySetFloatArray(cls, key, mixedVal);
 			break;
 		case "Bool[]":
-			flag = TrySetBoolArray(cls, key, val2);
+			ok = TrySetBoolArray(cls, key, mixedVal);
 			break;
 		case "Byte[]":
-			flag = TrySetByteArray(cls, key, val2);
+			ok = TrySetByteArray(cls, key, mixedVal);
 			break;
 		case "String[]":
-			flag = TrySetStringArray(cls, key, val2);
+			ok = TrySetStringArray(cls, key, mixedVal);
 			break;
 		case "Double[]":
-			flag = TrySetDoubleArray(cls, key, val2);
+			ok = TrySetDoubleArray(cls, key, mixedVal);
 			break;
 		}
 		// Every failed write is logged with its key, whether the name was unknown or the type did
 		// not match. Callers that probe keys speculatively will produce one error-log entry per
 		// miss.
-		if (!flag)
+		if (!ok)
 		{
 			Debug.LogError($"TrySet failed, key = {key}");
 		}
-		return flag;
+		return ok;
 	}
 	/// <summary>
 	/// The key sets must stay in step with the matching TryGet helper. A field readable as one type
