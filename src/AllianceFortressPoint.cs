@@ -207,15 +207,15 @@ public class AllianceFortressPoint : ForDemoFakeBase
 		if (canUpdateTime)
 		{
 			double serverTimeMSec = GameUtils.ServerTimeMSec;
-			double num = 0.0;
-			string text = string.Empty;
+			double showEndTime = 0.0;
+			string timeStr = string.Empty;
 			bool show = false;
 			bool play = false;
-			bool show2 = false;
+			bool showBurning = false;
 			if (isBurn)
 			{
-				show2 = true;
-				text = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_State_OnFire");
+				showBurning = true;
+				timeStr = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_State_OnFire");
 			}
 			else if (state == state_building)
 			{
@@ -225,19 +225,19 @@ public class AllianceFortressPoint : ForDemoFakeBase
 				{
 					show = true;
 					ShowBuildEffect(false);
-					text = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_State_Undone");
+					timeStr = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_State_Undone");
 				}
 				else if (serverTimeMSec <= endTime)
 				{
 					show = true;
 					play = true;
 					ShowBuildEffect(true);
-					num = endTime;
-					text = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_Building");
+					showEndTime = endTime;
+					timeStr = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_Building");
 					// Only the owner sees the remaining time appended to the label.
 					if (owner == InvokeLua.Instance.GetLuaConst("SA_WorldPointOwner.Mine"))
 					{
-						text += GameUtils.GetLeftTime(endTime);
+						timeStr += GameUtils.GetLeftTime(endTime);
 					}
 				}
 			}
@@ -248,28 +248,28 @@ public class AllianceFortressPoint : ForDemoFakeBase
 					show = true;
 					play = true;
 					ShowBuildEffect(true);
-					num = delTime;
-					text = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_Canceling");
+					showEndTime = delTime;
+					timeStr = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_Canceling");
 				}
 			}
 			else if (serverTimeMSec <= recoveryTime)
 			{
-				num = recoveryTime;
-				text = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_State_Repairing");
+				showEndTime = recoveryTime;
+				timeStr = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_State_Repairing");
 				ShowBuildEffect(true);
 			}
 			else if (recoveryTime == 0.0 && percentPro < 1.0)
 			{
-				text = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_Damaged");
+				timeStr = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_Damaged");
 				ShowBuildEffect(false);
 			}
 			ShowBuildingEffect(show);
-			ShowBigBurningEffect(show2);
-			ShowSmallBurningEffect(show2);
+			ShowBigBurningEffect(showBurning);
+			ShowSmallBurningEffect(showBurning);
 			SetBuildAnimPlay(play);
 			// No state applies: hide effect and label and stop per-frame updates until CheckUpdate
 			// arms them again.
-			if (string.Empty == text)
+			if (string.Empty == timeStr)
 			{
 				ShowBuildEffect(false);
 				canUpdateTime = false;
@@ -277,8 +277,7 @@ public class AllianceFortressPoint : ForDemoFakeBase
 				timeTex.gameObject.SetActive(false);
 				return;
 			}
-			string name = text;
-			SetBuildStateName(name);
+			SetBuildStateName(timeStr);
 		}
 	}
 
