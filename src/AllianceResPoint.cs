@@ -207,8 +207,8 @@ public class AllianceResPoint : ForDemoFakeBase
 		if (canUpdateTime)
 		{
 			double serverTimeMSec = GameUtils.ServerTimeMSec;
-			string text = string.Empty;
-			double num = 0.0;
+			string timeStr = string.Empty;
+			double showEndTime = 0.0;
 			bool show = false;
 			bool play = false;
 			if (state == state_building)
@@ -216,15 +216,15 @@ public class AllianceResPoint : ForDemoFakeBase
 				if (endTime == 0.0)
 				{
 					show = true;
-					text = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_State_Undone");
+					timeStr = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_State_Undone");
 				}
 				else if (serverTimeMSec <= endTime)
 				{
 					show = true;
 					play = true;
 					ShowBuildEffect(true);
-					num = endTime;
-					text = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_Building");
+					showEndTime = endTime;
+					timeStr = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_Building");
 				}
 			}
 			else if (state == state_removing && serverTimeMSec <= delTime)
@@ -232,12 +232,12 @@ public class AllianceResPoint : ForDemoFakeBase
 				show = true;
 				play = true;
 				ShowBuildEffect(true);
-				num = delTime;
-				text = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_Canceling");
+				showEndTime = delTime;
+				timeStr = InvokeLua.Instance.GetGameText("LC_COMMON_ALLIANCE_Build_Canceling");
 			}
 			ShowBuildingEffect(show);
 			SetBuildAnimPlay(play);
-			if (string.Empty == text)
+			if (string.Empty == timeStr)
 			{
 				ShowBuildEffect(false);
 				canUpdateTime = false;
@@ -245,8 +245,7 @@ public class AllianceResPoint : ForDemoFakeBase
 				timeTex.gameObject.SetActive(false);
 				return;
 			}
-			string name = text;
-			SetBuildStateName(name);
+			SetBuildStateName(timeStr);
 		}
 	}
 
