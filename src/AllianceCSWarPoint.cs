@@ -147,8 +147,7 @@ public class AllianceCSWarPoint : ForDemoFakeBase
             }
             else
             {
-                string tempStr = timeStr;
-                SetBuildStateName(tempStr);
+                SetBuildStateName(timeStr);
             }
         }
     }
