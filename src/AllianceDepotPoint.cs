@@ -135,8 +135,7 @@ public class AllianceDepotPoint : ForDemoFakeBase
             }
             else
             {
-                string tempStr = timeStr;
-                SetBuildStateName(tempStr);
+                SetBuildStateName(timeStr);
             }
         }
     }
