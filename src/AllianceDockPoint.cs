@@ -163,8 +163,7 @@ public class AllianceDockPoint : ForDemoFakeBase
             }
             else
             {
-                string tempStr = timeStr;
-                SetBuildStateName(tempStr);
+                SetBuildStateName(timeStr);
             }
         }
     }
