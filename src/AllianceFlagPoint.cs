@@ -282,10 +282,9 @@ public class AllianceFlagPoint : ForDemoFakeBase
             else
             {
                 buildInfoBar.gameObject.SetActive(true);
-                string tempStr = timeStr;
                 // The status text is written into the name line, not the state line, using the
                 // colour from SetColor.
-                SetBuildName(this.curColor, tempStr);
+                SetBuildName(this.curColor, timeStr);
                 buildInfoBar.SetUnionIconAndLevelPos();
             }
         }
