@@ -272,8 +272,7 @@ public class AllianceTurretPoint : ForDemoFakeBase
             }
             else
             {
-                string destStr = strTime;
-                SetBuildStateName(destStr);
+                SetBuildStateName(strTime);
             }
         }
 
