@@ -12,11 +12,11 @@ public class AllianceTurret : MonoBehaviour
 	/// </summary>
 	public void SetPlayOpenFire(int id)
 	{
-		GameObject gameObject = Object.Instantiate(fireObj) as GameObject;
-		gameObject.transform.parent = fire[id].transform;
-		gameObject.transform.position = fire[id].transform.position;
-		gameObject.transform.rotation = fire[id].transform.rotation;
-		Object.Destroy(gameObject, 0.5f);
+		GameObject flash = Object.Instantiate(fireObj) as GameObject;
+		flash.transform.parent = fire[id].transform;
+		flash.transform.position = fire[id].transform.position;
+		flash.transform.rotation = fire[id].transform.rotation;
+		Object.Destroy(flash, 0.5f);
 	}
 
 	public void SetStopOpenFire(int id)
