@@ -208,7 +208,7 @@ public class BattleChapterMiniMap : MonoBehaviour {
 		else {
 			var index = type - 1;
 			var indexHori = index % 3;
-			var indexVert = (int)(index / 3);
+			var indexVert = index / 3;
 
 			baseX = indexHori / 4f;
 			baseY = indexVert / 4f;
