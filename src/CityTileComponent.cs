@@ -2117,7 +2117,7 @@ public class CityTileComponent : MonoBehaviour
 				}
 
 				int stage = level / 5;
-				stage = Mathf.Clamp(stage, (int)UVAnimConfig.Building_Headquarters.UVstart, (int)UVAnimConfig.Building_Headquarters.UVend);
+				stage = Mathf.Clamp(stage, UVAnimConfig.Building_Headquarters.UVstart, UVAnimConfig.Building_Headquarters.UVend);
 
 				m_buildingRes = m_buildingResList[stage];
 				headQuarter = m_buildingRes.gameObject.GetComponent<MapBattleBoatUVAnim>();
@@ -2135,7 +2135,7 @@ public class CityTileComponent : MonoBehaviour
 				}
 
 				int stage = level / 5;
-				stage = Mathf.Clamp(stage, (int)UVAnimConfig.Building_Headquarters.UVstart, (int)UVAnimConfig.Building_Headquarters.UVend);
+				stage = Mathf.Clamp(stage, UVAnimConfig.Building_Headquarters.UVstart, UVAnimConfig.Building_Headquarters.UVend);
 
 				// Only the stage model is shown.
 				for (int i = 0; i < m_buildingResList.Count; i++)
@@ -2567,7 +2567,7 @@ public class CityTileComponent : MonoBehaviour
 			headQuarter.SetPlayUVAnim(UVAnimConfig.Building_Headquarters, false, false);
 
 			int stage = level / 5;
-			stage = Mathf.Clamp(stage, (int)UVAnimConfig.Building_Headquarters.UVstart, (int)UVAnimConfig.Building_Headquarters.UVend);
+			stage = Mathf.Clamp(stage, UVAnimConfig.Building_Headquarters.UVstart, UVAnimConfig.Building_Headquarters.UVend);
 
 			for (int i = 0; i < m_buildingResList.Count; i++)
 			{
