@@ -963,9 +963,8 @@ public class BattleObjCreatorMap : MonoBehaviour
                 	// ranges from 0 to 8 for valid soldier types.
                 	boatGroup.transform.position = marchPos.m_marchPos[soldierIndex].position;
                 	boatGroup.transform.rotation = marchPos.m_marchPos[soldierIndex].rotation;
-                	Transform temp = targetTrans;
                 	boatGroup.GetComponent<ShipGroupZoom>().SetShipWorldPos();
-                	boatGroup.GetComponent<ShipGroupZoom>().SetMoveToTarget(temp, true);
+                	boatGroup.GetComponent<ShipGroupZoom>().SetMoveToTarget(targetTrans, true);
 				}else
 				{
 					boatGroup.GetComponent<ShipGroupZoom>().StartAttack();
@@ -2771,11 +2770,11 @@ public class BattleObjCreatorMap : MonoBehaviour
     /// </summary>
     public void DestroyTroopArriveByID(long troopid)
     {
-        GameObject temp = FindTroopArriveByID(troopid);
-        TroopArrive.Remove(temp);
-        if (temp != null && temp.GetComponent<Troop>() != null)
+        GameObject arrive = FindTroopArriveByID(troopid);
+        TroopArrive.Remove(arrive);
+        if (arrive != null && arrive.GetComponent<Troop>() != null)
         {
-            WorldMapMgr.getInstance().RemoveTroopByID(temp.GetComponent<Troop>().marchid, true);
+            WorldMapMgr.getInstance().RemoveTroopByID(arrive.GetComponent<Troop>().marchid, true);
         }
     }
 
@@ -2858,7 +2857,7 @@ public class BattleObjCreatorMap : MonoBehaviour
             GetBattlePosInfo();
         }
 
-        Vector3 temp = Vector3.zero;
+        Vector3 sum = Vector3.zero;
         Vector3[] posArray = DefendPos;
         if (isattacker)
         {
@@ -2866,9 +2865,9 @@ public class BattleObjCreatorMap : MonoBehaviour
         }
         for (int i = 0; i < 4; i++)
         {
-            temp += posArray[i];
+            sum += posArray[i];
         }
-        return temp / 4;
+        return sum / 4;
     }
 
     /// <summary>
