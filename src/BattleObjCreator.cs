@@ -1309,15 +1309,15 @@ public class BattleObjCreator : MonoBehaviour
             return;
         }
         int index = BattleConfig.TroopDict[id];
-        int temp = SkillTargetIndexs.IndexOf(index);
-        if (temp < 0)
+        int slot = SkillTargetIndexs.IndexOf(index);
+        if (slot < 0)
         {
             SkillTargetIndexs.Add(index);
             SkillTargetDamages.Add(damage);
         }
         else
         {
-            SkillTargetDamages[temp] += damage;
+            SkillTargetDamages[slot] += damage;
         }
         for (int i = 0; i < SkillTargetIndexs.Count; i++)
         {
