@@ -243,7 +243,7 @@ public class BattleObjCreator : MonoBehaviour
         foreach (GameObject attacker in AttackList)
         {
             CombatComponent attackercom = attacker.GetComponent<CombatComponent>();
-            if (attackercom.m_boatType == 1 && attackercom.m_troopID == troopid && attackercom.isTroopSoldierType(soldiertype))
+            if (attackercom.m_boatType == BattleConfig.BoatType.k_Attack && attackercom.m_troopID == troopid && attackercom.isTroopSoldierType(soldiertype))
             {
                 if (hp != attackercom.m_hp)
                 {
@@ -263,7 +263,7 @@ public class BattleObjCreator : MonoBehaviour
         foreach (GameObject defender in DefendList)
         {
             CombatComponent defendercom = defender.GetComponent<CombatComponent>();
-            if (defendercom.m_boatType == 3 && defendercom.m_troopID == troopid && defendercom.isTroopSoldierType(soldiertype))
+            if (defendercom.m_boatType == BattleConfig.BoatType.k_Defend && defendercom.m_troopID == troopid && defendercom.isTroopSoldierType(soldiertype))
             {
                 if (hp != defendercom.m_hp)
                 {
@@ -295,7 +295,7 @@ public class BattleObjCreator : MonoBehaviour
         foreach (GameObject attacker in AttackList)
         {
             CombatComponent attackercom = attacker.GetComponent<CombatComponent>();
-            if(attackercom.m_boatType == 1 && attackercom.m_troopID == troopid && attackercom.isTroopSoldierType(soldiertype))
+            if(attackercom.m_boatType == BattleConfig.BoatType.k_Attack && attackercom.m_troopID == troopid && attackercom.isTroopSoldierType(soldiertype))
             {
                 int index = attackercom.m_posIndex;
                 int pos = AttackIndexs.IndexOf(index);
@@ -325,7 +325,7 @@ public class BattleObjCreator : MonoBehaviour
         foreach (GameObject attacker in AttackList)
         {
             CombatComponent attackercom = attacker.GetComponent<CombatComponent>();
-            if (attackercom.m_boatType == 2 && attackercom.m_troopID == troopid)
+            if (attackercom.m_boatType == BattleConfig.BoatType.k_Attack_Backup && attackercom.m_troopID == troopid)
             {
                 int index = attackercom.m_posIndex;
                 int pos = AttackIndexs.IndexOf(index);
@@ -357,7 +357,7 @@ public class BattleObjCreator : MonoBehaviour
         foreach (GameObject defender in DefendList)
         {
             CombatComponent defendercom = defender.GetComponent<CombatComponent>();
-            if(defendercom.m_boatType == 3 && defendercom.m_troopID == troopid && defendercom.isTroopSoldierType(soldiertype))
+            if(defendercom.m_boatType == BattleConfig.BoatType.k_Defend && defendercom.m_troopID == troopid && defendercom.isTroopSoldierType(soldiertype))
             {
                 int index = defendercom.m_posIndex;
                 int pos = DefendIndexs.IndexOf(index);
@@ -388,7 +388,7 @@ public class BattleObjCreator : MonoBehaviour
         foreach (GameObject defender in DefendList)
         {
             CombatComponent defendercom = defender.GetComponent<CombatComponent>();
-            if (defendercom.m_boatType == 4 && defendercom.m_troopID == troopid)
+            if (defendercom.m_boatType == BattleConfig.BoatType.k_Defend_Backup && defendercom.m_troopID == troopid)
             {
                 int index = defendercom.m_posIndex;
                 int pos = DefendIndexs.IndexOf(index);
@@ -595,7 +595,7 @@ public class BattleObjCreator : MonoBehaviour
             newAtkBoatObj.GetComponent<ShootBase>().shipCreator = this;
 
             newAtkBoatObj.GetComponent<CombatComponent>().shipCreator = this;
-            newAtkBoatObj.GetComponent<CombatComponent>().m_boatType = 1;
+            newAtkBoatObj.GetComponent<CombatComponent>().m_boatType = BattleConfig.BoatType.k_Attack;
             newAtkBoatObj.GetComponent<CombatComponent>().m_posIndex = i;
 
             AttackPosObj[i] = newAtkBoatObj.transform;
@@ -617,7 +617,7 @@ public class BattleObjCreator : MonoBehaviour
             newDefBoatObj.GetComponent<ShootBase>().shipCreator = this;
 
             newDefBoatObj.GetComponent<CombatComponent>().shipCreator = this;
-            newDefBoatObj.GetComponent<CombatComponent>().m_boatType = 3;
+            newDefBoatObj.GetComponent<CombatComponent>().m_boatType = BattleConfig.BoatType.k_Defend;
             newDefBoatObj.GetComponent<CombatComponent>().m_posIndex = i;
 
             DefendPosObj[i] = newDefBoatObj.transform;
@@ -1137,7 +1137,7 @@ public class BattleObjCreator : MonoBehaviour
                 CombatComponent com = DefendList[i].GetComponent<CombatComponent>();
                 if (com.m_troopID == troop_id)
                 {
-                    if (com.m_boatType == 4 || com.isTroopSoldierTypeParent(soldiertype_parent))
+                    if (com.m_boatType == BattleConfig.BoatType.k_Defend_Backup || com.isTroopSoldierTypeParent(soldiertype_parent))
                     {
                         int index = com.m_posIndex;
                         int pos = SkillTargetIndexs.IndexOf(index);
@@ -1163,7 +1163,7 @@ public class BattleObjCreator : MonoBehaviour
                 CombatComponent com = AttackList[i].GetComponent<CombatComponent>();
                 if (com.m_troopID == troop_id)
                 {
-                    if (com.m_boatType == 2 || com.isTroopSoldierTypeParent(soldiertype_parent))
+                    if (com.m_boatType == BattleConfig.BoatType.k_Attack_Backup || com.isTroopSoldierTypeParent(soldiertype_parent))
                     {
                         int index = com.m_posIndex;
                         int pos = SkillTargetIndexs.IndexOf(index);
@@ -1198,7 +1198,7 @@ public class BattleObjCreator : MonoBehaviour
             for (int i = 0; i < DefendList.Count; i++)
             {
                 CombatComponent com = DefendList[i].GetComponent<CombatComponent>();
-                if (com.m_boatType == 3 && com.m_troopID == troop_id && com.isTroopSoldierType(soldier_type))
+                if (com.m_boatType == BattleConfig.BoatType.k_Defend && com.m_troopID == troop_id && com.isTroopSoldierType(soldier_type))
                 {
                     int index = com.m_posIndex;
                     int pos = SkillTargetIndexs.IndexOf(index);
@@ -1221,7 +1221,7 @@ public class BattleObjCreator : MonoBehaviour
             for (int i = 0; i < AttackList.Count; i++)
             {
                 CombatComponent com = AttackList[i].GetComponent<CombatComponent>();
-                if (com.m_boatType == 1 && com.m_troopID == troop_id && com.isTroopSoldierType(soldier_type))
+                if (com.m_boatType == BattleConfig.BoatType.k_Attack && com.m_troopID == troop_id && com.isTroopSoldierType(soldier_type))
                 {
                     int index = com.m_posIndex;
                     int pos = SkillTargetIndexs.IndexOf(index);
@@ -1254,7 +1254,7 @@ public class BattleObjCreator : MonoBehaviour
             for (int i = 0; i < DefendList.Count; i++)
             {
                 CombatComponent com = DefendList[i].GetComponent<CombatComponent>();
-                if (com.m_boatType == 4 && com.m_troopID == troop_id)
+                if (com.m_boatType == BattleConfig.BoatType.k_Defend_Backup && com.m_troopID == troop_id)
                 {
                     int index = com.m_posIndex;
                     int pos = SkillTargetIndexs.IndexOf(index);
@@ -1277,7 +1277,7 @@ public class BattleObjCreator : MonoBehaviour
             for (int i = 0; i < AttackList.Count; i++)
             {
                 CombatComponent com = AttackList[i].GetComponent<CombatComponent>();
-                if (com.m_boatType == 2 && com.m_troopID == troop_id)
+                if (com.m_boatType == BattleConfig.BoatType.k_Attack_Backup && com.m_troopID == troop_id)
                 {
                     int index = com.m_posIndex;
                     int pos = SkillTargetIndexs.IndexOf(index);
