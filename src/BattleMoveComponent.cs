@@ -258,17 +258,17 @@ public class BattleMoveComponent : MonoBehaviour {
 		{
 			if(startindex >= 0)
 			{
-				if(m_combat.m_boatType == 1)
+				if(m_combat.m_boatType == BattleConfig.BoatType.k_Attack)
 				{
 					// Type 1 boats take their slot index from the combat component, folded into
 					// 0..11, and always move to the slot 12 places further on.
-					int name3 = m_combat.m_posIndex;
-					if(name3 >= 12) name3 -= 12;
+					int startSlot = m_combat.m_posIndex;
+					if(startSlot >= 12) startSlot -= 12;
 
-					int name2 = name3 + 12;
-					startPos = shipCreator.AttackPos[name3].position;
-					endPos = shipCreator.AttackPos[name2].position;
-					end_point = shipCreator.AttackPos[name2];
+					int endSlot = startSlot + 12;
+					startPos = shipCreator.AttackPos[startSlot].position;
+					endPos = shipCreator.AttackPos[endSlot].position;
+					end_point = shipCreator.AttackPos[endSlot];
 				}
 				else
 				{
@@ -279,7 +279,7 @@ public class BattleMoveComponent : MonoBehaviour {
 			}
 			else
 			{
-				if(m_combat.m_boatType == 1)
+				if(m_combat.m_boatType == BattleConfig.BoatType.k_Attack)
 				{
 					startPos = shipCreator.AtkBornPos.position;
 					endPos = shipCreator.AttackPos[m_combat.GetRealPos(endindex)].position;
@@ -301,7 +301,7 @@ public class BattleMoveComponent : MonoBehaviour {
 				return;
 			}
 			
-			if(m_combat.m_boatType == 3)
+			if(m_combat.m_boatType == BattleConfig.BoatType.k_Defend)
 			{
 				startPos = shipCreator.DefBornPos.position;
 				endPos = shipCreator.DefendPos[m_combat.GetRealPos(endindex)].position;
