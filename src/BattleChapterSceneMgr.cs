@@ -140,7 +140,7 @@ public class BattleChapterSceneMgr : Singleton<BattleChapterSceneMgr> {
     {
         if (this.m_chapterRoot != null)
         {
-            if (pointType == 1 || pointType == 2 || pointType == 11)
+            if (pointType == (int)ChapterEvent.Monster || pointType == (int)ChapterEvent.EliteMonster || pointType == (int)ChapterEvent.Boss)
             {
                 if (isFinish)
                 {
@@ -280,17 +280,17 @@ public class BattleChapterSceneMgr : Singleton<BattleChapterSceneMgr> {
         }
         switch(pointType)
         {
-                case 1: name = "ChapterMonster1" + groupColor; break;
-                case 2: name = "ChapterMonster2" + groupColor; break;
-                case 3: name = "ChapterSaleShip"; break;
-                case 4: name = "ChapterAtkShip"; break;
-                case 5: name = "ChapterMysteriousStatue"; break;
-                case 6: name = "ChapterGoddessStatue"; break;
-                case 7: name = "ChapterRepair"; break;
-                case 8: name = "ChapterIntensify"; break;
-                case 9: name = "ChapterIsland" ; break;
-                case 10: name = "ChapterBox"; break;
-                case 11:
+                case (int)ChapterEvent.Monster: name = "ChapterMonster1" + groupColor; break;
+                case (int)ChapterEvent.EliteMonster: name = "ChapterMonster2" + groupColor; break;
+                case (int)ChapterEvent.Trade: name = "ChapterSaleShip"; break;
+                case (int)ChapterEvent.AtkShipTrade: name = "ChapterAtkShip"; break;
+                case (int)ChapterEvent.Mysterious: name = "ChapterMysteriousStatue"; break;
+                case (int)ChapterEvent.Goddess: name = "ChapterGoddessStatue"; break;
+                case (int)ChapterEvent.Repair: name = "ChapterRepair"; break;
+                case (int)ChapterEvent.Intensify: name = "ChapterIntensify"; break;
+                case (int)ChapterEvent.Island: name = "ChapterIsland" ; break;
+                case (int)ChapterEvent.Box: name = "ChapterBox"; break;
+                case (int)ChapterEvent.Boss:
                     {
                         name = "ChapterBoss" + groupColor;
                         if (modelID == 2)
@@ -299,7 +299,7 @@ public class BattleChapterSceneMgr : Singleton<BattleChapterSceneMgr> {
                         }
                     }
                     break;
-                case 12:
+                case (int)ChapterEvent.Portal:
                     {
                         name = "ChapterPortal";
                         if (modelID == 2)
@@ -308,7 +308,7 @@ public class BattleChapterSceneMgr : Singleton<BattleChapterSceneMgr> {
                         }
                     }
                     break;
-                case 13: name = "ChapterBlock"; break;
+                case (int)ChapterEvent.Block: name = "ChapterBlock"; break;
 
         }
         var point = PoolManager.Spawn(name);
