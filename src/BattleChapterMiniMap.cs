@@ -201,7 +201,7 @@ public class BattleChapterMiniMap : MonoBehaviour {
 		float baseX;
 		float baseY;
 
-		if (type == 14) {
+		if (type == (int)ChapterEvent.MyShip) {
 			baseX = 3 / 4f;
 			baseY = 0;
 		}
