@@ -440,16 +440,16 @@ public class AllianceTurretPoint : ForDemoFakeBase
 
     public void SetPlayAtkAnim(long marchID)
     {
-        Troop tmpTrooop = WorldMapMgr.getInstance().FindTroopByMarchId(marchID);
+        Troop troop = WorldMapMgr.getInstance().FindTroopByMarchId(marchID);
         // mesh must be set. The null check below does not cover mesh itself, and the mesh must
         // carry AllianceTurret.
         Transform turretTrans = mesh.transform;
         
         int openFireID;
-        if (tmpTrooop != null && turretTrans != null && tmpTrooop.m_ship != null)
+        if (troop != null && turretTrans != null && troop.m_ship != null)
         {
-            float offX = tmpTrooop.m_ship.transform.position.x - turretTrans.position.x;
-            float offZ = tmpTrooop.m_ship.transform.position.z - turretTrans.position.z;
+            float offX = troop.m_ship.transform.position.x - turretTrans.position.x;
+            float offZ = troop.m_ship.transform.position.z - turretTrans.position.z;
             openFireID = GetOpenFireAreaID(offX, offZ);
             turretTrans.GetComponent<AllianceTurret>().SetPlayOpenFire(openFireID);
         }
