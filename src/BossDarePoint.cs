@@ -49,8 +49,7 @@ public class BossDarePoint : ForDemoFakeBase
     {
         get
         {
-            WorldBossAnimaterController tmpMeshCom = mesh.GetComponent<WorldBossAnimaterController>();
-            return tmpMeshCom;
+            return mesh.GetComponent<WorldBossAnimaterController>();
         }
     }
 
