@@ -26,8 +26,7 @@ public class AllianceCSAirDropPoint : ForDemoFakeBase
         {
             if (null != mesh)
             {
-                AllianceCSWarPointAnim meshCom = mesh.GetComponent<AllianceCSWarPointAnim>();
-                return meshCom;
+                return mesh.GetComponent<AllianceCSWarPointAnim>();
             }
             return null;
         }
