@@ -56,8 +56,7 @@ public class AllianceCSWarPoint : ForDemoFakeBase
     {
         get
         {
-            AllianceCSWarPointAnim anim = this.mesh.GetComponent<AllianceCSWarPointAnim>();
-            return anim;
+            return this.mesh.GetComponent<AllianceCSWarPointAnim>();
         }
     }
     #endregion
