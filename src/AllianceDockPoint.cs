@@ -46,8 +46,7 @@ public class AllianceDockPoint : ForDemoFakeBase
     {
         get
         {
-            BasePointAnim anim = this.mesh.GetComponent<BasePointAnim>();
-            return anim;
+            return this.mesh.GetComponent<BasePointAnim>();
         }
     }
     #endregion
