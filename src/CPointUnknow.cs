@@ -8,8 +8,7 @@ public class CPointUnknow : CPointBase
 {
     public static CPointUnknow New()
     {
-        CPointUnknow ret = new CPointUnknow();
-        return ret;
+        return new CPointUnknow();
     }        
 
     public override void Copy(CPointBase point)
