@@ -7,8 +7,7 @@ public class CPointWorldBoss : CPointBase
 {
     public static CPointWorldBoss New()
     {
-        CPointWorldBoss ret = new CPointWorldBoss();
-        return ret;
+        return new CPointWorldBoss();
     }        
 
     public override void Copy(CPointBase point)
