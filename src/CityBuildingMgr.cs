@@ -283,13 +283,13 @@ public class CityBuildingMgr
 	                DebugInfo("CheckHoldBuilding1", string.Empty + m_buildingHold.m_assetID +"," + m_buildingHold.m_dbID);
 	                if (isLongTouch)
 	                {
-	                    CityTileComponent temp = getInstance().m_buildingHold;
-	                    if (temp != null)
+	                    CityTileComponent held = getInstance().m_buildingHold;
+	                    if (held != null)
 	                    {
-	                        temp.m_hasMove = true;
+	                        held.m_hasMove = true;
 	                        getInstance().SetAllTileVisible(true);
-	                        temp.CalcAllTilePos(true);
-	                        temp.RefreshTileDisplay();
+	                        held.CalcAllTilePos(true);
+	                        held.RefreshTileDisplay();
 	                        string info = m_buildingHold.m_assetID + "|"
 	                                      + m_buildingHold.m_dbID;
 	                        LuaMessageMgr.SendMessage("SetBuildingInfo", info);
@@ -320,13 +320,13 @@ public class CityBuildingMgr
 	                DebugInfo("CheckHoldBuilding2", string.Empty + m_buildingHold.m_assetID +"," + m_buildingHold.m_dbID);
 	                if (isLongTouch)
 	                {
-	                    CityTileComponent temp = getInstance().m_buildingHold;
-	                    if (temp != null)
+	                    CityTileComponent held = getInstance().m_buildingHold;
+	                    if (held != null)
 	                    {
-	                        temp.m_hasMove = true;
+	                        held.m_hasMove = true;
 	                        getInstance().SetAllTileVisible(true);
-	                        temp.CalcAllTilePos(true);
-	                        temp.RefreshTileDisplay();
+	                        held.CalcAllTilePos(true);
+	                        held.RefreshTileDisplay();
 	                        string info = m_buildingHold.m_assetID + "|"
 	                                      + m_buildingHold.m_dbID;
 	                        LuaMessageMgr.SendMessage("SetBuildingInfo", info);
