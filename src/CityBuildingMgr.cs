@@ -1238,8 +1238,8 @@ public class CityBuildingMgr
 	
 	public void DeleteBird()
 	{
-	    int temp = m_allBirds.Count;
-	    for (int i = 0; i < temp; ++i)
+	    int birdCount = m_allBirds.Count;
+	    for (int i = 0; i < birdCount; ++i)
 	    {
 	
 	        PoolManager.Despawn(m_allBirds[i]);
@@ -3274,10 +3274,10 @@ public class CityBuildingMgr
 	            UIManager.GetInstance().CityUITrans = new Dictionary<long, Transform>();
 	        if (UIManager.GetInstance().CityUITrans.ContainsKey(dbID))
 	        {
-	            Transform temp = UIManager.GetInstance().CityUITrans[dbID];
-	            if (temp != null && !temp.gameObject.activeSelf)
+	            Transform cityUI = UIManager.GetInstance().CityUITrans[dbID];
+	            if (cityUI != null && !cityUI.gameObject.activeSelf)
 	            {
-	                temp.GetComponent<UICity>().ShowWithAnimation();
+	                cityUI.GetComponent<UICity>().ShowWithAnimation();
 	            }
 	        }
 	        else
@@ -3322,10 +3322,10 @@ public class CityBuildingMgr
 	                UIManager.GetInstance().CityUITrans = new Dictionary<long, Transform>();
 	            if (UIManager.GetInstance().CityUITrans.ContainsKey(dbID))
 	            {
-	                Transform temp = UIManager.GetInstance().CityUITrans[dbID];
-	                if (temp != null && !temp.gameObject.activeSelf)
+	                Transform cityUI = UIManager.GetInstance().CityUITrans[dbID];
+	                if (cityUI != null && !cityUI.gameObject.activeSelf)
 	                {
-	                    temp.GetComponent<UICity>().ShowWithAnimation();
+	                    cityUI.GetComponent<UICity>().ShowWithAnimation();
 	                }
 	            }
 	            else
