@@ -129,9 +129,9 @@ public class FVBattleField : MonoBehaviour
 	{
 		// The skill camera is parented to the grandparent, so this object must have both a parent
 		// and a grandparent when Awake runs.
-		GameObject gameObject = new GameObject("skillCam");
-		gameObject.transform.parent = base.transform.parent.parent;
-		skillCamera = gameObject.AddComponent<Camera>();
+		GameObject skillCamObj = new GameObject("skillCam");
+		skillCamObj.transform.parent = base.transform.parent.parent;
+		skillCamera = skillCamObj.AddComponent<Camera>();
 		skillCamera.enabled = false;
 	}
 
@@ -525,40 +525,40 @@ public class FVBattleField : MonoBehaviour
 		{
 			// m_battleDir maps to a yaw in steps of 90 degrees, with 1 giving 0. For example, 3
 			// gives (3 - 1) * 90 = 180 degrees.
-			Quaternion quaternion = Quaternion.Euler(new Vector3(0f, (m_battleDir - 1) * 90, 0f));
-			Vector3 vector = Vector3.zero;
-			Vector3 vector2 = Vector3.zero;
+			Quaternion dirRotation = Quaternion.Euler(new Vector3(0f, (m_battleDir - 1) * 90, 0f));
+			Vector3 atkOffset = Vector3.zero;
+			Vector3 defOffset = Vector3.zero;
 			if (m_isTower)
 			{
 				if (TutorialMgr.getInstance().IsTutorialOffLine())
 				{
 					// For towers, the points are pulled back along the rotated local -z axis. The
 					// tutorial uses 0.5 units, and tower types below 3 use 2.1 units.
-					vector = quaternion * new Vector3(0f, 0f, -0.5f);
-					vector2 = quaternion * new Vector3(0f, 0f, -0.5f);
+					atkOffset = dirRotation * new Vector3(0f, 0f, -0.5f);
+					defOffset = dirRotation * new Vector3(0f, 0f, -0.5f);
 				}
 				else if (m_towerType < 3)
 				{
-					vector = quaternion * new Vector3(0f, 0f, -2.1f);
-					vector2 = quaternion * new Vector3(0f, 0f, -2.1f);
+					atkOffset = dirRotation * new Vector3(0f, 0f, -2.1f);
+					defOffset = dirRotation * new Vector3(0f, 0f, -2.1f);
 				}
 			}
 			for (int i = 0; i < AttackPos.Length; i++)
 			{
-				AttackPos[i] = quaternion * AttackPos[i];
-				AttackPos[i] = AttackPos[i] + vector;
+				AttackPos[i] = dirRotation * AttackPos[i];
+				AttackPos[i] = AttackPos[i] + atkOffset;
 			}
-			atkPosReinforce = quaternion * atkPosReinforce;
-			atkPosReinforce += vector;
+			atkPosReinforce = dirRotation * atkPosReinforce;
+			atkPosReinforce += atkOffset;
 			for (int j = 0; j < DefendPos.Length; j++)
 			{
-				DefendPos[j] = quaternion * DefendPos[j];
-				DefendPos[j] = DefendPos[j] + vector2;
+				DefendPos[j] = dirRotation * DefendPos[j];
+				DefendPos[j] = DefendPos[j] + defOffset;
 			}
-			defPosReinforce = quaternion * defPosReinforce;
-			defPosReinforce += vector2;
-			AtkRotation = quaternion * AtkRotation;
-			DefRotation = quaternion * DefRotation;
+			defPosReinforce = dirRotation * defPosReinforce;
+			defPosReinforce += defOffset;
+			AtkRotation = dirRotation * AtkRotation;
+			DefRotation = dirRotation * DefRotation;
 		}
 	}
 
@@ -658,14 +658,14 @@ public class FVBattleField : MonoBehaviour
 			}
 			if (pos < 4)
 			{
-				GameObject gameObject = DefendPosObj[pos].gameObject;
-				if (gameObject == null)
+				GameObject groupObj = DefendPosObj[pos].gameObject;
+				if (groupObj == null)
 				{
 					return null;
 				}
 				// A group target is a random visible boat in that group, so repeated calls can
 				// return different boats.
-				GameObject randomVisibleBoat = gameObject.GetComponent<FVShipGroupDisplay>().GetRandomVisibleBoat();
+				GameObject randomVisibleBoat = groupObj.GetComponent<FVShipGroupDisplay>().GetRandomVisibleBoat();
 				if (randomVisibleBoat != null)
 				{
 					result = randomVisibleBoat.transform;
@@ -673,11 +673,11 @@ public class FVBattleField : MonoBehaviour
 			}
 			else
 			{
-				int mainShipPosIndexByPosAndIndex = GetMainShipPosIndexByPosAndIndex(pos, index);
-				GameObject gameObject2 = DefendMPosObj[mainShipPosIndexByPosAndIndex].gameObject;
-				if (gameObject2 != null)
+				int mainShipPosIndex = GetMainShipPosIndexByPosAndIndex(pos, index);
+				GameObject mainShipObj = DefendMPosObj[mainShipPosIndex].gameObject;
+				if (mainShipObj != null)
 				{
-					result = gameObject2.transform;
+					result = mainShipObj.transform;
 				}
 			}
 		}
@@ -689,24 +689,24 @@ public class FVBattleField : MonoBehaviour
 			}
 			if (pos < 4)
 			{
-				GameObject gameObject3 = AttackPosObj[pos].gameObject;
-				if (gameObject3 == null)
+				GameObject groupObj = AttackPosObj[pos].gameObject;
+				if (groupObj == null)
 				{
 					return null;
 				}
-				GameObject randomVisibleBoat2 = gameObject3.GetComponent<FVShipGroupDisplay>().GetRandomVisibleBoat();
-				if (randomVisibleBoat2 != null)
+				GameObject randomVisibleBoat = groupObj.GetComponent<FVShipGroupDisplay>().GetRandomVisibleBoat();
+				if (randomVisibleBoat != null)
 				{
-					result = randomVisibleBoat2.transform;
+					result = randomVisibleBoat.transform;
 				}
 			}
 			else
 			{
-				int mainShipPosIndexByPosAndIndex2 = GetMainShipPosIndexByPosAndIndex(pos, index);
-				GameObject gameObject4 = AttackMPosObj[mainShipPosIndexByPosAndIndex2].gameObject;
-				if (gameObject4 != null)
+				int mainShipPosIndex = GetMainShipPosIndexByPosAndIndex(pos, index);
+				GameObject mainShipObj = AttackMPosObj[mainShipPosIndex].gameObject;
+				if (mainShipObj != null)
 				{
-					result = gameObject4.transform;
+					result = mainShipObj.transform;
 				}
 			}
 		}
@@ -896,13 +896,13 @@ public class FVBattleField : MonoBehaviour
 			}
 			if (pos < 4)
 			{
-				FVShipGroupHandle fVShipGroupHandle = DefendPosObj[pos];
-				if (fVShipGroupHandle == null)
+				FVShipGroupHandle groupHandle = DefendPosObj[pos];
+				if (groupHandle == null)
 				{
 					Debug.LogError("groupTarget == null   0");
 					return null;
 				}
-				Transform centerObj = fVShipGroupHandle.m_display.m_centerObj;
+				Transform centerObj = groupHandle.m_display.m_centerObj;
 				if (centerObj != null)
 				{
 					result = centerObj;
@@ -914,11 +914,11 @@ public class FVBattleField : MonoBehaviour
 			}
 			else
 			{
-				int mainShipPosIndexByPosAndIndex = GetMainShipPosIndexByPosAndIndex(pos, index);
-				GameObject gameObject = DefendMPosObj[mainShipPosIndexByPosAndIndex].gameObject;
-				if (gameObject != null)
+				int mainShipPosIndex = GetMainShipPosIndexByPosAndIndex(pos, index);
+				GameObject mainShipObj = DefendMPosObj[mainShipPosIndex].gameObject;
+				if (mainShipObj != null)
 				{
-					result = gameObject.transform;
+					result = mainShipObj.transform;
 				}
 				else
 				{
@@ -935,16 +935,16 @@ public class FVBattleField : MonoBehaviour
 			}
 			if (pos < 4)
 			{
-				FVShipGroupHandle fVShipGroupHandle2 = AttackPosObj[pos];
-				if (fVShipGroupHandle2 == null)
+				FVShipGroupHandle groupHandle = AttackPosObj[pos];
+				if (groupHandle == null)
 				{
 					Debug.LogError("groupTarget == null   1");
 					return null;
 				}
-				Transform centerObj2 = fVShipGroupHandle2.m_display.m_centerObj;
-				if (centerObj2 != null)
+				Transform centerObj = groupHandle.m_display.m_centerObj;
+				if (centerObj != null)
 				{
-					result = centerObj2;
+					result = centerObj;
 				}
 				else
 				{
@@ -953,11 +953,11 @@ public class FVBattleField : MonoBehaviour
 			}
 			else
 			{
-				int mainShipPosIndexByPosAndIndex2 = GetMainShipPosIndexByPosAndIndex(pos, index);
-				GameObject gameObject2 = AttackMPosObj[mainShipPosIndexByPosAndIndex2].gameObject;
-				if (gameObject2 != null)
+				int mainShipPosIndex = GetMainShipPosIndexByPosAndIndex(pos, index);
+				GameObject mainShipObj = AttackMPosObj[mainShipPosIndex].gameObject;
+				if (mainShipObj != null)
 				{
-					result = gameObject2.transform;
+					result = mainShipObj.transform;
 				}
 				else
 				{
