@@ -119,9 +119,9 @@ public class FVChapterBattleField : MonoBehaviour
 
 	public void SetBattleSkillCamera()
 	{
-		GameObject gameObject = new GameObject("skillCam");
-		gameObject.transform.parent = base.transform.parent.parent;
-		skillCamera = gameObject.AddComponent<Camera>();
+		GameObject skillCamObj = new GameObject("skillCam");
+		skillCamObj.transform.parent = base.transform.parent.parent;
+		skillCamera = skillCamObj.AddComponent<Camera>();
 		skillCamera.enabled = false;
 	}
 
@@ -258,8 +258,7 @@ public class FVChapterBattleField : MonoBehaviour
 		// Ship-squad type is taken from the thousands digit of the soldier type, minus one: 23045
 		// / 1000 = 23, 23 % 10 = 3, minus 1 gives boat type index 2. A thousands digit of 0 gives
 		// -1.
-		int num = soldiertype / 1000 % 10 - 1;
-		int num2 = pos;
+		int boatType = soldiertype / 1000 % 10 - 1;
 		FVTroopGroupHandle fVTroopGroupHandle = null;
 		if (isattacker)
 		{
@@ -292,41 +291,41 @@ public class FVChapterBattleField : MonoBehaviour
 			}
 			fVTroopGroupHandle.SetTroopPlayerInfo(pName, icon, isattacker, owner);
 			fVTroopGroupHandle.isMonster = ismonster;
-			Transform transform = null;
+			Transform anchorTrans = null;
 			if (isattacker)
 			{
-				fVShipGroupHandle = FVBattleConfig.getBattleBoatGroupByBoatType((UVAnimBoatType)num, isattacker).GetComponent<FVShipGroupHandle>();
-				FVShipGroupDisplay m_display = fVShipGroupHandle.m_display;
-				m_display.pos = num2;
-				m_display.m_isMonster = ismonster;
-				m_display.m_isAttacker = isattacker;
+				fVShipGroupHandle = FVBattleConfig.getBattleBoatGroupByBoatType((UVAnimBoatType)boatType, isattacker).GetComponent<FVShipGroupHandle>();
+				FVShipGroupDisplay display = fVShipGroupHandle.m_display;
+				display.pos = pos;
+				display.m_isMonster = ismonster;
+				display.m_isAttacker = isattacker;
 				// A slot holds at most one squad. Any squad still at this slot from an earlier
 				// round is removed before the new one is registered.
-				if (fVTroopGroupHandle.GetShipGroupByPos(num2) != null)
+				if (fVTroopGroupHandle.GetShipGroupByPos(pos) != null)
 				{
-					fVTroopGroupHandle.RemoveShipGroupByPos(num2);
+					fVTroopGroupHandle.RemoveShipGroupByPos(pos);
 				}
-				fVTroopGroupHandle.SetShipGroupByPos(num2, fVShipGroupHandle, hp, atkHp);
-				FVShipGroupCombatComponent m_combat = fVShipGroupHandle.m_combat;
-				m_display.InitDisplayData(disData, boatCount);
-				m_combat.setHPAndCnt(hp, maxhp, 0, boatCount);
+				fVTroopGroupHandle.SetShipGroupByPos(pos, fVShipGroupHandle, hp, atkHp);
+				FVShipGroupCombatComponent combat = fVShipGroupHandle.m_combat;
+				display.InitDisplayData(disData, boatCount);
+				combat.setHPAndCnt(hp, maxhp, 0, boatCount);
 				// The troop's battle slot index is fixed on first lookup and cached per troop id.
 				// All squads of one troop therefore share one formation centre and one rotation.
 				int indexByTroopID = GetIndexByTroopID(troopID, srcPos);
 				Vector3[] curPosByIndex = GetCurPosByIndex(indexByTroopID);
-				transform = GetAtkTransByTroopID(troopID);
-				// num2 indexes the formation offsets from posOff. It must be below posOff.Length,
+				anchorTrans = GetAtkTransByTroopID(troopID);
+				// pos indexes the formation offsets from posOff. It must be below posOff.Length,
 				// or the array access throws.
-				transform.position = curPosByIndex[num2];
-				transform.rotation = Quaternion.Euler(0f, curRotate[indexByTroopID], 0f);
+				anchorTrans.position = curPosByIndex[pos];
+				anchorTrans.rotation = Quaternion.Euler(0f, curRotate[indexByTroopID], 0f);
 				Vector3 troopCenterPosByIndex = GetTroopCenterPosByIndex(indexByTroopID);
 				fVTroopGroupHandle.SetTroopCenterPos(troopCenterPosByIndex, battlePoint.GetBattlePosByIndex(indexByTroopID));
 				fVTroopGroupHandle.SetTroopProPos(proLPos, proRPos, curRotate[indexByTroopID], battlePoint.GetBattlePosByIndex(indexByTroopID));
 				// The ship copies its position and rotation from the per-troop anchor transform
 				// before being reparented under the troop. Because its world pose is already set,
 				// the reparent leaves it in place.
-				fVShipGroupHandle.transform.position = transform.position;
-				fVShipGroupHandle.transform.rotation = transform.rotation;
+				fVShipGroupHandle.transform.position = anchorTrans.position;
+				fVShipGroupHandle.transform.rotation = anchorTrans.rotation;
 				fVShipGroupHandle.transform.parent = fVTroopGroupHandle.transform;
 				fVShipGroupHandle.m_lodSG.isNeedUpdateOnce = true;
 				CameraUtils.Instance.ForceUpdateLod(fVShipGroupHandle.m_lodSG);
@@ -335,9 +334,9 @@ public class FVChapterBattleField : MonoBehaviour
 				fVShipGroupHandle.SetBuffsValues(buffsValues);
 				fVShipGroupHandle.SetMissShow(isMiss);
 				fVShipGroupHandle.m_handle = fVTroopGroupHandle;
-				fVShipGroupHandle.m_pos = num2;
+				fVShipGroupHandle.m_pos = pos;
 				fVTroopGroupHandle.SetTroopInfoBarMove(posOff, curRotate[indexByTroopID], posCenterOff);
-				m_display.StartAttack();
+				display.StartAttack();
 			}
 			else
 			{
@@ -346,31 +345,31 @@ public class FVChapterBattleField : MonoBehaviour
 				fVTroopGroupHandle.SetTroopCenterPos(base.transform.position + m_beAttackOffPos, base.transform.position + m_beAttackOffPos);
 				fVTroopGroupHandle.SetTroopProPos(proLPos, proRPos, 0f, base.transform.position);
 				fVTroopGroupHandle.SetDefendHpInfo(hp, atkHp, maxhp);
-				fVShipGroupHandle = FVBattleConfig.getBattleBoatGroupByBoatType((UVAnimBoatType)num, isattacker).GetComponent<FVShipGroupHandle>();
-				FVShipGroupDisplay m_display2 = fVShipGroupHandle.m_display;
-				m_display2.pos = num2;
-				m_display2.m_isMonster = ismonster;
-				m_display2.m_isAttacker = isattacker;
-				if (fVTroopGroupHandle.GetShipGroupByPos(num2) != null)
+				fVShipGroupHandle = FVBattleConfig.getBattleBoatGroupByBoatType((UVAnimBoatType)boatType, isattacker).GetComponent<FVShipGroupHandle>();
+				FVShipGroupDisplay display = fVShipGroupHandle.m_display;
+				display.pos = pos;
+				display.m_isMonster = ismonster;
+				display.m_isAttacker = isattacker;
+				if (fVTroopGroupHandle.GetShipGroupByPos(pos) != null)
 				{
-					fVTroopGroupHandle.RemoveShipGroupByPos(num2);
+					fVTroopGroupHandle.RemoveShipGroupByPos(pos);
 				}
-				fVTroopGroupHandle.SetShipGroupByPos(num2, fVShipGroupHandle, hp, atkHp);
-				FVShipGroupCombatComponent m_combat2 = fVShipGroupHandle.m_combat;
-				m_display2.InitDisplayData(disData, boatCount);
-				m_combat2.setHPAndCnt(hp, maxhp, 0, boatCount);
-				transform = defTran;
+				fVTroopGroupHandle.SetShipGroupByPos(pos, fVShipGroupHandle, hp, atkHp);
+				FVShipGroupCombatComponent combat = fVShipGroupHandle.m_combat;
+				display.InitDisplayData(disData, boatCount);
+				combat.setHPAndCnt(hp, maxhp, 0, boatCount);
+				anchorTrans = defTran;
 				// Defender squads stand on the fixed defend layout, which SetDefendPos builds
 				// without rotation. curDenfendPos must already exist, and GetBattlePosInfo builds
 				// it.
-				transform.position = curDenfendPos[num2];
+				anchorTrans.position = curDenfendPos[pos];
 				Vector3 troopCenterPos = posCenterOff + base.transform.position;
 				fVTroopGroupHandle.SetTroopCenterPos(troopCenterPos, base.transform.position);
 				fVTroopGroupHandle.SetTroopProPos(proLPos, proRPos, 0f, base.transform.position);
-				fVShipGroupHandle.transform.position = transform.position;
-				fVShipGroupHandle.transform.rotation = transform.rotation;
+				fVShipGroupHandle.transform.position = anchorTrans.position;
+				fVShipGroupHandle.transform.rotation = anchorTrans.rotation;
 				fVShipGroupHandle.transform.parent = fVTroopGroupHandle.transform;
-				m_display2.StartAttack();
+				display.StartAttack();
 				fVShipGroupHandle.m_lodSG.isNeedUpdateOnce = true;
 				CameraUtils.Instance.ForceUpdateLod(fVShipGroupHandle.m_lodSG);
 				fVTroopGroupHandle.SetTroopBuffsShow(troopBuff);
@@ -378,23 +377,23 @@ public class FVChapterBattleField : MonoBehaviour
 				fVShipGroupHandle.SetBuffsValues(buffsValues);
 				fVShipGroupHandle.SetMissShow(isMiss);
 				fVShipGroupHandle.m_handle = fVTroopGroupHandle;
-				fVShipGroupHandle.m_pos = num2;
+				fVShipGroupHandle.m_pos = pos;
 			}
 			CameraUtils.Instance.ForceUpdateLod(fVShipGroupHandle.m_lodSG);
 			fVShipGroupHandle.m_isPassiveUpdate = true;
 		}
 		else
 		{
-			fVShipGroupHandle = fVTroopGroupHandle.GetShipGroupByPos(num2);
+			fVShipGroupHandle = fVTroopGroupHandle.GetShipGroupByPos(pos);
 			if (fVShipGroupHandle == null)
 			{
 				return;
 			}
-			fVTroopGroupHandle.SetShipGroupCurHp(hp, atkHp, num2);
-			FVShipGroupCombatComponent m_combat3 = fVShipGroupHandle.m_combat;
+			fVTroopGroupHandle.SetShipGroupCurHp(hp, atkHp, pos);
+			FVShipGroupCombatComponent combat = fVShipGroupHandle.m_combat;
 			// Refresh path. A slot with no squad is skipped silently, so updates that arrive for a
 			// slot never built are dropped.
-			m_combat3.setHPAndCnt(hp, maxhp, 0, boatCount);
+			combat.setHPAndCnt(hp, maxhp, 0, boatCount);
 			fVTroopGroupHandle.SetTroopBuffsShow(troopBuff);
 			fVShipGroupHandle.SetShipGroupBuffs(groupBuffs);
 			fVShipGroupHandle.SetBuffsValues(buffsValues);
@@ -443,8 +442,8 @@ public class FVChapterBattleField : MonoBehaviour
 		{
 			fVTroopGroupHandle.SetTroopPlayerInfo(pName, icon, isattacker, owner);
 			fVTroopGroupHandle.isMonster = ismonster;
-			int num = 0;
-			Transform transform = null;
+			int msPos = 0;
+			Transform anchorTrans = null;
 			if (isattacker)
 			{
 				// Unlike squads, a defender flagship is still built when hp is below 1; only the
@@ -464,12 +463,12 @@ public class FVChapterBattleField : MonoBehaviour
 				fVTroopGroupHandle.SetMSByMSID(msID, fVMotherShipHandle, hp, atkHp, pos);
 				// The flagship's slot comes from the troop handle after registration, not from the
 				// pos argument directly.
-				num = fVTroopGroupHandle.GetMSPosByMSID(msID);
+				msPos = fVTroopGroupHandle.GetMSPosByMSID(msID);
 				int indexByTroopID = GetIndexByTroopID(troopID, srcPos);
 				Vector3[] curPosByIndex = GetCurPosByIndex(indexByTroopID);
-				transform = GetAtkTransByTroopID(troopID);
-				transform.position = curPosByIndex[num];
-				transform.rotation = Quaternion.Euler(0f, curRotate[indexByTroopID], 0f);
+				anchorTrans = GetAtkTransByTroopID(troopID);
+				anchorTrans.position = curPosByIndex[msPos];
+				anchorTrans.rotation = Quaternion.Euler(0f, curRotate[indexByTroopID], 0f);
 				// The defender anchor faces the attacker: it takes the attacker slot's rotation
 				// plus 180 degrees, so a slot at 90 degrees leaves defenders facing 270. The last
 				// attacker flagship built decides this.
@@ -477,8 +476,8 @@ public class FVChapterBattleField : MonoBehaviour
 				Vector3 troopCenterPosByIndex = GetTroopCenterPosByIndex(indexByTroopID);
 				fVTroopGroupHandle.SetTroopCenterPos(troopCenterPosByIndex, battlePoint.GetBattlePosByIndex(indexByTroopID));
 				fVTroopGroupHandle.SetTroopProPos(proLPos, proRPos, curRotate[indexByTroopID], battlePoint.GetBattlePosByIndex(indexByTroopID));
-				fVMotherShipHandle.transform.position = transform.position;
-				fVMotherShipHandle.transform.rotation = transform.rotation;
+				fVMotherShipHandle.transform.position = anchorTrans.position;
+				fVMotherShipHandle.transform.rotation = anchorTrans.rotation;
 				fVMotherShipHandle.transform.parent = fVTroopGroupHandle.transform;
 				fVMotherShipHandle.m_lod.isNeedUpdateOnce = true;
 				CameraUtils.Instance.ForceUpdateLod(fVMotherShipHandle.m_lod);
@@ -511,12 +510,12 @@ public class FVChapterBattleField : MonoBehaviour
 				fVTroopGroupHandle.SetMSByMSID(msID, fVMotherShipHandle, hp, atkHp, pos);
 				fVTroopGroupHandle.SetTroopCenterPos(base.transform.position + m_beAttackOffPos, base.transform.position + m_beAttackOffPos);
 				fVTroopGroupHandle.SetTroopProPos(proLPos, proRPos, 0f, base.transform.position);
-				num = fVTroopGroupHandle.GetMSPosByMSID(msID);
-				transform = defTran;
+				msPos = fVTroopGroupHandle.GetMSPosByMSID(msID);
+				anchorTrans = defTran;
 				// The defender flagship sits on the field origin itself, not on a formation
 				// offset.
 				fVMotherShipHandle.transform.position = base.transform.position;
-				fVMotherShipHandle.transform.rotation = transform.rotation;
+				fVMotherShipHandle.transform.rotation = anchorTrans.rotation;
 				fVMotherShipHandle.transform.parent = fVTroopGroupHandle.transform;
 				if (fVMotherShipHandle.m_combat != null)
 				{
@@ -662,123 +661,123 @@ public class FVChapterBattleField : MonoBehaviour
 		{
 			return;
 		}
-		FVTroopGroupHandle fVTroopGroupHandle = null;
-		FVTroopGroupHandle fVTroopGroupHandle2 = null;
+		FVTroopGroupHandle selfTroop = null;
+		FVTroopGroupHandle targetTroop = null;
 		float time = 0f;
 		int lockUnitIndex = -1;
 		if (isAttack)
 		{
-			fVTroopGroupHandle = GetTroopByTroopId(AttackTroopList, troopID);
-			fVTroopGroupHandle2 = DefendTroop;
+			selfTroop = GetTroopByTroopId(AttackTroopList, troopID);
+			targetTroop = DefendTroop;
 		}
 		else
 		{
-			fVTroopGroupHandle = DefendTroop;
-			fVTroopGroupHandle2 = GetTroopByTroopId(AttackTroopList, targetTroopID);
+			selfTroop = DefendTroop;
+			targetTroop = GetTroopByTroopId(AttackTroopList, targetTroopID);
 		}
-		if (fVTroopGroupHandle == null)
+		if (selfTroop == null)
 		{
 			return;
 		}
-		if (fVTroopGroupHandle2 == null)
+		if (targetTroop == null)
 		{
 			return;
 		}
 		// A random unit of the target troop is the fallback aim point. It is replaced whenever the
 		// named flagship or squad exists.
-		Vector3 vector = fVTroopGroupHandle2.GetRandomTroopTarget(out lockUnitIndex);
+		Vector3 targetPoint = targetTroop.GetRandomTroopTarget(out lockUnitIndex);
 		if (targetMSID > 0)
 		{
-			FVMotherShipHandle mSByMSID = fVTroopGroupHandle2.GetMSByMSID(targetMSID);
-			if (mSByMSID != null)
+			FVMotherShipHandle targetMS = targetTroop.GetMSByMSID(targetMSID);
+			if (targetMS != null)
 			{
 				// Move state 3 means the target is skipped and no shot is queued. The same check
 				// applies to the shooter below.
-				if (mSByMSID.m_move != null && mSByMSID.m_move.m_state == 3)
+				if (targetMS.m_move != null && targetMS.m_move.m_state == 3)
 				{
 					return;
 				}
 				lockUnitIndex = targetMSID;
 				// Aiming at a flagship lifts the point by 0.36, which matches m_beAttackOffPos,
 				// and delays the squad shot by 0.5 s.
-				vector = mSByMSID.transform.position + new Vector3(0f, 0.36f, 0f);
+				targetPoint = targetMS.transform.position + new Vector3(0f, 0.36f, 0f);
 				time = 0.5f;
 			}
 		}
 		else
 		{
-			FVShipGroupHandle shipGroupByPos = fVTroopGroupHandle2.GetShipGroupByPos(targetPos);
-			if (shipGroupByPos != null)
+			FVShipGroupHandle targetGroup = targetTroop.GetShipGroupByPos(targetPos);
+			if (targetGroup != null)
 			{
-				if (shipGroupByPos.m_display.GetShipMoveState() == 3)
+				if (targetGroup.m_display.GetShipMoveState() == 3)
 				{
 					return;
 				}
 				lockUnitIndex = targetPos;
-				vector = shipGroupByPos.m_display.m_centerObj.position;
+				targetPoint = targetGroup.m_display.m_centerObj.position;
 			}
 		}
 		if (isAttack)
 		{
 			// When the attacker shoots, the defender target is lifted by a further
 			// m_beAttackOffPos. A flagship target is therefore raised twice, by 0.72 in total.
-			vector += m_beAttackOffPos;
+			targetPoint += m_beAttackOffPos;
 		}
 		// If msID is positive, the shot is routed only through the flagship. The squad at selfPos
 		// is then ignored.
 		if (msID > 0)
 		{
-			FVMotherShipHandle mSByMSID2 = fVTroopGroupHandle.GetMSByMSID(msID);
-			if (mSByMSID2 != null)
+			FVMotherShipHandle selfMS = selfTroop.GetMSByMSID(msID);
+			if (selfMS != null)
 			{
-				if (mSByMSID2.m_move != null && mSByMSID2.m_move.m_state == 3)
+				if (selfMS.m_move != null && selfMS.m_move.m_state == 3)
 				{
 					return;
 				}
-				mSByMSID2.m_shoot.AddShootTarget(vector, delHp, fVTroopGroupHandle2, lockUnitIndex);
+				selfMS.m_shoot.AddShootTarget(targetPoint, delHp, targetTroop, lockUnitIndex);
 			}
 			return;
 		}
-		FVShipGroupHandle shipGroupByPos2 = fVTroopGroupHandle.GetShipGroupByPos(selfPos);
-		if (shipGroupByPos2 != null)
+		FVShipGroupHandle selfGroup = selfTroop.GetShipGroupByPos(selfPos);
+		if (selfGroup != null)
 		{
-			shipGroupByPos2.m_display.AddShootTarget(vector, fVTroopGroupHandle2, atkPer, time);
+			selfGroup.m_display.AddShootTarget(targetPoint, targetTroop, atkPer, time);
 		}
 	}
 
 	public void SetMapBattleSkill(long troopID, long skillID, bool isAttack, int selfPos, int msID, long targetTroopID, int targetPos, int targetMSID, long delHp, int state)
 	{
-		FVTroopGroupHandle fVTroopGroupHandle = null;
-		FVTroopGroupHandle fVTroopGroupHandle2 = null;
+		FVTroopGroupHandle selfTroop = null;
+		FVTroopGroupHandle targetTroop = null;
 		if (isAttack)
 		{
-			fVTroopGroupHandle = GetTroopByTroopId(AttackTroopList, troopID);
-			fVTroopGroupHandle2 = DefendTroop;
+			selfTroop = GetTroopByTroopId(AttackTroopList, troopID);
+			targetTroop = DefendTroop;
 		}
 		else
 		{
-			fVTroopGroupHandle = DefendTroop;
-			fVTroopGroupHandle2 = GetTroopByTroopId(AttackTroopList, targetTroopID);
+			selfTroop = DefendTroop;
+			targetTroop = GetTroopByTroopId(AttackTroopList, targetTroopID);
 		}
-		if (fVTroopGroupHandle == null)
+		if (selfTroop == null)
 		{
 			return;
 		}
-		FVMotherShipHandle mSByMSID = fVTroopGroupHandle.GetMSByMSID(msID);
-		if (mSByMSID == null)
+		FVMotherShipHandle selfMS = selfTroop.GetMSByMSID(msID);
+		if (selfMS == null)
 		{
 			return;
 		}
 		// These two skill ids queue no target here; the activeSelf check has no effect.
 		if (skillID == 1000500 || skillID == 1000501)
 		{
-			if (!mSByMSID.gameObject.activeSelf)
+			if (!selfMS.gameObject.activeSelf)
 			{
 			}
 		}
 		else
 		{
-			if (fVTroopGroupHandle2 == null)
+			if (targetTroop == null)
 			{
 				return;
 			}
@@ -786,35 +785,35 @@ public class FVChapterBattleField : MonoBehaviour
 			Vector3 position = base.transform.position;
 			// The aim for a skill is chosen in this order: the troop centre for area skills, then
 			// the squad-formation centre, then the named flagship, then the named squad, then a
-			// random unit. If fVTroopGroupHandle2 is set, one of these is always picked, so the
+			// random unit. If targetTroop is set, one of these is always picked, so the
 			// field origin is never used.
 			if (GetIsAtkCenterBySkillID(skillID))
 			{
-				Vector3 troopCenterPos = fVTroopGroupHandle2.troopCenterPos;
+				Vector3 troopCenterPos = targetTroop.troopCenterPos;
 				position = troopCenterPos;
 			}
 			else if (GetIsAtkShipCenterBySkillID(skillID))
 			{
-				Vector3 troopShipCenter = fVTroopGroupHandle2.troopShipCenter;
+				Vector3 troopShipCenter = targetTroop.troopShipCenter;
 				position = troopShipCenter;
 			}
 			else if (targetMSID > 0)
 			{
-				FVMotherShipHandle mSByMSID2 = fVTroopGroupHandle2.GetMSByMSID(targetMSID);
-				if (mSByMSID2 != null)
+				FVMotherShipHandle targetMS = targetTroop.GetMSByMSID(targetMSID);
+				if (targetMS != null)
 				{
 					lockUnitIndex = targetMSID;
-					position = mSByMSID2.transform.position;
+					position = targetMS.transform.position;
 				}
 				else
 				{
-					Vector3 randomTroopTarget = fVTroopGroupHandle2.GetRandomTroopTarget(out lockUnitIndex);
+					Vector3 randomTroopTarget = targetTroop.GetRandomTroopTarget(out lockUnitIndex);
 					position = randomTroopTarget;
 				}
 			}
 			else
 			{
-				FVShipGroupHandle shipGroupByPos = fVTroopGroupHandle2.GetShipGroupByPos(targetPos);
+				FVShipGroupHandle shipGroupByPos = targetTroop.GetShipGroupByPos(targetPos);
 				if (shipGroupByPos != null)
 				{
 					lockUnitIndex = targetPos;
@@ -822,81 +821,81 @@ public class FVChapterBattleField : MonoBehaviour
 				}
 				else
 				{
-					Vector3 randomTroopTarget2 = fVTroopGroupHandle2.GetRandomTroopTarget(out lockUnitIndex);
-					position = randomTroopTarget2;
+					Vector3 randomTroopTarget = targetTroop.GetRandomTroopTarget(out lockUnitIndex);
+					position = randomTroopTarget;
 				}
 			}
-			mSByMSID.m_skill.AddSkillTarget(position, delHp, fVTroopGroupHandle2, lockUnitIndex);
-			mSByMSID.m_skill.SetState(state);
-			mSByMSID.m_skill.m_skillID = (int)skillID;
+			selfMS.m_skill.AddSkillTarget(position, delHp, targetTroop, lockUnitIndex);
+			selfMS.m_skill.SetState(state);
+			selfMS.m_skill.m_skillID = (int)skillID;
 		}
 	}
 
 	public void SetMapBattleEquSkill(long troopID, int msID, bool isAttack, bool isTemp, long targetTroopID, int targetPos, int targetMSID, long delHp, int[] targetBuffs, int[] selfBuffs)
 	{
-		FVTroopGroupHandle fVTroopGroupHandle = null;
-		FVTroopGroupHandle fVTroopGroupHandle2 = null;
+		FVTroopGroupHandle selfTroop = null;
+		FVTroopGroupHandle targetTroop = null;
 		int lockUnitIndex = -1;
 		if (isAttack)
 		{
-			fVTroopGroupHandle = GetTroopByTroopId(AttackTroopList, troopID);
-			fVTroopGroupHandle2 = DefendTroop;
+			selfTroop = GetTroopByTroopId(AttackTroopList, troopID);
+			targetTroop = DefendTroop;
 		}
 		else
 		{
-			fVTroopGroupHandle = DefendTroop;
-			fVTroopGroupHandle2 = GetTroopByTroopId(AttackTroopList, targetTroopID);
+			selfTroop = DefendTroop;
+			targetTroop = GetTroopByTroopId(AttackTroopList, targetTroopID);
 		}
-		if (fVTroopGroupHandle == null)
+		if (selfTroop == null)
 		{
 			return;
 		}
-		FVMotherShipHandle mSByMSID = fVTroopGroupHandle.GetMSByMSID(msID);
-		if (mSByMSID == null)
+		FVMotherShipHandle selfMS = selfTroop.GetMSByMSID(msID);
+		if (selfMS == null)
 		{
 			return;
 		}
-		if (fVTroopGroupHandle2 == null)
+		if (targetTroop == null)
 		{
 			return;
 		}
 		// Weapons that hit the troop centre take no height offset and lock no unit (-1).
-		if (mSByMSID.IsWeaponAtkTroopCenter(isTemp))
+		if (selfMS.IsWeaponAtkTroopCenter(isTemp))
 		{
 			lockUnitIndex = -1;
-			Vector3 target = fVTroopGroupHandle2.troopCenterPos;
-			mSByMSID.AddEquSkillTarget(isTemp, target, delHp, fVTroopGroupHandle2, targetBuffs, selfBuffs, lockUnitIndex);
+			Vector3 target = targetTroop.troopCenterPos;
+			selfMS.AddEquSkillTarget(isTemp, target, delHp, targetTroop, targetBuffs, selfBuffs, lockUnitIndex);
 			return;
 		}
 		// The height offset applies only when the attacker fires at the defender, as in
 		// SetMapBattleAttack.
-		Vector3 vector = ((!isAttack) ? Vector3.zero : m_beAttackOffPos);
+		Vector3 heightOffset = ((!isAttack) ? Vector3.zero : m_beAttackOffPos);
 		if (targetMSID > 0)
 		{
-			FVMotherShipHandle mSByMSID2 = fVTroopGroupHandle2.GetMSByMSID(targetMSID);
-			if (mSByMSID2 != null)
+			FVMotherShipHandle targetMS = targetTroop.GetMSByMSID(targetMSID);
+			if (targetMS != null)
 			{
 				lockUnitIndex = targetMSID;
-				mSByMSID.AddEquSkillTarget(isTemp, mSByMSID2.transform.position + vector, delHp, fVTroopGroupHandle2, targetBuffs, selfBuffs, lockUnitIndex);
+				selfMS.AddEquSkillTarget(isTemp, targetMS.transform.position + heightOffset, delHp, targetTroop, targetBuffs, selfBuffs, lockUnitIndex);
 			}
 			else
 			{
-				Vector3 source = fVTroopGroupHandle2.GetRandomTroopTarget(out lockUnitIndex) + vector;
-				mSByMSID.AddEquSkillTarget(isTemp, source, delHp, fVTroopGroupHandle2, targetBuffs, selfBuffs, lockUnitIndex);
+				Vector3 source = targetTroop.GetRandomTroopTarget(out lockUnitIndex) + heightOffset;
+				selfMS.AddEquSkillTarget(isTemp, source, delHp, targetTroop, targetBuffs, selfBuffs, lockUnitIndex);
 			}
 		}
 		else
 		{
-			FVShipGroupHandle shipGroupByPos = fVTroopGroupHandle2.GetShipGroupByPos(targetPos);
+			FVShipGroupHandle shipGroupByPos = targetTroop.GetShipGroupByPos(targetPos);
 			if (shipGroupByPos != null)
 			{
 				lockUnitIndex = targetPos;
-				mSByMSID.AddEquSkillTarget(isTemp, shipGroupByPos.m_display.m_centerObj.position + vector, delHp, fVTroopGroupHandle2, targetBuffs, selfBuffs, lockUnitIndex);
+				selfMS.AddEquSkillTarget(isTemp, shipGroupByPos.m_display.m_centerObj.position + heightOffset, delHp, targetTroop, targetBuffs, selfBuffs, lockUnitIndex);
 			}
 			else
 			{
-				Vector3 source2 = fVTroopGroupHandle2.GetRandomTroopTarget(out lockUnitIndex) + vector;
-				mSByMSID.AddEquSkillTarget(isTemp, source2, delHp, fVTroopGroupHandle2, targetBuffs, selfBuffs, lockUnitIndex);
+				Vector3 source = targetTroop.GetRandomTroopTarget(out lockUnitIndex) + heightOffset;
+				selfMS.AddEquSkillTarget(isTemp, source, delHp, targetTroop, targetBuffs, selfBuffs, lockUnitIndex);
 			}
 		}
 	}
@@ -1027,8 +1026,8 @@ public class FVChapterBattleField : MonoBehaviour
 		{
 			return value;
 		}
-		Vector2 vector = WorldMapConfig.CoordinateToPos(srcPos);
-		battlePoint.SelectBattlePos(new Vector3(vector.x, 0f, vector.y));
+		Vector2 mapPos = WorldMapConfig.CoordinateToPos(srcPos);
+		battlePoint.SelectBattlePos(new Vector3(mapPos.x, 0f, mapPos.y));
 		value = battlePoint.m_selectPosIndex;
 		battlePoint.SetPosHasTroop(value, true);
 		TroopIDToIndex.Add(troopID, value);
@@ -1056,13 +1055,13 @@ public class FVChapterBattleField : MonoBehaviour
 	/// </summary>
 	public Vector3[] GetCurPosByIndex(int index)
 	{
-		int num = posOff.Length;
+		int posCount = posOff.Length;
 		Vector3[] value = null;
 		if (IndexToPos.TryGetValue(index, out value))
 		{
 			return value;
 		}
-		value = new Vector3[num];
+		value = new Vector3[posCount];
 		SetPosByCenterPos(value, battlePoint.GetBattlePosByIndex(index), battlePoint.GetBattleRotateByIndex(index));
 		curRotate[index] = battlePoint.GetBattleRotateByIndex(index);
 		IndexToPos.Add(index, value);
@@ -1078,23 +1077,23 @@ public class FVChapterBattleField : MonoBehaviour
 		}
 		float battleRotateByIndex = battlePoint.GetBattleRotateByIndex(index);
 		Vector3 battlePosByIndex = battlePoint.GetBattlePosByIndex(index);
-		Quaternion quaternion = Quaternion.Euler(0f, battleRotateByIndex, 0f);
+		Quaternion rotation = Quaternion.Euler(0f, battleRotateByIndex, 0f);
 		// The centre offset is rotated with the slot: an offset (0,0,2) at a 90-degree slot
 		// becomes (2,0,0) added to the slot position.
-		value = quaternion * posCenterOff + battlePosByIndex;
+		value = rotation * posCenterOff + battlePosByIndex;
 		IndexToCenterPos.Add(index, value);
 		return value;
 	}
 
 	public void SetPosByCenterPos(Vector3[] newPos, Vector3 centerPos, float rotate)
 	{
-		Quaternion quaternion = Quaternion.Euler(0f, rotate, 0f);
-		int num = posOff.Length;
-		for (int i = 0; i < num; i++)
+		Quaternion rotation = Quaternion.Euler(0f, rotate, 0f);
+		int posCount = posOff.Length;
+		for (int i = 0; i < posCount; i++)
 		{
 			// Each formation offset is rotated about Y, then moved to the centre. newPos must be
 			// at least posOff.Length long.
-			newPos[i] = quaternion * posOff[i] + centerPos;
+			newPos[i] = rotation * posOff[i] + centerPos;
 		}
 	}
 
@@ -1175,9 +1174,9 @@ public class FVChapterBattleField : MonoBehaviour
 
 	public void SetDefendPos()
 	{
-		int num = posOff.Length;
-		curDenfendPos = new Vector3[num];
-		for (int i = 0; i < num; i++)
+		int posCount = posOff.Length;
+		curDenfendPos = new Vector3[posCount];
+		for (int i = 0; i < posCount; i++)
 		{
 			// Defender positions are unrotated offsets from the field origin, unlike attacker
 			// slots.
