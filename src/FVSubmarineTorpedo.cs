@@ -137,20 +137,20 @@ public class FVSubmarineTorpedo : FVNormalShipShootObjBase
 				{
 					// Dive height follows y = startY + v·t + a·t²/2. With startY 0 at t = 0.2:
 					// 0.04 − 0.26 = −0.22, which is clamped to −0.1 and ends the dive.
-					float num = startY + v_speed * m_t + m_t * m_t * v_acc / 2f;
+					float height = startY + v_speed * m_t + m_t * m_t * v_acc / 2f;
 					// Pitch is atan(vertical speed / forward speed) converted to degrees, so the
 					// nose follows the dive curve.
-					float num2 = Mathf.Atan((v_speed + m_t * v_acc) / m_speed) * 57.29578f;
-					if (num < underOceanY)
+					float pitch = Mathf.Atan((v_speed + m_t * v_acc) / m_speed) * Mathf.Rad2Deg;
+					if (height < underOceanY)
 					{
-						num = underOceanY;
+						height = underOceanY;
 						m_needGetDown = false;
-						num2 = 0f;
+						pitch = 0f;
 					}
-					Vector3 euler = new Vector3(0f - num2, cacheTrans.rotation.eulerAngles.y, cacheTrans.rotation.eulerAngles.z);
+					Vector3 euler = new Vector3(0f - pitch, cacheTrans.rotation.eulerAngles.y, cacheTrans.rotation.eulerAngles.z);
 					Quaternion rotation = Quaternion.Euler(euler);
 					cacheTrans.rotation = rotation;
-					cacheTrans.position = new Vector3(cacheTrans.position.x, num, cacheTrans.position.z);
+					cacheTrans.position = new Vector3(cacheTrans.position.x, height, cacheTrans.position.z);
 				}
 				// Lifetime is set from distance / speed, so reaching it means the torpedo has
 				// covered the straight-line distance.
@@ -174,18 +174,18 @@ public class FVSubmarineTorpedo : FVNormalShipShootObjBase
 		cacheTrans.Translate(m_forward * m_speed * Time.deltaTime, Space.World);
 		if (m_needGetDown)
 		{
-			float num = startY + v_speed * m_t + m_t * m_t * v_acc / 2f;
-			float num2 = Mathf.Atan((v_speed + m_t * v_acc) / m_speed) * 57.29578f;
-			if (num < underOceanY)
+			float height = startY + v_speed * m_t + m_t * m_t * v_acc / 2f;
+			float pitch = Mathf.Atan((v_speed + m_t * v_acc) / m_speed) * Mathf.Rad2Deg;
+			if (height < underOceanY)
 			{
-				num = underOceanY;
+				height = underOceanY;
 				m_needGetDown = false;
-				num2 = 0f;
+				pitch = 0f;
 			}
-			Vector3 euler = new Vector3(0f - num2, cacheTrans.rotation.eulerAngles.y, cacheTrans.rotation.eulerAngles.z);
+			Vector3 euler = new Vector3(0f - pitch, cacheTrans.rotation.eulerAngles.y, cacheTrans.rotation.eulerAngles.z);
 			Quaternion rotation = Quaternion.Euler(euler);
 			cacheTrans.rotation = rotation;
-			cacheTrans.position = new Vector3(cacheTrans.position.x, num, cacheTrans.position.z);
+			cacheTrans.position = new Vector3(cacheTrans.position.x, height, cacheTrans.position.z);
 		}
 		if (m_t >= m_lifetime)
 		{
@@ -225,16 +225,16 @@ public class FVSubmarineTorpedo : FVNormalShipShootObjBase
 			}
 			else
 			{
-				float num = 0.02f;
-				float num2 = 0.05f;
-				Vector3 a = Vector2.zero;
-				float num3 = UnityEngine.Random.Range(-1f, 1f);
+				float low = 0.02f;
+				float high = 0.05f;
+				Vector3 missOffset = Vector2.zero;
+				float rollX = UnityEngine.Random.Range(-1f, 1f);
 				// Each offset axis is pushed away from zero into ±0.02–0.05. For example, a roll
 				// of 0.5 gives 0.02 + 0.03 × 0.5 = 0.035, so the splash never lands dead centre.
-				a.x = ((!(num3 > 0f)) ? (0f - num + (num2 - num) * num3) : (num + (num2 - num) * num3));
-				float num4 = UnityEngine.Random.Range(-1f, 1f);
-				a.y = ((!(num4 > 0f)) ? (0f - num + (num2 - num) * num4) : (num + (num2 - num) * num4));
-				miss_particle.transform.position = m_target.position + a;
+				missOffset.x = ((!(rollX > 0f)) ? (0f - low + (high - low) * rollX) : (low + (high - low) * rollX));
+				float rollY = UnityEngine.Random.Range(-1f, 1f);
+				missOffset.y = ((!(rollY > 0f)) ? (0f - low + (high - low) * rollY) : (low + (high - low) * rollY));
+				miss_particle.transform.position = m_target.position + missOffset;
 				miss_particle.particleSystem.Play();
 				SoundManager.PlayRandom2DSound("sfx_bat_hit_miss_big", false, 6, base.transform.position);
 				UVHurtAnim component = m_target.GetComponent<UVHurtAnim>();
@@ -270,10 +270,10 @@ public class FVSubmarineTorpedo : FVNormalShipShootObjBase
 		float low = 0.1f;
 		float high = 0.25f;
 		Vector2 v = Vector2.zero;
-		float num = UnityEngine.Random.Range(-1f, 1f);
-		v.x = ((!(num > 0f)) ? (0f - low + (high - low) * num) : (low + (high - low) * num));
-		float num2 = UnityEngine.Random.Range(-1f, 1f);
-		v.y = ((!(num2 > 0f)) ? (0f - low + (high - low) * num2) : (low + (high - low) * num2));
+		float rollX = UnityEngine.Random.Range(-1f, 1f);
+		v.x = ((!(rollX > 0f)) ? (0f - low + (high - low) * rollX) : (low + (high - low) * rollX));
+		float rollY = UnityEngine.Random.Range(-1f, 1f);
+		v.y = ((!(rollY > 0f)) ? (0f - low + (high - low) * rollY) : (low + (high - low) * rollY));
 		float value = UnityEngine.Random.value;
 		if (m_target != null)
 		{
