@@ -20,7 +20,7 @@ public class FVMotherShipMoveComponent : MonoBehaviour {
 
         // Converts the velocity ratio to degrees; this uses Atan rather than Atan2, so xspeed of
         // zero divides by zero and direction is only known up to half a turn.
-        float anglez = Mathf.Atan(zspeed/xspeed)*57.29578f;
+        float anglez = Mathf.Atan(zspeed/xspeed)*Mathf.Rad2Deg;
 
         // Maps that angle onto the ship's yaw convention.
         anglez=270-anglez;
