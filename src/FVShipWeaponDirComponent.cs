@@ -37,13 +37,13 @@ public class FVShipWeaponDirComponent : MonoBehaviour
 			s_8dirRotTop = new float[8];
 			s_8dirRotDown = new float[8];
 			s_8dirRotAngle = new float[8];
-			float num = 0f;
+			float centerAngle = 0f;
 			for (int i = 0; i < 8; i++)
 			{
-				num = i * 45;
-				s_8dirRotTop[i] = num + 22.5f;
-				s_8dirRotDown[i] = GetAngle(num - 22.5f);
-				s_8dirRotAngle[i] = 0f - num;
+				centerAngle = i * 45;
+				s_8dirRotTop[i] = centerAngle + 22.5f;
+				s_8dirRotDown[i] = GetAngle(centerAngle - 22.5f);
+				s_8dirRotAngle[i] = 0f - centerAngle;
 			}
 		}
 		if (s_16dirRotTop == null)
@@ -51,13 +51,13 @@ public class FVShipWeaponDirComponent : MonoBehaviour
 			s_16dirRotTop = new float[16];
 			s_16dirRotDown = new float[16];
 			s_16dirRotAngle = new float[16];
-			float num2 = 0f;
+			float centerAngle = 0f;
 			for (int j = 0; j < 16; j++)
 			{
-				num2 = j * 22.5f;
-				s_16dirRotTop[j] = num2 + 11.25f;
-				s_16dirRotDown[j] = GetAngle(num2 - 11.25f);
-				s_16dirRotAngle[j] = 0f - num2;
+				centerAngle = j * 22.5f;
+				s_16dirRotTop[j] = centerAngle + 11.25f;
+				s_16dirRotDown[j] = GetAngle(centerAngle - 11.25f);
+				s_16dirRotAngle[j] = 0f - centerAngle;
 			}
 		}
 	}
@@ -94,8 +94,8 @@ public class FVShipWeaponDirComponent : MonoBehaviour
 
 	public void UpdateAnim()
 	{
-		float eulerAngles = base.transform.eulerAngles.y;
-		float num = 0f;
+		float yaw = base.transform.eulerAngles.y;
+		float sectorAngle = 0f;
 		if (m_is16dir)
 		{
 			for (int i = 0; i < 16; i++)
@@ -104,19 +104,19 @@ public class FVShipWeaponDirComponent : MonoBehaviour
 				{
 					// Sector 0 wraps past 360 (337.5 to 22.5 for 8 directions), so it matches when
 					// the yaw is outside the gap instead of inside a range.
-					if (eulerAngles <= s_16dirRotDown[i] && eulerAngles > s_16dirRotTop[i])
+					if (yaw <= s_16dirRotDown[i] && yaw > s_16dirRotTop[i])
 					{
 						continue;
 					}
 				}
-				else if (eulerAngles <= s_16dirRotDown[i] || eulerAngles > s_16dirRotTop[i])
+				else if (yaw <= s_16dirRotDown[i] || yaw > s_16dirRotTop[i])
 				{
 					continue;
 				}
 				// Frame offsets 10 and 5 rotate the index so sector i maps to frame (i+10) mod 16
 				// or (i+5) mod 8.
 				m_plane.SetAnimByIndex(GetUVIndex(i + 10));
-				num = s_16dirRotAngle[i];
+				sectorAngle = s_16dirRotAngle[i];
 				break;
 			}
 		}
@@ -126,17 +126,17 @@ public class FVShipWeaponDirComponent : MonoBehaviour
 			{
 				if (j == 0)
 				{
-					if (eulerAngles <= s_8dirRotDown[j] && eulerAngles > s_8dirRotTop[j])
+					if (yaw <= s_8dirRotDown[j] && yaw > s_8dirRotTop[j])
 					{
 						continue;
 					}
 				}
-				else if (eulerAngles <= s_8dirRotDown[j] || eulerAngles > s_8dirRotTop[j])
+				else if (yaw <= s_8dirRotDown[j] || yaw > s_8dirRotTop[j])
 				{
 					continue;
 				}
 				m_plane.SetAnimByIndex(GetUVIndex(j + 5));
-				num = s_8dirRotAngle[j];
+				sectorAngle = s_8dirRotAngle[j];
 				break;
 			}
 		}
@@ -144,11 +144,11 @@ public class FVShipWeaponDirComponent : MonoBehaviour
 		// exact yaw.
 		if (m_isInterPolation)
 		{
-			m_plane.transform.parent.localRotation = Quaternion.Euler(new Vector3(0f, num, 0f));
+			m_plane.transform.parent.localRotation = Quaternion.Euler(new Vector3(0f, sectorAngle, 0f));
 		}
 		else
 		{
-			m_plane.transform.parent.localRotation = Quaternion.Euler(new Vector3(0f, 0f - eulerAngles, 0f));
+			m_plane.transform.parent.localRotation = Quaternion.Euler(new Vector3(0f, 0f - yaw, 0f));
 		}
 	}
 }
