@@ -161,20 +161,20 @@ public class FVTroopGroupCombatComponent : MonoBehaviour
             m_hpLast = m_hp;
             // This is the share of m_atkHp due by time m_t. With atkHp 400 at t = 1.4 of 2.8, 200
             // is due and 200 remains.
-            long num = (long)Math.Round((float)m_t / m_refreshTime * (float)m_atkHp);
-            long num2 = m_atkHp - num;
+            long atkHpDue = (long)Math.Round(m_t / m_refreshTime * (float)m_atkHp);
+            long atkHpLeft = m_atkHp - atkHpDue;
             // Loss is the drop in the remaining amount since the previous step. It is forced
             // negative for the health bar. For example, 400 − 200 = 200 becomes −200.
-            m_hpLost = m_atkHpLastTime - num2;
-            m_atkHpLastTime = num2;
+            m_hpLost = m_atkHpLastTime - atkHpLeft;
+            m_atkHpLastTime = atkHpLeft;
             if (m_hpLost > 0)
             {
                 m_hpLost = 0L - m_hpLost;
             }
             if (m_hpLost != 0)
             {
-                float num3 = (m_hpDisplay + m_hpAdd) / (float)m_maxHp;
-                m_handle.SetShowHpAnim(num3, m_hpLost);
+                float hpRatio = (m_hpDisplay + m_hpAdd) / (float)m_maxHp;
+                m_handle.SetShowHpAnim(hpRatio, m_hpLost);
                 if (isPassiveUpdate)
                 {
                 	// Reports go to the scripting layer only in passive mode, and only for troop
@@ -208,18 +208,18 @@ public class FVTroopGroupCombatComponent : MonoBehaviour
             // Linear interpolation from the old to the new HP. For example, 1000 → 600 at t = 1.4
             // of 2.8 gives 800.
             m_hpDisplay = (long)Math.Round((m_hpLast + m_t / m_refreshTime * (m_hp - m_hpLast)));
-            long num4 = (long)Math.Round((float)m_t / m_refreshTime * (float)m_atkHp);
-            long num5 = m_atkHp - num4;
-            m_hpLost = m_atkHpLastTime - num5;
-            m_atkHpLastTime = num5;
+            long atkHpDue = (long)Math.Round(m_t / m_refreshTime * (float)m_atkHp);
+            long atkHpLeft = m_atkHp - atkHpDue;
+            m_hpLost = m_atkHpLastTime - atkHpLeft;
+            m_atkHpLastTime = atkHpLeft;
             if (m_hpLost > 0)
             {
                 m_hpLost = 0L - m_hpLost;
             }
             if (m_hpLost != 0)
             {
-                float num6 = (m_hpDisplay + m_hpAdd) / (float)m_maxHp;
-                m_handle.SetShowHpAnim(num6, m_hpLost);
+                float hpRatio = (m_hpDisplay + m_hpAdd) / (float)m_maxHp;
+                m_handle.SetShowHpAnim(hpRatio, m_hpLost);
                 if (isPassiveUpdate)
                 {
                 	if(m_handle.troopID==100 || !m_handle.isAttack)
