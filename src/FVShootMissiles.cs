@@ -65,33 +65,33 @@ public class FVShootMissiles : FVNormalShipShootBase
 			missileObject.transform.localScale = base.transform.localScale * 3f;
 			// Missile speed multiplier: 1 normally, the tower's speed scale for towers, and 2 in
 			// the offline tutorial, multiplied into the 0.4 base.
-			int num2 = 1;
+			int speedScale = 1;
 			if (m_isTower)
 			{
-				num2 = m_speedScale;
+				speedScale = m_speedScale;
 			}
 			if (TutorialMgr.getInstance().IsTutorialOffLine())
 			{
-				num2 = 2;
+				speedScale = 2;
 			}
-			Vector3 vector = m_targetPosition;
+			Vector3 impactPoint = m_targetPosition;
 			if ((bool)m_targetTroop)
 			{
 				// Asks the target troop for an impact point; if it gives none, the plain target
 				// position is used.
-				bool point = m_targetTroop.GetPoint(base.transform.position, m_targetPosition, out vector, missileType);
-				if (!point)
+				bool hasPoint = m_targetTroop.GetPoint(base.transform.position, m_targetPosition, out impactPoint, missileType);
+				if (!hasPoint)
 				{
-					vector = m_targetPosition;
+					impactPoint = m_targetPosition;
 				}
 			}
 			if ((bool)shootPoint)
 			{
-				missileObject.GetComponent<FVDestroyerMissile>().Init(shootPoint.position + new Vector3(0f, m_targetHeight, 0f), m_target, vector + new Vector3(0f, m_targetHeight, 0f), 0.4f * num2);
+				missileObject.GetComponent<FVDestroyerMissile>().Init(shootPoint.position + new Vector3(0f, m_targetHeight, 0f), m_target, impactPoint + new Vector3(0f, m_targetHeight, 0f), 0.4f * speedScale);
 			}
 			else
 			{
-				missileObject.GetComponent<FVDestroyerMissile>().Init(base.transform.position + new Vector3(0f, m_targetHeight, 0f), m_target, vector + new Vector3(0f, m_targetHeight, 0f), 0.4f * num2);
+				missileObject.GetComponent<FVDestroyerMissile>().Init(base.transform.position + new Vector3(0f, m_targetHeight, 0f), m_target, impactPoint + new Vector3(0f, m_targetHeight, 0f), 0.4f * speedScale);
 			}
 			GameUtils.TrySetAcitve(shootparticles.gameObject, true);
 			shootparticles.Play();
