@@ -77,25 +77,20 @@ public class FVShootShells : FVNormalShipShootBase
 			shootObject.transform.parent = shellParent;
 			// Shells scale with the shooter. A shooter at scale 1 gives shells at scale 3.
 			shootObject.transform.localScale = base.transform.localScale * 3f;
-			int num = 0;
-			if (m_specialEffect != 0)
-			{
-				num = 1;
-			}
-			int num2 = 1;
+			int speedScale = 1;
 			// Towers use m_speedScale as the speed multiplier. Other ships always use 1, so speed
 			// is 0.8 × 1 = 0.8.
 			if (m_isTower)
 			{
-				num2 = m_speedScale;
+				speedScale = m_speedScale;
 			}
 			Vector3 impactPoint = m_targetPosition;
 			if (m_targetTroop != null)
 			{
-				bool flag = m_targetTroop.GetPoint(base.transform.position, m_targetPosition, out impactPoint, missileType);
+				bool hasPoint = m_targetTroop.GetPoint(base.transform.position, m_targetPosition, out impactPoint, missileType);
 				// If the troop yields no point for this missile type, fall back to the raw target
 				// position.
-				if (!flag)
+				if (!hasPoint)
 				{
 					impactPoint = m_targetPosition;
 				}
@@ -103,7 +98,7 @@ public class FVShootShells : FVNormalShipShootBase
 			shootObject.GetComponent<FVGunboatShell>().m_hideHit = m_isTower;
 			// The same height offset is added to the start and end points, so the flight keeps
 			// that vertical gap.
-			shootObject.GetComponent<FVGunboatShell>().Init(shootPoints[i].position + new Vector3(0f, m_targetHeight, 0f), m_target, impactPoint + new Vector3(0f, m_targetHeight, 0f), 0.8f * (float)num2, null);
+			shootObject.GetComponent<FVGunboatShell>().Init(shootPoints[i].position + new Vector3(0f, m_targetHeight, 0f), m_target, impactPoint + new Vector3(0f, m_targetHeight, 0f), 0.8f * (float)speedScale, null);
 		}
 		GameUtils.TrySetAcitve(shootparticles.gameObject, true);
 		shootparticles.Play();
