@@ -65,30 +65,30 @@ public class FVShootTorpedos : FVNormalShipShootBase
         shootObject.transform.parent = torpedoParent;
         // Torpedoes are scaled 5× the shooter, against 3× for shells.
         shootObject.transform.localScale = base.transform.localScale * 5f;
-        int num = 0;
+        int showMuzzle = 0;
         if (m_specialEffect != 0)
         {
-            num = 1;
+            showMuzzle = 1;
         }
-        int num2 = 1;
+        int speedScale = 1;
         if (m_isTower)
         {
             // Base speed is 0.36, multiplied by m_speedScale only for towers.
-            num2 = m_speedScale;
+            speedScale = m_speedScale;
         }
         Vector3 impactPoint = m_targetPosition;
         if (m_targetTroop != null)
         {
-            bool flag = m_targetTroop.GetPoint(base.transform.position, m_targetPosition, out impactPoint, missileType);
-            if (!flag)
+            bool hasPoint = m_targetTroop.GetPoint(base.transform.position, m_targetPosition, out impactPoint, missileType);
+            if (!hasPoint)
             {
                 impactPoint = m_targetPosition;
             }
         }
         // The start is the hull position, not shootPoint. shootPoint is only used to place the
         // muzzle particles.
-        shootObject.GetComponent<FVSubmarineTorpedo>().Init(base.transform.position + new Vector3(0f, m_targetHeight, 0f), m_target, impactPoint + new Vector3(0f, m_targetHeight, 0f), 0.36f * (float)num2);
-        if (num > 0)
+        shootObject.GetComponent<FVSubmarineTorpedo>().Init(base.transform.position + new Vector3(0f, m_targetHeight, 0f), m_target, impactPoint + new Vector3(0f, m_targetHeight, 0f), 0.36f * (float)speedScale);
+        if (showMuzzle > 0)
         {
             GameUtils.TrySetAcitve(shootparticles.gameObject, true);
             shootparticles.Play();
