@@ -74,39 +74,39 @@ public class FVCityTowerDefendShoot1 : FVMotherShipShootBase
 		{
 			return;
 		}
-		int num = 0;
+		int targetIndex = 0;
 		// Sub-shots 0 and 1 both aim at target 0; shot 2 onward uses its own index.
 		if (m_sonIntIndex > 1 && m_targets.Count > 1)
 		{
-			num = m_sonIntIndex;
+			targetIndex = m_sonIntIndex;
 		}
-		int num2 = 0;
+		int shootPointIndex = 0;
 		SoundManager.PlayBattle2DSound(m_shootSoundName, loop: false, cacheTrans.position);
-		GameObject gameObject = PoolManager.Spawn(m_shootObjName, false);
-		gameObject.transform.parent = FVMotherShipShootObj;
-		gameObject.transform.position = m_shootPoint[num2].position;
-		FVMotherShipLaserControl component = gameObject.GetComponent<FVMotherShipLaserControl>();
-		Vector3 vector = m_targets[num];
+		GameObject laserObj = PoolManager.Spawn(m_shootObjName, false);
+		laserObj.transform.parent = FVMotherShipShootObj;
+		laserObj.transform.position = m_shootPoint[shootPointIndex].position;
+		FVMotherShipLaserControl laser = laserObj.GetComponent<FVMotherShipLaserControl>();
+		Vector3 impactPoint = m_targets[targetIndex];
 		bool beIntercepted = false;
 		// Interception is always checked against troop 0, whatever target index the shot uses.
 		if (m_tTroop[0] != null)
 		{
-			beIntercepted = m_tTroop[0].GetPoint(m_shootPoint[num2].position, m_targets[num], out vector, missileType);
+			beIntercepted = m_tTroop[0].GetPoint(m_shootPoint[shootPointIndex].position, m_targets[targetIndex], out impactPoint, missileType);
 			if (!beIntercepted)
 			{
-				vector = m_targets[num];
+				impactPoint = m_targets[targetIndex];
 			}
 		}
-		component.m_beIntercepted = beIntercepted;
-		component.Init(vector, m_shootPoint[num2].position, this);
+		laser.m_beIntercepted = beIntercepted;
+		laser.Init(impactPoint, m_shootPoint[shootPointIndex].position, this);
 		// An intercepted shot deals no damage; the stored damage for later shots is kept.
-		component.m_delHp = (beIntercepted ? 0L : m_delHp[0]);
-		component.m_groupIndex = m_groupIndex[0];
-		component.m_tTroop = m_tTroop[0];
-		component.m_showNum = 1;
-		component.skillTime = 1;
+		laser.m_delHp = (beIntercepted ? 0L : m_delHp[0]);
+		laser.m_groupIndex = m_groupIndex[0];
+		laser.m_tTroop = m_tTroop[0];
+		laser.m_showNum = 1;
+		laser.skillTime = 1;
 		m_showTimes--;
-		AddToShootObjBuff(component);
+		AddToShootObjBuff(laser);
 	}
 
 	private void Update()
