@@ -78,25 +78,25 @@ public class FVCityTowerDefendShoot2 : FVMotherShipShootBase
 		{
 			return;
 		}
-		int num = 0;
+		int targetIndex = 0;
 		// Target index follows the remaining volleys, which UpdateAttack has already decremented;
 		// with 3 targets the volleys aim at 2, 1, then 0.
 		if (m_atkNum > 0 && m_targets.Count > 1)
 		{
-			num = m_atkNum;
+			targetIndex = m_atkNum;
 		}
 		SoundManager.PlayBattle2DSound(m_shootSoundName, loop: false, cacheTrans.position);
 		PlayAllShootParticle();
-		GameObject gameObject = PoolManager.Spawn(m_shootObjName, false);
-		gameObject.transform.parent = FVMotherShipShootObj;
-		gameObject.transform.localScale = FVBattleConfig.GetShootObjScale(cacheTrans.localScale.x);
-		FVMotherShipShootObjBase component = gameObject.GetComponent<FVMotherShipShootObjBase>();
+		GameObject shootObj = PoolManager.Spawn(m_shootObjName, false);
+		shootObj.transform.parent = FVMotherShipShootObj;
+		shootObj.transform.localScale = FVBattleConfig.GetShootObjScale(cacheTrans.localScale.x);
+		FVMotherShipShootObjBase component = shootObj.GetComponent<FVMotherShipShootObjBase>();
 		Vector3 position = m_shootPoint[0].transform.position;
 		TrackInfo track = TrackMgr.GetTrack("Foundation04_01");
 		component.m_mother = this;
 		component.m_track = track;
 		// Adds a small random bias to the impact point so missiles don't stack on one spot.
-		component.SetTargetPos(position, GetPosRandomBias(m_targets[num], 0.1f), 1f);
+		component.SetTargetPos(position, GetPosRandomBias(m_targets[targetIndex], 0.1f), 1f);
 		component.ResetBulletControl();
 		AddToShootObjBuff(component);
 	}
