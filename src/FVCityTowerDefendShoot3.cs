@@ -82,26 +82,26 @@ public class FVCityTowerDefendShoot3 : FVMotherShipShootBase
 		{
 			for (int j = 0; j < m_shootPoint.Length; j++)
 			{
-				GameObject gameObject = PoolManager.Spawn(m_shootObjName, false);
-				gameObject.transform.parent = FVMotherShipShootObj;
-				gameObject.transform.localScale = FVBattleConfig.GetShootObjScale(cacheTrans.localScale.x);
-				FVMotherShipShootObjBase component = gameObject.GetComponent<FVMotherShipShootObjBase>();
+				GameObject shootObj = PoolManager.Spawn(m_shootObjName, false);
+				shootObj.transform.parent = FVMotherShipShootObj;
+				shootObj.transform.localScale = FVBattleConfig.GetShootObjScale(cacheTrans.localScale.x);
+				FVMotherShipShootObjBase component = shootObj.GetComponent<FVMotherShipShootObjBase>();
 				component.m_mother = this;
 				// The target index i is passed in so indexed tracks can differ per target.
 				string trackName = TrackMgr.GetTrackName(m_track_name, m_needIndexTrack, m_needRandomTrack, m_trackMaxIndex, i);
 				component.m_track = TrackMgr.GetTrack(trackName);
-				Vector3 vector = m_targets[i];
+				Vector3 impactPoint = m_targets[i];
 				bool beIntercepted = false;
 				if (m_tTroop[i] != null)
 				{
-					beIntercepted = m_tTroop[i].GetPoint(m_shootPoint[j].position, m_targets[i], out vector, missileType);
+					beIntercepted = m_tTroop[i].GetPoint(m_shootPoint[j].position, m_targets[i], out impactPoint, missileType);
 					if (!beIntercepted)
 					{
-						vector = m_targets[i];
+						impactPoint = m_targets[i];
 					}
 				}
 				component.m_beIntercepted = beIntercepted;
-				component.SetTargetPos(m_shootPoint[j].position, GetPosRandomBias(vector, 0.1f), 1.1f);
+				component.SetTargetPos(m_shootPoint[j].position, GetPosRandomBias(impactPoint, 0.1f), 1.1f);
 				component.m_delHp = m_delHp[i];
 				component.m_groupIndex = m_groupIndex[i];
 				component.m_tTroop = m_tTroop[i];
