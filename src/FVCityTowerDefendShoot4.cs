@@ -57,15 +57,15 @@ public class FVCityTowerDefendShoot4 : FVMotherShipShootBase
 	/// </summary>
 	private void InitBulletAndExplode()
 	{
-		int num = m_shootPoint.Length;
-		m_shootObjs = new GameObject[num];
-		for (int i = 0; i < num; i++)
+		int count = m_shootPoint.Length;
+		m_shootObjs = new GameObject[count];
+		for (int i = 0; i < count; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(m_shootObjPrefab) as GameObject;
-			gameObject.transform.parent = m_shootPoint[i];
-			gameObject.transform.localPosition = Vector3.zero;
-			gameObject.SetActive(value: false);
-			m_shootObjs[i] = gameObject;
+			GameObject muzzleObj = UnityEngine.Object.Instantiate(m_shootObjPrefab) as GameObject;
+			muzzleObj.transform.parent = m_shootPoint[i];
+			muzzleObj.transform.localPosition = Vector3.zero;
+			muzzleObj.SetActive(value: false);
+			m_shootObjs[i] = muzzleObj;
 		}
 	}
 
@@ -73,8 +73,8 @@ public class FVCityTowerDefendShoot4 : FVMotherShipShootBase
 	{
 		if (m_shootObjs != null)
 		{
-			int num = m_shootObjs.Length;
-			for (int i = 0; i < num; i++)
+			int count = m_shootObjs.Length;
+			for (int i = 0; i < count; i++)
 			{
 				m_shootObjs[i].SetActive(show);
 			}
@@ -145,41 +145,41 @@ public class FVCityTowerDefendShoot4 : FVMotherShipShootBase
 		{
 			return;
 		}
-		int num = 0;
+		int targetIndex = 0;
 		// Sub-shots 0 and 1 use target 0 and later ones use target 1, which also selects shoot
 		// point 1.
 		if (m_sonIntIndex > 1 && m_targets.Count > 1)
 		{
-			num = 1;
+			targetIndex = 1;
 		}
-		base.transform.LookAt(new Vector3(m_targets[num].x, base.transform.position.y, m_targets[num].z));
+		base.transform.LookAt(new Vector3(m_targets[targetIndex].x, base.transform.position.y, m_targets[targetIndex].z));
 		SoundManager.PlayBattle2DSound(m_shootSoundName, loop: false, cacheTrans.position);
-		GameObject gameObject = PoolManager.Spawn(m_shootObjName, false);
-		gameObject.transform.parent = FVMotherShipShootObj;
-		gameObject.transform.localScale = FVBattleConfig.GetShootObjScale(cacheTrans.localScale.x);
-		FVMotherShipShootObjBase component = gameObject.GetComponent<FVMotherShipShootObjBase>();
+		GameObject shootObj = PoolManager.Spawn(m_shootObjName, false);
+		shootObj.transform.parent = FVMotherShipShootObj;
+		shootObj.transform.localScale = FVBattleConfig.GetShootObjScale(cacheTrans.localScale.x);
+		FVMotherShipShootObjBase component = shootObj.GetComponent<FVMotherShipShootObjBase>();
 		component.m_mother = this;
 		TrackInfo track = TrackMgr.GetTrack("FVMotherShip6_C_Skill");
 		component.m_track = track;
 		component.isSkill = false;
-		Vector3 vector = m_targets[num];
+		Vector3 impactPoint = m_targets[targetIndex];
 		bool beIntercepted = false;
-		if (m_tTroop[num] != null)
+		if (m_tTroop[targetIndex] != null)
 		{
-			beIntercepted = m_tTroop[num].GetPoint(m_shootPoint[num].position, m_targets[num], out vector, missileType);
+			beIntercepted = m_tTroop[targetIndex].GetPoint(m_shootPoint[targetIndex].position, m_targets[targetIndex], out impactPoint, missileType);
 			if (!beIntercepted)
 			{
-				vector = m_targets[num];
+				impactPoint = m_targets[targetIndex];
 			}
 		}
 		component.m_beIntercepted = beIntercepted;
-		component.SetTargetPos(m_shootPoint[num].position, GetPosRandomBias(vector, 0.1f), 0.9f);
+		component.SetTargetPos(m_shootPoint[targetIndex].position, GetPosRandomBias(impactPoint, 0.1f), 0.9f);
 		// Only the first m_showTimes shells carry damage and HP display; the rest are visual only.
 		if (m_showTimes > 0)
 		{
-			component.m_delHp = m_delHp[num];
-			component.m_groupIndex = m_groupIndex[num];
-			component.m_tTroop = m_tTroop[num];
+			component.m_delHp = m_delHp[targetIndex];
+			component.m_groupIndex = m_groupIndex[targetIndex];
+			component.m_tTroop = m_tTroop[targetIndex];
 			component.m_showNum = 1;
 			m_showTimes--;
 		}
@@ -194,11 +194,11 @@ public class FVCityTowerDefendShoot4 : FVMotherShipShootBase
 		}
 		for (int i = 0; i < m_waterNum; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(m_waterObjPrefab) as GameObject;
+			GameObject splashObj = UnityEngine.Object.Instantiate(m_waterObjPrefab) as GameObject;
 			// Splashes land within a 0.5 bias of the first target and clean themselves up after
 			// 1.2 s.
-			gameObject.transform.position = GetPosRandomBias(m_targets[0], 0.5f);
-			UnityEngine.Object.Destroy(gameObject, 1.2f);
+			splashObj.transform.position = GetPosRandomBias(m_targets[0], 0.5f);
+			UnityEngine.Object.Destroy(splashObj, 1.2f);
 		}
 	}
 
