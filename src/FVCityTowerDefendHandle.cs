@@ -239,20 +239,20 @@ public class FVCityTowerDefendHandle : FVHandleBase
 			// after coverShowTime runs out.
 			if (isShow && showProCover == null)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(proCoverShow) as GameObject;
-				gameObject.transform.position = base.transform.position;
-				gameObject.transform.localScale = Vector3.one;
-				UnityEngine.Object.Destroy(gameObject, 1f);
+				GameObject showEffect = UnityEngine.Object.Instantiate(proCoverShow) as GameObject;
+				showEffect.transform.position = base.transform.position;
+				showEffect.transform.localScale = Vector3.one;
+				UnityEngine.Object.Destroy(showEffect, 1f);
 				coverShowTime = 0.6f;
 			}
 			else if (!isShow && showProCover != null)
 			{
 				UnityEngine.Object.Destroy(showProCover);
 				showProCover = null;
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(proCoverBoom) as GameObject;
-				gameObject2.transform.position = base.transform.position;
-				gameObject2.transform.localScale = Vector3.one;
-				UnityEngine.Object.Destroy(gameObject2, 1f);
+				GameObject boomEffect = UnityEngine.Object.Instantiate(proCoverBoom) as GameObject;
+				boomEffect.transform.position = base.transform.position;
+				boomEffect.transform.localScale = Vector3.one;
+				UnityEngine.Object.Destroy(boomEffect, 1f);
 			}
 		}
 	}
