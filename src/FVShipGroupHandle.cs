@@ -354,9 +354,8 @@ public class FVShipGroupHandle : FVHandleBase
 			if (buffID == 1 || buffID == 29)
 			{
 				SetAllParticlePause(true);
-				float num = buffScale;
 				showBuffs[buffID].transform.position = m_display.m_centerObj.position;
-				showBuffs[buffID].transform.localScale = new Vector3(num, num, num);
+				showBuffs[buffID].transform.localScale = new Vector3(buffScale, buffScale, buffScale);
 			}
 		}
 	}
@@ -369,10 +368,10 @@ public class FVShipGroupHandle : FVHandleBase
 	{
 		if (m_showAddHpTimeInterval > MIN_TIME_INTERVAL)
 		{
-			long num = addHp + m_addAllHp;
+			long totalHp = addHp + m_addAllHp;
 			float x = UnityEngine.Random.Range(-0.2f, 0.2f);
 			float z = UnityEngine.Random.Range(-0.2f, 0.2f);
-			CreatAddHpAnim(num, m_display.m_centerObj.position + new Vector3(x, 0.3f, z));
+			CreatAddHpAnim(totalHp, m_display.m_centerObj.position + new Vector3(x, 0.3f, z));
 			m_addAllHp = 0L;
 			m_showAddHpTimeInterval = 0f;
 		}
@@ -386,15 +385,15 @@ public class FVShipGroupHandle : FVHandleBase
 	{
 		if (m_showHpTimeInterval > MIN_TIME_INTERVAL)
 		{
-			long num = delHp + m_delAllHp;
+			long totalHp = delHp + m_delAllHp;
 			float x = UnityEngine.Random.Range(-0.2f, 0.2f);
 			float z = UnityEngine.Random.Range(-0.2f, 0.2f);
 			// Damage is shown as a negative number; a positive total of 120 is shown as -120.
-			if (num > 0)
+			if (totalHp > 0)
 			{
-				num = 0 - num;
+				totalHp = 0 - totalHp;
 			}
-			CreatSkillHpAnim(num, m_display.m_centerObj.position + new Vector3(x, 0.3f, z));
+			CreatSkillHpAnim(totalHp, m_display.m_centerObj.position + new Vector3(x, 0.3f, z));
 			m_delAllHp = 0L;
 			m_showHpTimeInterval = 0f;
 		}
@@ -433,11 +432,11 @@ public class FVShipGroupHandle : FVHandleBase
 		if (!isShowMiss && CheckIsMiss())
 		{
 			isShowMiss = true;
-			GameObject obj2 = UnityEngine.Object.Instantiate(BundleManager.Instance.GetObject("WorldMapUI", "MapBattleMiss", true)) as GameObject;
-			MapBattleMeastureSkill component2 = obj2.GetComponent<MapBattleMeastureSkill>();
-			component2.transform.SetParent(FVHandleBase.GetCanvasRoot().transform);
-			component2.transform.position = pos;
-			component2.SetHpInfo(0L, true);
+			GameObject missObj = UnityEngine.Object.Instantiate(BundleManager.Instance.GetObject("WorldMapUI", "MapBattleMiss", true)) as GameObject;
+			MapBattleMeastureSkill missLabel = missObj.GetComponent<MapBattleMeastureSkill>();
+			missLabel.transform.SetParent(FVHandleBase.GetCanvasRoot().transform);
+			missLabel.transform.position = pos;
+			missLabel.SetHpInfo(0L, true);
 		}
 	}
 
