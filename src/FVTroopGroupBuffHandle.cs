@@ -59,25 +59,24 @@ public class FVTroopGroupBuffHandle : MonoBehaviour
 	/// </summary>
 	public GameObject GetShowProCoverObj(FVTroopGroupHandle.CoverTroopType troopType, FVTroopGroupHandle.CoverType coverType)
 	{
-		GameObject gameObject = null;
+		GameObject prefab = null;
 		switch (troopType)
 		{
 		case FVTroopGroupHandle.CoverTroopType.WorldBoss:
-			gameObject = proCoverListWorldBoss[(int)coverType];
+			prefab = proCoverListWorldBoss[(int)coverType];
 			break;
 		case FVTroopGroupHandle.CoverTroopType.Monster:
-			gameObject = proCoverListMonster[(int)coverType];
+			prefab = proCoverListMonster[(int)coverType];
 			break;
 		case FVTroopGroupHandle.CoverTroopType.Chapter:
-			gameObject = proCoverListChapter[(int)coverType];
+			prefab = proCoverListChapter[(int)coverType];
 			break;
 		default:
-			gameObject = proCoverListNormal[(int)coverType];
+			prefab = proCoverListNormal[(int)coverType];
 			break;
 		}
 		// Returns a new instance. The caller owns it and must destroy it.
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject) as GameObject;
-		return gameObject2;
+		return UnityEngine.Object.Instantiate(prefab) as GameObject;
 	}
 
 	public void DestroyBuffs()
