@@ -271,7 +271,7 @@ public static class FVBattleConfig
 	public static UnityEngine.GameObject getBattleBoatGroupByBoatType(UVAnimBoatType boatType, bool isAttacker, UVAnimUseType useType = UVAnimUseType.Normal)
 	{
 		UnityEngine.GameObject result = null;
-		string text = string.Empty;
+		string prefabName = string.Empty;
 		// The shipyard views use their own prefabs, chosen by whether the ship is moving or not.
 		// Octopus and swirlMonster share the 4005 models.
 		if (useType == UVAnimUseType.Shipyard || useType == UVAnimUseType.ShipyardMove)
@@ -279,22 +279,22 @@ public static class FVBattleConfig
 			switch (boatType)
 			{
 			case UVAnimBoatType.gunboat:
-				text = ((useType != UVAnimUseType.Shipyard) ? "ShipyardMove4003" : "Shipyard4003");
+				prefabName = ((useType != UVAnimUseType.Shipyard) ? "ShipyardMove4003" : "Shipyard4003");
 				break;
 			case UVAnimBoatType.submarine:
-				text = ((useType != UVAnimUseType.Shipyard) ? "ShipyardMove4002" : "Shipyard4002");
+				prefabName = ((useType != UVAnimUseType.Shipyard) ? "ShipyardMove4002" : "Shipyard4002");
 				break;
 			case UVAnimBoatType.destroyer:
-				text = ((useType != UVAnimUseType.Shipyard) ? "ShipyardMove4001" : "Shipyard4001");
+				prefabName = ((useType != UVAnimUseType.Shipyard) ? "ShipyardMove4001" : "Shipyard4001");
 				break;
 			case UVAnimBoatType.aircraft:
-				text = ((useType != UVAnimUseType.Shipyard) ? "ShipyardMove4004" : "Shipyard4004");
+				prefabName = ((useType != UVAnimUseType.Shipyard) ? "ShipyardMove4004" : "Shipyard4004");
 				break;
 			case UVAnimBoatType.octopus:
-				text = ((useType != UVAnimUseType.Shipyard) ? "ShipyardMove4005" : "Shipyard4005");
+				prefabName = ((useType != UVAnimUseType.Shipyard) ? "ShipyardMove4005" : "Shipyard4005");
 				break;
 			case UVAnimBoatType.swirlMonster:
-				text = ((useType != UVAnimUseType.Shipyard) ? "ShipyardMove4005" : "Shipyard4005");
+				prefabName = ((useType != UVAnimUseType.Shipyard) ? "ShipyardMove4005" : "Shipyard4005");
 				break;
 			}
 		}
@@ -303,38 +303,38 @@ public static class FVBattleConfig
 			switch (boatType)
 			{
 			case UVAnimBoatType.gunboat:
-				text = "FVShipGroupGunboat";
+				prefabName = "FVShipGroupGunboat";
 				break;
 			case UVAnimBoatType.submarine:
-				text = "FVShipGroupSubmarine";
+				prefabName = "FVShipGroupSubmarine";
 				break;
 			case UVAnimBoatType.destroyer:
-				text = "FVShipGroupDestroyer";
+				prefabName = "FVShipGroupDestroyer";
 				break;
 			case UVAnimBoatType.aircraft:
-				text = "FVShipGroupAircraft";
+				prefabName = "FVShipGroupAircraft";
 				break;
 			case UVAnimBoatType.octopus:
-				text = "FVShipGroupOctopus";
+				prefabName = "FVShipGroupOctopus";
 				break;
 			case UVAnimBoatType.swirlMonster:
-				text = "FVShipGroupOctopus";
+				prefabName = "FVShipGroupOctopus";
 				break;
 			}
 		}
 		// An empty name means the type was not matched above. In that case an error is logged and
 		// the octopus group is spawned instead, so a group object is still returned.
-		if (text != string.Empty)
+		if (prefabName != string.Empty)
 		{
-			result = PoolManager.Spawn(text, false);
+			result = PoolManager.Spawn(prefabName, false);
 			result.GetComponent<FVShipGroupDisplay>().m_isAttacker = isAttacker;
 		}
 		else
 		{
 			UnityEngine.Debug.LogError("unknown boat type: " + (int)boatType);
-			text = "FVShipGroupOctopus";
-			UnityEngine.GameObject gameObject = result = PoolManager.Spawn(text, false);
-			FVShipGroupDisplay component = gameObject.GetComponent<FVShipGroupDisplay>();
+			prefabName = "FVShipGroupOctopus";
+			result = PoolManager.Spawn(prefabName, false);
+			FVShipGroupDisplay component = result.GetComponent<FVShipGroupDisplay>();
 			component.m_isAttacker = isAttacker;
 		}
 		return result;
@@ -362,13 +362,13 @@ public static class FVBattleConfig
 	public static UnityEngine.GameObject getBattleMainShip(int msID, bool isMonster, bool isDefend = false, bool isMaxStar = false)
 	{
 		string battleMainShipPrefabName = GetBattleMainShipPrefabName(msID, isMonster, isDefend, isMaxStar);
-		UnityEngine.GameObject gameObject = PoolManager.Spawn(battleMainShipPrefabName, false);
-		FVMotherShipSkillBase component = gameObject.GetComponent<FVMotherShipSkillBase>();
+		UnityEngine.GameObject mainShipObj = PoolManager.Spawn(battleMainShipPrefabName, false);
+		FVMotherShipSkillBase component = mainShipObj.GetComponent<FVMotherShipSkillBase>();
 		if (component != null)
 		{
 			component.m_isDefend = isDefend;
 		}
-		return gameObject;
+		return mainShipObj;
 	}
 
 	/// <summary>
@@ -388,13 +388,12 @@ public static class FVBattleConfig
 	public static UnityEngine.GameObject getMarchMainShip(int msID, bool isMonster, bool isDefend = false, bool isMaxStar = false, bool isSpec = true)
 	{
 		string marchMainShipPrefabName = GetMarchMainShipPrefabName(msID, isMonster, isDefend, isMaxStar, isSpec);
-		UnityEngine.GameObject result = PoolManager.Spawn(marchMainShipPrefabName, false);
-		return result;
+		return PoolManager.Spawn(marchMainShipPrefabName, false);
 	}
 
 	public static UnityEngine.GameObject getBattleBoatObjByBoatType(UVAnimBoatType boatType, bool isMonster, int boatLevel = 1, bool isDefend = false)
 	{
-		string text = string.Empty;
+		string prefabName = string.Empty;
 		// A level of zero or less becomes 1 only for non-monster ships. A monster with such a
 		// level still reaches the check below, which logs an error and sets the level to 1.
 		if (boatLevel <= 0 && !isMonster)
@@ -421,91 +420,91 @@ public static class FVBattleConfig
 		case UVAnimBoatType.gunboat:
 			if (isMonster)
 			{
-				text = "FV_E_gunboat";
+				prefabName = "FV_E_gunboat";
 			}
 			else
 			{
-				text = "FV_gunboatT" + boatLevel;
+				prefabName = "FV_gunboatT" + boatLevel;
 				// The defend model replaces the tiered model, so a defending ship looks the same
 				// at every level.
 				if (isDefend)
 				{
-					text = "FV_defend_gunboat";
+					prefabName = "FV_defend_gunboat";
 				}
 			}
 			break;
 		case UVAnimBoatType.submarine:
 			if (isMonster)
 			{
-				text = "FV_E_submarine";
+				prefabName = "FV_E_submarine";
 			}
 			else
 			{
-				text = "FV_submarineT" + boatLevel;
+				prefabName = "FV_submarineT" + boatLevel;
 				if (isDefend)
 				{
-					text = "FV_defend_submarine";
+					prefabName = "FV_defend_submarine";
 				}
 			}
 			break;
 		case UVAnimBoatType.destroyer:
 			if (isMonster)
 			{
-				text = "FV_E_destroyer";
+				prefabName = "FV_E_destroyer";
 			}
 			else
 			{
-				text = "FV_destroyerT" + boatLevel;
+				prefabName = "FV_destroyerT" + boatLevel;
 				if (isDefend)
 				{
-					text = "FV_defend_destroyer";
+					prefabName = "FV_defend_destroyer";
 				}
 			}
 			break;
 		case UVAnimBoatType.aircraft:
 			if (isMonster)
 			{
-				text = "FV_E_aircraft";
+				prefabName = "FV_E_aircraft";
 			}
 			else
 			{
-				text = "FV_aircraftT" + boatLevel;
+				prefabName = "FV_aircraftT" + boatLevel;
 				if (isDefend)
 				{
-					text = "FV_defend_aircraft";
+					prefabName = "FV_defend_aircraft";
 				}
 			}
 			break;
 		case UVAnimBoatType.aircraftPlane:
 			if (isMonster)
 			{
-				text = "FVAirPlaneE";
+				prefabName = "FVAirPlaneE";
 			}
 			else
 			{
-				text = "FVAirPlane";
+				prefabName = "FVAirPlane";
 			}
 			break;
 		// The octopus uses the same enemy model no matter who owns it.
 		case UVAnimBoatType.octopus:
 			if (isMonster)
 			{
-				text = "FV_E_octopus";
+				prefabName = "FV_E_octopus";
 			}
 			else
 			{
-				text = "FV_E_octopus";
+				prefabName = "FV_E_octopus";
 			}
 			break;
 		}
-		if (text != string.Empty)
+		if (prefabName != string.Empty)
 		{
-			UnityEngine.GameObject gameObject = PoolManager.Spawn(text, false);
-			if (gameObject == null)
+			UnityEngine.GameObject boatObj = PoolManager.Spawn(prefabName, false);
+			if (boatObj == null)
 			{
-				UnityEngine.Debug.LogError("spawn " + text + " is null");
+				UnityEngine.Debug.LogError("spawn " + prefabName + " is null");
 			}
-			FVNormalShipShootBase component = gameObject.GetComponent<FVNormalShipShootBase>();
+			FVNormalShipShootBase component = boatObj.GetComponent<FVNormalShipShootBase>();
 			component.isMonster = isMonster;
 			// Resetting the attack flags and idle time makes a reused pooled ship start in its
 			// idle state.
@@ -517,8 +516,8 @@ public static class FVBattleConfig
 			}
 			// The ship is made visible explicitly, because the spawned object may have been hidden
 			// earlier.
-			Common.SetObjectVisible(gameObject.transform, true);
-			return gameObject;
+			Common.SetObjectVisible(boatObj.transform, true);
+			return boatObj;
 		}
 		UnityEngine.Debug.LogError("unknown boat type");
 		return null;
@@ -526,10 +525,9 @@ public static class FVBattleConfig
 
 	public static UnityEngine.GameObject GetMainShipWeapon(MainShipEquData equData)
 	{
-		string text = MainShipMgr.Get2DEquipNameDir(equData);
-		UnityEngine.Debug.Log("GetMainShipWeapon name ===>" + text);
-		UnityEngine.GameObject gameObject = PoolManager.Spawn(text, false);
-		return gameObject;
+		string weaponName = MainShipMgr.Get2DEquipNameDir(equData);
+		UnityEngine.Debug.Log("GetMainShipWeapon name ===>" + weaponName);
+		return PoolManager.Spawn(weaponName, false);
 	}
 
 	/// <summary>
@@ -570,12 +568,12 @@ public static class FVBattleConfig
 	/// </summary>
 	public static float GetMarchStopRadiusByPointType(int pointType, UnityEngine.Vector2 pos)
 	{
-		float num = GetBattlePointRadiusByPointType(pointType, pos);
+		float radius = GetBattlePointRadiusByPointType(pointType, pos);
 		if (pointRadius.ContainsKey(pointType))
 		{
-			return num + pointRadius[pointType][1];
+			return radius + pointRadius[pointType][1];
 		}
-		return num + 0.1f;
+		return radius + 0.1f;
 	}
 
 	public static string GetWorldBossBattlePrefabName(int bossType)
