@@ -57,7 +57,7 @@ public class FVDefendShootPlane : FVNormalShipShootBase
 		// return it to the pool.
 		for(int i=0;i<2;i++)
 		{
-			GameObject shoot = (GameObject)GetPlaneObject(isMonster);
+			GameObject shoot = GetPlaneObject(isMonster);
 			AddToShootObjBuff(shoot.GetComponent<FVAircraftPlane>());
 			
 			shoot.GetComponent<FVAircraftPlane>().m_mother = this;
