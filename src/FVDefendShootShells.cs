@@ -42,7 +42,7 @@ public class FVDefendShootShells : FVNormalShipShootBase
 		
 		for(int i=0;i<shootPoints.Length;i++)
 		{
-			GameObject shoot = (GameObject)GetShootObject();
+			GameObject shoot = GetShootObject();
 			AddToShootObjBuff(shoot.GetComponent<FVGunboatShell>());
 			shoot.GetComponent<FVGunboatShell>().m_mother = this;
 			shoot.transform.parent = shellParent;
