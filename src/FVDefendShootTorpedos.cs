@@ -40,7 +40,7 @@ public class FVDefendShootTorpedos : FVNormalShipShootBase
 		if(m_target == null && m_targetPosition == Vector3.zero)
 			return;
 		
-		GameObject shoot = (GameObject)GetShootObject();
+		GameObject shoot = GetShootObject();
 		AddToShootObjBuff(shoot.GetComponent<FVSubmarineTorpedo>());
 		
 		shoot.GetComponent<FVSubmarineTorpedo>().m_mother = this;
