@@ -611,13 +611,13 @@ public class FVMotherShipHandle : FVHandleBase {
 			fireTime = 4;
 			// The DOT total is split into four 0.5 s ticks; e.g. 1000 gives 250 per tick, and
 			// integer division drops the remainder.
-			fireHp = (long)bValues[0] / fireTime;
+			fireHp = bValues[0] / fireTime;
 			// A negative interval makes the first tick show on the next update.
 			m_interval = -1;
 		}
 		if (bValues[4] > 0){
 			contDamageTime = 4;
-			contDamageHp = (long)bValues[4] / contDamageTime;
+			contDamageHp = bValues[4] / contDamageTime;
 			m_interval = -1;
 		}
 	}
