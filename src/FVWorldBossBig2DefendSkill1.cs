@@ -110,7 +110,7 @@ public class FVWorldBossBig2DefendSkill1 : FVMotherShipSkillBase
         }
 
         // The skill point is chosen by the bullet index, not the target index.
-        GameObject targetGroupGO = GetSkillPointParent(0, (int)m_sonIntIndex, false);
+        GameObject targetGroupGO = GetSkillPointParent(0, m_sonIntIndex, false);
         Vector3 rp = targetGroupGO.transform.position;
 
         GameObject obj = PoolManager.Spawn(m_shootObjName);
@@ -173,7 +173,7 @@ public class FVWorldBossBig2DefendSkill1 : FVMotherShipSkillBase
         }
         Vector3 realTargetP = debugTargets[targetIndex];
 
-        GameObject targetGroupGO = GetSkillPointParent(0, (int)m_sonIntIndex);
+        GameObject targetGroupGO = GetSkillPointParent(0, m_sonIntIndex);
         Vector3 rp = targetGroupGO.transform.position;
 
         GameObject obj = (GameObject)Object.Instantiate(debugShootObjPrefab);
