@@ -427,10 +427,8 @@ public class FVTroopGroupHandle : FVHandleBase
 		this.isShowMiss = false;
 		this.isNeedShowMiss = false;
 		this.m_missShowTime = this.MISSTIME;
-		PoolObject pool = this.m_pool;
-		pool.Spawned += new EventHandler(this.OnSpawn);
-		PoolObject pool2 = this.m_pool;
-		pool2.Despawned += new EventHandler(this.OnDespawn);
+		this.m_pool.Spawned += new EventHandler(this.OnSpawn);
+		this.m_pool.Despawned += new EventHandler(this.OnDespawn);
 		this.isInitTroopInfo = false;
 		this.m_isNeedHide = false;
 		this.m_towerType = 0;
@@ -1768,19 +1766,19 @@ public class FVTroopGroupHandle : FVHandleBase
 	public Vector3 GetIntersection(Vector3 a1, Vector3 a2, Vector3 b1, Vector3 b2)
 	{
 		Vector3 rhs = a2 - a1;
-		float magnitude = Vector3.Cross(rhs, b1 - a1).magnitude;
-		float magnitude2 = Vector3.Cross(rhs, b2 - a1).magnitude;
+		float areaB1 = Vector3.Cross(rhs, b1 - a1).magnitude;
+		float areaB2 = Vector3.Cross(rhs, b2 - a1).magnitude;
 		// A zero area means the endpoint lies on line a1-a2, so it is the crossing point. This
 		// check also keeps the division below from being 0/0.
-		if (magnitude == 0f)
+		if (areaB1 == 0f)
 		{
 			return b1;
 		}
-		if (magnitude2 == 0f)
+		if (areaB2 == 0f)
 		{
 			return b2;
 		}
-		float d = magnitude / (magnitude + magnitude2);
+		float d = areaB1 / (areaB1 + areaB2);
 		return b1 + (b2 - b1) * d;
 	}
 
@@ -1803,29 +1801,29 @@ public class FVTroopGroupHandle : FVHandleBase
 		{
 			this.SetWeaponBaseProtectRotation(com);
 		}
-		FVMothershipWeaponBase[] array;
+		FVMothershipWeaponBase[] raceWeapons;
 		if (race == EquRace.Emma)
 		{
 			this.m_shieldTypeByGod = shieldType;
 			this.m_isBeProtectByGod = isBeProtect;
-			array = this.m_proGodWeapon;
+			raceWeapons = this.m_proGodWeapon;
 		}
 		else if (race == EquRace.Human)
 		{
 			this.m_shieldTypeByMan = shieldType;
 			this.m_isBeProtectByMan = isBeProtect;
-			array = this.m_proManWeapon;
+			raceWeapons = this.m_proManWeapon;
 		}
 		else
 		{
 			this.m_shieldTypeByMachine = shieldType;
 			this.m_isBeProtectByMachine = isBeProtect;
-			array = this.m_proMachineWeapon;
+			raceWeapons = this.m_proMachineWeapon;
 		}
-		if (array != null)
+		if (raceWeapons != null)
 		{
 			// id must be 0 or 1, the size of the per-race arrays.
-			array[id] = ((!isBeProtect) ? null : com);
+			raceWeapons[id] = ((!isBeProtect) ? null : com);
 		}
 	}
 
