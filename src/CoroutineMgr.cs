@@ -171,17 +171,17 @@ public class CoroutineMgr
         }
     }
 
-    private IEnumerator DoUpdateOceanPointsEnd(int arg, Dictionary<int, Dictionary<int, CPointBase>> arg2)
+    private IEnumerator DoUpdateOceanPointsEnd(int viewTileKey, Dictionary<int, Dictionary<int, CPointBase>> tilePoints)
     {
         int frame = Time.frameCount;
-        WorldMapMgr.getInstance().tmpMapInfo = arg2;
+        WorldMapMgr.getInstance().tmpMapInfo = tilePoints;
         // The snapshot's tiles are removed from the pending points once it is handed over, so points
         // gathered from here on, or on new tiles after the snapshot, belong to the next batch.
-        foreach (int key in arg2.Keys)
+        foreach (int key in tilePoints.Keys)
         {
             m_next_ocean_point_info.Remove(key);
         }
-        yield return delegateScript.StartCoroutine(WorldMapMgr.getInstance().UpdateOceanPointsEnd(arg));
+        yield return delegateScript.StartCoroutine(WorldMapMgr.getInstance().UpdateOceanPointsEnd(viewTileKey));
 
         // If calls queued during the update, run again with the latest one; otherwise release the
         // flag so the next call starts a new update at once.
@@ -201,15 +201,15 @@ public class CoroutineMgr
         }
     }
 
-    private IEnumerator DoUpdateOceanMiniMapPointsEnd(int arg, Dictionary<int, Dictionary<int, XLuaStruct.MiniMapIconData>> arg2)
+    private IEnumerator DoUpdateOceanMiniMapPointsEnd(int viewTileKey, Dictionary<int, Dictionary<int, XLuaStruct.MiniMapIconData>> tilePoints)
     {
         int frame = Time.frameCount;
-        Singleton<MiniMapMgr>.getInstance().tmpMapInfo = arg2;
-        foreach (int key in arg2.Keys)
+        Singleton<MiniMapMgr>.getInstance().tmpMapInfo = tilePoints;
+        foreach (int key in tilePoints.Keys)
         {
             m_next_ocean_mini_map_point_info.Remove(key);
         }
-        yield return delegateScript.StartCoroutine(Singleton<MiniMapMgr>.getInstance().UpdateOceanPointsEnd(arg));
+        yield return delegateScript.StartCoroutine(Singleton<MiniMapMgr>.getInstance().UpdateOceanPointsEnd(viewTileKey));
 
         // Chains to the latest queued mini-map batch, or releases the flag when none arrived
         // during the update.
