@@ -586,19 +586,19 @@ public class FVBattleField : MonoBehaviour
 		{
 			GetBattlePosInfo();
 		}
-		Vector3 zero = Vector3.zero;
-		Vector3[] array = DefendPos;
+		Vector3 posSum = Vector3.zero;
+		Vector3[] slotPositions = DefendPos;
 		if (isattacker)
 		{
-			array = AttackPos;
+			slotPositions = AttackPos;
 		}
 		// The main position is the average of the first four slots, so the chosen array must hold
 		// at least four points.
 		for (int i = 0; i < 4; i++)
 		{
-			zero += array[i];
+			posSum += slotPositions[i];
 		}
-		return zero / 4f;
+		return posSum / 4f;
 	}
 
 	public long GetBattleID()
