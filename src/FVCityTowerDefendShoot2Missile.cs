@@ -21,9 +21,9 @@ public class FVCityTowerDefendShoot2Missile : FVMotherShipShootObjBase
 
 	public override void UpdatePos()
 	{
-		Vector3 position = cacheTrans.position;
+		Vector3 lastPos = cacheTrans.position;
 		m_t += UnityEngine.Time.deltaTime;
-		Vector3 vector = m_track.Evaluate(m_t / tCountReal, startPos, targetPos);
+		Vector3 nextPos = m_track.Evaluate(m_t / tCountReal, startPos, targetPos);
 		// Past the flight time the missile is set exactly on the target, so a long frame never
 		// leaves it short of the impact point.
 		if (m_t > tCountReal)
@@ -36,8 +36,8 @@ public class FVCityTowerDefendShoot2Missile : FVMotherShipShootObjBase
 		}
 		else
 		{
-			Vector3 forward = vector - position;
-			cacheTrans.position = vector;
+			Vector3 forward = nextPos - lastPos;
+			cacheTrans.position = nextPos;
 			// A zero forward vector would make LookRotation log a warning and keep the old facing,
 			// so rotation is skipped when it hasn't moved.
 			if (forward != Vector3.zero && !m_avoidFaceToTarget)
