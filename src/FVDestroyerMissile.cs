@@ -136,11 +136,11 @@ public class FVDestroyerMissile : FVNormalShipShootObjBase
 		cacheTrans.Translate(flyforward*m_lastFrameSpeed*Time.deltaTime,Space.World);
 		m_lastFrameSpeed = speed_this + Time.deltaTime*m_hAcc/2;
 		//处理y轴运动
-		float deltaT = startY + m_vSpeed*m_t+m_t*m_t*m_vAcc/2;
+		float curY = startY + m_vSpeed*m_t+m_t*m_t*m_vAcc/2;
 		// Pitch comes from vertical speed over horizontal speed, so the nose follows the arc.
 		float angle = Mathf.Atan((m_vSpeed + m_t*m_vAcc)/speed_this)*Mathf.Rad2Deg;
 		
-		cacheTrans.position = new Vector3(cacheTrans.position.x,deltaT,cacheTrans.position.z);
+		cacheTrans.position = new Vector3(cacheTrans.position.x,curY,cacheTrans.position.z);
 		
 		Vector3 e = new Vector3(-angle, cacheTrans.rotation.eulerAngles.y, cacheTrans.rotation.eulerAngles.z);
 		Quaternion pointRotation = Quaternion.Euler(e);
@@ -170,10 +170,10 @@ public class FVDestroyerMissile : FVNormalShipShootObjBase
 		cacheTrans.Translate(flyforward*m_lastFrameSpeed*Time.deltaTime,Space.World);
 		m_lastFrameSpeed = speed_this + Time.deltaTime*m_hAcc/2;
 		//处理y轴运动
-		float deltaT = startY + m_vSpeed*m_t+m_t*m_t*m_vAcc/2;
+		float curY = startY + m_vSpeed*m_t+m_t*m_t*m_vAcc/2;
 		float angle = Mathf.Atan((m_vSpeed + m_t*m_vAcc)/speed_this)*Mathf.Rad2Deg;
 		
-		cacheTrans.position = new Vector3(cacheTrans.position.x,deltaT,cacheTrans.position.z);
+		cacheTrans.position = new Vector3(cacheTrans.position.x,curY,cacheTrans.position.z);
 		
 		Vector3 e = new Vector3(-angle, cacheTrans.rotation.eulerAngles.y, cacheTrans.rotation.eulerAngles.z);
 		Quaternion pointRotation = Quaternion.Euler(e);
