@@ -693,7 +693,7 @@ public class FVChapterBattleField : MonoBehaviour
 			{
 				// Move state 3 means the target is skipped and no shot is queued. The same check
 				// applies to the shooter below.
-				if (targetMS.m_move != null && targetMS.m_move.m_state == 3)
+				if (targetMS.m_move != null && targetMS.m_move.m_state == FVMotherShipMoveState.FVMS_MOVE_STATE_ROTATE_TO_DIR)
 				{
 					return;
 				}
@@ -730,7 +730,7 @@ public class FVChapterBattleField : MonoBehaviour
 			FVMotherShipHandle selfMS = selfTroop.GetMSByMSID(msID);
 			if (selfMS != null)
 			{
-				if (selfMS.m_move != null && selfMS.m_move.m_state == 3)
+				if (selfMS.m_move != null && selfMS.m_move.m_state == FVMotherShipMoveState.FVMS_MOVE_STATE_ROTATE_TO_DIR)
 				{
 					return;
 				}
