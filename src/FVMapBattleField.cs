@@ -1256,7 +1256,7 @@ public class FVMapBattleField : MonoBehaviour
                 if (targetMship != null)
                 {
                     // A target in move state 2 or 3 is not shot at, and this attack is dropped.
-                    if(targetMship.m_move.m_state == 3 || targetMship.m_move.m_state == 2)
+                    if(targetMship.m_move.m_state == FVMotherShipMoveState.FVMS_MOVE_STATE_ROTATE_TO_DIR || targetMship.m_move.m_state == FVMotherShipMoveState.FVMS_MOVE_STATE_ROTATE_TO_POINT)
                     {
                         return;
                     }
