@@ -82,7 +82,7 @@ public class FVMotherShipMoveComponent : MonoBehaviour {
         m_reachDestroy=reachDestroy;
 
         // State 2 makes UpdateRotateState start moving once the turn has finished.
-        m_state = 2;
+        m_state = FVMotherShipMoveState.FVMS_MOVE_STATE_ROTATE_TO_POINT;
         if (m_anim != null)
             m_anim.PlayMove();
 
