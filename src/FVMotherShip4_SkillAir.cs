@@ -76,11 +76,11 @@ public class FVMotherShip4_SkillAir : MonoBehaviour {
     }
 
     private void UpdateByState() {
-        if (m_state == 0) {
+        if (m_state == FVBattleConfig.MS4SkillAirFly) {
             UpdateFlyToPos();
-        } else if (m_state == 1) {
+        } else if (m_state == FVBattleConfig.MS4SkillAirAttack) {
             UpdateAttackTarget();
-        } else if (m_state == 2) {
+        } else if (m_state == FVBattleConfig.MS4SkillAirFlyBack) {
             UpdateFlyBack();
         }
     }
@@ -90,7 +90,7 @@ public class FVMotherShip4_SkillAir : MonoBehaviour {
 
         if (m_t > m_tCount) {
             m_t = 0.0f;
-            m_state = 1;
+            m_state = FVBattleConfig.MS4SkillAirAttack;
             m_tCount = m_attackTime;
             // Snaps to the exact end point so that a long last frame cannot leave the aircraft
             // short of it.
@@ -102,7 +102,7 @@ public class FVMotherShip4_SkillAir : MonoBehaviour {
     private void UpdateAttackTarget() {
         if (m_t > m_tCount) {
             m_t = 0.0f;
-            m_state = 2;
+            m_state = FVBattleConfig.MS4SkillAirFlyBack;
 
             // Swapping the start and end points lets the same track and UpdatePos carry the return
             // flight.
@@ -175,7 +175,7 @@ public class FVMotherShip4_SkillAir : MonoBehaviour {
 
         m_targetPos = targetPos;
         m_t = 0.0f;
-        m_state = 0;
+        m_state = FVBattleConfig.MS4SkillAirFly;
         m_targetPos = targetPos;
         // The bullet particle lifetime is set to the distance from the hover point to the target.
         // For example, 12 units gives a 12 s lifetime, which assumes a particle speed of one unit
