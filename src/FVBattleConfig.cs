@@ -400,14 +400,14 @@ public static class FVBattleConfig
 		{
 			boatLevel = 1;
 		}
-		if (boatLevel > 10)
+		if (boatLevel > shipLevelMax)
 		{
 			UnityEngine.Debug.LogError("Boat level is:" + boatLevel);
 			// Wraps an out-of-range level back into range instead of rejecting it. For example, 13
 			// becomes 3, but 20 becomes 0, and the check below then resets that to 1.
 			boatLevel %= 10;
 		}
-		if (boatLevel > 10 || boatLevel < 1)
+		if (boatLevel > shipLevelMax || boatLevel < 1)
 		{
 			UnityEngine.Debug.LogError("Mistake boat level" + boatLevel);
 			boatLevel = 1;
