@@ -1023,7 +1023,7 @@ public class FVMapBattleField : MonoBehaviour
         else if(root.GetComponent<WorldBossPoint>() != null || root.GetComponent<BossDarePoint>() != null)
         {
             int bossType = root.GetComponent<ForDemoFakeBase>().GetBossType();
-            if(bossType == 1)
+            if(bossType == (int)BossType.Small)
             {
                 m_prefabName = "BattlePoint_WorldbossSmall";
             }
