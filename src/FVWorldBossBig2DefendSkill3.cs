@@ -148,17 +148,17 @@ public class FVWorldBossBig2DefendSkill3 : FVMotherShipSkillBase
         shootControl.m_track = TrackMgr.GetTrack("BossBattle_skill2_0" + trackStyle);
         Vector3 tPos = m_targets[targetNum];
                             
-        bool flag = false;
+        bool beIntercepted = false;
         if (m_tTroop[targetNum] != null)
         {
             // When the troop gives a point, the missile aims at it and is flagged as intercepted.
             // Otherwise it falls back to the raw target position.
-            flag = m_tTroop[targetNum].GetPoint(startPos, m_targets[targetNum], out tPos, missileType);
-            if (!flag)
+            beIntercepted = m_tTroop[targetNum].GetPoint(startPos, m_targets[targetNum], out tPos, missileType);
+            if (!beIntercepted)
                 tPos = m_targets[targetNum];
         }
 
-        shootControl.m_beIntercepted = flag;
+        shootControl.m_beIntercepted = beIntercepted;
         shootControl.SetTargetPos(startPos, GetPosRandomBias(tPos, 0.1f));
         shootControl.ResetBulletControl();
         shootControl.m_delHp = m_delHp[targetNum];
