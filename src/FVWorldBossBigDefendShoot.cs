@@ -123,17 +123,17 @@ public class FVWorldBossBigDefendShoot : FVMotherShipShootBase
 
         Vector3 tPos = m_targets[targetNum];
 
-        bool flag = false;
+        bool beIntercepted = false;
         if (m_tTroop[targetNum] != null)
         {
             // The shot leaves from the shoot point for this shot's index, so m_shootPoint needs at
             // least as many entries as m_sonIntervals.
-            flag = m_tTroop[targetNum].GetPoint(m_shootPoint[m_sonIntIndex].position, m_targets[targetNum], out tPos, missileType);
-            if (!flag)
+            beIntercepted = m_tTroop[targetNum].GetPoint(m_shootPoint[m_sonIntIndex].position, m_targets[targetNum], out tPos, missileType);
+            if (!beIntercepted)
                 tPos = m_targets[targetNum];
         }
 
-        shootControl.m_beIntercepted = flag;
+        shootControl.m_beIntercepted = beIntercepted;
         shootControl.SetTargetPos(m_shootPoint[m_sonIntIndex].position, GetPosRandomBias(tPos, 0.1f));
         shootControl.ResetBulletControl();
         shootControl.m_delHp = m_delHp[targetNum];
