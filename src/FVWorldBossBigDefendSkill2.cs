@@ -134,17 +134,17 @@ public class FVWorldBossBigDefendSkill2 : FVMotherShipSkillBase
         shootControl.m_track = TrackMgr.GetTrack("BossBattle_skill2_0" + trackStyle);
         Vector3 tPos = m_targets[targetNum];
 
-        bool flag = false;
+        bool beIntercepted = false;
         if (m_tTroop[targetNum] != null)
         {
             // An intercept point from the troop replaces the raw target and marks the missile as
             // intercepted.
-            flag = m_tTroop[targetNum].GetPoint(startPos, m_targets[targetNum], out tPos, missileType);
-            if (!flag)
+            beIntercepted = m_tTroop[targetNum].GetPoint(startPos, m_targets[targetNum], out tPos, missileType);
+            if (!beIntercepted)
                 tPos = m_targets[targetNum];
         }
 
-        shootControl.m_beIntercepted = flag;
+        shootControl.m_beIntercepted = beIntercepted;
         shootControl.SetTargetPos(startPos, GetPosRandomBias(tPos, 0.1f));
         shootControl.ResetBulletControl();
         shootControl.m_delHp = m_delHp[targetNum];
