@@ -86,7 +86,7 @@ public class TutorialMapBattleNew : MonoBehaviour {
             for (int i = 0; i < data.m_mainShipID.Length; ++i)
             {
                 m_shipCreator.MapBattleCreateMainShip(data.m_troopid, data.m_mainShipID[i], false,
-                    FormularConstValueict.BATTLE_MAIN_SHIP_POS_START + i + 1,
+                    BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START + i + 1,
                     1000, 1000, data.m_isattacker > 0, data.m_ismonster > 0, data.m_isstart, buffs, buffsValuse, 0, data.m_troopname, data.m_unionicon, 0);
 
                 // The first defending main ship targets m_atkTroop1, and later ones target
@@ -133,7 +133,7 @@ public class TutorialMapBattleNew : MonoBehaviour {
                         , data.m_isattacker > 0, data.m_ismonster > 0, data.m_isstart, lvNums, data.m_troopnum[i]
                         , data.m_maxLevel[i], buffs, buffsValuse, 0, data.m_troopname, data.m_unionicon, AngleOffset, troopType);
                     
-                    m_shipCreator.SetMapBattleAttack(data.m_troopid, data.m_isattacker > 0, i, 0, m_atkTroops[0].m_troopid, FormularConstValueict.BATTLE_MAIN_SHIP_POS_START,
+                    m_shipCreator.SetMapBattleAttack(data.m_troopid, data.m_isattacker > 0, i, 0, m_atkTroops[0].m_troopid, BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START,
                         m_atkTroops[0].m_mainShipID[0], 1.0f, 0, true);
                 }
                 else if (index == 0)
@@ -146,7 +146,7 @@ public class TutorialMapBattleNew : MonoBehaviour {
                        , data.m_isattacker > 0, data.m_ismonster > 0, data.m_isstart, lvNums, data.m_troopnum[i]
                        , data.m_maxLevel[i], buffs, buffsValuse, 0, data.m_troopname, data.m_unionicon, AngleOffset, troopType);
 
-                    m_shipCreator.SetMapBattleAttack(data.m_troopid, data.m_isattacker > 0, i, 0, m_defTroops[0].m_troopid, FormularConstValueict.BATTLE_MAIN_SHIP_POS_START,
+                    m_shipCreator.SetMapBattleAttack(data.m_troopid, data.m_isattacker > 0, i, 0, m_defTroops[0].m_troopid, BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START,
                         m_defTroops[0].m_mainShipID[0], 1.0f, 0, false);
                 }
                 else
@@ -155,7 +155,7 @@ public class TutorialMapBattleNew : MonoBehaviour {
                        , data.m_isattacker > 0, data.m_ismonster > 0, data.m_isstart, lvNums, data.m_troopnum[i]
                        , data.m_maxLevel[i], buffs, buffsValuse, 0, data.m_troopname, data.m_unionicon, AngleOffset, troopType);
 
-                    m_shipCreator.SetMapBattleAttack(data.m_troopid, data.m_isattacker > 0, i, 0, m_defTroops[0].m_troopid, FormularConstValueict.BATTLE_MAIN_SHIP_POS_START,
+                    m_shipCreator.SetMapBattleAttack(data.m_troopid, data.m_isattacker > 0, i, 0, m_defTroops[0].m_troopid, BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START,
                         m_defTroops[0].m_mainShipID[0], 1.0f, 0, false);
                 }
                 
@@ -166,13 +166,13 @@ public class TutorialMapBattleNew : MonoBehaviour {
                 if (index == 0)
                 {
                     m_shipCreator.MapBattleCreateMainShip(data.m_troopid, data.m_mainShipID[i], false,
-                    FormularConstValueict.BATTLE_MAIN_SHIP_POS_START + i + 1, 10, 1000, data.m_isattacker > 0, data.m_ismonster > 0, data.m_isstart, buffs, buffsValuse, 0, data.m_troopname
+                    BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START + i + 1, 10, 1000, data.m_isattacker > 0, data.m_ismonster > 0, data.m_isstart, buffs, buffsValuse, 0, data.m_troopname
                     , data.m_unionicon, AngleOffset, 4);
                 }
                 else
                 {
                     m_shipCreator.MapBattleCreateMainShip(data.m_troopid, data.m_mainShipID[i], false,
-                    FormularConstValueict.BATTLE_MAIN_SHIP_POS_START + i + 1, 1000, 1000, data.m_isattacker > 0, data.m_ismonster > 0, data.m_isstart, buffs, buffsValuse, 0, data.m_troopname
+                    BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START + i + 1, 1000, 1000, data.m_isattacker > 0, data.m_ismonster > 0, data.m_isstart, buffs, buffsValuse, 0, data.m_troopname
                     , data.m_unionicon, AngleOffset, 4);
                 }
 
@@ -180,12 +180,12 @@ public class TutorialMapBattleNew : MonoBehaviour {
                 {
                     // 我方
                     m_shipCreator.SetMapBattleAttack(data.m_troopid, data.m_isattacker > 0, data.m_bStation[i], data.m_mainShipID[i], m_atkTroops[0].m_troopid,
-                        FormularConstValueict.BATTLE_MAIN_SHIP_POS_START, m_atkTroops[0].m_mainShipID[0], 1.0f, 20000, true);
+                        BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START, m_atkTroops[0].m_mainShipID[0], 1.0f, 20000, true);
                 }
                 else
                 {
                     m_shipCreator.SetMapBattleAttack(data.m_troopid, data.m_isattacker > 0, data.m_bStation[i], data.m_mainShipID[i], m_defTroops[0].m_troopid,
-                        FormularConstValueict.BATTLE_MAIN_SHIP_POS_START, m_defTroops[0].m_mainShipID[0], 1.0f, 0, false);
+                        BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START, m_defTroops[0].m_mainShipID[0], 1.0f, 0, false);
                 }
 
             }
@@ -212,7 +212,7 @@ public class TutorialMapBattleNew : MonoBehaviour {
                 for (int troopIndex = 0; troopIndex < m_atkTroops.Length - 1; ++troopIndex)
                 {
                     TutorialConfig.TutorialTroopData atkTroopData = m_atkTroops[troopIndex];
-                    FVTroopGroupHandle attackTroopHandler = m_shipCreator.GetTroopByTroopId(m_shipCreator.AttackTroopList, atkTroopData.m_troopid, false, FormularConstValueict.Event_group_attack);
+                    FVTroopGroupHandle attackTroopHandler = m_shipCreator.GetTroopByTroopId(m_shipCreator.AttackTroopList, atkTroopData.m_troopid, false, BattleLayoutConst.Event_group_attack);
                     if (attackTroopHandler)
                     {
                         for (int shipType = 0; shipType < attackTroopHandler.shipGroup.Length; shipType++)
@@ -246,7 +246,7 @@ public class TutorialMapBattleNew : MonoBehaviour {
                 for (int troopIndex = 0; troopIndex < m_atkTroops.Length - 1; ++troopIndex)
                 {
                     TutorialConfig.TutorialTroopData atkTroopData = m_atkTroops[troopIndex];
-                    FVTroopGroupHandle attackTroopHandler = m_shipCreator.GetTroopByTroopId(m_shipCreator.AttackTroopList, atkTroopData.m_troopid, false, FormularConstValueict.Event_group_attack);
+                    FVTroopGroupHandle attackTroopHandler = m_shipCreator.GetTroopByTroopId(m_shipCreator.AttackTroopList, atkTroopData.m_troopid, false, BattleLayoutConst.Event_group_attack);
                     if (attackTroopHandler && attackTroopHandler.transform)
                     {
                         // Moves 0.05 units per frame along the direction from the fake home city
@@ -339,15 +339,15 @@ public class TutorialMapBattleNew : MonoBehaviour {
                    , data.m_maxLevel[i], buffs, buffsValuse, 1, data.m_troopname, data.m_unionicon, AngleOffset, 4);
 
                 //我方所有进攻队，都瞄准敌方进攻队，除了第一回合，全员都攻击敌人
-                int bStation = data.m_soldiertype[i] / 1000 % 10 - FormularConstValueict.Battle_Init_Soldier_Pos;
+                int bStation = data.m_soldiertype[i] / 1000 % 10 - BattleLayoutConst.Battle_Init_Soldier_Pos;
                 int station = 0;
-                if (bStation < FormularConstValueict.BATTLE_MAX_UNION_ARRAY_SUM)
+                if (bStation < BattleLayoutConst.BATTLE_MAX_UNION_ARRAY_SUM)
                 {
                     // 我的小船站位计算本来是有问题的，需要特殊处理
                     station = bStation;
                 }
                 m_shipCreator.SetMapBattleAttack(data.m_troopid, data.m_isattacker > 0, station, 0,
-                    m_atkTroops[enemyIndex].m_troopid, FormularConstValueict.BATTLE_MAIN_SHIP_POS_START, m_atkTroops[enemyIndex].m_mainShipID[0], 1.0f, 0, true);
+                    m_atkTroops[enemyIndex].m_troopid, BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START, m_atkTroops[enemyIndex].m_mainShipID[0], 1.0f, 0, true);
             }
             for (int i = 0; i < data.m_mainShipID.Length; i++)
             {
@@ -356,7 +356,7 @@ public class TutorialMapBattleNew : MonoBehaviour {
                     , data.m_unionicon, AngleOffset, 4);
 
                 m_shipCreator.SetMapBattleAttack(data.m_troopid, data.m_isattacker > 0, data.m_bStation[i], data.m_mainShipID[i], m_atkTroops[enemyIndex].m_troopid,
-                    FormularConstValueict.BATTLE_MAIN_SHIP_POS_START, m_atkTroops[enemyIndex].m_mainShipID[0], 1.0f, 20000, true);
+                    BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START, m_atkTroops[enemyIndex].m_mainShipID[0], 1.0f, 20000, true);
 
                 int skillid = 0;
                 // The Lua lookup can be missing, in which case skill id 0 is used.
@@ -393,7 +393,7 @@ public class TutorialMapBattleNew : MonoBehaviour {
                             , data.m_maxLevel[i], buffs, buffsValuse, 0, data.m_troopname, data.m_unionicon, iAngleOffset, 4);
                     }
                     m_shipCreator.SetMapBattleAttack(data.m_troopid, data.m_isattacker > 0, i, 0,
-                        defdata.m_troopid, FormularConstValueict.BATTLE_MAIN_SHIP_POS_START, defdata.m_mainShipID[0], 1.0f, 0, false);
+                        defdata.m_troopid, BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START, defdata.m_mainShipID[0], 1.0f, 0, false);
                 }
 
                 for (int i = 0; i < data.m_mainShipID.Length; i++)
@@ -406,7 +406,7 @@ public class TutorialMapBattleNew : MonoBehaviour {
                     }
                     
                     m_shipCreator.SetMapBattleAttack(data.m_troopid, data.m_isattacker > 0, data.m_bStation[i], data.m_mainShipID[i],
-                        defdata.m_troopid, FormularConstValueict.BATTLE_MAIN_SHIP_POS_START, defdata.m_mainShipID[0], 1.0f, 0, true);
+                        defdata.m_troopid, BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START, defdata.m_mainShipID[0], 1.0f, 0, true);
 
                     int skillid = 0;
                     LuaGetFTESkillIDByShipID luaFunc = LuaMessageWrapper.Instance.GetLuaFunction<LuaGetFTESkillIDByShipID>(LuaMessageID.GetFTESkillIDByShipID);
@@ -498,23 +498,23 @@ public class TutorialMapBattleNew : MonoBehaviour {
 
             // 测试一个
             m_atkTroop1 = new TutorialConfig.TutorialTroopData(TutorialConfig.selfAttackTroopID, new int[] { 4002001 }, 4, 1,
-                0, false, true, m_myName, 0, "13", 11, 0, new int[] { 2500 }, 4, new int[] { 1 }, new int[] { TutorialConfig.selfAttackMainShip }, new int[] { FormularConstValueict.BATTLE_MAIN_SHIP_POS_START });
+                0, false, true, m_myName, 0, "13", 11, 0, new int[] { 2500 }, 4, new int[] { 1 }, new int[] { TutorialConfig.selfAttackMainShip }, new int[] { BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START });
 
             // Four attack troops. Index 3, the last one, is the player's own troop, named after
             // the current role. Indices 0 to 2 are the scripted troops, named from
             // m_atkNames[0..2], so m_atkNames needs at least three entries.
             m_atkTroops = new TutorialConfig.TutorialTroopData[4];
             m_atkTroops[2] = new TutorialConfig.TutorialTroopData(1, new int[] { 4001001, 4002003, 4003005, 4004007 }, 0, 1,
-                0, false, true, m_atkNames[0], 0, "18", 11, 0, new int[] { 2500, 2500, 2500, 2500 }, 4, new int[] { 1, 3, 5, 7 }, new int[] { 61030001, 61020002 }, new int[] { FormularConstValueict.BATTLE_MAIN_SHIP_POS_START, FormularConstValueict.BATTLE_MAIN_SHIP_POS_START + 1 });
+                0, false, true, m_atkNames[0], 0, "18", 11, 0, new int[] { 2500, 2500, 2500, 2500 }, 4, new int[] { 1, 3, 5, 7 }, new int[] { 61030001, 61020002 }, new int[] { BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START, BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START + 1 });
 
             m_atkTroops[0] = new TutorialConfig.TutorialTroopData(2, new int[] { 4001001, 4002003, 4003005, 4004007 }, 0, 1,
-                0, false, true, m_atkNames[1], 0, "15", 12, 0, new int[] { 2500, 2500, 2500, 2500 }, 4, new int[] { 1, 3, 5, 7 }, new int[] { 61030003, 61030004 }, new int[] { FormularConstValueict.BATTLE_MAIN_SHIP_POS_START, FormularConstValueict.BATTLE_MAIN_SHIP_POS_START + 1 });
+                0, false, true, m_atkNames[1], 0, "15", 12, 0, new int[] { 2500, 2500, 2500, 2500 }, 4, new int[] { 1, 3, 5, 7 }, new int[] { 61030003, 61030004 }, new int[] { BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START, BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START + 1 });
 
             m_atkTroops[1] = new TutorialConfig.TutorialTroopData(3, new int[] { 4001001, 4002003, 4003005, 4004007 }, 0, 1,
-                0, false, true, m_atkNames[2], 0, "16", 13, 0, new int[] { 2500, 2500, 2500, 2500 }, 4, new int[] { 1, 3, 5, 7 }, new int[] { 61020001, 61030002 }, new int[] { FormularConstValueict.BATTLE_MAIN_SHIP_POS_START, FormularConstValueict.BATTLE_MAIN_SHIP_POS_START + 1 });
+                0, false, true, m_atkNames[2], 0, "16", 13, 0, new int[] { 2500, 2500, 2500, 2500 }, 4, new int[] { 1, 3, 5, 7 }, new int[] { 61020001, 61030002 }, new int[] { BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START, BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START + 1 });
 
             m_atkTroops[3] = new TutorialConfig.TutorialTroopData(4, new int[] { 4001001, 4002003, 4003005, 4004007 }, 0, 1,
-                0, false, true, RoleMgr.CurrentRole.name, 0, "12", 14, 0, new int[] { 2500, 2500, 2500, 2500 }, 4, new int[] { 1, 3, 5, 7 }, new int[] { 61010001, 61010002 }, new int[] { FormularConstValueict.BATTLE_MAIN_SHIP_POS_START, FormularConstValueict.BATTLE_MAIN_SHIP_POS_START + 1 });
+                0, false, true, RoleMgr.CurrentRole.name, 0, "12", 14, 0, new int[] { 2500, 2500, 2500, 2500 }, 4, new int[] { 1, 3, 5, 7 }, new int[] { 61010001, 61010002 }, new int[] { BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START, BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START + 1 });
         }
 
         // A single defending troop, so code that indexes m_defTroops[0] depends on this array
@@ -523,7 +523,7 @@ public class TutorialMapBattleNew : MonoBehaviour {
         {
             hasInitDefData = true;
             m_defTroops = new TutorialConfig.TutorialTroopData[1];
-            m_defTroops[0] = new TutorialConfig.TutorialTroopData(11, new int[] { 4001001 }, 0, 0, 1, false, true, RoleMgr.CurrentRole.name, 0, "9", 22, 0, new int[] { 2500 }, 1, new int[] { 1 }, new int[] { 61010010 }, new int[] { FormularConstValueict.BATTLE_MAIN_SHIP_POS_START });
+            m_defTroops[0] = new TutorialConfig.TutorialTroopData(11, new int[] { 4001001 }, 0, 0, 1, false, true, RoleMgr.CurrentRole.name, 0, "9", 22, 0, new int[] { 2500 }, 1, new int[] { 1 }, new int[] { 61010010 }, new int[] { BattleLayoutConst.BATTLE_MAIN_SHIP_POS_START });
         }
     }
 
@@ -550,7 +550,7 @@ public class TutorialMapBattleNew : MonoBehaviour {
         for (int troopIndex = 0; troopIndex < m_atkTroops.Length - 1; ++troopIndex)
         {
             TutorialConfig.TutorialTroopData atkTroopData = m_atkTroops[troopIndex];
-            FVTroopGroupHandle attackTroopHandler = m_shipCreator.GetTroopByTroopId(m_shipCreator.AttackTroopList, atkTroopData.m_troopid, false, FormularConstValueict.Event_group_attack);
+            FVTroopGroupHandle attackTroopHandler = m_shipCreator.GetTroopByTroopId(m_shipCreator.AttackTroopList, atkTroopData.m_troopid, false, BattleLayoutConst.Event_group_attack);
 
             for (int mainType = 0; mainType < attackTroopHandler.mShip.Length; mainType++)
             {
@@ -568,7 +568,7 @@ public class TutorialMapBattleNew : MonoBehaviour {
         for(int troopIndex = 0; troopIndex < m_atkTroops.Length - 1; ++troopIndex)
         {
             TutorialConfig.TutorialTroopData atkTroopData = m_atkTroops[troopIndex];
-            FVTroopGroupHandle attackTroopHandler = m_shipCreator.GetTroopByTroopId(m_shipCreator.AttackTroopList, atkTroopData.m_troopid, false, FormularConstValueict.Event_group_attack);
+            FVTroopGroupHandle attackTroopHandler = m_shipCreator.GetTroopByTroopId(m_shipCreator.AttackTroopList, atkTroopData.m_troopid, false, BattleLayoutConst.Event_group_attack);
 
             for (int mainType = 0; mainType < attackTroopHandler.mShip.Length; mainType++) 
             {
@@ -585,7 +585,7 @@ public class TutorialMapBattleNew : MonoBehaviour {
         for (int troopIndex = 0; troopIndex < m_atkTroops.Length - 1; ++troopIndex)
         {
             TutorialConfig.TutorialTroopData atkTroopData = m_atkTroops[troopIndex];
-            FVTroopGroupHandle attackTroopHandler = m_shipCreator.GetTroopByTroopId(m_shipCreator.AttackTroopList, atkTroopData.m_troopid, false, FormularConstValueict.Event_group_attack);
+            FVTroopGroupHandle attackTroopHandler = m_shipCreator.GetTroopByTroopId(m_shipCreator.AttackTroopList, atkTroopData.m_troopid, false, BattleLayoutConst.Event_group_attack);
 
             // Hides the info bar so it does not follow the troop off the map.
             GameUtils.TrySetAcitve(attackTroopHandler.troopInfoBar.gameObject, false);

@@ -2,7 +2,7 @@
 /// The battle-layout numbers the tutorial map battle (TutorialMapBattleNew) builds its fleets with, as the battle fields
 /// count them.
 /// </summary>
-public static class FormularConstValueict
+public static class BattleLayoutConst
 {
     /// <summary>
     /// Slot numbers from here on hold main ships (FVBattleField.GetMainShipPosIndexByPosAndIndex: slot 4 is the first).
