@@ -44,7 +44,7 @@ public class PveDisplayControl : MonoBehaviour {
 	{
 		InitDisplay();
 		// Despawned objects return to the shown state so the next spawn starts fully visible.
-		this.SetPveDisplayState((int)PREParty_Logic.PveDisplayState.eShow);
+		this.SetPveDisplayState((int)PveDisplayLogic.PveDisplayState.eShow);
 		for(int i=0;i< m_uvAnims.Length; ++i)
 		{
 			m_uvAnims[i].m_isStop = true;
@@ -86,25 +86,25 @@ public class PveDisplayControl : MonoBehaviour {
 	{
 		switch(m_state)
 		{
-		case (int)PREParty_Logic.PveDisplayState.eShow: 
+		case (int)PveDisplayLogic.PveDisplayState.eShow: 
 			break;
-		case (int)PREParty_Logic.PveDisplayState.eShowToHide: 
+		case (int)PveDisplayLogic.PveDisplayState.eShowToHide: 
 			for(int i=0;i< m_uvAnims.Length; ++i)
 			{
 				GameUtils.SetVisible(m_uvAnims[i].gameObject, false);
 			}
 			// The state moves straight to finished, so UpdateShowToHide is never reached from this
 			// path.
-			m_state = (int)PREParty_Logic.PveDisplayState.eShowToHideFinish;
+			m_state = (int)PveDisplayLogic.PveDisplayState.eShowToHideFinish;
 			break;
-		case (int)PREParty_Logic.PveDisplayState.eHideToShow: 
+		case (int)PveDisplayLogic.PveDisplayState.eHideToShow: 
 			for(int i=0;i< m_uvAnims.Length; ++i)
 			{
 				GameUtils.SetVisible(m_uvAnims[i].gameObject, true);
 			}
-			m_state = (int)PREParty_Logic.PveDisplayState.eShow;
+			m_state = (int)PveDisplayLogic.PveDisplayState.eShow;
 				break;
-		case (int)PREParty_Logic.PveDisplayState.eShowToHideFinish: 
+		case (int)PveDisplayLogic.PveDisplayState.eShowToHideFinish: 
 			break;
 		default:
 			break;
@@ -115,15 +115,15 @@ public class PveDisplayControl : MonoBehaviour {
 	{
 		switch(m_state)
 		{
-			case (int)PREParty_Logic.PveDisplayState.eShow: 
+			case (int)PveDisplayLogic.PveDisplayState.eShow: 
 				break;
-			case (int)PREParty_Logic.PveDisplayState.eShowToHide: 
+			case (int)PveDisplayLogic.PveDisplayState.eShowToHide: 
 				UpdateShowToHide();
 				break;
-			case (int)PREParty_Logic.PveDisplayState.eHideToShow: 
+			case (int)PveDisplayLogic.PveDisplayState.eHideToShow: 
 				UpdateHideToShow();
 				break;
-			case (int)PREParty_Logic.PveDisplayState.eShowToHideFinish: 
+			case (int)PveDisplayLogic.PveDisplayState.eShowToHideFinish: 
 				break;
 			default:
 					break;
@@ -134,7 +134,7 @@ public class PveDisplayControl : MonoBehaviour {
 	{
 		if(m_t > m_hideTime)
 		{
-			SetPveDisplayState((int)PREParty_Logic.PveDisplayState.eShowToHideFinish);
+			SetPveDisplayState((int)PveDisplayLogic.PveDisplayState.eShowToHideFinish);
 			return;
 		}
 		// Alpha falls with the square of time divided by m_showTime. Example: at t = 2 it is 1 -
@@ -155,7 +155,7 @@ public class PveDisplayControl : MonoBehaviour {
 	{
 		if(m_t > m_showTime)
 		{
-			SetPveDisplayState((int)PREParty_Logic.PveDisplayState.eShow);
+			SetPveDisplayState((int)PveDisplayLogic.PveDisplayState.eShow);
 			return;
 		}
 		// Linear fade-in from 0 to 1 over m_showTime seconds.
@@ -175,7 +175,7 @@ public class PveDisplayControl : MonoBehaviour {
 	{
 		switch(m_state)
 		{
-		case (int)PREParty_Logic.PveDisplayState.eShow: 
+		case (int)PveDisplayLogic.PveDisplayState.eShow: 
 			for(int i=0;i<m_allMeshParts.Count;i++)
 			{
 				if(m_allMeshParts != null)
@@ -184,7 +184,7 @@ public class PveDisplayControl : MonoBehaviour {
 				}
 			}
 			break;
-		case (int)PREParty_Logic.PveDisplayState.eShowToHide: 
+		case (int)PveDisplayLogic.PveDisplayState.eShowToHide: 
 			for(int i=0;i<m_allMeshParts.Count;i++)
 			{
 				if(m_allMeshParts != null)
@@ -194,9 +194,9 @@ public class PveDisplayControl : MonoBehaviour {
 				}
 			}
 			break;
-		case (int)PREParty_Logic.PveDisplayState.eHideToShow: 
+		case (int)PveDisplayLogic.PveDisplayState.eHideToShow: 
 		// Both states start from fully transparent.
-		case (int)PREParty_Logic.PveDisplayState.eShowToHideFinish: 
+		case (int)PveDisplayLogic.PveDisplayState.eShowToHideFinish: 
 			for(int i=0;i<m_allMeshParts.Count;i++)
 			{
 				if(m_allMeshParts != null)

@@ -2,7 +2,7 @@
 /// The display states PveDisplayControl switches on, the same codes as BattleConfig.PveDisplayState (CombatComponentMap
 /// sets 1 to hide a group and 2 when it is hidden).
 /// </summary>
-public class PREParty_Logic
+public class PveDisplayLogic
 {
     public enum PveDisplayState
     {
