@@ -217,28 +217,28 @@ namespace UnityEngine
 
         public static Matrix4x4 Rotate(Quaternion q)
         {
-            float num = q.x * 2f;
-            float num2 = q.y * 2f;
-            float num3 = q.z * 2f;
-            float num4 = q.x * num;
-            float num5 = q.y * num2;
-            float num6 = q.z * num3;
-            float num7 = q.x * num2;
-            float num8 = q.x * num3;
-            float num9 = q.y * num3;
-            float num10 = q.w * num;
-            float num11 = q.w * num2;
-            float num12 = q.w * num3;
+            float x2 = q.x * 2f;
+            float y2 = q.y * 2f;
+            float z2 = q.z * 2f;
+            float xx = q.x * x2;
+            float yy = q.y * y2;
+            float zz = q.z * z2;
+            float xy = q.x * y2;
+            float xz = q.x * z2;
+            float yz = q.y * z2;
+            float wx = q.w * x2;
+            float wy = q.w * y2;
+            float wz = q.w * z2;
             Matrix4x4 result = identity;
-            result.m00 = 1f - (num5 + num6);
-            result.m10 = num7 + num12;
-            result.m20 = num8 - num11;
-            result.m01 = num7 - num12;
-            result.m11 = 1f - (num4 + num6);
-            result.m21 = num9 + num10;
-            result.m02 = num8 + num11;
-            result.m12 = num9 - num10;
-            result.m22 = 1f - (num4 + num5);
+            result.m00 = 1f - (yy + zz);
+            result.m10 = xy + wz;
+            result.m20 = xz - wy;
+            result.m01 = xy - wz;
+            result.m11 = 1f - (xx + zz);
+            result.m21 = yz + wx;
+            result.m02 = xz + wy;
+            result.m12 = yz - wx;
+            result.m22 = 1f - (xx + yy);
             return result;
         }
 
@@ -295,11 +295,11 @@ namespace UnityEngine
             result.x = m00 * point.x + m01 * point.y + m02 * point.z + m03;
             result.y = m10 * point.x + m11 * point.y + m12 * point.z + m13;
             result.z = m20 * point.x + m21 * point.y + m22 * point.z + m23;
-            float num = m30 * point.x + m31 * point.y + m32 * point.z + m33;
-            num = 1f / num;
-            result.x *= num;
-            result.y *= num;
-            result.z *= num;
+            float w = m30 * point.x + m31 * point.y + m32 * point.z + m33;
+            w = 1f / w;
+            result.x *= w;
+            result.y *= w;
+            result.z *= w;
             return result;
         }
 
