@@ -75,10 +75,10 @@ namespace UnityEngine
 
         public void Normalize()
         {
-            float num = Magnitude(this);
-            if (num > kEpsilon)
+            float mag = Magnitude(this);
+            if (mag > kEpsilon)
             {
-                this /= num;
+                this /= mag;
             }
             else
             {
@@ -95,10 +95,10 @@ namespace UnityEngine
 
         public static Vector3 Normalize(Vector3 value)
         {
-            float num = Magnitude(value);
-            if (num > kEpsilon)
+            float mag = Magnitude(value);
+            if (mag > kEpsilon)
             {
-                return value / num;
+                return value / mag;
             }
             return zero;
         }
@@ -220,23 +220,23 @@ namespace UnityEngine
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
         {
             smoothTime = Mathf.Max(0.0001f, smoothTime);
-            float num = 2f / smoothTime;
-            float num2 = num * deltaTime;
-            float d = 1f / (1f + num2 + 0.48f * num2 * num2 + 0.235f * num2 * num2 * num2);
-            Vector3 vector = current - target;
-            Vector3 vector2 = target;
+            float omega = 2f / smoothTime;
+            float omegaDt = omega * deltaTime;
+            float exp = 1f / (1f + omegaDt + 0.48f * omegaDt * omegaDt + 0.235f * omegaDt * omegaDt * omegaDt);
+            Vector3 change = current - target;
+            Vector3 originalTo = target;
             float maxLength = maxSpeed * smoothTime;
-            vector = ClampMagnitude(vector, maxLength);
-            target = current - vector;
-            Vector3 vector3 = (currentVelocity + num * vector) * deltaTime;
-            currentVelocity = (currentVelocity - num * vector3) * d;
-            Vector3 vector4 = target + (vector + vector3) * d;
-            if (Dot(vector2 - current, vector4 - vector2) > 0f)
+            change = ClampMagnitude(change, maxLength);
+            target = current - change;
+            Vector3 temp = (currentVelocity + omega * change) * deltaTime;
+            currentVelocity = (currentVelocity - omega * temp) * exp;
+            Vector3 output = target + (change + temp) * exp;
+            if (Dot(originalTo - current, output - originalTo) > 0f)
             {
-                vector4 = vector2;
-                currentVelocity = (vector4 - vector2) / deltaTime;
+                output = originalTo;
+                currentVelocity = (output - originalTo) / deltaTime;
             }
-            return vector4;
+            return output;
         }
 
         public static float Angle(Vector3 from, Vector3 to)
@@ -259,12 +259,12 @@ namespace UnityEngine
 
         public static Vector3 Project(Vector3 vector, Vector3 onNormal)
         {
-            float num = Dot(onNormal, onNormal);
-            if (num < Mathf.Epsilon)
+            float sqrMag = Dot(onNormal, onNormal);
+            if (sqrMag < Mathf.Epsilon)
             {
                 return zero;
             }
-            return onNormal * Dot(vector, onNormal) / num;
+            return onNormal * Dot(vector, onNormal) / sqrMag;
         }
 
         public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
