@@ -38,20 +38,20 @@ namespace UnityEngine
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static float Min(params float[] values)
         {
-            int num = values.Length;
-            if (num == 0)
+            int count = values.Length;
+            if (count == 0)
             {
                 return 0f;
             }
-            float num2 = values[0];
-            for (int i = 1; i < num; i++)
+            float min = values[0];
+            for (int i = 1; i < count; i++)
             {
-                if (values[i] < num2)
+                if (values[i] < min)
                 {
-                    num2 = values[i];
+                    min = values[i];
                 }
             }
-            return num2;
+            return min;
         }
         public static int Min(int a, int b) { return a < b ? a : b; }
         public static int Min(params int[] values)
@@ -146,12 +146,12 @@ namespace UnityEngine
         public static float LerpUnclamped(float a, float b, float t) { return a + (b - a) * t; }
         public static float LerpAngle(float a, float b, float t)
         {
-            float num = Repeat(b - a, 360f);
-            if (num > 180f)
+            float delta = Repeat(b - a, 360f);
+            if (delta > 180f)
             {
-                num -= 360f;
+                delta -= 360f;
             }
-            return a + num * Clamp01(t);
+            return a + delta * Clamp01(t);
         }
         public static float InverseLerp(float a, float b, float value)
         {
@@ -171,12 +171,12 @@ namespace UnityEngine
         }
         public static float MoveTowardsAngle(float current, float target, float maxDelta)
         {
-            float num = DeltaAngle(current, target);
-            if (-maxDelta < num && num < maxDelta)
+            float deltaAngle = DeltaAngle(current, target);
+            if (-maxDelta < deltaAngle && deltaAngle < maxDelta)
             {
                 return target;
             }
-            target = current + num;
+            target = current + deltaAngle;
             return MoveTowards(current, target, maxDelta);
         }
         public static float SmoothStep(float from, float to, float t)
@@ -214,23 +214,23 @@ namespace UnityEngine
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
         {
             smoothTime = Max(0.0001f, smoothTime);
-            float num = 2f / smoothTime;
-            float num2 = num * deltaTime;
-            float num3 = 1f / (1f + num2 + 0.48f * num2 * num2 + 0.235f * num2 * num2 * num2);
-            float num4 = current - target;
-            float num5 = target;
-            float num6 = maxSpeed * smoothTime;
-            num4 = Clamp(num4, -num6, num6);
-            target = current - num4;
-            float num7 = (currentVelocity + num * num4) * deltaTime;
-            currentVelocity = (currentVelocity - num * num7) * num3;
-            float num8 = target + (num4 + num7) * num3;
-            if (num5 - current > 0f == num8 > num5)
+            float omega = 2f / smoothTime;
+            float omegaDt = omega * deltaTime;
+            float exp = 1f / (1f + omegaDt + 0.48f * omegaDt * omegaDt + 0.235f * omegaDt * omegaDt * omegaDt);
+            float change = current - target;
+            float originalTo = target;
+            float maxChange = maxSpeed * smoothTime;
+            change = Clamp(change, -maxChange, maxChange);
+            target = current - change;
+            float temp = (currentVelocity + omega * change) * deltaTime;
+            currentVelocity = (currentVelocity - omega * temp) * exp;
+            float output = target + (change + temp) * exp;
+            if (originalTo - current > 0f == output > originalTo)
             {
-                num8 = num5;
-                currentVelocity = (num8 - num5) / deltaTime;
+                output = originalTo;
+                currentVelocity = (output - originalTo) / deltaTime;
             }
-            return num8;
+            return output;
         }
         public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
         {
@@ -249,12 +249,12 @@ namespace UnityEngine
         }
         public static float DeltaAngle(float current, float target)
         {
-            float num = Repeat(target - current, 360f);
-            if (num > 180f)
+            float delta = Repeat(target - current, 360f);
+            if (delta > 180f)
             {
-                num -= 360f;
+                delta -= 360f;
             }
-            return num;
+            return delta;
         }
 
         public static int NextPowerOfTwo(int value)
