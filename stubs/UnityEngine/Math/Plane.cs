@@ -76,14 +76,14 @@ namespace UnityEngine
         // enter is the distance along the ray to the plane; false when parallel or behind the origin
         public bool Raycast(Ray ray, out float enter)
         {
-            float a = Vector3.Dot(ray.direction, m_Normal);
-            float num = -Vector3.Dot(ray.origin, m_Normal) - m_Distance;
-            if (Mathf.Approximately(a, 0f))
+            float vdot = Vector3.Dot(ray.direction, m_Normal);
+            float ndot = -Vector3.Dot(ray.origin, m_Normal) - m_Distance;
+            if (Mathf.Approximately(vdot, 0f))
             {
                 enter = 0f;
                 return false;
             }
-            enter = num / a;
+            enter = ndot / vdot;
             return enter > 0f;
         }
 

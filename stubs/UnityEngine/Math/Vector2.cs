@@ -70,10 +70,10 @@ namespace UnityEngine
 
         public void Normalize()
         {
-            float num = magnitude;
-            if (num > kEpsilon)
+            float mag = magnitude;
+            if (mag > kEpsilon)
             {
-                this /= num;
+                this /= mag;
             }
             else
             {

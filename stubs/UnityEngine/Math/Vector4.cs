@@ -93,10 +93,10 @@ namespace UnityEngine
 
         public static Vector4 Normalize(Vector4 a)
         {
-            float num = a.magnitude;
-            if (num > kEpsilon)
+            float mag = a.magnitude;
+            if (mag > kEpsilon)
             {
-                return a / num;
+                return a / mag;
             }
             return zero;
         }
