@@ -298,7 +298,7 @@ public partial class WorldMapMgr
 
             // Terrain reloads only once the terrain mesh bundle is built; otherwise only the ID is
             // stored.
-            if (BundleManager.Instance.GetBundleState((int)ThreeDEEBundleTable.TerrainMesh) == (int)BundleManager.BuildState.BundleDone)
+            if (BundleManager.Instance.GetBundleState((int)MapBundleType.TerrainMesh) == (int)BundleManager.BuildState.BundleDone)
             {
                 OnMapIDChanged();
             }
@@ -306,7 +306,7 @@ public partial class WorldMapMgr
         if (curMapType != mapType)
         {
             curMapType = mapType;
-            if (BundleManager.Instance.GetBundleState((int)ThreeDEEBundleTable.TerrainMesh) == (int)BundleManager.BuildState.BundleDone)
+            if (BundleManager.Instance.GetBundleState((int)MapBundleType.TerrainMesh) == (int)BundleManager.BuildState.BundleDone)
             {
                 OnMapTypeChanged();
             }
