@@ -872,7 +872,7 @@ public partial class WorldMapMgr
         {
             // The main-map territory uses its own prefab; every other type uses a minimap prefab
             // picked by build state.
-            if (territorySType == (int)ScenePlaceSuffixEmbed.MapAllianceTerritory)
+            if (territorySType == (int)TerritoryShowType.MapAllianceTerritory)
             {
                 obj = PoolManager.Spawn("MapAllianceTerritory", false);
             }
