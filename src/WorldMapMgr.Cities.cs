@@ -262,12 +262,12 @@ public partial class WorldMapMgr
     {
         // A new habitat is spawned on every call; this method never looks for or reuses an
         // existing one on the component.
-        UnityEngine.GameObject luaObject_Tmp = PoolManager.Spawn("PetHabitat", false);
-        luaObject_Tmp.SetActive(true);
-        luaObject_Tmp.transform.localScale = new UnityEngine.Vector3(0.75f, 0.75f, 0.75f);
-        UnityEngine.Transform luaObjectTrans_Tmp = luaObject_Tmp.transform;
-        luaObjectTrans_Tmp.parent = obj.transform;
-        PetHabitat petObj = luaObjectTrans_Tmp.GetComponent<PetHabitat>();
+        UnityEngine.GameObject habitatObj = PoolManager.Spawn("PetHabitat", false);
+        habitatObj.SetActive(true);
+        habitatObj.transform.localScale = new UnityEngine.Vector3(0.75f, 0.75f, 0.75f);
+        UnityEngine.Transform habitatTrans = habitatObj.transform;
+        habitatTrans.parent = obj.transform;
+        PetHabitat petObj = habitatTrans.GetComponent<PetHabitat>();
         UnityEngine.GameObject unlockObj = petObj.GetPetHabitatUnLock();
         UnityEngine.GameObject lockObj = petObj.GetpetHabitatLocked();
         component.petHabitat = unlockObj;
@@ -279,7 +279,7 @@ public partial class WorldMapMgr
         // The habitat position is stored on the component because the lock collider and the camera
         // move to the habitat both read it later.
         component.petHabitatPos = new UnityEngine.Vector3(cityPos.x + petOffsetPos.x, petheight, cityPos.y + petOffsetPos.y);
-        luaObjectTrans_Tmp.position = new UnityEngine.Vector3(component.petHabitatPos.x, petheight, component.petHabitatPos.z);
+        habitatTrans.position = new UnityEngine.Vector3(component.petHabitatPos.x, petheight, component.petHabitatPos.z);
 
         //add 伙伴之家 信箱 宠物蛋坞 碰撞点击
         if (component.owner == InvokeLua.Instance.GetLuaConst("SA_WorldPointOwner.Mine"))
@@ -352,14 +352,14 @@ public partial class WorldMapMgr
     {
         // This reads the unlocked model saved by SetCityPetHabitat, so that method has to run
         // first for the colliders to have a parent.
-        UnityEngine.GameObject luaObject_Tmp = component.petHabitat;
+        UnityEngine.GameObject habitatObj = component.petHabitat;
         //add 伙伴之家 信箱 碰撞点击
         if (component.owner == InvokeLua.Instance.GetLuaConst("SA_WorldPointOwner.Mine"))
         {
             component.RemovePetHabitatLockCol();
             UnityEngine.GameObject objCol = new UnityEngine.GameObject("PetHallCol");
             UnityEngine.Transform objColTrans = objCol.transform;
-            objColTrans.parent = luaObject_Tmp.transform.FindChild("PetHall");
+            objColTrans.parent = habitatObj.transform.FindChild("PetHall");
             objColTrans.localScale = new UnityEngine.Vector3(1.0f, 1.0f, 1.0f);
             objColTrans.localPosition = new UnityEngine.Vector3(0.0f, 0.0f, 0.0f);
             objColTrans.localRotation = UnityEngine.Quaternion.Euler(0.0f, 0.0f, 0.0f);
@@ -375,7 +375,7 @@ public partial class WorldMapMgr
 
             UnityEngine.GameObject objMailboxCol = new UnityEngine.GameObject("PetMailboxCol");
             UnityEngine.Transform objMailboxColTrans = objMailboxCol.transform;
-            objMailboxColTrans.parent = luaObject_Tmp.transform.FindChild("PetMailbox");
+            objMailboxColTrans.parent = habitatObj.transform.FindChild("PetMailbox");
             objMailboxColTrans.localScale = new UnityEngine.Vector3(1.0f, 1.0f, 1.0f);
             objMailboxColTrans.localPosition = new UnityEngine.Vector3(0.0f, 0.0f, 0.0f);
             objMailboxColTrans.localRotation = UnityEngine.Quaternion.Euler(0.0f, 0.0f, 0.0f);
@@ -402,42 +402,42 @@ public partial class WorldMapMgr
         {
             // The lock collider is created once and kept on the component; later calls only
             // re-parent it, move it and set its layer again.
-            var luaObject_Tmp = new UnityEngine.GameObject("PetHabitatLockCol");
+            var lockCol = new UnityEngine.GameObject("PetHabitatLockCol");
             //+base高
             var height = CityTileConfig.CityTileHeight + CityTileConfig.CityTileBaseHeight;
-            component.petHabitatLockCol = luaObject_Tmp;
-            luaObject_Tmp.transform.parent = obj.transform;
-            luaObject_Tmp.transform.localScale = new UnityEngine.Vector3(1.0f, 1.0f, 2f);
-            luaObject_Tmp.transform.localRotation = UnityEngine.Quaternion.Euler(0.0f, 0.0f, 0.0f);
+            component.petHabitatLockCol = lockCol;
+            lockCol.transform.parent = obj.transform;
+            lockCol.transform.localScale = new UnityEngine.Vector3(1.0f, 1.0f, 2f);
+            lockCol.transform.localRotation = UnityEngine.Quaternion.Euler(0.0f, 0.0f, 0.0f);
             // The collider is placed at the tile top rather than the habitat's fixed 0.19 height,
             // and its local z scale of 2 doubles its depth.
-            luaObject_Tmp.transform.position = new UnityEngine.Vector3(component.petHabitatPos.x, height, component.petHabitatPos.z);
+            lockCol.transform.position = new UnityEngine.Vector3(component.petHabitatPos.x, height, component.petHabitatPos.z);
            
 
             var petHallLayer = UnityEngine.LayerMask.NameToLayer("CityBigObject");
-            luaObject_Tmp.layer = petHallLayer;
-            var rigidBody = luaObject_Tmp.gameObject.AddComponent<UnityEngine.Rigidbody>();
+            lockCol.layer = petHallLayer;
+            var rigidBody = lockCol.gameObject.AddComponent<UnityEngine.Rigidbody>();
             rigidBody.isKinematic = true;
             rigidBody.useGravity = false;
             rigidBody.constraints = UnityEngine.RigidbodyConstraints.FreezePosition | UnityEngine.RigidbodyConstraints.FreezeRotationX | UnityEngine.RigidbodyConstraints.FreezeRotationY | UnityEngine.RigidbodyConstraints.FreezeRotationZ;
-            var boxCollider = luaObject_Tmp.gameObject.AddComponent<UnityEngine.BoxCollider>();
+            var boxCollider = lockCol.gameObject.AddComponent<UnityEngine.BoxCollider>();
             boxCollider.center = new UnityEngine.Vector3(0, 0, 0);
             boxCollider.size = new UnityEngine.Vector3(0.2f, 0.2f, 0.1f);
         }
         else
         {
-            var luaObject_Tmp = component.petHabitatLockCol;
+            var lockCol = component.petHabitatLockCol;
 
             //+base高
             var height = CityTileConfig.CityTileHeight + CityTileConfig.CityTileBaseHeight;
 
-            luaObject_Tmp.transform.parent = obj.transform;
-            luaObject_Tmp.transform.localScale = new UnityEngine.Vector3(1.0f, 1.0f, 2f);
-            luaObject_Tmp.transform.localRotation = UnityEngine.Quaternion.Euler(0.0f, 0.0f, 0.0f);
-            luaObject_Tmp.transform.position = new UnityEngine.Vector3(component.petHabitatPos.x, height, component.petHabitatPos.z);
+            lockCol.transform.parent = obj.transform;
+            lockCol.transform.localScale = new UnityEngine.Vector3(1.0f, 1.0f, 2f);
+            lockCol.transform.localRotation = UnityEngine.Quaternion.Euler(0.0f, 0.0f, 0.0f);
+            lockCol.transform.position = new UnityEngine.Vector3(component.petHabitatPos.x, height, component.petHabitatPos.z);
 
             var petHallLayer = UnityEngine.LayerMask.NameToLayer("CityBigObject");
-            luaObject_Tmp.layer = petHallLayer;
+            lockCol.layer = petHallLayer;
         }
     }
 
@@ -457,12 +457,12 @@ public partial class WorldMapMgr
                 if (Loading.IsMap && !Loading.IsLoading && IsNeedShow(pos) && pointType == "City")
                 {
                     CPointCity cPointCity = cPointBase as CPointCity;
-                    UnityEngine.GameObject luaObject = GetOceanPointByInfo(cPointBase, false, true);
+                    UnityEngine.GameObject pointObj = GetOceanPointByInfo(cPointBase, false, true);
 
                     //根据有无宠物和有无岛判断
                     int ishasPet = cPointCity.hasPet;
                     int islandPos = cPointCity.islandPos;
-                    ForDemoFakeHeadQuaters component = luaObject.GetComponent<ForDemoFakeHeadQuaters>();
+                    ForDemoFakeHeadQuaters component = pointObj.GetComponent<ForDemoFakeHeadQuaters>();
                     // Only a city that has both a pet and an island, outside offline tutorial
                     // mode, is switched to the unlocked habitat state.
                     if (ishasPet != 0 && islandPos != 0 && (!TutorialMgr.getInstance().IsTutorialOffLine()))
@@ -568,9 +568,8 @@ public partial class WorldMapMgr
 
     public UnityEngine.GameObject RunParticle(UnityEngine.Vector3 pos, string particle, UnityEngine.Vector3 offset)
     {
-        UnityEngine.Vector3 center = pos;
         UnityEngine.GameObject particleInstance = UnityEngine.Object.Instantiate(TerrainManager.getInstance().GetMapParticlePrefabByName(particle)) as UnityEngine.GameObject;
-        particleInstance.transform.position = center + offset;
+        particleInstance.transform.position = pos + offset;
         return particleInstance;
     }
 
@@ -603,10 +602,10 @@ public partial class WorldMapMgr
                     // updated.
                     if (objectName != string.Empty)
                     {
-                        UnityEngine.GameObject luaObject = FindPointObject(objectName);
-                        if (luaObject != null)
+                        UnityEngine.GameObject pointObj = FindPointObject(objectName);
+                        if (pointObj != null)
                         {
-                            ForDemoFakeBase forDemoFakeBase = luaObject.GetComponent<ForDemoFakeBase>();
+                            ForDemoFakeBase forDemoFakeBase = pointObj.GetComponent<ForDemoFakeBase>();
                             forDemoFakeBase.SetLevelNumber(citylevel, "Resource_Lv_Point");
                         }
                     }
@@ -631,12 +630,12 @@ public partial class WorldMapMgr
                 string objectName = cPointBase.gameObjectName;
                 if (objectName != string.Empty)
                 {
-                    UnityEngine.GameObject luaObject = FindPointObject(objectName);
-                    if (luaObject != null)
+                    UnityEngine.GameObject pointObj = FindPointObject(objectName);
+                    if (pointObj != null)
                     {
-                        ForDemoFakeBase bForDemoFakeBase = luaObject.GetComponent<ForDemoFakeBase>();
+                        ForDemoFakeBase forDemoFakeBase = pointObj.GetComponent<ForDemoFakeBase>();
                         // A battleID of 0 marks the point as no longer in battle.
-                        bForDemoFakeBase.battleID = 0;
+                        forDemoFakeBase.battleID = 0;
                     }
                 }
             }
@@ -659,20 +658,20 @@ public partial class WorldMapMgr
                 string objectName = cPointBase.gameObjectName;
                 if (objectName != string.Empty)
                 {
-                    UnityEngine.GameObject luaObject = FindPointObject(objectName);
-                    if (luaObject != null)
+                    UnityEngine.GameObject pointObj = FindPointObject(objectName);
+                    if (pointObj != null)
                     {
-                        ForDemoFakeBase bForDemoFakeBase = luaObject.GetComponent<ForDemoFakeBase>();
+                        ForDemoFakeBase forDemoFakeBase = pointObj.GetComponent<ForDemoFakeBase>();
 
                         // Any positive value turns the scout state on; zero or a negative value
                         // turns it off.
                         if (isScout > 0)
                         {
-                            (bForDemoFakeBase as ForDemoFakeBase).SetScoutState(true);
+                            forDemoFakeBase.SetScoutState(true);
                         }
                         else
                         {
-                            (bForDemoFakeBase as ForDemoFakeBase).SetScoutState(false);
+                            forDemoFakeBase.SetScoutState(false);
                         }
                     }
                 }
@@ -713,28 +712,28 @@ public partial class WorldMapMgr
                 string objectName = cPointCity.gameObjectName;
                 if (objectName != string.Empty)
                 {
-                    UnityEngine.GameObject luaObject = FindPointObject(objectName);
-                    if (luaObject != null)
+                    UnityEngine.GameObject pointObj = FindPointObject(objectName);
+                    if (pointObj != null)
                     {
-                        ForDemoFakeHeadQuaters forDemoFakeHeadQuaters = luaObject.GetComponent<ForDemoFakeHeadQuaters>() as ForDemoFakeHeadQuaters;
+                        ForDemoFakeHeadQuaters forDemoFakeHeadQuaters = pointObj.GetComponent<ForDemoFakeHeadQuaters>();
                         forDemoFakeHeadQuaters.owner = cPointCity.owner;
                         //设置颜色
                         UnityEngine.Color colorTmp = MiniMapMgr.GetTxtColorByOwner(forDemoFakeHeadQuaters.owner,true, cPointCity.unionSide);
                         
-                        TxtBtn comp3 = (forDemoFakeHeadQuaters.txt.GetComponent<TxtBtn>() as TxtBtn);
-                        comp3.SetColor(colorTmp);
-                        comp3.ChangeName(shortName, cityName);
+                        TxtBtn txtBtn = forDemoFakeHeadQuaters.txt.GetComponent<TxtBtn>();
+                        txtBtn.SetColor(colorTmp);
+                        txtBtn.ChangeName(shortName, cityName);
                         //联盟旗帜
-                        UnionIcon comp4 = (forDemoFakeHeadQuaters.unionIconBase.GetComponent<UnionIcon>() as UnionIcon);
+                        UnionIcon unionIconCmp = forDemoFakeHeadQuaters.unionIconBase.GetComponent<UnionIcon>();
                         // A union ID of 0 means no union, so no icon is set.
                         if (unionIDTmp == 0)
                         {
-                            comp4.SetShowIcon(false);
+                            unionIconCmp.SetShowIcon(false);
                         }
                         else
                         {
-                            comp4.SetShowIcon(false);
-                            WorldMapMgr.SetUnionIcon(comp4, unionIcon);
+                            unionIconCmp.SetShowIcon(false);
+                            WorldMapMgr.SetUnionIcon(unionIconCmp, unionIcon);
 
                             forDemoFakeHeadQuaters.unionIconBase.SetActive(false);
                         }
@@ -775,7 +774,7 @@ public partial class WorldMapMgr
         int advenId = int.Parse(arg[0]);
         int viewTileIndex = int.Parse(arg[1]);
 
-        string playerIconStr = arg[2].ToString();
+        string playerIconStr = arg[2];
 
         string[] newKey = playerIconStr.Split(new char[] { '\u0002' });
 
@@ -790,10 +789,10 @@ public partial class WorldMapMgr
                 string objectName = cPointBase.gameObjectName;
                 if (objectName != string.Empty)
                 {
-                    UnityEngine.GameObject luaObject = FindPointObject(objectName);
-                    if (luaObject != null)
+                    UnityEngine.GameObject pointObj = FindPointObject(objectName);
+                    if (pointObj != null)
                     {
-                        ForDemoFakeHeadQuaters forDemoFakeHeadQuaters = luaObject.GetComponent<ForDemoFakeHeadQuaters>() as ForDemoFakeHeadQuaters;
+                        ForDemoFakeHeadQuaters forDemoFakeHeadQuaters = pointObj.GetComponent<ForDemoFakeHeadQuaters>();
                         if (forDemoFakeHeadQuaters != null)
                         {
                             PlayerInfo playerInfo = forDemoFakeHeadQuaters.playerInfo.GetComponent<PlayerInfo>();
@@ -813,7 +812,7 @@ public partial class WorldMapMgr
         int advenId = int.Parse(arg[0]);
         int viewTileIndex = int.Parse(arg[1]);
 
-        string playerMilitaryStr = arg[2].ToString();
+        string playerMilitaryStr = arg[2];
 
         string[] newKey = playerMilitaryStr.Split(new char[] { '\u0002' });
 
@@ -828,10 +827,10 @@ public partial class WorldMapMgr
                 string objectName = cPointBase.gameObjectName;
                 if (objectName != string.Empty)
                 {
-                    UnityEngine.GameObject luaObject = FindPointObject(objectName);
-                    if (luaObject != null)
+                    UnityEngine.GameObject pointObj = FindPointObject(objectName);
+                    if (pointObj != null)
                     {
-                        ForDemoFakeHeadQuaters forDemoFakeHeadQuaters = luaObject.GetComponent<ForDemoFakeHeadQuaters>() as ForDemoFakeHeadQuaters;
+                        ForDemoFakeHeadQuaters forDemoFakeHeadQuaters = pointObj.GetComponent<ForDemoFakeHeadQuaters>();
                         if (forDemoFakeHeadQuaters != null)
                         {
                             PlayerInfo playerInfo = forDemoFakeHeadQuaters.playerInfo.GetComponent<PlayerInfo>();
@@ -851,7 +850,7 @@ public partial class WorldMapMgr
         int advenId = int.Parse(arg[0]);
         int viewTileIndex = int.Parse(arg[1]);
 
-        string playerTitleIconStr = arg[2].ToString();
+        string playerTitleIconStr = arg[2];
 
         string[] newKey = playerTitleIconStr.Split(new char[] { '\u0002' });
 
@@ -866,10 +865,10 @@ public partial class WorldMapMgr
                 string objectName = cPointBase.gameObjectName;
                 if (objectName != string.Empty)
                 {
-                    UnityEngine.GameObject luaObject = FindPointObject(objectName);
-                    if (luaObject != null)
+                    UnityEngine.GameObject pointObj = FindPointObject(objectName);
+                    if (pointObj != null)
                     {
-                        ForDemoFakeHeadQuaters forDemoFakeHeadQuaters = luaObject.GetComponent<ForDemoFakeHeadQuaters>() as ForDemoFakeHeadQuaters;
+                        ForDemoFakeHeadQuaters forDemoFakeHeadQuaters = pointObj.GetComponent<ForDemoFakeHeadQuaters>();
                         if (forDemoFakeHeadQuaters != null)
                         {
                             PlayerInfo playerInfo = forDemoFakeHeadQuaters.playerInfo.GetComponent<PlayerInfo>();
@@ -905,10 +904,10 @@ public partial class WorldMapMgr
                 string objectName = cPointBase.gameObjectName;
                 if (objectName != string.Empty)
                 {
-                    UnityEngine.GameObject luaObject = FindPointObject(objectName);
-                    if (luaObject != null)
+                    UnityEngine.GameObject pointObj = FindPointObject(objectName);
+                    if (pointObj != null)
                     {
-                        ForDemoFakeHeadQuaters forDemoFakeHeadQuaters = luaObject.GetComponent<ForDemoFakeHeadQuaters>() as ForDemoFakeHeadQuaters;
+                        ForDemoFakeHeadQuaters forDemoFakeHeadQuaters = pointObj.GetComponent<ForDemoFakeHeadQuaters>();
                         if (forDemoFakeHeadQuaters != null)
                         {
                             PlayerInfo playerInfo = forDemoFakeHeadQuaters.playerInfo.GetComponent<PlayerInfo>();
