@@ -40,10 +40,8 @@ public partial class WorldMapMgr {
 	{
 		int pos = int.Parse (arg [0]);
 		int map = int.Parse(arg[1]);
-		string s = arg[2].ToString();
-		
 		LitJson.JsonData status = LitJson.JsonMapper.ToObject(arg[2].ToString());
-		IDictionary itcity_status = status as IDictionary;
+		IDictionary statusDict = status as IDictionary;
 		// The status JSON is keyed by protocol constants read from Lua. Concatenating with
 		// string.Empty turns whatever Lua returns into a string key.
 		string burnEndTime = string.Empty + InvokeLua.Instance.GetLuaConst("SA_Proto.CITY_STATUS_BURN");
@@ -71,7 +69,7 @@ public partial class WorldMapMgr {
 						ForDemoFakeHeadQuaters hq = obj.GetComponent<ForDemoFakeHeadQuaters>();
 						// A status missing from the JSON resets its end time to 0, so every update
 						// sends the full set of active statuses, not just the ones that changed.
-						if(itcity_status.Contains(burnEndTime))
+						if(statusDict.Contains(burnEndTime))
 						{
 							hq.burnEndTime = double.Parse(status[burnEndTime].ToString());
 						}
@@ -79,7 +77,7 @@ public partial class WorldMapMgr {
 						{
 							hq.burnEndTime = 0;
 						}
-						if(itcity_status.Contains(smokeEndTime))
+						if(statusDict.Contains(smokeEndTime))
 						{
 							hq.smokeEndTime = double.Parse(status[smokeEndTime].ToString());
 						}
@@ -87,7 +85,7 @@ public partial class WorldMapMgr {
 						{
 							hq.smokeEndTime = 0;
 						}
-						if(itcity_status.Contains(shieldEndTime))
+						if(statusDict.Contains(shieldEndTime))
 						{
 							hq.shieldEndTime = double.Parse(status[shieldEndTime].ToString());
 						}
@@ -95,7 +93,7 @@ public partial class WorldMapMgr {
 						{
 							hq.shieldEndTime = 0;
 						}
-						if(itcity_status.Contains(antiScoutEndTime))
+						if(statusDict.Contains(antiScoutEndTime))
 						{
 							hq.antiScoutEndTime = double.Parse(status[antiScoutEndTime].ToString());
 						}
@@ -831,8 +829,7 @@ public partial class WorldMapMgr {
 		{
 			if(d.TryGetValue(posKey, out point))
 			{
-				GameObject obj = FindPointObject(point.gameObjectName);
-				return obj;
+				return FindPointObject(point.gameObjectName);
 			}
 		}
 		return null;
@@ -876,7 +873,7 @@ public partial class WorldMapMgr {
 		{
 			List<SMapBuildingInfo> lb = new List<SMapBuildingInfo>();
 			string[] datas = StrArray[idx].Split((char)1);
-			int toldNpcId = int.Parse(datas[0]);
+			int holeNpcId = int.Parse(datas[0]);
 			
 			for(int i=0; i<datas.Length; i+=4)
 			{
@@ -887,7 +884,7 @@ public partial class WorldMapMgr {
 				lb.Add(bInfo);
 			}
 			
-			m_TowerBuildingInfo.Add(toldNpcId, lb);
+			m_TowerBuildingInfo.Add(holeNpcId, lb);
 		}
 	}
 	
