@@ -40,17 +40,17 @@ public partial class WorldMapMgr
                 Transform ui_trans = UIManager.GetInstance().MapMarksUITrans[key];
                 if (ui_trans != null)
                 {
-                    Vector2 vector2 = WorldMapConfig.CoordinateToPos(key);
+                    Vector2 markPos = WorldMapConfig.CoordinateToPos(key);
                     // -1 in either field means no slot offset; otherwise the slot's display offset
                     // is added to the tile position.
                     if (origin_pos != -1 && origin_terrain_id != -1)
                     {
                         Vector2 showOffPos = TerrainManager.getInstance().GetShowOffPos(origin_pos, origin_terrain_id);
-                        vector2 += showOffPos;
+                        markPos += showOffPos;
                     }
                     // The (0.5, 0, -0.5) shift moves the mark off the tile's coordinate point; x
                     // and y of the 2D map position become world x and z.
-                    ui_trans.transform.position = new Vector3(vector2.x, newy, vector2.y) + new Vector3(0.5f, 0, -0.5f);
+                    ui_trans.transform.position = new Vector3(markPos.x, newy, markPos.y) + new Vector3(0.5f, 0, -0.5f);
                     UIMapAllyMarkDescriptionPop uiMapAllyMarkDescriptionPop = ui_trans.GetComponent<UIMapAllyMarkDescriptionPop>();
                     if (uiMapAllyMarkDescriptionPop != null)
                     {
@@ -68,13 +68,13 @@ public partial class WorldMapMgr
                 GameObject mark_go = UIManager.GetInstance().GetMapMaskUIObj();
                 if (mark_go != null)
                 {
-                    Vector2 vector2 = WorldMapConfig.CoordinateToPos(key);
+                    Vector2 markPos = WorldMapConfig.CoordinateToPos(key);
                     if (origin_pos != -1 && origin_terrain_id != -1)
                     {
                         Vector2 showOffPos = TerrainManager.getInstance().GetShowOffPos(origin_pos, origin_terrain_id);
-                        vector2 += showOffPos;
+                        markPos += showOffPos;
                     }
-                    mark_go.transform.position = new Vector3(vector2.x, newy, vector2.y) + new Vector3(0.5f, 0, -0.5f);
+                    mark_go.transform.position = new Vector3(markPos.x, newy, markPos.y) + new Vector3(0.5f, 0, -0.5f);
                     UIMapAllyMarkDescriptionPop uiMapAllyMarkDescriptionPop = mark_go.GetComponent<UIMapAllyMarkDescriptionPop>();
                     if (uiMapAllyMarkDescriptionPop != null)
                     {
@@ -199,7 +199,7 @@ public partial class WorldMapMgr
     {
         int pos = int.Parse(arg[0]);
         int mapID = int.Parse(arg[1]);
-        string oldHeadIcon = arg[2].ToString();
+        string oldHeadIcon = arg[2];
         // Splits on the 0x02 separator; the parts are not used here.
         String[] terrImg = oldHeadIcon.Split(new char[1] { '\x2' });
 
@@ -387,8 +387,7 @@ public partial class WorldMapMgr
             // origin.
             return Vector3.zero;
         }
-        Vector3 pos = utilsMyCity.headQuater.island.position;
-        return pos;
+        return utilsMyCity.headQuater.island.position;
     }
     public Vector3 GetMyFlagPos()
     {
@@ -776,7 +775,6 @@ public partial class WorldMapMgr
                 // Points that lie on a straight line between their neighbours are dropped, so only
                 // real corners are kept.
                 bool isParallel = GameUtils.Vertex.IsParallel(current, prev, next);
-                Vector3 point = current;
                 if (!isParallel)
                 {
                     if (type == MapAllianceTerritory.CornerType.Rounded)
@@ -806,7 +804,7 @@ public partial class WorldMapMgr
                     }
                     else
                     {
-                        m_cornerPtList.Add(point);
+                        m_cornerPtList.Add(current);
                     }
                 }
             }
@@ -832,7 +830,7 @@ public partial class WorldMapMgr
 
         // Type 0 and false are passed here, unlike CreateSingleMapTerritoryObject, which passes
         // the real type and true.
-        terr.SetMesh(0, pointList, pointIndex, pointList_noAcross, pointIndex_noAcross, false);
+        terr.SetMesh((int)TerritoryShowType.MapAllianceTerritory, pointList, pointIndex, pointList_noAcross, pointIndex_noAcross, false);
         terr.SetOriginColorAndHi(GameUtils.HexToColor(info.color, 1f), 1f, false);
         terr.SetMaterial();
 
