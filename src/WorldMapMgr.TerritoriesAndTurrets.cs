@@ -61,7 +61,7 @@ public partial class WorldMapMgr
         mapTerritoryAlliance.TryGetValue(terrKey, out territoryScript);
         if (territoryScript == null)
         {
-        	if (territorySType == 0)
+        	if (territorySType == (int)TerritoryShowType.MapAllianceTerritory)
         	{
           		alliance = PoolManager.Spawn("MapAllianceTerritory", false);
         	}
@@ -145,9 +145,9 @@ public partial class WorldMapMgr
     public List<Vector3> IntToVector3List(int centerPos, List<int> array)
     {
       Vector2 centerPoint = WorldMapConfig.CoordinateToPos(centerPos);
-      List<Vector3> tarray = new List<Vector3>();
-      int num = array.Count;
-      for (int i = 0; i < num; i++)
+      List<Vector3> localPoints = new List<Vector3>();
+      int count = array.Count;
+      for (int i = 0; i < count; i++)
       {
         // Splits a packed coordinate value into grid x = value / 10000 and y = value % 10000,
         // using integer division before the float cast. For example 1230456 gives x = 123 and y =
@@ -155,9 +155,9 @@ public partial class WorldMapMgr
         // object placed at centerPos.
         Vector2 point = WorldMapConfig.CoordinateToPos(new Vector2(Mathf.Floor((float)(array[i] / 10000)), Mathf.Floor((float)(array[i] % 10000))));
         Vector2 localPoint = point - centerPoint;
-        tarray.Add(new Vector3(localPoint.x, 0, localPoint.y));
+        localPoints.Add(new Vector3(localPoint.x, 0, localPoint.y));
       }
-      return tarray;
+      return localPoints;
     }
 
 
@@ -218,7 +218,7 @@ public partial class WorldMapMgr
 
         // Only the world map layer (type 0) is pruned against the incoming set. Minimap layers
         // only add or update objects here; ClearMapTerritory removes them.
-        if (territorySType != 0)
+        if (territorySType != (int)TerritoryShowType.MapAllianceTerritory)
         {
         	return;
         }
@@ -295,7 +295,7 @@ public partial class WorldMapMgr
         	}
     	}
 
-        if (territorySType != 0)
+        if (territorySType != (int)TerritoryShowType.MapAllianceTerritory)
         {
         	return;
         }
@@ -807,10 +807,8 @@ public partial class WorldMapMgr
 
     public static bool CheckIsLock(int relicState)
     {
-        bool ret = (relicState == InvokeLua.Instance.GetLuaConst("SA_RelicMPosState.RELIC_MPOS_PROTECT") 
+        return (relicState == InvokeLua.Instance.GetLuaConst("SA_RelicMPosState.RELIC_MPOS_PROTECT") 
                 || relicState == InvokeLua.Instance.GetLuaConst("SA_RelicMPosState.RELIC_MPOS_LOCK"));
-
-        return ret;
     }
 
     public bool CheckIsAllianceCSWarMap()
