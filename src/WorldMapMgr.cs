@@ -616,8 +616,7 @@ public partial class WorldMapMgr {
                         }
                     }// end if (obj != null)
                 }// end if (objName != string.Empty)
-                CPointBase obje = info[pos];
-                PointPoolMgr.Instance.Despawn(obje);
+                PointPoolMgr.Instance.Despawn(info[pos]);
                 info.Remove(pos);
             }
         }
