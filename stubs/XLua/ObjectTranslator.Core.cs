@@ -127,8 +127,8 @@ namespace XLua
             delayWrap[type] = loader;
         }
 
-        // RegisterCaster and RegisterPushAndGetAndUpdate are in src/XLua/ObjectTranslator.5.cs, beside
-        // the GetFunc delegate they take (ObjectTranslator.4.cs).
+        // RegisterCaster and RegisterPushAndGetAndUpdate are in src/XLua/ObjectTranslator.RegisterMethods.cs, beside
+        // the GetFunc delegate they take (ObjectTranslator.TypeRegistrations.cs).
         internal void AddCustomCaster(Type type, ObjectCast caster)
         {
             customCasters[type] = caster;

@@ -8,7 +8,7 @@ namespace XLua
 {
     public partial class ObjectTranslator
     {
-        // Also registered by ObjectTranslator.4.cs's initer; done here too so the vectors go by value
+        // Also registered by ObjectTranslator.TypeRegistrations.cs's initer; done here too so the vectors go by value
         // whether or not that generated file is in the build.
         void RegisterUnityStructs()
         {
