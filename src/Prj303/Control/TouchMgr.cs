@@ -25,12 +25,12 @@ namespace Prj303.Control
 		public int m_touchType;
 		private int m_nNewTouchNumber;
 		private int m_nLastTouchNumber;
-		private static Vector2[] m_TouchBuff = new Vector2[1];
+		private static Vector2[] m_TouchBuff = new Vector2[m_TouchBuffSize];
 		private Vector2 accumulDeltaPos = Vector2.zero;
 		private Vector2 releasePos = Vector2.zero;
 		private float initScaleDis = 1f;
 		private float thisTimeScale = 1f;
-		private float[] m_ScaleDisBuff = new float[2];
+		private float[] m_ScaleDisBuff = new float[m_ScaleDisBuffSize];
 		
 		public TouchMgr ()
 		{
@@ -105,14 +105,14 @@ namespace Prj303.Control
 			}
 			else if (touch1.phase == TouchPhase.Moved || touch2.phase == TouchPhase.Moved)
 			{
-				float num = Vector2.Distance(touch1.position, touch2.position);
-				this.AddToScaleDisBuff(num - this.curScaleDis);
+				float distance = Vector2.Distance(touch1.position, touch2.position);
+				this.AddToScaleDisBuff(distance - this.curScaleDis);
 				// Scale accumulates by the ratio of successive distances; e.g. going from 100 to
 				// 120 multiplies curScale by 1.2, while thisTimeScale is measured against the
 				// pinch start.
-				this.curScale *= num / this.curScaleDis;
-				this.curScaleDis = num;
-				this.thisTimeScale = num / this.initScaleDis;
+				this.curScale *= distance / this.curScaleDis;
+				this.curScaleDis = distance;
+				this.thisTimeScale = distance / this.initScaleDis;
 			}
 			else
 			{
@@ -300,10 +300,9 @@ namespace Prj303.Control
 
 		public void ResetTouchBuff()
 		{
-			for (int i = 0; i < 1; i++)
+			for (int i = 0; i < m_TouchBuffSize; i++)
 			{
-				ref Vector2 ptr = ref TouchMgr.m_TouchBuff[i];
-				ptr = new Vector2(0f, 0f);
+				TouchMgr.m_TouchBuff[i] = new Vector2(0f, 0f);
 			}
 		}
 
@@ -311,35 +310,34 @@ namespace Prj303.Control
 		{
 			for (int i = 0; i > 0; i--)
 			{
-				ref Vector2 ptr = ref TouchMgr.m_TouchBuff[i];
-				ptr = TouchMgr.m_TouchBuff[i - 1];
+				TouchMgr.m_TouchBuff[i] = TouchMgr.m_TouchBuff[i - 1];
 			}
 			TouchMgr.m_TouchBuff[0] = deltaPos;
 		}
 
 		public float GetBuffX()
 		{
-			float num = 0f;
-			for (int i = 0; i < 1; i++)
+			float sum = 0f;
+			for (int i = 0; i < m_TouchBuffSize; i++)
 			{
-				num += TouchMgr.m_TouchBuff[i].x;
+				sum += TouchMgr.m_TouchBuff[i].x;
 			}
-			return num / 1f;
+			return sum / 1f;
 		}
 		
 		public float GetBuffY()
 		{
-			float num = 0f;
-			for (int i = 0; i < 1; i++)
+			float sum = 0f;
+			for (int i = 0; i < m_TouchBuffSize; i++)
 			{
-				num += TouchMgr.m_TouchBuff[i].y;
+				sum += TouchMgr.m_TouchBuff[i].y;
 			}
-			return num / 1f;
+			return sum / 1f;
 		}
 
 		private void ResetScaleDisBuff()
 		{
-			for (int i = 0; i < 2; i++)
+			for (int i = 0; i < m_ScaleDisBuffSize; i++)
 			{
 				this.m_ScaleDisBuff[i] = 0f;
 			}
@@ -359,13 +357,13 @@ namespace Prj303.Control
 
 		public float GetBuffScaleDis()
 		{
-			float num = 0f;
-			for (int i = 0; i < 2; i++)
+			float sum = 0f;
+			for (int i = 0; i < m_ScaleDisBuffSize; i++)
 			{
-				num += this.m_ScaleDisBuff[i];
+				sum += this.m_ScaleDisBuff[i];
 			}
 			// Returns the sum of both entries, not their mean, since it divides by 1.
-			return num / 1f;
+			return sum / 1f;
 		}
 
 		public Vector2 GetReleasePos()
