@@ -48,12 +48,12 @@ public class UnionIcon : MonoBehaviour
 	{
 		if (uv == null)
 		{
-			MeshFilter component = logo.GetComponent<MeshFilter>();
-			Vector2[] uv = component.mesh.uv;
-			this.uv = new Vector2[uv.Length];
-			for (int i = 0; i < uv.Length; i++)
+			MeshFilter logoFilter = logo.GetComponent<MeshFilter>();
+			Vector2[] quadUV = logoFilter.mesh.uv;
+			this.uv = new Vector2[quadUV.Length];
+			for (int i = 0; i < quadUV.Length; i++)
 			{
-				this.uv[i] = uv[i] / 4f;
+				this.uv[i] = quadUV[i] / 4f;
 			}
 		}
 	}
@@ -85,19 +85,19 @@ public class UnionIcon : MonoBehaviour
 			{
 				m_meshLOGO = logo.GetComponent<MeshFilter>().mesh;
 			}
-			Color[] array = m_meshLOGO.colors;
+			Color[] colors = m_meshLOGO.colors;
 			int vertexCount = m_meshLOGO.vertexCount;
 			// A mesh without vertex colours returns an empty array, so one sized to the vertex
 			// count is made.
-			if (array == null || array.Length == 0)
+			if (colors == null || colors.Length == 0)
 			{
-				array = new Color[vertexCount];
+				colors = new Color[vertexCount];
 			}
 			for (int i = 0; i < vertexCount; i++)
 			{
-				array[i] = LOGOColor;
+				colors[i] = LOGOColor;
 			}
-			m_meshLOGO.colors = array;
+			m_meshLOGO.colors = colors;
 			m_ColorLOGO = LOGOColor;
 		}
 	}
@@ -110,17 +110,17 @@ public class UnionIcon : MonoBehaviour
 			{
 				m_meshBG = bg.GetComponent<MeshFilter>().mesh;
 			}
-			Color[] array = m_meshBG.colors;
+			Color[] colors = m_meshBG.colors;
 			int vertexCount = m_meshBG.vertexCount;
-			if (array == null || array.Length == 0)
+			if (colors == null || colors.Length == 0)
 			{
-				array = new Color[vertexCount];
+				colors = new Color[vertexCount];
 			}
 			for (int i = 0; i < vertexCount; i++)
 			{
-				array[i] = BGColor;
+				colors[i] = BGColor;
 			}
-			m_meshBG.colors = array;
+			m_meshBG.colors = colors;
 			m_ColorBG = BGColor;
 		}
 	}
@@ -135,15 +135,15 @@ public class UnionIcon : MonoBehaviour
 		if (logoIndex >= 0)
 		{
 			logo.SetActive(true);
-			Vector2[] array = new Vector2[uv.Length];
+			Vector2[] logoUV = new Vector2[uv.Length];
 			for (int i = 0; i < uv.Length; i++)
 			{
 				// Indexes start at 1: index 6 gives cell (5 % 4, 5 / 4) = (1, 1), offset (0.25,
 				// 0.25). Index 0 gives -1 in both, shifting outside the sheet.
-				array[i] = uv[i] + new Vector2(k_off * ((logoIndex - 1) % 4), k_off * ((logoIndex - 1) / 4));
+				logoUV[i] = uv[i] + new Vector2(k_off * ((logoIndex - 1) % 4), k_off * ((logoIndex - 1) / 4));
 			}
-			MeshFilter component = logo.GetComponent<MeshFilter>();
-			component.mesh.uv = array;
+			MeshFilter logoFilter = logo.GetComponent<MeshFilter>();
+			logoFilter.mesh.uv = logoUV;
 			curLogoIndex = logoIndex;
 		}
 		else
@@ -154,22 +154,22 @@ public class UnionIcon : MonoBehaviour
 		if (bgIndex >= 0)
 		{
 			bg.SetActive(true);
-			Vector2[] array2 = new Vector2[uv.Length];
+			Vector2[] bgUV = new Vector2[uv.Length];
 			for (int j = 0; j < uv.Length; j++)
 			{
 				// Under a parent named flagPoint the background uses the upper half of the sheet,
 				// two rows higher.
 				if (base.gameObject.transform.parent.name == "flagPoint")
 				{
-					array2[j] = uv[j] + new Vector2(k_off * ((bgIndex - 1) % 4), k_off * ((bgIndex - 1) / 4) + 0.5f);
+					bgUV[j] = uv[j] + new Vector2(k_off * ((bgIndex - 1) % 4), k_off * ((bgIndex - 1) / 4) + 0.5f);
 				}
 				else
 				{
-					array2[j] = uv[j] + new Vector2(k_off * ((bgIndex - 1) % 4), k_off * ((bgIndex - 1) / 4));
+					bgUV[j] = uv[j] + new Vector2(k_off * ((bgIndex - 1) % 4), k_off * ((bgIndex - 1) / 4));
 				}
 			}
-			MeshFilter component2 = bg.GetComponent<MeshFilter>();
-			component2.mesh.uv = array2;
+			MeshFilter bgFilter = bg.GetComponent<MeshFilter>();
+			bgFilter.mesh.uv = bgUV;
 			curLogoBGIndex = bgIndex;
 		}
 		else
