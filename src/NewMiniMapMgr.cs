@@ -1370,14 +1370,14 @@ public class NewMiniMapMgr
 
     public GameObject CreateAreaObject()
     {
-        GameObject gameObject = BundleManager.Instance.GetObject("MiniMap", "MiniMapArea", true) as GameObject;
-        return UnityEngine.Object.Instantiate(gameObject) as GameObject;
+        GameObject areaPrefab = BundleManager.Instance.GetObject("MiniMap", "MiniMapArea", true) as GameObject;
+        return UnityEngine.Object.Instantiate(areaPrefab) as GameObject;
     }
 
     public GameObject CreateBorderObject()
     {
-        GameObject gameObject = BundleManager.Instance.GetObject("MiniMap", "MiniMapArea2", true) as GameObject;
-        return UnityEngine.Object.Instantiate(gameObject) as GameObject;
+        GameObject borderPrefab = BundleManager.Instance.GetObject("MiniMap", "MiniMapArea2", true) as GameObject;
+        return UnityEngine.Object.Instantiate(borderPrefab) as GameObject;
     }
 
     private GameObject CreateMiniMapObjet()
@@ -1514,18 +1514,18 @@ public class NewMiniMapMgr
             Vector3 prve = pointList[pointsIndex[(i - 1 + pointsIndex.Length) % pointsIndex.Length]];
             Vector3 next = pointList[pointsIndex[(i + 1) % pointsIndex.Length]];
 
-            Vector3 vector1 = next - curr;
-            Vector3 vector0 = prve - curr;
-            Vector3 vector11 = vector1.normalized;
-            Vector3 vector01 = vector0.normalized;
+            Vector3 toNext = next - curr;
+            Vector3 toPrev = prve - curr;
+            Vector3 toNextDir = toNext.normalized;
+            Vector3 toPrevDir = toPrev.normalized;
 
             // The angle is halved so that width / sin(half angle) puts the offset point at the
             // given perpendicular distance from both adjacent edges. At a right angle, sin 45° ≈
             // 0.707, so the 4.5 ring sits about 6.36 along the bisector.
-            float angle = Vector3.Angle(vector0, vector1) / 2.0f;
+            float angle = Vector3.Angle(toPrev, toNext) / 2.0f;
             float beta = Mathf.Deg2Rad * angle;
-            Vector3 vector = vector11 + vector01;
-            Vector3 normalCross = Vector3.Cross(vector11, vector01);
+            Vector3 bisector = toNextDir + toPrevDir;
+            Vector3 normalCross = Vector3.Cross(toNextDir, toPrevDir);
 
             // The sign of the cross product's y flips the offset for corners that turn the other
             // way, so every offset lands on the same side of the outline. On collinear points the
@@ -1536,8 +1536,8 @@ public class NewMiniMapMgr
             float height1 = k_lineWidth2 / hu;
             float height2 = k_lineWidth3 / hu;
 
-            Vector3 block0 = curr + vector.normalized * height0;
-            Vector3 block1 = curr + vector.normalized * height1;
+            Vector3 block0 = curr + bisector.normalized * height0;
+            Vector3 block1 = curr + bisector.normalized * height1;
             // The outermost ring is not computed from the bisector. It is looked up by the exact
             // point position in the offset table built at width 18, so every polygon point must
             // appear as a key there.
