@@ -65,9 +65,9 @@ public class PlayerFlag : MonoBehaviour {
             _uvo = sharedMesh.uv;
             sharedMesh.uv1 = _uvo;
 
-            int num = _uvo.Length;
+            int uvCount = _uvo.Length;
             Vector2 dir = new Vector2(0, 0.9f);
-            for(int i = 0; i < num; i++)
+            for(int i = 0; i < uvCount; i++)
             {
                 _uvo[i] -= dir;
             }
