@@ -156,7 +156,7 @@ public class TipPos : MonoBehaviour
                 {
                     Vector3 outScale = forDemo.mesh.transform.localScale;
 					// Resource meshes show the UI at three times their x scale.
-					float scaleValue = 3.0f * (float)outScale.x;
+					float scaleValue = 3.0f * outScale.x;
                     ui_MapUI.localScale = new Vector3(scaleValue, scaleValue, scaleValue);
                     ui_MapUI.position = cachedTrans.position + UIoffset * ui_MapUI.localScale.x;
                 }
