@@ -67,7 +67,7 @@ public class SkillConfig:MonoBehaviour {
 		
 		for (int i = 0; i < m_allSkill.Count; i++) {
 			if(skillindex == m_allSkill[i].m_skillIndex){
-				return (GameObject)m_allSkill[i].m_skillParticlePrefab[type];
+				return m_allSkill[i].m_skillParticlePrefab[type];
 			}
 		}
 		return null;
