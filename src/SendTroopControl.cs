@@ -56,7 +56,7 @@ public class SendTroopControl : MonoBehaviour {
 			if (res== true)
 			{
 				string newName = "ShipGroup" + groupRoot.name;
-				GameObject matrixObj = (GameObject)Object.Instantiate(TerrainManager.getInstance().GetMapBattlePrefabByName(newName)) as GameObject;
+				GameObject matrixObj = (GameObject)Object.Instantiate(TerrainManager.getInstance().GetMapBattlePrefabByName(newName));
                 matrixObj.name = "ShipGroup" + groupRoot.name;
 				matrixObj.transform.parent = groupRoot;
 				matrixObj.transform.localPosition = Vector3.zero;
@@ -94,14 +94,13 @@ public class SendTroopControl : MonoBehaviour {
             ShowLightColumn(obj , false);
             if (ssm.assestID == 0)
             {
-                GameObject prefab = CreateMainShipByAssestID(assestID, tf, ssm.scale, equData,isMaxStar);
+                GameObject mainShip = CreateMainShipByAssestID(assestID, tf, ssm.scale, equData,isMaxStar);
                 ssm.assestID = assestID;
-                mainShipObj[pos] = prefab;
+                mainShipObj[pos] = mainShip;
             }
             else
             {
-                int tmp = ssm.assestID;
-                if (tmp == assestID)
+                if (ssm.assestID == assestID)
                     return;
                 else
                 {
@@ -109,8 +108,8 @@ public class SendTroopControl : MonoBehaviour {
                     // mainShipObj would lose track of it.
                     DespawnObj(pos);
                     ssm.assestID = assestID;
-                    GameObject prefab = CreateMainShipByAssestID(assestID, tf, ssm.scale, equData, isMaxStar);
-                    mainShipObj[pos] = prefab;                                        
+                    GameObject mainShip = CreateMainShipByAssestID(assestID, tf, ssm.scale, equData, isMaxStar);
+                    mainShipObj[pos] = mainShip;                                        
                 }
             }
         }
@@ -239,7 +238,7 @@ public class SendTroopControl : MonoBehaviour {
 	{
 		int asset_id = GameUtils.GetAssetMain(assetID);
 		string name = "ShipGroup" + asset_id;
-	    GameObject obj =(GameObject)Object.Instantiate(TerrainManager.getInstance().GetMapBattlePrefabByName(name)) as GameObject;
+	    GameObject obj =(GameObject)Object.Instantiate(TerrainManager.getInstance().GetMapBattlePrefabByName(name));
 		obj.transform.parent = soldierRoot;
 		obj.transform.localPosition = Vector3.zero;
 		obj.GetComponent<SendTroopGroup>().RotDir(rotDir);
@@ -284,7 +283,7 @@ public class SendTroopControl : MonoBehaviour {
 			angle = Mathf.Atan2(des.y - src.y, des.x-src.x);
 		
 		// Converts radians to degrees in the range 0 to 360. For example, -π/2 gives 270.
-		float dgree =  (57.29578f * angle + 360) % 360;
+		float dgree =  (Mathf.Rad2Deg * angle + 360) % 360;
 		
 		MapEditor.IslandSlotDir dir = MapEditor.IslandSlotDir.D180;
 		
