@@ -43,8 +43,8 @@ public class ParabolaBullet : MonoBehaviour {
 		// starts from zero, not from the launch height.
 		float deltaY = m_vSpeed * m_t + m_t * m_t * m_vAcc / 2; //当前的飞行高度
 
-		// Pitch follows the tangent of the arc; 57.29578 converts radians to degrees.
-		float angle = Mathf.Atan((m_vSpeed + (m_t) * m_vAcc) / m_speed) * 57.29578f;		//抛物线切线角度，角度制，相对XZ平面
+		// Pitch follows the tangent of the arc; Mathf.Rad2Deg converts radians to degrees.
+		float angle = Mathf.Atan((m_vSpeed + (m_t) * m_vAcc) / m_speed) * Mathf.Rad2Deg;		//抛物线切线角度，角度制，相对XZ平面
 		mytransform.position = new Vector3(mytransform.position.x,deltaY,mytransform.position.z);
 		Vector3 euler = new Vector3(-angle,mytransform.rotation.eulerAngles.y,mytransform.rotation.eulerAngles.z);
 
