@@ -89,8 +89,8 @@ public class SkillMissileOld : MonoBehaviour
         // Height follows y0 + v*t + a*t²/2 with v=0; the vertical acceleration set in Init makes h
         // reach 0 at t = m_lifetime.
         float h = startY + m_vSpeed * m_t + m_t * m_t * m_vAcc / 2;
-        // Pitches along the arc; 57.29578 converts radians to degrees.
-        float angle = Mathf.Atan((m_vSpeed + m_t * m_vAcc) / m_speed) * 57.29578f;
+        // Pitches along the arc; Mathf.Rad2Deg converts radians to degrees.
+        float angle = Mathf.Atan((m_vSpeed + m_t * m_vAcc) / m_speed) * Mathf.Rad2Deg;
         mytransform.position = new Vector3(mytransform.position.x, h, mytransform.position.z);
         Vector3 angles = new Vector3(-angle, mytransform.rotation.eulerAngles.y, mytransform.rotation.eulerAngles.z);
         Quaternion rot = Quaternion.Euler(angles);
