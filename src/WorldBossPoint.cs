@@ -27,8 +27,7 @@ public class WorldBossPoint : ForDemoFakeBase
     {
         get
         {
-            WorldBossAnimaterController worldBossAnimaterController = mesh.GetComponent<WorldBossAnimaterController>();
-            return worldBossAnimaterController;
+            return mesh.GetComponent<WorldBossAnimaterController>();
         }
     }
     int m_state = -1;
