@@ -379,24 +379,20 @@ public class TroopBase : MonoBehaviour
         {
             case "March":
                 {
-                    var temp_obj = Instantiate(TerrainManager.getInstance().GetMapTroopPrefabByName("March")) as GameObject;
-                    return temp_obj;
+                    return Instantiate(TerrainManager.getInstance().GetMapTroopPrefabByName("March")) as GameObject;
                 }
             case "CollectRes":
                 {
-                    var temp_obj = Instantiate(TerrainManager.getInstance().GetMapTroopPrefabByName("CollectRes")) as GameObject;
-                    return temp_obj;
+                    return Instantiate(TerrainManager.getInstance().GetMapTroopPrefabByName("CollectRes")) as GameObject;
 
                 }
             case "SupportRes":
                 {
-                    var temp_obj = Instantiate(TerrainManager.getInstance().GetMapTroopPrefabByName("SupportRes")) as GameObject;
-                    return temp_obj;
+                    return Instantiate(TerrainManager.getInstance().GetMapTroopPrefabByName("SupportRes")) as GameObject;
                 }
                case "CollectSuperMine":
                {
-                   var temp_obj = Instantiate(TerrainManager.getInstance().GetMapTroopPrefabByName("CollectSuperMine")) as GameObject;
-                   return temp_obj;
+                   return Instantiate(TerrainManager.getInstance().GetMapTroopPrefabByName("CollectSuperMine")) as GameObject;
                }
             default:
                 {
