@@ -273,8 +273,7 @@ public class NPCBattle : MonoBehaviour
         GameObject obj = UVAnimConfig.getBattleBoatGroupByBoatType((UVAnimBoatType)i, isAttacker, UVAnimUseType.Normal);
         if (obj != null)
         {
-            ShipGroupZoom temp = obj.GetComponent<ShipGroupZoom>();
-            return temp;
+            return obj.GetComponent<ShipGroupZoom>();
         }
         return null;
     }
