@@ -322,23 +322,23 @@ public class UVAnimConfig
         // after logging, so this method always returns an object.
         if (groupName != string.Empty)
         {
-            GameObject batk_ = (GameObject)GameObject.Instantiate(TerrainManager.getInstance().GetMapBattlePrefabByName(groupName));
+            GameObject shipGroup = (GameObject)GameObject.Instantiate(TerrainManager.getInstance().GetMapBattlePrefabByName(groupName));
 
             // The prefab must carry a ShipGroupZoom component, since its result is used here
             // without a null check.
-            batk_.GetComponent<ShipGroupZoom>().m_isAttacker = isAttacker;
+            shipGroup.GetComponent<ShipGroupZoom>().m_isAttacker = isAttacker;
 
-            return batk_;
+            return shipGroup;
         }
         else
         {
             Debug.LogError("unknown boat type: " + (int)boatType);
             groupName = "ShipGroupGunboat";
-            GameObject batk_ = (GameObject)GameObject.Instantiate(TerrainManager.getInstance().GetMapBattlePrefabByName(groupName));
+            GameObject shipGroup = (GameObject)GameObject.Instantiate(TerrainManager.getInstance().GetMapBattlePrefabByName(groupName));
 
-            batk_.GetComponent<ShipGroupZoom>().m_isAttacker = isAttacker;
+            shipGroup.GetComponent<ShipGroupZoom>().m_isAttacker = isAttacker;
 
-            return batk_;
+            return shipGroup;
         }
     }
 
@@ -625,8 +625,7 @@ public class UVAnimConfig
 
     public static GameObject getBattleBoatPrimary()
     {
-        GameObject batk_ = (GameObject)GameObject.Instantiate(TerrainManager.getInstance().GetMapBattlePrefabByName("BattleBoatPrimary"));
-        return batk_;
+        return (GameObject)GameObject.Instantiate(TerrainManager.getInstance().GetMapBattlePrefabByName("BattleBoatPrimary"));
     }
 
     //某些尺寸的船在战场上需要显示成另一个相对大小
