@@ -125,7 +125,7 @@ public class PlaneAttackComponent : MonoBehaviour {
 	private void UpdateByState(){
 		// State 5 only needs the owner, so it is handled before the target null check that
 		// despawns the plane.
-		if(m_state == 5){
+		if(m_state == (int)PlaneAttackState.FlyAround){
 			if(m_parent == null || m_parent.activeSelf == false){
 				// Every despawn path first removes this transform from the shared list so it never
 				// holds pooled objects.
@@ -144,16 +144,16 @@ public class PlaneAttackComponent : MonoBehaviour {
 		else{
 			switch(m_state)
 			{
-				case 1:
+				case (int)PlaneAttackState.FaceToTarget:
 					UpdateFaceTargetMove();
 					break;
-				case 2:
+				case (int)PlaneAttackState.MoveToTarget:
 					UpdateMoveToTarget();
 					break;
-				case 3:
+				case (int)PlaneAttackState.FlyToParent:
 					UpdateFaceParentMove();
 					break;
-				case 4:
+				case (int)PlaneAttackState.MoveToParent:
 					UpdateMoveToParent();
 					break;
 				default:
@@ -166,13 +166,13 @@ public class PlaneAttackComponent : MonoBehaviour {
 	{
 		switch(state)
 		{
-			case 1:
+			case (int)PlaneAttackState.FaceToTarget:
 				InitFaceTargetMove();
 				break;
-			case 3:
+			case (int)PlaneAttackState.FlyToParent:
 				InitFaceParentMove();
 				break;
-			case 5:
+			case (int)PlaneAttackState.FlyAround:
 				InitFlyAround();
 				break;
 			default:
