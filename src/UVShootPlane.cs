@@ -53,7 +53,7 @@ public class UVShootPlane : UVShootBase
 
             //2013.11.2
             //这样做取巧了，实际上飞机轰炸不在天空中飞，但直接命中敌方，必须进入内部会乱飞，所以直接等待10秒销毁question
-            plane_missile.GetComponent<PlaneAttackComponent>().SetState(5);
+            plane_missile.GetComponent<PlaneAttackComponent>().SetState((int)PlaneAttackState.FlyAround);
 
             //加入层级管理
             planeParent.GetComponent<LodAllShootObj>().m_allShootObj.Add(plane_missile.transform);
@@ -78,7 +78,7 @@ public class UVShootPlane : UVShootBase
 
                 plane_missile.GetComponent<PlaneAttackComponent>().m_target = m_target.gameObject;
                 plane_missile.GetComponent<PlaneAttackComponent>().m_parent = this.gameObject;
-                plane_missile.GetComponent<PlaneAttackComponent>().SetState(1);
+                plane_missile.GetComponent<PlaneAttackComponent>().SetState((int)PlaneAttackState.FaceToTarget);
 
                 plane_missile.transform.parent = planeParent.transform;
 
