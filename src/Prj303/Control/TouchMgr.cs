@@ -70,7 +70,7 @@ namespace Prj303.Control
 		/// </summary>
 		private ArrayList GetCurrentActiveTouch()
 		{
-			ArrayList arrayList = new ArrayList();
+			ArrayList activeTouches = new ArrayList();
 			for (int i = 0; i < SwfInput.touches.Length; i++)
 			{
 				SwfTouch swfTouch = SwfInput.touches[i];
@@ -80,10 +80,10 @@ namespace Prj303.Control
 				}
 				if (swfTouch.phase != TouchPhase.Canceled)
 				{
-					arrayList.Add(swfTouch);
+					activeTouches.Add(swfTouch);
 				}
 			}
-			return arrayList;
+			return activeTouches;
 		}
 
 		private void UpdateTwoTouch(SwfTouch touch1, SwfTouch touch2)
