@@ -279,7 +279,7 @@ public class OctopusShell : MonoBehaviour
         m_lifetime = (m_targetPosition - startPos).magnitude / speed;
 		m_vAcc = -(2.0f*m_vSpeed/m_lifetime);
         m_damage = damage;
-        enemyCombat = m_target.GetComponent<CombatComponent>() as CombatComponent;
+        enemyCombat = m_target.GetComponent<CombatComponent>();
 		isEnable = true;
         isForceMiss = false;
         follow_particle.particleSystem.Play();
