@@ -113,13 +113,13 @@ public class PetManager :   Singleton<PetManager>
         Object loader = BundleManager.Instance.GetObject(petName, petName, true);
         GameObject go = GameObject.Instantiate(loader) as GameObject;
         go.transform.parent = allPetsParent.transform;
-        PetBase resetPet = (PetBase)go.GetComponent<PetBase>();
+        PetBase resetPet = go.GetComponent<PetBase>();
         resetPet.InitPet(petid);
 
         resetPet.GenAnimationName();
 
-        resetPet.m_petMove = (PetMoveComponent)go.AddComponent<PetMoveComponent>();
-        resetPet.m_petAnim = (PetAnimComponent)go.AddComponent<PetAnimComponent>();
+        resetPet.m_petMove = go.AddComponent<PetMoveComponent>();
+        resetPet.m_petAnim = go.AddComponent<PetAnimComponent>();
         // The position is chosen before the pet is added to m_allPets, so the new pet is checked
         // only against pets that already exist.
         Vector3 initPos = GetNoColPosInHome(petid, collideRadius);
@@ -278,7 +278,7 @@ public class PetManager :   Singleton<PetManager>
             if (isCollider && hitInfo.collider.CompareTag("Pet"))
             {
                 GameObject go = hitInfo.collider.gameObject;
-                PetBase pb = (PetBase)go.GetComponent<PetBase>();
+                PetBase pb = go.GetComponent<PetBase>();
                 if (pb != null)
                 {
                     // With no pet selected, a tap on the local player's home selects the pet, or
@@ -942,7 +942,7 @@ public class PetManager :   Singleton<PetManager>
                 // SetBuildingViewPos runs as the callback once the camera reaches the collider
                 // centre.
                 CameraUtils.Instance.MoveToPositionCity(pos, false, 0.2f, SetBuildingViewPos);
-                CameraUtils.Instance.CameraCtr.selectBuildingDbid = (int)buildingID;
+                CameraUtils.Instance.CameraCtr.selectBuildingDbid = buildingID;
             }
         }
     }
