@@ -162,7 +162,7 @@ public class SoundManager
     {
         bool isExist = false;
         SoundProperty sp = GetSoundConfig(name);
-        int channelIndex = (int)sp.channel;
+        int channelIndex = sp.channel;
         for (int j = 0; j < m_allChannel[channelIndex].Count; j++)
         {
             AudioSource player = m_allChannel[channelIndex][j] as AudioSource;
@@ -255,8 +255,8 @@ public class SoundManager
             return;
         }
         m_soundProperty = SoundConfig.getInstance().k_Sounds;
-        k_BGMChannel = (int)m_soundProperty["Maintheme_BGM1"].channel;
-        k_cityAndMapEnvChannel = (int)m_soundProperty["sfx_amb_base"].channel;
+        k_BGMChannel = m_soundProperty["Maintheme_BGM1"].channel;
+        k_cityAndMapEnvChannel = m_soundProperty["sfx_amb_base"].channel;
         m_allChannel = new ArrayList[SoundConfig.getInstance().k_Channels.Length];
 
         for (int i = 0; i < m_allChannel.Length; i++)
