@@ -112,7 +112,7 @@ public class UVShootBase : MonoBehaviour {
                     return;
                 }
                 target_index = Random.Range(0, shipCreatorMap.DefendList.Count);
-                GameObject shipGroup = shipCreatorMap.DefendList[target_index] as GameObject;
+                GameObject shipGroup = shipCreatorMap.DefendList[target_index];
 				if(shipGroup == null) {
 					return;
 				}
@@ -140,7 +140,7 @@ public class UVShootBase : MonoBehaviour {
                     return;
                 }
                 target_index = Random.Range(0, shipCreatorMap.AttackList.Count);
-                GameObject shipGroup = shipCreatorMap.AttackList[target_index] as GameObject;
+                GameObject shipGroup = shipCreatorMap.AttackList[target_index];
 				if(shipGroup == null) {
 					return;
 				}
@@ -168,7 +168,7 @@ public class UVShootBase : MonoBehaviour {
                     return;
                 }
                 target_index = Random.Range(0, npcBattle.m_defenderShips.Length);
-                GameObject shipGroup = npcBattle.m_defenderShips[target_index].gameObject as GameObject;
+                GameObject shipGroup = npcBattle.m_defenderShips[target_index].gameObject;
 
                 if (shipGroup == null)
                 {
@@ -194,7 +194,7 @@ public class UVShootBase : MonoBehaviour {
                     return;
                 }
                 target_index = Random.Range(0, npcBattle.m_attackerShips.Length);
-                GameObject shipGroup = npcBattle.m_attackerShips[target_index].gameObject as GameObject;
+                GameObject shipGroup = npcBattle.m_attackerShips[target_index].gameObject;
                 if (shipGroup == null)
                 {
                     return;
