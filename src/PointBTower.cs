@@ -21,10 +21,8 @@ public class PointBTower
 								ForDemoFakeBTower demoPoint = obj.GetComponent<ForDemoFakeBTower>();
 								double endTime;
 								info.TryGet<double>("endTime", out endTime);
-								// demoPoint is used here before the null check below, so an object
-								// without ForDemoFakeBTower fails at this line.
-								demoPoint.bTowerEndTime = endTime;
 								if (demoPoint != null) {
+												demoPoint.bTowerEndTime = endTime;
 												info.TryGet<int>("beToPos", out demoPoint.beToPos);
 												int beToPos = demoPoint.beToPos;
 												int beToViewIndex = WorldMapConfig.PosToViewTile(beToPos);

@@ -243,6 +243,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TowerPointOnAPrefabWithoutTheBombardPartStandsAndTellsLua()
+        {
+            InMap(lua =>
+            {
+                // A tower record whose prefab is the other tower's art (no ForDemoFakeBTower on it).
+                lua.DoString(@"
+                    views = {}
+                    added = {}
+                    function LuaSetPosView(key, pos, vx, vy, args) views[#views + 1] = { key = key, pos = pos } end
+                    function LuaOnMapPointAddOK(pos) added[#added + 1] = pos end
+                    local pos = 150025
+                    local tile = CS.WorldMapConfig.PosToViewTile(pos)
+                    local U = CS.LuaWorldMapUtils.WorldMapUtils
+                    U.ParseBTowerPointInfo(CS.LuaWorldMapUtils.PointBTower('BTower', tile, pos, 0, 'Tower', 0, '', 1, 0, '', 'MTower',
+                        'BTowerView', 0, '0', 0, 0, 0), 'UpdateOceanPoint')
+                    U.UpdateOceanPointsEnd(tile)");
+                Frames(3);
+                LuaTable views = lua.Global.Get<LuaTable>("views");
+                Assert.Equal(1, views.Length);
+                Assert.Equal("BTowerView", views.Get<int, LuaTable>(1).Get<string, string>("key"));
+                // The map told Lua the point is added once it stood.
+                Assert.Equal(150025, lua.Global.Get<LuaTable>("added").Get<int, int>(1));
+            });
+        }
+
+        [Fact]
         public void NpcCountdownTipFloatsAMapBarOverTheSailingShipUntilItsEnd()
         {
             InMap(lua =>
