@@ -263,7 +263,7 @@ public class SkillShootTargetSon {
 				clonemissile.GetComponent<SkillTorpedos>().Init(GameUtils.GetVector3AssinHeight(parentTransform.position,-0.1f),
 				cp,1.5f,0);
 			}
-		} else if(m_skilleffect == InvokeLua.Instance.GetLuaConst("SA_SkillEffect.EFFECT_DAMAGE_GASBOMB")) {		//技能导弹
+		} else if(m_skilleffect == InvokeLua.Instance.GetLuaConst("SA_SkillEffect.EFFECT_DAMAGE_3MISSILE")) {		//技能导弹
 			GameObject clonemissile = PoolManager.Spawn("skillmissileold",false);
 			clonemissile.transform.parent = parentTransform;
 			clonemissile.GetComponent<SkillMissileOld>().Init(parentTransform.position,cp,2,damage);
