@@ -25,6 +25,8 @@ public class SkillShootMissiles : MonoBehaviour {
 		m_allTargetSonCount = 3;
 		m_targetSonCount = 9;
 		m_needUpdate = false;
+		InitAllTargetSon(shipCreator,isAttacker);
+		InitTargetSon(shipCreator,isAttacker);
 	}
 	
 	//给飞机用的
