@@ -61,6 +61,7 @@ public class ShootBullets : ShootBase {
 
       // All bullets share one static parent, created once and shared across every instance.
       bullet.transform.parent = allBullets.transform; 
+      bullet.GetComponent<Bullet>().Init(shootPoint.position,target,m_speed,damage,0);
       	 GetComponent<CombatComponent>().playShoot();
 		SoundManager.PlayRandom2DSound("sfx_bat_hovercraft_fire", false, 6, this.transform.position);
 		m_aim.StartAimTarget(target);
@@ -109,6 +110,7 @@ public class ShootBullets : ShootBase {
 				"bullet", false);
 
       bullet2.transform.parent = allBullets.transform; 
+      bullet2.GetComponent<Bullet>().Init(shootPoint2.position,target,m_speed,0,0,follow.GetComponent<Bullet>());
 	}
 
 	void Update () {
