@@ -81,6 +81,9 @@ public class ShootShells_out : ShootBase {
         GameObject bullet = PoolManager.Spawn("shell");
 
         bullet.transform.parent = allBullets.transform;
+        // Only the first shell after each ShootTarget carries the shot's damage.
+        bullet.GetComponent<Shell>().Init(shootpoint.position, shootTarget, m_speed, hasShootAnimPlayed ? 0 : m_damage, 0);
+        hasShootAnimPlayed = true;
 
         
         // No boat particle here; only the muzzle at shootindex plays.
