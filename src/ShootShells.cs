@@ -81,6 +81,8 @@ public class ShootShells : ShootBase {
         GameObject bullet = PoolManager.Spawn("shell");
         
         bullet.transform.parent = allBullets.transform;
+        // Only the first shell after each ShootTarget carries the shot's damage.
+        bullet.GetComponent<Shell>().Init(shootpoint.position, m_target, m_speed, hasShootAnimPlayed ? 0 : m_damage, 0);
 
 
         // The hull particle plays once per ShootTarget even if the animation fires several
