@@ -52,6 +52,7 @@ public class ShootBullets_out : ShootBase {
 				"shell", false);
 
       bullet.transform.parent = allBullets.transform; 
+      bullet.GetComponent<Shell>().Init(shootPoint.position,target,m_speed,damage,0);
       	 GetComponent<CombatComponent_out>().playShoot();
 		SoundManager.PlayRandom2DSound("sfx_bat_hovercraft_fire", false, 6, this.transform.position);
 	}
