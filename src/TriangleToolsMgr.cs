@@ -156,6 +156,13 @@ public class TriangleToolsMgr
         // Removes the clipped ear so later neighbours are found across the gap it leaves.
         pointIndex.Remove(EarList[0]);
         EarList.RemoveAt(0);
+        // A triangle given alone is whole after its first clip.
+        if (pointIndex.Count < 3)
+        {
+            deep = 0;
+            globalPointIndex.Clear();
+            return triangles;
+        }
         // With three vertices left, the last triangle is built around EarList[0], which after
         // RemoveAt(0) is the second ear from the previous grouping.
         if (pointIndex.Count == 3)

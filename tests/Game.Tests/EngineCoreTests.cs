@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    // Timed effects of the game's own components, run through the engine stand-in's frame loop.
+    // Timed effects of the game's own components, run through the engine stand-in's frame loop; the
+    // polygon splitter's triangles.
     public class EngineCoreTests
     {
         [Fact]
@@ -78,6 +80,21 @@ namespace Game.Tests
                 Assert.False(shake.needShake);
                 Assert.True((camera.transform.position - rest).magnitude < 1e-4f);
             }
+        }
+
+        static int[] Triangulate(List<Vector3> vertices, params int[] order)
+        {
+            List<int> points = new List<int>(order), convex = new List<int>(), concave = new List<int>(), ears = new List<int>();
+            TriangleToolsMgr.getInstance().groupVertices(vertices, points, convex, concave, ears);
+            return TriangleToolsMgr.getInstance().splitToTriangle(vertices, points, convex, concave, ears);
+        }
+
+        [Fact]
+        public void TriangleToolsSplitATriangleAndASquare()
+        {
+            List<Vector3> square = new List<Vector3> { new Vector3(0, 0, 0), new Vector3(0, 0, 1), new Vector3(1, 0, 1), new Vector3(1, 0, 0) };
+            Assert.Equal(new[] { 2, 0, 1 }, Triangulate(square, 0, 1, 3));
+            Assert.Equal(new[] { 3, 0, 1, 3, 1, 2 }, Triangulate(square, 0, 1, 2, 3));
         }
     }
 }
