@@ -149,37 +149,47 @@ public class TriangleToolsMgr
                 globalPointIndex.Add(pointIndex[i]);
             }
         }
-        triangles[deep] = globalPointIndex.FindIndex((int x) => x == pointIndex[(pointIndex.FindIndex((int y) => y == EarList[0]) - 1 + pointIndex.Count) % pointIndex.Count]);
-        triangles[deep + 1] = globalPointIndex.FindIndex((int x) => x == EarList[0]);
-        triangles[deep + 2] = globalPointIndex.FindIndex((int x) => x == pointIndex[(pointIndex.FindIndex((int y) => y == EarList[0]) + 1) % pointIndex.Count]);
-        deep += 3;
-        // Removes the clipped ear so later neighbours are found across the gap it leaves.
-        pointIndex.Remove(EarList[0]);
-        EarList.RemoveAt(0);
-        // A triangle given alone is whole after its first clip.
-        if (pointIndex.Count < 3)
-        {
-            deep = 0;
-            globalPointIndex.Clear();
-            return triangles;
-        }
-        // With three vertices left, the last triangle is built around EarList[0], which after
-        // RemoveAt(0) is the second ear from the previous grouping.
-        if (pointIndex.Count == 3)
+        try
         {
             triangles[deep] = globalPointIndex.FindIndex((int x) => x == pointIndex[(pointIndex.FindIndex((int y) => y == EarList[0]) - 1 + pointIndex.Count) % pointIndex.Count]);
             triangles[deep + 1] = globalPointIndex.FindIndex((int x) => x == EarList[0]);
             triangles[deep + 2] = globalPointIndex.FindIndex((int x) => x == pointIndex[(pointIndex.FindIndex((int y) => y == EarList[0]) + 1) % pointIndex.Count]);
-            // Resets shared state so the singleton can triangulate another polygon; these lines
-            // are only reached on the final triangle.
+            deep += 3;
+            // Removes the clipped ear so later neighbours are found across the gap it leaves.
+            pointIndex.Remove(EarList[0]);
+            EarList.RemoveAt(0);
+            // A triangle given alone is whole after its first clip.
+            if (pointIndex.Count < 3)
+            {
+                deep = 0;
+                globalPointIndex.Clear();
+                return triangles;
+            }
+            // With three vertices left, the last triangle is built around EarList[0], which after
+            // RemoveAt(0) is the second ear from the previous grouping.
+            if (pointIndex.Count == 3)
+            {
+                triangles[deep] = globalPointIndex.FindIndex((int x) => x == pointIndex[(pointIndex.FindIndex((int y) => y == EarList[0]) - 1 + pointIndex.Count) % pointIndex.Count]);
+                triangles[deep + 1] = globalPointIndex.FindIndex((int x) => x == EarList[0]);
+                triangles[deep + 2] = globalPointIndex.FindIndex((int x) => x == pointIndex[(pointIndex.FindIndex((int y) => y == EarList[0]) + 1) % pointIndex.Count]);
+                // Resets shared state so the singleton can triangulate another polygon; these lines
+                // are only reached on the final triangle.
+                deep = 0;
+                globalPointIndex.Clear();
+                return triangles;
+            }
+            ConvextsList.Clear();
+            ConcaveList.Clear();
+            EarList.Clear();
+            groupVertices(verticesList, pointIndex, ConvextsList, ConcaveList, EarList);
+            return splitToTriangle(verticesList, pointIndex, ConvextsList, ConcaveList, EarList);
+        }
+        catch
+        {
+            // A failed split leaves nothing behind for the next polygon.
             deep = 0;
             globalPointIndex.Clear();
-            return triangles;
+            throw;
         }
-        ConvextsList.Clear();
-        ConcaveList.Clear();
-        EarList.Clear();
-        groupVertices(verticesList, pointIndex, ConvextsList, ConcaveList, EarList);
-        return splitToTriangle(verticesList, pointIndex, ConvextsList, ConcaveList, EarList);
     }
 }

@@ -95,6 +95,9 @@ namespace Game.Tests
             List<Vector3> square = new List<Vector3> { new Vector3(0, 0, 0), new Vector3(0, 0, 1), new Vector3(1, 0, 1), new Vector3(1, 0, 0) };
             Assert.Equal(new[] { 2, 0, 1 }, Triangulate(square, 0, 1, 3));
             Assert.Equal(new[] { 3, 0, 1, 3, 1, 2 }, Triangulate(square, 0, 1, 2, 3));
+            // Wound the other way the square has no ear and fails; the next split is unharmed.
+            Assert.ThrowsAny<System.Exception>(() => Triangulate(square, 3, 2, 1, 0));
+            Assert.Equal(new[] { 3, 0, 1, 3, 1, 2 }, Triangulate(square, 0, 1, 2, 3));
         }
     }
 }
