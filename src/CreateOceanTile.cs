@@ -488,7 +488,7 @@ public class CreateOceanTile : MonoBehaviour
                     Mesh tmpMesh = CreateTileMesh((int)(i + tileSize * 0.5f), (int)(j + tileSize * 0.5f));
                     if (isCreate)
                     {
-                        oceanBuffer[m, n] = Instantiate(oceanTileBig) as Transform;
+                        oceanBuffer[m, n] = Instantiate(oceanTileUnit) as Transform;
                         oceanBuffer[m, n].position = tilePos;
                         oceanBuffer[m, n].eulerAngles = Vector3.zero;
                         oceanBuffer[m, n].parent = transform;
