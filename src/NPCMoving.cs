@@ -73,9 +73,8 @@ public class NPCMoving : MonoBehaviour
                 // 没有出界
                 if (curTime < m_endTime)
                 {
-                    // In Straight mode m_speed, m_srcPos, m_destPos and m_distance are never
-                    // assigned in this file, so those fields keep whatever values they already
-                    // had.
+                    // m_speed is the distance per millisecond, so this is the distance covered
+                    // since the start.
                     float percent = (float)(m_speed * passedTime);
                     UpdatePos(m_srcPos, m_destPos, percent, m_distance);
                 }
@@ -144,6 +143,14 @@ public class NPCMoving : MonoBehaviour
         }
         Vector3 pos = GetPostion(startTime);
         m_startTime = startTime;
+
+        m_mode = mode;
+        m_endTime = endTime;
+        m_srcPos = pos;
+        Vector2 destTile = WorldMapConfig.CoordinateToPos(destPos);
+        m_destPos = new Vector3(destTile.x, 0, destTile.y);
+        m_distance = Vector3.Distance(m_srcPos, m_destPos);
+        m_speed = (float)(m_distance / (endTime - startTime));
 
         return pos;
     }

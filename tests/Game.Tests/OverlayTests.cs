@@ -106,6 +106,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NpcSentStraightSailsFromItsPlaceOnItsRouteToTheDestinationUntilItsEndTime()
+        {
+            InMap(lua =>
+            {
+                // Ship 1 on path 14 leaves its route at its start, for cell (20, 20), in 4 s.
+                lua.DoString(@"
+                    local npc = CS.NPCMgr.getInstance()
+                    local now = CS.GameUtils.ServerTimeMSec
+                    npc:AddNPC(14, 1, 100020, 300020, now, 'NPCShip', 10000)
+                    key = npc:UpdateMovingNPC(14, 1, now, now + 4000, 200020)");
+                Assert.Equal(100020, lua.Global.Get<int>("key"));
+                GameObject ship = NPCMgr.getInstance().GetNPCObject(14, 1);
+                Frames(60);
+                Near(Vector3.Lerp(CellPos(10, 20), CellPos(20, 20), 0.5f), ship.transform.position);
+                Frames(70);
+                Assert.Null(NPCMgr.getInstance().GetNPCObject(14, 1));
+            });
+        }
+
+        [Fact]
         public void MarchRouteTileListEndsOnceOnItsDestination()
         {
             InMap(lua =>
