@@ -148,21 +148,18 @@ public class GachaCameraZoom : MonoBehaviour {
     private Texture[] box_textures;
 
     /// <summary>
-    /// In Halloween mode the state machine runs every frame, even when no zoom is active; otherwise
-    /// only a pending zoom is advanced.
+    /// A pending zoom is advanced in both modes; in Halloween mode the state machine runs every
+    /// frame that no zoom is active.
     /// </summary>
     private void Update()
     {
-        if (m_isHalloween)
+        if (isZoomIn)
+        {
+            ZoomInInternal();
+        }
+        else if (m_isHalloween)
         {
             Update_HalloweenGacha();
-        }
-        else
-        {
-            if (!isZoomIn)
-                return;
-
-            ZoomInInternal();
         }
     }
 

@@ -116,6 +116,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HalloweenGachaDrawZoomsTheCameraOntoTheCellAndTellsLuaAtItsEnd()
+        {
+            WithStartedGame(() =>
+            {
+                Lua(@"
+                    gachaEnded = false
+                    function LuaGachaAniEnd() gachaEnded = true end
+                    local G = CS.LuaGachaUtils.GachaUtils
+                    G.LoadStage()
+                    G.ShowStage()
+                    G.SwitchBackground(3)
+                    G.BeginGacha()");
+                GachaCameraZoom zoom = UnityEngine.Object.FindObjectOfType<GachaStage>().cameraZoom;
+                Vector3 start = zoom.camera.position;
+                // Halfway through its second the camera is halfway to the cell; at the end it is back and Lua is told.
+                Example.Program.RunUntil(() => false, 16);
+                Assert.True(Vector3.Distance(Vector3.Lerp(start, zoom.cell.position, 0.5f), zoom.camera.position) < 1e-3f, zoom.camera.position.ToString());
+                Assert.True(Example.Program.RunUntil(() => LuaGlobal<bool>("gachaEnded"), 30));
+                Assert.Equal(start, zoom.camera.position);
+            });
+        }
+
+        [Fact]
         public void SoundPlaysStopsAndFadesByNameAndTheBackgroundFollowsTheScene()
         {
             WithStartedGame(() =>
