@@ -291,8 +291,7 @@ namespace MapEditor
             }
 
             shape.AddPoint(point);
-            // The reference is counted under m_ShapeID, the last ID handed out, not under shapeID.
-            sp.CountRef(m_ShapeID);
+            sp.CountRef(shapeID);
 
             m_Shapes[shapeID] = shape;
             m_Points[point] = sp;
