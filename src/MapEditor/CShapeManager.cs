@@ -340,6 +340,7 @@ namespace MapEditor
                 if (m_Points.ContainsKey(points[i]))
                 {
                     sp = m_Points[points[i]].Clone();
+                    m_Points[points[i]] = sp;
                 }
                 else
                 {
@@ -351,7 +352,7 @@ namespace MapEditor
 
 
                 shape.AddPoint(points[i]);
-                sp.CountRef(m_ShapeID);
+                sp.CountRef(shapeID);
             }
 
             m_Shapes[shapeID] = shape;
