@@ -590,7 +590,7 @@ namespace MapEditor
                     AddPointToRange(point);
                 }
 
-                // No shape reference is counted here for the inserted point.
+                sp.CountRef(vsResult.ShapeID);
                 m_Points[point] = sp;
                 vs.Add(vsResult);
                 result.Add(vsResult.ShapeID);
