@@ -136,6 +136,8 @@ namespace MapEditor
                 if (sp.ReleaseRef(shapeID))
                 {
                     m_Points.Remove(v);
+                    Vector2 key = new Vector2(Mathf.FloorToInt(v.x / 50), Mathf.FloorToInt(v.z / 50));
+                    m_Ranges[key].Points.Remove(v);
                 }
             }
             m_Shapes.Remove(shapeID);
@@ -522,6 +524,8 @@ namespace MapEditor
                 if (m_Points.ContainsKey(point))
                 {
                     m_Points.Remove(point);
+                    Vector2 key = new Vector2(Mathf.FloorToInt(point.x / 50), Mathf.FloorToInt(point.z / 50));
+                    m_Ranges[key].Points.Remove(point);
                 }
 
                 shapes.Add(result);
