@@ -347,6 +347,43 @@ namespace Game.Tests
             shapes.RemoveShape(id);
             Assert.Empty(shapes.GetShapes());
             Assert.Empty(shapes.GetPoints());
+            Assert.Null(shapes.GetNearPoint(b, 5));
+        }
+
+        [Fact]
+        public void SharedShapePointsMoveAndGoInEveryShapeThatUsesThem()
+        {
+            CShapeManager shapes = new CShapeManager();
+            Vector3 a = new Vector3(-40, 0, 0), b = Vector3.zero, c = new Vector3(0, 0, 40), d = new Vector3(-40, 0, 40);
+            // The west shape is drawn on after the east one was started; both use the edge b-c.
+            int west = shapes.AddPointToShape(a);
+            int east = shapes.AddPointToShape(new Vector3(40, 0, 0));
+            foreach (Vector3 p in new[] { b, c, d }) shapes.AppendPointToShape(west, p);
+            foreach (Vector3 p in new[] { new Vector3(40, 0, 40), c, b }) shapes.AppendPointToShape(east, p);
+            shapes.MovePoint(d, new Vector3(-40, 0, 45));
+            Assert.Equal(new Vector3(-40, 0, 45), shapes.GetShape(west).Points[3]);
+
+            // A check point splitting the shared edge goes into both shapes, and moves and goes with them.
+            Vector3 m = new Vector3(0, 0, 20), moved = new Vector3(5, 0, 20);
+            Assert.Equal(new[] { west, east }, shapes.SearchInShapesPoint(shapes.GetLineStartAndEndPoint(west, m), m));
+            shapes.MovePoint(m, moved);
+            Assert.Contains(moved, shapes.GetShape(west).Points);
+            Assert.Contains(moved, shapes.GetShape(east).Points);
+            shapes.RemovePointFromShape(moved);
+            Assert.DoesNotContain(moved, shapes.GetShape(east).Points);
+            Assert.Null(shapes.GetNearPoint(moved, 5));
+
+            // A map-frame corner already drawn as another shape's point is shared by the frame.
+            CMap.Instance.Init(EMapType.Degree45, "map7", "map7", 20, 20, 1f, 1f);
+            CShapeManager frame = new CShapeManager();
+            frame.SetNextShapeID(1);
+            Vector2 c0 = TilePostion.TPostoWPos(Vector2.zero);
+            Vector3 corner = new Vector3(c0.x, 0, c0.y);
+            int island = frame.AddPointToShape(corner);
+            frame.AppendAllPointToShape(1);
+            frame.MovePoint(corner, corner + Vector3.right);
+            Assert.Equal(corner + Vector3.right, frame.GetShape(1).Points[0]);
+            Assert.Equal(corner + Vector3.right, frame.GetShape(island).Points[0]);
         }
 
         [Fact]
