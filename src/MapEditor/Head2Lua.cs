@@ -158,6 +158,10 @@ namespace MapEditor
                 WriteSpace();
                 StreamWriter("}");
             }
+            else if(obj == null)
+            {
+                StreamWriter("nil");
+            }
             else if( obj.GetType().IsEnum)
             {
                 Write((int)obj);

@@ -289,6 +289,17 @@ namespace Game.Tests
                 Assert.Equal("Island", r[2]);
                 Assert.Equal(2L, Convert.ToInt64(r[3]));
             }
+
+            // A layer not yet named nor given tiles writes both as nil.
+            export.Begin();
+            export.Write(new CLayer());
+            export.End();
+            using (XLua.LuaEnv env = new XLua.LuaEnv())
+            {
+                object[] r = env.DoString("local l = " + File.ReadAllText(file) + " return type(l), next(l)");
+                Assert.Equal("table", r[0]);
+                Assert.Null(r[1]);
+            }
         }
 
         [Fact]
