@@ -219,7 +219,7 @@ namespace MapEditor
                 case "Scale":
                     // Rounded to two decimals, so 1.23456 is written as 1.23.
                     float f = (float)Math.Round(float.Parse(((object[])values[0])[0].ToString()), 2);
-                    StreamWriter(string.Empty + f);
+                    StreamWriter(f.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     break;
                 case "Rota":
                     // Rotation angles are rounded to whole numbers, so 45.6 is written as 46.

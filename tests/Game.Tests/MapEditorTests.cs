@@ -257,6 +257,29 @@ namespace Game.Tests
                 Assert.Equal(-2.0, Convert.ToDouble(r[4]));
                 Assert.Equal(45.0, Convert.ToDouble(r[5]));
             }
+
+            // Exported where the decimal mark is a comma, an island's x of 2.5 stays one number.
+            ObjectManager.Instance.CreateObjectFromTemplate(null, "NewIsland", new Vector3(2.5f, 0, 0));
+            map.Save();
+            System.Globalization.CultureInfo old = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                new Data2Lua(file, null).Export();
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = old;
+            }
+            using (XLua.LuaEnv env = new XLua.LuaEnv())
+            {
+                object[] r = env.DoString("local _, objects = " + File.ReadAllText(file) + @"
+                    local xs = {}
+                    for _, o in ipairs(objects.NewIsland) do xs[#xs + 1] = o.x end
+                    table.sort(xs)
+                    return table.concat(xs, ' ')");
+                Assert.Equal("-2 1 2.5", r[0]);
+            }
         }
 
         [Fact]
