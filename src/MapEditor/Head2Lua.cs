@@ -82,7 +82,7 @@ namespace MapEditor
         {
             if(obj is Int32 || obj is Single || obj is Double || obj is Int64)
             {
-                StreamWriter(obj.ToString());
+                StreamWriter(Convert.ToString(obj, System.Globalization.CultureInfo.InvariantCulture));
             }
             else if(obj is Boolean)
             {

@@ -440,6 +440,26 @@ namespace Game.Tests
                 Assert.Equal(2.0, Convert.ToDouble(r[3]));
                 Assert.Equal(1L, Convert.ToInt64(r[4]));
             }
+
+            // Exported where the decimal mark is a comma, a tile width of 2.5 stays one number.
+            map.Init(EMapType.Degree45, "map9", "map9", 40, 30, 2.5f, 1f);
+            System.Globalization.CultureInfo old = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                export.Begin();
+                export.Write(map);
+                export.End();
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = old;
+            }
+            using (XLua.LuaEnv env = new XLua.LuaEnv())
+            {
+                object[] r = env.DoString("local h = " + File.ReadAllText(file) + " return h.tileWidth");
+                Assert.Equal(2.5, Convert.ToDouble(r[0]));
+            }
         }
 
         [Fact]
