@@ -77,7 +77,7 @@ public class FVMotherShipWeaponTemp : MainShipWeaponBase
 		Vector3[] partPos = GetWeaponPos((MSEquipPart)equData.part);
 		int com = partPos.Length;
 		
-		m_weaponCurPos = new Vector3[com];
+		m_weaponCurPos = new Vector3[Mathf.Max(com, m_curShipWeapon.m_weaponCurPos.Length)];
 		
 		m_weapon = new FVMothershipWeaponBase[com];
 		
@@ -102,7 +102,8 @@ public class FVMotherShipWeaponTemp : MainShipWeaponBase
 				
 				weapon.m_shipWeapon = m_curShipWeapon;
 				// This array is shared with the real mount, so the real mount's positions are
-				// replaced by these temporary ones.
+				// replaced by these temporary ones; it keeps room for all of the real mount's
+				// weapons.
 				weapon.m_shipWeapon.m_weaponCurPos = m_weaponCurPos;
 				
 				weapon.Init(i);

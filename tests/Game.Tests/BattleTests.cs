@@ -880,6 +880,12 @@ namespace Game.Tests
                 FVMotherShipHandle ship = tempPiece.Get<FVMotherShipHandle>("ms");
                 Assert.Same(ship.m_weaponTemp.m_weapon, tempPiece.Get<FVMothershipWeaponBase[]>("weapons"));
                 Assert.All(ship.m_weaponTemp.m_weapon, w => Assert.True(w.m_isTemp && w.m_shipWeapon == ship.m_weapon));
+
+                // A raider's transformed piece on its front part (one place) leaves its own pair room to fire.
+                FVMotherShipHandle raider = pieces[0].Get<FVMotherShipHandle>("ms");
+                raider.CreatShipTempWeapon(new MainShipEquData(tempPiece.Get<int, int>(1), tempPiece.Get<int, int>(2), 1, tempPiece.Get<int, int>(3)));
+                Assert.Single(raider.m_weaponTemp.m_weapon);
+                raider.m_weapon.StartAttack();
             });
         }
     }
