@@ -400,10 +400,14 @@ public class BattleMoveComponent : MonoBehaviour {
 	#endregion
 	/// <summary>
 	/// Defaults before any movement starts; -1 marks no pending oval start and no particle stop
-	/// timer.
+	/// timer. The wake particle is made from move_p_prefab, stopped, just above the water on the
+	/// ship.
 	/// </summary>
 	private void Awake()
 	{
+		moveParticle = Instantiate(move_p_prefab, GameUtils.GetVector3AssinHeight(this.transform.position, 0.05f), this.transform.rotation) as GameObject;
+		moveParticle.particleSystem.Stop();
+		moveParticle.transform.parent = this.transform;
 		stopMoveParticleTime = -1;
 		rotateSpeed = 40;
 		moveSpeed = 0.2f;

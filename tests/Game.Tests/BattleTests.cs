@@ -475,6 +475,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OlderBattleShipRetreatsWithItsWakePlaying()
+        {
+            EngineLoop.Reset();
+            GameObject point = new GameObject("AtkRetreat");
+            point.transform.position = new Vector3(-10, 0, 4);
+            GameObject creatorObj = new GameObject("Creator");
+            creatorObj.SetActive(false);
+            BattleObjCreator creator = creatorObj.AddComponent<BattleObjCreator>();
+            creator.AtkRetreatPos = new[] { point.transform };
+            GameObject wake = new GameObject("Wake");
+            wake.AddComponent<ParticleSystem>();
+            GameObject ship = new GameObject("Ship");
+            ship.SetActive(false);
+            BattleMoveComponent move = ship.AddComponent<BattleMoveComponent>();
+            move.move_p_prefab = wake;
+            move.shipCreator = creator;
+            ship.SetActive(true);
+
+            // The ship curves off toward its side's retreat point with its wake playing.
+            move.InitRetreat(0, 4, true);
+            EngineLoop.Run(10);
+            Assert.True(ship.GetComponentInChildren<ParticleSystem>().isPlaying);
+        }
+
+        [Fact]
         public void OlderCreatorFleetsOfEveryBoatTypeFireTheirShotsAndItsSkillsBombersFlyOut()
         {
             InStartedGame("fleetskill.lua", () =>
