@@ -236,9 +236,9 @@ public class BattleMoveComponent : MonoBehaviour {
 	
 	private void UpdateBoatFace(float xspeed, float zspeed)
 	{
-		// Atan of z over x speed gives the heading in the xz plane; the 90 degree shift and
-		// negation convert it to a Unity y rotation.
-		float angle = Mathf.Atan(zspeed / xspeed) * Mathf.Rad2Deg;
+		// Atan2 of z and x speed gives the heading in the xz plane, either way along x; the 90
+		// degree shift and negation convert it to a Unity y rotation.
+		float angle = Mathf.Atan2(zspeed, xspeed) * Mathf.Rad2Deg;
 		angle -= 90;
 		Vector3 v3 = new Vector3(0, -angle, 0);
 		Quaternion qt = Quaternion.Euler(v3);

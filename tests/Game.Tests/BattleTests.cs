@@ -493,10 +493,14 @@ namespace Game.Tests
             move.shipCreator = creator;
             ship.SetActive(true);
 
-            // The ship curves off toward its side's retreat point with its wake playing.
+            // The ship curves off toward its side's retreat point (at smaller x) with its wake
+            // playing, facing the way it moves.
             move.InitRetreat(0, 4, true);
             EngineLoop.Run(10);
+            Vector3 before = ship.transform.position;
+            EngineLoop.Run(1);
             Assert.True(ship.GetComponentInChildren<ParticleSystem>().isPlaying);
+            Assert.True(Vector3.Dot(ship.transform.forward, ship.transform.position - before) > 0);
         }
 
         [Fact]
