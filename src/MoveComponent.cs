@@ -136,9 +136,9 @@ public class MoveComponent : MonoBehaviour
 
     void UpdateBoatFace(float xspeed,float zspeed)
     {
-        // Atan drops the sign of x, so the heading is right only while xSpeed stays the same sign.
-        // Subtracting 90 aligns it with the model's forward.
-        float sita = Mathf.Atan(zspeed / xspeed) * Mathf.Rad2Deg;
+        // Atan2 keeps the sign of x, so the heading is right either way along x. Subtracting 90
+        // aligns it with the model's forward.
+        float sita = Mathf.Atan2(zspeed, xspeed) * Mathf.Rad2Deg;
         sita -= 90;
         Vector3 dir = new Vector3(0, -sita, 0);
         Quaternion qq = Quaternion.Euler(dir);
