@@ -147,7 +147,7 @@ public class MoveComponent_out : MonoBehaviour
 
     void UpdateBoatFace(float xspeed,float zspeed)
     {
-        float angle = Mathf.Atan(zspeed / xspeed) * Mathf.Rad2Deg;
+        float angle = Mathf.Atan2(zspeed, xspeed) * Mathf.Rad2Deg;
         angle = angle - 90;
 
         Vector3 euler = new Vector3(0.0f, -angle, 0.0f); //vanish the x angle and z angle
