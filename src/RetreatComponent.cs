@@ -85,8 +85,8 @@ public class RetreatComponent : MonoBehaviour {
 
 	void UpdateBoatFace(float xspeed, float zspeed)
 	{
-		// Heading from the velocity direction; dividing by xspeed fails when xDis is zero.
-		float angle = Mathf.Atan(zspeed / xspeed) * Mathf.Rad2Deg;	//炮台方向和z轴正方向顺逆时针转角度，角度制
+		// Heading from the velocity direction, either way along x.
+		float angle = Mathf.Atan2(zspeed, xspeed) * Mathf.Rad2Deg;	//炮台方向和z轴正方向顺逆时针转角度，角度制
 		angle -= 90;
 		Vector3 euler = new Vector3(0,-angle,0);
 		Quaternion targetRotate = Quaternion.Euler(euler);
