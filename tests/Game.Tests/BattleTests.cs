@@ -486,21 +486,24 @@ namespace Game.Tests
             creator.AtkRetreatPos = new[] { point.transform };
             GameObject wake = new GameObject("Wake");
             wake.AddComponent<ParticleSystem>();
-            GameObject ship = new GameObject("Ship");
-            ship.SetActive(false);
-            BattleMoveComponent move = ship.AddComponent<BattleMoveComponent>();
-            move.move_p_prefab = wake;
-            move.shipCreator = creator;
-            ship.SetActive(true);
+            foreach (System.Type mover in new[] { typeof(BattleMoveComponent), typeof(MoveComponent), typeof(MoveComponent_out) })
+            {
+                GameObject ship = new GameObject(mover.Name);
+                ship.SetActive(false);
+                Component move = ship.AddComponent(mover);
+                mover.GetField("move_p_prefab").SetValue(move, wake);
+                mover.GetField("shipCreator").SetValue(move, creator);
+                ship.SetActive(true);
 
-            // The ship curves off toward its side's retreat point (at smaller x) with its wake
-            // playing, facing the way it moves.
-            move.InitRetreat(0, 4, true);
-            EngineLoop.Run(10);
-            Vector3 before = ship.transform.position;
-            EngineLoop.Run(1);
-            Assert.True(ship.GetComponentInChildren<ParticleSystem>().isPlaying);
-            Assert.True(Vector3.Dot(ship.transform.forward, ship.transform.position - before) > 0);
+                // The ship curves off toward its side's retreat point (at smaller x) with its wake
+                // playing (the later mover has none), facing the way it moves.
+                mover.GetMethod("InitRetreat").Invoke(move, new object[] { 0f, 4f, true });
+                EngineLoop.Run(10);
+                Vector3 before = ship.transform.position;
+                EngineLoop.Run(1);
+                Assert.True(mover == typeof(MoveComponent_out) || ship.GetComponentInChildren<ParticleSystem>().isPlaying, mover.Name);
+                Assert.True(Vector3.Dot(ship.transform.forward, ship.transform.position - before) > 0, mover.Name);
+            }
         }
 
         [Fact]
