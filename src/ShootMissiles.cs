@@ -81,6 +81,8 @@ public class ShootMissiles : ShootBase {
 			"missile", false);
 
       missile.transform.parent = allBullets.transform; 
+		// Only the first missile after each ShootTarget carries the shot's damage.
+		missile.GetComponent<Missile>().Init(OffsetNode.position,m_target,m_speed,hasShootAnimPlayed ? 0 : m_damage,0);
 		if(hasShootAnimPlayed == false)
 		{
 			hasShootAnimPlayed = true;
