@@ -75,6 +75,7 @@ public class ShootTorpedos : ShootBase {
         GameObject bullet = PoolManager.Spawn("torpedo");
 
         bullet.transform.parent = allBullets.transform;
+        bullet.GetComponent<Torpedo>().Init(shootPoint.position, m_target, m_speed, m_damage, 0);
       
         SoundManager.PlayRandom2DSound("sfx_bat_submarine_fire", false, 4, transform.position);
         m_aim.StartAimTarget(m_target);
