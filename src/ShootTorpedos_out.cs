@@ -45,6 +45,7 @@ public class ShootTorpedos_out : ShootBase {
 
         GameObject bullet = PoolManager.Spawn("torpedo");
         bullet.transform.parent = allBullets.transform;
+        bullet.GetComponent<Torpedo>().Init(shootPoint.position, target, m_speed, damage, 0);
 
         GetComponent<CombatComponent>().playShoot();
 
