@@ -64,6 +64,8 @@ public class CityShootShell : ShootBase
         }
         GameObject bullet = PoolManager.Spawn("shell", false);
         bullet.transform.parent = allBullets.transform;
+        // Only the first shell after each ShootTarget carries the shot's damage.
+        bullet.GetComponent<Shell>().Init(shootPoint.position, m_target, m_speed, hasShootAnimPlayed ? 0 : m_damage, 0);
 
         if (!hasShootAnimPlayed)
         {
@@ -84,6 +86,7 @@ public class CityShootShell : ShootBase
 
         GameObject bullet = PoolManager.Spawn("shell", false);
         bullet.transform.parent = allBullets.transform;
+        bullet.GetComponent<Shell>().Init(m_shootPoint2.position, target, m_speed, 0, 0, follow.GetComponent<Shell>());
     }
     void Start()
     {
