@@ -32,6 +32,15 @@ public class CityShootMissile : ShootBase
         //特效
         GameObject bullet = PoolManager.Spawn("skillmissile", false);
         bullet.transform.parent = allBullets.transform;
+        // The missile hurts the targets in its lists when it lands; a null target sends it back
+        // to the pool in Init.
+        SkillMissile missile = bullet.GetComponent<SkillMissile>();
+        if (target != null)
+        {
+            missile.enemyCombat.Add(target.GetComponent<CombatComponent>());
+            missile.m_damage.Add(damage);
+        }
+        missile.Init(m_shootPoint.position, target, m_speed, false, Vector3.zero, 0);
         //音效
         SoundManager.PlayRandom2DSound("sfx_bat_destroyer_fire", false, 4, this.transform.position);
     }
